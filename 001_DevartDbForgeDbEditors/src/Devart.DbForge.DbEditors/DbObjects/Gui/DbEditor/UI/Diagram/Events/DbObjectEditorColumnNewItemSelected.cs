@@ -1,0 +1,9 @@
+using System.Runtime.CompilerServices;
+using Devart.Shell;
+
+namespace Devart.DbForge.DbObjects
+{
+    public class DbObjectEditorColumnNewItemSelected : CompositePresentationEvent<DbObjectViewModel>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Devart.Shell;
+
+namespace Devart.DbForge.DbObjects
+{
+    public class DbObjectEditorSelectedConstraintViewModelChanged : CompositePresentationEvent<DbConstraintViewModel>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Devart.DbForge;
+using Devart.Shell;
+
+namespace DbObjectPlainEvents
+{
+    internal class DbObjectEvent : CompositePresentationEvent<IDbObject>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Devart.DbForge;
+using Devart.Shell;
+
+namespace DbObjectEvents
+{
+    internal class DbObjectNotifyEvent : CompositePresentationEventWithSender<IDbObject>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Devart.Shell;
+using ExternalModels;
+
+namespace ExternalPayloadEvents
+{
+    internal class ExternalPayloadEvent : CompositePresentationEvent<StatisticsViewModel>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Devart.DbForge.DbObjects.SqlServer;
+using Devart.Shell;
+
+namespace SqlColumnSenderEvents
+{
+    internal class SqlColumnSenderEvent : CompositePresentationEventWithSender<SqlColumn>
+    {
+    }
+}

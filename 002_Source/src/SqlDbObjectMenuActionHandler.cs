@@ -1,0 +1,8 @@
+using Devart.Shell;
+
+namespace Devart.DbForge.DbObjects.SqlServer
+{
+    public class SqlStatisticsRemovedEvent : CompositePresentationEvent<SqlStatistics>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Devart.DbForge.DbObjects.SqlServer;
+using Devart.Shell;
+
+namespace DbFileAddEvents
+{
+    internal class DbFileAddedSenderEvent : CompositePresentationEventWithSender<SqlDbFile>
+    {
+    }
+}

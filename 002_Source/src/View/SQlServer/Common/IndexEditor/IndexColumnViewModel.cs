@@ -1,0 +1,8 @@
+using Devart.DbForge.DbObjects;
+
+namespace IndexColumns
+{
+	internal class IndexColumnViewModel : DbIndexColumnViewModel
+	{
+	}
+}
