@@ -132,9 +132,9 @@ namespace App.DocumentProviders
 				VsExternalFilesManager.GetExternalFilesProject(out var pProject);
 				string extension = Path.GetExtension(fileName);
 				string text = Path.GetFileNameWithoutExtension(fileName);
-				pProject.GenerateUniqueItemName(VSITEMID_CONST.VSITEMID_ROOT, extension, text, out text);
+				pProject.GenerateUniqueItemName(Microsoft.VisualStudio.VSConstants.VSITEMID_ROOT, extension, text, out text);
 				VSADDRESULT[] pResult = new VSADDRESULT[1];
-				pProject.AddItem(VSITEMID_CONST.VSITEMID_ROOT, VSADDITEMOPERATION.VSADDITEMOP_LINKTOFILE, text, 1u, new string[1] { fileName }, IntPtr.Zero, pResult);
+				pProject.AddItem(Microsoft.VisualStudio.VSConstants.VSITEMID_ROOT, VSADDITEMOPERATION.VSADDITEMOP_LINKTOFILE, text, 1u, new string[1] { fileName }, IntPtr.Zero, pResult);
 			}
 			finally
 			{

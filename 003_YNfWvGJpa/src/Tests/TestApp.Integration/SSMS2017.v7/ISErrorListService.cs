@@ -28,6 +28,17 @@ namespace App.ErrorListServices
 
 		private object syncRoot;
 
+		public ErrorListService()
+		{
+			Devart.DbForge.Integration.IIntegratedServiceProvider serviceProvider = ServiceManager.GetService<Devart.DbForge.Integration.IIntegratedServiceProvider>();
+			dte = serviceProvider.GetService<DTE2>();
+			dteEvents = dte.Events.DTEEvents;
+			dteEvents.OnBeginShutdown += Disable;
+			documentMap = new Dictionary<string, int>();
+			syncRoot = new object();
+			errorListProvider = new ErrorListProvider(serviceProvider);
+		}
+
 		private ErrorListWindow GetErrorListWindow()
 		{
 			if (errorListWindow == null)
@@ -154,6 +165,11 @@ namespace App.ErrorListServices
 
 		public void Load()
 		{
+		}
+
+		public void Unload()
+		{
+			errorListProvider.Dispose();
 		}
 
 		private void AddTask(IError error)

@@ -43,7 +43,7 @@ namespace Devart.DbForge.Integration
 					Microsoft.VisualStudio.Shell.VsShellUtilities.GetWindowObject(frame).SetTabPicture((object)image.GetHbitmap());
 				}
 				frame.SetProperty(-3008, (object)VSFRAMEMODE.VSFM_MdiChild);
-				frame.SetProperty(-3007, (object)VSWINDOWSTATE.PIN_DocumentWell);
+				frame.SetProperty(-3007, (object)VSWINDOWSTATE.VSWS_Normal);
 			}
 			catch
 			{

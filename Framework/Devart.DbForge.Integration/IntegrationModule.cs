@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using App.Integration;
+using Devart.DbForge.Integration.Interfaces;
+using Devart.Shell;
+using EnvDTE80;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace Devart.DbForge.Integration
+{
+	public class AddInInitParameters
+	{
+		public DTE2 DTE { get; set; }
+	}
+
+	/// <summary>
+	/// The shell as the add-in sees it inside the host.
+	/// </summary>
+	public class AddInShell : IShell
+	{
+		private readonly IVsUIShell uiShell;
+
+		public AddInShell(AddInInitParameters initParameters, IVsUIShell uiShell)
+		{
+			InitParameters = initParameters;
+			this.uiShell = uiShell;
+		}
+
+		public IdeType IdeType => IdeType.SSMS;
+
+		public object InitParameters { get; }
+
+		public IWin32Window MainWindow
+		{
+			get
+			{
+				IntPtr handle;
+				if (uiShell == null || uiShell.GetDialogOwnerHwnd(out handle) != 0)
+					return null;
+				return Control.FromHandle(handle) ?? (IWin32Window)new NativeWindow();
+			}
+		}
+	}
+
+	/// <summary>
+	/// The add-in inside the host: sets up the shell's services, registers the host's implementations and the
+	/// editors' modules, starts the Object Explorer menus, and answers the host's commands.
+	/// </summary>
+	public class IntegrationModule : IIntegrationModule
+	{
+		private static readonly Log log = IntegrationUtil.CreateLog();
+		private readonly Dictionary<IdentifiedCommand, ICommand> commands = new Dictionary<IdentifiedCommand, ICommand>();
+
+		public IntegrationModule(DTE2 dte)
+		{
+			ServiceManager.AddService<IFeatureService>(new SettingsFeatureService());
+			ServiceManager.AddService<ICommandService>(new CommandService());
+			ServiceManager.AddService<IMessageService>(new MessageService());
+			ServiceRegistrar registrar = new ServiceRegistrar(dte);
+			ServiceManager.AddService<IIntegratedServiceProvider>(registrar);
+			ServiceManager.AddService<IShell>(new AddInShell(new AddInInitParameters { DTE = dte }, registrar.GetService<SVsUIShell>() as IVsUIShell));
+			IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.Container;
+			registrar.Register(builder);
+			registrar.Register();
+			builder.RegisterModules(GetType().Assembly, ServiceManager.Features.IsAvailable);
+			log.TraceInformation("Integration module created.");
+		}
+
+		/// <summary>
+		/// Makes the host command <paramref name="id"/> run <paramref name="command"/>.
+		/// </summary>
+		public void AddCommand(IdentifiedCommand id, ICommand command)
+		{
+			commands[id] = command;
+		}
+
+		public void FinishStartup()
+		{
+			ServiceManager.GetService<IObjectExplorerMenuHandler>().Start();
+			log.TraceInformation("Startup finished.");
+		}
+
+		public void BeginClose()
+		{
+			(ServiceManager.TryGetService<IWindowService>() as ILayoutStorage)?.SaveLayout();
+		}
+
+		public void QueryClose(out bool canClose)
+		{
+			canClose = true;
+		}
+
+		public void Close()
+		{
+			ServiceManager.Reset();
+			log.TraceInformation("Integration module closed.");
+		}
+
+		public bool IsSupportedCommand(IVsCommand command)
+		{
+			return command is IdentifiedCommand && commands.ContainsKey((IdentifiedCommand)command);
+		}
+
+		public void UpdateCommand(IVsCommand command, ref IntegrationCommandStatus status, ref string text)
+		{
+			ICommand target = commands[(IdentifiedCommand)command];
+			status = IntegrationCommandStatus.Supported;
+			if (ServiceManager.Commands.UpdateCommand(target, null) != CommandStatus.Supported)
+				return;
+			if (target.Enabled)
+				status |= IntegrationCommandStatus.Enabled;
+			if (!target.Visible)
+				status |= IntegrationCommandStatus.Invisible;
+			text = target.Text;
+		}
+
+		public void InvokeCommand(IVsCommand command)
+		{
+			ServiceManager.Commands.InvokeCommand(commands[(IdentifiedCommand)command], null);
+		}
+	}
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace Devart.Shell
+{
+	public enum CommandStatus
+	{
+		Unsupported,
+		Supported
+	}
+
+	[Flags]
+	public enum CommandBehaviour
+	{
+		None = 0,
+		/// <summary>
+		/// The command's text is set by its handler, not by the menu.
+		/// </summary>
+		DoNotTouchText = 1
+	}
+
+	/// <summary>
+	/// A command of the shell, shown by menus and answered by command targets.
+	/// </summary>
+	public interface ICommand
+	{
+		string Text { get; set; }
+
+		Image Image { get; }
+
+		bool Enabled { get; set; }
+
+		bool Visible { get; set; }
+
+		CommandBehaviour Behaviour { get; }
+	}
+
+	public interface ICommandTarget
+	{
+		CommandStatus UpdateCommand(ICommand command, object instance);
+
+		CommandStatus InvokeCommand(ICommand command, object instance);
+	}
+
+	/// <summary>
+	/// Updates and runs commands through the command targets: the one given, then the registered handlers.
+	/// </summary>
+	public interface ICommandService
+	{
+		CommandStatus UpdateCommand(ICommand command, ICommandTarget target);
+
+		CommandStatus InvokeCommand(ICommand command, ICommandTarget target);
+
+		void RegisterCommandHandler(ICommandTarget handler);
+	}
+
+	public class Command : ICommand
+	{
+		public Command(string text, Image image = null, CommandBehaviour behaviour = CommandBehaviour.None)
+		{
+			Text = text;
+			Image = image;
+			Behaviour = behaviour;
+			Enabled = true;
+			Visible = true;
+		}
+
+		public string Text { get; set; }
+
+		public Image Image { get; }
+
+		public bool Enabled { get; set; }
+
+		public bool Visible { get; set; }
+
+		public CommandBehaviour Behaviour { get; }
+	}
+
+	public class CommandService : ICommandService
+	{
+		private readonly List<ICommandTarget> handlers = new List<ICommandTarget>();
+
+		public void RegisterCommandHandler(ICommandTarget handler)
+		{
+			handlers.Add(handler);
+		}
+
+		private CommandStatus Route(ICommandTarget target, Func<ICommandTarget, CommandStatus> action)
+		{
+			if (target != null && action(target) == CommandStatus.Supported)
+				return CommandStatus.Supported;
+			foreach (ICommandTarget handler in handlers.ToArray())
+				if (action(handler) == CommandStatus.Supported)
+					return CommandStatus.Supported;
+			return CommandStatus.Unsupported;
+		}
+
+		public CommandStatus UpdateCommand(ICommand command, ICommandTarget target)
+		{
+			return Route(target, t => t.UpdateCommand(command, null));
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, ICommandTarget target)
+		{
+			return Route(target, t => t.InvokeCommand(command, null));
+		}
+	}
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+
+namespace Devart.Shell
+{
+	public enum ErrorCategory
+	{
+		Error,
+		Exception,
+		Fatal,
+		Warning,
+		Info,
+		Verbose
+	}
+
+	/// <summary>
+	/// An error shown in the error list, found in the document <see cref="Moniker"/>.
+	/// </summary>
+	public interface IError
+	{
+		ErrorCategory Category { get; }
+
+		string Description { get; }
+
+		string Moniker { get; }
+	}
+
+	/// <summary>
+	/// What reports errors and navigates to them.
+	/// </summary>
+	public interface IErrorProvider
+	{
+		bool CanNavigate(IError error);
+
+		void NavigateToError(IError error);
+
+		void OnRemoveError(IError error);
+	}
+
+	public class ErrorListEventArgs : EventArgs
+	{
+		public ErrorListEventArgs(IList<IError> errors)
+		{
+			Errors = errors;
+		}
+
+		public IList<IError> Errors { get; }
+	}
+
+	public interface IErrorListService
+	{
+		event EventHandler<ErrorListEventArgs> ErrorsAdded;
+
+		event EventHandler<ErrorListEventArgs> ErrorsChanged;
+
+		event EventHandler<ErrorListEventArgs> ErrorsRemoved;
+
+		int Count { get; }
+
+		object SyncRoot { get; }
+
+		IWindow Window { get; }
+
+		IError this[int index] { get; }
+
+		void Add(IList<IError> errors);
+
+		void Add(IError error);
+
+		void Clear();
+
+		void ForEach(Predicate<IError> action);
+
+		void RemoveError(IError error);
+
+		void RemoveErrors(Predicate<IError> match);
+
+		void RemoveErrors(string moniker);
+
+		void RemoveErrors(IErrorProvider provider);
+
+		void SelectError(IError error);
+
+		void SortErrors(Comparison<IError> comparison);
+	}
+}

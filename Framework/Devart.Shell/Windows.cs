@@ -1,0 +1,104 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	public interface IHelpContext
+	{
+	}
+
+	public interface IWindow
+	{
+		string Caption { get; set; }
+
+		bool Visible { get; set; }
+
+		IHelpContext HelpContext { get; set; }
+
+		void Activate();
+
+		void ShowNoActivate();
+
+		bool Close();
+	}
+
+	/// <summary>
+	/// A tool window of the shell hosting a control.
+	/// </summary>
+	public interface IToolWindow : IWindow
+	{
+		Control HostedControl { get; }
+
+		bool IsControlCreated { get; }
+	}
+
+	public interface IWindowService
+	{
+		IToolWindow FindToolWindow(Guid id);
+	}
+
+	/// <summary>
+	/// Ids of the host's own tool windows.
+	/// </summary>
+	public static class ShellToolWindows
+	{
+		public static readonly Guid PropertyBrowser = new Guid("EEFA5220-E298-11D0-8F78-00A0C9110057");
+	}
+
+	public interface INode
+	{
+	}
+
+	public interface IHierarchy
+	{
+	}
+
+	public interface IHierarchyWindow : IWindow
+	{
+	}
+
+	public delegate void BrowseObjectChangedEventHandler(ICollection selectedObjects, ICollection previousObjects);
+
+	public interface IPropertyBrowserService
+	{
+		bool AllowShowDescription { get; set; }
+
+		object SelectedObject { get; set; }
+
+		ICollection SelectedObjects { get; set; }
+
+		IWindow Window { get; }
+
+		event BrowseObjectChangedEventHandler SelectionChanged;
+
+		void ClearSelectedObject();
+
+		void UpdateSelectedObject(bool force);
+	}
+}
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Asks whether a component may be listed in the Properties window.
+	/// </summary>
+	public class SelectableListFilterEventArgs : EventArgs
+	{
+		public SelectableListFilterEventArgs(System.ComponentModel.Design.IDesignerHost designerHost, System.ComponentModel.IComponent component, string typeName)
+		{
+			DesignerHost = designerHost;
+			Component = component;
+			TypeName = typeName;
+			Display = true;
+		}
+
+		public System.ComponentModel.Design.IDesignerHost DesignerHost { get; }
+
+		public System.ComponentModel.IComponent Component { get; }
+
+		public string TypeName { get; }
+
+		public bool Display { get; set; }
+	}
+}
