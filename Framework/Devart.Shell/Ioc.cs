@@ -68,7 +68,16 @@ namespace Devart.Shell
 		/// </summary>
 		public static void RegisterModules(this IIocContainerBuilder builder, Assembly assembly, Func<string, bool> isFeatureAvailable)
 		{
-			foreach (Type type in assembly.GetTypes().Where(t => typeof(IIocModuleRegistration).IsAssignableFrom(t) && !t.IsAbstract))
+			Type[] types;
+			try
+			{
+				types = assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException exception)
+			{
+				types = exception.Types.Where(t => t != null).ToArray();
+			}
+			foreach (Type type in types.Where(t => typeof(IIocModuleRegistration).IsAssignableFrom(t) && !t.IsAbstract))
 			{
 				IocRegistrationAttribute attribute = type.GetCustomAttribute<IocRegistrationAttribute>();
 				if (attribute != null && (attribute.Feature == null || isFeatureAvailable(attribute.Feature)))

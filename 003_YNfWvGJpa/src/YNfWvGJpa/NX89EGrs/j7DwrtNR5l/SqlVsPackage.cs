@@ -44,6 +44,26 @@ namespace Devart.DbForge.Integration
 			log.TraceInformation(string.Format("Entering constructor for: {0}", (object)ToString()));
 		}
 
+		protected override void Initialize()
+		{
+			base.Initialize();
+			Start((EnvDTE80.DTE2)GetService(typeof(SDTE)), (IVsShell)GetService(typeof(SVsShell)));
+		}
+
+		/// <summary>
+		/// Creates the integration module and joins it to the shell. SSMS runs it from <see cref="Initialize"/>; the SSMS
+		/// stand-in calls it directly, since a package can't be sited under Mono.
+		/// </summary>
+		public void Start(EnvDTE80.DTE2 dte, IVsShell vsShell)
+		{
+			this.dte = dte;
+			this.vsShell = vsShell;
+			integrationModule = new IntegrationModule(dte);
+			dteEvents = dte.Events.DTEEvents;
+			dteEvents.OnBeginShutdown += BeginClose;
+			Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(vsShell.AdviseShellPropertyChanges(this, out shellPropertyCookie));
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RegisterCommandTarget()
 		{

@@ -1,0 +1,173 @@
+// The SSMS stand-in program (SQL Server Management Studio is not available here): a main window with Object Explorer,
+// a document area, an error list and a log. It connects to the server its settings name and loads the add-in's
+// package the way SSMS does: creates it, starts it, then tells it the shell is initialized.
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data.Common;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.SqlServer.Management.UI.VSIntegration.Editors;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Devart.DbForge.Integration;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace SsmsHost
+{
+	public class MainForm : Form
+	{
+		private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
+		private readonly TextBox logBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
+		private int queryCount;
+
+		public MainForm()
+		{
+			Text = "SQL Server Management Studio (stand-in)";
+			Size = new Size(1100, 750);
+			Dte = new Dte(this);
+			ObjectExplorer = new ObjectExplorerService();
+			SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 300 };
+			SplitContainer right = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 480 };
+			TabControl bottom = new TabControl { Dock = DockStyle.Fill };
+			bottom.TabPages.Add(new TabPage("Output") { Controls = { logBox } });
+			bottom.TabPages.Add(new TabPage("Error List") { Controls = { ErrorList } });
+			main.Panel1.Controls.Add(ObjectExplorer.Tree);
+			main.Panel2.Controls.Add(right);
+			right.Panel1.Controls.Add(documents);
+			right.Panel2.Controls.Add(bottom);
+			Controls.Add(main);
+			Trace.Listeners.Add(new LogListener(this));
+			ScriptFactory.NewScriptOpener = OpenBlankScript;
+		}
+
+		public Dte Dte { get; }
+
+		public ObjectExplorerService ObjectExplorer { get; }
+
+		public VsShellHandler VsShell { get; private set; }
+
+		public IVsShell VsShellService { get; private set; }
+
+		public SqlVsPackage Package { get; private set; }
+
+		public ListView ErrorList { get; } = new ListView { Dock = DockStyle.Fill, View = View.Details };
+
+		public List<WindowFrame> Frames { get; } = new List<WindowFrame>();
+
+		public string Log => logBox.Text;
+
+		/// <summary>
+		/// The query window shown in the document area, if the active tab is one.
+		/// </summary>
+		public QueryDocument ActiveQueryDocument => documents.SelectedTab?.Controls.OfType<QueryDocument>().FirstOrDefault();
+
+		/// <summary>
+		/// Registers the shell's services, connects Object Explorer to the server and loads the add-in's package.
+		/// </summary>
+		public void Start()
+		{
+			VsShell = new VsShellHandler(new UIDataSource().Automation);
+			VsShellService = ComStandIn.Create<IVsShell>(VsShell, typeof(SVsShell));
+			Dte.AddService(typeof(SVsShell), VsShellService);
+			Dte.AddService(typeof(SVsUIShell), ComStandIn.Create<IVsUIShell>(new UiShellHandler(this), typeof(SVsUIShell)));
+			Dte.AddService(typeof(SVsUIShellOpenDocument), ComStandIn.Create<IVsUIShellOpenDocument>(new OpenDocumentHandler(this), typeof(SVsUIShellOpenDocument)));
+			Dte.AddService(typeof(IObjectExplorerService), ObjectExplorer);
+			string provider = ConfigurationManager.AppSettings["SqlProvider"];
+			string connectionString = ConfigurationManager.AppSettings["ServerConnectionString"];
+			try
+			{
+				ObjectExplorer.Connect(DbProviderFactories.GetFactory(provider), connectionString).Expand();
+			}
+			catch (Exception exception)
+			{
+				Trace.TraceError("Cannot connect to {0}: {1}", connectionString, exception.Message);
+			}
+			string packageType = ConfigurationManager.AppSettings["Package"];
+			Package = (SqlVsPackage)Activator.CreateInstance(typeof(SqlVsPackage).Assembly.GetType(packageType, true));
+			// By reflection: Start takes the add-in's own copy of EnvDTE80.DTE2, which Mono does not unify with the SDK's.
+			typeof(SqlVsPackage).GetMethod("Start").Invoke(Package, new[] { Dte.Automation, VsShellService });
+			VsShell.RaiseShellInitialized();
+			object commandTarget = ((IServiceProvider)Package).GetService(typeof(Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget));
+			Trace.TraceInformation("Package {0} loaded; its command target is {1}.", packageType, commandTarget?.GetType().FullName);
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			Start();
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			if (Package == null)
+				return;
+			int canClose;
+			((IVsPackage)Package).QueryClose(out canClose);
+			e.Cancel = canClose == 0;
+			if (canClose != 0)
+			{
+				Dte.DTEEvents.RaiseOnBeginShutdown();
+				((IVsPackage)Package).Close();
+			}
+		}
+
+		public WindowFrame AddFrame(WindowFrame frame)
+		{
+			Frames.Add(frame);
+			return frame;
+		}
+
+		public void ShowPage(TabPage page, bool activate)
+		{
+			if (!documents.TabPages.Contains(page))
+				documents.TabPages.Add(page);
+			if (activate)
+				documents.SelectedTab = page;
+		}
+
+		public void HidePage(TabPage page)
+		{
+			documents.TabPages.Remove(page);
+		}
+
+		public void ClosePage(WindowFrame frame)
+		{
+			HidePage(frame.Page);
+			Frames.Remove(frame);
+		}
+
+		/// <summary>
+		/// Opens a new query window and makes it the active document.
+		/// </summary>
+		private void OpenBlankScript(ScriptType scriptType)
+		{
+			string name = string.Format("SQLQuery{0}.{1}", ++queryCount, scriptType == ScriptType.Xml ? "xml" : scriptType == ScriptType.PlainText ? "txt" : "sql");
+			WindowFrame frame = AddFrame(new WindowFrame(this, Guid.Empty, name, new QueryDocument(name), name));
+			frame.Show();
+		}
+
+		private class LogListener : TraceListener
+		{
+			private readonly MainForm form;
+
+			public LogListener(MainForm form)
+			{
+				this.form = form;
+			}
+
+			public override void Write(string message)
+			{
+				form.logBox.AppendText(message);
+				Console.Write(message);
+			}
+
+			public override void WriteLine(string message)
+			{
+				Write(message + Environment.NewLine);
+			}
+		}
+	}
+}
