@@ -20,6 +20,7 @@ namespace SsmsHost
 	{
 		private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
 		private readonly TextBox logBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
+		private readonly LogListener logListener;
 		private int queryCount;
 
 		public MainForm()
@@ -38,7 +39,7 @@ namespace SsmsHost
 			right.Panel1.Controls.Add(documents);
 			right.Panel2.Controls.Add(bottom);
 			Controls.Add(main);
-			Trace.Listeners.Add(new LogListener(this));
+			Trace.Listeners.Add(logListener = new LogListener(this));
 			ScriptFactory.NewScriptOpener = OpenBlankScript;
 		}
 
@@ -112,6 +113,12 @@ namespace SsmsHost
 				Dte.DTEEvents.RaiseOnBeginShutdown();
 				((IVsPackage)Package).Close();
 			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			Trace.Listeners.Remove(logListener);
+			base.Dispose(disposing);
 		}
 
 		public WindowFrame AddFrame(WindowFrame frame)
