@@ -63,6 +63,7 @@ namespace Devart.DbForge.Integration
 			IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.Container;
 			registrar.Register(builder);
 			registrar.Register();
+			((IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId)).RegisterSingletone<SqlConnectionStringComparer, IConnectionStringComparer>();
 			builder.RegisterModules(GetType().Assembly, ServiceManager.Features.IsAvailable);
 			log.TraceInformation("Integration module created.");
 		}

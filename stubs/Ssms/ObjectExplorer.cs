@@ -201,6 +201,14 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 		{
 			tree.AfterSelect += (sender, e) => actionContext.OnCurrentContextChanged(this);
 			tree.NodeMouseClick += OnNodeMouseClick;
+			tree.AfterExpand += (sender, e) => tree.BeginInvoke(new Action(() => ((ExplorerHierarchy)tree.Hierarchies.Values.FirstOrDefault(h => h.Root == RootOf(e.Node)))?.OnEndAsynchronousUpdate()));
+		}
+
+		private static TreeNode RootOf(TreeNode node)
+		{
+			while (node.Parent != null)
+				node = node.Parent;
+			return node;
 		}
 
 		public TreeView Tree => tree;

@@ -56,3 +56,39 @@ namespace DbForge.Tests
 		}
 	}
 }
+
+namespace DbForge.Tests
+{
+	public class IntegrationServicesTests : IDisposable
+	{
+		private readonly HostFixture fixture = new HostFixture();
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+		}
+
+		[Fact]
+		public void SettingsRolledBackComeBackUnchanged()
+		{
+			Microsoft.SqlServer.Management.UserSettings.Settings<Microsoft.SqlServer.Management.UserSettings.SqlStudio>.Current.Values["Font"] = "Consolas";
+			ISSMSSettingsProtector protector = ServiceManager.GetService<ISSMSSettingsProtector>();
+			protector.Save();
+			Microsoft.SqlServer.Management.UserSettings.Settings<Microsoft.SqlServer.Management.UserSettings.SqlStudio>.Current.Values["Font"] = "Arial";
+			protector.Rollback();
+			Assert.Equal("Consolas", Microsoft.SqlServer.Management.UserSettings.Settings<Microsoft.SqlServer.Management.UserSettings.SqlStudio>.Current.Values["Font"]);
+		}
+
+		[Fact]
+		public void ShellDataSourceGivesBackWhatWasSetAndTellsOfTheChange()
+		{
+			IVisualDataSource dataSource = ServiceManager.GetService<IVisualDataSource>();
+			VisualPropertyChangedEventArgs change = null;
+			dataSource.PropertyChanged += (sender, e) => change = e;
+			dataSource.SetValue("ToolWindowBackground", 0x00FF00);
+			Assert.Equal(0x00FF00, dataSource.GetValue("ToolWindowBackground"));
+			Assert.True(dataSource.IsCustomValue("ToolWindowBackground"));
+			Assert.Equal("ToolWindowBackground", change.PropertyName);
+		}
+	}
+}

@@ -46,8 +46,8 @@ namespace ObjectExplorerExtensions
     public void AddExtension(INodeExtension nodeExtension)
     {
       extensions.Add(new ExtensionInfo(nodeExtension));
+      UpdateImageList();
       UpdateTree();
-      imageListChanged = true;
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ namespace ObjectExplorerExtensions
     /// <param name="nodeExtension">Extension.</param>
     public void RemoveExtension(INodeExtension nodeExtension)
     {
-      extensions.ForEach(extensionInfo => extensionInfo.SetHidden(extensionInfo.GetExtension() == nodeExtension));
+      extensions.FindAll(extensionInfo => extensionInfo.GetExtension() == nodeExtension).ForEach(extensionInfo => extensionInfo.SetHidden(true));
       UpdateTree();
       imageListChanged = true;
     }

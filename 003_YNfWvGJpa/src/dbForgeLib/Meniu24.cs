@@ -30,7 +30,9 @@ namespace MenuItems
     private string _storedProceduresFolderPath = @"^Server\[[^\]]*\]\/Database\[[^\]]*\]\/Folder\[\@Name=\'StoredProcedures\'[^\]]*\]$";
     private string _storedProcedurePath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/StoredProcedure\[[^\]]*\]$";
     private string _tableIndexPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]/Index\[[^\]]*\]$";
-    private string _serverNodePath = @".";
+    private string _tablePath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]$";
+    private string _tableValuedFunctionsFolderPath = @"^Server\[[^\]]*\]\/Database\[[^\]]*\]\/Folder\[\@Name=\'TableValuedFunctions\'[^\]]*\]$";
+    private string _serverNodePath = @"^Server\[[^\]]*\]$";
     #endregion
 
     #region Constructors
@@ -106,7 +108,7 @@ namespace MenuItems
           return _databaseNodePath;
 
         case NodeType.Table:
-          return _tableIndexPath;
+          return _tablePath;
 
         case NodeType.ServerNode:
           return _serverNodePath;
@@ -115,7 +117,7 @@ namespace MenuItems
           return _databaseProgrammabilityFolderPath;
 
         case NodeType.DbTableValuedFunctions:
-          return _storedProceduresFolderPath;
+          return _tableValuedFunctionsFolderPath;
 
         case NodeType.StoredProcedure:
           return _storedProcedurePath;

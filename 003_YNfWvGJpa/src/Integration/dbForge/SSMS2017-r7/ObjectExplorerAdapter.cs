@@ -60,6 +60,8 @@ namespace ObjectExplorerIntegration
 		public ObjectExplorerAdapter()
 		{
 			objectExplorerService = ServiceManager.GetService<Devart.DbForge.Integration.IIntegratedServiceProvider>().GetService<IObjectExplorerService>();
+			Type contextServiceType = AddinUtils.GetAssembly("Microsoft.SqlServer.Management.SDK.SqlStudio", false).GetType("Microsoft.SqlServer.Management.IContextService", true);
+			Devart.DbForge.ReflectionUtils.AddEventHandler(Devart.DbForge.ReflectionUtils.Get<object>(objectExplorerService.GetService(contextServiceType), "ActionContext"), "CurrentContextChanged", new EventHandler((sender, e) => OnCurrentConnectionChanged(CurrentConnection)));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -68,7 +68,7 @@ namespace App.CommandRouting
 		private int UpdateCommand(IVsCommand command, OLECMD[] commands, IntPtr commandText)
 		{
 			IntegrationCommandStatus integrationCommandStatus = 0;
-			string statusText = Marshal.PtrToStringAuto(commandText);
+			string statusText = commandText == IntPtr.Zero ? null : Marshal.PtrToStringUni((IntPtr)((long)commandText + (long)Marshal.OffsetOf(typeof(OLECMDTEXT), "rgwz")));
 			integrationModule.UpdateCommand(command, ref integrationCommandStatus, ref statusText);
 			commands[0].cmdf = (uint)ToOleCommandFlags(integrationCommandStatus);
 			SetCommandText(commandText, statusText);
