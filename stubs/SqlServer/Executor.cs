@@ -1,0 +1,406 @@
+// Stand-in for SQL Server (no server can run here): runs a T-SQL script (batches split at GO, parsed with ScriptDom)
+// statement by statement: queries and DML are translated to SQLite, DDL is applied to the catalog (Definitions.cs).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+using Mono.Data.Sqlite;
+
+namespace SqlServerStandIn
+{
+    sealed partial class Executor
+    {
+        [ThreadStatic] internal static Executor Current;
+        public readonly Server Server;
+        public readonly Session Session;
+        readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        readonly ExecutionResult result = new ExecutionResult();
+        public Database Target;
+
+        public Executor(Server server, Session session, IEnumerable<DbParameter> parameters)
+        {
+            Server = server;
+            Session = session;
+            foreach (var parameter in parameters)
+                variables[(parameter.ParameterName.StartsWith("@") ? "" : "@") + parameter.ParameterName] = parameter.Value;
+        }
+
+        Database Db => Server.Database(Session.Database);
+
+        public ExecutionResult Run(string text)
+        {
+            var previous = Current;
+            Current = this;
+            try
+            {
+                foreach (var batch in Regex.Split(text ?? "", @"^\s*GO(?:\s+\d+)?\s*(?:--[^\n]*)?$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                {
+                    if (string.IsNullOrWhiteSpace(batch)) continue;
+                    var script = (TSqlScript)new TSql160Parser(true).Parse(new StringReader(batch), out var errors);
+                    if (errors.Count > 0)
+                    {
+                        var message = Regex.Replace(errors[0].Message, @"^Incorrect syntax near (.*)\.$", "Incorrect syntax near '$1'.");
+                        throw new SqlServerException(message, 102, errors[0].Line, 15);
+                    }
+                    Target = Db;
+                    foreach (var statement in script.Batches.SelectMany(b => b.Statements)) Execute(statement);
+                }
+            }
+            finally { Current = previous; }
+            return result;
+        }
+
+        void Execute(TSqlStatement statement)
+        {
+            Target = Db;
+            try { Dispatch(statement); }
+            catch (SqlServerException exception)
+            {
+                if (exception.LineNumber <= 1) exception.LineNumber = statement.StartLine;
+                throw;
+            }
+            catch (SqliteException exception) { throw Translate(exception, statement); }
+        }
+
+        void Dispatch(TSqlStatement statement)
+        {
+            switch (statement)
+            {
+                case SelectStatement select when select.QueryExpression is QuerySpecification query && query.SelectElements.OfType<SelectSetVariable>().Any():
+                    foreach (var element in query.SelectElements.Cast<SelectSetVariable>())
+                        variables[element.Variable.Name] = Evaluate(element.Expression, query.FromClause == null ? null : query);
+                    break;
+                case SelectStatement select:
+                    if (select.Into != null) throw new SqlServerException("SELECT INTO is not supported by the stand-in SQL Server.");
+                    var table = Query(select);
+                    result.Tables.Add(table);
+                    Session.RowCount = table.Rows.Count;
+                    break;
+                case InsertStatement insert: Insert(insert.InsertSpecification); break;
+                case UpdateStatement update: Update(update.UpdateSpecification); break;
+                case DeleteStatement delete: Delete(delete.DeleteSpecification); break;
+                case TruncateTableStatement truncate:
+                    var truncated = RequireTable(truncate.TableName);
+                    Db.Execute($"DELETE FROM {SqliteName(truncated)}; UPDATE \"sys.columns$\" SET last_value = NULL WHERE object_id = @0", truncated);
+                    break;
+                case UseStatement use:
+                    if (!Server.HasDatabase(use.DatabaseName.Value))
+                        throw new SqlServerException($"Database '{use.DatabaseName.Value}' does not exist. Make sure that the name is entered correctly.", 911);
+                    Session.Database = Server.DatabaseName(use.DatabaseName.Value);
+                    break;
+                case DeclareVariableStatement declare:
+                    foreach (var declaration in declare.Declarations) variables[declaration.VariableName.Value] = declaration.Value == null ? null : Evaluate(declaration.Value);
+                    break;
+                case SetVariableStatement set: variables[set.Variable.Name] = Evaluate(set.Expression); break;
+                case IfStatement condition:
+                    var holds = Convert.ToInt64(Scalar("SELECT CASE WHEN " + new Translator(this, condition.Predicate).Render(condition.Predicate) + " THEN 1 ELSE 0 END", condition.Predicate)) == 1;
+                    if (holds) Execute(condition.ThenStatement);
+                    else if (condition.ElseStatement != null) Execute(condition.ElseStatement);
+                    break;
+                case BeginEndBlockStatement block: foreach (var inner in block.StatementList.Statements) Execute(inner); break;
+                case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case BeginTransactionStatement _:
+                case CommitTransactionStatement _: case RollbackTransactionStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
+                case SetCommandStatement _: case SetRowCountStatement _: case SetErrorLevelStatement _: case SetTextSizeStatement _:
+                    break;
+                case SetIdentityInsertStatement identityInsert:
+                    var identityTable = RequireTable(identityInsert.Table);
+                    if (identityInsert.IsOn) Session.IdentityInsert.Add(identityTable); else Session.IdentityInsert.Remove(identityTable);
+                    break;
+                case ExecuteStatement execute: ExecuteProcedure(execute); break;
+                case DbccStatement dbcc: Dbcc(dbcc); break;
+                default: Define(statement); break;
+            }
+        }
+
+        // Queries ------------------------------------------------------------------------------------------------------
+
+        List<SqliteParameter> Parameters() => variables.Select(v => new SqliteParameter(v.Key, SqliteValue(v.Value))).ToList();
+
+        static object SqliteValue(object value)
+        {
+            switch (value)
+            {
+                case null: return DBNull.Value;
+                case DateTime date: return date.ToString(Dates.Format, CultureInfo.InvariantCulture);
+                case Guid guid: return guid.ToString();
+                case bool flag: return flag ? 1 : 0;
+                case decimal number: return (double)number;
+                default: return value;
+            }
+        }
+
+        Database Route(Translator translator)
+        {
+            var others = translator.Databases.Where(d => !string.Equals(d, Session.Database, StringComparison.OrdinalIgnoreCase)).ToList();
+            if (others.Count == 0) return Db;
+            if (others.Count == 1 && !translator.Databases.Contains(Session.Database)) return Server.Database(others[0]);
+            throw new SqlServerException("Queries joining objects of several databases are not supported by the stand-in SQL Server.");
+        }
+
+        DataTable Query(TSqlFragment fragment)
+        {
+            var translator = new Translator(this, fragment);
+            Target = Route(translator);
+            var sql = translator.Render(fragment);
+            if (Regex.IsMatch(sql, "partition", RegexOptions.IgnoreCase)) RefreshPartitions(Target);
+            return Target.Query(sql, Parameters());
+        }
+
+        object Scalar(string sql, TSqlFragment fragment)
+        {
+            var table = Target.Query(sql, Parameters());
+            return table.Rows.Count == 0 || table.Rows[0].IsNull(0) ? null : table.Rows[0][0];
+        }
+
+        object Evaluate(ScalarExpression expression, QuerySpecification from = null)
+        {
+            var translator = new Translator(this, expression);
+            Target = Route(translator);
+            var sql = "SELECT " + translator.Render(expression);
+            if (from != null)
+            {
+                var query = new Translator(this, from);
+                sql += " " + string.Join(" ", new TSqlFragment[] { from.FromClause, from.WhereClause, from.OrderByClause }.Where(f => f != null).Select(query.Render));
+            }
+            return Scalar(sql, expression);
+        }
+
+        void RefreshPartitions(Database database)
+        {
+            foreach (var row in database.Rows("SELECT o.object_id, s.name, o.name FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id WHERE o.type = 'U'"))
+                database.Execute($"UPDATE \"sys.partitions\" SET rows = (SELECT count(*) FROM {Names.Quote(row[1] + "." + row[2])}) WHERE object_id = @0", row[0]);
+        }
+
+        // DML ----------------------------------------------------------------------------------------------------------
+
+        long TargetTable(TableReference target, out Translator translator, TSqlFragment statement)
+        {
+            if (!(target is NamedTableReference named)) throw new SqlServerException("The stand-in SQL Server only modifies named tables.");
+            translator = new Translator(this, statement);
+            Target = Route(translator);
+            var id = FindObject(Target, named.SchemaObject);
+            if (id == null) throw new SqlServerException($"Invalid object name '{Render(named.SchemaObject)}'.", 208);
+            return id.Value;
+        }
+
+        void Insert(InsertSpecification insert)
+        {
+            var tableId = TargetTable(insert.Target, out var translator, insert);
+            var identity = (string)Target.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", tableId);
+            var columns = insert.Columns.Select(c => c.MultiPartIdentifier.Identifiers.Last().Value).ToList();
+            if (identity != null && columns.Contains(identity, StringComparer.OrdinalIgnoreCase) && !Session.IdentityInsert.Contains(tableId))
+                throw new SqlServerException($"Cannot insert explicit value for identity column in table '{ObjectName(Target, tableId).Name}' when IDENTITY_INSERT is set to OFF.", 544);
+            if (columns.Count == 0)
+                columns = Target.Rows("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 0 AND is_computed = 0 AND system_type_id <> 189 ORDER BY column_id", tableId).Select(r => (string)r[0]).ToList();
+            string source;
+            switch (insert.InsertSource)
+            {
+                case ValuesInsertSource values when values.IsDefaultValues: source = "DEFAULT VALUES"; columns.Clear(); break;
+                case ValuesInsertSource values: source = translator.Render(values); break;
+                case SelectInsertSource select: source = translator.Render(select.Select); break;
+                default: throw new SqlServerException("INSERT ... EXECUTE is not supported by the stand-in SQL Server.");
+            }
+            var list = columns.Count == 0 ? "" : "(" + string.Join(", ", columns.Select(Names.Bracket)) + ")";
+            Modify($"INSERT INTO {translator.TableName(((NamedTableReference)insert.Target).SchemaObject)} {list} {source}", "INSERT", tableId);
+        }
+
+        void Update(UpdateSpecification update)
+        {
+            var tableId = TargetTable(update.Target, out var translator, update);
+            if (update.FromClause != null) throw new SqlServerException("UPDATE ... FROM is not supported by the stand-in SQL Server.");
+            var sets = update.SetClauses.Cast<AssignmentSetClause>().Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) + " = " + translator.Render(s.NewValue));
+            var top = update.TopRowFilter == null ? "" : " LIMIT " + translator.Render(update.TopRowFilter.Expression);
+            Modify($"UPDATE {translator.TableName(((NamedTableReference)update.Target).SchemaObject)} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId);
+        }
+
+        void Delete(DeleteSpecification delete)
+        {
+            var tableId = TargetTable(delete.Target, out var translator, delete);
+            if (delete.FromClause != null) throw new SqlServerException("DELETE ... FROM is not supported by the stand-in SQL Server.");
+            var top = delete.TopRowFilter == null ? "" : " LIMIT " + translator.Render(delete.TopRowFilter.Expression);
+            Modify($"DELETE FROM {translator.TableName(((NamedTableReference)delete.Target).SchemaObject)} {translator.Render(delete.WhereClause)}{top}", "DELETE", tableId);
+        }
+
+        void Modify(string sql, string verb, long tableId)
+        {
+            int count;
+            try
+            {
+                using (var command = Target.Connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    foreach (var parameter in Parameters()) command.Parameters.Add(parameter);
+                    count = command.ExecuteNonQuery();
+                }
+            }
+            catch (SqliteException exception)
+            {
+                var violation = ConstraintViolation(exception, verb, tableId);
+                if (violation != null) throw violation;
+                throw;
+            }
+            Session.RowCount = count;
+            result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
+        }
+
+        SqlServerException ConstraintViolation(SqliteException exception, string verb, long tableId)
+        {
+            var message = exception.Message;
+            var (schema, table) = ObjectName(Target, tableId);
+            var where = $"The conflict occurred in database \"{Target.Name}\", table \"{schema}.{table}\"";
+            Match match;
+            if ((match = Regex.Match(message, @"NOT NULL constraint failed: .*\.([^.\s]+)")).Success)
+                return new SqlServerException($"Cannot insert the value NULL into column '{match.Groups[1].Value}', table '{Target.Name}.{schema}.{table}'; column does not allow nulls. {verb} fails.", 515);
+            if ((match = Regex.Match(message, @"CHECK constraint failed: (.+)")).Success)
+            {
+                var name = (string)Target.Scalar("SELECT name FROM \"sys.objects$\" WHERE parent_object_id = @0 AND type = 'C' AND (name = @1 OR @2 LIKE '%' || name || '%') ORDER BY length(name) DESC", tableId, match.Groups[1].Value.Trim(), message) ?? match.Groups[1].Value.Trim();
+                return new SqlServerException($"The {verb} statement conflicted with the CHECK constraint \"{name}\". {where}.", 547);
+            }
+            if ((match = Regex.Match(message, @"UNIQUE constraint failed: (.+)")).Success)
+            {
+                var columns = match.Groups[1].Value.Split(',').Select(c => c.Trim().Split('.').Last()).ToList();
+                var index = Target.Rows("SELECT i.name, i.is_primary_key, i.is_unique_constraint, i.index_id FROM \"sys.indexes$\" i WHERE i.object_id = @0 AND i.is_unique = 1", tableId)
+                    .FirstOrDefault(i => Target.Rows("SELECT c.name FROM \"sys.index_columns\" ic JOIN \"sys.columns$\" c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE ic.object_id = @0 AND ic.index_id = @1 AND ic.is_included_column = 0", tableId, i[3])
+                        .Select(r => (string)r[0]).OrderBy(n => n).SequenceEqual(columns.OrderBy(n => n), StringComparer.OrdinalIgnoreCase));
+                if (index != null && (Convert.ToBoolean(index[1]) || Convert.ToBoolean(index[2])))
+                    return new SqlServerException($"Violation of {(Convert.ToBoolean(index[1]) ? "PRIMARY KEY" : "UNIQUE KEY")} constraint '{index[0]}'. Cannot insert duplicate key in object '{schema}.{table}'.", 2627, 1, 14);
+                return new SqlServerException($"Cannot insert duplicate key row in object '{schema}.{table}' with unique index '{index?[0]}'.", 2601, 1, 14);
+            }
+            if (message.Contains("FOREIGN KEY constraint failed"))
+            {
+                var foreignKey = verb == "DELETE"
+                    ? Target.Rows("SELECT name, parent_object_id FROM \"sys.objects$\" WHERE type = 'F' AND referenced_object_id = @0 AND is_disabled = 0", tableId).FirstOrDefault()
+                    : Target.Rows("SELECT name, referenced_object_id FROM \"sys.objects$\" WHERE type = 'F' AND parent_object_id = @0 AND is_disabled = 0", tableId).FirstOrDefault();
+                var other = foreignKey == null ? (schema, table) : ObjectName(Target, Convert.ToInt64(foreignKey[1]));
+                return new SqlServerException($"The {verb} statement conflicted with the {(verb == "DELETE" ? "REFERENCE" : "FOREIGN KEY")} constraint \"{foreignKey?[0]}\". The conflict occurred in database \"{Target.Name}\", table \"{other.Item1}.{other.Item2}\".", 547);
+            }
+            return null;
+        }
+
+        SqlServerException Translate(SqliteException exception, TSqlStatement statement)
+        {
+            var message = exception.Message.Split('\n').Last().Trim();
+            Match match;
+            SqlServerException translated;
+            if ((match = Regex.Match(message, @"no such table: (?:main\.)?(.+)")).Success)
+                translated = new SqlServerException($"Invalid object name '{match.Groups[1].Value}'.", 208);
+            else if ((match = Regex.Match(message, @"no such column: (?:.*\.)?(.+)")).Success)
+                translated = new SqlServerException($"Invalid column name '{match.Groups[1].Value}'.", 207);
+            else if ((match = Regex.Match(message, @"no such function: (.+)")).Success)
+                translated = new SqlServerException($"'{match.Groups[1].Value}' is not a recognized built-in function name.", 195, 1, 15);
+            else translated = new SqlServerException(message, 50000);
+            translated.LineNumber = statement.StartLine;
+            return translated;
+        }
+
+        // Stored procedures ------------------------------------------------------------------------------------------
+
+        void ExecuteProcedure(ExecuteStatement execute)
+        {
+            if (!(execute.ExecuteSpecification.ExecutableEntity is ExecutableProcedureReference procedure) || procedure.ProcedureReference.ProcedureReference == null)
+                throw new SqlServerException("Only system stored procedures can be executed by the stand-in SQL Server.");
+            var name = procedure.ProcedureReference.ProcedureReference.Name.BaseIdentifier.Value.ToLowerInvariant();
+            var arguments = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            var position = 0;
+            string[] Signature(params string[] names) => names;
+            var signature = name == "sp_rename" ? Signature("@objname", "@newname", "@objtype")
+                : name.EndsWith("extendedproperty") ? Signature("@name", "@value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
+                : name == "sp_executesql" ? Signature("@stmt", "@params")
+                : throw new SqlServerException($"Could not find stored procedure '{name}'.", 2812);
+            foreach (var parameter in procedure.Parameters)
+            {
+                var value = Evaluate(parameter.ParameterValue);
+                if (parameter.Variable != null) arguments[parameter.Variable.Name] = value;
+                else if (position < signature.Length) arguments[signature[position++]] = value;
+                else if (name == "sp_executesql") variables["@p" + position++] = value;
+            }
+            object Argument(string key) => arguments.TryGetValue(key, out var value) ? value : null;
+            switch (name)
+            {
+                case "sp_rename": Rename((string)Argument("@objname"), (string)Argument("@newname"), (string)Argument("@objtype")); break;
+                case "sp_executesql":
+                    foreach (var argument in arguments.Where(a => a.Key != "@stmt" && a.Key != "@params")) variables[argument.Key] = argument.Value;
+                    var inner = new Executor(Server, Session, new DbParameter[0]);
+                    foreach (var variable in variables) inner.variables[variable.Key] = variable.Value;
+                    var innerResult = inner.Run((string)Argument("@stmt"));
+                    result.Tables.AddRange(innerResult.Tables);
+                    if (innerResult.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + innerResult.RecordsAffected;
+                    Current = this;
+                    break;
+                default:
+                    ExtendedProperty(name, (string)Argument("@name"), Argument("@value"),
+                        new[] { ((string)Argument("@level0type"), (string)Argument("@level0name")), ((string)Argument("@level1type"), (string)Argument("@level1name")), ((string)Argument("@level2type"), (string)Argument("@level2name")) });
+                    break;
+            }
+        }
+
+        // DBCC SHOW_STATISTICS ----------------------------------------------------------------------------------------
+
+        void Dbcc(DbccStatement dbcc)
+        {
+            if (dbcc.Command != DbccCommand.ShowStatistics) throw new SqlServerException($"DBCC {dbcc.Command} is not supported by the stand-in SQL Server.");
+            var tableName = Evaluate(dbcc.Literals[0].Value)?.ToString() ?? "";
+            var statisticsName = dbcc.Literals.Count > 1 ? Evaluate(dbcc.Literals[1].Value)?.ToString() ?? "" : "";
+            var parts = Names.Split(tableName);
+            var tableId = FindObject(Db, parts.Count > 1 ? parts[parts.Count - 2] : "dbo", parts.Last())
+                ?? throw new SqlServerException($"Could not locate statistics '{statisticsName}' in the system catalogs.", 2767);
+            var statistics = Db.Rows("SELECT stats_id, name, filter_definition FROM \"sys.stats\" WHERE object_id = @0 AND name = @1", tableId, statisticsName).FirstOrDefault()
+                ?? throw new SqlServerException($"Could not locate statistics '{statisticsName}' in the system catalogs.", 2767);
+            var columns = Db.Rows("SELECT c.name FROM \"sys.stats_columns\" sc JOIN \"sys.columns$\" c ON c.object_id = sc.object_id AND c.column_id = sc.column_id WHERE sc.object_id = @0 AND sc.stats_id = @1 ORDER BY sc.stats_column_id", tableId, statistics[0])
+                .Select(r => (string)r[0]).ToList();
+            var table = SqliteName(tableId);
+            var filter = statistics[2] == null ? "" : " WHERE " + TranslateExpression((string)statistics[2], true);
+            var rows = Convert.ToInt64(Db.Scalar($"SELECT count(*) FROM {table}{filter}"));
+            var first = Names.Bracket(columns[0]);
+            var values = Db.Rows($"SELECT {first}, count(*) FROM {table}{filter} {(filter == "" ? "WHERE" : "AND")} {first} IS NOT NULL GROUP BY {first} ORDER BY {first}");
+            var nulls = Convert.ToInt64(Db.Scalar($"SELECT count(*) FROM {table}{filter} {(filter == "" ? "WHERE" : "AND")} {first} IS NULL"));
+            var options = dbcc.Options.Select(o => o.OptionKind.ToString()).ToList();
+            var all = options.Count == 0;
+
+            var histogram = new DataTable();
+            foreach (var (name, type) in new[] { ("RANGE_HI_KEY", typeof(object)), ("RANGE_ROWS", typeof(double)), ("EQ_ROWS", typeof(double)), ("DISTINCT_RANGE_ROWS", typeof(long)), ("AVG_RANGE_ROWS", typeof(double)) })
+                histogram.Columns.Add(name, type).Caption = name;
+            if (nulls > 0) histogram.Rows.Add(DBNull.Value, 0d, (double)nulls, 0L, 1d);
+            var steps = Math.Min(values.Count, nulls > 0 ? 199 : 200);
+            var previous = -1;
+            for (var step = 1; step <= steps; step++)
+            {
+                var index = (int)Math.Round((double)step * values.Count / steps) - 1;
+                var between = values.Skip(previous + 1).Take(index - previous - 1).ToList();
+                var rangeRows = between.Sum(v => Convert.ToDouble(v[1]));
+                histogram.Rows.Add(values[index][0], rangeRows, Convert.ToDouble(values[index][1]), (long)between.Count, between.Count == 0 ? 1d : rangeRows / between.Count);
+                previous = index;
+            }
+
+            if (all || options.Contains("StatHeader"))
+            {
+                var header = new DataTable();
+                foreach (var name in new[] { "Name", "Updated", "Rows", "Rows Sampled", "Steps", "Density", "Average key length", "String Index", "Filter Expression", "Unfiltered Rows", "Persisted Sample Percent" })
+                    header.Columns.Add(name).Caption = name;
+                var unfiltered = Convert.ToInt64(Db.Scalar($"SELECT count(*) FROM {table}"));
+                header.Rows.Add(statistics[1], DateTime.Now.ToString("MMM d yyyy h:mmtt", CultureInfo.InvariantCulture), rows, rows, histogram.Rows.Count,
+                    values.Count == 0 ? 0 : 1.0 / values.Count, columns.Count * 4, "NO", statistics[2] ?? (object)DBNull.Value, unfiltered, 0);
+                result.Tables.Add(header);
+            }
+            if (all || options.Contains("DensityVector"))
+            {
+                var density = new DataTable();
+                foreach (var (name, type) in new[] { ("All density", typeof(double)), ("Average Length", typeof(double)), ("Columns", typeof(string)) })
+                    density.Columns.Add(name, type).Caption = name;
+                for (var count = 1; count <= columns.Count; count++)
+                {
+                    var prefix = string.Join(", ", columns.Take(count).Select(Names.Bracket));
+                    var distinct = Convert.ToInt64(Db.Scalar($"SELECT count(*) FROM (SELECT DISTINCT {prefix} FROM {table}{filter})"));
+                    density.Rows.Add(distinct == 0 ? 0 : 1.0 / distinct, 4.0 * count, string.Join(", ", columns.Take(count)));
+                }
+                result.Tables.Add(density);
+            }
+            if (all || options.Contains("Histogram")) result.Tables.Add(histogram);
+        }
+    }
+}

@@ -1,0 +1,321 @@
+// Stand-in for SQL Server (no server can run here): translates a parsed T-SQL fragment to SQLite SQL by re-emitting its
+// tokens, with replacements for the nodes SQLite does not understand (names, TOP, CONVERT, catalog functions, ...).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+
+namespace SqlServerStandIn
+{
+    static class Names
+    {
+        public static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
+        public static string Bracket(string name) => "[" + name.Replace("]", "]]") + "]";
+        public static string Literal(object value) => value == null ? "NULL" : "'" + Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''") + "'";
+
+        // Splits 'db.[schema].name' into its parts, removing brackets and quotes.
+        public static List<string> Split(string name)
+        {
+            var parts = new List<string>();
+            var current = new StringBuilder();
+            for (var i = 0; i < name.Length; i++)
+            {
+                var c = name[i];
+                if (c == '[' || c == '"')
+                {
+                    var close = c == '[' ? ']' : '"';
+                    for (i++; i < name.Length; i++)
+                    {
+                        if (name[i] == close && i + 1 < name.Length && name[i + 1] == close) { current.Append(close); i++; }
+                        else if (name[i] == close) break;
+                        else current.Append(name[i]);
+                    }
+                }
+                else if (c == '.') { parts.Add(current.ToString()); current.Clear(); }
+                else current.Append(c);
+            }
+            parts.Add(current.ToString().Trim());
+            return parts;
+        }
+    }
+
+    sealed class Translator : TSqlFragmentVisitor
+    {
+        readonly Executor executor;
+        readonly Dictionary<int, List<(int Last, Func<string> Render)>> replacements = new Dictionary<int, List<(int, Func<string>)>>();
+        readonly HashSet<Func<string>> active = new HashSet<Func<string>>();
+        readonly HashSet<string> commonTableExpressions = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        public readonly HashSet<string> Databases = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        IList<TSqlParserToken> tokens;
+
+        // Visits the fragment (collecting replacements and referenced databases); Render then emits the SQLite text.
+        public Translator(Executor executor, TSqlFragment fragment)
+        {
+            this.executor = executor;
+            tokens = fragment.ScriptTokenStream;
+            fragment.Accept(this);
+        }
+
+        public string Render(TSqlFragment fragment) => fragment == null ? "" : Render(fragment.FirstTokenIndex, fragment.LastTokenIndex);
+
+        string Render(int first, int last)
+        {
+            var text = new StringBuilder();
+            for (var i = first; i <= last; i++)
+            {
+                if (replacements.TryGetValue(i, out var candidates))
+                {
+                    var replacement = candidates.Where(r => r.Last <= last && !active.Contains(r.Render)).OrderByDescending(r => r.Last).FirstOrDefault();
+                    if (replacement.Render != null)
+                    {
+                        active.Add(replacement.Render);
+                        text.Append(' ').Append(replacement.Render()).Append(' ');
+                        active.Remove(replacement.Render);
+                        i = replacement.Last;
+                        continue;
+                    }
+                }
+                var token = tokens[i];
+                switch (token.TokenType)
+                {
+                    case TSqlTokenType.SingleLineComment: case TSqlTokenType.MultilineComment: text.Append(' '); break;
+                    case TSqlTokenType.UnicodeStringLiteral: text.Append(token.Text.Substring(1)); break;
+                    default: text.Append(token.Text); break;
+                }
+            }
+            return text.ToString();
+        }
+
+        void Replace(TSqlFragment fragment, Func<string> render)
+        {
+            if (!replacements.TryGetValue(fragment.FirstTokenIndex, out var list)) replacements[fragment.FirstTokenIndex] = list = new List<(int, Func<string>)>();
+            list.Add((fragment.LastTokenIndex, render));
+        }
+
+        // The SQLite name of a table, view or catalog view: "schema.name" in the database's SQLite connection.
+        public string TableName(SchemaObjectName name)
+        {
+            var baseName = name.BaseIdentifier.Value;
+            if (name.SchemaIdentifier == null && commonTableExpressions.Contains(baseName)) return Names.Bracket(baseName);
+            var schema = name.SchemaIdentifier?.Value ?? "dbo";
+            return Names.Quote(schema + "." + baseName);
+        }
+
+        public override void Visit(CommonTableExpression node) => commonTableExpressions.Add(node.ExpressionName.Value);
+
+        public override void Visit(NamedTableReference node)
+        {
+            var name = node.SchemaObject;
+            if (name.DatabaseIdentifier != null) Databases.Add(name.DatabaseIdentifier.Value);
+            else if (name.SchemaIdentifier != null && Catalog.ServerViews.Contains(name.SchemaIdentifier.Value + "." + name.BaseIdentifier.Value)) Databases.Add("master");
+            Replace(node, () => TableName(name) + " AS " + Names.Bracket(node.Alias?.Value ?? name.BaseIdentifier.Value));
+        }
+
+        public override void Visit(ColumnReferenceExpression node)
+        {
+            var parts = node.MultiPartIdentifier?.Identifiers;
+            if (parts != null && parts.Count >= 3) Replace(node, () => string.Join(".", parts.Skip(parts.Count - 2).Select(p => Names.Bracket(p.Value))));
+        }
+
+        public override void Visit(QuerySpecification node)
+        {
+            if (node.TopRowFilter != null)
+            {
+                Replace(node.TopRowFilter, () => "");
+                Replace(node, () => Render(node) + " LIMIT " + Render(node.TopRowFilter.Expression));
+            }
+            else if (node.OffsetClause != null)
+            {
+                Replace(node.OffsetClause, () => "");
+                Replace(node, () => Render(node) + " LIMIT " + (node.OffsetClause.FetchExpression == null ? "-1" : Render(node.OffsetClause.FetchExpression)) + " OFFSET " + Render(node.OffsetClause.OffsetExpression));
+            }
+            if (node.FromClause == null && node.WhereClause != null) throw new SqlServerException("A SELECT without FROM cannot have a WHERE clause in the stand-in.");
+        }
+
+        public override void Visit(SelectScalarExpression node)
+        {
+            if (node.ColumnName != null) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(node.ColumnName.Value));
+        }
+
+        public override void Visit(SqlDataTypeReference node) => Replace(node, () => SqliteCastType(node.SqlDataTypeOption));
+
+        static string SqliteCastType(SqlDataTypeOption type)
+        {
+            switch (type)
+            {
+                case SqlDataTypeOption.Int: case SqlDataTypeOption.BigInt: case SqlDataTypeOption.SmallInt: case SqlDataTypeOption.TinyInt: case SqlDataTypeOption.Bit: return "INTEGER";
+                case SqlDataTypeOption.Float: case SqlDataTypeOption.Real: return "REAL";
+                case SqlDataTypeOption.Decimal: case SqlDataTypeOption.Numeric: case SqlDataTypeOption.Money: case SqlDataTypeOption.SmallMoney: return "NUMERIC";
+                case SqlDataTypeOption.Binary: case SqlDataTypeOption.VarBinary: case SqlDataTypeOption.Image: return "BLOB";
+                default: return "TEXT";
+            }
+        }
+
+        public override void Visit(ConvertCall node) => Replace(node, () => $"CAST({Render(node.Parameter)} AS {Render(node.DataType)})");
+        public override void Visit(TryConvertCall node) => Replace(node, () => $"CAST({Render(node.Parameter)} AS {Render(node.DataType)})");
+        public override void Visit(TryCastCall node) => Replace(node, () => $"CAST({Render(node.Parameter)} AS {Render(node.DataType)})");
+        public override void Visit(LeftFunctionCall node) => Replace(node, () => $"substr({Render(node.Parameters[0])}, 1, {Render(node.Parameters[1])})");
+        public override void Visit(RightFunctionCall node) => Replace(node, () => $"substr({Render(node.Parameters[0])}, -({Render(node.Parameters[1])}))");
+
+        public override void Visit(ParameterlessCall node) => Replace(node, () =>
+            node.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp ? "GETDATE()"
+            : node.ParameterlessCallType == ParameterlessCallType.CurrentUser || node.ParameterlessCallType == ParameterlessCallType.User ? "'dbo'"
+            : Names.Literal(executor.Session.Login));
+
+        public override void Visit(GlobalVariableExpression node) => Replace(node, () =>
+        {
+            switch (node.Name.ToUpperInvariant())
+            {
+                case "@@VERSION": return Names.Literal(executor.Server.Version);
+                case "@@SERVERNAME": return Names.Literal(executor.Server.Name);
+                case "@@IDENTITY": return "SCOPE_IDENTITY()";
+                case "@@ROWCOUNT": return executor.Session.RowCount.ToString(CultureInfo.InvariantCulture);
+                case "@@SPID": return "52";
+                case "@@LANGUAGE": return "'us_english'";
+                case "@@MAX_PRECISION": return "38";
+                case "@@TRANCOUNT": case "@@ERROR": case "@@FETCH_STATUS": return "0";
+                default: throw new SqlServerException($"Must declare the scalar variable \"{node.Name}\".", 137);
+            }
+        });
+
+        public override void Visit(BinaryExpression node)
+        {
+            if (node.BinaryExpressionType == BinaryExpressionType.Add && (IsString(node.FirstExpression) || IsString(node.SecondExpression)))
+                Replace(node, () => $"({Render(node.FirstExpression)} || {Render(node.SecondExpression)})");
+        }
+
+        static readonly HashSet<string> StringFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "OBJECT_NAME", "SCHEMA_NAME", "TYPE_NAME", "COL_NAME", "DB_NAME", "USER_NAME", "SUSER_SNAME", "SUSER_NAME", "QUOTENAME", "UPPER", "LOWER",
+            "LTRIM", "RTRIM", "TRIM", "SUBSTRING", "REPLACE", "REPLICATE", "SPACE", "CONCAT", "STUFF", "REVERSE", "OBJECT_SCHEMA_NAME", "NEWID", "FORMAT", "PARSENAME",
+        };
+
+        public static bool IsString(ScalarExpression expression)
+        {
+            switch (expression)
+            {
+                case StringLiteral _: return true;
+                case ParenthesisExpression parenthesis: return IsString(parenthesis.Expression);
+                case BinaryExpression binary: return binary.BinaryExpressionType == BinaryExpressionType.Add && (IsString(binary.FirstExpression) || IsString(binary.SecondExpression));
+                case FunctionCall call: return StringFunctions.Contains(call.FunctionName.Value);
+                case LeftFunctionCall _: case RightFunctionCall _: return true;
+                case CastCall cast: return SqliteCastType((cast.DataType as SqlDataTypeReference)?.SqlDataTypeOption ?? SqlDataTypeOption.NVarChar) == "TEXT";
+                case ConvertCall convert: return SqliteCastType((convert.DataType as SqlDataTypeReference)?.SqlDataTypeOption ?? SqlDataTypeOption.NVarChar) == "TEXT";
+                default: return false;
+            }
+        }
+
+        public override void Visit(FunctionCall node)
+        {
+            var name = node.FunctionName.Value.ToUpperInvariant();
+            var arguments = node.Parameters;
+            string Argument(int index) => index < arguments.Count ? Render(arguments[index]) : "NULL";
+            string Lookup(string column, string table, string condition) => $"(SELECT {column} FROM \"{table}\" WHERE {condition})";
+            string ObjectProperty(string property)
+            {
+                switch (property.ToLowerInvariant())
+                {
+                    case "istable": case "isusertable": return "type = 'U'";
+                    case "isview": return "type = 'V'";
+                    case "isprocedure": return "type = 'P'";
+                    case "istrigger": return "type = 'TR'";
+                    case "isprimarykey": return "type = 'PK'";
+                    case "isuniquecnst": return "type = 'UQ'";
+                    case "ischeckcnst": return "type = 'C'";
+                    case "isdefaultcnst": return "type = 'D'";
+                    case "isforeignkey": return "type = 'F'";
+                    case "isconstraint": return "type IN ('PK', 'UQ', 'C', 'D', 'F')";
+                    case "ismsshipped": case "issystemtable": return "is_ms_shipped = 1";
+                    case "execistriggerdisabled": case "cnstisdisabled": return "is_disabled = 1";
+                    case "cnstisnottrusted": return "is_not_trusted = 1";
+                    case "ownerid": case "schemaid": return null;
+                    case "tablehasprimarykey": return "EXISTS (SELECT 1 FROM \"sys.objects$\" k WHERE k.parent_object_id = o.object_id AND k.type = 'PK')";
+                    case "tablehasidentity": return "EXISTS (SELECT 1 FROM \"sys.columns$\" c WHERE c.object_id = o.object_id AND c.is_identity = 1)";
+                    case "tablehasclustindex": return "EXISTS (SELECT 1 FROM \"sys.indexes$\" i WHERE i.object_id = o.object_id AND i.index_id = 1)";
+                    case "isindexed": case "tablehasindex": return "EXISTS (SELECT 1 FROM \"sys.indexes$\" i WHERE i.object_id = o.object_id AND i.index_id > 0)";
+                    case "isschemabound": return "EXISTS (SELECT 1 FROM \"sys.sql_modules\" m WHERE m.object_id = o.object_id AND m.is_schema_bound = 1)";
+                    default: return "NULL";
+                }
+            }
+            string ColumnProperty(string property)
+            {
+                switch (property.ToLowerInvariant())
+                {
+                    case "allowsnull": return "is_nullable";
+                    case "isidentity": return "is_identity";
+                    case "iscomputed": return "is_computed";
+                    case "precision": return "precision";
+                    case "scale": return "scale";
+                    case "columnid": return "column_id";
+                    case "isrowguidcol": return "is_rowguidcol";
+                    case "charmaxlen": return "CASE WHEN system_type_id IN (231, 239) AND max_length > 0 THEN max_length / 2 ELSE max_length END";
+                    default: return "NULL";
+                }
+            }
+            string LiteralArgument(int index) => index < arguments.Count && arguments[index] is StringLiteral literal ? literal.Value : null;
+            const string ObjectByName = "(SELECT o.object_id FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id WHERE o.name = PARSENAME({0}, 1) AND s.name = coalesce(PARSENAME({0}, 2), 'dbo') AND (PARSENAME({0}, 3) IS NULL OR PARSENAME({0}, 3) = DB_NAME()){1})";
+
+            switch (name)
+            {
+                case "ISNULL": Replace(node, () => $"ifnull({Argument(0)}, {Argument(1)})"); break;
+                case "COUNT_BIG": Replace(node, () => Render(node).Replace(node.FunctionName.Value, "count")); break;
+                case "STRING_AGG": Replace(node, () => $"group_concat({Argument(0)}, {Argument(1)})"); break;
+                case "DATEADD": case "DATEDIFF": case "DATEPART": case "DATENAME":
+                    Replace(node, () => $"{(name == "DATENAME" ? "DATEPART" : name)}({Names.Literal(Render(arguments[0]).Trim())}, {string.Join(", ", arguments.Skip(1).Select(Render))})");
+                    break;
+                case "OBJECT_ID":
+                    Replace(node, () => string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND o.type = trim({Argument(1)})" : ""));
+                    break;
+                case "OBJECT_NAME": Replace(node, () => Lookup("name", "sys.objects$", $"object_id = {Argument(0)}")); break;
+                case "OBJECT_SCHEMA_NAME":
+                    Replace(node, () => $"(SELECT s.name FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id WHERE o.object_id = {Argument(0)})");
+                    break;
+                case "SCHEMA_NAME": Replace(node, () => arguments.Count == 0 ? "'dbo'" : Lookup("name", "sys.schemas", $"schema_id = {Argument(0)}")); break;
+                case "SCHEMA_ID": Replace(node, () => arguments.Count == 0 ? "1" : Lookup("schema_id", "sys.schemas", $"name = {Argument(0)}")); break;
+                case "TYPE_NAME": Replace(node, () => Lookup("name", "sys.types", $"user_type_id = {Argument(0)}")); break;
+                case "TYPE_ID": Replace(node, () => Lookup("user_type_id", "sys.types", $"name = PARSENAME({Argument(0)}, 1)")); break;
+                case "COL_NAME": Replace(node, () => Lookup("name", "sys.columns$", $"object_id = {Argument(0)} AND column_id = {Argument(1)}")); break;
+                case "COL_LENGTH":
+                    Replace(node, () => Lookup("max_length", "sys.columns$", $"object_id = {string.Format(ObjectByName, Argument(0), "")} AND name = {Argument(1)}"));
+                    break;
+                case "OBJECTPROPERTY": case "OBJECTPROPERTYEX":
+                    Replace(node, () =>
+                    {
+                        var property = LiteralArgument(1) ?? throw new SqlServerException("OBJECTPROPERTY needs a literal property name in the stand-in.");
+                        var condition = ObjectProperty(property);
+                        var value = condition == null ? "schema_id" : $"CASE WHEN {condition} THEN 1 ELSE 0 END";
+                        return $"(SELECT {value} FROM \"sys.objects$\" o WHERE o.object_id = {Argument(0)})";
+                    });
+                    break;
+                case "COLUMNPROPERTY":
+                    Replace(node, () => Lookup(ColumnProperty(LiteralArgument(2) ?? ""), "sys.columns$", $"object_id = {Argument(0)} AND name = {Argument(1)}"));
+                    break;
+                case "USER_NAME": case "CURRENT_USER": Replace(node, () => "'dbo'"); break;
+                case "SUSER_SNAME": case "SUSER_NAME": case "ORIGINAL_LOGIN": Replace(node, () => Names.Literal(executor.Session.Login)); break;
+                case "USER_ID": case "SUSER_ID": Replace(node, () => "1"); break;
+                case "HOST_NAME": Replace(node, () => Names.Literal(Environment.MachineName)); break;
+                case "APP_NAME": Replace(node, () => "'SqlServerStandIn'"); break;
+                case "HAS_PERMS_BY_NAME": case "IS_SRVROLEMEMBER": case "IS_MEMBER": case "IS_ROLEMEMBER": Replace(node, () => "1"); break;
+                case "IDENT_CURRENT":
+                    Replace(node, () => Lookup("last_value", "sys.columns$", $"is_identity = 1 AND object_id = {string.Format(ObjectByName, Argument(0), "")}"));
+                    break;
+                case "IDENT_SEED": case "IDENT_INCR":
+                    Replace(node, () => Lookup(name == "IDENT_SEED" ? "seed_value" : "increment_value", "sys.columns$", $"is_identity = 1 AND object_id = {string.Format(ObjectByName, Argument(0), "")}"));
+                    break;
+            }
+            if (node.CallTarget != null && !(name == "OBJECT_ID"))
+                throw new SqlServerException($"Cannot find either column \"{Render(node.CallTarget).Trim().TrimEnd('.')}\" or the user-defined function or aggregate \"{Render(node).Trim()}\", or the name is ambiguous.", 4121);
+        }
+
+        public override void Visit(UnqualifiedJoin node)
+        {
+            if (node.UnqualifiedJoinType != UnqualifiedJoinType.CrossJoin)
+                throw new SqlServerException("CROSS APPLY and OUTER APPLY are not supported by the stand-in SQL Server.");
+        }
+
+        public override void Visit(SchemaObjectFunctionTableReference node) =>
+            throw new SqlServerException($"Table-valued function '{node.SchemaObject.BaseIdentifier.Value}' is not supported by the stand-in SQL Server.");
+    }
+}
