@@ -49,6 +49,7 @@ namespace SqlServerStandIn
         readonly HashSet<string> commonTableExpressions = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         public readonly HashSet<string> Databases = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         IList<TSqlParserToken> tokens;
+        public const string UnnamedColumn = "$unnamed";
 
         // Visits the fragment (collecting replacements and referenced databases); Render then emits the SQLite text.
         public Translator(Executor executor, TSqlFragment fragment)
@@ -137,6 +138,7 @@ namespace SqlServerStandIn
         public override void Visit(SelectScalarExpression node)
         {
             if (node.ColumnName != null) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(node.ColumnName.Value));
+            else if (!(node.Expression is ColumnReferenceExpression)) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(UnnamedColumn));
         }
 
         public override void Visit(SqlDataTypeReference node) => Replace(node, () => SqliteCastType(node.SqlDataTypeOption));
