@@ -288,7 +288,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 			{
 				dbConnection.ConnectionString = connectionString;
 				dbConnection.Open();
-				foreach (string database in Read(dbConnection, "SELECT name FROM sys.databases ORDER BY name").Select(r => (string)r[0]).ToList())
+				foreach (string database in Read(dbConnection, "SELECT name FROM sys.databases WHERE name NOT IN ('master', 'tempdb', 'model', 'msdb') ORDER BY name").Select(r => (string)r[0]).ToList())
 				{
 					string databaseUrn = string.Format("{0}/Database[@Name='{1}']", serverUrn, Quote(database));
 					ExplorerHierarchyNode databaseNode = Add(databases.Nodes, databases.Item, databaseUrn, database, serverInfo, connection, ObjectImage);

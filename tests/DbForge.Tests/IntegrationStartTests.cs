@@ -2,7 +2,6 @@ using System;
 using Devart.DbForge.Integration.Interfaces;
 using Devart.Shell;
 using Microsoft.VisualStudio.OLE.Interop;
-using Microsoft.VisualStudio.Shell.Interop;
 using SsmsHost;
 using Xunit;
 
@@ -18,14 +17,15 @@ namespace DbForge.Tests
 		public HostFixture()
 		{
 			Host = new MainForm();
-			Host.Start();
+			Host.Show();
+			System.Windows.Forms.Application.DoEvents();
 		}
 
 		public MainForm Host { get; }
 
 		public void Dispose()
 		{
-			((IVsPackage)Host.Package).Close();
+			Host.Close();
 			Host.Dispose();
 		}
 	}
@@ -89,6 +89,118 @@ namespace DbForge.Tests
 			Assert.Equal(0x00FF00, dataSource.GetValue("ToolWindowBackground"));
 			Assert.True(dataSource.IsCustomValue("ToolWindowBackground"));
 			Assert.Equal("ToolWindowBackground", change.PropertyName);
+		}
+	}
+}
+
+namespace DbForge.Tests
+{
+	using System.Linq;
+	using System.Windows.Forms;
+
+	public class ObjectExplorerTests : IDisposable
+	{
+		private readonly HostFixture fixture = new HostFixture();
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+		}
+
+		private static string[] Children(TreeNode node, string folder)
+		{
+			return node.Nodes.Cast<TreeNode>().Single(n => n.Text == folder).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+		}
+
+		[Fact]
+		public void ShowsTheSeededDatabasesTablesViewsAndColumns()
+		{
+			TreeNode server = fixture.Host.ObjectExplorer.Tree.Nodes.Cast<TreeNode>().Single();
+			Assert.Equal(new[] { "Inventory", "Sales" }, Children(server, "Databases"));
+			TreeNode sales = server.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Sales");
+			Assert.Equal(new[] { "dbo.Customers", "dbo.Orders" }, Children(sales, "Tables"));
+			Assert.Equal(new[] { "dbo.CustomerOrders" }, Children(sales, "Views"));
+			TreeNode customers = sales.Nodes[0].Nodes[0];
+			Assert.Equal(new[] { "CustomerId (int, not null)", "Name (nvarchar, not null)", "Email (nvarchar, null)" }, Children(customers, "Columns"));
+			Assert.Equal(new[] { "PK_Customers", "UQ_Customers_Email" }, Children(customers, "Keys"));
+		}
+	}
+}
+
+namespace DbForge.Tests
+{
+	using System.Collections.Generic;
+	using System.Drawing;
+	using System.Linq;
+	using System.Windows.Forms;
+	using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+
+	public class ObjectExplorerIntegrationTests : IDisposable
+	{
+		private readonly HostFixture fixture = new HostFixture();
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+		}
+
+		private TreeNode Find(string text)
+		{
+			return All(fixture.Host.ObjectExplorer.Tree.Nodes).First(n => n.Text == text);
+		}
+
+		private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+		}
+
+		[Fact]
+		public void SelectingADatabaseMakesItTheCurrentConnection()
+		{
+			IExplorerService explorer = ServiceManager.Container.Resolve<IExplorerService>();
+			Devart.DbForge.IDataConnection changed = null;
+			explorer.CurrentConnectionChanged += (sender, connection) => changed = connection;
+			fixture.Host.ObjectExplorer.Tree.SelectedNode = Find("Sales");
+			Assert.Equal("Sales", changed.ConnectionSupport.Database);
+			Assert.Equal("(local).Sales", explorer.CurrentConnection.Name);
+			Assert.True(explorer.GetSelectedNode().IsDatabaseNode);
+			fixture.Host.ObjectExplorer.Tree.SelectedNode = Find("dbo.Orders");
+			IDbExplorerNode table = explorer.GetSelectedNode();
+			Assert.Equal("Sales", table.DatabaseName);
+			Assert.False(table.IsDatabaseNode);
+		}
+
+		[Fact]
+		public void NodeExtensionChangesTheIconAndRemovingItRestoresIt()
+		{
+			IObjectExplorerNodeExtensionManager extensions = ServiceManager.GetService<IObjectExplorerNodeExtensionManager>();
+			TreeNode server = fixture.Host.ObjectExplorer.Tree.Nodes[0];
+			server.Collapse();
+			server.Expand();
+			ExplorerHierarchyNode orders = (ExplorerHierarchyNode)Find("dbo.Orders"), customers = (ExplorerHierarchyNode)Find("dbo.Customers");
+			int originalImage = orders.ImageIndex;
+			INodeExtension ordersExtension = CreateExtension(orders), customersExtension = CreateExtension(customers);
+			extensions.AddExtension(ordersExtension);
+			extensions.AddExtension(customersExtension);
+			Assert.NotEqual(originalImage, orders.ImageIndex);
+			Assert.NotEqual(originalImage, customers.ImageIndex);
+			extensions.BeginUpdate();
+			extensions.RemoveExtension(ordersExtension);
+			extensions.RemoveExtension(customersExtension);
+			extensions.EndUpdate();
+			Assert.Equal(originalImage, orders.ImageIndex);
+			Assert.Equal(originalImage, customers.ImageIndex);
+			Assert.Null(extensions.FindExtension(ordersExtension.Urn));
+		}
+
+		private static INodeExtension CreateExtension(ExplorerHierarchyNode node)
+		{
+			INodeExtension extension = ServiceManager.GetService<INodeExtensionProvider>().CreateNodeExtension();
+			extension.Urn = node.Item.Context.Context;
+			extension.ConnectionString = ((NodeInformation)node.Item.Context).Connection.ConnectionString;
+			extension.Image = new Bitmap(16, 16);
+			extension.Path = new Queue<string>(new[] { node.Parent.Parent.Parent, node.Parent.Parent, node.Parent, node }.Select(n => ((ExplorerHierarchyNode)n).Item.Context.Context));
+			return extension;
 		}
 	}
 }
