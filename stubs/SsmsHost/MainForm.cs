@@ -29,8 +29,8 @@ namespace SsmsHost
 			Size = new Size(1100, 750);
 			Dte = new Dte(this);
 			ObjectExplorer = new ObjectExplorerService();
-			SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 300 };
-			SplitContainer right = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 480 };
+			SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
+			SplitContainer right = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel2 };
 			TabControl bottom = new TabControl { Dock = DockStyle.Fill };
 			bottom.TabPages.Add(new TabPage("Output") { Controls = { logBox } });
 			bottom.TabPages.Add(new TabPage("Error List") { Controls = { ErrorList } });
@@ -39,6 +39,8 @@ namespace SsmsHost
 			right.Panel1.Controls.Add(documents);
 			right.Panel2.Controls.Add(bottom);
 			Controls.Add(main);
+			main.SplitterDistance = 300;
+			right.SplitterDistance = right.Height - 200;
 			Trace.Listeners.Add(logListener = new LogListener(this));
 			ScriptFactory.NewScriptOpener = OpenBlankScript;
 		}
@@ -79,7 +81,9 @@ namespace SsmsHost
 			string connectionString = ConfigurationManager.AppSettings["ServerConnectionString"];
 			try
 			{
-				ObjectExplorer.Connect(DbProviderFactories.GetFactory(provider), connectionString).Expand();
+				TreeNode server = ObjectExplorer.Connect(DbProviderFactories.GetFactory(provider), connectionString);
+				server.Expand();
+				server.Nodes[0].Expand();
 			}
 			catch (Exception exception)
 			{
