@@ -1,0 +1,155 @@
+// Stand-in for DevExpress XtraEditors (not available here): container, label, button and list controls, each a WinForms control underneath.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    public class XtraUserControl : UserControl { }
+    public class XtraForm : Form { }
+    public class XtraScrollableControl : ScrollableControl { public XtraScrollableControl() { AutoScroll = true; } }
+
+    public class PanelControl : Panel
+    {
+        public new BorderStyles BorderStyle { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+    }
+
+    public class GroupControl : GroupBox
+    {
+        public bool ShowCaption { get; set; } = true;
+        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
+    }
+
+    public class LabelControl : Label
+    {
+        public new LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value == LabelAutoSizeMode.Horizontal || value == LabelAutoSizeMode.Default; } }
+        LabelAutoSizeMode autoSizeMode;
+        bool lineVisible;
+        public bool LineVisible { get => lineVisible; set { lineVisible = value; Invalidate(); } }
+        public bool AllowHtmlString { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public LabelControl() { AutoSize = true; }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (!LineVisible) return;
+            int x = Text.Length == 0 ? 0 : TextRenderer.MeasureText(Text, Font).Width + 4, y = Height / 2;
+            e.Graphics.DrawLine(SystemPens.ControlDark, x, y, Width, y);
+        }
+    }
+
+    public class SimpleButton : Button
+    {
+        public ImageLocation ImageLocation { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool AllowFocus { get => GetStyle(ControlStyles.Selectable); set => SetStyle(ControlStyles.Selectable, value); }
+    }
+
+    public enum SplitFixedPanel { None, Panel1, Panel2 }
+    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
+
+    public class SplitMovingEventArgs : EventArgs { public bool Cancel { get; set; } }
+    public delegate void SplitMovingEventHandler(object sender, SplitMovingEventArgs e);
+    public class SplitGroupPanelCollapsedEventArgs : EventArgs
+    {
+        public SplitGroupPanelCollapsedEventArgs(bool collapsed) { Collapsed = collapsed; }
+        public bool Collapsed { get; }
+    }
+    public delegate void SplitGroupPanelCollapsedEventHandler(object sender, SplitGroupPanelCollapsedEventArgs e);
+
+    // A two-panel split container over WinForms SplitContainer; Horizontal puts the panels side by side.
+    public class SplitContainerControl : SplitContainer
+    {
+        SplitPanelVisibility visibility;
+        public int SplitterPosition { get => SplitterDistance; set { if (value > 0) try { SplitterDistance = value; } catch (Exception) { } } }
+        public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+        public new SplitFixedPanel FixedPanel { get => (SplitFixedPanel)base.FixedPanel; set => base.FixedPanel = (FixedPanel)value; }
+        public bool Collapsed => Panel1Collapsed || Panel2Collapsed;
+        public SplitPanelVisibility PanelVisibility
+        {
+            get => visibility;
+            set { visibility = value; Panel1Collapsed = value == SplitPanelVisibility.Panel2; Panel2Collapsed = value == SplitPanelVisibility.Panel1; SplitGroupPanelCollapsed?.Invoke(this, new SplitGroupPanelCollapsedEventArgs(value != SplitPanelVisibility.Both)); }
+        }
+        public new event SplitMovingEventHandler SplitterMoving;
+        public event SplitGroupPanelCollapsedEventHandler SplitGroupPanelCollapsed;
+        public SplitContainerControl() { base.SplitterMoving += (s, e) => { var a = new SplitMovingEventArgs(); SplitterMoving?.Invoke(this, a); e.Cancel |= a.Cancel; }; }
+    }
+
+    public class ListBoxDrawItemEventArgs : EventArgs
+    {
+        public ListBoxDrawItemEventArgs(DrawItemEventArgs e, object item) { Graphics = e.Graphics; Bounds = e.Bounds; Index = e.Index; State = e.State; Item = item; Appearance = new AppearanceObject { Font = e.Font, ForeColor = e.ForeColor, BackColor = e.BackColor }; }
+        public Graphics Graphics { get; }
+        public Rectangle Bounds { get; }
+        public int Index { get; }
+        public DrawItemState State { get; }
+        public object Item { get; }
+        public AppearanceObject Appearance { get; }
+        public bool Handled { get; set; }
+    }
+    public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
+
+    // A list box; DrawItem handlers may change the appearance (colors, font) of each item or draw it themselves.
+    public class ListBoxControl : ListBox
+    {
+        ListBoxDrawItemEventHandler drawItem;
+        public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; } remove => drawItem -= value; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (e.Index < 0) return;
+            object item = Items[e.Index];
+            var a = new ListBoxDrawItemEventArgs(e, item);
+            drawItem?.Invoke(this, a);
+            if (a.Handled) return;
+            bool selected = (e.State & DrawItemState.Selected) != 0;
+            e.Graphics.FillRectangle(new SolidBrush(selected ? SystemColors.Highlight : a.Appearance.BackColor.IsEmpty ? BackColor : a.Appearance.BackColor), e.Bounds);
+            TextRenderer.DrawText(e.Graphics, GetItemText(item), a.Appearance.Font ?? Font, e.Bounds, selected ? SystemColors.HighlightText : a.Appearance.ForeColor.IsEmpty ? ForeColor : a.Appearance.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+        }
+    }
+
+    public class ImageListBoxItem
+    {
+        public ImageListBoxItem(object value, string description, int imageIndex) { Value = value; Description = description; ImageIndex = imageIndex; }
+        public ImageListBoxItem(object value, int imageIndex) : this(value, value?.ToString(), imageIndex) { }
+        public object Value { get; set; }
+        public string Description { get; set; }
+        public int ImageIndex { get; set; }
+        public override string ToString() => Description ?? Value?.ToString() ?? "";
+    }
+
+    // A list box whose ImageListBoxItems show an image of ImageList before their text.
+    public class ImageListBoxControl : ListBoxControl
+    {
+        public ImageList ImageList { get; set; }
+        public ImageListBoxControl() { DrawMode = DrawMode.OwnerDrawFixed; ItemHeight = 18; }
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (e.Index < 0) return;
+            e.DrawBackground();
+            var item = Items[e.Index] as ImageListBoxItem;
+            int x = e.Bounds.X + 2;
+            if (item != null && ImageList != null && item.ImageIndex >= 0 && item.ImageIndex < ImageList.Images.Count) { e.Graphics.DrawImage(ImageList.Images[item.ImageIndex], x, e.Bounds.Y + 1, 16, 16); x += 20; }
+            TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), Font, new Rectangle(x, e.Bounds.Y, e.Bounds.Right - x, e.Bounds.Height), e.ForeColor, TextFormatFlags.VerticalCenter);
+        }
+    }
+
+    // A checked list box; ItemChecking may cancel a check change.
+    public class CheckedListBoxControl : CheckedListBox
+    {
+        public CheckedListBoxControl() { CheckOnClick = true; }
+        public event ItemCheckingEventHandler ItemChecking;
+        public new event ListBoxDrawItemEventHandler DrawItem;
+        protected override void OnItemCheck(ItemCheckEventArgs e)
+        {
+            var a = new ItemCheckingEventArgs(e.Index, e.NewValue, e.CurrentValue);
+            ItemChecking?.Invoke(this, a);
+            e.NewValue = a.Cancel ? e.CurrentValue : a.NewValue;
+            base.OnItemCheck(e);
+        }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public object SuperTip { get; set; }
+    }
+}

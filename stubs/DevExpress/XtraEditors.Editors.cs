@@ -1,0 +1,312 @@
+// Stand-in for DevExpress XtraEditors (not available here): value editors, each a WinForms control (TextBox, ComboBox,
+// NumericUpDown, CheckBox) inside a container that keeps EditValue and raises the change events.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public abstract class BaseEdit : Control, ISupportInitialize
+    {
+        RepositoryItem properties;
+        object editValue;
+        bool updating;
+        protected Control Inner { get; private set; }
+
+        protected BaseEdit()
+        {
+            properties = CreateRepositoryItem();
+            properties.Changed += (s, e) => ApplyProperties();
+            Inner = CreateInner();
+            Inner.Dock = DockStyle.Fill;
+            Controls.Add(Inner);
+            Inner.TextChanged += (s, e) => { if (!updating) OnInnerTextChanged(); };
+            Inner.KeyDown += (s, e) => OnKeyDown(e);
+            Inner.Enter += (s, e) => OnEnter(e);
+            Inner.Leave += (s, e) => OnLeave(e);
+            Inner.GotFocus += (s, e) => OnGotFocus(e);
+            Inner.LostFocus += (s, e) => OnLostFocus(e);
+            Inner.MouseDown += (s, e) => OnMouseDown(e);
+            Inner.Click += (s, e) => OnClick(e);
+            Size = new Size(100, 20);
+            ApplyProperties();
+        }
+
+        protected abstract RepositoryItem CreateRepositoryItem();
+        protected abstract Control CreateInner();
+        protected virtual void ApplyProperties() { }
+        // The editor value shown by the inner control, and the one the user typed there.
+        protected virtual void ShowValue(object value) => SetInnerText(Properties.GetDisplayText(value));
+        protected virtual void OnInnerTextChanged() { if (SetValueCore(Inner.Text, true)) OnTextChanged(EventArgs.Empty); }
+        protected void SetInnerText(string text) { updating = true; try { Inner.Text = text ?? ""; } finally { updating = false; } }
+
+        // Raises EditValueChanging (which may cancel) and EditValueChanged; shows the value if it did not come from the inner control.
+        protected bool SetValueCore(object value, bool fromInner)
+        {
+            if (Equals(value, editValue)) return false;
+            var changing = new ChangingEventArgs(editValue, value);
+            EditValueChanging?.Invoke(this, changing);
+            if (!changing.Cancel) properties.RaiseEditValueChanging(this, changing);
+            if (changing.Cancel) { ShowValue(editValue); return false; }
+            editValue = changing.NewValue;
+            if (!fromInner || !Equals(changing.NewValue, value)) ShowValue(editValue);
+            IsModified = true;
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            properties.RaiseEditValueChanged(this, EventArgs.Empty);
+            return true;
+        }
+
+        internal void SetProperties(RepositoryItem item) { properties = item; item.Changed += (s, e) => ApplyProperties(); ApplyProperties(); }
+        public RepositoryItem Properties => properties;
+        [Bindable(true)]
+        public virtual object EditValue { get => editValue; set { if (SetValueCore(value, false)) OnTextChanged(EventArgs.Empty); } }
+        public override string Text { get => Inner?.Text ?? ""; set => EditValue = value; }
+        public bool IsModified { get; set; }
+        public bool ReadOnly { get => properties.ReadOnly; set => properties.ReadOnly = value; }
+        public BorderStyles BorderStyle { get; set; }
+        public object SuperTip { get; set; }
+        public string ToolTip { get; set; }
+        public object ToolTipController { get; set; }
+        public bool EnterMoveNextControl { get; set; }
+        public virtual bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); properties.RaiseValidating(this, e); return !e.Cancel; }
+        public void SelectAll() => (Inner as TextBoxBase)?.SelectAll();
+        public virtual void ShowPopup() { }
+        public virtual void ClosePopup() { }
+        public void BeginInit() { }
+        public void EndInit() { }
+        public event EventHandler EditValueChanged;
+        public event ChangingEventHandler EditValueChanging;
+        public override bool Focused => Inner.Focused || base.Focused;
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (!Inner.Focused) Inner.Focus(); }
+        protected override void OnValidating(CancelEventArgs e) { base.OnValidating(e); if (!e.Cancel) properties.RaiseValidating(this, e); }
+    }
+
+    public class TextEdit : BaseEdit
+    {
+        public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
+        protected override Control CreateInner() => new TextBox();
+        protected override void ApplyProperties()
+        {
+            if (Inner is TextBox box)
+            {
+                box.ReadOnly = Properties.ReadOnly || (Properties as RepositoryItemButtonEdit)?.TextEditStyle == TextEditStyles.DisableTextEditor;
+                box.MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;
+                box.CharacterCasing = Properties.CharacterCasing;
+            }
+        }
+        public int SelectionStart { get => (Inner as TextBoxBase)?.SelectionStart ?? 0; set { if (Inner is TextBoxBase t) t.SelectionStart = value; } }
+        public int SelectionLength { get => (Inner as TextBoxBase)?.SelectionLength ?? 0; set { if (Inner is TextBoxBase t) t.SelectionLength = value; } }
+        public string SelectedText { get => (Inner as TextBoxBase)?.SelectedText ?? ""; set { if (Inner is TextBoxBase t) t.SelectedText = value; } }
+    }
+
+    public class MemoEdit : TextEdit
+    {
+        public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
+        protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true };
+        public string[] Lines { get => ((TextBox)Inner).Lines; set => EditValue = string.Join(Environment.NewLine, value); }
+    }
+
+    // A text editor with buttons on its side; a click raises ButtonClick.
+    public class ButtonEdit : TextEdit
+    {
+        readonly FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
+        public ButtonEdit() { Controls.Add(buttonPanel); buttonPanel.SendToBack(); Inner.BringToFront(); ApplyProperties(); }
+        public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemButtonEdit();
+        protected virtual bool ShowsButton(EditorButton button) => button.Visible;
+        protected override void ApplyProperties()
+        {
+            base.ApplyProperties();
+            if (buttonPanel == null) return;
+            Inner.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
+            buttonPanel.Controls.Clear();
+            foreach (EditorButton button in Properties.Buttons.Where(ShowsButton))
+            {
+                var b = new Button { Text = button.Caption ?? ButtonGlyph(button.Kind), Image = button.Image, Enabled = button.Enabled, Tag = button, Margin = Padding.Empty, Width = button.Width > 0 ? button.Width : 20, Height = 20, FlatStyle = FlatStyle.System, TabStop = false };
+                b.Click += (s, e) => PerformClick(button);
+                buttonPanel.Controls.Add(b);
+            }
+        }
+        static string ButtonGlyph(ButtonPredefines kind) => kind == ButtonPredefines.Ellipsis ? "..." : kind == ButtonPredefines.Combo || kind == ButtonPredefines.Down ? "v" : kind == ButtonPredefines.Plus ? "+" : kind == ButtonPredefines.Minus ? "-" : kind == ButtonPredefines.Close || kind == ButtonPredefines.Delete ? "x" : "";
+        public void PerformClick(EditorButton button) { var e = new ButtonPressedEventArgs(button); Properties.RaiseButtonClick(this, e); ButtonClick?.Invoke(this, e); }
+        public event ButtonPressedEventHandler ButtonClick;
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            EditorButton button = Properties.Buttons.FirstOrDefault(b => b.Shortcut != null && b.Shortcut.Key == e.KeyData);
+            if (button != null) { PerformClick(button); e.Handled = true; }
+        }
+    }
+
+    public class PopupBaseEdit : ButtonEdit
+    {
+        public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
+        public bool IsPopupOpen { get; protected set; }
+        public event CancelEventHandler QueryPopUp { add => Properties.QueryPopUp += value; remove => Properties.QueryPopUp -= value; }
+        public event CancelEventHandler QueryCloseUp { add => Properties.QueryCloseUp += value; remove => Properties.QueryCloseUp -= value; }
+    }
+
+    // A combo editor over a WinForms ComboBox; DisableTextEditor makes it a drop-down list.
+    public class ComboBoxEdit : PopupBaseEdit
+    {
+        public new RepositoryItemComboBox Properties => (RepositoryItemComboBox)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemComboBox();
+        protected ComboBox Box => (ComboBox)Inner;
+        protected virtual System.Collections.IList ItemList => Properties.Items;
+        protected override Control CreateInner()
+        {
+            var box = new ComboBox();
+            box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); else IsPopupOpen = true; };
+            box.DropDownClosed += (s, e) => { IsPopupOpen = false; Properties.RaiseQueryCloseUp(this); };
+            box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex >= 0 && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); };
+            return box;
+        }
+        protected override bool ShowsButton(EditorButton button) => base.ShowsButton(button) && button.Kind != ButtonPredefines.Combo;
+        protected override void ApplyProperties()
+        {
+            base.ApplyProperties();
+            if (!(Inner is ComboBox box)) return;
+            box.DropDownStyle = ((RepositoryItemButtonEdit)base.Properties).TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+            box.Enabled = !base.Properties.ReadOnly;
+            var items = ItemList.Cast<object>().ToArray();
+            if (!box.Items.Cast<object>().SequenceEqual(items)) { box.Items.Clear(); box.Items.AddRange(items); ShowValue(EditValue); }
+        }
+        protected virtual object ValueOf(object item) => item;
+        protected virtual object ItemOf(object value) => ItemList.Cast<object>().FirstOrDefault(i => Equals(i, value) || (i != null && value != null && Equals(i.ToString(), value.ToString())));
+        protected override void ShowValue(object value)
+        {
+            object item = ItemOf(value);
+            int index = item == null ? -1 : Box.Items.IndexOf(item);
+            if (index >= 0 && Box.SelectedIndex != index) Box.SelectedIndex = index;
+            else if (index < 0) { if (Box.DropDownStyle == ComboBoxStyle.DropDownList) Box.SelectedIndex = -1; else SetInnerText(Properties.GetDisplayText(value)); }
+        }
+        public int SelectedIndex { get => Box.SelectedIndex; set => EditValue = value >= 0 && value < ItemList.Count ? ValueOf(ItemList[value]) : null; }
+        public object SelectedItem { get => SelectedIndex >= 0 ? ItemList[SelectedIndex] : null; set => EditValue = ValueOf(value); }
+        public event EventHandler SelectedIndexChanged;
+        public override void ShowPopup() => Box.DroppedDown = true;
+        public override void ClosePopup() => Box.DroppedDown = false;
+    }
+
+    public class ImageComboBoxEdit : ComboBoxEdit
+    {
+        public new RepositoryItemImageComboBox Properties => (RepositoryItemImageComboBox)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemImageComboBox { TextEditStyle = TextEditStyles.DisableTextEditor };
+        protected override System.Collections.IList ItemList => Properties.Items;
+        protected override object ValueOf(object item) => item is ImageComboBoxItem i ? i.Value : item;
+        protected override object ItemOf(object value) => Properties.Items.GetItem(value);
+    }
+
+    public class PopupContainerEdit : PopupBaseEdit
+    {
+        ToolStripDropDown dropDown;
+        public PopupContainerEdit() { Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo)); ButtonClick += (s, e) => { if (e.Button.Kind == ButtonPredefines.Combo) ShowPopup(); }; }
+        public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupContainerEdit();
+        public override void ShowPopup()
+        {
+            PopupContainerControl popup = Properties.PopupControl;
+            if (popup == null || !Properties.RaiseQueryPopUp(this)) return;
+            if (!Properties.PopupFormSize.IsEmpty) popup.Size = Properties.PopupFormSize;
+            dropDown = new ToolStripDropDown { Padding = Padding.Empty };
+            dropDown.Items.Add(new ToolStripControlHost(popup) { Margin = Padding.Empty, AutoSize = false, Size = popup.Size });
+            dropDown.Closing += (s, e) => { if (!Properties.RaiseQueryCloseUp(this)) e.Cancel = true; else IsPopupOpen = false; };
+            IsPopupOpen = true;
+            dropDown.Show(this, new Point(0, Height));
+        }
+        public override void ClosePopup() => dropDown?.Close();
+    }
+
+    public class PopupContainerControl : Panel
+    {
+        public PopupContainerEdit OwnerEdit { get; set; }
+    }
+
+    public class HyperLinkEdit : ButtonEdit
+    {
+        public new RepositoryItemHyperLinkEdit Properties => (RepositoryItemHyperLinkEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemHyperLinkEdit();
+        protected override Control CreateInner() { var link = new LinkLabel(); link.LinkClicked += (s, e) => ShowBrowser(); return link; }
+        public void ShowBrowser() { var e = new OpenLinkEventArgs(EditValue); Properties.RaiseOpenLink(this, e); OpenLink?.Invoke(this, e); }
+        public event OpenLinkEventHandler OpenLink;
+    }
+
+    // A number editor over NumericUpDown; MinValue = MaxValue = 0 means no bounds.
+    public class SpinEdit : ButtonEdit
+    {
+        class UpDown : NumericUpDown
+        {
+            internal SpinEdit Owner;
+            public override void UpButton() { if (!Owner.RaiseSpin(true)) base.UpButton(); }
+            public override void DownButton() { if (!Owner.RaiseSpin(false)) base.DownButton(); }
+        }
+        public SpinEdit() { ((UpDown)Inner).Owner = this; base.EditValue = 0m; }
+        public new RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemSpinEdit();
+        protected override bool ShowsButton(EditorButton button) => false;
+        NumericUpDown UpDownBox => (NumericUpDown)Inner;
+        protected override Control CreateInner()
+        {
+            var box = new UpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
+            box.ValueChanged += (s, e) => { if (SetValueCore(box.Value, true)) OnTextChanged(e); };
+            return box;
+        }
+        protected override void OnInnerTextChanged() { if (decimal.TryParse(Inner.Text, out decimal value) && value >= UpDownBox.Minimum && value <= UpDownBox.Maximum && UpDownBox.Value != value) UpDownBox.Value = value; }
+        protected override void ApplyProperties()
+        {
+            if (!(Inner is NumericUpDown box)) return;
+            bool bounded = Properties.MinValue != 0 || Properties.MaxValue != 0;
+            box.Minimum = bounded ? Properties.MinValue : decimal.MinValue;
+            box.Maximum = bounded ? Properties.MaxValue : decimal.MaxValue;
+            box.DecimalPlaces = Properties.IsFloatValue ? 2 : 0;
+            box.Increment = Properties.Increment;
+            box.ReadOnly = Properties.ReadOnly;
+        }
+        protected override void ShowValue(object value)
+        {
+            decimal d = value == null || value is DBNull ? 0 : Convert.ToDecimal(value);
+            UpDownBox.Value = Math.Max(UpDownBox.Minimum, Math.Min(UpDownBox.Maximum, d));
+        }
+        public override object EditValue { get => base.EditValue; set => base.EditValue = value == null || value is DBNull ? value : (object)Convert.ToDecimal(value); }
+        public decimal Value { get => EditValue == null || EditValue is DBNull ? 0 : Convert.ToDecimal(EditValue); set => EditValue = value; }
+        internal bool RaiseSpin(bool up) { var e = new SpinEventArgs(up); Properties.RaiseSpin(this, e); Spin?.Invoke(this, e); return e.Handled; }
+        public event SpinEventHandler Spin;
+    }
+
+    // A check box; its EditValue is Properties.ValueChecked / ValueUnchecked, and radio styled ones uncheck their group.
+    public class CheckEdit : BaseEdit
+    {
+        public CheckEdit() { base.EditValue = false; }
+        public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckEdit();
+        CheckBox Box => (CheckBox)Inner;
+        protected override Control CreateInner()
+        {
+            var box = new CheckBox { AutoCheck = true };
+            box.CheckedChanged += (s, e) =>
+            {
+                if (!SetValueCore(box.Checked ? Properties.ValueChecked : Properties.ValueUnchecked, true)) return;
+                if (box.Checked && Properties.RadioGroupIndex >= 0 && Parent != null)
+                    foreach (var other in Parent.Controls.OfType<CheckEdit>().Where(c => c != this && c.Properties.RadioGroupIndex == Properties.RadioGroupIndex)) other.Checked = false;
+                CheckedChanged?.Invoke(this, e);
+                CheckStateChanged?.Invoke(this, e);
+            };
+            return box;
+        }
+        protected override void OnInnerTextChanged() { }
+        protected override void ApplyProperties() { if (Inner is CheckBox box) { box.Text = Properties.Caption; box.AutoCheck = !Properties.ReadOnly; } }
+        protected override void ShowValue(object value) => Box.Checked = Equals(value, Properties.ValueChecked) || value is bool b && b;
+        public bool Checked { get => Box.Checked; set => EditValue = value ? Properties.ValueChecked : Properties.ValueUnchecked; }
+        public CheckState CheckState { get => Box.CheckState; set => Checked = value == CheckState.Checked; }
+        public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+        public event EventHandler CheckedChanged;
+        public event EventHandler CheckStateChanged;
+    }
+}
