@@ -1,0 +1,119 @@
+// Stand-in for DevExpress XtraTab, XtraTreeList nodes, Skins and LookAndFeel (not available here): a tab control over WinForms TabControl
+// and a check-box tree over WinForms TreeView.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraTreeList.Nodes;
+
+namespace DevExpress.XtraTab
+{
+    public class XtraTabPage : TabPage { }
+
+    public class TabPageChangedEventArgs : EventArgs
+    {
+        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
+        public XtraTabPage PrevPage { get; }
+        public XtraTabPage Page { get; }
+    }
+    public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
+    public class TabPageChangingEventArgs : TabPageChangedEventArgs
+    {
+        public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page) : base(prevPage, page) { }
+        public bool Cancel { get; set; }
+    }
+    public delegate void TabPageChangingEventHandler(object sender, TabPageChangingEventArgs e);
+
+    public class XtraTabPageCollection : IEnumerable<XtraTabPage>
+    {
+        readonly TabControl.TabPageCollection pages;
+        internal XtraTabPageCollection(TabControl.TabPageCollection pages) { this.pages = pages; }
+        public int Count => pages.Count;
+        public XtraTabPage this[int index] => (XtraTabPage)pages[index];
+        public void Add(XtraTabPage page) => pages.Add(page);
+        public void AddRange(XtraTabPage[] items) => pages.AddRange(items);
+        public void Remove(XtraTabPage page) => pages.Remove(page);
+        public bool Contains(XtraTabPage page) => pages.Contains(page);
+        public int IndexOf(XtraTabPage page) => pages.IndexOf(page);
+        public IEnumerator<XtraTabPage> GetEnumerator() => pages.Cast<XtraTabPage>().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class XtraTabControl : TabControl
+    {
+        XtraTabPage previous;
+        public XtraTabControl() { TabPages = new XtraTabPageCollection(base.TabPages); }
+        public new XtraTabPageCollection TabPages { get; }
+        public XtraTabPage SelectedTabPage { get => (XtraTabPage)SelectedTab; set => SelectedTab = value; }
+        public int SelectedTabPageIndex { get => SelectedIndex; set => SelectedIndex = value; }
+        public DefaultBoolean ShowTabHeader { get => Appearance == TabAppearance.Normal ? DefaultBoolean.True : DefaultBoolean.False; set { } }
+        public event TabPageChangedEventHandler SelectedPageChanged;
+        public event TabPageChangingEventHandler SelectedPageChanging;
+        protected override void OnSelecting(TabControlCancelEventArgs e)
+        {
+            base.OnSelecting(e);
+            var a = new TabPageChangingEventArgs(SelectedTabPage, e.TabPage as XtraTabPage);
+            SelectedPageChanging?.Invoke(this, a);
+            e.Cancel |= a.Cancel;
+        }
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, SelectedTabPage));
+            previous = SelectedTabPage;
+        }
+    }
+}
+
+namespace DevExpress.XtraTreeList.Nodes
+{
+    public class TreeListNode : TreeNode
+    {
+        public TreeListNode() { Nodes = new TreeListNodes(base.Nodes); }
+        public new TreeListNodes Nodes { get; }
+        public TreeListNode ParentNode => Parent as TreeListNode;
+        public CheckState CheckState { get => Checked ? CheckState.Checked : CheckState.Unchecked; set => Checked = value != CheckState.Unchecked; }
+        public bool HasChildren => Nodes.Count > 0;
+    }
+
+    public class TreeListNodes : IEnumerable<TreeListNode>
+    {
+        readonly TreeNodeCollection nodes;
+        internal TreeListNodes(TreeNodeCollection nodes) { this.nodes = nodes; }
+        public int Count => nodes.Count;
+        public TreeListNode this[int index] => (TreeListNode)nodes[index];
+        public void Add(TreeListNode node) => nodes.Add(node);
+        public void Clear() => nodes.Clear();
+        public IEnumerator<TreeListNode> GetEnumerator() => nodes.Cast<TreeListNode>().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
+
+namespace DevExpress.XtraTreeList
+{
+    public class TreeListOptionsSelection { public bool MultiSelect { get; set; } }
+
+    public class TreeList : TreeView
+    {
+        public TreeList() { CheckBoxes = true; HideSelection = false; Nodes = new TreeListNodes(base.Nodes); }
+        public new TreeListNodes Nodes { get; }
+        public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
+        public TreeListNode FocusedNode { get => SelectedNode as TreeListNode; set => SelectedNode = value; }
+        public TreeListNode AppendNode(string text, TreeListNode parent) { var node = new TreeListNode { Text = text }; (parent?.Nodes ?? Nodes).Add(node); return node; }
+        public void CheckAll() => SetChecked(Nodes, true);
+        public void UncheckAll() => SetChecked(Nodes, false);
+        static void SetChecked(TreeListNodes nodes, bool value) { foreach (TreeListNode node in nodes) { node.Checked = value; SetChecked(node.Nodes, value); } }
+    }
+}
+
+namespace DevExpress.Skins
+{
+    public enum SkinElementKind { Default }
+}
+
+namespace DevExpress.LookAndFeel
+{
+    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
+}
