@@ -25,7 +25,7 @@ namespace Crownwood.DotNetMagic.Controls
         internal NodeCollection(TreeNodeCollection nodes) { this.nodes = nodes; }
         public int Count => nodes.Count;
         public Node this[int index] => (Node)nodes[index];
-        public int Add(Node node) => nodes.Add(node);
+        public Node Add(Node node) { nodes.Add(node); return node; }
         public void AddRange(Node[] items) => nodes.AddRange(items);
         public void Insert(int index, Node node) => nodes.Insert(index, node);
         public void Remove(Node node) => nodes.Remove(node);

@@ -39,6 +39,7 @@ namespace DevExpress.Utils
     }
 
     public class SerializableAppearanceObject : AppearanceObject { }
+    public class SuperToolTip { }
 
     public class KeyShortcut
     {

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
 {
+    public enum AnimationType { Default, System, Random, Unfold, Slide, Fade, None }
     public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
     public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
     public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
@@ -50,6 +51,7 @@ namespace DevExpress.XtraBars
         public BarShortcut ItemShortcut { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
         public object Tag { get; set; }
+        public List<BarItemLink> Links { get; } = new List<BarItemLink>();
         public event ItemClickEventHandler ItemClick;
         public void PerformClick() => OnClick(null);
         internal void OnClick(BarItemLink link)
@@ -88,8 +90,7 @@ namespace DevExpress.XtraBars
 
     public class BarItemLinkCollection : List<BarItemLink>
     {
-        public BarItemLink Add(BarItem item) { var link = new BarItemLink(item, false); Add(link); return link; }
-        public BarItemLink Add(BarItem item, bool beginGroup) { var link = new BarItemLink(item, beginGroup); Add(link); return link; }
+        public BarItemLink Add(BarItem item) { var link = new BarItemLink(item, false); Add(link); item.Links.Add(link); return link; }
     }
 
     // Links made from designer's LinksPersistInfo and added in code through ItemLinks.
@@ -123,6 +124,7 @@ namespace DevExpress.XtraBars
         public PopupMenu(BarManager manager) { Manager = manager; }
         public BarManager Manager { get; set; }
         public string Name { get; set; }
+        public void AddItems(BarItem[] items) { foreach (BarItem item in items) ItemLinks.Add(item); }
         public bool Visible => Strip?.Visible == true;
         internal ContextMenuStrip Strip { get; private set; }
         public event CancelEventHandler BeforePopup;

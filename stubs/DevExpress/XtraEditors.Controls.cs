@@ -10,12 +10,12 @@ using DevExpress.Utils;
 namespace DevExpress.XtraEditors
 {
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
-    public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight, TopCenter, BottomCenter }
+    public enum ImageLocation { Default, MiddleCenter, TopLeft, MiddleLeft, MiddleRight, TopCenter, BottomCenter }
 }
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Glyph, Combo, Down, Up, Left, Right, Ellipsis, Close, OK, Plus, Minus, Delete, Search, Clear, SpinUp, SpinDown, SpinLeft, SpinRight, Redo, Undo }
+    public enum ButtonPredefines { Glyph, Combo, DropDown, Down, Up, Left, Right, Ellipsis, Close, OK, Plus, Minus, Delete, Search, Clear, SpinUp, SpinDown, SpinLeft, SpinRight, Redo, Undo }
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
     public enum CheckStyles { Standard, Radio, UserDefined }
@@ -129,4 +129,16 @@ namespace DevExpress.XtraEditors.Controls
         public bool Handled { get; set; }
     }
     public delegate void OpenLinkEventHandler(object sender, OpenLinkEventArgs e);
+}
+
+namespace DevExpress.XtraEditors.ViewInfo
+{
+    public class CheckObjectInfo { public Utils.Drawing.ObjectState State { get; set; } }
+    // Paint state of a check editor in a grid cell.
+    public class CheckEditViewInfo { public CheckObjectInfo CheckInfo { get; } = new CheckObjectInfo(); }
+}
+
+namespace DevExpress.XtraEditors.DXErrorProvider
+{
+    public enum ErrorType { None, Default, Information, Warning, Critical }
 }

@@ -9,7 +9,11 @@ namespace DevExpress.XtraEditors
 {
     public class XtraUserControl : UserControl { }
     public class XtraForm : Form { }
-    public class XtraScrollableControl : ScrollableControl { public XtraScrollableControl() { AutoScroll = true; } }
+    public class XtraScrollableControl : ScrollableControl
+    {
+        public XtraScrollableControl() { AutoScroll = true; }
+        public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
+    }
 
     public class PanelControl : Panel
     {
@@ -30,6 +34,7 @@ namespace DevExpress.XtraEditors
         bool lineVisible;
         public bool LineVisible { get => lineVisible; set { lineVisible = value; Invalidate(); } }
         public bool AllowHtmlString { get; set; }
+        public LineLocation LineLocation { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public LabelControl() { AutoSize = true; }
         protected override void OnPaint(PaintEventArgs e)
@@ -45,10 +50,14 @@ namespace DevExpress.XtraEditors
     {
         public ImageLocation ImageLocation { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public object StyleController { get; set; }
+        public string ToolTip { get; set; }
         public bool AllowFocus { get => GetStyle(ControlStyles.Selectable); set => SetStyle(ControlStyles.Selectable, value); }
     }
 
+    public enum LineLocation { Default, Top, Center, Bottom, Left, Right }
     public enum SplitFixedPanel { None, Panel1, Panel2 }
+    public enum SplitCollapsePanel { None, Panel1, Panel2 }
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
     public class SplitMovingEventArgs : EventArgs { public bool Cancel { get; set; } }
@@ -67,6 +76,7 @@ namespace DevExpress.XtraEditors
         public int SplitterPosition { get => SplitterDistance; set { if (value > 0) try { SplitterDistance = value; } catch (Exception) { } } }
         public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
         public new SplitFixedPanel FixedPanel { get => (SplitFixedPanel)base.FixedPanel; set => base.FixedPanel = (FixedPanel)value; }
+        public SplitCollapsePanel CollapsePanel { get; set; }
         public bool Collapsed => Panel1Collapsed || Panel2Collapsed;
         public SplitPanelVisibility PanelVisibility
         {
@@ -97,6 +107,7 @@ namespace DevExpress.XtraEditors
         ListBoxDrawItemEventHandler drawItem;
         public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; } remove => drawItem -= value; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public SortOrder SortOrder { get => Sorted ? SortOrder.Ascending : SortOrder.None; set => Sorted = value != SortOrder.None; }
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             if (e.Index < 0) return;
@@ -112,12 +123,12 @@ namespace DevExpress.XtraEditors
 
     public class ImageListBoxItem
     {
-        public ImageListBoxItem(object value, string description, int imageIndex) { Value = value; Description = description; ImageIndex = imageIndex; }
-        public ImageListBoxItem(object value, int imageIndex) : this(value, value?.ToString(), imageIndex) { }
+        public ImageListBoxItem(string text, int imageIndex, object tag) { Text = text; Value = text; ImageIndex = imageIndex; Tag = tag; }
         public object Value { get; set; }
-        public string Description { get; set; }
+        public string Text { get; set; }
         public int ImageIndex { get; set; }
-        public override string ToString() => Description ?? Value?.ToString() ?? "";
+        public object Tag { get; set; }
+        public override string ToString() => Text ?? Value?.ToString() ?? "";
     }
 
     // A list box whose ImageListBoxItems show an image of ImageList before their text.

@@ -73,6 +73,12 @@ namespace DevExpress.XtraEditors
         public string ToolTip { get; set; }
         public object ToolTipController { get; set; }
         public bool EnterMoveNextControl { get; set; }
+        public object StyleController { get; set; }
+        public object MenuManager { get; set; }
+        public bool AutoSizeInLayoutControl { get; set; }
+        // An error text shows as a mark next to the editor.
+        public string ErrorText { get => errorProvider?.GetError(this) ?? ""; set { errorProvider = errorProvider ?? new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink }; errorProvider.SetError(this, value); } }
+        ErrorProvider errorProvider;
         public virtual bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); properties.RaiseValidating(this, e); return !e.Cancel; }
         public void SelectAll() => (Inner as TextBoxBase)?.SelectAll();
         public virtual void ShowPopup() { }
@@ -110,6 +116,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
         protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true };
+        public bool UseOptimizedRendering { get; set; }
         public string[] Lines { get => ((TextBox)Inner).Lines; set => EditValue = string.Join(Environment.NewLine, value); }
     }
 
@@ -166,7 +173,8 @@ namespace DevExpress.XtraEditors
             var box = new ComboBox();
             box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); else IsPopupOpen = true; };
             box.DropDownClosed += (s, e) => { IsPopupOpen = false; Properties.RaiseQueryCloseUp(this); };
-            box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex >= 0 && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); };
+            box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex >= 0 && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e); };
+            box.KeyDown += (s, e) => Properties.RaiseKeyDown(this, e);
             return box;
         }
         protected override bool ShowsButton(EditorButton button) => base.ShowsButton(button) && button.Kind != ButtonPredefines.Combo;
@@ -191,6 +199,7 @@ namespace DevExpress.XtraEditors
         public int SelectedIndex { get => Box.SelectedIndex; set => EditValue = value >= 0 && value < ItemList.Count ? ValueOf(ItemList[value]) : null; }
         public object SelectedItem { get => SelectedIndex >= 0 ? ItemList[SelectedIndex] : null; set => EditValue = ValueOf(value); }
         public event EventHandler SelectedIndexChanged;
+        public event EventHandler SelectedValueChanged;
         public override void ShowPopup() => Box.DroppedDown = true;
         public override void ClosePopup() => Box.DroppedDown = false;
     }
@@ -255,7 +264,7 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInner()
         {
             var box = new UpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
-            box.ValueChanged += (s, e) => { if (SetValueCore(box.Value, true)) OnTextChanged(e); };
+            box.ValueChanged += (s, e) => { if (SetValueCore(box.Value, true)) { OnTextChanged(e); ValueChanged?.Invoke(this, e); } };
             return box;
         }
         protected override void OnInnerTextChanged() { if (decimal.TryParse(Inner.Text, out decimal value) && value >= UpDownBox.Minimum && value <= UpDownBox.Maximum && UpDownBox.Value != value) UpDownBox.Value = value; }
@@ -278,6 +287,7 @@ namespace DevExpress.XtraEditors
         public decimal Value { get => EditValue == null || EditValue is DBNull ? 0 : Convert.ToDecimal(EditValue); set => EditValue = value; }
         internal bool RaiseSpin(bool up) { var e = new SpinEventArgs(up); Properties.RaiseSpin(this, e); Spin?.Invoke(this, e); return e.Handled; }
         public event SpinEventHandler Spin;
+        public event EventHandler ValueChanged;
     }
 
     // A check box; its EditValue is Properties.ValueChecked / ValueUnchecked, and radio styled ones uncheck their group.

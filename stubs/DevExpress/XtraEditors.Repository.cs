@@ -65,6 +65,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool NullValuePromptShowForEmptyValue { get; set; }
         public bool ValidateOnEnterKey { get; set; }
         public CharacterCasing CharacterCasing { get; set; }
+        public DefaultBoolean AllowNullInput { get; set; }
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         public override BaseEdit CreateEditor() => new TextEdit();
     }
@@ -107,6 +108,11 @@ namespace DevExpress.XtraEditors.Repository
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
         public int DropDownRows { get => dropDownRows; set => Set(ref dropDownRows, value); }
         public bool Sorted { get; set; }
+        public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
+        public event EventHandler SelectedValueChanged;
+        public event KeyEventHandler KeyDown;
+        internal void RaiseSelectedValueChanged(object sender, EventArgs e) => SelectedValueChanged?.Invoke(sender, e);
+        internal void RaiseKeyDown(object sender, KeyEventArgs e) => KeyDown?.Invoke(sender, e);
         public override BaseEdit CreateEditor() => new ComboBoxEdit();
     }
 

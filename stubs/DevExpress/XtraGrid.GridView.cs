@@ -27,8 +27,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool UseParentAutoScaleFactor { get; set; }
         public NewItemRowPosition NewItemRowPosition { get; set; }
         public bool ShowDetailButtons { get; set; } = true;
-        public bool ShowVerticalLines { get; set; } = true;
-        public bool ShowHorizontalLines { get; set; } = true;
+        public DefaultBoolean ShowVerticalLines { get; set; }
+        public DefaultBoolean ShowHorizontalLines { get; set; }
         public bool ShowGroupedColumns { get; set; }
         public bool RowAutoHeight { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }
@@ -54,8 +54,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
         public EditorShowMode EditorShowMode { get; set; }
-        public bool AllowDeleteRows { get; set; }
-        public bool AllowAddRows { get; set; }
+        public DefaultBoolean AllowDeleteRows { get; set; }
+        public DefaultBoolean AllowAddRows { get; set; }
         public bool AutoSelectAllInEditor { get; set; } = true;
     }
     public class GridOptionsNavigation
@@ -150,7 +150,24 @@ namespace DevExpress.XtraGrid.Views.Grid
         protected override bool CanEdit(GridColumn column) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && base.CanEdit(column);
 
         public void BestFitColumns() { foreach (GridColumn column in VisibleColumns) column.BestFit(); }
+        public XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+        public bool IsFindPanelVisible => false;
+        public void ShowFindPanel() { }
+        public int CalcColumnBestWidth(GridColumn column) => GetBestWidth(column);
+        // Adds a column for each field of the source (or of the grid's data source) that has none yet.
+        public void PopulateColumns(object dataSource = null)
+        {
+            object source = dataSource ?? GridControl?.DataSource;
+            if (source is System.Data.DataTable table) source = table.DefaultView;
+            PropertyDescriptorCollection properties = source is ITypedList typed ? typed.GetItemProperties(null) : source is System.Collections.IList l && l.Count > 0 ? TypeDescriptor.GetProperties(l[0]) : null;
+            if (properties == null) return;
+            BeginUpdate();
+            foreach (PropertyDescriptor p in properties) if (Columns[p.Name] == null) Columns.AddVisible(p.Name);
+            EndUpdate();
+        }
         public void ExpandAllGroups() { }
+        public void ExpandGroupRow(int rowHandle) { }
+        public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
         public void CollapseAllGroups() { }
         public object GetGroupRowValue(int rowHandle) => null;
         public GridHitInfo CalcHitInfo(Point point)
@@ -253,7 +270,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 RaiseKeyDown(e);
                 if (e.Handled) return;
                 if (e.KeyCode == Keys.F2 || e.KeyCode == Keys.Enter) { ShowEditor(); e.Handled = true; }
-                else if (e.KeyCode == Keys.Delete && OptionsBehavior.AllowDeleteRows) DeleteRow(FocusedRowHandle);
+                else if (e.KeyCode == Keys.Delete && OptionsBehavior.AllowDeleteRows == DefaultBoolean.True) DeleteRow(FocusedRowHandle);
             };
             grid.MouseDown += (s, e) =>
             {
@@ -263,6 +280,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 PopupMenuShowing(this, a);
                 if (a.Allow && a.Menu != null) a.Menu.Show(grid, e.Location);
             };
+            grid.MouseMove += (s, e) => RaiseMouseMove(e);
             grid.Click += (s, e) => RaiseClick(e);
             grid.DoubleClick += (s, e) => RaiseDoubleClick(e);
             grid.GotFocus += (s, e) => RaiseGotFocus(e);
@@ -298,6 +316,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     public class GridCellInfo
     {
         public GridCellInfo(GridColumn column, int rowHandle, Rectangle bounds) { Column = column; RowHandle = rowHandle; Bounds = bounds; }
+        public object ViewInfo { get; set; }
         public GridColumn Column { get; }
         public int RowHandle { get; }
         public Rectangle Bounds { get; }

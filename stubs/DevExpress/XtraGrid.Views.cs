@@ -29,8 +29,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class FocusedRowObjectChangedEventArgs : EventArgs
     {
-        public FocusedRowObjectChangedEventArgs(int focusedRowHandle, object row) { FocusedRowHandle = focusedRowHandle; Row = row; }
-        public int FocusedRowHandle { get; }
+        public FocusedRowObjectChangedEventArgs(int rowHandle, object row) { RowHandle = rowHandle; Row = row; }
+        public int RowHandle { get; }
         public object Row { get; }
     }
     public delegate void FocusedRowObjectChangedEventHandler(object sender, FocusedRowObjectChangedEventArgs e);
@@ -83,7 +83,8 @@ namespace DevExpress.XtraGrid.Views.Base
     public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
         public RowCellCustomDrawEventArgs(Graphics graphics, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, object cellValue, string displayText)
-            : base(graphics, bounds, appearance) { RowHandle = rowHandle; Column = column; CellValue = cellValue; DisplayText = displayText; }
+            : base(graphics, bounds, appearance) { RowHandle = rowHandle; Column = column; CellValue = cellValue; DisplayText = displayText; Cell = new Grid.ViewInfo.GridCellInfo(column, rowHandle, bounds); }
+        public object Cell { get; }
         public int RowHandle { get; }
         public GridColumn Column { get; }
         public object CellValue { get; }
@@ -124,11 +125,13 @@ namespace DevExpress.XtraGrid.Views.Base
         public void Invalidate() => gridControl?.Grid.Invalidate();
         public event KeyEventHandler KeyDown;
         public event MouseEventHandler MouseDown;
+        public event MouseEventHandler MouseMove;
         public event EventHandler Click;
         public event EventHandler DoubleClick;
         public event EventHandler GotFocus;
         protected void RaiseKeyDown(KeyEventArgs e) => KeyDown?.Invoke(this, e);
         protected void RaiseMouseDown(MouseEventArgs e) => MouseDown?.Invoke(this, e);
+        protected void RaiseMouseMove(MouseEventArgs e) => MouseMove?.Invoke(this, e);
         protected void RaiseClick(EventArgs e) => Click?.Invoke(this, e);
         protected void RaiseDoubleClick(EventArgs e) => DoubleClick?.Invoke(this, e);
         protected void RaiseGotFocus(EventArgs e) => GotFocus?.Invoke(this, e);
@@ -148,7 +151,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public abstract class ColumnView : BaseView
     {
         IList list;
-        int focusedRowHandle = GridControl.InvalidRowHandle, updates;
+        int focusedRowHandle = GridControl.InvalidRowHandle, updates, lastCount;
         GridColumn focusedColumn;
         bool syncing;
         readonly Dictionary<GridColumn, RepositoryItem> defaultEdits = new Dictionary<GridColumn, RepositoryItem>();
@@ -157,6 +160,8 @@ namespace DevExpress.XtraGrid.Views.Base
         protected ColumnView() { Columns = new GridColumnCollection(this); DataControllerCore = new DataController(this); }
         public GridColumnCollection Columns { get; }
         public DataController DataControllerCore { get; }
+        public DataController DataController => DataControllerCore;
+        public object Images { get; set; }
         public IList DataSource => list;
         public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
         public GridColumn GetVisibleColumn(int index) { var v = VisibleColumns; return index >= 0 && index < v.Count ? v[index] : null; }
@@ -165,10 +170,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public object EditingValue { get => ActiveEditor?.EditValue; set { if (ActiveEditor != null) ActiveEditor.EditValue = value; } }
         public int DataRowCount => list?.Count ?? 0;
         public int RowCount => DataRowCount;
+        internal Type ColumnType(GridColumn column) => PropertyOf(list != null && list.Count > 0 ? list[0] : null, column.FieldName)?.PropertyType
+            ?? (list is ITypedList typed ? typed.GetItemProperties(null).Find(column.FieldName, true)?.PropertyType : null) ?? typeof(object);
         internal RepositoryItem DefaultEdit(GridColumn column)
         {
             if (!defaultEdits.TryGetValue(column, out RepositoryItem item))
-                defaultEdits[column] = item = PropertyOf(list != null && list.Count > 0 ? list[0] : null, column.FieldName)?.PropertyType == typeof(bool) ? (RepositoryItem)new RepositoryItemCheckEdit() : new RepositoryItemTextEdit();
+                defaultEdits[column] = item = ColumnType(column) == typeof(bool) ? (RepositoryItem)new RepositoryItemCheckEdit() : new RepositoryItemTextEdit();
             return item;
         }
 
@@ -196,6 +203,7 @@ namespace DevExpress.XtraGrid.Views.Base
             try { if (grid.Columns.Count > 0 && grid.RowCount != count) { if (count == 0) grid.Rows.Clear(); else grid.RowCount = count; } }
             finally { syncing = false; }
             grid.Invalidate();
+            if (count != lastCount) { lastCount = count; RowCountChanged?.Invoke(this, EventArgs.Empty); }
             if (focusedRowHandle >= count || (focusedRowHandle < 0 && count > 0)) FocusedRowHandle = count > 0 ? Math.Min(Math.Max(focusedRowHandle, 0), count - 1) : GridControl.InvalidRowHandle;
         }
         public void RefreshRow(int rowHandle) { if (IsDataRow(rowHandle) && rowHandle < (Grid?.RowCount ?? 0)) Grid.InvalidateRow(rowHandle); }
@@ -204,6 +212,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public override void EndUpdate() { if (--updates <= 0) { updates = 0; LayoutChanged(); RefreshData(); } }
         public void BeginDataUpdate() => BeginUpdate();
         public void EndDataUpdate() => EndUpdate();
+        public void BeginSelection() => BeginUpdate();
+        public void EndSelection() => EndUpdate();
         public void BeginSort() => BeginUpdate();
         public void EndSort() => EndUpdate();
 
@@ -394,6 +404,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event BaseContainerValidateEditorEventHandler InvalidValueException;
         public event CancelEventHandler ShowingEditor;
         public event EventHandler ShownEditor;
+        public event EventHandler RowCountChanged;
         public event EventHandler HiddenEditor;
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
     }

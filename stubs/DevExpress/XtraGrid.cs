@@ -38,6 +38,9 @@ namespace DevExpress.XtraGrid
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public object MenuManager { get; set; }
         public bool UseEmbeddedNavigator { get; set; }
+        public bool UseDisabledStatePainter { get; set; } = true;
+        public bool IsDesignMode => DesignMode;
+        public GridControlNavigator EmbeddedNavigator { get; } = new GridControlNavigator();
         public object DataSource { get => dataSource; set { dataSource = value; (mainView as ColumnView)?.OnDataSourceChanged(); } }
         public string DataMember { get; set; }
         public void BeginInit() { }
@@ -47,6 +50,8 @@ namespace DevExpress.XtraGrid
         public void BeginUpdate() { }
         public void EndUpdate() => RefreshDataSource();
     }
+
+    public class GridControlNavigator { public string Name { get; set; } }
 
     public class RepositoryItemCollection : List<RepositoryItem>
     {
@@ -61,14 +66,16 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowEdit { get; set; } = true;
         public bool ReadOnly { get; set; }
         public bool AllowFocus { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
+        public DefaultBoolean AllowSort { get; set; }
         public bool AllowShowHide { get; set; } = true;
         public bool ShowCaption { get; set; } = true;
         public bool FixedWidth { get; set; }
         public DefaultBoolean AllowGroup { get; set; }
     }
+
+    public class OptionsColumnFilter { public bool AllowFilter { get; set; } = true; }
 
     public class GridColumn
     {
@@ -91,6 +98,10 @@ namespace DevExpress.XtraGrid.Columns
         public RepositoryItem ColumnEdit { get; set; }
         public RepositoryItem RealColumnEdit => ColumnEdit ?? OwnerView?.DefaultEdit(this);
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
+        public int ImageIndex { get; set; } = -1;
+        public System.Drawing.StringAlignment ImageAlignment { get; set; }
+        public Type ColumnType => OwnerView?.ColumnType(this) ?? typeof(object);
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
@@ -116,4 +127,24 @@ namespace DevExpress.XtraGrid.Columns
         protected override void RemoveItem(int index) { this[index].OwnerView = null; base.RemoveItem(index); view.LayoutChanged(); }
         protected override void ClearItems() { base.ClearItems(); view.LayoutChanged(); }
     }
+}
+
+namespace DevExpress.XtraGrid.Repository
+{
+    public class RepositoryItemGridLookUpEdit : XtraEditors.Repository.RepositoryItemComboBox { }
+}
+
+namespace DevExpress.XtraGrid.Scrolling
+{
+    public enum ScrollBarVisibility { Auto, Always, Never }
+}
+
+namespace DevExpress.XtraGrid.Views.BandedGrid
+{
+    public class BandedGridView : Grid.GridView { }
+}
+
+namespace DevExpress.XtraGrid.Views.Base.ViewInfo
+{
+    public class BaseViewInfo { }
 }

@@ -55,6 +55,8 @@ namespace DevExpress.XtraLayout
         public Locations TextLocation { get; set; }
         public int TextToControlDistance { get; set; } = 5;
         public bool AllowHide { get; set; } = true;
+        public ControlBindingsCollection DataBindings => bindings ?? (bindings = new ControlBindingsCollection(new Control()));
+        ControlBindingsCollection bindings;
         public bool ShowInCustomizationForm { get; set; } = true;
         public int ImageIndex { get; set; } = -1;
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
@@ -78,7 +80,7 @@ namespace DevExpress.XtraLayout
         internal override IEnumerable<LayoutControlItem> AllItems => new[] { this };
     }
 
-    public class EmptySpaceItem : BaseLayoutItem { }
+    public class EmptySpaceItem : BaseLayoutItem { public bool AllowHotTrack { get; set; } = true; }
     public class SplitterItem : BaseLayoutItem { }
     public class SimpleSeparator : BaseLayoutItem { }
     public class SimpleLabelItem : BaseLayoutItem { }
@@ -121,7 +123,7 @@ namespace DevExpress.XtraLayout
     {
         readonly TabbedControlGroup group;
         internal TabbedGroupPageCollection(TabbedControlGroup group) { this.group = group; }
-        public void AddRange(IEnumerable<LayoutControlGroup> pages) { foreach (LayoutControlGroup page in pages) Add(page); }
+        public void AddRange(IEnumerable<BaseLayoutItem> pages) { foreach (LayoutControlGroup page in pages) Add(page); }
         protected override void InsertItem(int index, LayoutControlGroup item) { item.ParentItem = group; base.InsertItem(index, item); group.Owner?.ApplyLayout(); }
     }
 
@@ -151,7 +153,7 @@ namespace DevExpress.XtraLayout
     }
 
     public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
-    public class LayoutOptionsView { public bool UseParentAutoScaleFactor { get; set; } }
+    public class LayoutOptionsView { public bool UseParentAutoScaleFactor { get; set; } public AutoSizeMode AutoSizeModeInLayoutControl { get; set; } }
 
     public class LayoutControl : Control, ISupportInitialize
     {

@@ -10,7 +10,7 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTab
 {
-    public class XtraTabPage : TabPage { }
+    public class XtraTabPage : TabPage { public System.Drawing.Image Image { get; set; } }
 
     public class TabPageChangedEventArgs : EventArgs
     {
