@@ -251,7 +251,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             };
             grid.CurrentCellChanged += (s, e) =>
             {
-                if (grid.CurrentCell == null || grid.CurrentCell.RowIndex < 0) return;
+                if (Busy || grid.CurrentCell == null || grid.CurrentCell.RowIndex < 0) return;
                 FocusedColumn = grid.Columns[grid.CurrentCell.ColumnIndex].Tag as GridColumn;
                 FocusedRowHandle = grid.CurrentCell.RowIndex;
             };

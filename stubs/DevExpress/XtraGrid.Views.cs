@@ -153,7 +153,9 @@ namespace DevExpress.XtraGrid.Views.Base
         IList list;
         int focusedRowHandle = GridControl.InvalidRowHandle, updates, lastCount;
         GridColumn focusedColumn;
-        bool syncing;
+        bool syncing, showing;
+        // True while the view itself moves the DataGridView's current cell or shows an editor, whose side effects must not move the focus.
+        protected bool Busy => syncing || showing || ActiveEditor != null;
         readonly Dictionary<GridColumn, RepositoryItem> defaultEdits = new Dictionary<GridColumn, RepositoryItem>();
         protected DataGridView Grid => GridControl?.Grid;
 
@@ -338,8 +340,8 @@ namespace DevExpress.XtraGrid.Views.Base
             editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); } else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); } };
             editor.Leave += (s, e) => CloseEditor();
             ActiveEditor = editor;
-            grid.Controls.Add(editor);
-            editor.Focus();
+            showing = true;
+            try { grid.Controls.Add(editor); editor.Focus(); } finally { showing = false; }
             ShownEditor?.Invoke(this, EventArgs.Empty);
         }
         protected virtual bool CanEdit(GridColumn column) => column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly;
@@ -362,6 +364,7 @@ namespace DevExpress.XtraGrid.Views.Base
             ActiveEditor = null;
             editor.Parent?.Controls.Remove(editor);
             editor.Dispose();
+            SyncCurrentCell();
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         public bool ValidateEditor() => PostEditor();
