@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Crownwood.DotNetMagic.Controls
 {
-    public enum TreeBorderStyle { None, Solid, FixedSingle, Fixed3D, Theme }
+    public enum TreeBorderStyle { None, FixedSingle }
 
     public class Node : TreeNode
     {

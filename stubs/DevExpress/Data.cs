@@ -1,10 +1,9 @@
-// Stand-in for DevExpress Data, Utils.Menu and Utils.Drawing (not available here): enums and the popup menu a grid shows.
-using System.Drawing;
+// Stand-in for DevExpress Data and Utils (not available here): editor show mode, a menu type and drawing states.
 using System.Windows.Forms;
 
+// Namespaces the callers import without using a type from them get one small type each.
 namespace DevExpress.Data
 {
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
     public enum ColumnSortOrder { None, Ascending, Descending }
 }
 
@@ -15,20 +14,10 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Menu
 {
-    public class DXMenuItem : ToolStripMenuItem
-    {
-        public DXMenuItem() { }
-        public DXMenuItem(string caption, System.EventHandler click) : base(caption, null, click) { }
-        public string Caption { get => Text; set => Text = value; }
-        public bool BeginGroup { get; set; }
-    }
-    public class DXPopupMenu : ContextMenuStrip
-    {
-        public new ToolStripItemCollection Items => base.Items;
-    }
+    public class DXPopupMenu : ContextMenuStrip { }
 }
 
 namespace DevExpress.Utils.Drawing
 {
-    public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
+    public enum ObjectState { Normal = 0, Disabled = 4 }
 }

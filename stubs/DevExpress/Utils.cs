@@ -7,26 +7,20 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean { Default, True, False }
     public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
-    public enum WordWrap { Default, Wrap, NoWrap }
-    public enum Locations { Default, Top, Bottom, Left, Right }
-    public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum Trimming { Default, EllipsisWord }
+    public enum Locations { Default, Top }
+    public enum FormatType { None, Numeric }
 
     public class TextOptions
     {
         public HorzAlignment HAlignment { get; set; }
-        public VertAlignment VAlignment { get; set; }
         public Trimming Trimming { get; set; }
-        public WordWrap WordWrap { get; set; }
     }
 
     public class AppearanceOptions
     {
         public bool UseFont { get; set; }
         public bool UseBackColor { get; set; }
-        public bool UseForeColor { get; set; }
-        public bool UseTextOptions { get; set; }
     }
 
     public class AppearanceObject

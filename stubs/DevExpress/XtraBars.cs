@@ -9,11 +9,11 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
 {
-    public enum AnimationType { Default, System, Random, Unfold, Slide, Fade, None }
-    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-    [Flags] public enum BarCanDockStyle { None = 0, Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
+    public enum AnimationType { Default, System }
+    public enum BarItemVisibility { Always, Never, OnlyInRuntime }
+    public enum BarItemPaintStyle { Standard, CaptionGlyph }
+    public enum BarDockStyle { None, Left, Top, Right, Bottom }
+    [Flags] public enum BarCanDockStyle { None = 0, Top = 4 }
 
     public class BarShortcut
     {
@@ -23,9 +23,8 @@ namespace DevExpress.XtraBars
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
+        public ItemClickEventArgs(BarItem item) { Item = item; }
         public BarItem Item { get; }
-        public BarItemLink Link { get; }
     }
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
@@ -53,11 +52,10 @@ namespace DevExpress.XtraBars
         public object Tag { get; set; }
         public List<BarItemLink> Links { get; } = new List<BarItemLink>();
         public event ItemClickEventHandler ItemClick;
-        public void PerformClick() => OnClick(null);
-        internal void OnClick(BarItemLink link)
+        public void PerformClick()
         {
             if (!Enabled) return;
-            var e = new ItemClickEventArgs(this, link);
+            var e = new ItemClickEventArgs(this);
             ItemClick?.Invoke(this, e);
             Manager?.OnItemClick(e);
         }
@@ -111,7 +109,7 @@ namespace DevExpress.XtraBars
                 strip.Enabled = item.Enabled;
                 strip.ToolTipText = item.Hint;
                 if (strip is ToolStripMenuItem m && item.ItemShortcut != null) m.ShortcutKeyDisplayString = new KeysConverter().ConvertToString(item.ItemShortcut.Key);
-                strip.Click += (s, e) => item.OnClick(link);
+                strip.Click += (s, e) => item.PerformClick();
                 items.Add(strip);
             }
         }
@@ -129,7 +127,6 @@ namespace DevExpress.XtraBars
         internal ContextMenuStrip Strip { get; private set; }
         public event CancelEventHandler BeforePopup;
         public event EventHandler Popup;
-        public event EventHandler CloseUp;
         public void BeginInit() { }
         public void EndInit() { }
         // Builds the menu (after BeforePopup, which may cancel) and shows it at a screen point.
@@ -138,14 +135,13 @@ namespace DevExpress.XtraBars
             var e = new CancelEventArgs();
             BeforePopup?.Invoke(this, e);
             if (e.Cancel) return;
-            if (Strip == null) { Strip = new ContextMenuStrip(); Strip.Closed += (s, a) => CloseUp?.Invoke(this, EventArgs.Empty); }
+            Strip = Strip ?? new ContextMenuStrip();
             Fill(Strip.Items, true);
             if (Strip.Items.Count == 0) return;
             Popup?.Invoke(this, EventArgs.Empty);
             Strip.Show(screenPoint);
         }
         public void ShowPopup(BarManager manager, Point screenPoint) { Manager = manager ?? Manager; ShowPopup(screenPoint); }
-        public void HidePopup() => Strip?.Close();
     }
 
     public class OptionsBar
@@ -155,7 +151,6 @@ namespace DevExpress.XtraBars
         public bool DisableCustomization { get; set; }
         public bool DisableClose { get; set; }
         public bool AllowQuickCustomization { get; set; } = true;
-        public bool MultiLine { get; set; }
     }
 
     public class Bar : BarLinksHolder
@@ -191,13 +186,11 @@ namespace DevExpress.XtraBars
         public List<BarItem> Items { get; } = new List<BarItem>();
         public Control Form { get => form; set { form = value; if (value != null) value.KeyDown += (s, e) => ProcessShortcut(e); } }
         public object Images { get; set; }
-        public object LargeImages { get; set; }
         public int MaxItemId { get; set; }
         public BarManagerController Controller { get; set; }
         public bool AllowCustomization { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
         public bool AllowShowToolbarsPopup { get; set; } = true;
-        public bool AllowMoveBarOnToolbar { get; set; } = true;
         public event ShortcutItemClickEventHandler ShortcutItemClick;
         public event ItemClickEventHandler ItemClick;
         internal void OnItemClick(ItemClickEventArgs e) => ItemClick?.Invoke(this, e);
@@ -215,10 +208,11 @@ namespace DevExpress.XtraBars
                 if (side == DockStyle.Top || side == DockStyle.Bottom) dock.Height = bar.Strip.PreferredSize.Height; else dock.Width = bar.Strip.PreferredSize.Width;
             }
         }
-        // A right click on the control opens the menu at the mouse; the item shortcuts work while the control has focus.
+        // A right click on the control (or a control inside it) opens the menu at the mouse; the item shortcuts work while it has focus.
         public void SetPopupContextMenu(Control control, PopupMenu menu)
         {
             menu.Manager = menu.Manager ?? this;
+            foreach (Control child in control.Controls) SetPopupContextMenu(child, menu);
             control.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) menu.ShowPopup(control.PointToScreen(e.Location)); };
             control.KeyDown += (s, e) =>
             {
@@ -232,7 +226,7 @@ namespace DevExpress.XtraBars
             if (item == null) return false;
             var a = new ShortcutItemClickEventArgs(item, item.ItemShortcut);
             ShortcutItemClick?.Invoke(this, a);
-            if (!a.Cancel) item.OnClick(null);
+            if (!a.Cancel) item.PerformClick();
             return true;
         }
     }

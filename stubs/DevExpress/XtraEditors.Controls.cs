@@ -10,16 +10,16 @@ using DevExpress.Utils;
 namespace DevExpress.XtraEditors
 {
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
-    public enum ImageLocation { Default, MiddleCenter, TopLeft, MiddleLeft, MiddleRight, TopCenter, BottomCenter }
+    public enum ImageLocation { Default, MiddleCenter, TopLeft }
 }
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Glyph, Combo, DropDown, Down, Up, Left, Right, Ellipsis, Close, OK, Plus, Minus, Delete, Search, Clear, SpinUp, SpinDown, SpinLeft, SpinRight, Redo, Undo }
+    public enum ButtonPredefines { Glyph, Combo, DropDown, Down, Up, Ellipsis, Close, Plus, Minus, Delete }
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
-    public enum CheckStyles { Standard, Radio, UserDefined }
-    public enum EditValueChangedFiringMode { Default, Buffered }
+    public enum BorderStyles { Default, NoBorder }
+    public enum CheckStyles { Standard }
+    public enum EditValueChangedFiringMode { Default }
 
     public class EditorButton
     {
@@ -27,13 +27,12 @@ namespace DevExpress.XtraEditors.Controls
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
         public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation,
             Image image, KeyShortcut shortcut, AppearanceObject appearance, string toolTip, object tag, object superTip, bool enableImageTransparency)
-        { Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; Image = image; Shortcut = shortcut; ToolTip = toolTip; Tag = tag; }
+        { Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; Image = image; Shortcut = shortcut; ToolTip = toolTip; Tag = tag; }
         public ButtonPredefines Kind { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; } = -1;
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
-        public bool IsLeft { get; set; }
         public Image Image { get; set; }
         public KeyShortcut Shortcut { get; set; }
         public string ToolTip { get; set; }
@@ -75,7 +74,7 @@ namespace DevExpress.XtraEditors.Controls
     public class ImageComboBoxItemCollection : NotifyingCollection<object>
     {
         public void Add(string description, object value, int imageIndex) => Add(new ImageComboBoxItem(description, value, imageIndex));
-        public ImageComboBoxItem GetItem(object value)
+        internal ImageComboBoxItem GetItem(object value)
         {
             foreach (object item in this) if (item is ImageComboBoxItem i && Equals(i.Value, value)) return i;
             return null;
@@ -140,5 +139,5 @@ namespace DevExpress.XtraEditors.ViewInfo
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-    public enum ErrorType { None, Default, Information, Warning, Critical }
+    public enum ErrorType { None }
 }

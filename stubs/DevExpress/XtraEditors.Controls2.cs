@@ -8,7 +8,6 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors
 {
     public class XtraUserControl : UserControl { }
-    public class XtraForm : Form { }
     public class XtraScrollableControl : ScrollableControl
     {
         public XtraScrollableControl() { AutoScroll = true; }
@@ -24,7 +23,6 @@ namespace DevExpress.XtraEditors
     public class GroupControl : GroupBox
     {
         public bool ShowCaption { get; set; } = true;
-        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
     }
 
     public class LabelControl : Label
@@ -33,7 +31,6 @@ namespace DevExpress.XtraEditors
         LabelAutoSizeMode autoSizeMode;
         bool lineVisible;
         public bool LineVisible { get => lineVisible; set { lineVisible = value; Invalidate(); } }
-        public bool AllowHtmlString { get; set; }
         public LineLocation LineLocation { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public LabelControl() { AutoSize = true; }
@@ -55,9 +52,9 @@ namespace DevExpress.XtraEditors
         public bool AllowFocus { get => GetStyle(ControlStyles.Selectable); set => SetStyle(ControlStyles.Selectable, value); }
     }
 
-    public enum LineLocation { Default, Top, Center, Bottom, Left, Right }
-    public enum SplitFixedPanel { None, Panel1, Panel2 }
-    public enum SplitCollapsePanel { None, Panel1, Panel2 }
+    public enum LineLocation { Default, Center }
+    public enum SplitFixedPanel { None }
+    public enum SplitCollapsePanel { None, Panel2 }
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
     public class SplitMovingEventArgs : EventArgs { public bool Cancel { get; set; } }

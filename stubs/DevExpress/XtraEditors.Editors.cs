@@ -71,16 +71,13 @@ namespace DevExpress.XtraEditors
         public BorderStyles BorderStyle { get; set; }
         public object SuperTip { get; set; }
         public string ToolTip { get; set; }
-        public object ToolTipController { get; set; }
-        public bool EnterMoveNextControl { get; set; }
         public object StyleController { get; set; }
         public object MenuManager { get; set; }
         public bool AutoSizeInLayoutControl { get; set; }
         // An error text shows as a mark next to the editor.
         public string ErrorText { get => errorProvider?.GetError(this) ?? ""; set { errorProvider = errorProvider ?? new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink }; errorProvider.SetError(this, value); } }
         ErrorProvider errorProvider;
-        public virtual bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); properties.RaiseValidating(this, e); return !e.Cancel; }
-        public void SelectAll() => (Inner as TextBoxBase)?.SelectAll();
+        internal bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); properties.RaiseValidating(this, e); return !e.Cancel; }
         public virtual void ShowPopup() { }
         public virtual void ClosePopup() { }
         public void BeginInit() { }
@@ -103,12 +100,9 @@ namespace DevExpress.XtraEditors
             {
                 box.ReadOnly = Properties.ReadOnly || (Properties as RepositoryItemButtonEdit)?.TextEditStyle == TextEditStyles.DisableTextEditor;
                 box.MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;
-                box.CharacterCasing = Properties.CharacterCasing;
             }
         }
-        public int SelectionStart { get => (Inner as TextBoxBase)?.SelectionStart ?? 0; set { if (Inner is TextBoxBase t) t.SelectionStart = value; } }
         public int SelectionLength { get => (Inner as TextBoxBase)?.SelectionLength ?? 0; set { if (Inner is TextBoxBase t) t.SelectionLength = value; } }
-        public string SelectedText { get => (Inner as TextBoxBase)?.SelectedText ?? ""; set { if (Inner is TextBoxBase t) t.SelectedText = value; } }
     }
 
     public class MemoEdit : TextEdit
@@ -117,7 +111,6 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
         protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true };
         public bool UseOptimizedRendering { get; set; }
-        public string[] Lines { get => ((TextBox)Inner).Lines; set => EditValue = string.Join(Environment.NewLine, value); }
     }
 
     // A text editor with buttons on its side; a click raises ButtonClick.
@@ -156,7 +149,6 @@ namespace DevExpress.XtraEditors
     {
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
-        public bool IsPopupOpen { get; protected set; }
         public event CancelEventHandler QueryPopUp { add => Properties.QueryPopUp += value; remove => Properties.QueryPopUp -= value; }
         public event CancelEventHandler QueryCloseUp { add => Properties.QueryCloseUp += value; remove => Properties.QueryCloseUp -= value; }
     }
@@ -171,8 +163,8 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInner()
         {
             var box = new ComboBox();
-            box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); else IsPopupOpen = true; };
-            box.DropDownClosed += (s, e) => { IsPopupOpen = false; Properties.RaiseQueryCloseUp(this); };
+            box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); };
+            box.DropDownClosed += (s, e) => Properties.RaiseQueryCloseUp(this);
             box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex >= 0 && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e); };
             box.KeyDown += (s, e) => Properties.RaiseKeyDown(this, e);
             return box;
@@ -226,8 +218,7 @@ namespace DevExpress.XtraEditors
             if (!Properties.PopupFormSize.IsEmpty) popup.Size = Properties.PopupFormSize;
             dropDown = new ToolStripDropDown { Padding = Padding.Empty };
             dropDown.Items.Add(new ToolStripControlHost(popup) { Margin = Padding.Empty, AutoSize = false, Size = popup.Size });
-            dropDown.Closing += (s, e) => { if (!Properties.RaiseQueryCloseUp(this)) e.Cancel = true; else IsPopupOpen = false; };
-            IsPopupOpen = true;
+            dropDown.Closing += (s, e) => e.Cancel = !Properties.RaiseQueryCloseUp(this);
             dropDown.Show(this, new Point(0, Height));
         }
         public override void ClosePopup() => dropDown?.Close();
@@ -235,7 +226,6 @@ namespace DevExpress.XtraEditors
 
     public class PopupContainerControl : Panel
     {
-        public PopupContainerEdit OwnerEdit { get; set; }
     }
 
     public class HyperLinkEdit : ButtonEdit
@@ -243,7 +233,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemHyperLinkEdit Properties => (RepositoryItemHyperLinkEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemHyperLinkEdit();
         protected override Control CreateInner() { var link = new LinkLabel(); link.LinkClicked += (s, e) => ShowBrowser(); return link; }
-        public void ShowBrowser() { var e = new OpenLinkEventArgs(EditValue); Properties.RaiseOpenLink(this, e); OpenLink?.Invoke(this, e); }
+        void ShowBrowser() { var e = new OpenLinkEventArgs(EditValue); Properties.RaiseOpenLink(this, e); OpenLink?.Invoke(this, e); }
         public event OpenLinkEventHandler OpenLink;
     }
 
@@ -290,7 +280,7 @@ namespace DevExpress.XtraEditors
         public event EventHandler ValueChanged;
     }
 
-    // A check box; its EditValue is Properties.ValueChecked / ValueUnchecked, and radio styled ones uncheck their group.
+    // A check box with a bool EditValue; ones with a radio group index uncheck the others of their group.
     public class CheckEdit : BaseEdit
     {
         public CheckEdit() { base.EditValue = false; }
@@ -302,21 +292,19 @@ namespace DevExpress.XtraEditors
             var box = new CheckBox { AutoCheck = true };
             box.CheckedChanged += (s, e) =>
             {
-                if (!SetValueCore(box.Checked ? Properties.ValueChecked : Properties.ValueUnchecked, true)) return;
+                if (!SetValueCore(box.Checked, true)) return;
                 if (box.Checked && Properties.RadioGroupIndex >= 0 && Parent != null)
                     foreach (var other in Parent.Controls.OfType<CheckEdit>().Where(c => c != this && c.Properties.RadioGroupIndex == Properties.RadioGroupIndex)) other.Checked = false;
                 CheckedChanged?.Invoke(this, e);
-                CheckStateChanged?.Invoke(this, e);
             };
             return box;
         }
         protected override void OnInnerTextChanged() { }
         protected override void ApplyProperties() { if (Inner is CheckBox box) { box.Text = Properties.Caption; box.AutoCheck = !Properties.ReadOnly; } }
-        protected override void ShowValue(object value) => Box.Checked = Equals(value, Properties.ValueChecked) || value is bool b && b;
-        public bool Checked { get => Box.Checked; set => EditValue = value ? Properties.ValueChecked : Properties.ValueUnchecked; }
+        protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
+        public bool Checked { get => Box.Checked; set => EditValue = value; }
         public CheckState CheckState { get => Box.CheckState; set => Checked = value == CheckState.Checked; }
         public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
         public event EventHandler CheckedChanged;
-        public event EventHandler CheckStateChanged;
     }
 }

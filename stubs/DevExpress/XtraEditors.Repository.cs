@@ -19,9 +19,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoHeight { get; set; } = true;
         public bool Initialized => true;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public BorderStyles BorderStyle { get; set; }
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public FormatInfo EditFormat { get; } = new FormatInfo();
@@ -64,7 +61,6 @@ namespace DevExpress.XtraEditors.Repository
         public string NullValuePrompt { get; set; }
         public bool NullValuePromptShowForEmptyValue { get; set; }
         public bool ValidateOnEnterKey { get; set; }
-        public CharacterCasing CharacterCasing { get; set; }
         public DefaultBoolean AllowNullInput { get; set; }
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         public override BaseEdit CreateEditor() => new TextEdit();
@@ -72,8 +68,6 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit
     {
-        public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
-        public bool WordWrap { get; set; } = true;
         public override BaseEdit CreateEditor() => new MemoEdit();
     }
 
@@ -84,8 +78,7 @@ namespace DevExpress.XtraEditors.Repository
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
         public TextEditStyles TextEditStyle { get => textEditStyle; set => Set(ref textEditStyle, value); }
         public event ButtonPressedEventHandler ButtonClick;
-        public event ButtonPressedEventHandler ButtonPressed;
-        internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e) { ButtonPressed?.Invoke(sender, e); ButtonClick?.Invoke(sender, e); }
+        internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e) => ButtonClick?.Invoke(sender, e);
         public override BaseEdit CreateEditor() => new ButtonEdit();
     }
 
@@ -96,9 +89,8 @@ namespace DevExpress.XtraEditors.Repository
         public event CancelEventHandler QueryPopUp;
         public event CancelEventHandler QueryCloseUp;
         public event EventHandler Popup;
-        public event EventHandler CloseUp;
         internal bool RaiseQueryPopUp(object sender) { var e = new CancelEventArgs(); QueryPopUp?.Invoke(sender, e); if (!e.Cancel) Popup?.Invoke(sender, EventArgs.Empty); return !e.Cancel; }
-        internal bool RaiseQueryCloseUp(object sender) { var e = new CancelEventArgs(); QueryCloseUp?.Invoke(sender, e); if (!e.Cancel) CloseUp?.Invoke(sender, EventArgs.Empty); return !e.Cancel; }
+        internal bool RaiseQueryCloseUp(object sender) { var e = new CancelEventArgs(); QueryCloseUp?.Invoke(sender, e); return !e.Cancel; }
     }
 
     public class RepositoryItemComboBox : RepositoryItemPopupBase
@@ -107,7 +99,6 @@ namespace DevExpress.XtraEditors.Repository
         int dropDownRows = 7;
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
         public int DropDownRows { get => dropDownRows; set => Set(ref dropDownRows, value); }
-        public bool Sorted { get; set; }
         public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public event EventHandler SelectedValueChanged;
         public event KeyEventHandler KeyDown;
@@ -120,7 +111,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public RepositoryItemImageComboBox() { Items.CollectionChanged += (s, e) => DropDownRows = DropDownRows; }
         public new ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
-        public object SmallImages { get; set; }
         public override string GetDisplayText(object value) => base.GetDisplayText(Items.GetItem(value)?.Description ?? value);
         public override BaseEdit CreateEditor() => new ImageComboBoxEdit();
     }
@@ -148,10 +138,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         string caption = "";
         public string Caption { get => caption; set => Set(ref caption, value); }
-        public object ValueChecked { get; set; } = true;
-        public object ValueUnchecked { get; set; } = false;
-        public object ValueGrayed { get; set; }
-        public bool AllowGrayed { get; set; }
         public override string GetDisplayText(object value) => "";
         public override BaseEdit CreateEditor() => new CheckEdit();
     }
@@ -162,7 +148,6 @@ namespace DevExpress.XtraEditors.Repository
         public int RadioGroupIndex { get; set; } = -1;
         public HorzAlignment GlyphAlignment { get; set; }
         public bool AutoWidth { get; set; }
-        public bool FullFocusRect { get; set; }
     }
 
     public class RepositoryItemHyperLinkEdit : RepositoryItemButtonEdit
@@ -175,13 +160,12 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum MaskType { None, Simple, Regular, RegEx, Numeric, DateTime }
+    public enum MaskType { None, RegEx }
     public class MaskProperties
     {
         public string EditMask { get; set; } = "";
         public MaskType MaskType { get; set; }
         public bool ShowPlaceHolders { get; set; } = true;
         public bool UseMaskAsDisplayFormat { get; set; }
-        public bool IgnoreMaskBlank { get; set; } = true;
     }
 }

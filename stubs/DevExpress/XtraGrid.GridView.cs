@@ -13,9 +13,8 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum NewItemRowPosition { None, Top, Bottom }
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
-    public enum GridMenuType { Column, Group, Row, Footer, Summary, User }
+    public enum NewItemRowPosition { None, Bottom }
+    public enum DrawFocusRectStyle { None }
 
     public class GridOptionsView
     {
@@ -31,8 +30,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DefaultBoolean ShowHorizontalLines { get; set; }
         public bool ShowGroupedColumns { get; set; }
         public bool RowAutoHeight { get; set; }
-        public bool EnableAppearanceEvenRow { get; set; }
-        public ScrollVisibility ShowVerticalScrollBar { get; set; }
     }
     public class GridOptionsCustomization
     {
@@ -56,14 +53,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         public EditorShowMode EditorShowMode { get; set; }
         public DefaultBoolean AllowDeleteRows { get; set; }
         public DefaultBoolean AllowAddRows { get; set; }
-        public bool AutoSelectAllInEditor { get; set; } = true;
     }
     public class GridOptionsNavigation
     {
         public bool UseTabKey { get; set; } = true;
         public bool EnterMoveNextColumn { get; set; }
         public bool AutoFocusNewRow { get; set; }
-        public bool AutoMoveRowFocus { get; set; } = true;
     }
     public class GridOptionsSelection
     {
@@ -80,12 +75,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public AppearanceObject FocusedCell { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
         public AppearanceObject Row { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
-        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
-        public AppearanceObject GroupRow { get; } = new AppearanceObject();
         public AppearanceObject Empty { get; } = new AppearanceObject();
         public AppearanceObject ViewCaption { get; } = new AppearanceObject();
     }
@@ -114,15 +104,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
     public delegate void RowClickEventHandler(object sender, RowClickEventArgs e);
 
-    public class PopupMenuShowingEventArgs : EventArgs
-    {
-        public PopupMenuShowingEventArgs(GridHitInfo hitInfo, Point point) { HitInfo = hitInfo; Point = point; MenuType = hitInfo.InColumn ? GridMenuType.Column : GridMenuType.Row; }
-        public GridHitInfo HitInfo { get; }
-        public Point Point { get; }
-        public GridMenuType MenuType { get; }
-        public Utils.Menu.DXPopupMenu Menu { get; set; }
-        public bool Allow { get; set; } = true;
-    }
+    public class PopupMenuShowingEventArgs : EventArgs { }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
     public class GridView : ColumnView
@@ -142,10 +124,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int BestFitMaxRowCount { get; set; } = -1;
-        public int RowHeight { get; set; } = -1;
-        public int ColumnPanelRowHeight { get; set; } = -1;
         public ScrollVisibility HorzScrollVisibility { get; set; }
-        public ScrollVisibility VertScrollVisibility { get; set; }
         public GridViewInfo ViewInfo => new GridViewInfo(this);
         protected override bool CanEdit(GridColumn column) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && base.CanEdit(column);
 
@@ -153,6 +132,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public bool IsFindPanelVisible => false;
         public void ShowFindPanel() { }
+        // Tab leaves the grid for the next control instead of moving between cells.
+        public void AllowNavigateOutside() { if (Grid != null) Grid.StandardTab = true; }
         public int CalcColumnBestWidth(GridColumn column) => GetBestWidth(column);
         // Adds a column for each field of the source (or of the grid's data source) that has none yet.
         public void PopulateColumns(object dataSource = null)
@@ -168,7 +149,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void ExpandAllGroups() { }
         public void ExpandGroupRow(int rowHandle) { }
         public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
-        public void CollapseAllGroups() { }
         public object GetGroupRowValue(int rowHandle) => null;
         public GridHitInfo CalcHitInfo(Point point)
         {
@@ -177,16 +157,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView.HitTestInfo hit = Grid.HitTest(point.X, point.Y);
             info.InRow = hit.Type == DataGridViewHitTestType.Cell || hit.Type == DataGridViewHitTestType.RowHeader;
             info.InRowCell = hit.Type == DataGridViewHitTestType.Cell;
-            info.InColumn = hit.Type == DataGridViewHitTestType.ColumnHeader;
             if (hit.RowIndex >= 0) info.RowHandle = hit.RowIndex;
             if (hit.ColumnIndex >= 0) info.Column = Grid.Columns[hit.ColumnIndex].Tag as GridColumn;
-            info.HitTest = info.InRowCell ? GridHitTest.RowCell : info.InColumn ? GridHitTest.Column : info.InRow ? GridHitTest.Row : GridHitTest.None;
             return info;
         }
         protected override void OnNewRow(int rowHandle) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(rowHandle));
 
         // Rebuilds the DataGridView columns from the visible columns.
-        public override void LayoutChanged()
+        internal override void LayoutChanged()
         {
             DataGridView grid = Grid;
             if (grid == null) return;
@@ -229,7 +207,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 GridColumn column = grid.Columns[e.ColumnIndex].Tag as GridColumn;
                 if (column == null || !IsDataRow(e.RowIndex)) return;
                 object value = GetRowCellValue(e.RowIndex, column);
-                e.Value = grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? (object)(value is bool b && b || Equals(value, (column.RealColumnEdit as BaseRepositoryItemCheckEdit)?.ValueChecked)) : DisplayText(e.RowIndex, column, value);
+                e.Value = grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? (object)(value is bool b && b) : column.RealColumnEdit.GetDisplayText(value);
             };
             grid.CellFormatting += (s, e) =>
             {
@@ -245,7 +223,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellPainting += (s, e) =>
             {
                 if (CustomDrawCell == null || e.RowIndex < 0 || e.ColumnIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn column)) return;
-                var a = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, new AppearanceObject { ForeColor = e.CellStyle.ForeColor, BackColor = e.CellStyle.BackColor, Font = e.CellStyle.Font }, e.RowIndex, column, GetRowCellValue(e.RowIndex, column), e.FormattedValue as string);
+                var a = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, new AppearanceObject { ForeColor = e.CellStyle.ForeColor, BackColor = e.CellStyle.BackColor, Font = e.CellStyle.Font }, e.RowIndex, column, e.FormattedValue as string);
                 CustomDrawCell(this, a);
                 e.Handled = a.Handled;
             };
@@ -276,9 +254,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 RaiseMouseDown(e);
                 if (e.Button != MouseButtons.Right || PopupMenuShowing == null) return;
-                var a = new PopupMenuShowingEventArgs(CalcHitInfo(e.Location), e.Location);
-                PopupMenuShowing(this, a);
-                if (a.Allow && a.Menu != null) a.Menu.Show(grid, e.Location);
+                PopupMenuShowing(this, new PopupMenuShowingEventArgs());
             };
             grid.MouseMove += (s, e) => RaiseMouseMove(e);
             grid.Click += (s, e) => RaiseClick(e);
@@ -298,7 +274,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, Row, RowCell, Column, RowIndicator, EmptyRow }
 
     public class GridHitInfo
     {
@@ -307,10 +282,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridColumn Column { get; set; }
         public bool InRow { get; set; }
         public bool InRowCell { get; set; }
-        public bool InColumn { get; set; }
-        public bool InColumnPanel => InColumn;
-        public GridHitTest HitTest { get; set; }
-        public bool IsValid => RowHandle != GridControl.InvalidRowHandle || Column != null;
     }
 
     public class GridCellInfo

@@ -17,12 +17,11 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public enum ScrollVisibility { Never, Always, Auto }
+    public enum ScrollVisibility { Never, Auto }
 
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; }
+        public FocusedRowChangedEventArgs(int focusedRowHandle) { FocusedRowHandle = focusedRowHandle; }
         public int FocusedRowHandle { get; }
     }
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
@@ -37,8 +36,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class FocusedColumnChangedEventArgs : EventArgs
     {
-        public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn) { PrevFocusedColumn = prevFocusedColumn; FocusedColumn = focusedColumn; }
-        public GridColumn PrevFocusedColumn { get; }
+        public FocusedColumnChangedEventArgs(GridColumn focusedColumn) { FocusedColumn = focusedColumn; }
         public GridColumn FocusedColumn { get; }
     }
     public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
@@ -62,15 +60,6 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void ValidateRowEventHandler(object sender, ValidateRowEventArgs e);
 
-    public class BaseContainerValidateEditorEventArgs : EventArgs
-    {
-        public BaseContainerValidateEditorEventArgs(object value) { Value = value; }
-        public object Value { get; set; }
-        public bool Valid { get; set; } = true;
-        public string ErrorText { get; set; } = "";
-    }
-    public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);
-
     public class CustomDrawEventArgs : EventArgs
     {
         public CustomDrawEventArgs(Graphics graphics, Rectangle bounds, AppearanceObject appearance) { Graphics = graphics; Bounds = bounds; Appearance = appearance; }
@@ -82,12 +71,11 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
-        public RowCellCustomDrawEventArgs(Graphics graphics, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, object cellValue, string displayText)
-            : base(graphics, bounds, appearance) { RowHandle = rowHandle; Column = column; CellValue = cellValue; DisplayText = displayText; Cell = new Grid.ViewInfo.GridCellInfo(column, rowHandle, bounds); }
+        public RowCellCustomDrawEventArgs(Graphics graphics, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, string displayText)
+            : base(graphics, bounds, appearance) { RowHandle = rowHandle; Column = column; DisplayText = displayText; Cell = new Grid.ViewInfo.GridCellInfo(column, rowHandle, bounds); }
         public object Cell { get; }
         public int RowHandle { get; }
         public GridColumn Column { get; }
-        public object CellValue { get; }
         public string DisplayText { get; set; }
     }
     public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
@@ -100,15 +88,6 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
 
-    public class CustomColumnDisplayTextEventArgs : EventArgs
-    {
-        public GridColumn Column { get; internal set; }
-        public object Value { get; internal set; }
-        public int ListSourceRowIndex { get; internal set; }
-        public string DisplayText { get; set; }
-    }
-    public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
-
     public abstract class BaseView : Component, ISupportInitialize
     {
         GridControl gridControl;
@@ -116,12 +95,11 @@ namespace DevExpress.XtraGrid.Views.Base
         protected abstract void Attach(GridControl control);
         public string Name { get; set; }
         public string ViewCaption { get; set; }
-        public bool IsFocusedView => gridControl != null && gridControl.ContainsFocus;
         public void BeginInit() { }
         public virtual void EndInit() { }
         public virtual void BeginUpdate() { }
         public virtual void EndUpdate() { }
-        public virtual void LayoutChanged() { }
+        internal virtual void LayoutChanged() { }
         public void Invalidate() => gridControl?.Grid.Invalidate();
         public event KeyEventHandler KeyDown;
         public event MouseEventHandler MouseDown;
@@ -145,7 +123,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public int ListSourceRowCount => view.DataRowCount;
         public int VisibleListSourceRowCount => view.DataRowCount;
         public object GetRowByListSourceIndex(int index) => view.GetRow(index);
-        public int GetListSourceRowIndex(int rowHandle) => view.GetDataSourceRowIndex(rowHandle);
     }
 
     public abstract class ColumnView : BaseView
@@ -166,11 +143,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Images { get; set; }
         public IList DataSource => list;
         public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
-        public GridColumn GetVisibleColumn(int index) { var v = VisibleColumns; return index >= 0 && index < v.Count ? v[index] : null; }
         public BaseEdit ActiveEditor { get; private set; }
-        public bool IsEditing => ActiveEditor != null;
-        public object EditingValue { get => ActiveEditor?.EditValue; set { if (ActiveEditor != null) ActiveEditor.EditValue = value; } }
-        public int DataRowCount => list?.Count ?? 0;
+        internal int DataRowCount => list?.Count ?? 0;
         public int RowCount => DataRowCount;
         internal Type ColumnType(GridColumn column) => PropertyOf(list != null && list.Count > 0 ? list[0] : null, column.FieldName)?.PropertyType
             ?? (list is ITypedList typed ? typed.GetItemProperties(null).Find(column.FieldName, true)?.PropertyType : null) ?? typeof(object);
@@ -186,7 +160,6 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (list is IBindingList old) old.ListChanged -= OnListChanged;
             object source = GridControl?.DataSource;
-            if (source is DataSet set) source = set.Tables.Count > 0 ? set.Tables[string.IsNullOrEmpty(GridControl.DataMember) ? set.Tables[0].TableName : GridControl.DataMember] : null;
             if (source is DataTable table) source = table.DefaultView;
             if (source is IListSource listSource) source = listSource.GetList();
             list = source as IList ?? (source as IEnumerable)?.Cast<object>().ToList();
@@ -208,39 +181,25 @@ namespace DevExpress.XtraGrid.Views.Base
             if (count != lastCount) { lastCount = count; RowCountChanged?.Invoke(this, EventArgs.Empty); }
             if (focusedRowHandle >= count || (focusedRowHandle < 0 && count > 0)) FocusedRowHandle = count > 0 ? Math.Min(Math.Max(focusedRowHandle, 0), count - 1) : GridControl.InvalidRowHandle;
         }
-        public void RefreshRow(int rowHandle) { if (IsDataRow(rowHandle) && rowHandle < (Grid?.RowCount ?? 0)) Grid.InvalidateRow(rowHandle); }
-        public void RefreshRowCell(int rowHandle, GridColumn column) => RefreshRow(rowHandle);
+        void RefreshRow(int rowHandle) { if (IsDataRow(rowHandle) && rowHandle < (Grid?.RowCount ?? 0)) Grid.InvalidateRow(rowHandle); }
         public override void BeginUpdate() => updates++;
         public override void EndUpdate() { if (--updates <= 0) { updates = 0; LayoutChanged(); RefreshData(); } }
-        public void BeginDataUpdate() => BeginUpdate();
-        public void EndDataUpdate() => EndUpdate();
         public void BeginSelection() => BeginUpdate();
         public void EndSelection() => EndUpdate();
-        public void BeginSort() => BeginUpdate();
-        public void EndSort() => EndUpdate();
 
         static PropertyDescriptor PropertyOf(object row, string fieldName) => row == null || string.IsNullOrEmpty(fieldName) ? null : TypeDescriptor.GetProperties(row).Find(fieldName, true);
         public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < DataRowCount;
         public bool IsValidRowHandle(int rowHandle) => IsDataRow(rowHandle);
         public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
-        public bool IsGroupRow(int rowHandle) => false;
         public int GetDataSourceRowIndex(int rowHandle) => IsDataRow(rowHandle) ? rowHandle : -1;
         public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
         public int GetRowHandle(int dataSourceIndex) => dataSourceIndex >= 0 && dataSourceIndex < DataRowCount ? dataSourceIndex : GridControl.InvalidRowHandle;
-        public object GetRow(int rowHandle) => IsDataRow(rowHandle) ? list[rowHandle] : null;
-        public object GetFocusedRow() => GetRow(FocusedRowHandle);
+        internal object GetRow(int rowHandle) => IsDataRow(rowHandle) ? list[rowHandle] : null;
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
-        public DataRow GetFocusedDataRow() => GetDataRow(FocusedRowHandle);
         public object GetRowCellValue(int rowHandle, GridColumn column) => column == null ? null : GetRowCellValue(rowHandle, column.FieldName);
         public object GetRowCellValue(int rowHandle, string fieldName) { object row = GetRow(rowHandle); return PropertyOf(row, fieldName)?.GetValue(row); }
-        public string GetRowCellDisplayText(int rowHandle, GridColumn column) => DisplayText(rowHandle, column, GetRowCellValue(rowHandle, column));
-        public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
-        public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
+        internal string GetRowCellDisplayText(int rowHandle, GridColumn column) => column.RealColumnEdit.GetDisplayText(GetRowCellValue(rowHandle, column));
         public object GetFocusedValue() => GetRowCellValue(FocusedRowHandle, FocusedColumn);
-        public object FocusedValue => GetFocusedValue();
-        public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(FocusedRowHandle, column, value);
-        public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, Columns[fieldName], value);
-        public void SetFocusedValue(object value) => SetRowCellValue(FocusedRowHandle, FocusedColumn, value);
         public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName }, value);
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
@@ -260,7 +219,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public int LocateByValue(int startRowHandle, GridColumn column, object value) { for (int i = Math.Max(0, startRowHandle); i < DataRowCount; i++) if (Equals(GetRowCellValue(i, column), value)) return i; return GridControl.InvalidRowHandle; }
 
         public virtual void DeleteRow(int rowHandle) { if (IsDataRow(rowHandle) && !list.IsFixedSize && !list.IsReadOnly) { HideEditor(); list.RemoveAt(rowHandle); RefreshData(); } }
-        public void DeleteSelectedRows() => DeleteRow(FocusedRowHandle);
         public virtual void AddNewRow()
         {
             if (list is IBindingList bindingList && bindingList.AllowNew) bindingList.AddNew();
@@ -280,17 +238,16 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (value != GridControl.InvalidRowHandle && !IsDataRow(value)) value = DataRowCount > 0 ? Math.Max(0, Math.Min(value, DataRowCount - 1)) : GridControl.InvalidRowHandle;
                 if (value == focusedRowHandle) return;
                 CloseEditor();
-                int previous = focusedRowHandle;
                 focusedRowHandle = value;
                 SyncCurrentCell();
-                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, value));
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(value));
                 FocusedRowObjectChanged?.Invoke(this, new FocusedRowObjectChangedEventArgs(value, GetRow(value)));
             }
         }
         public GridColumn FocusedColumn
         {
             get => focusedColumn;
-            set { if (value == focusedColumn) return; CloseEditor(); var previous = focusedColumn; focusedColumn = value; SyncCurrentCell(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value)); }
+            set { if (value == focusedColumn) return; CloseEditor(); focusedColumn = value; SyncCurrentCell(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(value)); }
         }
         void SyncCurrentCell()
         {
@@ -307,18 +264,11 @@ namespace DevExpress.XtraGrid.Views.Base
             finally { syncing = false; }
         }
         public int TopRowIndex { get => Grid?.FirstDisplayedScrollingRowIndex ?? 0; set { if (Grid != null && value >= 0 && value < Grid.RowCount) Grid.FirstDisplayedScrollingRowIndex = value; } }
-        public void MoveFirst() => FocusedRowHandle = 0;
         public void MoveLast() => FocusedRowHandle = DataRowCount - 1;
-        public void MoveNext() => FocusedRowHandle = FocusedRowHandle + 1;
-        public void MovePrev() => FocusedRowHandle = Math.Max(0, FocusedRowHandle - 1);
-        public void MoveBy(int delta) => FocusedRowHandle = FocusedRowHandle + delta;
         public void SelectRow(int rowHandle) { if (IsDataRow(rowHandle) && Grid != null && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = true; }
-        public void UnselectRow(int rowHandle) { if (IsDataRow(rowHandle) && Grid != null && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = false; }
-        public void ClearSelection() => Grid?.ClearSelection();
-        public int[] GetSelectedRows() => Grid == null ? new int[0] : Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).ToArray();
 
         // Cell editing: an editor of the column's repository item laid over the cell.
-        public void ShowEditor()
+        internal void ShowEditor()
         {
             DataGridView grid = Grid;
             GridColumn column = FocusedColumn ?? VisibleColumns.FirstOrDefault();
@@ -342,22 +292,19 @@ namespace DevExpress.XtraGrid.Views.Base
             ActiveEditor = editor;
             showing = true;
             try { grid.Controls.Add(editor); editor.Focus(); } finally { showing = false; }
-            ShownEditor?.Invoke(this, EventArgs.Empty);
         }
         protected virtual bool CanEdit(GridColumn column) => column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly;
         public bool PostEditor()
         {
             BaseEdit editor = ActiveEditor;
             if (editor == null || !editor.IsModified) return true;
-            var e = new BaseContainerValidateEditorEventArgs(editor.EditValue);
-            ValidatingEditor?.Invoke(this, e);
-            if (!e.Valid) { InvalidValueException?.Invoke(this, e); return false; }
+            if (!editor.DoValidate()) return false;
             editor.IsModified = false;
-            SetRowCellValue(FocusedRowHandle, FocusedColumn, e.Value);
+            SetRowCellValue(FocusedRowHandle, FocusedColumn, editor.EditValue);
             return true;
         }
         public void CloseEditor() { if (PostEditor()) HideEditor(); }
-        public void HideEditor()
+        internal void HideEditor()
         {
             BaseEdit editor = ActiveEditor;
             if (editor == null) return;
@@ -365,29 +312,18 @@ namespace DevExpress.XtraGrid.Views.Base
             editor.Parent?.Controls.Remove(editor);
             editor.Dispose();
             SyncCurrentCell();
-            HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
-        public bool ValidateEditor() => PostEditor();
         public virtual bool UpdateCurrentRow()
         {
             CloseEditor();
             if (!IsDataRow(FocusedRowHandle)) return true;
-            var e = new ValidateRowEventArgs(FocusedRowHandle, GetFocusedRow());
+            var e = new ValidateRowEventArgs(FocusedRowHandle, GetRow(FocusedRowHandle));
             ValidateRow?.Invoke(this, e);
-            if (!e.Valid) { InvalidRowException?.Invoke(this, e); return false; }
+            if (!e.Valid) { if (!string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(GridControl, e.ErrorText); return false; }
             (e.Row as IEditableObject)?.EndEdit();
             return true;
         }
 
-        // Display
-        internal string DisplayText(int rowHandle, GridColumn column, object value)
-        {
-            string text = column.RealColumnEdit.GetDisplayText(value);
-            if (CustomColumnDisplayText == null) return text;
-            var e = new CustomColumnDisplayTextEventArgs { Column = column, Value = value, ListSourceRowIndex = rowHandle, DisplayText = text };
-            CustomColumnDisplayText(this, e);
-            return e.DisplayText;
-        }
         internal int GetBestWidth(GridColumn column)
         {
             Font font = Grid?.Font ?? Control.DefaultFont;
@@ -402,13 +338,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event CellValueChangedEventHandler CellValueChanged;
         public event CellValueChangedEventHandler CellValueChanging;
         public event ValidateRowEventHandler ValidateRow;
-        public event ValidateRowEventHandler InvalidRowException;
-        public event BaseContainerValidateEditorEventHandler ValidatingEditor;
-        public event BaseContainerValidateEditorEventHandler InvalidValueException;
         public event CancelEventHandler ShowingEditor;
-        public event EventHandler ShownEditor;
         public event EventHandler RowCountChanged;
-        public event EventHandler HiddenEditor;
-        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
     }
 }

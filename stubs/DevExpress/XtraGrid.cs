@@ -32,23 +32,16 @@ namespace DevExpress.XtraGrid
         };
         public GridControl() { Controls.Add(Grid); }
         public BaseView MainView { get => mainView; set { mainView = value; if (value != null) value.GridControl = this; } }
-        public BaseView FocusedView => mainView;
-        public BaseView DefaultView => mainView;
         public List<BaseView> ViewCollection { get; } = new List<BaseView>();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public object MenuManager { get; set; }
-        public bool UseEmbeddedNavigator { get; set; }
         public bool UseDisabledStatePainter { get; set; } = true;
         public bool IsDesignMode => DesignMode;
         public GridControlNavigator EmbeddedNavigator { get; } = new GridControlNavigator();
         public object DataSource { get => dataSource; set { dataSource = value; (mainView as ColumnView)?.OnDataSourceChanged(); } }
-        public string DataMember { get; set; }
         public void BeginInit() { }
         public void EndInit() => (mainView as ColumnView)?.OnDataSourceChanged();
         public void ForceInitialize() => (mainView as ColumnView)?.OnDataSourceChanged();
-        public void RefreshDataSource() => (mainView as ColumnView)?.RefreshData();
-        public void BeginUpdate() { }
-        public void EndUpdate() => RefreshDataSource();
     }
 
     public class GridControlNavigator { public string Name { get; set; } }
@@ -67,7 +60,6 @@ namespace DevExpress.XtraGrid.Columns
         public bool ReadOnly { get; set; }
         public bool AllowFocus { get; set; } = true;
         public bool AllowMove { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
         public DefaultBoolean AllowSort { get; set; }
         public bool AllowShowHide { get; set; } = true;
         public bool ShowCaption { get; set; } = true;
@@ -86,7 +78,6 @@ namespace DevExpress.XtraGrid.Columns
         public string Name { get; set; }
         public string FieldName { get; set; } = "";
         public string Caption { get => caption ?? FieldName; set { caption = value; OwnerView?.LayoutChanged(); } }
-        public string CustomizationCaption { get; set; }
         public string ToolTip { get; set; }
         public bool Visible { get => visible; set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = OwnerView?.VisibleColumns.Count ?? 0; if (!value) visibleIndex = -1; OwnerView?.LayoutChanged(); } }
         public int VisibleIndex { get => visibleIndex; set { visibleIndex = value; visible = value >= 0; OwnerView?.LayoutChanged(); } }
@@ -94,19 +85,15 @@ namespace DevExpress.XtraGrid.Columns
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }
         public int GroupIndex { get; set; } = -1;
-        public int AbsoluteIndex => OwnerView?.Columns.IndexOf(this) ?? -1;
         public RepositoryItem ColumnEdit { get; set; }
-        public RepositoryItem RealColumnEdit => ColumnEdit ?? OwnerView?.DefaultEdit(this);
+        internal RepositoryItem RealColumnEdit => ColumnEdit ?? OwnerView?.DefaultEdit(this);
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public int ImageIndex { get; set; } = -1;
         public System.Drawing.StringAlignment ImageAlignment { get; set; }
         public Type ColumnType => OwnerView?.ColumnType(this) ?? typeof(object);
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
-        public Data.UnboundColumnType UnboundType { get; set; }
-        public Data.ColumnSortOrder SortOrder { get; set; }
         public object Tag { get; set; }
         public ColumnView View => OwnerView;
         public int GetBestWidth() => OwnerView?.GetBestWidth(this) ?? Width;
@@ -118,11 +105,8 @@ namespace DevExpress.XtraGrid.Columns
         readonly ColumnView view;
         internal GridColumnCollection(ColumnView view) { this.view = view; }
         public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName) ?? this.FirstOrDefault(c => c.Name == fieldName);
-        public GridColumn ColumnByFieldName(string fieldName) => this[fieldName];
-        public GridColumn ColumnByName(string name) => this.FirstOrDefault(c => c.Name == name);
         public void AddRange(IEnumerable<GridColumn> columns) { foreach (GridColumn c in columns) Add(c); }
-        public GridColumn AddField(string fieldName) { var c = new GridColumn { FieldName = fieldName }; Add(c); return c; }
-        public GridColumn AddVisible(string fieldName, string caption = null) { var c = new GridColumn { FieldName = fieldName, Caption = caption, Visible = true }; Add(c); return c; }
+        internal GridColumn AddVisible(string fieldName) { var c = new GridColumn { FieldName = fieldName, Visible = true }; Add(c); return c; }
         protected override void InsertItem(int index, GridColumn item) { item.OwnerView = view; base.InsertItem(index, item); view.LayoutChanged(); }
         protected override void RemoveItem(int index) { this[index].OwnerView = null; base.RemoveItem(index); view.LayoutChanged(); }
         protected override void ClearItems() { base.ClearItems(); view.LayoutChanged(); }
@@ -136,7 +120,7 @@ namespace DevExpress.XtraGrid.Repository
 
 namespace DevExpress.XtraGrid.Scrolling
 {
-    public enum ScrollBarVisibility { Auto, Always, Never }
+    public enum ScrollBarVisibility { Auto }
 }
 
 namespace DevExpress.XtraGrid.Views.BandedGrid

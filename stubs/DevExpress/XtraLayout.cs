@@ -12,7 +12,7 @@ using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout.Utils
 {
-    public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+    public enum LayoutVisibility { Always, Never, OnlyInCustomization }
     public struct Padding
     {
         public Padding(int all) : this(all, all, all, all) { }
@@ -26,9 +26,8 @@ namespace DevExpress.XtraLayout.Utils
 
 namespace DevExpress.XtraLayout
 {
-    public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AlignWithChildren, CustomSize, AutoSize }
-    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
-    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
+    public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AlignWithChildren }
+    public enum TextAlignModeItem { UseParentOptions, AutoSize }
 
     public class OptionsItemText
     {
@@ -45,21 +44,16 @@ namespace DevExpress.XtraLayout
         public string CustomizationFormText { get; set; }
         public Point Location { get; set; }
         public Size Size { get; set; }
-        public Size MinSize { get; set; }
         public Size MaxSize { get; set; }
-        public SizeConstraintsType SizeConstraintsType { get; set; }
         public Utils.Padding Padding { get; set; }
         public Utils.Padding Spacing { get; set; }
         public Size TextSize { get; set; }
         public bool TextVisible { get; set; } = true;
         public Locations TextLocation { get; set; }
         public int TextToControlDistance { get; set; } = 5;
-        public bool AllowHide { get; set; } = true;
         public ControlBindingsCollection DataBindings => bindings ?? (bindings = new ControlBindingsCollection(new Control()));
         ControlBindingsCollection bindings;
-        public bool ShowInCustomizationForm { get; set; } = true;
         public int ImageIndex { get; set; } = -1;
-        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public LayoutControlGroup Parent => ParentItem as LayoutControlGroup;
         public LayoutVisibility Visibility { get => visibility; set { visibility = value; Owner?.ApplyLayout(); } }
         public bool Visible => visibility != LayoutVisibility.Never && visibility != LayoutVisibility.OnlyInCustomization;
@@ -71,19 +65,13 @@ namespace DevExpress.XtraLayout
     {
         bool contentVisible = true;
         internal Label CaptionLabel;
-        public LayoutControlItem() { }
-        public LayoutControlItem(LayoutControl layoutControl, Control control) { Control = control; }
         public Control Control { get; set; }
         public bool ContentVisible { get => contentVisible; set { contentVisible = value; Owner?.ApplyLayout(); } }
         public TextAlignModeItem TextAlignMode { get; set; }
-        public ContentAlignment ControlAlignment { get; set; }
         internal override IEnumerable<LayoutControlItem> AllItems => new[] { this };
     }
 
     public class EmptySpaceItem : BaseLayoutItem { public bool AllowHotTrack { get; set; } = true; }
-    public class SplitterItem : BaseLayoutItem { }
-    public class SimpleSeparator : BaseLayoutItem { }
-    public class SimpleLabelItem : BaseLayoutItem { }
 
     public class LayoutItemCollection : Collection<BaseLayoutItem>
     {
@@ -102,22 +90,18 @@ namespace DevExpress.XtraLayout
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public int CaptionImageIndex { get; set; } = -1;
         public bool Expanded { get; set; } = true;
-        public bool ExpandButtonVisible { get; set; }
         public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
         public override LayoutControl Owner => RootOwner ?? base.Owner;
-        public LayoutControlItem AddItem(string text, Control control) { var item = new LayoutControlItem { Text = text, Control = control }; Items.Add(item); return item; }
         internal override IEnumerable<LayoutControlItem> AllItems => Items.SelectMany(i => i.AllItems);
     }
 
     public class LayoutTabPageChangedEventArgs : EventArgs
     {
-        public LayoutTabPageChangedEventArgs(LayoutGroup page, LayoutGroup prevPage) { Page = page; PrevPage = prevPage; }
-        public LayoutGroup Page { get; }
-        public LayoutGroup PrevPage { get; }
+        public LayoutTabPageChangedEventArgs(LayoutControlGroup page) { Page = page; }
+        public LayoutControlGroup Page { get; }
     }
     public delegate void LayoutTabPageChangedEventHandler(object sender, LayoutTabPageChangedEventArgs e);
 
-    public class LayoutGroup : LayoutControlGroup { }
 
     public class TabbedGroupPageCollection : Collection<LayoutControlGroup>
     {
@@ -141,10 +125,9 @@ namespace DevExpress.XtraLayout
             set
             {
                 if (value == selectedIndex || value < 0 || value >= TabPages.Count) return;
-                LayoutControlGroup previous = SelectedTabPage;
                 selectedIndex = value;
                 Owner?.ApplyLayout();
-                SelectedPageChanged?.Invoke(this, new LayoutTabPageChangedEventArgs(SelectedTabPage as LayoutGroup, previous as LayoutGroup));
+                SelectedPageChanged?.Invoke(this, new LayoutTabPageChangedEventArgs(SelectedTabPage));
             }
         }
         public LayoutControlGroup SelectedTabPage { get => selectedIndex < TabPages.Count ? TabPages[selectedIndex] : null; set => SelectedTabPageIndex = TabPages.IndexOf(value); }

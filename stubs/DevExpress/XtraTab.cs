@@ -1,5 +1,5 @@
 // Stand-in for DevExpress XtraTab, XtraTreeList nodes, Skins and LookAndFeel (not available here): a tab control over WinForms TabControl
-// and a check-box tree over WinForms TreeView.
+// and tree nodes over WinForms TreeNode.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,14 +14,13 @@ namespace DevExpress.XtraTab
 
     public class TabPageChangedEventArgs : EventArgs
     {
-        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
-        public XtraTabPage PrevPage { get; }
+        public TabPageChangedEventArgs(XtraTabPage page) { Page = page; }
         public XtraTabPage Page { get; }
     }
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
     public class TabPageChangingEventArgs : TabPageChangedEventArgs
     {
-        public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page) : base(prevPage, page) { }
+        public TabPageChangingEventArgs(XtraTabPage page) : base(page) { }
         public bool Cancel { get; set; }
     }
     public delegate void TabPageChangingEventHandler(object sender, TabPageChangingEventArgs e);
@@ -43,7 +42,6 @@ namespace DevExpress.XtraTab
 
     public class XtraTabControl : TabControl
     {
-        XtraTabPage previous;
         public XtraTabControl() { TabPages = new XtraTabPageCollection(base.TabPages); }
         public new XtraTabPageCollection TabPages { get; }
         public XtraTabPage SelectedTabPage { get => (XtraTabPage)SelectedTab; set => SelectedTab = value; }
@@ -54,15 +52,14 @@ namespace DevExpress.XtraTab
         protected override void OnSelecting(TabControlCancelEventArgs e)
         {
             base.OnSelecting(e);
-            var a = new TabPageChangingEventArgs(SelectedTabPage, e.TabPage as XtraTabPage);
+            var a = new TabPageChangingEventArgs(e.TabPage as XtraTabPage);
             SelectedPageChanging?.Invoke(this, a);
             e.Cancel |= a.Cancel;
         }
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, SelectedTabPage));
-            previous = SelectedTabPage;
+            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(SelectedTabPage));
         }
     }
 }
@@ -73,9 +70,7 @@ namespace DevExpress.XtraTreeList.Nodes
     {
         public TreeListNode() { Nodes = new TreeListNodes(base.Nodes); }
         public new TreeListNodes Nodes { get; }
-        public TreeListNode ParentNode => Parent as TreeListNode;
         public CheckState CheckState { get => Checked ? CheckState.Checked : CheckState.Unchecked; set => Checked = value != CheckState.Unchecked; }
-        public bool HasChildren => Nodes.Count > 0;
     }
 
     public class TreeListNodes : IEnumerable<TreeListNode>
@@ -91,23 +86,6 @@ namespace DevExpress.XtraTreeList.Nodes
     }
 }
 
-namespace DevExpress.XtraTreeList
-{
-    public class TreeListOptionsSelection { public bool MultiSelect { get; set; } }
-
-    public class TreeList : TreeView
-    {
-        public TreeList() { CheckBoxes = true; HideSelection = false; Nodes = new TreeListNodes(base.Nodes); }
-        public new TreeListNodes Nodes { get; }
-        public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
-        public TreeListNode FocusedNode { get => SelectedNode as TreeListNode; set => SelectedNode = value; }
-        public TreeListNode AppendNode(string text, TreeListNode parent) { var node = new TreeListNode { Text = text }; (parent?.Nodes ?? Nodes).Add(node); return node; }
-        public void CheckAll() => SetChecked(Nodes, true);
-        public void UncheckAll() => SetChecked(Nodes, false);
-        static void SetChecked(TreeListNodes nodes, bool value) { foreach (TreeListNode node in nodes) { node.Checked = value; SetChecked(node.Nodes, value); } }
-    }
-}
-
 namespace DevExpress.Skins
 {
     public enum SkinElementKind { Default }
@@ -115,5 +93,5 @@ namespace DevExpress.Skins
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
+    public enum LookAndFeelStyle { Flat }
 }

@@ -16,7 +16,7 @@ using DevExpress.XtraVerticalGrid.ViewInfo;
 
 namespace DevExpress.XtraVerticalGrid
 {
-    public enum PropertySort { NoSort, Alphabetical, Categorized }
+    public enum PropertySort { NoSort, Categorized }
     public class VGridOptionsBehavior
     {
         public PropertySort PropertySort { get; set; } = PropertySort.Categorized;
@@ -80,7 +80,7 @@ namespace DevExpress.XtraVerticalGrid
             try { property.SetValue(selectedObject, value == null || property.PropertyType.IsInstanceOfType(value) ? value : property.Converter.ConvertFrom(value.ToString())); } catch (Exception) { return; }
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, recordIndex, 0, value));
         }
-        public object GetCellValue(BaseRow row, int recordIndex) => (row as PGridEditorRow)?.Descriptor?.GetValue(selectedObject);
+        object GetCellValue(BaseRow row, int recordIndex) => (row as PGridEditorRow)?.Descriptor?.GetValue(selectedObject);
         public override void Refresh() { Rebuild(); base.Refresh(); }
 
         void Rebuild()
@@ -195,7 +195,7 @@ namespace DevExpress.XtraVerticalGrid.Rows
 
 namespace DevExpress.XtraVerticalGrid.Events
 {
-    public enum RowChangeTypeEnum { Value, Visible, Expanded, Caption, Add, Delete }
+    public enum RowChangeTypeEnum { Value, Visible, Expanded }
     public class RowChangedEventArgs : EventArgs
     {
         public RowChangedEventArgs(BaseRow row, RowChangeTypeEnum changeType) { Row = row; ChangeType = changeType; }
