@@ -24,7 +24,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ColumnAutoWidth { get; set; } = true;
         public bool ShowViewCaption { get; set; }
         public bool UseParentAutoScaleFactor { get; set; }
-        public NewItemRowPosition NewItemRowPosition { get; set; }
+        public NewItemRowPosition NewItemRowPosition { get => newItemRowPosition; set { newItemRowPosition = value; Changed?.Invoke(); } }
+        NewItemRowPosition newItemRowPosition;
+        internal Action Changed;
         public bool ShowDetailButtons { get; set; } = true;
         public DefaultBoolean ShowVerticalLines { get; set; }
         public DefaultBoolean ShowHorizontalLines { get; set; }
@@ -109,8 +111,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridView : ColumnView
     {
-        public GridView() { }
-        public GridView(GridControl gridControl) { GridControl = gridControl; }
+        public GridView() { OptionsView.Changed = RefreshData; }
+        public GridView(GridControl gridControl) : this() { GridControl = gridControl; }
+        protected override bool HasNewItemRow => OptionsView.NewItemRowPosition == NewItemRowPosition.Bottom;
         public GridOptionsView OptionsView { get; } = new GridOptionsView();
         public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
@@ -157,7 +160,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView.HitTestInfo hit = Grid.HitTest(point.X, point.Y);
             info.InRow = hit.Type == DataGridViewHitTestType.Cell || hit.Type == DataGridViewHitTestType.RowHeader;
             info.InRowCell = hit.Type == DataGridViewHitTestType.Cell;
-            if (hit.RowIndex >= 0) info.RowHandle = hit.RowIndex;
+            if (hit.RowIndex >= 0) info.RowHandle = ToHandle(hit.RowIndex);
             if (hit.ColumnIndex >= 0) info.Column = Grid.Columns[hit.ColumnIndex].Tag as GridColumn;
             return info;
         }
@@ -205,8 +208,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellValueNeeded += (s, e) =>
             {
                 GridColumn column = grid.Columns[e.ColumnIndex].Tag as GridColumn;
-                if (column == null || !IsDataRow(e.RowIndex)) return;
-                object value = GetRowCellValue(e.RowIndex, column);
+                int rowHandle = ToHandle(e.RowIndex);
+                if (column == null || GetRow(rowHandle) == null) return;
+                object value = GetRowCellValue(rowHandle, column);
                 e.Value = grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? (object)(value is bool b && b) : column.RealColumnEdit.GetDisplayText(value);
             };
             grid.CellFormatting += (s, e) =>
@@ -214,7 +218,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 GridColumn column = grid.Columns[e.ColumnIndex].Tag as GridColumn;
                 if (column == null) return;
                 var appearance = new AppearanceObject { ForeColor = column.AppearanceCell.ForeColor, BackColor = column.AppearanceCell.BackColor, Font = null };
-                RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(e.RowIndex, column, appearance));
+                RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(ToHandle(e.RowIndex), column, appearance));
                 if (!appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = appearance.ForeColor;
                 if (!appearance.BackColor.IsEmpty) e.CellStyle.BackColor = appearance.BackColor;
                 if (appearance.Font != null) e.CellStyle.Font = appearance.Font;
@@ -223,7 +227,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellPainting += (s, e) =>
             {
                 if (CustomDrawCell == null || e.RowIndex < 0 || e.ColumnIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn column)) return;
-                var a = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, new AppearanceObject { ForeColor = e.CellStyle.ForeColor, BackColor = e.CellStyle.BackColor, Font = e.CellStyle.Font }, e.RowIndex, column, e.FormattedValue as string);
+                var a = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, new AppearanceObject { ForeColor = e.CellStyle.ForeColor, BackColor = e.CellStyle.BackColor, Font = e.CellStyle.Font }, ToHandle(e.RowIndex), column, e.FormattedValue as string);
                 CustomDrawCell(this, a);
                 e.Handled = a.Handled;
             };
@@ -231,14 +235,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 if (Busy || grid.CurrentCell == null || grid.CurrentCell.RowIndex < 0) return;
                 FocusedColumn = grid.Columns[grid.CurrentCell.ColumnIndex].Tag as GridColumn;
-                FocusedRowHandle = grid.CurrentCell.RowIndex;
+                FocusedRowHandle = ToHandle(grid.CurrentCell.RowIndex);
             };
             grid.CellMouseClick += (s, e) =>
             {
                 if (e.RowIndex < 0) return;
-                RowClick?.Invoke(this, new RowClickEventArgs(e, e.RowIndex));
+                RowClick?.Invoke(this, new RowClickEventArgs(e, ToHandle(e.RowIndex)));
                 if (e.ColumnIndex < 0 || e.Button != MouseButtons.Left) return;
-                FocusedRowHandle = e.RowIndex;
+                FocusedRowHandle = ToHandle(e.RowIndex);
                 FocusedColumn = grid.Columns[e.ColumnIndex].Tag as GridColumn;
                 if (FocusedColumn?.RealColumnEdit is BaseRepositoryItemCheckEdit check) { ShowEditor(); if (ActiveEditor is XtraEditors.CheckEdit edit) { edit.Checked = !edit.Checked; CloseEditor(); } }
                 else if (OptionsBehavior.EditorShowMode != EditorShowMode.Click || e.Clicks > 0) ShowEditor();

@@ -128,7 +128,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public abstract class ColumnView : BaseView
     {
         IList list;
-        int focusedRowHandle = GridControl.InvalidRowHandle, updates, lastCount;
+        int focusedRowHandle = GridControl.InvalidRowHandle, updates, lastCount, pendingNew = -1;   // pendingNew: list index of the item added through the new item row until the row is committed
         GridColumn focusedColumn;
         bool syncing, showing;
         // True while the view itself moves the DataGridView's current cell or shows an editor, whose side effects must not move the focus.
@@ -145,6 +145,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
         public BaseEdit ActiveEditor { get; private set; }
         internal int DataRowCount => list?.Count ?? 0;
+        // The new item row (handle NewItemRowHandle) is the last DataGridView row; once a value is typed there the list gets a new item.
+        protected virtual bool HasNewItemRow => false;
+        bool NewRowShown => pendingNew < 0 && HasNewItemRow && list is IBindingList b && b.AllowNew;
+        internal int ToHandle(int gridRow) => gridRow == pendingNew || gridRow >= DataRowCount ? GridControl.NewItemRowHandle : gridRow;
+        int ToGridRow(int rowHandle) => rowHandle != GridControl.NewItemRowHandle ? (IsDataRow(rowHandle) ? rowHandle : -1) : pendingNew >= 0 ? pendingNew : NewRowShown ? DataRowCount : -1;
         public int RowCount => DataRowCount;
         internal Type ColumnType(GridColumn column) => PropertyOf(list != null && list.Count > 0 ? list[0] : null, column.FieldName)?.PropertyType
             ?? (list is ITypedList typed ? typed.GetItemProperties(null).Find(column.FieldName, true)?.PropertyType : null) ?? typeof(object);
@@ -173,15 +178,15 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             DataGridView grid = Grid;
             if (grid == null) return;
-            int count = DataRowCount;
+            int count = DataRowCount, rows = count + (NewRowShown ? 1 : 0);
             syncing = true;
-            try { if (grid.Columns.Count > 0 && grid.RowCount != count) { if (count == 0) grid.Rows.Clear(); else grid.RowCount = count; } }
+            try { if (grid.Columns.Count > 0 && grid.RowCount != rows) { if (rows == 0) grid.Rows.Clear(); else grid.RowCount = rows; } }
             finally { syncing = false; }
             grid.Invalidate();
             if (count != lastCount) { lastCount = count; RowCountChanged?.Invoke(this, EventArgs.Empty); }
-            if (focusedRowHandle >= count || (focusedRowHandle < 0 && count > 0)) FocusedRowHandle = count > 0 ? Math.Min(Math.Max(focusedRowHandle, 0), count - 1) : GridControl.InvalidRowHandle;
+            if (ToGridRow(focusedRowHandle) < 0 && (count > 0 || focusedRowHandle != GridControl.InvalidRowHandle)) FocusedRowHandle = count > 0 ? Math.Min(Math.Max(focusedRowHandle, 0), count - 1) : GridControl.InvalidRowHandle;
         }
-        void RefreshRow(int rowHandle) { if (IsDataRow(rowHandle) && rowHandle < (Grid?.RowCount ?? 0)) Grid.InvalidateRow(rowHandle); }
+        void RefreshRow(int rowHandle) { int row = ToGridRow(rowHandle); if (row >= 0 && row < (Grid?.RowCount ?? 0)) Grid.InvalidateRow(row); }
         public override void BeginUpdate() => updates++;
         public override void EndUpdate() { if (--updates <= 0) { updates = 0; LayoutChanged(); RefreshData(); } }
         public void BeginSelection() => BeginUpdate();
@@ -191,10 +196,10 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < DataRowCount;
         public bool IsValidRowHandle(int rowHandle) => IsDataRow(rowHandle);
         public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
-        public int GetDataSourceRowIndex(int rowHandle) => IsDataRow(rowHandle) ? rowHandle : -1;
+        public int GetDataSourceRowIndex(int rowHandle) => rowHandle == GridControl.NewItemRowHandle ? pendingNew : IsDataRow(rowHandle) ? rowHandle : -1;
         public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
         public int GetRowHandle(int dataSourceIndex) => dataSourceIndex >= 0 && dataSourceIndex < DataRowCount ? dataSourceIndex : GridControl.InvalidRowHandle;
-        internal object GetRow(int rowHandle) => IsDataRow(rowHandle) ? list[rowHandle] : null;
+        internal object GetRow(int rowHandle) { int index = GetDataSourceRowIndex(rowHandle); return index >= 0 ? list[index] : null; }
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
         public object GetRowCellValue(int rowHandle, GridColumn column) => column == null ? null : GetRowCellValue(rowHandle, column.FieldName);
         public object GetRowCellValue(int rowHandle, string fieldName) { object row = GetRow(rowHandle); return PropertyOf(row, fieldName)?.GetValue(row); }
@@ -218,14 +223,24 @@ namespace DevExpress.XtraGrid.Views.Base
         public int LocateByValue(string fieldName, object value) { for (int i = 0; i < DataRowCount; i++) if (Equals(GetRowCellValue(i, fieldName), value)) return i; return GridControl.InvalidRowHandle; }
         public int LocateByValue(int startRowHandle, GridColumn column, object value) { for (int i = Math.Max(0, startRowHandle); i < DataRowCount; i++) if (Equals(GetRowCellValue(i, column), value)) return i; return GridControl.InvalidRowHandle; }
 
-        public virtual void DeleteRow(int rowHandle) { if (IsDataRow(rowHandle) && !list.IsFixedSize && !list.IsReadOnly) { HideEditor(); list.RemoveAt(rowHandle); RefreshData(); } }
+        public virtual void DeleteRow(int rowHandle)
+        {
+            int index = GetDataSourceRowIndex(rowHandle);
+            if (index < 0 || list.IsFixedSize || list.IsReadOnly) return;
+            HideEditor();
+            if (index == pendingNew) { pendingNew = -1; if (list is ICancelAddNew cancel) cancel.CancelNew(index); }
+            if (index < list.Count && (rowHandle != GridControl.NewItemRowHandle || !(list is ICancelAddNew))) list.RemoveAt(index);
+            RefreshData();
+        }
+        // Adds an item to the list for the new item row and raises InitNewRow for it.
         public virtual void AddNewRow()
         {
-            if (list is IBindingList bindingList && bindingList.AllowNew) bindingList.AddNew();
-            else return;
+            if (!(list is IBindingList bindingList) || !bindingList.AllowNew || !UpdateCurrentRow()) return;
+            bindingList.AddNew();
+            pendingNew = list.Count - 1;
             RefreshData();
-            FocusedRowHandle = DataRowCount - 1;
-            OnNewRow(FocusedRowHandle);
+            FocusedRowHandle = GridControl.NewItemRowHandle;
+            OnNewRow(GridControl.NewItemRowHandle);
         }
         protected virtual void OnNewRow(int rowHandle) { }
 
@@ -235,9 +250,11 @@ namespace DevExpress.XtraGrid.Views.Base
             get => focusedRowHandle;
             set
             {
-                if (value != GridControl.InvalidRowHandle && !IsDataRow(value)) value = DataRowCount > 0 ? Math.Max(0, Math.Min(value, DataRowCount - 1)) : GridControl.InvalidRowHandle;
+                if (value != GridControl.InvalidRowHandle && ToGridRow(value) < 0) value = DataRowCount > 0 ? Math.Max(0, Math.Min(value, DataRowCount - 1)) : GridControl.InvalidRowHandle;
                 if (value == focusedRowHandle) return;
                 CloseEditor();
+                if (pendingNew >= 0 && !UpdateCurrentRow()) return;
+                if (value == GridControl.NewItemRowHandle && ToGridRow(value) < 0) value = DataRowCount - 1;
                 focusedRowHandle = value;
                 SyncCurrentCell();
                 FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(value));
@@ -257,7 +274,8 @@ namespace DevExpress.XtraGrid.Views.Base
             try
             {
                 int column = Math.Max(0, VisibleColumns.IndexOf(focusedColumn));
-                if (IsDataRow(focusedRowHandle) && focusedRowHandle < grid.RowCount && column < grid.ColumnCount) grid.CurrentCell = grid[column, focusedRowHandle];
+                int row = ToGridRow(focusedRowHandle);
+                if (row >= 0 && row < grid.RowCount && column < grid.ColumnCount) grid.CurrentCell = grid[column, row];
                 else if (focusedRowHandle < 0) grid.CurrentCell = null;
             }
             catch (Exception) { }
@@ -272,7 +290,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             DataGridView grid = Grid;
             GridColumn column = FocusedColumn ?? VisibleColumns.FirstOrDefault();
-            if (grid == null || ActiveEditor != null || column == null || !IsDataRow(FocusedRowHandle) || !CanEdit(column)) return;
+            int row = ToGridRow(FocusedRowHandle), rowHandle = FocusedRowHandle;
+            if (grid == null || ActiveEditor != null || column == null || row < 0 || !CanEdit(column)) return;
             var cancel = new CancelEventArgs();
             ShowingEditor?.Invoke(this, cancel);
             if (cancel.Cancel) return;
@@ -283,10 +302,9 @@ namespace DevExpress.XtraGrid.Views.Base
             editor.EditValue = GetRowCellValue(FocusedRowHandle, column);
             editor.IsModified = false;
             int columnIndex = VisibleColumns.IndexOf(column);
-            grid.FirstDisplayedScrollingRowIndex = Math.Min(grid.FirstDisplayedScrollingRowIndex < 0 ? 0 : grid.FirstDisplayedScrollingRowIndex, FocusedRowHandle);
-            editor.Bounds = grid.GetCellDisplayRectangle(columnIndex, FocusedRowHandle, false);
-            int row = FocusedRowHandle;
-            editor.EditValueChanged += (s, e) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(row, column, editor.EditValue));
+            grid.FirstDisplayedScrollingRowIndex = Math.Min(grid.FirstDisplayedScrollingRowIndex < 0 ? 0 : grid.FirstDisplayedScrollingRowIndex, row);
+            editor.Bounds = grid.GetCellDisplayRectangle(columnIndex, row, false);
+            editor.EditValueChanged += (s, e) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, editor.EditValue));
             editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); } else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); } };
             editor.Leave += (s, e) => CloseEditor();
             ActiveEditor = editor;
@@ -300,6 +318,13 @@ namespace DevExpress.XtraGrid.Views.Base
             if (editor == null || !editor.IsModified) return true;
             if (!editor.DoValidate()) return false;
             editor.IsModified = false;
+            if (FocusedRowHandle == GridControl.NewItemRowHandle && pendingNew < 0 && list is IBindingList bindingList)
+            {
+                bindingList.AddNew();
+                pendingNew = list.Count - 1;
+                RefreshData();
+                OnNewRow(GridControl.NewItemRowHandle);
+            }
             SetRowCellValue(FocusedRowHandle, FocusedColumn, editor.EditValue);
             return true;
         }
@@ -316,11 +341,17 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual bool UpdateCurrentRow()
         {
             CloseEditor();
-            if (!IsDataRow(FocusedRowHandle)) return true;
+            if (GetRow(FocusedRowHandle) == null) return true;
             var e = new ValidateRowEventArgs(FocusedRowHandle, GetRow(FocusedRowHandle));
             ValidateRow?.Invoke(this, e);
             if (!e.Valid) { if (!string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(GridControl, e.ErrorText); return false; }
             (e.Row as IEditableObject)?.EndEdit();
+            if (pendingNew < 0) return true;
+            int index = pendingNew;
+            pendingNew = -1;
+            (list as ICancelAddNew)?.EndNew(index);
+            RefreshData();
+            FocusedRowHandle = index;
             return true;
         }
 
