@@ -16,9 +16,5 @@ namespace Wintellect.PowerCollections
         }
     }
 
-    public class OrderedDictionary<TKey, TValue> : SortedDictionary<TKey, TValue>
-    {
-        public OrderedDictionary() { }
-        public OrderedDictionary(IComparer<TKey> comparer) : base(comparer) { }
-    }
+    public class OrderedDictionary<TKey, TValue> : SortedDictionary<TKey, TValue> { }
 }
