@@ -82,9 +82,12 @@ namespace Devart.DbForge.Integration
 			log.TraceInformation("Startup finished.");
 		}
 
+		/// <summary>
+		/// Unloads the services while the host's windows are still shown, so that each can keep its state.
+		/// </summary>
 		public void BeginClose()
 		{
-			(ServiceManager.TryGetService<IWindowService>() as ILayoutStorage)?.SaveLayout();
+			ServiceManager.Reset();
 		}
 
 		public void QueryClose(out bool canClose)

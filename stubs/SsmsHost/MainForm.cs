@@ -75,7 +75,9 @@ namespace SsmsHost
 			VsShellService = ComStandIn.Create<IVsShell>(VsShell, typeof(SVsShell));
 			Dte.AddService(typeof(SVsShell), VsShellService);
 			Dte.AddService(typeof(SVsUIShell), ComStandIn.Create<IVsUIShell>(new UiShellHandler(this), typeof(SVsUIShell)));
-			Dte.AddService(typeof(SVsUIShellOpenDocument), ComStandIn.Create<IVsUIShellOpenDocument>(new OpenDocumentHandler(this), typeof(SVsUIShellOpenDocument)));
+			IVsUIShellOpenDocument openDocument = ComStandIn.Create<IVsUIShellOpenDocument>(new OpenDocumentHandler(this), typeof(SVsUIShellOpenDocument), typeof(IVsRunningDocumentTable4));
+			foreach (Type service in new[] { typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument), typeof(IVsRunningDocumentTable) })
+				Dte.AddService(service, openDocument);
 			Dte.AddService(typeof(IObjectExplorerService), ObjectExplorer);
 			string provider = ConfigurationManager.AppSettings["SqlProvider"];
 			string connectionString = ConfigurationManager.AppSettings["ServerConnectionString"];

@@ -191,7 +191,7 @@ namespace SsmsHost
 	}
 
 	/// <summary>
-	/// IVsUIShellOpenDocument: finds the open document of a moniker.
+	/// IVsUIShellOpenDocument and IVsRunningDocumentTable4: the open documents by moniker.
 	/// </summary>
 	public class OpenDocumentHandler
 	{
@@ -202,11 +202,33 @@ namespace SsmsHost
 			this.mainForm = mainForm;
 		}
 
+		private int IndexOf(string document)
+		{
+			return mainForm.Frames.FindIndex(f => string.Equals(f.Moniker, document, StringComparison.OrdinalIgnoreCase));
+		}
+
+		public bool IsMonikerValid(string document)
+		{
+			return IndexOf(document) >= 0;
+		}
+
+		public uint GetDocumentCookie(string document)
+		{
+			return (uint)(IndexOf(document) + 1);
+		}
+
+		public void GetDocumentHierarchyItem(uint cookie, out IVsHierarchy hierarchy, out uint itemId)
+		{
+			hierarchy = null;
+			itemId = cookie;
+		}
+
 		public int IsDocumentOpen(IVsUIHierarchy hierarchyCaller, uint itemIdCaller, string document, ref Guid logicalView, uint flags, out IVsUIHierarchy hierarchyOpen, uint[] itemIdOpen, out IVsWindowFrame frame, out int open)
 		{
 			hierarchyOpen = null;
-			frame = mainForm.Frames.FirstOrDefault(f => string.Equals(f.Moniker, document, StringComparison.OrdinalIgnoreCase))?.Frame;
-			open = frame != null ? 1 : 0;
+			int index = IndexOf(document);
+			frame = index >= 0 ? mainForm.Frames[index].Frame : null;
+			open = index >= 0 ? 1 : 0;
 			return 0;
 		}
 	}
