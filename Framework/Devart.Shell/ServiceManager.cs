@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell.Common;
 
@@ -83,8 +84,17 @@ namespace Devart.Shell
 				providerContainers.Clear();
 				container = new IocContainer(null);
 			}
-			foreach (object service in loaded)
-				(service as IService)?.Unload();
+			foreach (IService service in loaded.OfType<IService>())
+			{
+				try
+				{
+					service.Unload();
+				}
+				catch (Exception exception)
+				{
+					Tracer.WriteException(exception);
+				}
+			}
 		}
 
 		/// <summary>
