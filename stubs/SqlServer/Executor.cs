@@ -309,6 +309,7 @@ namespace SqlServerStandIn
             var position = 0;
             string[] Signature(params string[] names) => names;
             var signature = name == "sp_rename" ? Signature("@objname", "@newname", "@objtype")
+                : name == "sp_dropextendedproperty" ? Signature("@name", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name.EndsWith("extendedproperty") ? Signature("@name", "@value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name == "sp_executesql" ? Signature("@stmt", "@params")
                 : throw new SqlServerException($"Could not find stored procedure '{name}'.", 2812);

@@ -214,30 +214,31 @@ namespace SqlServerStandIn
             var name = node.FunctionName.Value.ToUpperInvariant();
             var arguments = node.Parameters;
             string Argument(int index) => index < arguments.Count ? Render(arguments[index]) : "NULL";
-            string Lookup(string column, string table, string condition) => $"(SELECT {column} FROM \"{table}\" WHERE {condition})";
+            // Catalog lookups read the "lookup$..." views, whose prefixed column names cannot capture the arguments' columns.
+            string Lookup(string column, string table, string condition) => $"(SELECT {column} FROM \"lookup${table}\" WHERE {condition})";
             string ObjectProperty(string property)
             {
                 switch (property.ToLowerInvariant())
                 {
-                    case "istable": case "isusertable": return "type = 'U'";
-                    case "isview": return "type = 'V'";
-                    case "isprocedure": return "type = 'P'";
-                    case "istrigger": return "type = 'TR'";
-                    case "isprimarykey": return "type = 'PK'";
-                    case "isuniquecnst": return "type = 'UQ'";
-                    case "ischeckcnst": return "type = 'C'";
-                    case "isdefaultcnst": return "type = 'D'";
-                    case "isforeignkey": return "type = 'F'";
-                    case "isconstraint": return "type IN ('PK', 'UQ', 'C', 'D', 'F')";
-                    case "ismsshipped": case "issystemtable": return "is_ms_shipped = 1";
-                    case "execistriggerdisabled": case "cnstisdisabled": return "is_disabled = 1";
-                    case "cnstisnottrusted": return "is_not_trusted = 1";
+                    case "istable": case "isusertable": return "lookup_type = 'U'";
+                    case "isview": return "lookup_type = 'V'";
+                    case "isprocedure": return "lookup_type = 'P'";
+                    case "istrigger": return "lookup_type = 'TR'";
+                    case "isprimarykey": return "lookup_type = 'PK'";
+                    case "isuniquecnst": return "lookup_type = 'UQ'";
+                    case "ischeckcnst": return "lookup_type = 'C'";
+                    case "isdefaultcnst": return "lookup_type = 'D'";
+                    case "isforeignkey": return "lookup_type = 'F'";
+                    case "isconstraint": return "lookup_type IN ('PK', 'UQ', 'C', 'D', 'F')";
+                    case "ismsshipped": case "issystemtable": return "lookup_is_ms_shipped = 1";
+                    case "execistriggerdisabled": case "cnstisdisabled": return "lookup_is_disabled = 1";
+                    case "cnstisnottrusted": return "lookup_is_not_trusted = 1";
                     case "ownerid": case "schemaid": return null;
-                    case "tablehasprimarykey": return "EXISTS (SELECT 1 FROM \"sys.objects$\" k WHERE k.parent_object_id = o.object_id AND k.type = 'PK')";
-                    case "tablehasidentity": return "EXISTS (SELECT 1 FROM \"sys.columns$\" c WHERE c.object_id = o.object_id AND c.is_identity = 1)";
-                    case "tablehasclustindex": return "EXISTS (SELECT 1 FROM \"sys.indexes$\" i WHERE i.object_id = o.object_id AND i.index_id = 1)";
-                    case "isindexed": case "tablehasindex": return "EXISTS (SELECT 1 FROM \"sys.indexes$\" i WHERE i.object_id = o.object_id AND i.index_id > 0)";
-                    case "isschemabound": return "EXISTS (SELECT 1 FROM \"sys.sql_modules\" m WHERE m.object_id = o.object_id AND m.is_schema_bound = 1)";
+                    case "tablehasprimarykey": return "EXISTS (SELECT 1 FROM \"sys.objects$\" k WHERE k.parent_object_id = lookup_object_id AND k.type = 'PK')";
+                    case "tablehasidentity": return "EXISTS (SELECT 1 FROM \"sys.columns$\" c WHERE c.object_id = lookup_object_id AND c.is_identity = 1)";
+                    case "tablehasclustindex": return "EXISTS (SELECT 1 FROM \"sys.indexes$\" i WHERE i.object_id = lookup_object_id AND i.index_id = 1)";
+                    case "isindexed": case "tablehasindex": return "EXISTS (SELECT 1 FROM \"sys.indexes$\" i WHERE i.object_id = lookup_object_id AND i.index_id > 0)";
+                    case "isschemabound": return "EXISTS (SELECT 1 FROM \"sys.sql_modules\" m WHERE m.object_id = lookup_object_id AND m.is_schema_bound = 1)";
                     default: return "NULL";
                 }
             }
@@ -245,19 +246,19 @@ namespace SqlServerStandIn
             {
                 switch (property.ToLowerInvariant())
                 {
-                    case "allowsnull": return "is_nullable";
-                    case "isidentity": return "is_identity";
-                    case "iscomputed": return "is_computed";
-                    case "precision": return "precision";
-                    case "scale": return "scale";
-                    case "columnid": return "column_id";
-                    case "isrowguidcol": return "is_rowguidcol";
-                    case "charmaxlen": return "CASE WHEN system_type_id IN (231, 239) AND max_length > 0 THEN max_length / 2 ELSE max_length END";
+                    case "allowsnull": return "lookup_is_nullable";
+                    case "isidentity": return "lookup_is_identity";
+                    case "iscomputed": return "lookup_is_computed";
+                    case "precision": return "lookup_precision";
+                    case "scale": return "lookup_scale";
+                    case "columnid": return "lookup_column_id";
+                    case "isrowguidcol": return "lookup_is_rowguidcol";
+                    case "charmaxlen": return "CASE WHEN lookup_system_type_id IN (231, 239) AND lookup_max_length > 0 THEN lookup_max_length / 2 ELSE lookup_max_length END";
                     default: return "NULL";
                 }
             }
             string LiteralArgument(int index) => index < arguments.Count && arguments[index] is StringLiteral literal ? literal.Value : null;
-            const string ObjectByName = "(SELECT o.object_id FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id WHERE o.name = PARSENAME({0}, 1) AND s.name = coalesce(PARSENAME({0}, 2), 'dbo') AND (PARSENAME({0}, 3) IS NULL OR PARSENAME({0}, 3) = DB_NAME()){1})";
+            const string ObjectByName = "(SELECT lookup_object_id FROM \"lookup$objects\" JOIN \"lookup$schemas\" ON lookup_schema_id = lookup_object_schema_id WHERE lookup_object_name = PARSENAME({0}, 1) AND lookup_schema_name = coalesce(PARSENAME({0}, 2), 'dbo') AND (PARSENAME({0}, 3) IS NULL OR PARSENAME({0}, 3) = DB_NAME()){1})";
 
             switch (name)
             {
@@ -268,31 +269,31 @@ namespace SqlServerStandIn
                     Replace(node, () => $"{(name == "DATENAME" ? "DATEPART" : name)}({Names.Literal(Render(arguments[0]).Trim())}, {string.Join(", ", arguments.Skip(1).Select(Render))})");
                     break;
                 case "OBJECT_ID":
-                    Replace(node, () => string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND o.type = trim({Argument(1)})" : ""));
+                    Replace(node, () => string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND lookup_type = trim({Argument(1)})" : ""));
                     break;
-                case "OBJECT_NAME": Replace(node, () => Lookup("name", "sys.objects$", $"object_id = {Argument(0)}")); break;
+                case "OBJECT_NAME": Replace(node, () => Lookup("lookup_object_name", "objects", $"lookup_object_id = {Argument(0)}")); break;
                 case "OBJECT_SCHEMA_NAME":
-                    Replace(node, () => $"(SELECT s.name FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id WHERE o.object_id = {Argument(0)})");
+                    Replace(node, () => $"(SELECT lookup_schema_name FROM \"lookup$objects\" JOIN \"lookup$schemas\" ON lookup_schema_id = lookup_object_schema_id WHERE lookup_object_id = {Argument(0)})");
                     break;
-                case "SCHEMA_NAME": Replace(node, () => arguments.Count == 0 ? "'dbo'" : Lookup("name", "sys.schemas", $"schema_id = {Argument(0)}")); break;
-                case "SCHEMA_ID": Replace(node, () => arguments.Count == 0 ? "1" : Lookup("schema_id", "sys.schemas", $"name = {Argument(0)}")); break;
-                case "TYPE_NAME": Replace(node, () => Lookup("name", "sys.types", $"user_type_id = {Argument(0)}")); break;
-                case "TYPE_ID": Replace(node, () => Lookup("user_type_id", "sys.types", $"name = PARSENAME({Argument(0)}, 1)")); break;
-                case "COL_NAME": Replace(node, () => Lookup("name", "sys.columns$", $"object_id = {Argument(0)} AND column_id = {Argument(1)}")); break;
+                case "SCHEMA_NAME": Replace(node, () => arguments.Count == 0 ? "'dbo'" : Lookup("lookup_schema_name", "schemas", $"lookup_schema_id = {Argument(0)}")); break;
+                case "SCHEMA_ID": Replace(node, () => arguments.Count == 0 ? "1" : Lookup("lookup_schema_id", "schemas", $"lookup_schema_name = {Argument(0)}")); break;
+                case "TYPE_NAME": Replace(node, () => Lookup("lookup_type_name", "types", $"lookup_user_type_id = {Argument(0)}")); break;
+                case "TYPE_ID": Replace(node, () => Lookup("lookup_user_type_id", "types", $"lookup_type_name = PARSENAME({Argument(0)}, 1)")); break;
+                case "COL_NAME": Replace(node, () => Lookup("lookup_column_name", "columns", $"lookup_column_object_id = {Argument(0)} AND lookup_column_id = {Argument(1)}")); break;
                 case "COL_LENGTH":
-                    Replace(node, () => Lookup("max_length", "sys.columns$", $"object_id = {string.Format(ObjectByName, Argument(0), "")} AND name = {Argument(1)}"));
+                    Replace(node, () => Lookup("lookup_max_length", "columns", $"lookup_column_object_id = {string.Format(ObjectByName, Argument(0), "")} AND lookup_column_name = {Argument(1)}"));
                     break;
                 case "OBJECTPROPERTY": case "OBJECTPROPERTYEX":
                     Replace(node, () =>
                     {
                         var property = LiteralArgument(1) ?? throw new SqlServerException("OBJECTPROPERTY needs a literal property name in the stand-in.");
                         var condition = ObjectProperty(property);
-                        var value = condition == null ? "schema_id" : $"CASE WHEN {condition} THEN 1 ELSE 0 END";
-                        return $"(SELECT {value} FROM \"sys.objects$\" o WHERE o.object_id = {Argument(0)})";
+                        var value = condition == null ? "lookup_object_schema_id" : $"CASE WHEN {condition} THEN 1 ELSE 0 END";
+                        return Lookup(value, "objects", $"lookup_object_id = {Argument(0)}");
                     });
                     break;
                 case "COLUMNPROPERTY":
-                    Replace(node, () => Lookup(ColumnProperty(LiteralArgument(2) ?? ""), "sys.columns$", $"object_id = {Argument(0)} AND name = {Argument(1)}"));
+                    Replace(node, () => Lookup(ColumnProperty(LiteralArgument(2) ?? ""), "columns", $"lookup_column_object_id = {Argument(0)} AND lookup_column_name = {Argument(1)}"));
                     break;
                 case "USER_NAME": case "CURRENT_USER": Replace(node, () => "'dbo'"); break;
                 case "SUSER_SNAME": case "SUSER_NAME": case "ORIGINAL_LOGIN": Replace(node, () => Names.Literal(executor.Session.Login)); break;
@@ -301,10 +302,10 @@ namespace SqlServerStandIn
                 case "APP_NAME": Replace(node, () => "'SqlServerStandIn'"); break;
                 case "HAS_PERMS_BY_NAME": case "IS_SRVROLEMEMBER": case "IS_MEMBER": case "IS_ROLEMEMBER": Replace(node, () => "1"); break;
                 case "IDENT_CURRENT":
-                    Replace(node, () => Lookup("last_value", "sys.columns$", $"is_identity = 1 AND object_id = {string.Format(ObjectByName, Argument(0), "")}"));
+                    Replace(node, () => Lookup("lookup_last_value", "columns", $"lookup_is_identity = 1 AND lookup_column_object_id = {string.Format(ObjectByName, Argument(0), "")}"));
                     break;
                 case "IDENT_SEED": case "IDENT_INCR":
-                    Replace(node, () => Lookup(name == "IDENT_SEED" ? "seed_value" : "increment_value", "sys.columns$", $"is_identity = 1 AND object_id = {string.Format(ObjectByName, Argument(0), "")}"));
+                    Replace(node, () => Lookup(name == "IDENT_SEED" ? "lookup_seed_value" : "lookup_increment_value", "columns", $"lookup_is_identity = 1 AND lookup_column_object_id = {string.Format(ObjectByName, Argument(0), "")}"));
                     break;
             }
             if (node.CallTarget != null && !(name == "OBJECT_ID"))
