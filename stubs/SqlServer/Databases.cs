@@ -10,8 +10,6 @@ namespace SqlServerStandIn
 {
     sealed partial class Executor
     {
-        const string DataDirectory = @"C:\Program Files\Microsoft SQL Server\MSSQL13.MSSQLSERVER\MSSQL\DATA\";
-
         static readonly Dictionary<string, string> OnOffOptions = new Dictionary<string, string>
         {
             ["AutoClose"] = "is_auto_close_on", ["AutoShrink"] = "is_auto_shrink_on", ["AutoCreateStatistics"] = "is_auto_create_stats_on",
@@ -48,10 +46,10 @@ namespace SqlServerStandIn
                         AddFile(database, fileId, group.ContainsFileStream || group.ContainsMemoryOptimizedData ? 2 : 0, dataSpace, file, name);
                     }
                 }
-                if (dataFiles.Count == 0) Server.AddFile(database, 1, 0, 1, name, DataDirectory + name + ".mdf", 1024, -1, 8192, false);
+                if (dataFiles.Count == 0) Server.AddFile(database, 1, 0, 1, name, Server.DataDirectory + name + ".mdf", 1024, -1, 8192, false);
                 var logId = 2;
                 foreach (var file in create.LogOn) { AddFile(database, logId, 1, 0, file, name + "_log"); logId = Math.Max(3, fileId + 1); fileId = logId; }
-                if (create.LogOn.Count == 0) Server.AddFile(database, 2, 1, 0, name + "_log", DataDirectory + name + "_log.ldf", 1024, 268435456, 8192, false);
+                if (create.LogOn.Count == 0) Server.AddFile(database, 2, 1, 0, name + "_log", Server.DataDirectory + name + "_log.ldf", 1024, 268435456, 8192, false);
                 foreach (var option in create.Options) SetOption(database, option);
             }
             catch
@@ -82,7 +80,7 @@ namespace SqlServerStandIn
         void AddFile(Database database, int fileId, int type, long dataSpace, FileDeclaration file, string defaultName)
         {
             var name = file.Options.OfType<NameFileDeclarationOption>().FirstOrDefault()?.LogicalFileName.Value ?? defaultName;
-            var physical = file.Options.OfType<FileNameFileDeclarationOption>().FirstOrDefault()?.OSFileName.Value ?? DataDirectory + name + (type == 1 ? ".ldf" : ".ndf");
+            var physical = file.Options.OfType<FileNameFileDeclarationOption>().FirstOrDefault()?.OSFileName.Value ?? Server.DataDirectory + name + (type == 1 ? ".ldf" : ".ndf");
             var size = file.Options.OfType<SizeFileDeclarationOption>().FirstOrDefault() is SizeFileDeclarationOption s ? Pages(s.Size, s.Units) : 1024;
             var maxSize = file.Options.OfType<MaxSizeFileDeclarationOption>().FirstOrDefault() is MaxSizeFileDeclarationOption m ? (m.Unlimited ? -1 : Pages(m.MaxSize, m.Units)) : type == 1 ? 268435456 : -1;
             var growth = file.Options.OfType<FileGrowthFileDeclarationOption>().FirstOrDefault();

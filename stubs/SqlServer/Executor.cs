@@ -58,6 +58,7 @@ namespace SqlServerStandIn
         void Execute(TSqlStatement statement)
         {
             Target = Db;
+            tableDataSpace = null;
             try { Dispatch(statement); }
             catch (SqlServerException exception)
             {
@@ -345,8 +346,10 @@ namespace SqlServerStandIn
         void Dbcc(DbccStatement dbcc)
         {
             if (dbcc.Command != DbccCommand.ShowStatistics) throw new SqlServerException($"DBCC {dbcc.Command} is not supported by the stand-in SQL Server.");
-            var tableName = Evaluate(dbcc.Literals[0].Value)?.ToString() ?? "";
-            var statisticsName = dbcc.Literals.Count > 1 ? Evaluate(dbcc.Literals[1].Value)?.ToString() ?? "" : "";
+            string Argument(int index) => index >= dbcc.Literals.Count ? "" : dbcc.Literals[index].Value is IdentifierLiteral identifier ? identifier.Value
+                : Evaluate(dbcc.Literals[index].Value)?.ToString() ?? "";
+            var tableName = Argument(0);
+            var statisticsName = Argument(1);
             var parts = Names.Split(tableName);
             var tableId = FindObject(Db, parts.Count > 1 ? parts[parts.Count - 2] : "dbo", parts.Last())
                 ?? throw new SqlServerException($"Could not locate statistics '{statisticsName}' in the system catalogs.", 2767);
@@ -364,7 +367,7 @@ namespace SqlServerStandIn
             var all = options.Count == 0;
 
             var histogram = new DataTable();
-            foreach (var (name, type) in new[] { ("RANGE_HI_KEY", typeof(object)), ("RANGE_ROWS", typeof(double)), ("EQ_ROWS", typeof(double)), ("DISTINCT_RANGE_ROWS", typeof(long)), ("AVG_RANGE_ROWS", typeof(double)) })
+            foreach (var (name, type) in new[] { ("RANGE_HI_KEY", values.FirstOrDefault()?[0]?.GetType() ?? typeof(string)), ("RANGE_ROWS", typeof(double)), ("EQ_ROWS", typeof(double)), ("DISTINCT_RANGE_ROWS", typeof(long)), ("AVG_RANGE_ROWS", typeof(double)) })
                 histogram.Columns.Add(name, type).Caption = name;
             if (nulls > 0) histogram.Rows.Add(DBNull.Value, 0d, (double)nulls, 0L, 1d);
             var steps = Math.Min(values.Count, nulls > 0 ? 199 : 200);
@@ -381,11 +384,12 @@ namespace SqlServerStandIn
             if (all || options.Contains("StatHeader"))
             {
                 var header = new DataTable();
-                foreach (var name in new[] { "Name", "Updated", "Rows", "Rows Sampled", "Steps", "Density", "Average key length", "String Index", "Filter Expression", "Unfiltered Rows", "Persisted Sample Percent" })
-                    header.Columns.Add(name).Caption = name;
+                foreach (var (name, type) in new[] { ("Name", typeof(string)), ("Updated", typeof(string)), ("Rows", typeof(long)), ("Rows Sampled", typeof(long)), ("Steps", typeof(short)), ("Density", typeof(float)),
+                    ("Average key length", typeof(float)), ("String Index", typeof(string)), ("Filter Expression", typeof(string)), ("Unfiltered Rows", typeof(long)), ("Persisted Sample Percent", typeof(float)) })
+                    header.Columns.Add(name, type).Caption = name;
                 var unfiltered = Convert.ToInt64(Db.Scalar($"SELECT count(*) FROM {table}"));
-                header.Rows.Add(statistics[1], DateTime.Now.ToString("MMM d yyyy h:mmtt", CultureInfo.InvariantCulture), rows, rows, histogram.Rows.Count,
-                    values.Count == 0 ? 0 : 1.0 / values.Count, columns.Count * 4, "NO", statistics[2] ?? (object)DBNull.Value, unfiltered, 0);
+                header.Rows.Add(statistics[1], DateTime.Now.ToString("MMM d yyyy h:mmtt", CultureInfo.InvariantCulture), rows, rows, (short)histogram.Rows.Count,
+                    values.Count == 0 ? 0f : 1f / values.Count, columns.Count * 4f, "NO", statistics[2] ?? (object)DBNull.Value, unfiltered, 0f);
                 result.Tables.Add(header);
             }
             if (all || options.Contains("DensityVector"))
