@@ -38,13 +38,14 @@ namespace SqlServerStandIn
             Current = this;
             try
             {
-                foreach (var batch in Regex.Split(text ?? "", @"^\s*GO(?:\s+\d+)?\s*(?:--[^\n]*)?$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                var batches = Regex.Split(text ?? "", @"^[ \t]*GO(?:[ \t]+\d+)?[ \t]*(?:--[^\n]*)?\r?$\n?", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+                foreach (var batch in batches)
                 {
                     if (string.IsNullOrWhiteSpace(batch)) continue;
                     var script = (TSqlScript)new TSql160Parser(true).Parse(new StringReader(batch), out var errors);
                     if (errors.Count > 0)
                     {
-                        var message = Regex.Replace(errors[0].Message, @"^Incorrect syntax near (.*)\.$", "Incorrect syntax near '$1'.");
+                        var message = Regex.Replace(errors[0].Message, @"^Incorrect syntax near ([^'].*)\.$", "Incorrect syntax near '$1'.");
                         throw new SqlServerException(message, 102, errors[0].Line, 15);
                     }
                     Target = Db;
