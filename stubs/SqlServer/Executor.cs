@@ -113,7 +113,20 @@ namespace SqlServerStandIn
                     var identityTable = RequireTable(identityInsert.Table);
                     if (identityInsert.IsOn) Session.IdentityInsert.Add(identityTable); else Session.IdentityInsert.Remove(identityTable);
                     break;
+                case ExecuteStatement execute when execute.ExecuteSpecification.ExecutableEntity is ExecutableStringList strings:
+                    RunNested(string.Concat(strings.Strings.Select(text => Evaluate(text)?.ToString())));
+                    break;
                 case ExecuteStatement execute: ExecuteProcedure(execute); break;
+                case RaiseErrorStatement raise:
+                    var severity = Convert.ToInt32(Evaluate(raise.SecondParameter));
+                    var text = Evaluate(raise.FirstParameter)?.ToString() ?? "";
+                    var arguments = raise.OptionalParameters.Select(p => Evaluate(p)).ToArray();
+                    var index = 0;
+                    text = Regex.Replace(text, @"%[-+ 0#]*\d*(?:\.\d+)?[dislux]", m => index < arguments.Length ? Convert.ToString(arguments[index++], CultureInfo.InvariantCulture) : m.Value);
+                    if (severity > 10) throw new SqlServerException(text, 50000, statement.StartLine, (byte)severity);
+                    break;
+                case ThrowStatement throwStatement when throwStatement.ErrorNumber != null:
+                    throw new SqlServerException(Evaluate(throwStatement.Message)?.ToString(), Convert.ToInt32(Evaluate(throwStatement.ErrorNumber)), statement.StartLine);
                 case DbccStatement dbcc: Dbcc(dbcc); break;
                 default: Define(statement); break;
             }
@@ -215,6 +228,9 @@ namespace SqlServerStandIn
         {
             var tableId = TargetTable(update.Target, out var translator, update);
             if (update.FromClause != null) throw new SqlServerException("UPDATE ... FROM is not supported by the stand-in SQL Server.");
+            var identity = (string)Target.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", tableId);
+            if (update.SetClauses.OfType<AssignmentSetClause>().Any(s => string.Equals(s.Column?.MultiPartIdentifier.Identifiers.Last().Value, identity, StringComparison.OrdinalIgnoreCase)))
+                throw new SqlServerException($"Cannot update identity column '{identity}'.", 8102);
             var sets = update.SetClauses.Cast<AssignmentSetClause>().Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) + " = " + translator.Render(s.NewValue));
             var top = update.TopRowFilter == null ? "" : " LIMIT " + translator.Render(update.TopRowFilter.Expression);
             Modify($"UPDATE {translator.TableName(((NamedTableReference)update.Target).SchemaObject)} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId);
@@ -328,18 +344,22 @@ namespace SqlServerStandIn
                 case "sp_rename": Rename((string)Argument("@objname"), (string)Argument("@newname"), (string)Argument("@objtype")); break;
                 case "sp_executesql":
                     foreach (var argument in arguments.Where(a => a.Key != "@stmt" && a.Key != "@params")) variables[argument.Key] = argument.Value;
-                    var inner = new Executor(Server, Session, new DbParameter[0]);
-                    foreach (var variable in variables) inner.variables[variable.Key] = variable.Value;
-                    var innerResult = inner.Run((string)Argument("@stmt"));
-                    result.Tables.AddRange(innerResult.Tables);
-                    if (innerResult.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + innerResult.RecordsAffected;
-                    Current = this;
+                    RunNested((string)Argument("@stmt"));
                     break;
                 default:
                     ExtendedProperty(name, (string)Argument("@name"), Argument("@value"),
                         new[] { ((string)Argument("@level0type"), (string)Argument("@level0name")), ((string)Argument("@level1type"), (string)Argument("@level1name")), ((string)Argument("@level2type"), (string)Argument("@level2name")) });
                     break;
             }
+        }
+
+        void RunNested(string script)
+        {
+            var inner = new Executor(Server, Session, new DbParameter[0]);
+            foreach (var variable in variables) inner.variables[variable.Key] = variable.Value;
+            var innerResult = inner.Run(script);
+            result.Tables.AddRange(innerResult.Tables);
+            if (innerResult.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + innerResult.RecordsAffected;
         }
 
         // DBCC SHOW_STATISTICS ----------------------------------------------------------------------------------------
