@@ -136,6 +136,10 @@ namespace SqlServerStandIn
                         case "ReadOnly": case "ReadWrite": SetDatabase(database, "is_read_only", kind == "ReadOnly"); break;
                         case "Online": case "Offline": SetDatabase(database, "state", kind == "Online" ? 0 : 6, "state_desc", kind.ToUpperInvariant()); break;
                         case "EnableBroker": case "DisableBroker": case "NewBroker": SetDatabase(database, "is_broker_enabled", kind != "DisableBroker"); break;
+                        case "CatalogCollation": case "DefaultLanguage": case "DefaultFullTextLanguage": case "NestedTriggers": case "TransformNoiseWords": case "TwoDigitYearCutoff":
+                        case "FileStream": case "QueryStore": case "AutomaticTuning": case "AcceleratedDatabaseRecovery": case "ChangeTracking": case "VarDecimalStorageFormat":
+                        case "Edition": case "MaxSize": case "ServiceObjective":
+                            break; // accepted, not recorded by the stand-in's catalog
                         default: throw new SqlServerException($"The database option {kind} is not supported by the stand-in SQL Server.");
                     }
                     break;

@@ -116,7 +116,7 @@ namespace SqlServerStandIn
     [SqliteFunction(Name = "DB_NAME", Arguments = -1, FuncType = FunctionType.Scalar)]
     sealed class DbNameFunction : SqliteFunction
     {
-        public override object Invoke(object[] a) => a.Length == 0 || a[0] is DBNull ? Executor.Current?.Target.Name
+        public override object Invoke(object[] a) => a.Length == 0 || a[0] is DBNull ? Executor.Current?.Session.Database
             : (object)Executor.Current?.Server.DatabaseById(Convert.ToInt64(a[0]))?.Name ?? DBNull.Value;
     }
 
@@ -126,7 +126,7 @@ namespace SqlServerStandIn
         public override object Invoke(object[] a)
         {
             var server = Executor.Current?.Server;
-            if (a.Length == 0 || a[0] is DBNull) return Executor.Current?.Target.Id;
+            if (a.Length == 0 || a[0] is DBNull) return server?.Database(Executor.Current.Session.Database).Id;
             return server != null && server.HasDatabase(a[0].ToString()) ? server.Database(a[0].ToString()).Id : (object)DBNull.Value;
         }
     }
@@ -151,6 +151,9 @@ namespace SqlServerStandIn
             }
         }
     }
+
+    [SqliteFunction(Name = "FULLTEXTSERVICEPROPERTY", Arguments = 1, FuncType = FunctionType.Scalar)]
+    sealed class FullTextServicePropertyFunction : SqliteFunction { public override object Invoke(object[] a) => 0; }
 
     [SqliteFunction(Name = "DATABASEPROPERTYEX", Arguments = 2, FuncType = FunctionType.Scalar)]
     sealed class DatabasePropertyFunction : SqliteFunction
