@@ -135,6 +135,9 @@ namespace SqlServerStandIn
             if (node.FromClause == null && node.WhereClause != null) throw new SqlServerException("A SELECT without FROM cannot have a WHERE clause in the stand-in.");
         }
 
+        // ScriptDom's ExistsPredicate covers only the subquery's tokens, not the EXISTS keyword.
+        public override void Visit(ExistsPredicate node) => Replace(node, () => "EXISTS " + Render(node.Subquery));
+
         public override void Visit(SelectScalarExpression node)
         {
             if (node.ColumnName != null) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(node.ColumnName.Value));
