@@ -185,10 +185,17 @@ namespace SqlServerStandIn
             return Scalar(sql, expression);
         }
 
+        // Row counts of sys.partitions (and sys.dm_db_partition_stats) come from the tables' data, filtered indexes counting their rows.
         void RefreshPartitions(Database database)
         {
-            foreach (var row in database.Rows("SELECT o.object_id, s.name, o.name FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id WHERE o.type = 'U'"))
-                database.Execute($"UPDATE \"sys.partitions\" SET rows = (SELECT count(*) FROM {Names.Quote(row[1] + "." + row[2])}) WHERE object_id = @0", row[0]);
+            var previous = Target;
+            Target = database;
+            foreach (var row in database.Rows("SELECT o.object_id, s.name, o.name, i.index_id, i.filter_definition FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id JOIN \"sys.indexes$\" i ON i.object_id = o.object_id WHERE o.type = 'U'"))
+            {
+                var filter = row[4] == null ? "" : " WHERE " + TranslateExpression((string)row[4], true);
+                database.Execute($"UPDATE \"sys.partitions\" SET rows = (SELECT count(*) FROM {Names.Quote(row[1] + "." + row[2])}{filter}) WHERE object_id = @0 AND index_id = @1", row[0], row[3]);
+            }
+            Target = previous;
         }
 
         // DML ----------------------------------------------------------------------------------------------------------

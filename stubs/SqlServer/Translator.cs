@@ -299,7 +299,10 @@ namespace SqlServerStandIn
                     Replace(node, () => Lookup(ColumnProperty(LiteralArgument(2) ?? ""), "columns", $"lookup_column_object_id = {Argument(0)} AND lookup_column_name = {Argument(1)}"));
                     break;
                 case "USER_NAME": case "CURRENT_USER": Replace(node, () => "'dbo'"); break;
-                case "SUSER_SNAME": case "SUSER_NAME": case "ORIGINAL_LOGIN": Replace(node, () => Names.Literal(executor.Session.Login)); break;
+                case "SUSER_SNAME": case "SUSER_NAME": case "ORIGINAL_LOGIN":
+                    Replace(node, () => arguments.Count == 0 ? Names.Literal(executor.Session.Login)
+                        : executor.Target.Name == "master" ? $"(SELECT name FROM \"sys.server_principals\" WHERE {(name == "SUSER_SNAME" ? "sid" : "principal_id")} = {Argument(0)})" : "NULL");
+                    break;
                 case "USER_ID": case "SUSER_ID": Replace(node, () => "1"); break;
                 case "HOST_NAME": Replace(node, () => Names.Literal(Environment.MachineName)); break;
                 case "APP_NAME": Replace(node, () => "'SqlServerStandIn'"); break;
