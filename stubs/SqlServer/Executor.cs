@@ -100,7 +100,9 @@ namespace SqlServerStandIn
                     break;
                 case SetVariableStatement set: variables[set.Variable.Name] = Evaluate(set.Expression); break;
                 case IfStatement condition:
-                    var holds = Convert.ToInt64(Scalar("SELECT CASE WHEN " + new Translator(this, condition.Predicate).Render(condition.Predicate) + " THEN 1 ELSE 0 END", condition.Predicate)) == 1;
+                    var predicate = new Translator(this, condition.Predicate);
+                    Target = Route(predicate);
+                    var holds = Convert.ToInt64(Scalar("SELECT CASE WHEN " + predicate.Render(condition.Predicate) + " THEN 1 ELSE 0 END")) == 1;
                     if (holds) Execute(condition.ThenStatement);
                     else if (condition.ElseStatement != null) Execute(condition.ElseStatement);
                     break;
@@ -166,7 +168,7 @@ namespace SqlServerStandIn
             return Target.Query(sql, Parameters());
         }
 
-        object Scalar(string sql, TSqlFragment fragment)
+        object Scalar(string sql)
         {
             var table = Target.Query(sql, Parameters());
             return table.Rows.Count == 0 || table.Rows[0].IsNull(0) ? null : table.Rows[0][0];
@@ -182,7 +184,7 @@ namespace SqlServerStandIn
                 var query = new Translator(this, from);
                 sql += " " + string.Join(" ", new TSqlFragment[] { from.FromClause, from.WhereClause, from.OrderByClause }.Where(f => f != null).Select(query.Render));
             }
-            return Scalar(sql, expression);
+            return Scalar(sql);
         }
 
         // Row counts of sys.partitions (and sys.dm_db_partition_stats) come from the tables' data, filtered indexes counting their rows.

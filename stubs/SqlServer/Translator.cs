@@ -89,10 +89,12 @@ namespace SqlServerStandIn
             return text.ToString();
         }
 
-        void Replace(TSqlFragment fragment, Func<string> render)
+        void Replace(TSqlFragment fragment, Func<string> render) => Replace(fragment.FirstTokenIndex, fragment.LastTokenIndex, render);
+
+        void Replace(int first, int last, Func<string> render)
         {
-            if (!replacements.TryGetValue(fragment.FirstTokenIndex, out var list)) replacements[fragment.FirstTokenIndex] = list = new List<(int, Func<string>)>();
-            list.Add((fragment.LastTokenIndex, render));
+            if (!replacements.TryGetValue(first, out var list)) replacements[first] = list = new List<(int, Func<string>)>();
+            list.Add((last, render));
         }
 
         // The SQLite name of a table, view or catalog view: "schema.name" in the database's SQLite connection.
@@ -135,8 +137,16 @@ namespace SqlServerStandIn
             if (node.FromClause == null && node.WhereClause != null) throw new SqlServerException("A SELECT without FROM cannot have a WHERE clause in the stand-in.");
         }
 
-        // ScriptDom's ExistsPredicate covers only the subquery's tokens, not the EXISTS keyword.
-        public override void Visit(ExistsPredicate node) => Replace(node, () => "EXISTS " + Render(node.Subquery));
+        // ScriptDom's ExistsPredicate covers only the subquery's tokens, not the EXISTS keyword before them: the same
+        // replacement is registered from the keyword (when rendering includes it) and from the subquery.
+        public override void Visit(ExistsPredicate node)
+        {
+            Func<string> render = () => "EXISTS " + Render(node.Subquery);
+            Replace(node, render);
+            var keyword = node.FirstTokenIndex - 1;
+            while (keyword >= 0 && tokens[keyword].TokenType == TSqlTokenType.WhiteSpace) keyword--;
+            if (keyword >= 0 && tokens[keyword].TokenType == TSqlTokenType.Exists) Replace(keyword, node.LastTokenIndex, render);
+        }
 
         public override void Visit(SelectScalarExpression node)
         {
