@@ -107,8 +107,23 @@ namespace SqlServerStandIn
                     else if (condition.ElseStatement != null) Execute(condition.ElseStatement);
                     break;
                 case BeginEndBlockStatement block: foreach (var inner in block.StatementList.Statements) Execute(inner); break;
-                case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case BeginTransactionStatement _:
-                case CommitTransactionStatement _: case RollbackTransactionStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
+                case BeginTransactionStatement _:
+                    if (Session.TransactionCount++ == 0)
+                    {
+                        Session.TransactionDatabase = Db;
+                        Db.Execute("BEGIN");
+                    }
+                    break;
+                case CommitTransactionStatement _:
+                    if (Session.TransactionCount == 0) throw new SqlServerException("The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3902);
+                    if (--Session.TransactionCount == 0) Session.TransactionDatabase.Execute("COMMIT");
+                    break;
+                case RollbackTransactionStatement _:
+                    if (Session.TransactionCount == 0) throw new SqlServerException("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3903);
+                    Session.TransactionCount = 0;
+                    Session.TransactionDatabase.Execute("ROLLBACK");
+                    break;
+                case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
                 case SetCommandStatement _: case SetRowCountStatement _: case SetErrorLevelStatement _: case SetTextSizeStatement _:
                     break;
                 case SetIdentityInsertStatement identityInsert:

@@ -92,7 +92,12 @@ namespace SqlServerStandIn
             state = ConnectionState.Open;
         }
 
-        public override void Close() { state = ConnectionState.Closed; Session = null; }
+        public override void Close()
+        {
+            if (Session?.TransactionCount > 0) Server.Execute(Session, "ROLLBACK TRANSACTION", new DbParameter[0]);
+            state = ConnectionState.Closed;
+            Session = null;
+        }
         public override void ChangeDatabase(string databaseName)
         {
             if (state != ConnectionState.Open) throw new InvalidOperationException("Invalid operation. The connection is closed.");
@@ -112,11 +117,13 @@ namespace SqlServerStandIn
         {
             this.connection = connection;
             IsolationLevel = isolationLevel;
+            Run("BEGIN TRANSACTION");
         }
         public override IsolationLevel IsolationLevel { get; }
         protected override DbConnection DbConnection => connection;
-        public override void Commit() { }
-        public override void Rollback() { }
+        void Run(string statement) => connection.Server.Execute(connection.Session, statement, new DbParameter[0]);
+        public override void Commit() => Run("COMMIT TRANSACTION");
+        public override void Rollback() => Run("ROLLBACK TRANSACTION");
     }
 
     public sealed class SqlServerCommand : DbCommand

@@ -190,7 +190,8 @@ namespace SqlServerStandIn
                 case "@@SPID": return "52";
                 case "@@LANGUAGE": return "'us_english'";
                 case "@@MAX_PRECISION": return "38";
-                case "@@TRANCOUNT": case "@@ERROR": case "@@FETCH_STATUS": return "0";
+                case "@@TRANCOUNT": return executor.Session.TransactionCount.ToString(CultureInfo.InvariantCulture);
+                case "@@ERROR": case "@@FETCH_STATUS": return "0";
                 default: throw new SqlServerException($"Must declare the scalar variable \"{node.Name}\".", 137);
             }
         });
