@@ -2,7 +2,10 @@
 // the catalog (OBJECT_ID, TYPE_NAME, ...) are rewritten to subqueries by the Translator instead.
 using System;
 using System.Globalization;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace SqlServerStandIn
@@ -13,6 +16,7 @@ namespace SqlServerStandIn
         public static string Now => DateTime.Now.ToString(Format, CultureInfo.InvariantCulture);
         public static DateTime? Parse(object value) =>
             value == null || value is DBNull ? (DateTime?)null : value is DateTime date ? date : DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture);
+        public static bool IsDate(string text) => Regex.IsMatch(text, @"^\d{4}-\d{2}-\d{2}") && DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out _);
         public static string Part(object part) => (part?.ToString() ?? "").ToLowerInvariant().Trim('\'', '"', '[', ']');
     }
 
@@ -97,6 +101,57 @@ namespace SqlServerStandIn
             var start = Convert.ToInt32(a[1]) - 1;
             if (start < 0 || start > text.Length) return DBNull.Value;
             return text.Remove(start, Math.Min(Convert.ToInt32(a[2]), text.Length - start)).Insert(start, a[3] is DBNull ? "" : a[3].ToString());
+        }
+    }
+
+    [SqliteFunction(Name = "STANDIN_ADD", Arguments = 2, FuncType = FunctionType.Scalar)]
+    sealed class AddFunction : SqliteFunction
+    {
+        public override object Invoke(object[] a)
+        {
+            if (a[0] is DBNull || a[1] is DBNull) return DBNull.Value;
+            if (a[0] is string first && a[1] is string second) return first + second;
+            if (a[0] is string text && Dates.IsDate(text)) return Dates.Parse(text).Value.AddDays(Convert.ToDouble(a[1], CultureInfo.InvariantCulture)).ToString(Dates.Format, CultureInfo.InvariantCulture);
+            if (a[0] is long left && a[1] is long right) return left + right;
+            return Convert.ToDouble(a[0], CultureInfo.InvariantCulture) + Convert.ToDouble(a[1], CultureInfo.InvariantCulture);
+        }
+    }
+
+    // T-SQL LIKE: %, _, [set], [^set], [a-z] and ESCAPE, case-insensitive like the default collation.
+    [SqliteFunction(Name = "LIKE", Arguments = -1, FuncType = FunctionType.Scalar)]
+    sealed class LikeFunction : SqliteFunction
+    {
+        static readonly Dictionary<string, Regex> Cache = new Dictionary<string, Regex>();
+
+        public override object Invoke(object[] a)
+        {
+            if (a[0] is DBNull || a[1] is DBNull) return DBNull.Value;
+            var pattern = Convert.ToString(a[0], CultureInfo.InvariantCulture);
+            var escape = a.Length > 2 && !(a[2] is DBNull) ? a[2].ToString() : null;
+            var key = pattern + "\0" + escape;
+            if (!Cache.TryGetValue(key, out var regex)) Cache[key] = regex = new Regex(ToRegex(pattern, escape), RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            return regex.IsMatch(Convert.ToString(a[1], CultureInfo.InvariantCulture)) ? 1 : 0;
+        }
+
+        static string ToRegex(string pattern, string escape)
+        {
+            var regex = new StringBuilder("^");
+            for (var i = 0; i < pattern.Length; i++)
+            {
+                var c = pattern[i];
+                if (escape != null && c.ToString() == escape && i + 1 < pattern.Length) regex.Append(Regex.Escape(pattern[++i].ToString()));
+                else if (c == '%') regex.Append(".*");
+                else if (c == '_') regex.Append('.');
+                else if (c == '[' && pattern.IndexOf(']', i + 1) is int close && close > i)
+                {
+                    var set = pattern.Substring(i + 1, close - i - 1);
+                    var negated = set.StartsWith("^");
+                    regex.Append(negated ? "[^" : "[").Append((negated ? set.Substring(1) : set).Replace("\\", "\\\\").Replace("[", "\\[")).Append(']');
+                    i = close;
+                }
+                else regex.Append(Regex.Escape(c.ToString()));
+            }
+            return regex.Append('$').ToString();
         }
     }
 

@@ -126,8 +126,11 @@ namespace SqlServerStandIn
         {
             if (node.TopRowFilter != null)
             {
-                Replace(node.TopRowFilter, () => "");
-                Replace(node, () => Render(node) + " LIMIT " + Render(node.TopRowFilter.Expression));
+                var top = node.TopRowFilter;
+                Replace(top, () => "");
+                if (top.Percent && !(top.Expression is IntegerLiteral all && all.Value == "100") && !(top.Expression is ParenthesisExpression { Expression: IntegerLiteral hundred } && hundred.Value == "100"))
+                    throw new SqlServerException("TOP ... PERCENT (other than 100 PERCENT) is not supported by the stand-in SQL Server.");
+                if (!top.Percent) Replace(node, () => Render(node) + " LIMIT " + Render(top.Expression));
             }
             else if (node.OffsetClause != null)
             {
@@ -196,11 +199,20 @@ namespace SqlServerStandIn
             }
         });
 
+        // T-SQL's + concatenates strings and adds numbers: known strings use ||, numeric literals keep +, and other
+        // operands (columns, parameters) go through STANDIN_ADD, which decides on the values.
         public override void Visit(BinaryExpression node)
         {
-            if (node.BinaryExpressionType == BinaryExpressionType.Add && (IsString(node.FirstExpression) || IsString(node.SecondExpression)))
+            if (node.BinaryExpressionType != BinaryExpressionType.Add) return;
+            if (IsString(node.FirstExpression) || IsString(node.SecondExpression))
                 Replace(node, () => $"({Render(node.FirstExpression)} || {Render(node.SecondExpression)})");
+            else if (!IsNumber(node.FirstExpression) && !IsNumber(node.SecondExpression))
+                Replace(node, () => $"STANDIN_ADD({Render(node.FirstExpression)}, {Render(node.SecondExpression)})");
         }
+
+        static bool IsNumber(ScalarExpression expression) =>
+            expression is IntegerLiteral || expression is NumericLiteral || expression is MoneyLiteral || expression is ParenthesisExpression parenthesis && IsNumber(parenthesis.Expression)
+            || expression is UnaryExpression unary && IsNumber(unary.Expression);
 
         static readonly HashSet<string> StringFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
