@@ -217,19 +217,35 @@ namespace SqlServerStandIn
 
         // DML ----------------------------------------------------------------------------------------------------------
 
-        long TargetTable(TableReference target, out Translator translator, TSqlFragment statement)
+        // The table an INSERT/UPDATE/DELETE modifies; with a FROM clause the target may be an alias of one of its tables.
+        long TargetTable(TableReference target, FromClause from, out Translator translator, out NamedTableReference table, TSqlFragment statement)
         {
             if (!(target is NamedTableReference named)) throw new SqlServerException("The stand-in SQL Server only modifies named tables.");
             translator = new Translator(this, statement);
             Target = Route(translator);
-            var id = FindObject(Target, named.SchemaObject);
-            if (id == null) throw new SqlServerException($"Invalid object name '{Render(named.SchemaObject)}'.", 208);
-            return id.Value;
+            var references = new List<NamedTableReference>();
+            from?.Accept(new TableCollector(references));
+            table = references.FirstOrDefault(r => named.SchemaObject.SchemaIdentifier == null && string.Equals(r.Alias?.Value, named.SchemaObject.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase)) ?? named;
+            var id = FindObject(Target, table.SchemaObject) ?? throw new SqlServerException($"Invalid object name '{Render(table.SchemaObject)}'.", 208);
+            if (from != null && table == named)
+                table = references.FirstOrDefault(r => FindObject(Target, r.SchemaObject) == id) ?? throw new SqlServerException($"The object '{Render(named.SchemaObject)}' is not in the FROM clause.", 4104);
+            return id;
         }
+
+        sealed class TableCollector : TSqlFragmentVisitor
+        {
+            readonly List<NamedTableReference> tables;
+            public TableCollector(List<NamedTableReference> tables) { this.tables = tables; }
+            public override void Visit(NamedTableReference node) => tables.Add(node);
+        }
+
+        // Rows chosen by UPDATE/DELETE ... FROM ... WHERE, as a rowid subquery on the target's alias in the FROM clause.
+        string SelectedRows(Translator translator, NamedTableReference table, FromClause from, WhereClause where) =>
+            $"SELECT {Names.Bracket(table.Alias?.Value ?? table.SchemaObject.BaseIdentifier.Value)}.rowid {translator.Render(from)} {translator.Render(where)}";
 
         void Insert(InsertSpecification insert)
         {
-            var tableId = TargetTable(insert.Target, out var translator, insert);
+            var tableId = TargetTable(insert.Target, null, out var translator, out var table, insert);
             var identity = (string)Target.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", tableId);
             var columns = insert.Columns.Select(c => c.MultiPartIdentifier.Identifiers.Last().Value).ToList();
             if (identity != null && columns.Contains(identity, StringComparer.OrdinalIgnoreCase) && !Session.IdentityInsert.Contains(tableId))
@@ -245,27 +261,38 @@ namespace SqlServerStandIn
                 default: throw new SqlServerException("INSERT ... EXECUTE is not supported by the stand-in SQL Server.");
             }
             var list = columns.Count == 0 ? "" : "(" + string.Join(", ", columns.Select(Names.Bracket)) + ")";
-            Modify($"INSERT INTO {translator.TableName(((NamedTableReference)insert.Target).SchemaObject)} {list} {source}", "INSERT", tableId);
+            Modify($"INSERT INTO {translator.TableName(table.SchemaObject)} {list} {source}", "INSERT", tableId);
         }
 
         void Update(UpdateSpecification update)
         {
-            var tableId = TargetTable(update.Target, out var translator, update);
-            if (update.FromClause != null) throw new SqlServerException("UPDATE ... FROM is not supported by the stand-in SQL Server.");
+            var tableId = TargetTable(update.Target, update.FromClause, out var translator, out var table, update);
             var identity = (string)Target.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", tableId);
-            if (update.SetClauses.OfType<AssignmentSetClause>().Any(s => string.Equals(s.Column?.MultiPartIdentifier.Identifiers.Last().Value, identity, StringComparison.OrdinalIgnoreCase)))
+            var assignments = update.SetClauses.Cast<AssignmentSetClause>().ToList();
+            if (assignments.Any(s => string.Equals(s.Column?.MultiPartIdentifier.Identifiers.Last().Value, identity, StringComparison.OrdinalIgnoreCase)))
                 throw new SqlServerException($"Cannot update identity column '{identity}'.", 8102);
-            var sets = update.SetClauses.Cast<AssignmentSetClause>().Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) + " = " + translator.Render(s.NewValue));
             var top = update.TopRowFilter == null ? "" : " LIMIT " + translator.Render(update.TopRowFilter.Expression);
-            Modify($"UPDATE {translator.TableName(((NamedTableReference)update.Target).SchemaObject)} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId);
+            var name = translator.TableName(table.SchemaObject);
+            if (update.FromClause == null)
+            {
+                var sets = assignments.Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) + " = " + translator.Render(s.NewValue));
+                Modify($"UPDATE {name} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId);
+                return;
+            }
+            var alias = Names.Bracket(table.Alias?.Value ?? table.SchemaObject.BaseIdentifier.Value);
+            var correlated = assignments.Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) +
+                $" = (SELECT {translator.Render(s.NewValue)} {translator.Render(update.FromClause)} WHERE ({(update.WhereClause == null ? "1" : translator.Render(update.WhereClause.SearchCondition))}) AND {alias}.rowid = \"target$\".rowid LIMIT 1)");
+            Modify($"UPDATE {name} AS \"target$\" SET {string.Join(", ", correlated)} WHERE rowid IN ({SelectedRows(translator, table, update.FromClause, update.WhereClause)}{top})", "UPDATE", tableId);
         }
 
         void Delete(DeleteSpecification delete)
         {
-            var tableId = TargetTable(delete.Target, out var translator, delete);
-            if (delete.FromClause != null) throw new SqlServerException("DELETE ... FROM is not supported by the stand-in SQL Server.");
+            var tableId = TargetTable(delete.Target, delete.FromClause, out var translator, out var table, delete);
             var top = delete.TopRowFilter == null ? "" : " LIMIT " + translator.Render(delete.TopRowFilter.Expression);
-            Modify($"DELETE FROM {translator.TableName(((NamedTableReference)delete.Target).SchemaObject)} {translator.Render(delete.WhereClause)}{top}", "DELETE", tableId);
+            var name = translator.TableName(table.SchemaObject);
+            Modify(delete.FromClause == null
+                ? $"DELETE FROM {name} {translator.Render(delete.WhereClause)}{top}"
+                : $"DELETE FROM {name} WHERE rowid IN ({SelectedRows(translator, table, delete.FromClause, delete.WhereClause)}{top})", "DELETE", tableId);
         }
 
         void Modify(string sql, string verb, long tableId)
@@ -390,9 +417,23 @@ namespace SqlServerStandIn
 
         void Dbcc(DbccStatement dbcc)
         {
-            if (dbcc.Command != DbccCommand.ShowStatistics) throw new SqlServerException($"DBCC {dbcc.Command} is not supported by the stand-in SQL Server.");
             string Argument(int index) => index >= dbcc.Literals.Count ? "" : dbcc.Literals[index].Value is IdentifierLiteral identifier ? identifier.Value
-                : Evaluate(dbcc.Literals[index].Value)?.ToString() ?? "";
+                : dbcc.Literals[index].Value is ColumnReferenceExpression column ? ColumnName(column) : Evaluate(dbcc.Literals[index].Value)?.ToString() ?? "";
+            if (dbcc.Command == DbccCommand.CheckIdent)
+            {
+                var identityParts = Names.Split(Argument(0));
+                var identityTable = FindObject(Db, identityParts.Count > 1 ? identityParts[identityParts.Count - 2] : "dbo", identityParts.Last())
+                    ?? throw new SqlServerException($"Cannot find a table or object with the name \"{Argument(0)}\". Check the system catalog.", 2501);
+                var identity = (string)Db.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", identityTable)
+                    ?? throw new SqlServerException($"'{Argument(0)}' does not contain an identity column.", 7997);
+                var maximum = Db.Scalar($"SELECT max({Names.Bracket(identity)}) FROM {SqliteName(identityTable)}");
+                if (string.Equals(Argument(1), "RESEED", StringComparison.OrdinalIgnoreCase))
+                    Db.Execute("UPDATE \"sys.columns$\" SET last_value = @0 WHERE object_id = @1 AND is_identity = 1", dbcc.Literals.Count > 2 ? (object)Convert.ToInt64(Argument(2)) : maximum, identityTable);
+                else if (!string.Equals(Argument(1), "NORESEED", StringComparison.OrdinalIgnoreCase))
+                    Db.Execute("UPDATE \"sys.columns$\" SET last_value = @0 WHERE object_id = @1 AND is_identity = 1 AND (last_value IS NULL OR last_value < @0)", maximum, identityTable);
+                return;
+            }
+            if (dbcc.Command != DbccCommand.ShowStatistics) throw new SqlServerException($"DBCC {dbcc.Command} is not supported by the stand-in SQL Server.");
             var tableName = Argument(0);
             var statisticsName = Argument(1);
             var parts = Names.Split(tableName);
