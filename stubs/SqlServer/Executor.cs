@@ -261,7 +261,12 @@ namespace SqlServerStandIn
                 default: throw new SqlServerException("INSERT ... EXECUTE is not supported by the stand-in SQL Server.");
             }
             var list = columns.Count == 0 ? "" : "(" + string.Join(", ", columns.Select(Names.Bracket)) + ")";
-            Modify($"INSERT INTO {translator.TableName(table.SchemaObject)} {list} {source}", "INSERT", tableId);
+            if (insert.OutputIntoClause != null) throw new SqlServerException("OUTPUT ... INTO is not supported by the stand-in SQL Server.");
+            var name = translator.TableName(table.SchemaObject);
+            var lastRow = Target.Scalar($"SELECT coalesce(max(rowid), 0) FROM {name}");
+            Modify($"INSERT INTO {name} {list} {source}", "INSERT", tableId);
+            if (insert.OutputClause != null)
+                result.Tables.Add(Target.Query($"SELECT {string.Join(", ", insert.OutputClause.SelectColumns.Select(translator.Render))} FROM {name} AS [INSERTED] WHERE rowid > {lastRow} ORDER BY rowid", Parameters()));
         }
 
         void Update(UpdateSpecification update)
