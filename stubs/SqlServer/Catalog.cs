@@ -25,6 +25,10 @@ namespace SqlServerStandIn
                 "data_compression tinyint, using_xml_index_id int, secondary_type char(1), secondary_type_desc nvarchar(60), xml_index_type tinyint, xml_index_type_description nvarchar(60), spatial_index_type tinyint, spatial_index_type_desc nvarchar(60), tessellation_scheme nvarchar(60)",
             "sys.index_columns: object_id int, index_id int, index_column_id int, column_id int, key_ordinal tinyint, partition_ordinal tinyint, is_descending_key bit, is_included_column bit, column_store_order_ordinal tinyint",
             "sys.foreign_key_columns: constraint_object_id int, constraint_column_id int, parent_object_id int, parent_column_id int, referenced_object_id int, referenced_column_id int",
+            "sys.trigger_events: object_id int, type int, type_desc nvarchar(60), is_first bit, is_last bit, event_group_type int, event_group_type_desc nvarchar(60), is_trigger_event bit",
+            "sys.partition_schemes: name nvarchar(128), data_space_id int, type char(2), type_desc nvarchar(60), is_default bit, is_system bit, function_id int",
+            "sys.partition_functions: name nvarchar(128), function_id int, type char(2), type_desc nvarchar(60), fanout int, boundary_value_on_right bit, is_system bit, create_date datetime, modify_date datetime",
+            "sys.fulltext_indexes: object_id int, unique_index_id int, fulltext_catalog_id int, is_enabled bit, change_tracking_state char(1), change_tracking_state_desc nvarchar(60), has_crawl_completed bit, crawl_type char(1), crawl_type_desc nvarchar(60), data_space_id int, property_list_id int, stoplist_id int",
             "sys.stats: object_id int, name nvarchar(128), stats_id int, auto_created bit, user_created bit, no_recompute bit, has_filter bit, filter_definition nvarchar(4000), is_temporary bit, is_incremental bit, has_persisted_sample bit, stats_generation_method int, stats_generation_method_desc nvarchar(80), auto_drop bit",
             "sys.stats_columns: object_id int, stats_id int, stats_column_id int, column_id int",
             "sys.sql_modules: object_id int, definition nvarchar(4000), uses_ansi_nulls bit, uses_quoted_identifier bit, is_schema_bound bit, uses_database_collation bit, is_recompiled bit, null_on_null_input bit, execute_as_principal_id int, uses_native_compilation bit",
@@ -44,7 +48,7 @@ namespace SqlServerStandIn
         };
 
         public static readonly HashSet<string> ServerViews = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase)
-            { "sys.databases", "sys.master_files", "sys.server_principals", "sys.sql_logins", "sys.configurations" };
+            { "sys.databases", "sys.master_files", "sys.server_principals" };
 
         static readonly Dictionary<string, string> Views = new Dictionary<string, string>
         {
@@ -67,7 +71,8 @@ namespace SqlServerStandIn
             ["sys.default_constraints"] = $"SELECT {ObjectColumns}, parent_column_id, definition, is_system_named FROM \"sys.objects$\" WHERE type = 'D'",
             ["sys.foreign_keys"] = $"SELECT {ObjectColumns}, referenced_object_id, key_index_id, is_disabled, is_not_for_replication, is_not_trusted, delete_referential_action, CASE delete_referential_action WHEN 1 THEN 'CASCADE' WHEN 2 THEN 'SET_NULL' WHEN 3 THEN 'SET_DEFAULT' ELSE 'NO_ACTION' END AS delete_referential_action_desc, update_referential_action, CASE update_referential_action WHEN 1 THEN 'CASCADE' WHEN 2 THEN 'SET_NULL' WHEN 3 THEN 'SET_DEFAULT' ELSE 'NO_ACTION' END AS update_referential_action_desc, is_system_named FROM \"sys.objects$\" WHERE type = 'F'",
             ["sys.triggers"] = "SELECT name, object_id, 1 AS parent_class, 'OBJECT_OR_COLUMN' AS parent_class_desc, parent_object_id AS parent_id, type, type_desc, create_date, modify_date, is_ms_shipped, is_disabled, is_not_for_replication, is_instead_of_trigger FROM \"sys.objects$\" WHERE type = 'TR'",
-            ["lookup$objects"] = "SELECT object_id AS lookup_object_id, name AS lookup_object_name, schema_id AS lookup_object_schema_id, type AS lookup_type, is_ms_shipped AS lookup_is_ms_shipped, is_disabled AS lookup_is_disabled, is_not_trusted AS lookup_is_not_trusted, parent_object_id AS lookup_parent_object_id FROM \"sys.objects$\"",
+            ["lookup$objects"] = "SELECT object_id AS lookup_object_id, name AS lookup_object_name, schema_id AS lookup_object_schema_id, type AS lookup_type, is_ms_shipped AS lookup_is_ms_shipped, is_disabled AS lookup_is_disabled, is_not_trusted AS lookup_is_not_trusted, parent_object_id AS lookup_parent_object_id, is_instead_of_trigger AS lookup_is_instead_of_trigger, definition AS lookup_definition FROM \"sys.objects$\"",
+            ["lookup$modules"] = "SELECT object_id AS lookup_module_object_id, definition AS lookup_module_definition FROM \"sys.sql_modules\"",
             ["lookup$schemas"] = "SELECT schema_id AS lookup_schema_id, name AS lookup_schema_name FROM \"sys.schemas\"",
             ["lookup$types"] = "SELECT user_type_id AS lookup_user_type_id, name AS lookup_type_name FROM \"sys.types\"",
             ["lookup$columns"] = "SELECT object_id AS lookup_column_object_id, column_id AS lookup_column_id, name AS lookup_column_name, is_nullable AS lookup_is_nullable, is_identity AS lookup_is_identity, is_computed AS lookup_is_computed, precision AS lookup_precision, scale AS lookup_scale, max_length AS lookup_max_length, system_type_id AS lookup_system_type_id, is_rowguidcol AS lookup_is_rowguidcol, seed_value AS lookup_seed_value, increment_value AS lookup_increment_value, last_value AS lookup_last_value FROM \"sys.columns$\"",

@@ -217,7 +217,7 @@ namespace SqlServerStandIn
         static readonly HashSet<string> StringFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "OBJECT_NAME", "SCHEMA_NAME", "TYPE_NAME", "COL_NAME", "DB_NAME", "USER_NAME", "SUSER_SNAME", "SUSER_NAME", "QUOTENAME", "UPPER", "LOWER",
-            "LTRIM", "RTRIM", "TRIM", "SUBSTRING", "REPLACE", "REPLICATE", "SPACE", "CONCAT", "STUFF", "REVERSE", "OBJECT_SCHEMA_NAME", "NEWID", "FORMAT", "PARSENAME",
+            "LTRIM", "RTRIM", "TRIM", "SUBSTRING", "REPLACE", "REPLICATE", "SPACE", "CONCAT", "STUFF", "REVERSE", "OBJECT_SCHEMA_NAME", "NEWID", "FORMAT", "PARSENAME", "OBJECT_DEFINITION",
         };
 
         public static bool IsString(ScalarExpression expression)
@@ -259,6 +259,11 @@ namespace SqlServerStandIn
                     case "ismsshipped": case "issystemtable": return "lookup_is_ms_shipped = 1";
                     case "execistriggerdisabled": case "cnstisdisabled": return "lookup_is_disabled = 1";
                     case "cnstisnottrusted": return "lookup_is_not_trusted = 1";
+                    case "execisinserttrigger": return "EXISTS (SELECT 1 FROM \"sys.trigger_events\" e WHERE e.object_id = lookup_object_id AND e.type = 1)";
+                    case "execisupdatetrigger": return "EXISTS (SELECT 1 FROM \"sys.trigger_events\" e WHERE e.object_id = lookup_object_id AND e.type = 2)";
+                    case "execisdeletetrigger": return "EXISTS (SELECT 1 FROM \"sys.trigger_events\" e WHERE e.object_id = lookup_object_id AND e.type = 3)";
+                    case "execisaftertrigger": return "lookup_type = 'TR' AND lookup_is_instead_of_trigger = 0";
+                    case "execisinsteadoftrigger": return "lookup_type = 'TR' AND lookup_is_instead_of_trigger = 1";
                     case "ownerid": case "schemaid": return null;
                     case "tablehasprimarykey": return "EXISTS (SELECT 1 FROM \"sys.objects$\" k WHERE k.parent_object_id = lookup_object_id AND k.type = 'PK')";
                     case "tablehasidentity": return "EXISTS (SELECT 1 FROM \"sys.columns$\" c WHERE c.object_id = lookup_object_id AND c.is_identity = 1)";
@@ -297,6 +302,9 @@ namespace SqlServerStandIn
                 case "OBJECT_ID":
                     Replace(node, () => string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND lookup_type = trim({Argument(1)})" : ""));
                     break;
+                case "OBJECT_DEFINITION":
+                    Replace(node, () => $"coalesce({Lookup("lookup_module_definition", "modules", $"lookup_module_object_id = {Argument(0)}")}, {Lookup("lookup_definition", "objects", $"lookup_object_id = {Argument(0)}")})");
+                    break;
                 case "OBJECT_NAME": Replace(node, () => Lookup("lookup_object_name", "objects", $"lookup_object_id = {Argument(0)}")); break;
                 case "OBJECT_SCHEMA_NAME":
                     Replace(node, () => $"(SELECT lookup_schema_name FROM \"lookup$objects\" JOIN \"lookup$schemas\" ON lookup_schema_id = lookup_object_schema_id WHERE lookup_object_id = {Argument(0)})");
@@ -329,7 +337,7 @@ namespace SqlServerStandIn
                 case "USER_ID": case "SUSER_ID": Replace(node, () => "1"); break;
                 case "HOST_NAME": Replace(node, () => Names.Literal(Environment.MachineName)); break;
                 case "APP_NAME": Replace(node, () => "'SqlServerStandIn'"); break;
-                case "HAS_PERMS_BY_NAME": case "IS_SRVROLEMEMBER": case "IS_MEMBER": case "IS_ROLEMEMBER": Replace(node, () => "1"); break;
+                case "HAS_PERMS_BY_NAME": case "IS_SRVROLEMEMBER": case "IS_MEMBER": case "IS_ROLEMEMBER": case "HAS_DBACCESS": Replace(node, () => "1"); break;
                 case "IDENT_CURRENT":
                     Replace(node, () => Lookup("lookup_last_value", "columns", $"lookup_is_identity = 1 AND lookup_column_object_id = {string.Format(ObjectByName, Argument(0), "")}"));
                     break;
