@@ -98,14 +98,21 @@ namespace SqlServerStandIn
                 case DeclareVariableStatement declare:
                     foreach (var declaration in declare.Declarations) variables[declaration.VariableName.Value] = declaration.Value == null ? null : Evaluate(declaration.Value);
                     break;
-                case SetVariableStatement set: variables[set.Variable.Name] = Evaluate(set.Expression); break;
+                case SetVariableStatement set when set.Expression != null: Assign(set.Variable.Name, set.AssignmentKind, set.Expression); break;
                 case IfStatement condition:
-                    var predicate = new Translator(this, condition.Predicate);
-                    Target = Route(predicate);
-                    var holds = Convert.ToInt64(Scalar("SELECT CASE WHEN " + predicate.Render(condition.Predicate) + " THEN 1 ELSE 0 END")) == 1;
-                    if (holds) Execute(condition.ThenStatement);
+                    if (Holds(condition.Predicate)) Execute(condition.ThenStatement);
                     else if (condition.ElseStatement != null) Execute(condition.ElseStatement);
                     break;
+                case WhileStatement loop:
+                    while (Holds(loop.Predicate))
+                    {
+                        try { Execute(loop.Statement); }
+                        catch (LoopSignal signal) when (signal.Break) { break; }
+                        catch (LoopSignal) { }
+                    }
+                    break;
+                case BreakStatement _: throw new LoopSignal(true);
+                case ContinueStatement _: throw new LoopSignal(false);
                 case BeginEndBlockStatement block: foreach (var inner in block.StatementList.Statements) Execute(inner); break;
                 case BeginTransactionStatement _:
                     if (Session.TransactionCount++ == 0)
@@ -147,6 +154,39 @@ namespace SqlServerStandIn
                 case DbccStatement dbcc: Dbcc(dbcc); break;
                 default: Define(statement); break;
             }
+        }
+
+        sealed class LoopSignal : Exception
+        {
+            public LoopSignal(bool isBreak) { Break = isBreak; }
+            public bool Break { get; }
+        }
+
+        bool Holds(BooleanExpression predicate)
+        {
+            var translator = new Translator(this, predicate);
+            Target = Route(translator);
+            return Convert.ToInt64(Scalar("SELECT CASE WHEN " + translator.Render(predicate) + " THEN 1 ELSE 0 END")) == 1;
+        }
+
+        void Assign(string variable, AssignmentKind kind, ScalarExpression expression)
+        {
+            var translator = new Translator(this, expression);
+            Target = Route(translator);
+            var value = "(" + translator.Render(expression) + ")";
+            switch (kind)
+            {
+                case AssignmentKind.AddEquals: value = $"STANDIN_ADD({variable}, {value})"; break;
+                case AssignmentKind.SubtractEquals: value = $"{variable} - {value}"; break;
+                case AssignmentKind.MultiplyEquals: value = $"{variable} * {value}"; break;
+                case AssignmentKind.DivideEquals: value = $"{variable} / {value}"; break;
+                case AssignmentKind.ModEquals: value = $"{variable} % {value}"; break;
+                case AssignmentKind.BitwiseAndEquals: value = $"{variable} & {value}"; break;
+                case AssignmentKind.BitwiseOrEquals: value = $"{variable} | {value}"; break;
+                case AssignmentKind.BitwiseXorEquals: value = $"({variable} | {value}) - ({variable} & {value})"; break;
+                case AssignmentKind.ConcatEquals: value = $"{variable} || {value}"; break;
+            }
+            variables[variable] = Scalar("SELECT " + value);
         }
 
         // Queries ------------------------------------------------------------------------------------------------------
