@@ -49,7 +49,7 @@ namespace SqlServerStandIn
                         throw new SqlServerException(message, 102, errors[0].Line, 15);
                     }
                     Target = Db;
-                    foreach (var statement in script.Batches.SelectMany(b => b.Statements)) Execute(statement);
+                    ExecuteStatements(script.Batches.SelectMany(b => b.Statements));
                 }
             }
             finally { Current = previous; }
@@ -107,12 +107,11 @@ namespace SqlServerStandIn
                     while (Holds(loop.Predicate))
                     {
                         try { Execute(loop.Statement); }
-                        catch (LoopSignal signal) when (signal.Break) { break; }
-                        catch (LoopSignal) { }
+                        catch (FlowSignal signal) when (signal.Statement is BreakStatement) { break; }
+                        catch (FlowSignal signal) when (signal.Statement is ContinueStatement) { }
                     }
                     break;
-                case BreakStatement _: throw new LoopSignal(true);
-                case ContinueStatement _: throw new LoopSignal(false);
+                case BreakStatement _: case ContinueStatement _: case ReturnStatement _: throw new FlowSignal(statement);
                 case BeginEndBlockStatement block: foreach (var inner in block.StatementList.Statements) Execute(inner); break;
                 case BeginTransactionStatement _:
                     if (Session.TransactionCount++ == 0)
@@ -156,10 +155,17 @@ namespace SqlServerStandIn
             }
         }
 
-        sealed class LoopSignal : Exception
+        // BREAK, CONTINUE and RETURN unwind to the enclosing loop, procedure or batch.
+        sealed class FlowSignal : Exception
         {
-            public LoopSignal(bool isBreak) { Break = isBreak; }
-            public bool Break { get; }
+            public FlowSignal(TSqlStatement statement) { Statement = statement; }
+            public TSqlStatement Statement { get; }
+        }
+
+        void ExecuteStatements(IEnumerable<TSqlStatement> statements)
+        {
+            try { foreach (var statement in statements) Execute(statement); }
+            catch (FlowSignal signal) when (signal.Statement is ReturnStatement) { }
         }
 
         bool Holds(BooleanExpression predicate)
@@ -426,13 +432,22 @@ namespace SqlServerStandIn
                 : name == "sp_dropextendedproperty" ? Signature("@name", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name.EndsWith("extendedproperty") ? Signature("@name", "@value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name == "sp_executesql" ? Signature("@stmt", "@params")
-                : throw new SqlServerException($"Could not find stored procedure '{name}'.", 2812);
+                : null;
+            if (signature == null)
+            {
+                ExecuteUserProcedure(procedure);
+                return;
+            }
             foreach (var parameter in procedure.Parameters)
             {
                 var value = Evaluate(parameter.ParameterValue);
                 if (parameter.Variable != null) arguments[parameter.Variable.Name] = value;
                 else if (position < signature.Length) arguments[signature[position++]] = value;
-                else if (name == "sp_executesql") variables["@p" + position++] = value;
+                else if (name == "sp_executesql" && arguments.TryGetValue("@params", out var declared))
+                {
+                    var declaredNames = Regex.Matches(declared?.ToString() ?? "", @"@\w+").Cast<Match>().Select(m => m.Value).ToList();
+                    if (position - signature.Length < declaredNames.Count) arguments[declaredNames[position++ - signature.Length]] = value;
+                }
             }
             object Argument(string key) => arguments.TryGetValue(key, out var value) ? value : null;
             switch (name)
@@ -453,9 +468,40 @@ namespace SqlServerStandIn
         {
             var inner = new Executor(Server, Session, new DbParameter[0]);
             foreach (var variable in variables) inner.variables[variable.Key] = variable.Value;
-            var innerResult = inner.Run(script);
-            result.Tables.AddRange(innerResult.Tables);
-            if (innerResult.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + innerResult.RecordsAffected;
+            Merge(inner.Run(script));
+        }
+
+        void Merge(ExecutionResult inner)
+        {
+            result.Tables.AddRange(inner.Tables);
+            if (inner.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + inner.RecordsAffected;
+        }
+
+        // User procedures run their stored body with the arguments bound to its parameters (OUTPUT parameters are not returned).
+        void ExecuteUserProcedure(ExecutableProcedureReference procedure)
+        {
+            var reference = procedure.ProcedureReference.ProcedureReference.Name;
+            var id = FindObject(Db, reference);
+            var definition = id == null ? null : (string)Db.Scalar("SELECT m.definition FROM \"sys.sql_modules\" m JOIN \"sys.objects$\" o ON o.object_id = m.object_id WHERE o.object_id = @0 AND o.type = 'P'", id);
+            if (definition == null) throw new SqlServerException($"Could not find stored procedure '{Render(reference)}'.", 2812);
+            var body = (ProcedureStatementBody)((TSqlScript)new TSql160Parser(true).Parse(new StringReader(definition), out _)).Batches[0].Statements[0];
+            var inner = new Executor(Server, Session, new DbParameter[0]);
+            var position = 0;
+            foreach (var argument in procedure.Parameters)
+            {
+                var name = argument.Variable?.Name ?? (position < body.Parameters.Count ? body.Parameters[position].VariableName.Value
+                    : throw new SqlServerException($"Procedure or function {reference.BaseIdentifier.Value} has too many arguments specified.", 8144));
+                position++;
+                inner.variables[name] = Evaluate(argument.ParameterValue);
+            }
+            foreach (var parameter in body.Parameters.Where(p => !inner.variables.ContainsKey(p.VariableName.Value)))
+                inner.variables[parameter.VariableName.Value] = parameter.Value != null ? Evaluate(parameter.Value)
+                    : throw new SqlServerException($"Procedure or function '{reference.BaseIdentifier.Value}' expects parameter '{parameter.VariableName.Value}', which was not supplied.", 201);
+            var previous = Current;
+            Current = inner;
+            try { inner.ExecuteStatements(body.StatementList.Statements); }
+            finally { Current = previous; }
+            Merge(inner.result);
         }
 
         // DBCC SHOW_STATISTICS ----------------------------------------------------------------------------------------
