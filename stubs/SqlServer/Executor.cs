@@ -205,6 +205,8 @@ namespace SqlServerStandIn
             {
                 case null: return DBNull.Value;
                 case DateTime date: return date.ToString(Dates.Format, CultureInfo.InvariantCulture);
+                case DateTimeOffset offset: return offset.ToString("yyyy-MM-dd HH:mm:ss.fffffff zzz", CultureInfo.InvariantCulture);
+                case TimeSpan time: return time.ToString("c", CultureInfo.InvariantCulture);
                 case Guid guid: return guid.ToString();
                 case bool flag: return flag ? 1 : 0;
                 case decimal number: return (double)number;

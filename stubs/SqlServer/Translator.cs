@@ -83,6 +83,7 @@ namespace SqlServerStandIn
                 {
                     case TSqlTokenType.SingleLineComment: case TSqlTokenType.MultilineComment: text.Append(' '); break;
                     case TSqlTokenType.UnicodeStringLiteral: text.Append(token.Text.Substring(1)); break;
+                    case TSqlTokenType.HexLiteral: text.Append("X'").Append(token.Text.Length % 2 == 1 ? "0" : "").Append(token.Text.Substring(2)).Append('\''); break;
                     default: text.Append(token.Text); break;
                 }
             }
