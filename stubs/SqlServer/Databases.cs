@@ -152,6 +152,7 @@ namespace SqlServerStandIn
             switch (alter)
             {
                 case AlterDatabaseSetStatement set: foreach (var option in set.Options) SetOption(database, option); break;
+                case AlterDatabaseModifyNameStatement rename: Server.RenameDatabase(database.Name, rename.NewDatabaseName.Value); break;
                 case AlterDatabaseCollateStatement collate: SetDatabase(database, "collation_name", collate.Collation.Value); break;
                 case AlterDatabaseAddFileGroupStatement group: AddFileGroup(database, group.FileGroup.Value, group.ContainsFileStream, group.ContainsMemoryOptimizedData, false); break;
                 case AlterDatabaseAddFileStatement add:

@@ -301,7 +301,15 @@ namespace SqlServerStandIn
                     Replace(node, () => $"{(name == "DATENAME" ? "DATEPART" : name)}({Names.Literal(Render(arguments[0]).Trim())}, {string.Join(", ", arguments.Skip(1).Select(Render))})");
                     break;
                 case "OBJECT_ID":
-                    Replace(node, () => string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND lookup_type = trim({Argument(1)})" : ""));
+                    Replace(node, () =>
+                    {
+                        // A literal name in another database is looked up there now (the query runs in one database).
+                        var parts = arguments[0] is StringLiteral literal ? Names.Split(literal.Value) : null;
+                        if (parts?.Count == 3 && parts[0] != "" && !string.Equals(parts[0], executor.Target.Name, StringComparison.OrdinalIgnoreCase))
+                            return executor.Server.HasDatabase(parts[0]) && executor.FindObject(executor.Server.Database(parts[0]), parts[1] == "" ? "dbo" : parts[1], parts[2]) is long id
+                                ? id.ToString(CultureInfo.InvariantCulture) : "NULL";
+                        return string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND lookup_type = trim({Argument(1)})" : "");
+                    });
                     break;
                 case "OBJECT_DEFINITION":
                     Replace(node, () => $"coalesce({Lookup("lookup_module_definition", "modules", $"lookup_module_object_id = {Argument(0)}")}, {Lookup("lookup_definition", "objects", $"lookup_object_id = {Argument(0)}")})");
