@@ -129,6 +129,7 @@ namespace SqlServerStandIn
                     Session.TransactionCount = 0;
                     Session.TransactionDatabase.Execute("ROLLBACK");
                     break;
+                case PredicateSetStatement set when set.Options.HasFlag(SetOptions.NoCount): Session.NoCount = set.IsOn; break;
                 case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
                 case SetCommandStatement _: case SetRowCountStatement _: case SetErrorLevelStatement _: case SetTextSizeStatement _:
                     break;
@@ -367,7 +368,7 @@ namespace SqlServerStandIn
                 throw;
             }
             Session.RowCount = count;
-            result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
+            if (!Session.NoCount) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
         }
 
         SqlServerException ConstraintViolation(SqliteException exception, string verb, long tableId)
@@ -500,9 +501,14 @@ namespace SqlServerStandIn
                 inner.variables[parameter.VariableName.Value] = parameter.Value != null ? Evaluate(parameter.Value)
                     : throw new SqlServerException($"Procedure or function '{reference.BaseIdentifier.Value}' expects parameter '{parameter.VariableName.Value}', which was not supplied.", 201);
             var previous = Current;
+            var noCount = Session.NoCount;
             Current = inner;
             try { inner.ExecuteStatements(body.StatementList.Statements); }
-            finally { Current = previous; }
+            finally
+            {
+                Current = previous;
+                Session.NoCount = noCount;
+            }
             Merge(inner.result);
         }
 

@@ -252,7 +252,13 @@ namespace SqlServerStandIn
             throw new IndexOutOfRangeException(name);
         }
         public override Type GetFieldType(int ordinal) => Table.Columns[ordinal].DataType;
-        public override string GetDataTypeName(int ordinal) => Table.Columns[ordinal].DataType.Name;
+        static readonly Dictionary<Type, string> SqlTypeNames = new Dictionary<Type, string>
+        {
+            [typeof(int)] = "int", [typeof(long)] = "bigint", [typeof(short)] = "smallint", [typeof(byte)] = "tinyint", [typeof(bool)] = "bit",
+            [typeof(decimal)] = "decimal", [typeof(double)] = "float", [typeof(float)] = "real", [typeof(DateTime)] = "datetime",
+            [typeof(DateTimeOffset)] = "datetimeoffset", [typeof(TimeSpan)] = "time", [typeof(Guid)] = "uniqueidentifier", [typeof(byte[])] = "varbinary", [typeof(string)] = "nvarchar",
+        };
+        public override string GetDataTypeName(int ordinal) => SqlTypeNames.TryGetValue(Table.Columns[ordinal].DataType, out var name) ? name : "sql_variant";
         public override object GetValue(int ordinal) => Row[ordinal];
         public override int GetValues(object[] values)
         {
