@@ -196,6 +196,11 @@ namespace SqlServerStandIn
             {
                 case "productversion": return "13.0.4001.0";
                 case "productlevel": return "SP1";
+                case "productmajorversion": return "13";
+                case "productminorversion": return "0";
+                case "productbuild": return "4001";
+                case "islocaldb": return 0;
+                case "isxtpsupported": return 1;
                 case "edition": return "Developer Edition (64-bit)";
                 case "engineedition": return 3;
                 case "servername": case "machinename": return server?.Name;

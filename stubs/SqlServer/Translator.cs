@@ -194,6 +194,13 @@ namespace SqlServerStandIn
                 case "@@SPID": return "52";
                 case "@@LANGUAGE": return "'us_english'";
                 case "@@MAX_PRECISION": return "38";
+                case "@@MICROSOFTVERSION": return "218107809";
+                case "@@SERVICENAME": return "'MSSQLSERVER'";
+                case "@@LOCK_TIMEOUT": return "-1";
+                case "@@TEXTSIZE": return "2147483647";
+                case "@@DATEFIRST": return "7";
+                case "@@OPTIONS": return "5496";
+                case "@@NESTLEVEL": case "@@PROCID": return "0";
                 case "@@TRANCOUNT": return executor.Session.TransactionCount.ToString(CultureInfo.InvariantCulture);
                 case "@@ERROR": case "@@FETCH_STATUS": return "0";
                 default: throw new SqlServerException($"Must declare the scalar variable \"{node.Name}\".", 137);
