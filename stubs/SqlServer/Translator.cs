@@ -123,8 +123,31 @@ namespace SqlServerStandIn
             if (parts != null && parts.Count >= 3) Replace(node, () => string.Join(".", parts.Skip(parts.Count - 2).Select(p => Names.Bracket(p.Value))));
         }
 
+        // SELECT expr ... FOR XML PATH('') concatenates the values: group_concat over the query without the FOR clause.
+        readonly HashSet<SelectElement> concatenated = new HashSet<SelectElement>();
+        const string ConcatenatedColumn = "$concatenated";
+
         public override void Visit(QuerySpecification node)
         {
+            if (node.ForClause is XmlForClause xml)
+            {
+                if (node.SelectElements.Count != 1 || !xml.Options.Any(o => o.OptionKind == XmlForClauseOptions.Path && (o.Value == null || o.Value.Value == "")))
+                    throw new SqlServerException("FOR XML is supported by the stand-in SQL Server only as single-column FOR XML PATH('') concatenation.");
+                concatenated.Add(node.SelectElements[0]);
+                var forKeyword = node.ForClause.FirstTokenIndex;
+                while (forKeyword > node.FirstTokenIndex && tokens[forKeyword].TokenType != TSqlTokenType.For) forKeyword--;
+                Replace(forKeyword, node.LastTokenIndex, () => "");
+                // Named columns become elements (<name>value</name>); without TYPE the text is XML-escaped.
+                var element = node.SelectElements[0] is SelectScalarExpression { ColumnName: { } alias } ? alias.Value
+                    : node.SelectElements[0] is SelectScalarExpression { Expression: ColumnReferenceExpression reference } ? reference.MultiPartIdentifier.Identifiers.Last().Value : null;
+                if (element == "text()" || element == "*" || element == "") element = null;
+                var value = $"\"{ConcatenatedColumn}\"";
+                if (!xml.Options.Any(o => o.OptionKind == XmlForClauseOptions.Type)) value = $"replace(replace(replace({value}, '&', '&amp;'), '<', '&lt;'), '>', '&gt;')";
+                if (element != null) value = $"'<{element}>' || {value} || '</{element}>'";
+                Replace(node, () => $"SELECT group_concat({value}, '') FROM ({Render(node)})");
+                if (node.SelectElements[0] is SelectScalarExpression { Expression: ColumnReferenceExpression column })
+                    Replace(column, () => string.Join(".", column.MultiPartIdentifier.Identifiers.Select(i => Names.Bracket(i.Value))) + $" AS \"{ConcatenatedColumn}\"");
+            }
             if (node.TopRowFilter != null)
             {
                 var top = node.TopRowFilter;
@@ -154,7 +177,8 @@ namespace SqlServerStandIn
 
         public override void Visit(SelectScalarExpression node)
         {
-            if (node.ColumnName != null) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(node.ColumnName.Value));
+            if (concatenated.Contains(node)) Replace(node, () => Render(node.Expression) + $" AS \"{ConcatenatedColumn}\"");
+            else if (node.ColumnName != null) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(node.ColumnName.Value));
             else if (!(node.Expression is ColumnReferenceExpression)) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(UnnamedColumn));
         }
 
@@ -301,6 +325,9 @@ namespace SqlServerStandIn
 
             switch (name)
             {
+                case "VALUE" when node.CallTarget is ExpressionCallTarget { Expression: ScalarSubquery subquery }:
+                    Replace(node, () => Render(subquery));
+                    return;
                 case "ISNULL": Replace(node, () => $"ifnull({Argument(0)}, {Argument(1)})"); break;
                 case "COUNT_BIG": Replace(node, () => Render(node).Replace(node.FunctionName.Value, "count")); break;
                 case "STRING_AGG": Replace(node, () => $"group_concat({Argument(0)}, {Argument(1)})"); break;
