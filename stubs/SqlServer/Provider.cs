@@ -75,7 +75,7 @@ namespace SqlServerStandIn
         SqlServerConnectionStringBuilder Builder => new SqlServerConnectionStringBuilder(connectionString);
         public override string Database => Session?.Database ?? (string.IsNullOrEmpty(Builder.InitialCatalog) ? "master" : Builder.InitialCatalog);
         public override string DataSource => Builder.DataSource;
-        public override string ServerVersion => Server.ProductVersion;
+        public override string ServerVersion => state == ConnectionState.Open ? Server.ProductVersion : throw new InvalidOperationException("Invalid operation. The connection is closed.");
         public override ConnectionState State => state;
         public override int ConnectionTimeout => 15;
         protected override DbProviderFactory DbProviderFactory => SqlServerFactory.Instance;
@@ -154,7 +154,8 @@ namespace SqlServerStandIn
                 throw new InvalidOperationException("ExecuteReader requires an open and available Connection. The connection's current state is closed.");
             return Connection.Server.Execute(Connection.Session, ScriptText, parameters.Cast<DbParameter>());
         }
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new SqlServerDataReader(Run());
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) =>
+            new SqlServerDataReader(Run(), behavior.HasFlag(CommandBehavior.CloseConnection) ? Connection : null);
         public override int ExecuteNonQuery() => Run().RecordsAffected;
         public override object ExecuteScalar()
         {
@@ -229,9 +230,14 @@ namespace SqlServerStandIn
     public sealed class SqlServerDataReader : DbDataReader
     {
         readonly ExecutionResult result;
+        readonly SqlServerConnection connectionToClose;
         int tableIndex, rowIndex = -1;
         bool closed;
-        internal SqlServerDataReader(ExecutionResult result) { this.result = result; }
+        internal SqlServerDataReader(ExecutionResult result, SqlServerConnection connectionToClose)
+        {
+            this.result = result;
+            this.connectionToClose = connectionToClose;
+        }
         DataTable Table => tableIndex < result.Tables.Count ? result.Tables[tableIndex] : null;
         DataRow Row => Table.Rows[rowIndex];
         public override int Depth => 0;
@@ -241,7 +247,11 @@ namespace SqlServerStandIn
         public override int RecordsAffected => result.RecordsAffected;
         public override object this[int ordinal] => GetValue(ordinal);
         public override object this[string name] => GetValue(GetOrdinal(name));
-        public override void Close() => closed = true;
+        public override void Close()
+        {
+            closed = true;
+            connectionToClose?.Close();
+        }
         public override bool NextResult() { tableIndex++; rowIndex = -1; return Table != null; }
         public override bool Read() => Table != null && ++rowIndex < Table.Rows.Count;
         public override DataTable GetSchemaTable() => Table == null ? null : new DataTableReader(Table).GetSchemaTable();
