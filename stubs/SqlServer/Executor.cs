@@ -183,7 +183,7 @@ namespace SqlServerStandIn
             var value = "(" + translator.Render(expression) + ")";
             switch (kind)
             {
-                case AssignmentKind.AddEquals: value = $"STANDIN_ADD({variable}, {value})"; break;
+                case AssignmentKind.AddEquals: value = $"TSQL_STANDIN_ADD({variable}, {value})"; break;
                 case AssignmentKind.SubtractEquals: value = $"{variable} - {value}"; break;
                 case AssignmentKind.MultiplyEquals: value = $"{variable} * {value}"; break;
                 case AssignmentKind.DivideEquals: value = $"{variable} / {value}"; break;

@@ -1,5 +1,7 @@
 // Stand-in for SQL Server (no server can run here): T-SQL built-in functions registered in SQLite. Functions that read
-// the catalog (OBJECT_ID, TYPE_NAME, ...) are rewritten to subqueries by the Translator instead.
+// the catalog (OBJECT_ID, TYPE_NAME, ...) are rewritten to subqueries by the Translator instead. Mono.Data.Sqlite
+// registers functions for every SQLite connection of the process, so all names carry the TSQL_ prefix (the Translator
+// renames calls) to leave other SQLite users alone; TSQL_STANDIN_* are the stand-in's own helpers.
 using System;
 using System.Globalization;
 using System.Collections.Generic;
@@ -20,28 +22,28 @@ namespace SqlServerStandIn
         public static string Part(object part) => (part?.ToString() ?? "").ToLowerInvariant().Trim('\'', '"', '[', ']');
     }
 
-    [SqliteFunction(Name = "GETDATE", Arguments = 0, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_GETDATE", Arguments = 0, FuncType = FunctionType.Scalar)]
     sealed class GetDateFunction : SqliteFunction { public override object Invoke(object[] a) => Dates.Now; }
 
-    [SqliteFunction(Name = "SYSDATETIME", Arguments = 0, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_SYSDATETIME", Arguments = 0, FuncType = FunctionType.Scalar)]
     sealed class SysDateTimeFunction : SqliteFunction { public override object Invoke(object[] a) => Dates.Now; }
 
-    [SqliteFunction(Name = "GETUTCDATE", Arguments = 0, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_GETUTCDATE", Arguments = 0, FuncType = FunctionType.Scalar)]
     sealed class GetUtcDateFunction : SqliteFunction { public override object Invoke(object[] a) => DateTime.UtcNow.ToString(Dates.Format, CultureInfo.InvariantCulture); }
 
-    [SqliteFunction(Name = "NEWID", Arguments = 0, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_NEWID", Arguments = 0, FuncType = FunctionType.Scalar)]
     sealed class NewIdFunction : SqliteFunction { public override object Invoke(object[] a) => Guid.NewGuid().ToString().ToUpperInvariant(); }
 
-    [SqliteFunction(Name = "LEN", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_LEN", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class LenFunction : SqliteFunction { public override object Invoke(object[] a) => a[0] is DBNull ? (object)DBNull.Value : Convert.ToString(a[0], CultureInfo.InvariantCulture).TrimEnd(' ').Length; }
 
-    [SqliteFunction(Name = "DATALENGTH", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DATALENGTH", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class DataLengthFunction : SqliteFunction
     {
         public override object Invoke(object[] a) => a[0] is DBNull ? DBNull.Value : a[0] is byte[] bytes ? bytes.Length : a[0] is string text ? text.Length * 2 : (object)8;
     }
 
-    [SqliteFunction(Name = "CHARINDEX", Arguments = -1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_CHARINDEX", Arguments = -1, FuncType = FunctionType.Scalar)]
     sealed class CharIndexFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -53,19 +55,19 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "CONCAT", Arguments = -1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_CONCAT", Arguments = -1, FuncType = FunctionType.Scalar)]
     sealed class ConcatFunction : SqliteFunction { public override object Invoke(object[] a) => string.Concat(a.Select(v => v is DBNull ? "" : Convert.ToString(v, CultureInfo.InvariantCulture))); }
 
-    [SqliteFunction(Name = "REVERSE", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_REVERSE", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class ReverseFunction : SqliteFunction { public override object Invoke(object[] a) => a[0] is DBNull ? (object)DBNull.Value : new string(a[0].ToString().Reverse().ToArray()); }
 
-    [SqliteFunction(Name = "REPLICATE", Arguments = 2, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_REPLICATE", Arguments = 2, FuncType = FunctionType.Scalar)]
     sealed class ReplicateFunction : SqliteFunction { public override object Invoke(object[] a) => a[0] is DBNull ? (object)DBNull.Value : string.Concat(Enumerable.Repeat(a[0].ToString(), Convert.ToInt32(a[1]))); }
 
-    [SqliteFunction(Name = "SPACE", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_SPACE", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class SpaceFunction : SqliteFunction { public override object Invoke(object[] a) => new string(' ', Convert.ToInt32(a[0])); }
 
-    [SqliteFunction(Name = "QUOTENAME", Arguments = -1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_QUOTENAME", Arguments = -1, FuncType = FunctionType.Scalar)]
     sealed class QuoteNameFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -76,7 +78,7 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "PARSENAME", Arguments = 2, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_PARSENAME", Arguments = 2, FuncType = FunctionType.Scalar)]
     sealed class ParseNameFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -88,10 +90,10 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "ISNUMERIC", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_ISNUMERIC", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class IsNumericFunction : SqliteFunction { public override object Invoke(object[] a) => a[0] is DBNull ? 0 : double.TryParse(a[0].ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out _) ? 1 : 0; }
 
-    [SqliteFunction(Name = "STUFF", Arguments = 4, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_STUFF", Arguments = 4, FuncType = FunctionType.Scalar)]
     sealed class StuffFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -104,7 +106,7 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "STANDIN_ADD", Arguments = 2, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_STANDIN_ADD", Arguments = 2, FuncType = FunctionType.Scalar)]
     sealed class AddFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -118,7 +120,7 @@ namespace SqlServerStandIn
     }
 
     // T-SQL LIKE: %, _, [set], [^set], [a-z] and ESCAPE, case-insensitive like the default collation.
-    [SqliteFunction(Name = "LIKE", Arguments = -1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_STANDIN_LIKE", Arguments = -1, FuncType = FunctionType.Scalar)]
     sealed class LikeFunction : SqliteFunction
     {
         static readonly Dictionary<string, Regex> Cache = new Dictionary<string, Regex>();
@@ -155,10 +157,10 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "SCOPE_IDENTITY", Arguments = 0, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_SCOPE_IDENTITY", Arguments = 0, FuncType = FunctionType.Scalar)]
     sealed class ScopeIdentityFunction : SqliteFunction { public override object Invoke(object[] a) => Executor.Current?.Session.LastIdentity ?? DBNull.Value; }
 
-    [SqliteFunction(Name = "STANDIN_IDENTITY", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_STANDIN_IDENTITY", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class NoteIdentityFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -168,14 +170,14 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "DB_NAME", Arguments = -1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DB_NAME", Arguments = -1, FuncType = FunctionType.Scalar)]
     sealed class DbNameFunction : SqliteFunction
     {
         public override object Invoke(object[] a) => a.Length == 0 || a[0] is DBNull ? Executor.Current?.Session.Database
             : (object)Executor.Current?.Server.DatabaseById(Convert.ToInt64(a[0]))?.Name ?? DBNull.Value;
     }
 
-    [SqliteFunction(Name = "DB_ID", Arguments = -1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DB_ID", Arguments = -1, FuncType = FunctionType.Scalar)]
     sealed class DbIdFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -186,7 +188,7 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "SERVERPROPERTY", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_SERVERPROPERTY", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class ServerPropertyFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -212,10 +214,10 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "FULLTEXTSERVICEPROPERTY", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_FULLTEXTSERVICEPROPERTY", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class FullTextServicePropertyFunction : SqliteFunction { public override object Invoke(object[] a) => 0; }
 
-    [SqliteFunction(Name = "DATABASEPROPERTYEX", Arguments = 2, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DATABASEPROPERTYEX", Arguments = 2, FuncType = FunctionType.Scalar)]
     sealed class DatabasePropertyFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -233,7 +235,7 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "DATEADD", Arguments = 3, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DATEADD", Arguments = 3, FuncType = FunctionType.Scalar)]
     sealed class DateAddFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -257,7 +259,7 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
     sealed class DateDiffFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -278,7 +280,7 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "DATEPART", Arguments = 2, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DATEPART", Arguments = 2, FuncType = FunctionType.Scalar)]
     sealed class DatePartFunction : SqliteFunction
     {
         public override object Invoke(object[] a)
@@ -300,12 +302,12 @@ namespace SqlServerStandIn
         }
     }
 
-    [SqliteFunction(Name = "YEAR", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_YEAR", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class YearFunction : SqliteFunction { public override object Invoke(object[] a) => (object)Dates.Parse(a[0])?.Year ?? DBNull.Value; }
 
-    [SqliteFunction(Name = "MONTH", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_MONTH", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class MonthFunction : SqliteFunction { public override object Invoke(object[] a) => (object)Dates.Parse(a[0])?.Month ?? DBNull.Value; }
 
-    [SqliteFunction(Name = "DAY", Arguments = 1, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TSQL_DAY", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class DayFunction : SqliteFunction { public override object Invoke(object[] a) => (object)Dates.Parse(a[0])?.Day ?? DBNull.Value; }
 }

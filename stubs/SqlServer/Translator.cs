@@ -203,7 +203,7 @@ namespace SqlServerStandIn
         public override void Visit(RightFunctionCall node) => Replace(node, () => $"substr({Render(node.Parameters[0])}, -({Render(node.Parameters[1])}))");
 
         public override void Visit(ParameterlessCall node) => Replace(node, () =>
-            node.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp ? "GETDATE()"
+            node.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp ? "TSQL_GETDATE()"
             : node.ParameterlessCallType == ParameterlessCallType.CurrentUser || node.ParameterlessCallType == ParameterlessCallType.User ? "'dbo'"
             : Names.Literal(executor.Session.Login));
 
@@ -213,7 +213,7 @@ namespace SqlServerStandIn
             {
                 case "@@VERSION": return Names.Literal(executor.Server.Version);
                 case "@@SERVERNAME": return Names.Literal(executor.Server.Name);
-                case "@@IDENTITY": return "SCOPE_IDENTITY()";
+                case "@@IDENTITY": return "TSQL_SCOPE_IDENTITY()";
                 case "@@ROWCOUNT": return executor.Session.RowCount.ToString(CultureInfo.InvariantCulture);
                 case "@@SPID": return "52";
                 case "@@LANGUAGE": return "'us_english'";
@@ -239,7 +239,7 @@ namespace SqlServerStandIn
             if (IsString(node.FirstExpression) || IsString(node.SecondExpression))
                 Replace(node, () => $"({Render(node.FirstExpression)} || {Render(node.SecondExpression)})");
             else if (!IsNumber(node.FirstExpression) && !IsNumber(node.SecondExpression))
-                Replace(node, () => $"STANDIN_ADD({Render(node.FirstExpression)}, {Render(node.SecondExpression)})");
+                Replace(node, () => $"TSQL_STANDIN_ADD({Render(node.FirstExpression)}, {Render(node.SecondExpression)})");
         }
 
         static bool IsNumber(ScalarExpression expression) =>
@@ -267,9 +267,18 @@ namespace SqlServerStandIn
             }
         }
 
+        // T-SQL functions implemented as SQLite functions (Functions.cs), registered as TSQL_<name>.
+        static readonly HashSet<string> RegisteredFunctions = new HashSet<string>(typeof(Translator).Assembly.GetTypes()
+            .Select(t => t.GetCustomAttributes(typeof(Mono.Data.Sqlite.SqliteFunctionAttribute), false).Cast<Mono.Data.Sqlite.SqliteFunctionAttribute>().FirstOrDefault()?.Name)
+            .Where(n => n != null && n.StartsWith("TSQL_") && !n.StartsWith("TSQL_STANDIN_")).Select(n => n.Substring(5)), StringComparer.OrdinalIgnoreCase);
+
+        public override void Visit(LikePredicate node) => Replace(node, () =>
+            $"TSQL_STANDIN_LIKE({Render(node.SecondExpression)}, {Render(node.FirstExpression)}{(node.EscapeExpression == null ? "" : ", " + Render(node.EscapeExpression))}) = {(node.NotDefined ? 0 : 1)}");
+
         public override void Visit(FunctionCall node)
         {
             var name = node.FunctionName.Value.ToUpperInvariant();
+            if (node.CallTarget == null && RegisteredFunctions.Contains(name)) Replace(node.FunctionName, () => "TSQL_" + name);
             var arguments = node.Parameters;
             string Argument(int index) => index < arguments.Count ? Render(arguments[index]) : "NULL";
             // Catalog lookups read the "lookup$..." views, whose prefixed column names cannot capture the arguments' columns.
@@ -321,7 +330,7 @@ namespace SqlServerStandIn
                 }
             }
             string LiteralArgument(int index) => index < arguments.Count && arguments[index] is StringLiteral literal ? literal.Value : null;
-            const string ObjectByName = "(SELECT lookup_object_id FROM \"lookup$objects\" JOIN \"lookup$schemas\" ON lookup_schema_id = lookup_object_schema_id WHERE lookup_object_name = PARSENAME({0}, 1) AND lookup_schema_name = coalesce(PARSENAME({0}, 2), 'dbo') AND (PARSENAME({0}, 3) IS NULL OR PARSENAME({0}, 3) = DB_NAME()){1})";
+            const string ObjectByName = "(SELECT lookup_object_id FROM \"lookup$objects\" JOIN \"lookup$schemas\" ON lookup_schema_id = lookup_object_schema_id WHERE lookup_object_name = TSQL_PARSENAME({0}, 1) AND lookup_schema_name = coalesce(TSQL_PARSENAME({0}, 2), 'dbo') AND (TSQL_PARSENAME({0}, 3) IS NULL OR TSQL_PARSENAME({0}, 3) = TSQL_DB_NAME()){1})";
 
             switch (name)
             {
@@ -332,7 +341,7 @@ namespace SqlServerStandIn
                 case "COUNT_BIG": Replace(node, () => Render(node).Replace(node.FunctionName.Value, "count")); break;
                 case "STRING_AGG": Replace(node, () => $"group_concat({Argument(0)}, {Argument(1)})"); break;
                 case "DATEADD": case "DATEDIFF": case "DATEPART": case "DATENAME":
-                    Replace(node, () => $"{(name == "DATENAME" ? "DATEPART" : name)}({Names.Literal(Render(arguments[0]).Trim())}, {string.Join(", ", arguments.Skip(1).Select(Render))})");
+                    Replace(node, () => $"TSQL_{(name == "DATENAME" ? "DATEPART" : name)}({Names.Literal(Render(arguments[0]).Trim())}, {string.Join(", ", arguments.Skip(1).Select(Render))})");
                     break;
                 case "OBJECT_ID":
                     Replace(node, () =>
@@ -355,7 +364,7 @@ namespace SqlServerStandIn
                 case "SCHEMA_NAME": Replace(node, () => arguments.Count == 0 ? "'dbo'" : Lookup("lookup_schema_name", "schemas", $"lookup_schema_id = {Argument(0)}")); break;
                 case "SCHEMA_ID": Replace(node, () => arguments.Count == 0 ? "1" : Lookup("lookup_schema_id", "schemas", $"lookup_schema_name = {Argument(0)}")); break;
                 case "TYPE_NAME": Replace(node, () => Lookup("lookup_type_name", "types", $"lookup_user_type_id = {Argument(0)}")); break;
-                case "TYPE_ID": Replace(node, () => Lookup("lookup_user_type_id", "types", $"lookup_type_name = PARSENAME({Argument(0)}, 1)")); break;
+                case "TYPE_ID": Replace(node, () => Lookup("lookup_user_type_id", "types", $"lookup_type_name = TSQL_PARSENAME({Argument(0)}, 1)")); break;
                 case "COL_NAME": Replace(node, () => Lookup("lookup_column_name", "columns", $"lookup_column_object_id = {Argument(0)} AND lookup_column_id = {Argument(1)}")); break;
                 case "COL_LENGTH":
                     Replace(node, () => Lookup("lookup_max_length", "columns", $"lookup_column_object_id = {string.Format(ObjectByName, Argument(0), "")} AND lookup_column_name = {Argument(1)}"));
