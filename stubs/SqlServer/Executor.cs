@@ -36,6 +36,7 @@ namespace SqlServerStandIn
         {
             var previous = Current;
             Current = this;
+            if (previous == null) Session.RaisedErrors.Clear();
             try
             {
                 var batches = Regex.Split(text ?? "", @"^[ \t]*GO(?:[ \t]+\d+)?[ \t]*(?:--[^\n]*)?\r?$\n?", RegexOptions.Multiline | RegexOptions.IgnoreCase);
@@ -52,8 +53,21 @@ namespace SqlServerStandIn
                     ExecuteStatements(script.Batches.SelectMany(b => b.Statements));
                 }
             }
+            catch (SqlServerException exception) when (previous == null && Session.RaisedErrors.Count > 0)
+            {
+                throw RaisedError(exception);
+            }
             finally { Current = previous; }
+            if (previous == null && Session.RaisedErrors.Count > 0) throw RaisedError(null);
             return result;
+        }
+
+        // RAISERROR does not stop the batch: its errors reach the client when the batch ends (or with the error that ends it).
+        SqlServerException RaisedError(SqlServerException final)
+        {
+            var errors = Session.RaisedErrors.Concat(final == null ? new SqlServerException[0] : new[] { final }).ToList();
+            Session.RaisedErrors.Clear();
+            return new SqlServerException(string.Join("\n", errors.Select(e => e.Message)), errors[0].Number, errors[0].LineNumber, errors[0].Class);
         }
 
         void Execute(TSqlStatement statement)
@@ -124,6 +138,9 @@ namespace SqlServerStandIn
                     if (Session.TransactionCount == 0) throw new SqlServerException("The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3902);
                     if (--Session.TransactionCount == 0) Session.TransactionDatabase.Execute("COMMIT");
                     break;
+                case RollbackTransactionStatement _ when Session.TriggerDepth > 0:
+                    Session.TransactionRolledBack = true;
+                    throw new SqlServerException("The transaction ended in the trigger. The batch has been aborted.", 3609);
                 case RollbackTransactionStatement _:
                     if (Session.TransactionCount == 0) throw new SqlServerException("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3903);
                     Session.TransactionCount = 0;
@@ -147,7 +164,7 @@ namespace SqlServerStandIn
                     var arguments = raise.OptionalParameters.Select(p => Evaluate(p)).ToArray();
                     var index = 0;
                     text = Regex.Replace(text, @"%[-+ 0#]*\d*(?:\.\d+)?[dislux]", m => index < arguments.Length ? Convert.ToString(arguments[index++], CultureInfo.InvariantCulture) : m.Value);
-                    if (severity > 10) throw new SqlServerException(text, 50000, statement.StartLine, (byte)severity);
+                    if (severity > 10) Session.RaisedErrors.Add(new SqlServerException(text, 50000, statement.StartLine, (byte)severity));
                     break;
                 case ThrowStatement throwStatement when throwStatement.ErrorNumber != null:
                     throw new SqlServerException(Evaluate(throwStatement.Message)?.ToString(), Convert.ToInt32(Evaluate(throwStatement.ErrorNumber)), statement.StartLine);
@@ -313,7 +330,7 @@ namespace SqlServerStandIn
             if (insert.OutputIntoClause != null) throw new SqlServerException("OUTPUT ... INTO is not supported by the stand-in SQL Server.");
             var name = translator.TableName(table.SchemaObject);
             var lastRow = Target.Scalar($"SELECT coalesce(max(rowid), 0) FROM {name}");
-            Modify($"INSERT INTO {name} {list} {source}", "INSERT", tableId);
+            Modify($"INSERT INTO {name} {list} {source}", "INSERT", tableId, name, $"SELECT rowid FROM {name} WHERE rowid > {lastRow}", null);
             if (insert.OutputClause != null)
                 result.Tables.Add(Target.Query($"SELECT {string.Join(", ", insert.OutputClause.SelectColumns.Select(translator.Render))} FROM {name} AS [INSERTED] WHERE rowid > {lastRow} ORDER BY rowid", Parameters()));
         }
@@ -330,13 +347,16 @@ namespace SqlServerStandIn
             if (update.FromClause == null)
             {
                 var sets = assignments.Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) + " = " + translator.Render(s.NewValue));
-                Modify($"UPDATE {name} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId);
+                var aliased = name + " AS " + Names.Bracket(table.SchemaObject.BaseIdentifier.Value);
+                Modify($"UPDATE {aliased} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId, name,
+                    $"SELECT rowid FROM {aliased} {translator.Render(update.WhereClause)}{top}", assignments.Select(a => a.Column.MultiPartIdentifier.Identifiers.Last().Value));
                 return;
             }
             var alias = Names.Bracket(table.Alias?.Value ?? table.SchemaObject.BaseIdentifier.Value);
             var correlated = assignments.Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) +
                 $" = (SELECT {translator.Render(s.NewValue)} {translator.Render(update.FromClause)} WHERE ({(update.WhereClause == null ? "1" : translator.Render(update.WhereClause.SearchCondition))}) AND {alias}.rowid = \"target$\".rowid LIMIT 1)");
-            Modify($"UPDATE {name} AS \"target$\" SET {string.Join(", ", correlated)} WHERE rowid IN ({SelectedRows(translator, table, update.FromClause, update.WhereClause)}{top})", "UPDATE", tableId);
+            var rows = SelectedRows(translator, table, update.FromClause, update.WhereClause) + top;
+            Modify($"UPDATE {name} AS \"target$\" SET {string.Join(", ", correlated)} WHERE rowid IN ({rows})", "UPDATE", tableId, name, rows, assignments.Select(a => a.Column.MultiPartIdentifier.Identifiers.Last().Value));
         }
 
         void Delete(DeleteSpecification delete)
@@ -344,31 +364,85 @@ namespace SqlServerStandIn
             var tableId = TargetTable(delete.Target, delete.FromClause, out var translator, out var table, delete);
             var top = delete.TopRowFilter == null ? "" : " LIMIT " + translator.Render(delete.TopRowFilter.Expression);
             var name = translator.TableName(table.SchemaObject);
-            Modify(delete.FromClause == null
-                ? $"DELETE FROM {name} {translator.Render(delete.WhereClause)}{top}"
-                : $"DELETE FROM {name} WHERE rowid IN ({SelectedRows(translator, table, delete.FromClause, delete.WhereClause)}{top})", "DELETE", tableId);
+            var aliased = name + " AS " + Names.Bracket(table.SchemaObject.BaseIdentifier.Value);
+            var rows = delete.FromClause == null ? $"SELECT rowid FROM {aliased} {translator.Render(delete.WhereClause)}{top}" : SelectedRows(translator, table, delete.FromClause, delete.WhereClause) + top;
+            Modify(delete.FromClause == null ? $"DELETE FROM {aliased} {translator.Render(delete.WhereClause)}{top}" : $"DELETE FROM {name} WHERE rowid IN ({rows})", "DELETE", tableId, name, rows, null);
         }
 
-        void Modify(string sql, string verb, long tableId)
+        // Runs a translated INSERT/UPDATE/DELETE; the enabled AFTER triggers of the table then run with "inserted" and
+        // "deleted" as temporary tables ("rows" selects the rowids affected: after an INSERT, before an UPDATE/DELETE).
+        void Modify(string sql, string verb, long tableId, string table, string rows, IEnumerable<string> updatedColumns)
         {
+            var triggers = Target.Rows("SELECT m.definition FROM \"sys.objects$\" o JOIN \"sys.trigger_events\" e ON e.object_id = o.object_id JOIN \"sys.sql_modules\" m ON m.object_id = o.object_id " +
+                "WHERE o.parent_object_id = @0 AND o.type = 'TR' AND o.is_disabled = 0 AND o.is_instead_of_trigger = 0 AND e.type_desc = @1 ORDER BY o.object_id", tableId, verb).Select(r => (string)r[0]).ToList();
+            var depth = Session.TriggerDepth + 1;
+            if (triggers.Count > 0 && depth > 32) throw new SqlServerException("Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).", 217);
+            string Temporary(string name) => Names.Quote(name + "$" + depth);
+            if (triggers.Count > 0)
+            {
+                Target.Execute($"SAVEPOINT {Temporary("trigger")}; DROP TABLE IF EXISTS temp.{Temporary("rows")}; DROP TABLE IF EXISTS temp.{Temporary("deleted")}; DROP TABLE IF EXISTS temp.{Temporary("inserted")}");
+                if (verb != "INSERT") Execute($"CREATE TEMP TABLE {Temporary("rows")} AS {rows}");
+                Execute($"CREATE TEMP TABLE {Temporary("deleted")} AS SELECT * FROM {table} WHERE {(verb == "INSERT" ? "0" : $"rowid IN (SELECT rowid FROM temp.{Temporary("rows")})")}");
+            }
             int count;
             try
             {
-                using (var command = Target.Connection.CreateCommand())
+                try { count = Execute(sql); }
+                catch (SqliteException exception)
                 {
-                    command.CommandText = sql;
-                    foreach (var parameter in Parameters()) command.Parameters.Add(parameter);
-                    count = command.ExecuteNonQuery();
+                    var violation = ConstraintViolation(exception, verb, tableId);
+                    if (violation != null) throw violation;
+                    throw;
+                }
+                Session.RowCount = count;
+                if (triggers.Count > 0)
+                {
+                    Execute($"CREATE TEMP TABLE {Temporary("inserted")} AS SELECT * FROM {table} WHERE " +
+                        (verb == "DELETE" ? "0" : verb == "INSERT" ? $"rowid IN ({rows})" : $"rowid IN (SELECT rowid FROM temp.{Temporary("rows")})"));
+                    var previous = (Current, Session.TriggerDepth, Session.UpdatedColumns, Session.NoCount);
+                    try
+                    {
+                        foreach (var definition in triggers)
+                        {
+                            var trigger = (TriggerStatementBody)((TSqlScript)new TSql160Parser(true).Parse(new StringReader(definition), out _)).Batches[0].Statements[0];
+                            var inner = new Executor(Server, Session, new DbParameter[0]);
+                            (Current, Session.TriggerDepth, Session.UpdatedColumns) = (inner, depth, updatedColumns?.ToList());
+                            Session.RowCount = count;
+                            inner.ExecuteStatements(trigger.StatementList.Statements);
+                            result.Tables.AddRange(inner.result.Tables);
+                        }
+                    }
+                    finally { (Current, Session.TriggerDepth, Session.UpdatedColumns, Session.NoCount) = previous; }
+                    Target.Execute($"RELEASE {Temporary("trigger")}");
                 }
             }
-            catch (SqliteException exception)
+            catch when (triggers.Count > 0)
             {
-                var violation = ConstraintViolation(exception, verb, tableId);
-                if (violation != null) throw violation;
+                Target.Execute($"ROLLBACK TO {Temporary("trigger")}; RELEASE {Temporary("trigger")}");
+                if (Session.TriggerDepth == 0 && Session.TransactionCount > 0 && Session.TransactionRolledBack)
+                {
+                    Session.TransactionCount = 0;
+                    Session.TransactionDatabase.Execute("ROLLBACK");
+                }
                 throw;
+            }
+            finally
+            {
+                if (triggers.Count > 0) Target.Execute($"DROP TABLE IF EXISTS temp.{Temporary("rows")}; DROP TABLE IF EXISTS temp.{Temporary("deleted")}; DROP TABLE IF EXISTS temp.{Temporary("inserted")}");
+                if (Session.TriggerDepth == 0) Session.TransactionRolledBack = false;
             }
             Session.RowCount = count;
             if (!Session.NoCount) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
+        }
+
+        int Execute(string sql)
+        {
+            using (var command = Target.Connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                foreach (var parameter in Parameters()) command.Parameters.Add(parameter);
+                return command.ExecuteNonQuery();
+            }
         }
 
         SqlServerException ConstraintViolation(SqliteException exception, string verb, long tableId)

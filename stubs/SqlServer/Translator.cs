@@ -103,6 +103,8 @@ namespace SqlServerStandIn
         {
             var baseName = name.BaseIdentifier.Value;
             if (name.SchemaIdentifier == null && commonTableExpressions.Contains(baseName)) return Names.Bracket(baseName);
+            if (name.SchemaIdentifier == null && executor.Session.TriggerDepth > 0 && (baseName.Equals("inserted", StringComparison.OrdinalIgnoreCase) || baseName.Equals("deleted", StringComparison.OrdinalIgnoreCase)))
+                return "temp." + Names.Quote(baseName.ToLowerInvariant() + "$" + executor.Session.TriggerDepth);
             var schema = name.SchemaIdentifier?.Value ?? "dbo";
             return Names.Quote(schema + "." + baseName);
         }
@@ -271,6 +273,10 @@ namespace SqlServerStandIn
         static readonly HashSet<string> RegisteredFunctions = new HashSet<string>(typeof(Translator).Assembly.GetTypes()
             .Select(t => t.GetCustomAttributes(typeof(Mono.Data.Sqlite.SqliteFunctionAttribute), false).Cast<Mono.Data.Sqlite.SqliteFunctionAttribute>().FirstOrDefault()?.Name)
             .Where(n => n != null && n.StartsWith("TSQL_") && !n.StartsWith("TSQL_STANDIN_")).Select(n => n.Substring(5)), StringComparer.OrdinalIgnoreCase);
+
+        // UPDATE(column) in a trigger: whether the statement that fired it set the column (INSERT sets all).
+        public override void Visit(UpdateCall node) => Replace(node, () =>
+            executor.Session.UpdatedColumns == null || executor.Session.UpdatedColumns.Contains(node.Identifier.Value, StringComparer.OrdinalIgnoreCase) ? "1" : "0");
 
         public override void Visit(LikePredicate node) => Replace(node, () =>
             $"TSQL_STANDIN_LIKE({Render(node.SecondExpression)}, {Render(node.FirstExpression)}{(node.EscapeExpression == null ? "" : ", " + Render(node.EscapeExpression))}) = {(node.NotDefined ? 0 : 1)}");
