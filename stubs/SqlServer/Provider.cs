@@ -105,7 +105,8 @@ namespace SqlServerStandIn
                 throw new SqlServerException($"Database '{databaseName}' does not exist. Make sure that the name is entered correctly.", 911);
             Session.Database = Server.DatabaseName(databaseName);
         }
-        protected override DbCommand CreateDbCommand() => new SqlServerCommand { Connection = this };
+        protected override DbCommand CreateDbCommand() => CreateCommand();
+        public new SqlServerCommand CreateCommand() => new SqlServerCommand { Connection = this };
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => new SqlServerTransaction(this, isolationLevel);
         public override DataTable GetSchema() => GetSchema("MetaDataCollections");
     }
@@ -139,6 +140,7 @@ namespace SqlServerStandIn
         public new SqlServerConnection Connection { get; set; }
         protected override DbConnection DbConnection { get => Connection; set => Connection = (SqlServerConnection)value; }
         protected override DbParameterCollection DbParameterCollection => parameters;
+        public new SqlServerParameterCollection Parameters => parameters;
         protected override DbTransaction DbTransaction { get; set; }
         public override void Cancel() { }
         public override void Prepare() { }
@@ -254,7 +256,13 @@ namespace SqlServerStandIn
         }
         public override bool NextResult() { tableIndex++; rowIndex = -1; return Table != null; }
         public override bool Read() => Table != null && ++rowIndex < Table.Rows.Count;
-        public override DataTable GetSchemaTable() => Table == null ? null : new DataTableReader(Table).GetSchemaTable();
+        public override DataTable GetSchemaTable()
+        {
+            if (Table == null) return null;
+            var schema = new DataTableReader(Table).GetSchemaTable();
+            foreach (DataRow row in schema.Rows) row["ColumnName"] = row["BaseColumnName"] = GetName((int)row["ColumnOrdinal"]);
+            return schema;
+        }
         public override string GetName(int ordinal) => Table.Columns[ordinal].Caption;
         public override int GetOrdinal(string name)
         {
