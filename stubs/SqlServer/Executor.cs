@@ -131,12 +131,12 @@ namespace SqlServerStandIn
                     if (Session.TransactionCount++ == 0)
                     {
                         Session.TransactionDatabase = Db;
-                        Db.Execute("BEGIN");
+                        Db.Transaction(true);
                     }
                     break;
                 case CommitTransactionStatement _:
                     if (Session.TransactionCount == 0) throw new SqlServerException("The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3902);
-                    if (--Session.TransactionCount == 0) Session.TransactionDatabase.Execute("COMMIT");
+                    if (--Session.TransactionCount == 0) Session.TransactionDatabase.Transaction(false, "COMMIT");
                     break;
                 case RollbackTransactionStatement _ when Session.TriggerDepth > 0:
                     Session.TransactionRolledBack = true;
@@ -144,7 +144,7 @@ namespace SqlServerStandIn
                 case RollbackTransactionStatement _:
                     if (Session.TransactionCount == 0) throw new SqlServerException("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3903);
                     Session.TransactionCount = 0;
-                    Session.TransactionDatabase.Execute("ROLLBACK");
+                    Session.TransactionDatabase.Transaction(false, "ROLLBACK");
                     break;
                 case PredicateSetStatement set when set.Options.HasFlag(SetOptions.NoCount): Session.NoCount = set.IsOn; break;
                 case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
@@ -422,7 +422,7 @@ namespace SqlServerStandIn
                 if (Session.TriggerDepth == 0 && Session.TransactionCount > 0 && Session.TransactionRolledBack)
                 {
                     Session.TransactionCount = 0;
-                    Session.TransactionDatabase.Execute("ROLLBACK");
+                    Session.TransactionDatabase.Transaction(false, "ROLLBACK");
                 }
                 throw;
             }
