@@ -36,28 +36,44 @@ namespace SqlServerStandIn
         {
             var previous = Current;
             Current = this;
+            if (previous == null) Session.RaisedErrors.Clear();
             try
             {
-                foreach (var batch in Regex.Split(text ?? "", @"^\s*GO(?:\s+\d+)?\s*(?:--[^\n]*)?$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                var batches = Regex.Split(text ?? "", @"^[ \t]*GO(?:[ \t]+\d+)?[ \t]*(?:--[^\n]*)?\r?$\n?", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+                foreach (var batch in batches)
                 {
                     if (string.IsNullOrWhiteSpace(batch)) continue;
                     var script = (TSqlScript)new TSql160Parser(true).Parse(new StringReader(batch), out var errors);
                     if (errors.Count > 0)
                     {
-                        var message = Regex.Replace(errors[0].Message, @"^Incorrect syntax near (.*)\.$", "Incorrect syntax near '$1'.");
+                        var message = Regex.Replace(errors[0].Message, @"^Incorrect syntax near ([^'].*)\.$", "Incorrect syntax near '$1'.");
                         throw new SqlServerException(message, 102, errors[0].Line, 15);
                     }
                     Target = Db;
-                    foreach (var statement in script.Batches.SelectMany(b => b.Statements)) Execute(statement);
+                    ExecuteStatements(script.Batches.SelectMany(b => b.Statements));
                 }
             }
+            catch (SqlServerException exception) when (previous == null && Session.RaisedErrors.Count > 0)
+            {
+                throw RaisedError(exception);
+            }
             finally { Current = previous; }
+            if (previous == null && Session.RaisedErrors.Count > 0) throw RaisedError(null);
             return result;
+        }
+
+        // RAISERROR does not stop the batch: its errors reach the client when the batch ends (or with the error that ends it).
+        SqlServerException RaisedError(SqlServerException final)
+        {
+            var errors = Session.RaisedErrors.Concat(final == null ? new SqlServerException[0] : new[] { final }).ToList();
+            Session.RaisedErrors.Clear();
+            return new SqlServerException(string.Join("\n", errors.Select(e => e.Message)), errors[0].Number, errors[0].LineNumber, errors[0].Class);
         }
 
         void Execute(TSqlStatement statement)
         {
             Target = Db;
+            tableDataSpace = null;
             try { Dispatch(statement); }
             catch (SqlServerException exception)
             {
@@ -96,25 +112,105 @@ namespace SqlServerStandIn
                 case DeclareVariableStatement declare:
                     foreach (var declaration in declare.Declarations) variables[declaration.VariableName.Value] = declaration.Value == null ? null : Evaluate(declaration.Value);
                     break;
-                case SetVariableStatement set: variables[set.Variable.Name] = Evaluate(set.Expression); break;
+                case SetVariableStatement set when set.Expression != null: Assign(set.Variable.Name, set.AssignmentKind, set.Expression); break;
                 case IfStatement condition:
-                    var holds = Convert.ToInt64(Scalar("SELECT CASE WHEN " + new Translator(this, condition.Predicate).Render(condition.Predicate) + " THEN 1 ELSE 0 END", condition.Predicate)) == 1;
-                    if (holds) Execute(condition.ThenStatement);
+                    if (Holds(condition.Predicate)) Execute(condition.ThenStatement);
                     else if (condition.ElseStatement != null) Execute(condition.ElseStatement);
                     break;
+                case WhileStatement loop:
+                    while (Holds(loop.Predicate))
+                    {
+                        try { Execute(loop.Statement); }
+                        catch (FlowSignal signal) when (signal.Statement is BreakStatement) { break; }
+                        catch (FlowSignal signal) when (signal.Statement is ContinueStatement) { }
+                    }
+                    break;
+                case BreakStatement _: case ContinueStatement _: case ReturnStatement _: throw new FlowSignal(statement);
                 case BeginEndBlockStatement block: foreach (var inner in block.StatementList.Statements) Execute(inner); break;
-                case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case BeginTransactionStatement _:
-                case CommitTransactionStatement _: case RollbackTransactionStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
+                case BeginTransactionStatement _:
+                    if (Session.TransactionCount++ == 0)
+                    {
+                        Session.TransactionDatabase = Db;
+                        Db.Transaction(true);
+                    }
+                    break;
+                case CommitTransactionStatement _:
+                    if (Session.TransactionCount == 0) throw new SqlServerException("The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3902);
+                    if (--Session.TransactionCount == 0) Session.TransactionDatabase.Transaction(false, "COMMIT");
+                    break;
+                case RollbackTransactionStatement _ when Session.TriggerDepth > 0:
+                    Session.TransactionRolledBack = true;
+                    throw new SqlServerException("The transaction ended in the trigger. The batch has been aborted.", 3609);
+                case RollbackTransactionStatement _:
+                    if (Session.TransactionCount == 0) throw new SqlServerException("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3903);
+                    Session.TransactionCount = 0;
+                    Session.TransactionDatabase.Transaction(false, "ROLLBACK");
+                    break;
+                case PredicateSetStatement set when set.Options.HasFlag(SetOptions.NoCount): Session.NoCount = set.IsOn; break;
+                case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
                 case SetCommandStatement _: case SetRowCountStatement _: case SetErrorLevelStatement _: case SetTextSizeStatement _:
                     break;
                 case SetIdentityInsertStatement identityInsert:
                     var identityTable = RequireTable(identityInsert.Table);
                     if (identityInsert.IsOn) Session.IdentityInsert.Add(identityTable); else Session.IdentityInsert.Remove(identityTable);
                     break;
+                case ExecuteStatement execute when execute.ExecuteSpecification.ExecutableEntity is ExecutableStringList strings:
+                    RunNested(string.Concat(strings.Strings.Select(text => Evaluate(text)?.ToString())));
+                    break;
                 case ExecuteStatement execute: ExecuteProcedure(execute); break;
+                case RaiseErrorStatement raise:
+                    var severity = Convert.ToInt32(Evaluate(raise.SecondParameter));
+                    var text = Evaluate(raise.FirstParameter)?.ToString() ?? "";
+                    var arguments = raise.OptionalParameters.Select(p => Evaluate(p)).ToArray();
+                    var index = 0;
+                    text = Regex.Replace(text, @"%[-+ 0#]*\d*(?:\.\d+)?[dislux]", m => index < arguments.Length ? Convert.ToString(arguments[index++], CultureInfo.InvariantCulture) : m.Value);
+                    if (severity > 10) Session.RaisedErrors.Add(new SqlServerException(text, 50000, statement.StartLine, (byte)severity));
+                    break;
+                case ThrowStatement throwStatement when throwStatement.ErrorNumber != null:
+                    throw new SqlServerException(Evaluate(throwStatement.Message)?.ToString(), Convert.ToInt32(Evaluate(throwStatement.ErrorNumber)), statement.StartLine);
                 case DbccStatement dbcc: Dbcc(dbcc); break;
                 default: Define(statement); break;
             }
+        }
+
+        // BREAK, CONTINUE and RETURN unwind to the enclosing loop, procedure or batch.
+        sealed class FlowSignal : Exception
+        {
+            public FlowSignal(TSqlStatement statement) { Statement = statement; }
+            public TSqlStatement Statement { get; }
+        }
+
+        void ExecuteStatements(IEnumerable<TSqlStatement> statements)
+        {
+            try { foreach (var statement in statements) Execute(statement); }
+            catch (FlowSignal signal) when (signal.Statement is ReturnStatement) { }
+        }
+
+        bool Holds(BooleanExpression predicate)
+        {
+            var translator = new Translator(this, predicate);
+            Target = Route(translator);
+            return Convert.ToInt64(Scalar("SELECT CASE WHEN " + translator.Render(predicate) + " THEN 1 ELSE 0 END")) == 1;
+        }
+
+        void Assign(string variable, AssignmentKind kind, ScalarExpression expression)
+        {
+            var translator = new Translator(this, expression);
+            Target = Route(translator);
+            var value = "(" + translator.Render(expression) + ")";
+            switch (kind)
+            {
+                case AssignmentKind.AddEquals: value = $"TSQL_STANDIN_ADD({variable}, {value})"; break;
+                case AssignmentKind.SubtractEquals: value = $"{variable} - {value}"; break;
+                case AssignmentKind.MultiplyEquals: value = $"{variable} * {value}"; break;
+                case AssignmentKind.DivideEquals: value = $"{variable} / {value}"; break;
+                case AssignmentKind.ModEquals: value = $"{variable} % {value}"; break;
+                case AssignmentKind.BitwiseAndEquals: value = $"{variable} & {value}"; break;
+                case AssignmentKind.BitwiseOrEquals: value = $"{variable} | {value}"; break;
+                case AssignmentKind.BitwiseXorEquals: value = $"({variable} | {value}) - ({variable} & {value})"; break;
+                case AssignmentKind.ConcatEquals: value = $"{variable} || {value}"; break;
+            }
+            variables[variable] = Scalar("SELECT " + value);
         }
 
         // Queries ------------------------------------------------------------------------------------------------------
@@ -127,6 +223,8 @@ namespace SqlServerStandIn
             {
                 case null: return DBNull.Value;
                 case DateTime date: return date.ToString(Dates.Format, CultureInfo.InvariantCulture);
+                case DateTimeOffset offset: return offset.ToString("yyyy-MM-dd HH:mm:ss.fffffff zzz", CultureInfo.InvariantCulture);
+                case TimeSpan time: return time.ToString("c", CultureInfo.InvariantCulture);
                 case Guid guid: return guid.ToString();
                 case bool flag: return flag ? 1 : 0;
                 case decimal number: return (double)number;
@@ -151,7 +249,7 @@ namespace SqlServerStandIn
             return Target.Query(sql, Parameters());
         }
 
-        object Scalar(string sql, TSqlFragment fragment)
+        object Scalar(string sql)
         {
             var table = Target.Query(sql, Parameters());
             return table.Rows.Count == 0 || table.Rows[0].IsNull(0) ? null : table.Rows[0][0];
@@ -167,30 +265,53 @@ namespace SqlServerStandIn
                 var query = new Translator(this, from);
                 sql += " " + string.Join(" ", new TSqlFragment[] { from.FromClause, from.WhereClause, from.OrderByClause }.Where(f => f != null).Select(query.Render));
             }
-            return Scalar(sql, expression);
+            return Scalar(sql);
         }
 
+        // Row counts of sys.partitions (and sys.dm_db_partition_stats) come from the tables' data, filtered indexes counting their rows.
         void RefreshPartitions(Database database)
         {
-            foreach (var row in database.Rows("SELECT o.object_id, s.name, o.name FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id WHERE o.type = 'U'"))
-                database.Execute($"UPDATE \"sys.partitions\" SET rows = (SELECT count(*) FROM {Names.Quote(row[1] + "." + row[2])}) WHERE object_id = @0", row[0]);
+            var previous = Target;
+            Target = database;
+            foreach (var row in database.Rows("SELECT o.object_id, s.name, o.name, i.index_id, i.filter_definition FROM \"sys.objects$\" o JOIN \"sys.schemas\" s ON s.schema_id = o.schema_id JOIN \"sys.indexes$\" i ON i.object_id = o.object_id WHERE o.type = 'U'"))
+            {
+                var filter = row[4] == null ? "" : " WHERE " + TranslateExpression((string)row[4], true);
+                database.Execute($"UPDATE \"sys.partitions\" SET rows = (SELECT count(*) FROM {Names.Quote(row[1] + "." + row[2])}{filter}) WHERE object_id = @0 AND index_id = @1", row[0], row[3]);
+            }
+            Target = previous;
         }
 
         // DML ----------------------------------------------------------------------------------------------------------
 
-        long TargetTable(TableReference target, out Translator translator, TSqlFragment statement)
+        // The table an INSERT/UPDATE/DELETE modifies; with a FROM clause the target may be an alias of one of its tables.
+        long TargetTable(TableReference target, FromClause from, out Translator translator, out NamedTableReference table, TSqlFragment statement)
         {
             if (!(target is NamedTableReference named)) throw new SqlServerException("The stand-in SQL Server only modifies named tables.");
             translator = new Translator(this, statement);
             Target = Route(translator);
-            var id = FindObject(Target, named.SchemaObject);
-            if (id == null) throw new SqlServerException($"Invalid object name '{Render(named.SchemaObject)}'.", 208);
-            return id.Value;
+            var references = new List<NamedTableReference>();
+            from?.Accept(new TableCollector(references));
+            table = references.FirstOrDefault(r => named.SchemaObject.SchemaIdentifier == null && string.Equals(r.Alias?.Value, named.SchemaObject.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase)) ?? named;
+            var id = FindObject(Target, table.SchemaObject) ?? throw new SqlServerException($"Invalid object name '{Render(table.SchemaObject)}'.", 208);
+            if (from != null && table == named)
+                table = references.FirstOrDefault(r => FindObject(Target, r.SchemaObject) == id) ?? throw new SqlServerException($"The object '{Render(named.SchemaObject)}' is not in the FROM clause.", 4104);
+            return id;
         }
+
+        sealed class TableCollector : TSqlFragmentVisitor
+        {
+            readonly List<NamedTableReference> tables;
+            public TableCollector(List<NamedTableReference> tables) { this.tables = tables; }
+            public override void Visit(NamedTableReference node) => tables.Add(node);
+        }
+
+        // Rows chosen by UPDATE/DELETE ... FROM ... WHERE, as a rowid subquery on the target's alias in the FROM clause.
+        string SelectedRows(Translator translator, NamedTableReference table, FromClause from, WhereClause where) =>
+            $"SELECT {Names.Bracket(table.Alias?.Value ?? table.SchemaObject.BaseIdentifier.Value)}.rowid {translator.Render(from)} {translator.Render(where)}";
 
         void Insert(InsertSpecification insert)
         {
-            var tableId = TargetTable(insert.Target, out var translator, insert);
+            var tableId = TargetTable(insert.Target, null, out var translator, out var table, insert);
             var identity = (string)Target.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", tableId);
             var columns = insert.Columns.Select(c => c.MultiPartIdentifier.Identifiers.Last().Value).ToList();
             if (identity != null && columns.Contains(identity, StringComparer.OrdinalIgnoreCase) && !Session.IdentityInsert.Contains(tableId))
@@ -206,46 +327,122 @@ namespace SqlServerStandIn
                 default: throw new SqlServerException("INSERT ... EXECUTE is not supported by the stand-in SQL Server.");
             }
             var list = columns.Count == 0 ? "" : "(" + string.Join(", ", columns.Select(Names.Bracket)) + ")";
-            Modify($"INSERT INTO {translator.TableName(((NamedTableReference)insert.Target).SchemaObject)} {list} {source}", "INSERT", tableId);
+            if (insert.OutputIntoClause != null) throw new SqlServerException("OUTPUT ... INTO is not supported by the stand-in SQL Server.");
+            var name = translator.TableName(table.SchemaObject);
+            var lastRow = Target.Scalar($"SELECT coalesce(max(rowid), 0) FROM {name}");
+            Modify($"INSERT INTO {name} {list} {source}", "INSERT", tableId, name, $"SELECT rowid FROM {name} WHERE rowid > {lastRow}", null);
+            if (insert.OutputClause != null)
+                result.Tables.Add(Target.Query($"SELECT {string.Join(", ", insert.OutputClause.SelectColumns.Select(translator.Render))} FROM {name} AS [INSERTED] WHERE rowid > {lastRow} ORDER BY rowid", Parameters()));
         }
 
         void Update(UpdateSpecification update)
         {
-            var tableId = TargetTable(update.Target, out var translator, update);
-            if (update.FromClause != null) throw new SqlServerException("UPDATE ... FROM is not supported by the stand-in SQL Server.");
-            var sets = update.SetClauses.Cast<AssignmentSetClause>().Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) + " = " + translator.Render(s.NewValue));
+            var tableId = TargetTable(update.Target, update.FromClause, out var translator, out var table, update);
+            var identity = (string)Target.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", tableId);
+            var assignments = update.SetClauses.Cast<AssignmentSetClause>().ToList();
+            if (assignments.Any(s => string.Equals(s.Column?.MultiPartIdentifier.Identifiers.Last().Value, identity, StringComparison.OrdinalIgnoreCase)))
+                throw new SqlServerException($"Cannot update identity column '{identity}'.", 8102);
             var top = update.TopRowFilter == null ? "" : " LIMIT " + translator.Render(update.TopRowFilter.Expression);
-            Modify($"UPDATE {translator.TableName(((NamedTableReference)update.Target).SchemaObject)} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId);
+            var name = translator.TableName(table.SchemaObject);
+            if (update.FromClause == null)
+            {
+                var sets = assignments.Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) + " = " + translator.Render(s.NewValue));
+                var aliased = name + " AS " + Names.Bracket(table.SchemaObject.BaseIdentifier.Value);
+                Modify($"UPDATE {aliased} SET {string.Join(", ", sets)} {translator.Render(update.WhereClause)}{top}", "UPDATE", tableId, name,
+                    $"SELECT rowid FROM {aliased} {translator.Render(update.WhereClause)}{top}", assignments.Select(a => a.Column.MultiPartIdentifier.Identifiers.Last().Value));
+                return;
+            }
+            var alias = Names.Bracket(table.Alias?.Value ?? table.SchemaObject.BaseIdentifier.Value);
+            var correlated = assignments.Select(s => Names.Bracket(s.Column.MultiPartIdentifier.Identifiers.Last().Value) +
+                $" = (SELECT {translator.Render(s.NewValue)} {translator.Render(update.FromClause)} WHERE ({(update.WhereClause == null ? "1" : translator.Render(update.WhereClause.SearchCondition))}) AND {alias}.rowid = \"target$\".rowid LIMIT 1)");
+            var rows = SelectedRows(translator, table, update.FromClause, update.WhereClause) + top;
+            Modify($"UPDATE {name} AS \"target$\" SET {string.Join(", ", correlated)} WHERE rowid IN ({rows})", "UPDATE", tableId, name, rows, assignments.Select(a => a.Column.MultiPartIdentifier.Identifiers.Last().Value));
         }
 
         void Delete(DeleteSpecification delete)
         {
-            var tableId = TargetTable(delete.Target, out var translator, delete);
-            if (delete.FromClause != null) throw new SqlServerException("DELETE ... FROM is not supported by the stand-in SQL Server.");
+            var tableId = TargetTable(delete.Target, delete.FromClause, out var translator, out var table, delete);
             var top = delete.TopRowFilter == null ? "" : " LIMIT " + translator.Render(delete.TopRowFilter.Expression);
-            Modify($"DELETE FROM {translator.TableName(((NamedTableReference)delete.Target).SchemaObject)} {translator.Render(delete.WhereClause)}{top}", "DELETE", tableId);
+            var name = translator.TableName(table.SchemaObject);
+            var aliased = name + " AS " + Names.Bracket(table.SchemaObject.BaseIdentifier.Value);
+            var rows = delete.FromClause == null ? $"SELECT rowid FROM {aliased} {translator.Render(delete.WhereClause)}{top}" : SelectedRows(translator, table, delete.FromClause, delete.WhereClause) + top;
+            Modify(delete.FromClause == null ? $"DELETE FROM {aliased} {translator.Render(delete.WhereClause)}{top}" : $"DELETE FROM {name} WHERE rowid IN ({rows})", "DELETE", tableId, name, rows, null);
         }
 
-        void Modify(string sql, string verb, long tableId)
+        // Runs a translated INSERT/UPDATE/DELETE; the enabled AFTER triggers of the table then run with "inserted" and
+        // "deleted" as temporary tables ("rows" selects the rowids affected: after an INSERT, before an UPDATE/DELETE).
+        void Modify(string sql, string verb, long tableId, string table, string rows, IEnumerable<string> updatedColumns)
         {
+            var triggers = Target.Rows("SELECT m.definition FROM \"sys.objects$\" o JOIN \"sys.trigger_events\" e ON e.object_id = o.object_id JOIN \"sys.sql_modules\" m ON m.object_id = o.object_id " +
+                "WHERE o.parent_object_id = @0 AND o.type = 'TR' AND o.is_disabled = 0 AND o.is_instead_of_trigger = 0 AND e.type_desc = @1 ORDER BY o.object_id", tableId, verb).Select(r => (string)r[0]).ToList();
+            var depth = Session.TriggerDepth + 1;
+            if (triggers.Count > 0 && depth > 32) throw new SqlServerException("Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).", 217);
+            string Temporary(string name) => Names.Quote(name + "$" + depth);
+            if (triggers.Count > 0)
+            {
+                Target.Execute($"SAVEPOINT {Temporary("trigger")}; DROP TABLE IF EXISTS temp.{Temporary("rows")}; DROP TABLE IF EXISTS temp.{Temporary("deleted")}; DROP TABLE IF EXISTS temp.{Temporary("inserted")}");
+                if (verb != "INSERT") Execute($"CREATE TEMP TABLE {Temporary("rows")} AS {rows}");
+                Execute($"CREATE TEMP TABLE {Temporary("deleted")} AS SELECT * FROM {table} WHERE {(verb == "INSERT" ? "0" : $"rowid IN (SELECT rowid FROM temp.{Temporary("rows")})")}");
+            }
             int count;
             try
             {
-                using (var command = Target.Connection.CreateCommand())
+                try { count = Execute(sql); }
+                catch (SqliteException exception)
                 {
-                    command.CommandText = sql;
-                    foreach (var parameter in Parameters()) command.Parameters.Add(parameter);
-                    count = command.ExecuteNonQuery();
+                    var violation = ConstraintViolation(exception, verb, tableId);
+                    if (violation != null) throw violation;
+                    throw;
+                }
+                Session.RowCount = count;
+                if (triggers.Count > 0)
+                {
+                    Execute($"CREATE TEMP TABLE {Temporary("inserted")} AS SELECT * FROM {table} WHERE " +
+                        (verb == "DELETE" ? "0" : verb == "INSERT" ? $"rowid IN ({rows})" : $"rowid IN (SELECT rowid FROM temp.{Temporary("rows")})"));
+                    var previous = (Current, Session.TriggerDepth, Session.UpdatedColumns, Session.NoCount);
+                    try
+                    {
+                        foreach (var definition in triggers)
+                        {
+                            var trigger = (TriggerStatementBody)((TSqlScript)new TSql160Parser(true).Parse(new StringReader(definition), out _)).Batches[0].Statements[0];
+                            var inner = new Executor(Server, Session, new DbParameter[0]);
+                            (Current, Session.TriggerDepth, Session.UpdatedColumns) = (inner, depth, updatedColumns?.ToList());
+                            Session.RowCount = count;
+                            inner.ExecuteStatements(trigger.StatementList.Statements);
+                            result.Tables.AddRange(inner.result.Tables);
+                        }
+                    }
+                    finally { (Current, Session.TriggerDepth, Session.UpdatedColumns, Session.NoCount) = previous; }
+                    Target.Execute($"RELEASE {Temporary("trigger")}");
                 }
             }
-            catch (SqliteException exception)
+            catch when (triggers.Count > 0)
             {
-                var violation = ConstraintViolation(exception, verb, tableId);
-                if (violation != null) throw violation;
+                Target.Execute($"ROLLBACK TO {Temporary("trigger")}; RELEASE {Temporary("trigger")}");
+                if (Session.TriggerDepth == 0 && Session.TransactionCount > 0 && Session.TransactionRolledBack)
+                {
+                    Session.TransactionCount = 0;
+                    Session.TransactionDatabase.Transaction(false, "ROLLBACK");
+                }
                 throw;
             }
+            finally
+            {
+                if (triggers.Count > 0) Target.Execute($"DROP TABLE IF EXISTS temp.{Temporary("rows")}; DROP TABLE IF EXISTS temp.{Temporary("deleted")}; DROP TABLE IF EXISTS temp.{Temporary("inserted")}");
+                if (Session.TriggerDepth == 0) Session.TransactionRolledBack = false;
+            }
             Session.RowCount = count;
-            result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
+            if (!Session.NoCount) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
+        }
+
+        int Execute(string sql)
+        {
+            using (var command = Target.Connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                foreach (var parameter in Parameters()) command.Parameters.Add(parameter);
+                return command.ExecuteNonQuery();
+            }
         }
 
         SqlServerException ConstraintViolation(SqliteException exception, string verb, long tableId)
@@ -309,15 +506,25 @@ namespace SqlServerStandIn
             var position = 0;
             string[] Signature(params string[] names) => names;
             var signature = name == "sp_rename" ? Signature("@objname", "@newname", "@objtype")
+                : name == "sp_dropextendedproperty" ? Signature("@name", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name.EndsWith("extendedproperty") ? Signature("@name", "@value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name == "sp_executesql" ? Signature("@stmt", "@params")
-                : throw new SqlServerException($"Could not find stored procedure '{name}'.", 2812);
+                : null;
+            if (signature == null)
+            {
+                ExecuteUserProcedure(procedure);
+                return;
+            }
             foreach (var parameter in procedure.Parameters)
             {
                 var value = Evaluate(parameter.ParameterValue);
                 if (parameter.Variable != null) arguments[parameter.Variable.Name] = value;
                 else if (position < signature.Length) arguments[signature[position++]] = value;
-                else if (name == "sp_executesql") variables["@p" + position++] = value;
+                else if (name == "sp_executesql" && arguments.TryGetValue("@params", out var declared))
+                {
+                    var declaredNames = Regex.Matches(declared?.ToString() ?? "", @"@\w+").Cast<Match>().Select(m => m.Value).ToList();
+                    if (position - signature.Length < declaredNames.Count) arguments[declaredNames[position++ - signature.Length]] = value;
+                }
             }
             object Argument(string key) => arguments.TryGetValue(key, out var value) ? value : null;
             switch (name)
@@ -325,12 +532,7 @@ namespace SqlServerStandIn
                 case "sp_rename": Rename((string)Argument("@objname"), (string)Argument("@newname"), (string)Argument("@objtype")); break;
                 case "sp_executesql":
                     foreach (var argument in arguments.Where(a => a.Key != "@stmt" && a.Key != "@params")) variables[argument.Key] = argument.Value;
-                    var inner = new Executor(Server, Session, new DbParameter[0]);
-                    foreach (var variable in variables) inner.variables[variable.Key] = variable.Value;
-                    var innerResult = inner.Run((string)Argument("@stmt"));
-                    result.Tables.AddRange(innerResult.Tables);
-                    if (innerResult.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + innerResult.RecordsAffected;
-                    Current = this;
+                    RunNested((string)Argument("@stmt"));
                     break;
                 default:
                     ExtendedProperty(name, (string)Argument("@name"), Argument("@value"),
@@ -339,13 +541,74 @@ namespace SqlServerStandIn
             }
         }
 
+        void RunNested(string script)
+        {
+            var inner = new Executor(Server, Session, new DbParameter[0]);
+            foreach (var variable in variables) inner.variables[variable.Key] = variable.Value;
+            Merge(inner.Run(script));
+        }
+
+        void Merge(ExecutionResult inner)
+        {
+            result.Tables.AddRange(inner.Tables);
+            if (inner.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + inner.RecordsAffected;
+        }
+
+        // User procedures run their stored body with the arguments bound to its parameters (OUTPUT parameters are not returned).
+        void ExecuteUserProcedure(ExecutableProcedureReference procedure)
+        {
+            var reference = procedure.ProcedureReference.ProcedureReference.Name;
+            var id = FindObject(Db, reference);
+            var definition = id == null ? null : (string)Db.Scalar("SELECT m.definition FROM \"sys.sql_modules\" m JOIN \"sys.objects$\" o ON o.object_id = m.object_id WHERE o.object_id = @0 AND o.type = 'P'", id);
+            if (definition == null) throw new SqlServerException($"Could not find stored procedure '{Render(reference)}'.", 2812);
+            var body = (ProcedureStatementBody)((TSqlScript)new TSql160Parser(true).Parse(new StringReader(definition), out _)).Batches[0].Statements[0];
+            var inner = new Executor(Server, Session, new DbParameter[0]);
+            var position = 0;
+            foreach (var argument in procedure.Parameters)
+            {
+                var name = argument.Variable?.Name ?? (position < body.Parameters.Count ? body.Parameters[position].VariableName.Value
+                    : throw new SqlServerException($"Procedure or function {reference.BaseIdentifier.Value} has too many arguments specified.", 8144));
+                position++;
+                inner.variables[name] = Evaluate(argument.ParameterValue);
+            }
+            foreach (var parameter in body.Parameters.Where(p => !inner.variables.ContainsKey(p.VariableName.Value)))
+                inner.variables[parameter.VariableName.Value] = parameter.Value != null ? Evaluate(parameter.Value)
+                    : throw new SqlServerException($"Procedure or function '{reference.BaseIdentifier.Value}' expects parameter '{parameter.VariableName.Value}', which was not supplied.", 201);
+            var previous = Current;
+            var noCount = Session.NoCount;
+            Current = inner;
+            try { inner.ExecuteStatements(body.StatementList.Statements); }
+            finally
+            {
+                Current = previous;
+                Session.NoCount = noCount;
+            }
+            Merge(inner.result);
+        }
+
         // DBCC SHOW_STATISTICS ----------------------------------------------------------------------------------------
 
         void Dbcc(DbccStatement dbcc)
         {
+            string Argument(int index) => index >= dbcc.Literals.Count ? "" : dbcc.Literals[index].Value is IdentifierLiteral identifier ? identifier.Value
+                : dbcc.Literals[index].Value is ColumnReferenceExpression column ? ColumnName(column) : Evaluate(dbcc.Literals[index].Value)?.ToString() ?? "";
+            if (dbcc.Command == DbccCommand.CheckIdent)
+            {
+                var identityParts = Names.Split(Argument(0));
+                var identityTable = FindObject(Db, identityParts.Count > 1 ? identityParts[identityParts.Count - 2] : "dbo", identityParts.Last())
+                    ?? throw new SqlServerException($"Cannot find a table or object with the name \"{Argument(0)}\". Check the system catalog.", 2501);
+                var identity = (string)Db.Scalar("SELECT name FROM \"sys.columns$\" WHERE object_id = @0 AND is_identity = 1", identityTable)
+                    ?? throw new SqlServerException($"'{Argument(0)}' does not contain an identity column.", 7997);
+                var maximum = Db.Scalar($"SELECT max({Names.Bracket(identity)}) FROM {SqliteName(identityTable)}");
+                if (string.Equals(Argument(1), "RESEED", StringComparison.OrdinalIgnoreCase))
+                    Db.Execute("UPDATE \"sys.columns$\" SET last_value = @0 WHERE object_id = @1 AND is_identity = 1", dbcc.Literals.Count > 2 ? (object)Convert.ToInt64(Argument(2)) : maximum, identityTable);
+                else if (!string.Equals(Argument(1), "NORESEED", StringComparison.OrdinalIgnoreCase))
+                    Db.Execute("UPDATE \"sys.columns$\" SET last_value = @0 WHERE object_id = @1 AND is_identity = 1 AND (last_value IS NULL OR last_value < @0)", maximum, identityTable);
+                return;
+            }
             if (dbcc.Command != DbccCommand.ShowStatistics) throw new SqlServerException($"DBCC {dbcc.Command} is not supported by the stand-in SQL Server.");
-            var tableName = Evaluate(dbcc.Literals[0].Value)?.ToString() ?? "";
-            var statisticsName = dbcc.Literals.Count > 1 ? Evaluate(dbcc.Literals[1].Value)?.ToString() ?? "" : "";
+            var tableName = Argument(0);
+            var statisticsName = Argument(1);
             var parts = Names.Split(tableName);
             var tableId = FindObject(Db, parts.Count > 1 ? parts[parts.Count - 2] : "dbo", parts.Last())
                 ?? throw new SqlServerException($"Could not locate statistics '{statisticsName}' in the system catalogs.", 2767);
@@ -363,7 +626,7 @@ namespace SqlServerStandIn
             var all = options.Count == 0;
 
             var histogram = new DataTable();
-            foreach (var (name, type) in new[] { ("RANGE_HI_KEY", typeof(object)), ("RANGE_ROWS", typeof(double)), ("EQ_ROWS", typeof(double)), ("DISTINCT_RANGE_ROWS", typeof(long)), ("AVG_RANGE_ROWS", typeof(double)) })
+            foreach (var (name, type) in new[] { ("RANGE_HI_KEY", values.FirstOrDefault()?[0]?.GetType() ?? typeof(string)), ("RANGE_ROWS", typeof(double)), ("EQ_ROWS", typeof(double)), ("DISTINCT_RANGE_ROWS", typeof(long)), ("AVG_RANGE_ROWS", typeof(double)) })
                 histogram.Columns.Add(name, type).Caption = name;
             if (nulls > 0) histogram.Rows.Add(DBNull.Value, 0d, (double)nulls, 0L, 1d);
             var steps = Math.Min(values.Count, nulls > 0 ? 199 : 200);
@@ -380,11 +643,12 @@ namespace SqlServerStandIn
             if (all || options.Contains("StatHeader"))
             {
                 var header = new DataTable();
-                foreach (var name in new[] { "Name", "Updated", "Rows", "Rows Sampled", "Steps", "Density", "Average key length", "String Index", "Filter Expression", "Unfiltered Rows", "Persisted Sample Percent" })
-                    header.Columns.Add(name).Caption = name;
+                foreach (var (name, type) in new[] { ("Name", typeof(string)), ("Updated", typeof(string)), ("Rows", typeof(long)), ("Rows Sampled", typeof(long)), ("Steps", typeof(short)), ("Density", typeof(float)),
+                    ("Average key length", typeof(float)), ("String Index", typeof(string)), ("Filter Expression", typeof(string)), ("Unfiltered Rows", typeof(long)), ("Persisted Sample Percent", typeof(float)) })
+                    header.Columns.Add(name, type).Caption = name;
                 var unfiltered = Convert.ToInt64(Db.Scalar($"SELECT count(*) FROM {table}"));
-                header.Rows.Add(statistics[1], DateTime.Now.ToString("MMM d yyyy h:mmtt", CultureInfo.InvariantCulture), rows, rows, histogram.Rows.Count,
-                    values.Count == 0 ? 0 : 1.0 / values.Count, columns.Count * 4, "NO", statistics[2] ?? (object)DBNull.Value, unfiltered, 0);
+                header.Rows.Add(statistics[1], DateTime.Now.ToString("MMM d yyyy h:mmtt", CultureInfo.InvariantCulture), rows, rows, (short)histogram.Rows.Count,
+                    values.Count == 0 ? 0f : 1f / values.Count, columns.Count * 4f, "NO", statistics[2] ?? (object)DBNull.Value, unfiltered, 0f);
                 result.Tables.Add(header);
             }
             if (all || options.Contains("DensityVector"))

@@ -75,7 +75,7 @@ namespace SqlServerStandIn
         SqlServerConnectionStringBuilder Builder => new SqlServerConnectionStringBuilder(connectionString);
         public override string Database => Session?.Database ?? (string.IsNullOrEmpty(Builder.InitialCatalog) ? "master" : Builder.InitialCatalog);
         public override string DataSource => Builder.DataSource;
-        public override string ServerVersion => Server.ProductVersion;
+        public override string ServerVersion => state == ConnectionState.Open ? Server.ProductVersion : throw new InvalidOperationException("Invalid operation. The connection is closed.");
         public override ConnectionState State => state;
         public override int ConnectionTimeout => 15;
         protected override DbProviderFactory DbProviderFactory => SqlServerFactory.Instance;
@@ -92,7 +92,12 @@ namespace SqlServerStandIn
             state = ConnectionState.Open;
         }
 
-        public override void Close() { state = ConnectionState.Closed; Session = null; }
+        public override void Close()
+        {
+            if (Session?.TransactionCount > 0) Server.Execute(Session, "ROLLBACK TRANSACTION", new DbParameter[0]);
+            state = ConnectionState.Closed;
+            Session = null;
+        }
         public override void ChangeDatabase(string databaseName)
         {
             if (state != ConnectionState.Open) throw new InvalidOperationException("Invalid operation. The connection is closed.");
@@ -100,7 +105,8 @@ namespace SqlServerStandIn
                 throw new SqlServerException($"Database '{databaseName}' does not exist. Make sure that the name is entered correctly.", 911);
             Session.Database = Server.DatabaseName(databaseName);
         }
-        protected override DbCommand CreateDbCommand() => new SqlServerCommand { Connection = this };
+        protected override DbCommand CreateDbCommand() => CreateCommand();
+        public new SqlServerCommand CreateCommand() => new SqlServerCommand { Connection = this };
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => new SqlServerTransaction(this, isolationLevel);
         public override DataTable GetSchema() => GetSchema("MetaDataCollections");
     }
@@ -112,11 +118,13 @@ namespace SqlServerStandIn
         {
             this.connection = connection;
             IsolationLevel = isolationLevel;
+            Run("BEGIN TRANSACTION");
         }
         public override IsolationLevel IsolationLevel { get; }
         protected override DbConnection DbConnection => connection;
-        public override void Commit() { }
-        public override void Rollback() { }
+        void Run(string statement) => connection.Server.Execute(connection.Session, statement, new DbParameter[0]);
+        public override void Commit() => Run("COMMIT TRANSACTION");
+        public override void Rollback() => Run("ROLLBACK TRANSACTION");
     }
 
     public sealed class SqlServerCommand : DbCommand
@@ -132,6 +140,7 @@ namespace SqlServerStandIn
         public new SqlServerConnection Connection { get; set; }
         protected override DbConnection DbConnection { get => Connection; set => Connection = (SqlServerConnection)value; }
         protected override DbParameterCollection DbParameterCollection => parameters;
+        public new SqlServerParameterCollection Parameters => parameters;
         protected override DbTransaction DbTransaction { get; set; }
         public override void Cancel() { }
         public override void Prepare() { }
@@ -147,7 +156,8 @@ namespace SqlServerStandIn
                 throw new InvalidOperationException("ExecuteReader requires an open and available Connection. The connection's current state is closed.");
             return Connection.Server.Execute(Connection.Session, ScriptText, parameters.Cast<DbParameter>());
         }
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => new SqlServerDataReader(Run());
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) =>
+            new SqlServerDataReader(Run(), behavior.HasFlag(CommandBehavior.CloseConnection) ? Connection : null);
         public override int ExecuteNonQuery() => Run().RecordsAffected;
         public override object ExecuteScalar()
         {
@@ -222,9 +232,14 @@ namespace SqlServerStandIn
     public sealed class SqlServerDataReader : DbDataReader
     {
         readonly ExecutionResult result;
+        readonly SqlServerConnection connectionToClose;
         int tableIndex, rowIndex = -1;
         bool closed;
-        internal SqlServerDataReader(ExecutionResult result) { this.result = result; }
+        internal SqlServerDataReader(ExecutionResult result, SqlServerConnection connectionToClose)
+        {
+            this.result = result;
+            this.connectionToClose = connectionToClose;
+        }
         DataTable Table => tableIndex < result.Tables.Count ? result.Tables[tableIndex] : null;
         DataRow Row => Table.Rows[rowIndex];
         public override int Depth => 0;
@@ -234,10 +249,20 @@ namespace SqlServerStandIn
         public override int RecordsAffected => result.RecordsAffected;
         public override object this[int ordinal] => GetValue(ordinal);
         public override object this[string name] => GetValue(GetOrdinal(name));
-        public override void Close() => closed = true;
+        public override void Close()
+        {
+            closed = true;
+            connectionToClose?.Close();
+        }
         public override bool NextResult() { tableIndex++; rowIndex = -1; return Table != null; }
         public override bool Read() => Table != null && ++rowIndex < Table.Rows.Count;
-        public override DataTable GetSchemaTable() => Table == null ? null : new DataTableReader(Table).GetSchemaTable();
+        public override DataTable GetSchemaTable()
+        {
+            if (Table == null) return null;
+            var schema = new DataTableReader(Table).GetSchemaTable();
+            foreach (DataRow row in schema.Rows) row["ColumnName"] = row["BaseColumnName"] = GetName((int)row["ColumnOrdinal"]);
+            return schema;
+        }
         public override string GetName(int ordinal) => Table.Columns[ordinal].Caption;
         public override int GetOrdinal(string name)
         {
@@ -245,7 +270,13 @@ namespace SqlServerStandIn
             throw new IndexOutOfRangeException(name);
         }
         public override Type GetFieldType(int ordinal) => Table.Columns[ordinal].DataType;
-        public override string GetDataTypeName(int ordinal) => Table.Columns[ordinal].DataType.Name;
+        static readonly Dictionary<Type, string> SqlTypeNames = new Dictionary<Type, string>
+        {
+            [typeof(int)] = "int", [typeof(long)] = "bigint", [typeof(short)] = "smallint", [typeof(byte)] = "tinyint", [typeof(bool)] = "bit",
+            [typeof(decimal)] = "decimal", [typeof(double)] = "float", [typeof(float)] = "real", [typeof(DateTime)] = "datetime",
+            [typeof(DateTimeOffset)] = "datetimeoffset", [typeof(TimeSpan)] = "time", [typeof(Guid)] = "uniqueidentifier", [typeof(byte[])] = "varbinary", [typeof(string)] = "nvarchar",
+        };
+        public override string GetDataTypeName(int ordinal) => SqlTypeNames.TryGetValue(Table.Columns[ordinal].DataType, out var name) ? name : "sql_variant";
         public override object GetValue(int ordinal) => Row[ordinal];
         public override int GetValues(object[] values)
         {
