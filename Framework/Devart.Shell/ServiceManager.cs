@@ -58,6 +58,7 @@ namespace Devart.Shell
 				services[typeof(T)] = created;
 			}
 			(created as IService)?.Load();
+			OnServiceCreated();
 			return (T)created;
 		}
 

@@ -1,11 +1,21 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Devart.Shell
 {
+	/// <summary>
+	/// The help topics that fit where the user is.
+	/// </summary>
 	public interface IHelpContext
 	{
+		IList<HelpKeyword> Keywords { get; }
+	}
+
+	public class HelpContext : IHelpContext
+	{
+		public IList<HelpKeyword> Keywords { get; } = new List<HelpKeyword>();
 	}
 
 	public interface IWindow

@@ -1,0 +1,72 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Words of the shell's glossary (buttons, states, object kinds).
+	/// </summary>
+	public static class GlossaryRes
+	{
+		public static string AbortButton => "Abort";
+		public static string AnyFileFilter => "All files (*.*)|*.*";
+		public static string CancelButton => "Cancel";
+		public static string CheckConstraint => "Check constraint";
+		public static string CloseButton => "Close";
+		public static string CreateButton => "Create";
+		public static string Data => "Data";
+		public static string DefaultConstraint => "Default constraint";
+		public static string Enabled => "Enabled";
+		public static string Event => "Event";
+		public static string ForeignKey => "Foreign key";
+		public static string Name => "Name";
+		public static string Never => "Never";
+		public static string New => "New";
+		public static string NoButton => "No";
+		public static string None => "None";
+		public static string Object => "Object";
+		public static string OkButton => "OK";
+		public static string PrimaryKey => "Primary key";
+		public static string Ready => "Ready";
+		public static string SaveButton => "Save";
+		public static string Sql => "SQL";
+		public static string TableMenu => "Table menu";
+		public static string Triggers => "Triggers";
+		public static string Type => "Type";
+		public static string UniqueKey => "Unique key";
+		public static string Warning => "Warning";
+		public static string YesButton => "Yes";
+		public static string YesToAllButton => "Yes to all";
+	}
+
+	/// <summary>
+	/// Messages of the shell.
+	/// </summary>
+	public static class ShellSR
+	{
+		public static string AskFileOverwrite => "The file {0} already exists. Overwrite it?: {0}";
+		public static string CannotSaveReadOnlyFile => "The file {0} is read-only and cannot be saved.: {0}";
+		public static string RefreshCmdTooltip => "Refresh cmd tooltip";
+		public static string SaveAsCmdText => "Save {0} As...: {0}";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class ControlsSR
+	{
+		public static string ComboBoxItemDefault => "Combo box item default";
+		public static string ComboBoxWithActiveItemRefresh => "Combo box with active item refresh";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class CommonServicesSR
+	{
+		public static string DeleteColumnCmdText => "Delete column cmd text";
+		public static string MoveDownColumnCmdText => "Move down column cmd text";
+		public static string MoveUpColumnCmdText => "Move up column cmd text";
+		public static string PleaseWait => "Please wait";
+		public static string StopExecutionCmdText => "Stop execution cmd text";
+		public static string StopExecutionCmdToolTip => "Stop execution cmd tool tip";
+		public static string UpdateDatabaseCmdText => "Update database cmd text";
+	}
+}
