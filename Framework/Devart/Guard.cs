@@ -7,10 +7,46 @@ namespace Devart
 	/// </summary>
 	public static class Guard
 	{
-		public static void ArgumentNotNull(object argument, string name)
+		/// <summary>
+		/// Throws when <paramref name="argument"/> is null; returns it otherwise.
+		/// </summary>
+		public static T ArgumentNotNull<T>(T argument, string name)
 		{
 			if (argument == null)
 				throw new ArgumentNullException(name);
+			return argument;
+		}
+
+		public static void ArgumentNotNullOrEmpty(string argument, string name)
+		{
+			if (string.IsNullOrEmpty(argument))
+				throw new ArgumentException(string.Format("{0} must not be empty.", name), name);
+		}
+
+		public static void ArgumentNotNegative(int argument, string name)
+		{
+			if (argument < 0)
+				throw new ArgumentOutOfRangeException(name, argument, string.Format("{0} must not be negative.", name));
+		}
+
+		/// <summary>
+		/// Throws when <paramref name="value"/> is not of the type <paramref name="expectedType"/> (or derived from it).
+		/// </summary>
+		public static void CheckObjectType(Type expectedType, object value)
+		{
+			if (value != null && !expectedType.IsInstanceOfType(value))
+				throw new ArgumentException(string.Format("{0} expected, {1} given.", expectedType.FullName, value.GetType().FullName));
+		}
+	}
+
+	public static class ObjectExtensions
+	{
+		/// <summary>
+		/// Disposes <paramref name="value"/> if it is disposable.
+		/// </summary>
+		public static void TryDispose(this object value)
+		{
+			(value as IDisposable)?.Dispose();
 		}
 	}
 }
