@@ -125,6 +125,7 @@ namespace Devart.Shell
 			{ "Document.SplittedDbObjectDocumentViewLayout", true },
 			{ "Document.ShowOutputParams", true },
 			{ "Document.PinDocumentByDefault", false },
+			{ "Document.PinDocumentDbSourceObject", false },
 			{ "Document.ShowTableDataView", false },
 			{ "Document.UseTransactions", false },
 			{ "DbEditor.AskCreateForeignKeyIndex", true },
