@@ -7,7 +7,12 @@ namespace Devart.Shell
 	public enum CommandStatus
 	{
 		Unsupported,
-		Supported
+		Supported,
+		/// <summary>
+		/// The handler ran the command; nobody else should.
+		/// </summary>
+		Handled,
+		Done
 	}
 
 	[Flags]
@@ -36,8 +41,18 @@ namespace Devart.Shell
 		CommandBehaviour Behaviour { get; }
 	}
 
+	/// <summary>
+	/// Answers commands: updates their state and runs them. Handlers can be registered by command name and group.
+	/// </summary>
 	public interface ICommandTarget
 	{
+		/// <summary>
+		/// The context that picks the keyboard shortcuts while the target is active.
+		/// </summary>
+		string ShortcutContext { get; }
+
+		void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update);
+
 		CommandStatus UpdateCommand(ICommand command, object instance);
 
 		CommandStatus InvokeCommand(ICommand command, object instance);
@@ -88,10 +103,10 @@ namespace Devart.Shell
 
 		private CommandStatus Route(ICommandTarget target, Func<ICommandTarget, CommandStatus> action)
 		{
-			if (target != null && action(target) == CommandStatus.Supported)
+			if (target != null && action(target) != CommandStatus.Unsupported)
 				return CommandStatus.Supported;
 			foreach (ICommandTarget handler in handlers.ToArray())
-				if (action(handler) == CommandStatus.Supported)
+				if (action(handler) != CommandStatus.Unsupported)
 					return CommandStatus.Supported;
 			return CommandStatus.Unsupported;
 		}

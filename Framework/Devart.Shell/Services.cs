@@ -60,7 +60,8 @@ namespace Devart.Shell
 	public enum IdeType
 	{
 		SSMS,
-		SSMS2014
+		SSMS2014,
+		UniversalShell
 	}
 
 	/// <summary>
@@ -73,11 +74,6 @@ namespace Devart.Shell
 		object InitParameters { get; }
 
 		IWin32Window MainWindow { get; }
-	}
-
-	public interface IDocument
-	{
-		string Moniker { get; }
 	}
 
 	public interface IDocumentService
