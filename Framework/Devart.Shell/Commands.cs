@@ -30,7 +30,16 @@ namespace Devart.Shell
 	/// </summary>
 	public interface ICommand
 	{
+		/// <summary>
+		/// The command's name within its <see cref="Category"/> ("UpdateDatabase" in "Document").
+		/// </summary>
+		string Name { get; }
+
+		string Category { get; }
+
 		string Text { get; set; }
+
+		string ToolTip { get; set; }
 
 		Image Image { get; }
 
@@ -68,6 +77,11 @@ namespace Devart.Shell
 		CommandStatus InvokeCommand(ICommand command, ICommandTarget target);
 
 		void RegisterCommandHandler(ICommandTarget handler);
+
+		/// <summary>
+		/// The command named <paramref name="name"/> in <paramref name="category"/>; created on first request.
+		/// </summary>
+		ICommand FindCommand(string name, string category);
 	}
 
 	public class Command : ICommand
@@ -81,7 +95,13 @@ namespace Devart.Shell
 			Visible = true;
 		}
 
+		public string Name { get; set; }
+
+		public string Category { get; set; }
+
 		public string Text { get; set; }
+
+		public string ToolTip { get; set; }
 
 		public Image Image { get; }
 
@@ -95,6 +115,18 @@ namespace Devart.Shell
 	public class CommandService : ICommandService
 	{
 		private readonly List<ICommandTarget> handlers = new List<ICommandTarget>();
+		private readonly Dictionary<string, ICommand> commands = new Dictionary<string, ICommand>(StringComparer.OrdinalIgnoreCase);
+
+		public ICommand FindCommand(string name, string category)
+		{
+			lock (commands)
+			{
+				ICommand command;
+				if (!commands.TryGetValue(category + "." + name, out command))
+					commands[category + "." + name] = command = new Command(name) { Name = name, Category = category };
+				return command;
+			}
+		}
 
 		public void RegisterCommandHandler(ICommandTarget handler)
 		{

@@ -162,3 +162,14 @@ namespace Devart.Shell
 		public static Font FontUI => SystemFonts.MessageBoxFont ?? Control.DefaultFont;
 	}
 }
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// Images built into the controls (blank placeholders of the right size).
+	/// </summary>
+	public static class DevartEmbeddedImages
+	{
+		public static System.Drawing.Image Refresh16 => new System.Drawing.Bitmap(16, 16);
+	}
+}

@@ -17,6 +17,16 @@ namespace Devart.Shell
 		bool IsRegistered<T>();
 
 		bool IsRegistered<T>(string name);
+
+		/// <summary>
+		/// A dependency on <typeparamref name="T"/> resolved when its value is first asked for.
+		/// </summary>
+		IIocDependency<T> CreateDependency<T>();
+	}
+
+	public interface IIocDependency<T>
+	{
+		T Value { get; }
 	}
 
 	public interface IIocContainerBuilder
@@ -130,6 +140,36 @@ namespace Devart.Shell
 		public bool IsRegistered<T>(string name)
 		{
 			return Find(typeof(T), name) != null;
+		}
+
+		public IIocDependency<T> CreateDependency<T>()
+		{
+			return new Dependency<T>(this);
+		}
+
+		private class Dependency<T> : IIocDependency<T>
+		{
+			private readonly IocContainer container;
+			private T value;
+			private bool resolved;
+
+			public Dependency(IocContainer container)
+			{
+				this.container = container;
+			}
+
+			public T Value
+			{
+				get
+				{
+					if (!resolved)
+					{
+						value = container.Resolve<T>();
+						resolved = true;
+					}
+					return value;
+				}
+			}
 		}
 
 		public T Resolve<T>(params object[] args)

@@ -67,7 +67,7 @@ namespace Devart.Shell
 
 		ISource Source { get; set; }
 
-		Ole.UndoManager.IOleUndoManager UndoManager { get; }
+		global::Devart.Ole.UndoManager.IOleUndoManager UndoManager { get; }
 
 		IHelpContext HelpContext { get; }
 
@@ -127,7 +127,7 @@ namespace Devart.Shell
 				}
 			}
 
-			public Ole.UndoManager.IOleUndoManager UndoManager => (editor as ITextEditorFeatures)?.UndoManager;
+			public global::Devart.Ole.UndoManager.IOleUndoManager UndoManager => (editor as ITextEditorFeatures)?.UndoManager;
 
 			public IHelpContext HelpContext => (editor as ITextEditorFeatures)?.HelpContext ?? StateOf(editor).HelpContext;
 
