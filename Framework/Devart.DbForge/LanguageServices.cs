@@ -72,7 +72,25 @@ namespace Devart.DbForge
 
 		private class DbSource : IDbSource
 		{
-			public string Text { get; set; } = string.Empty;
+			private string text = string.Empty;
+
+			public string Text
+			{
+				get { return text; }
+				set { text = value ?? string.Empty; IsDirty = true; }
+			}
+
+			public string Moniker { get; set; }
+
+			public bool IsDirty { get; set; }
+
+			/// <summary>
+			/// There is no parser here: parsing only marks the text as seen.
+			/// </summary>
+			public void Parse()
+			{
+				IsDirty = false;
+			}
 
 			public IScriptState ScriptState { get; } = new ScriptState();
 

@@ -141,6 +141,18 @@ namespace Devart.Shell.Common.OptionGroup
 			return Find(name).GetValue(this);
 		}
 
+		/// <summary>
+		/// The option's [DefaultValue], or the default of its type.
+		/// </summary>
+		public object GetDefaultValue(string name)
+		{
+			PropertyInfo property = Find(name);
+			DefaultValueAttribute attribute = property.GetCustomAttribute<DefaultValueAttribute>();
+			if (attribute != null)
+				return attribute.Value;
+			return property.PropertyType.IsValueType ? Activator.CreateInstance(property.PropertyType) : null;
+		}
+
 		public void SetValue(string name, object value)
 		{
 			PropertyInfo property = Find(name);
@@ -165,12 +177,20 @@ namespace Devart.Shell.Common.OptionGroup
 	public class SimpleOptionGroup : IOptionGroup
 	{
 		private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		private readonly Dictionary<string, object> defaults = new Dictionary<string, object>();
 
 		public IEnumerable<string> OptionNames => values.Keys;
 
 		public void AddOption(string name, object defaultValue)
 		{
 			values[name] = defaultValue;
+			defaults[name] = defaultValue;
+		}
+
+		public object GetDefaultValue(string name)
+		{
+			GetValue(name);
+			return defaults[name];
 		}
 
 		public bool IsOptionSupported(string name)

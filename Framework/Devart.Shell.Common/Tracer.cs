@@ -13,6 +13,11 @@ namespace Devart.Shell.Common
 			Trace.WriteLine(message);
 		}
 
+		public static void WriteErrorLine(string message)
+		{
+			Trace.TraceError(message);
+		}
+
 		public static void WriteException(Exception exception)
 		{
 			Trace.TraceError(exception.ToString());

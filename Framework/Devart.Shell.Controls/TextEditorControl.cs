@@ -71,6 +71,15 @@ namespace Devart.Shell.Controls
 
 		public IHelpContext HelpContext { get; } = new HelpContext { Keywords = { null } };
 
+		/// <summary>
+		/// The caret: X is the column, Y the line (both from 0).
+		/// </summary>
+		public Point CaretPosition
+		{
+			get { return PositionOf(textBox.SelectionStart); }
+			set { textBox.Select(OffsetOf(value), 0); }
+		}
+
 		public int LinesCount => textBox.Lines.Length == 0 ? 1 : textBox.Lines.Length;
 
 		/// <summary>

@@ -31,5 +31,10 @@ namespace Devart.Shell
 	public interface IPopupService
 	{
 		void ShowPopup(string barName, Point location, ICommandTarget commandTarget);
+
+		/// <summary>
+		/// The command target that answers the commands of the popup menus of objects of <paramref name="objectType"/>.
+		/// </summary>
+		object GetPopupProvider(Type objectType);
 	}
 }

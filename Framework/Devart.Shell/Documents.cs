@@ -230,9 +230,13 @@ namespace Devart.Shell
 	/// <summary>
 	/// A span of text from a start line and column to an end line and column.
 	/// </summary>
-	public struct TextSpan
+	public class TextSpan
 	{
 		public static readonly TextSpan Empty = new TextSpan();
+
+		public TextSpan()
+		{
+		}
 
 		public TextSpan(int startLine, int startColumn, int endLine, int endColumn)
 		{

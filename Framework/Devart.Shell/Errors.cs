@@ -10,6 +10,7 @@ namespace Devart.Shell
 		Fatal,
 		Warning,
 		Info,
+		Information,
 		Verbose
 	}
 
@@ -23,6 +24,10 @@ namespace Devart.Shell
 		string Description { get; }
 
 		string Moniker { get; }
+
+		TextSpan Span { get; }
+
+		IErrorProvider ErrorProvider { get; }
 	}
 
 	/// <summary>

@@ -151,16 +151,6 @@ namespace Devart.Shell.Dialogs
 	}
 }
 
-namespace Devart.Shell.Documents
-{
-	/// <summary>
-	/// Documents of the shell.
-	/// </summary>
-	internal static class NamespaceDoc
-	{
-	}
-}
-
 namespace Devart.Shell.ExternalEditor
 {
 	/// <summary>

@@ -13,6 +13,8 @@ namespace Devart.Shell
 
 		object GetValue(string name);
 
+		object GetDefaultValue(string name);
+
 		void SetValue(string name, object value);
 	}
 

@@ -275,7 +275,11 @@ namespace Devart.Shell
 	public enum HelpKeywordUsage
 	{
 		Keyword,
-		Filter
+		Filter,
+		/// <summary>
+		/// The keyword of the window itself, asked when no other fits.
+		/// </summary>
+		TopLevel
 	}
 
 	/// <summary>

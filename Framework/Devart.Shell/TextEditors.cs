@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
+using Devart.Shell;
 
 namespace Devart.Shell
 {
@@ -24,6 +25,18 @@ namespace Devart.Shell
 	public interface ISource
 	{
 		string Text { get; set; }
+
+		/// <summary>
+		/// The moniker of the document the text belongs to.
+		/// </summary>
+		string Moniker { get; set; }
+
+		/// <summary>
+		/// Whether the text changed since it was last parsed.
+		/// </summary>
+		bool IsDirty { get; set; }
+
+		void Parse();
 	}
 
 	/// <summary>
@@ -73,6 +86,8 @@ namespace Devart.Shell
 
 		Rectangle Selection { get; set; }
 
+		Point CaretPosition { get; set; }
+
 		int LinesCount { get; }
 
 		event EventHandler<TextChangedEventArgs> TextChanged;
@@ -87,98 +102,108 @@ namespace Devart.Shell
 
 		void SetProperty(string name, object value);
 	}
+}
 
-	public static class TextEditorExtensions
+/// <summary>
+/// The members of text editors beyond Text and Modified (see <see cref="Devart.Shell.ITextEditorFeatures"/>). Declared in the
+/// global namespace because some editors name the editor types with their namespace instead of importing it.
+/// </summary>
+public static class TextEditorExtensions
+{
+	private class State
 	{
-		private class State
+		public bool ReadOnly;
+		public ISource Source;
+		public EventHandler<TextChangedEventArgs> TextChanged;
+		public readonly HelpContext HelpContext = new HelpContext { Keywords = { null } };
+	}
+
+	private static readonly ConditionalWeakTable<ITextEditor, State> states = new ConditionalWeakTable<ITextEditor, State>();
+
+	private static State StateOf(ITextEditor editor) => states.GetOrCreateValue(editor);
+
+	extension(ITextEditor editor)
+	{
+		public bool ReadOnly
 		{
-			public bool ReadOnly;
-			public ISource Source;
-			public EventHandler<TextChangedEventArgs> TextChanged;
-			public readonly HelpContext HelpContext = new HelpContext { Keywords = { null } };
+			get => editor is ITextEditorFeatures features ? features.ReadOnly : StateOf(editor).ReadOnly;
+			set { if (editor is ITextEditorFeatures features) features.ReadOnly = value; else StateOf(editor).ReadOnly = value; }
 		}
 
-		private static readonly ConditionalWeakTable<ITextEditor, State> states = new ConditionalWeakTable<ITextEditor, State>();
-
-		private static State StateOf(ITextEditor editor) => states.GetOrCreateValue(editor);
-
-		extension(ITextEditor editor)
+		/// <summary>
+		/// Raised when the text changes (subscribe with +=).
+		/// </summary>
+		public EventHandler<TextChangedEventArgs> TextChanged
 		{
-			public bool ReadOnly
+			get => StateOf(editor).TextChanged;
+			set
 			{
-				get => editor is ITextEditorFeatures features ? features.ReadOnly : StateOf(editor).ReadOnly;
-				set { if (editor is ITextEditorFeatures features) features.ReadOnly = value; else StateOf(editor).ReadOnly = value; }
-			}
-
-			/// <summary>
-			/// Raised when the text changes (subscribe with +=).
-			/// </summary>
-			public EventHandler<TextChangedEventArgs> TextChanged
-			{
-				get => StateOf(editor).TextChanged;
-				set
+				if (editor is ITextEditorFeatures features)
 				{
-					if (editor is ITextEditorFeatures features)
-					{
-						features.TextChanged -= StateOf(editor).TextChanged;
-						features.TextChanged += value;
-					}
-					StateOf(editor).TextChanged = value;
+					features.TextChanged -= StateOf(editor).TextChanged;
+					features.TextChanged += value;
 				}
-			}
-
-			public global::Devart.Ole.UndoManager.IOleUndoManager UndoManager => (editor as ITextEditorFeatures)?.UndoManager;
-
-			public IHelpContext HelpContext => (editor as ITextEditorFeatures)?.HelpContext ?? StateOf(editor).HelpContext;
-
-			public Rectangle Selection
-			{
-				get => (editor as ITextEditorFeatures)?.Selection ?? Rectangle.Empty;
-				set { if (editor is ITextEditorFeatures features) features.Selection = value; }
-			}
-
-			public int LinesCount => (editor as ITextEditorFeatures)?.LinesCount ?? (editor.Text ?? string.Empty).Split('\n').Length;
-
-			public int GetLineLength(int line)
-			{
-				if (editor is ITextEditorFeatures features)
-					return features.GetLineLength(line);
-				string[] lines = (editor.Text ?? string.Empty).Replace("\r", string.Empty).Split('\n');
-				return line >= 0 && line < lines.Length ? lines[line].Length : 0;
-			}
-
-			public void InitializeText(string text)
-			{
-				if (editor is ITextEditorFeatures features)
-					features.InitializeText(text);
-				else
-				{
-					editor.Text = text;
-					editor.Modified = false;
-				}
-			}
-
-			public void ReplaceText(Point start, Point end, string text)
-			{
-				if (editor is ITextEditorFeatures features)
-					features.ReplaceText(start, end, text);
-				else
-					editor.Text = text;
-			}
-
-			public void SetProperty(string name, object value)
-			{
-				(editor as ITextEditorFeatures)?.SetProperty(name, value);
+				StateOf(editor).TextChanged = value;
 			}
 		}
 
-		extension(ICodeEditor editor)
+		public global::Devart.Ole.UndoManager.IOleUndoManager UndoManager => (editor as ITextEditorFeatures)?.UndoManager;
+
+		public IHelpContext HelpContext => (editor as ITextEditorFeatures)?.HelpContext ?? StateOf(editor).HelpContext;
+
+		public Point CaretPosition
 		{
-			public ISource Source
+			get => (editor as ITextEditorFeatures)?.CaretPosition ?? Point.Empty;
+			set { if (editor is ITextEditorFeatures features) features.CaretPosition = value; }
+		}
+
+		public Rectangle Selection
+		{
+			get => (editor as ITextEditorFeatures)?.Selection ?? Rectangle.Empty;
+			set { if (editor is ITextEditorFeatures features) features.Selection = value; }
+		}
+
+		public int LinesCount => (editor as ITextEditorFeatures)?.LinesCount ?? (editor.Text ?? string.Empty).Split('\n').Length;
+
+		public int GetLineLength(int line)
+		{
+			if (editor is ITextEditorFeatures features)
+				return features.GetLineLength(line);
+			string[] lines = (editor.Text ?? string.Empty).Replace("\r", string.Empty).Split('\n');
+			return line >= 0 && line < lines.Length ? lines[line].Length : 0;
+		}
+
+		public void InitializeText(string text)
+		{
+			if (editor is ITextEditorFeatures features)
+				features.InitializeText(text);
+			else
 			{
-				get => editor is ITextEditorFeatures features ? features.Source : StateOf(editor).Source;
-				set { if (editor is ITextEditorFeatures features) features.Source = value; else StateOf(editor).Source = value; }
+				editor.Text = text;
+				editor.Modified = false;
 			}
+		}
+
+		public void ReplaceText(Point start, Point end, string text)
+		{
+			if (editor is ITextEditorFeatures features)
+				features.ReplaceText(start, end, text);
+			else
+				editor.Text = text;
+		}
+
+		public void SetProperty(string name, object value)
+		{
+			(editor as ITextEditorFeatures)?.SetProperty(name, value);
+		}
+	}
+
+	extension(ICodeEditor editor)
+	{
+		public ISource Source
+		{
+			get => editor is ITextEditorFeatures features ? features.Source : StateOf(editor).Source;
+			set { if (editor is ITextEditorFeatures features) features.Source = value; else StateOf(editor).Source = value; }
 		}
 	}
 }

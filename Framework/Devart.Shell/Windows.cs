@@ -56,8 +56,12 @@ namespace Devart.Shell
 		public static readonly Guid PropertyBrowser = new Guid("EEFA5220-E298-11D0-8F78-00A0C9110057");
 	}
 
+	/// <summary>
+	/// A node of a hierarchy (a tree of the shell).
+	/// </summary>
 	public interface INode
 	{
+		int IconIndex { get; }
 	}
 
 	public interface IHierarchy
