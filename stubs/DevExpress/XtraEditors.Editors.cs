@@ -71,10 +71,13 @@ namespace DevExpress.XtraEditors
         public BorderStyles BorderStyle { get; set; }
         public object SuperTip { get; set; }
         public string ToolTip { get; set; }
-        public object ToolTipController { get; set; }
-        public bool EnterMoveNextControl { get; set; }
-        public virtual bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); properties.RaiseValidating(this, e); return !e.Cancel; }
-        public void SelectAll() => (Inner as TextBoxBase)?.SelectAll();
+        public object StyleController { get; set; }
+        public object MenuManager { get; set; }
+        public bool AutoSizeInLayoutControl { get; set; }
+        // An error text shows as a mark next to the editor.
+        public string ErrorText { get => errorProvider?.GetError(this) ?? ""; set { errorProvider = errorProvider ?? new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink }; errorProvider.SetError(this, value); } }
+        ErrorProvider errorProvider;
+        internal bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); properties.RaiseValidating(this, e); return !e.Cancel; }
         public virtual void ShowPopup() { }
         public virtual void ClosePopup() { }
         public void BeginInit() { }
@@ -97,12 +100,9 @@ namespace DevExpress.XtraEditors
             {
                 box.ReadOnly = Properties.ReadOnly || (Properties as RepositoryItemButtonEdit)?.TextEditStyle == TextEditStyles.DisableTextEditor;
                 box.MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;
-                box.CharacterCasing = Properties.CharacterCasing;
             }
         }
-        public int SelectionStart { get => (Inner as TextBoxBase)?.SelectionStart ?? 0; set { if (Inner is TextBoxBase t) t.SelectionStart = value; } }
         public int SelectionLength { get => (Inner as TextBoxBase)?.SelectionLength ?? 0; set { if (Inner is TextBoxBase t) t.SelectionLength = value; } }
-        public string SelectedText { get => (Inner as TextBoxBase)?.SelectedText ?? ""; set { if (Inner is TextBoxBase t) t.SelectedText = value; } }
     }
 
     public class MemoEdit : TextEdit
@@ -110,7 +110,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
         protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true };
-        public string[] Lines { get => ((TextBox)Inner).Lines; set => EditValue = string.Join(Environment.NewLine, value); }
+        public bool UseOptimizedRendering { get; set; }
     }
 
     // A text editor with buttons on its side; a click raises ButtonClick.
@@ -149,7 +149,6 @@ namespace DevExpress.XtraEditors
     {
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
-        public bool IsPopupOpen { get; protected set; }
         public event CancelEventHandler QueryPopUp { add => Properties.QueryPopUp += value; remove => Properties.QueryPopUp -= value; }
         public event CancelEventHandler QueryCloseUp { add => Properties.QueryCloseUp += value; remove => Properties.QueryCloseUp -= value; }
     }
@@ -164,9 +163,10 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInner()
         {
             var box = new ComboBox();
-            box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); else IsPopupOpen = true; };
-            box.DropDownClosed += (s, e) => { IsPopupOpen = false; Properties.RaiseQueryCloseUp(this); };
-            box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex >= 0 && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); };
+            box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); };
+            box.DropDownClosed += (s, e) => Properties.RaiseQueryCloseUp(this);
+            box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex >= 0 && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e); };
+            box.KeyDown += (s, e) => Properties.RaiseKeyDown(this, e);
             return box;
         }
         protected override bool ShowsButton(EditorButton button) => base.ShowsButton(button) && button.Kind != ButtonPredefines.Combo;
@@ -191,6 +191,7 @@ namespace DevExpress.XtraEditors
         public int SelectedIndex { get => Box.SelectedIndex; set => EditValue = value >= 0 && value < ItemList.Count ? ValueOf(ItemList[value]) : null; }
         public object SelectedItem { get => SelectedIndex >= 0 ? ItemList[SelectedIndex] : null; set => EditValue = ValueOf(value); }
         public event EventHandler SelectedIndexChanged;
+        public event EventHandler SelectedValueChanged;
         public override void ShowPopup() => Box.DroppedDown = true;
         public override void ClosePopup() => Box.DroppedDown = false;
     }
@@ -217,8 +218,7 @@ namespace DevExpress.XtraEditors
             if (!Properties.PopupFormSize.IsEmpty) popup.Size = Properties.PopupFormSize;
             dropDown = new ToolStripDropDown { Padding = Padding.Empty };
             dropDown.Items.Add(new ToolStripControlHost(popup) { Margin = Padding.Empty, AutoSize = false, Size = popup.Size });
-            dropDown.Closing += (s, e) => { if (!Properties.RaiseQueryCloseUp(this)) e.Cancel = true; else IsPopupOpen = false; };
-            IsPopupOpen = true;
+            dropDown.Closing += (s, e) => e.Cancel = !Properties.RaiseQueryCloseUp(this);
             dropDown.Show(this, new Point(0, Height));
         }
         public override void ClosePopup() => dropDown?.Close();
@@ -226,7 +226,6 @@ namespace DevExpress.XtraEditors
 
     public class PopupContainerControl : Panel
     {
-        public PopupContainerEdit OwnerEdit { get; set; }
     }
 
     public class HyperLinkEdit : ButtonEdit
@@ -234,7 +233,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemHyperLinkEdit Properties => (RepositoryItemHyperLinkEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemHyperLinkEdit();
         protected override Control CreateInner() { var link = new LinkLabel(); link.LinkClicked += (s, e) => ShowBrowser(); return link; }
-        public void ShowBrowser() { var e = new OpenLinkEventArgs(EditValue); Properties.RaiseOpenLink(this, e); OpenLink?.Invoke(this, e); }
+        void ShowBrowser() { var e = new OpenLinkEventArgs(EditValue); Properties.RaiseOpenLink(this, e); OpenLink?.Invoke(this, e); }
         public event OpenLinkEventHandler OpenLink;
     }
 
@@ -255,7 +254,7 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInner()
         {
             var box = new UpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
-            box.ValueChanged += (s, e) => { if (SetValueCore(box.Value, true)) OnTextChanged(e); };
+            box.ValueChanged += (s, e) => { if (SetValueCore(box.Value, true)) { OnTextChanged(e); ValueChanged?.Invoke(this, e); } };
             return box;
         }
         protected override void OnInnerTextChanged() { if (decimal.TryParse(Inner.Text, out decimal value) && value >= UpDownBox.Minimum && value <= UpDownBox.Maximum && UpDownBox.Value != value) UpDownBox.Value = value; }
@@ -278,9 +277,10 @@ namespace DevExpress.XtraEditors
         public decimal Value { get => EditValue == null || EditValue is DBNull ? 0 : Convert.ToDecimal(EditValue); set => EditValue = value; }
         internal bool RaiseSpin(bool up) { var e = new SpinEventArgs(up); Properties.RaiseSpin(this, e); Spin?.Invoke(this, e); return e.Handled; }
         public event SpinEventHandler Spin;
+        public event EventHandler ValueChanged;
     }
 
-    // A check box; its EditValue is Properties.ValueChecked / ValueUnchecked, and radio styled ones uncheck their group.
+    // A check box with a bool EditValue; ones with a radio group index uncheck the others of their group.
     public class CheckEdit : BaseEdit
     {
         public CheckEdit() { base.EditValue = false; }
@@ -292,21 +292,19 @@ namespace DevExpress.XtraEditors
             var box = new CheckBox { AutoCheck = true };
             box.CheckedChanged += (s, e) =>
             {
-                if (!SetValueCore(box.Checked ? Properties.ValueChecked : Properties.ValueUnchecked, true)) return;
+                if (!SetValueCore(box.Checked, true)) return;
                 if (box.Checked && Properties.RadioGroupIndex >= 0 && Parent != null)
                     foreach (var other in Parent.Controls.OfType<CheckEdit>().Where(c => c != this && c.Properties.RadioGroupIndex == Properties.RadioGroupIndex)) other.Checked = false;
                 CheckedChanged?.Invoke(this, e);
-                CheckStateChanged?.Invoke(this, e);
             };
             return box;
         }
         protected override void OnInnerTextChanged() { }
         protected override void ApplyProperties() { if (Inner is CheckBox box) { box.Text = Properties.Caption; box.AutoCheck = !Properties.ReadOnly; } }
-        protected override void ShowValue(object value) => Box.Checked = Equals(value, Properties.ValueChecked) || value is bool b && b;
-        public bool Checked { get => Box.Checked; set => EditValue = value ? Properties.ValueChecked : Properties.ValueUnchecked; }
+        protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
+        public bool Checked { get => Box.Checked; set => EditValue = value; }
         public CheckState CheckState { get => Box.CheckState; set => Checked = value == CheckState.Checked; }
         public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
         public event EventHandler CheckedChanged;
-        public event EventHandler CheckStateChanged;
     }
 }

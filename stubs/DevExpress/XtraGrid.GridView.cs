@@ -13,9 +13,8 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum NewItemRowPosition { None, Top, Bottom }
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
-    public enum GridMenuType { Column, Group, Row, Footer, Summary, User }
+    public enum NewItemRowPosition { None, Bottom }
+    public enum DrawFocusRectStyle { None }
 
     public class GridOptionsView
     {
@@ -25,14 +24,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ColumnAutoWidth { get; set; } = true;
         public bool ShowViewCaption { get; set; }
         public bool UseParentAutoScaleFactor { get; set; }
-        public NewItemRowPosition NewItemRowPosition { get; set; }
+        public NewItemRowPosition NewItemRowPosition { get => newItemRowPosition; set { newItemRowPosition = value; Changed?.Invoke(); } }
+        NewItemRowPosition newItemRowPosition;
+        internal Action Changed;
         public bool ShowDetailButtons { get; set; } = true;
-        public bool ShowVerticalLines { get; set; } = true;
-        public bool ShowHorizontalLines { get; set; } = true;
+        public DefaultBoolean ShowVerticalLines { get; set; }
+        public DefaultBoolean ShowHorizontalLines { get; set; }
         public bool ShowGroupedColumns { get; set; }
         public bool RowAutoHeight { get; set; }
-        public bool EnableAppearanceEvenRow { get; set; }
-        public ScrollVisibility ShowVerticalScrollBar { get; set; }
     }
     public class GridOptionsCustomization
     {
@@ -54,16 +53,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
         public EditorShowMode EditorShowMode { get; set; }
-        public bool AllowDeleteRows { get; set; }
-        public bool AllowAddRows { get; set; }
-        public bool AutoSelectAllInEditor { get; set; } = true;
+        public DefaultBoolean AllowDeleteRows { get; set; }
+        public DefaultBoolean AllowAddRows { get; set; }
     }
     public class GridOptionsNavigation
     {
         public bool UseTabKey { get; set; } = true;
         public bool EnterMoveNextColumn { get; set; }
         public bool AutoFocusNewRow { get; set; }
-        public bool AutoMoveRowFocus { get; set; } = true;
     }
     public class GridOptionsSelection
     {
@@ -80,12 +77,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public AppearanceObject FocusedCell { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
         public AppearanceObject Row { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
-        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
-        public AppearanceObject GroupRow { get; } = new AppearanceObject();
         public AppearanceObject Empty { get; } = new AppearanceObject();
         public AppearanceObject ViewCaption { get; } = new AppearanceObject();
     }
@@ -114,21 +106,14 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
     public delegate void RowClickEventHandler(object sender, RowClickEventArgs e);
 
-    public class PopupMenuShowingEventArgs : EventArgs
-    {
-        public PopupMenuShowingEventArgs(GridHitInfo hitInfo, Point point) { HitInfo = hitInfo; Point = point; MenuType = hitInfo.InColumn ? GridMenuType.Column : GridMenuType.Row; }
-        public GridHitInfo HitInfo { get; }
-        public Point Point { get; }
-        public GridMenuType MenuType { get; }
-        public Utils.Menu.DXPopupMenu Menu { get; set; }
-        public bool Allow { get; set; } = true;
-    }
+    public class PopupMenuShowingEventArgs : EventArgs { }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
     public class GridView : ColumnView
     {
-        public GridView() { }
-        public GridView(GridControl gridControl) { GridControl = gridControl; }
+        public GridView() { OptionsView.Changed = RefreshData; }
+        public GridView(GridControl gridControl) : this() { GridControl = gridControl; }
+        protected override bool HasNewItemRow => OptionsView.NewItemRowPosition == NewItemRowPosition.Bottom;
         public GridOptionsView OptionsView { get; } = new GridOptionsView();
         public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
@@ -142,16 +127,31 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int BestFitMaxRowCount { get; set; } = -1;
-        public int RowHeight { get; set; } = -1;
-        public int ColumnPanelRowHeight { get; set; } = -1;
         public ScrollVisibility HorzScrollVisibility { get; set; }
-        public ScrollVisibility VertScrollVisibility { get; set; }
         public GridViewInfo ViewInfo => new GridViewInfo(this);
         protected override bool CanEdit(GridColumn column) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && base.CanEdit(column);
 
         public void BestFitColumns() { foreach (GridColumn column in VisibleColumns) column.BestFit(); }
+        public XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+        public bool IsFindPanelVisible => false;
+        public void ShowFindPanel() { }
+        // Tab leaves the grid for the next control instead of moving between cells.
+        public void AllowNavigateOutside() { if (Grid != null) Grid.StandardTab = true; }
+        public int CalcColumnBestWidth(GridColumn column) => GetBestWidth(column);
+        // Adds a column for each field of the source (or of the grid's data source) that has none yet.
+        public void PopulateColumns(object dataSource = null)
+        {
+            object source = dataSource ?? GridControl?.DataSource;
+            if (source is System.Data.DataTable table) source = table.DefaultView;
+            PropertyDescriptorCollection properties = source is ITypedList typed ? typed.GetItemProperties(null) : source is System.Collections.IList l && l.Count > 0 ? TypeDescriptor.GetProperties(l[0]) : null;
+            if (properties == null) return;
+            BeginUpdate();
+            foreach (PropertyDescriptor p in properties) if (Columns[p.Name] == null) Columns.AddVisible(p.Name);
+            EndUpdate();
+        }
         public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
+        public void ExpandGroupRow(int rowHandle) { }
+        public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
         public object GetGroupRowValue(int rowHandle) => null;
         public GridHitInfo CalcHitInfo(Point point)
         {
@@ -160,16 +160,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView.HitTestInfo hit = Grid.HitTest(point.X, point.Y);
             info.InRow = hit.Type == DataGridViewHitTestType.Cell || hit.Type == DataGridViewHitTestType.RowHeader;
             info.InRowCell = hit.Type == DataGridViewHitTestType.Cell;
-            info.InColumn = hit.Type == DataGridViewHitTestType.ColumnHeader;
-            if (hit.RowIndex >= 0) info.RowHandle = hit.RowIndex;
+            if (hit.RowIndex >= 0) info.RowHandle = ToHandle(hit.RowIndex);
             if (hit.ColumnIndex >= 0) info.Column = Grid.Columns[hit.ColumnIndex].Tag as GridColumn;
-            info.HitTest = info.InRowCell ? GridHitTest.RowCell : info.InColumn ? GridHitTest.Column : info.InRow ? GridHitTest.Row : GridHitTest.None;
             return info;
         }
         protected override void OnNewRow(int rowHandle) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(rowHandle));
 
         // Rebuilds the DataGridView columns from the visible columns.
-        public override void LayoutChanged()
+        internal override void LayoutChanged()
         {
             DataGridView grid = Grid;
             if (grid == null) return;
@@ -210,16 +208,17 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellValueNeeded += (s, e) =>
             {
                 GridColumn column = grid.Columns[e.ColumnIndex].Tag as GridColumn;
-                if (column == null || !IsDataRow(e.RowIndex)) return;
-                object value = GetRowCellValue(e.RowIndex, column);
-                e.Value = grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? (object)(value is bool b && b || Equals(value, (column.RealColumnEdit as BaseRepositoryItemCheckEdit)?.ValueChecked)) : DisplayText(e.RowIndex, column, value);
+                int rowHandle = ToHandle(e.RowIndex);
+                if (column == null || GetRow(rowHandle) == null) return;
+                object value = GetRowCellValue(rowHandle, column);
+                e.Value = grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? (object)(value is bool b && b) : column.RealColumnEdit.GetDisplayText(value);
             };
             grid.CellFormatting += (s, e) =>
             {
                 GridColumn column = grid.Columns[e.ColumnIndex].Tag as GridColumn;
                 if (column == null) return;
                 var appearance = new AppearanceObject { ForeColor = column.AppearanceCell.ForeColor, BackColor = column.AppearanceCell.BackColor, Font = null };
-                RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(e.RowIndex, column, appearance));
+                RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(ToHandle(e.RowIndex), column, appearance));
                 if (!appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = appearance.ForeColor;
                 if (!appearance.BackColor.IsEmpty) e.CellStyle.BackColor = appearance.BackColor;
                 if (appearance.Font != null) e.CellStyle.Font = appearance.Font;
@@ -228,22 +227,22 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellPainting += (s, e) =>
             {
                 if (CustomDrawCell == null || e.RowIndex < 0 || e.ColumnIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn column)) return;
-                var a = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, new AppearanceObject { ForeColor = e.CellStyle.ForeColor, BackColor = e.CellStyle.BackColor, Font = e.CellStyle.Font }, e.RowIndex, column, GetRowCellValue(e.RowIndex, column), e.FormattedValue as string);
+                var a = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, new AppearanceObject { ForeColor = e.CellStyle.ForeColor, BackColor = e.CellStyle.BackColor, Font = e.CellStyle.Font }, ToHandle(e.RowIndex), column, e.FormattedValue as string);
                 CustomDrawCell(this, a);
                 e.Handled = a.Handled;
             };
             grid.CurrentCellChanged += (s, e) =>
             {
-                if (grid.CurrentCell == null || grid.CurrentCell.RowIndex < 0) return;
+                if (Busy || grid.CurrentCell == null || grid.CurrentCell.RowIndex < 0) return;
                 FocusedColumn = grid.Columns[grid.CurrentCell.ColumnIndex].Tag as GridColumn;
-                FocusedRowHandle = grid.CurrentCell.RowIndex;
+                FocusedRowHandle = ToHandle(grid.CurrentCell.RowIndex);
             };
             grid.CellMouseClick += (s, e) =>
             {
                 if (e.RowIndex < 0) return;
-                RowClick?.Invoke(this, new RowClickEventArgs(e, e.RowIndex));
+                RowClick?.Invoke(this, new RowClickEventArgs(e, ToHandle(e.RowIndex)));
                 if (e.ColumnIndex < 0 || e.Button != MouseButtons.Left) return;
-                FocusedRowHandle = e.RowIndex;
+                FocusedRowHandle = ToHandle(e.RowIndex);
                 FocusedColumn = grid.Columns[e.ColumnIndex].Tag as GridColumn;
                 if (FocusedColumn?.RealColumnEdit is BaseRepositoryItemCheckEdit check) { ShowEditor(); if (ActiveEditor is XtraEditors.CheckEdit edit) { edit.Checked = !edit.Checked; CloseEditor(); } }
                 else if (OptionsBehavior.EditorShowMode != EditorShowMode.Click || e.Clicks > 0) ShowEditor();
@@ -253,16 +252,15 @@ namespace DevExpress.XtraGrid.Views.Grid
                 RaiseKeyDown(e);
                 if (e.Handled) return;
                 if (e.KeyCode == Keys.F2 || e.KeyCode == Keys.Enter) { ShowEditor(); e.Handled = true; }
-                else if (e.KeyCode == Keys.Delete && OptionsBehavior.AllowDeleteRows) DeleteRow(FocusedRowHandle);
+                else if (e.KeyCode == Keys.Delete && OptionsBehavior.AllowDeleteRows == DefaultBoolean.True) DeleteRow(FocusedRowHandle);
             };
             grid.MouseDown += (s, e) =>
             {
                 RaiseMouseDown(e);
                 if (e.Button != MouseButtons.Right || PopupMenuShowing == null) return;
-                var a = new PopupMenuShowingEventArgs(CalcHitInfo(e.Location), e.Location);
-                PopupMenuShowing(this, a);
-                if (a.Allow && a.Menu != null) a.Menu.Show(grid, e.Location);
+                PopupMenuShowing(this, new PopupMenuShowingEventArgs());
             };
+            grid.MouseMove += (s, e) => RaiseMouseMove(e);
             grid.Click += (s, e) => RaiseClick(e);
             grid.DoubleClick += (s, e) => RaiseDoubleClick(e);
             grid.GotFocus += (s, e) => RaiseGotFocus(e);
@@ -280,7 +278,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, Row, RowCell, Column, RowIndicator, EmptyRow }
 
     public class GridHitInfo
     {
@@ -289,15 +286,12 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridColumn Column { get; set; }
         public bool InRow { get; set; }
         public bool InRowCell { get; set; }
-        public bool InColumn { get; set; }
-        public bool InColumnPanel => InColumn;
-        public GridHitTest HitTest { get; set; }
-        public bool IsValid => RowHandle != GridControl.InvalidRowHandle || Column != null;
     }
 
     public class GridCellInfo
     {
         public GridCellInfo(GridColumn column, int rowHandle, Rectangle bounds) { Column = column; RowHandle = rowHandle; Bounds = bounds; }
+        public object ViewInfo { get; set; }
         public GridColumn Column { get; }
         public int RowHandle { get; }
         public Rectangle Bounds { get; }

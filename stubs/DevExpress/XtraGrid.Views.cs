@@ -17,28 +17,26 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public enum ScrollVisibility { Never, Always, Auto }
+    public enum ScrollVisibility { Never, Auto }
 
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; }
+        public FocusedRowChangedEventArgs(int focusedRowHandle) { FocusedRowHandle = focusedRowHandle; }
         public int FocusedRowHandle { get; }
     }
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
     public class FocusedRowObjectChangedEventArgs : EventArgs
     {
-        public FocusedRowObjectChangedEventArgs(int focusedRowHandle, object row) { FocusedRowHandle = focusedRowHandle; Row = row; }
-        public int FocusedRowHandle { get; }
+        public FocusedRowObjectChangedEventArgs(int rowHandle, object row) { RowHandle = rowHandle; Row = row; }
+        public int RowHandle { get; }
         public object Row { get; }
     }
     public delegate void FocusedRowObjectChangedEventHandler(object sender, FocusedRowObjectChangedEventArgs e);
 
     public class FocusedColumnChangedEventArgs : EventArgs
     {
-        public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn) { PrevFocusedColumn = prevFocusedColumn; FocusedColumn = focusedColumn; }
-        public GridColumn PrevFocusedColumn { get; }
+        public FocusedColumnChangedEventArgs(GridColumn focusedColumn) { FocusedColumn = focusedColumn; }
         public GridColumn FocusedColumn { get; }
     }
     public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
@@ -62,15 +60,6 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void ValidateRowEventHandler(object sender, ValidateRowEventArgs e);
 
-    public class BaseContainerValidateEditorEventArgs : EventArgs
-    {
-        public BaseContainerValidateEditorEventArgs(object value) { Value = value; }
-        public object Value { get; set; }
-        public bool Valid { get; set; } = true;
-        public string ErrorText { get; set; } = "";
-    }
-    public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);
-
     public class CustomDrawEventArgs : EventArgs
     {
         public CustomDrawEventArgs(Graphics graphics, Rectangle bounds, AppearanceObject appearance) { Graphics = graphics; Bounds = bounds; Appearance = appearance; }
@@ -82,11 +71,11 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
-        public RowCellCustomDrawEventArgs(Graphics graphics, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, object cellValue, string displayText)
-            : base(graphics, bounds, appearance) { RowHandle = rowHandle; Column = column; CellValue = cellValue; DisplayText = displayText; }
+        public RowCellCustomDrawEventArgs(Graphics graphics, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, string displayText)
+            : base(graphics, bounds, appearance) { RowHandle = rowHandle; Column = column; DisplayText = displayText; Cell = new Grid.ViewInfo.GridCellInfo(column, rowHandle, bounds); }
+        public object Cell { get; }
         public int RowHandle { get; }
         public GridColumn Column { get; }
-        public object CellValue { get; }
         public string DisplayText { get; set; }
     }
     public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
@@ -99,15 +88,6 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
 
-    public class CustomColumnDisplayTextEventArgs : EventArgs
-    {
-        public GridColumn Column { get; internal set; }
-        public object Value { get; internal set; }
-        public int ListSourceRowIndex { get; internal set; }
-        public string DisplayText { get; set; }
-    }
-    public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
-
     public abstract class BaseView : Component, ISupportInitialize
     {
         GridControl gridControl;
@@ -115,20 +95,21 @@ namespace DevExpress.XtraGrid.Views.Base
         protected abstract void Attach(GridControl control);
         public string Name { get; set; }
         public string ViewCaption { get; set; }
-        public bool IsFocusedView => gridControl != null && gridControl.ContainsFocus;
         public void BeginInit() { }
         public virtual void EndInit() { }
         public virtual void BeginUpdate() { }
         public virtual void EndUpdate() { }
-        public virtual void LayoutChanged() { }
+        internal virtual void LayoutChanged() { }
         public void Invalidate() => gridControl?.Grid.Invalidate();
         public event KeyEventHandler KeyDown;
         public event MouseEventHandler MouseDown;
+        public event MouseEventHandler MouseMove;
         public event EventHandler Click;
         public event EventHandler DoubleClick;
         public event EventHandler GotFocus;
         protected void RaiseKeyDown(KeyEventArgs e) => KeyDown?.Invoke(this, e);
         protected void RaiseMouseDown(MouseEventArgs e) => MouseDown?.Invoke(this, e);
+        protected void RaiseMouseMove(MouseEventArgs e) => MouseMove?.Invoke(this, e);
         protected void RaiseClick(EventArgs e) => Click?.Invoke(this, e);
         protected void RaiseDoubleClick(EventArgs e) => DoubleClick?.Invoke(this, e);
         protected void RaiseGotFocus(EventArgs e) => GotFocus?.Invoke(this, e);
@@ -142,33 +123,40 @@ namespace DevExpress.XtraGrid.Views.Base
         public int ListSourceRowCount => view.DataRowCount;
         public int VisibleListSourceRowCount => view.DataRowCount;
         public object GetRowByListSourceIndex(int index) => view.GetRow(index);
-        public int GetListSourceRowIndex(int rowHandle) => view.GetDataSourceRowIndex(rowHandle);
     }
 
     public abstract class ColumnView : BaseView
     {
         IList list;
-        int focusedRowHandle = GridControl.InvalidRowHandle, updates;
+        int focusedRowHandle = GridControl.InvalidRowHandle, updates, lastCount, pendingNew = -1;   // pendingNew: list index of the item added through the new item row until the row is committed
         GridColumn focusedColumn;
-        bool syncing;
+        bool syncing, showing;
+        // True while the view itself moves the DataGridView's current cell or shows an editor, whose side effects must not move the focus.
+        protected bool Busy => syncing || showing || ActiveEditor != null;
         readonly Dictionary<GridColumn, RepositoryItem> defaultEdits = new Dictionary<GridColumn, RepositoryItem>();
         protected DataGridView Grid => GridControl?.Grid;
 
         protected ColumnView() { Columns = new GridColumnCollection(this); DataControllerCore = new DataController(this); }
         public GridColumnCollection Columns { get; }
         public DataController DataControllerCore { get; }
+        public DataController DataController => DataControllerCore;
+        public object Images { get; set; }
         public IList DataSource => list;
         public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
-        public GridColumn GetVisibleColumn(int index) { var v = VisibleColumns; return index >= 0 && index < v.Count ? v[index] : null; }
         public BaseEdit ActiveEditor { get; private set; }
-        public bool IsEditing => ActiveEditor != null;
-        public object EditingValue { get => ActiveEditor?.EditValue; set { if (ActiveEditor != null) ActiveEditor.EditValue = value; } }
-        public int DataRowCount => list?.Count ?? 0;
+        internal int DataRowCount => list?.Count ?? 0;
+        // The new item row (handle NewItemRowHandle) is the last DataGridView row; once a value is typed there the list gets a new item.
+        protected virtual bool HasNewItemRow => false;
+        bool NewRowShown => pendingNew < 0 && HasNewItemRow && list is IBindingList b && b.AllowNew;
+        internal int ToHandle(int gridRow) => gridRow == pendingNew || gridRow >= DataRowCount ? GridControl.NewItemRowHandle : gridRow;
+        int ToGridRow(int rowHandle) => rowHandle != GridControl.NewItemRowHandle ? (IsDataRow(rowHandle) ? rowHandle : -1) : pendingNew >= 0 ? pendingNew : NewRowShown ? DataRowCount : -1;
         public int RowCount => DataRowCount;
+        internal Type ColumnType(GridColumn column) => PropertyOf(list != null && list.Count > 0 ? list[0] : null, column.FieldName)?.PropertyType
+            ?? (list is ITypedList typed ? typed.GetItemProperties(null).Find(column.FieldName, true)?.PropertyType : null) ?? typeof(object);
         internal RepositoryItem DefaultEdit(GridColumn column)
         {
             if (!defaultEdits.TryGetValue(column, out RepositoryItem item))
-                defaultEdits[column] = item = PropertyOf(list != null && list.Count > 0 ? list[0] : null, column.FieldName)?.PropertyType == typeof(bool) ? (RepositoryItem)new RepositoryItemCheckEdit() : new RepositoryItemTextEdit();
+                defaultEdits[column] = item = ColumnType(column) == typeof(bool) ? (RepositoryItem)new RepositoryItemCheckEdit() : new RepositoryItemTextEdit();
             return item;
         }
 
@@ -177,7 +165,6 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (list is IBindingList old) old.ListChanged -= OnListChanged;
             object source = GridControl?.DataSource;
-            if (source is DataSet set) source = set.Tables.Count > 0 ? set.Tables[string.IsNullOrEmpty(GridControl.DataMember) ? set.Tables[0].TableName : GridControl.DataMember] : null;
             if (source is DataTable table) source = table.DefaultView;
             if (source is IListSource listSource) source = listSource.GetList();
             list = source as IList ?? (source as IEnumerable)?.Cast<object>().ToList();
@@ -191,44 +178,33 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             DataGridView grid = Grid;
             if (grid == null) return;
-            int count = DataRowCount;
+            int count = DataRowCount, rows = count + (NewRowShown ? 1 : 0);
             syncing = true;
-            try { if (grid.Columns.Count > 0 && grid.RowCount != count) { if (count == 0) grid.Rows.Clear(); else grid.RowCount = count; } }
+            try { if (grid.Columns.Count > 0 && grid.RowCount != rows) { if (rows == 0) grid.Rows.Clear(); else grid.RowCount = rows; } }
             finally { syncing = false; }
             grid.Invalidate();
-            if (focusedRowHandle >= count || (focusedRowHandle < 0 && count > 0)) FocusedRowHandle = count > 0 ? Math.Min(Math.Max(focusedRowHandle, 0), count - 1) : GridControl.InvalidRowHandle;
+            if (count != lastCount) { lastCount = count; RowCountChanged?.Invoke(this, EventArgs.Empty); }
+            if (ToGridRow(focusedRowHandle) < 0 && (count > 0 || focusedRowHandle != GridControl.InvalidRowHandle)) FocusedRowHandle = count > 0 ? Math.Min(Math.Max(focusedRowHandle, 0), count - 1) : GridControl.InvalidRowHandle;
         }
-        public void RefreshRow(int rowHandle) { if (IsDataRow(rowHandle) && rowHandle < (Grid?.RowCount ?? 0)) Grid.InvalidateRow(rowHandle); }
-        public void RefreshRowCell(int rowHandle, GridColumn column) => RefreshRow(rowHandle);
+        void RefreshRow(int rowHandle) { int row = ToGridRow(rowHandle); if (row >= 0 && row < (Grid?.RowCount ?? 0)) Grid.InvalidateRow(row); }
         public override void BeginUpdate() => updates++;
         public override void EndUpdate() { if (--updates <= 0) { updates = 0; LayoutChanged(); RefreshData(); } }
-        public void BeginDataUpdate() => BeginUpdate();
-        public void EndDataUpdate() => EndUpdate();
-        public void BeginSort() => BeginUpdate();
-        public void EndSort() => EndUpdate();
+        public void BeginSelection() => BeginUpdate();
+        public void EndSelection() => EndUpdate();
 
         static PropertyDescriptor PropertyOf(object row, string fieldName) => row == null || string.IsNullOrEmpty(fieldName) ? null : TypeDescriptor.GetProperties(row).Find(fieldName, true);
         public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < DataRowCount;
         public bool IsValidRowHandle(int rowHandle) => IsDataRow(rowHandle);
         public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
-        public bool IsGroupRow(int rowHandle) => false;
-        public int GetDataSourceRowIndex(int rowHandle) => IsDataRow(rowHandle) ? rowHandle : -1;
+        public int GetDataSourceRowIndex(int rowHandle) => rowHandle == GridControl.NewItemRowHandle ? pendingNew : IsDataRow(rowHandle) ? rowHandle : -1;
         public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
         public int GetRowHandle(int dataSourceIndex) => dataSourceIndex >= 0 && dataSourceIndex < DataRowCount ? dataSourceIndex : GridControl.InvalidRowHandle;
-        public object GetRow(int rowHandle) => IsDataRow(rowHandle) ? list[rowHandle] : null;
-        public object GetFocusedRow() => GetRow(FocusedRowHandle);
+        internal object GetRow(int rowHandle) { int index = GetDataSourceRowIndex(rowHandle); return index >= 0 ? list[index] : null; }
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
-        public DataRow GetFocusedDataRow() => GetDataRow(FocusedRowHandle);
         public object GetRowCellValue(int rowHandle, GridColumn column) => column == null ? null : GetRowCellValue(rowHandle, column.FieldName);
         public object GetRowCellValue(int rowHandle, string fieldName) { object row = GetRow(rowHandle); return PropertyOf(row, fieldName)?.GetValue(row); }
-        public string GetRowCellDisplayText(int rowHandle, GridColumn column) => DisplayText(rowHandle, column, GetRowCellValue(rowHandle, column));
-        public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
-        public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
+        internal string GetRowCellDisplayText(int rowHandle, GridColumn column) => column.RealColumnEdit.GetDisplayText(GetRowCellValue(rowHandle, column));
         public object GetFocusedValue() => GetRowCellValue(FocusedRowHandle, FocusedColumn);
-        public object FocusedValue => GetFocusedValue();
-        public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(FocusedRowHandle, column, value);
-        public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, Columns[fieldName], value);
-        public void SetFocusedValue(object value) => SetRowCellValue(FocusedRowHandle, FocusedColumn, value);
         public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName }, value);
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
@@ -247,15 +223,24 @@ namespace DevExpress.XtraGrid.Views.Base
         public int LocateByValue(string fieldName, object value) { for (int i = 0; i < DataRowCount; i++) if (Equals(GetRowCellValue(i, fieldName), value)) return i; return GridControl.InvalidRowHandle; }
         public int LocateByValue(int startRowHandle, GridColumn column, object value) { for (int i = Math.Max(0, startRowHandle); i < DataRowCount; i++) if (Equals(GetRowCellValue(i, column), value)) return i; return GridControl.InvalidRowHandle; }
 
-        public virtual void DeleteRow(int rowHandle) { if (IsDataRow(rowHandle) && !list.IsFixedSize && !list.IsReadOnly) { HideEditor(); list.RemoveAt(rowHandle); RefreshData(); } }
-        public void DeleteSelectedRows() => DeleteRow(FocusedRowHandle);
+        public virtual void DeleteRow(int rowHandle)
+        {
+            int index = GetDataSourceRowIndex(rowHandle);
+            if (index < 0 || list.IsFixedSize || list.IsReadOnly) return;
+            HideEditor();
+            if (index == pendingNew) { pendingNew = -1; if (list is ICancelAddNew cancel) cancel.CancelNew(index); }
+            if (index < list.Count && (rowHandle != GridControl.NewItemRowHandle || !(list is ICancelAddNew))) list.RemoveAt(index);
+            RefreshData();
+        }
+        // Adds an item to the list for the new item row and raises InitNewRow for it.
         public virtual void AddNewRow()
         {
-            if (list is IBindingList bindingList && bindingList.AllowNew) bindingList.AddNew();
-            else return;
+            if (!(list is IBindingList bindingList) || !bindingList.AllowNew || !UpdateCurrentRow()) return;
+            bindingList.AddNew();
+            pendingNew = list.Count - 1;
             RefreshData();
-            FocusedRowHandle = DataRowCount - 1;
-            OnNewRow(FocusedRowHandle);
+            FocusedRowHandle = GridControl.NewItemRowHandle;
+            OnNewRow(GridControl.NewItemRowHandle);
         }
         protected virtual void OnNewRow(int rowHandle) { }
 
@@ -265,20 +250,21 @@ namespace DevExpress.XtraGrid.Views.Base
             get => focusedRowHandle;
             set
             {
-                if (value != GridControl.InvalidRowHandle && !IsDataRow(value)) value = DataRowCount > 0 ? Math.Max(0, Math.Min(value, DataRowCount - 1)) : GridControl.InvalidRowHandle;
+                if (value != GridControl.InvalidRowHandle && ToGridRow(value) < 0) value = DataRowCount > 0 ? Math.Max(0, Math.Min(value, DataRowCount - 1)) : GridControl.InvalidRowHandle;
                 if (value == focusedRowHandle) return;
                 CloseEditor();
-                int previous = focusedRowHandle;
+                if (pendingNew >= 0 && !UpdateCurrentRow()) return;
+                if (value == GridControl.NewItemRowHandle && ToGridRow(value) < 0) value = DataRowCount - 1;
                 focusedRowHandle = value;
                 SyncCurrentCell();
-                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, value));
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(value));
                 FocusedRowObjectChanged?.Invoke(this, new FocusedRowObjectChangedEventArgs(value, GetRow(value)));
             }
         }
         public GridColumn FocusedColumn
         {
             get => focusedColumn;
-            set { if (value == focusedColumn) return; CloseEditor(); var previous = focusedColumn; focusedColumn = value; SyncCurrentCell(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value)); }
+            set { if (value == focusedColumn) return; CloseEditor(); focusedColumn = value; SyncCurrentCell(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(value)); }
         }
         void SyncCurrentCell()
         {
@@ -288,29 +274,24 @@ namespace DevExpress.XtraGrid.Views.Base
             try
             {
                 int column = Math.Max(0, VisibleColumns.IndexOf(focusedColumn));
-                if (IsDataRow(focusedRowHandle) && focusedRowHandle < grid.RowCount && column < grid.ColumnCount) grid.CurrentCell = grid[column, focusedRowHandle];
+                int row = ToGridRow(focusedRowHandle);
+                if (row >= 0 && row < grid.RowCount && column < grid.ColumnCount) grid.CurrentCell = grid[column, row];
                 else if (focusedRowHandle < 0) grid.CurrentCell = null;
             }
             catch (Exception) { }
             finally { syncing = false; }
         }
         public int TopRowIndex { get => Grid?.FirstDisplayedScrollingRowIndex ?? 0; set { if (Grid != null && value >= 0 && value < Grid.RowCount) Grid.FirstDisplayedScrollingRowIndex = value; } }
-        public void MoveFirst() => FocusedRowHandle = 0;
         public void MoveLast() => FocusedRowHandle = DataRowCount - 1;
-        public void MoveNext() => FocusedRowHandle = FocusedRowHandle + 1;
-        public void MovePrev() => FocusedRowHandle = Math.Max(0, FocusedRowHandle - 1);
-        public void MoveBy(int delta) => FocusedRowHandle = FocusedRowHandle + delta;
         public void SelectRow(int rowHandle) { if (IsDataRow(rowHandle) && Grid != null && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = true; }
-        public void UnselectRow(int rowHandle) { if (IsDataRow(rowHandle) && Grid != null && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = false; }
-        public void ClearSelection() => Grid?.ClearSelection();
-        public int[] GetSelectedRows() => Grid == null ? new int[0] : Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).ToArray();
 
         // Cell editing: an editor of the column's repository item laid over the cell.
-        public void ShowEditor()
+        internal void ShowEditor()
         {
             DataGridView grid = Grid;
             GridColumn column = FocusedColumn ?? VisibleColumns.FirstOrDefault();
-            if (grid == null || ActiveEditor != null || column == null || !IsDataRow(FocusedRowHandle) || !CanEdit(column)) return;
+            int row = ToGridRow(FocusedRowHandle), rowHandle = FocusedRowHandle;
+            if (grid == null || ActiveEditor != null || column == null || row < 0 || !CanEdit(column)) return;
             var cancel = new CancelEventArgs();
             ShowingEditor?.Invoke(this, cancel);
             if (cancel.Cancel) return;
@@ -321,60 +302,59 @@ namespace DevExpress.XtraGrid.Views.Base
             editor.EditValue = GetRowCellValue(FocusedRowHandle, column);
             editor.IsModified = false;
             int columnIndex = VisibleColumns.IndexOf(column);
-            grid.FirstDisplayedScrollingRowIndex = Math.Min(grid.FirstDisplayedScrollingRowIndex < 0 ? 0 : grid.FirstDisplayedScrollingRowIndex, FocusedRowHandle);
-            editor.Bounds = grid.GetCellDisplayRectangle(columnIndex, FocusedRowHandle, false);
-            int row = FocusedRowHandle;
-            editor.EditValueChanged += (s, e) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(row, column, editor.EditValue));
+            grid.FirstDisplayedScrollingRowIndex = Math.Min(grid.FirstDisplayedScrollingRowIndex < 0 ? 0 : grid.FirstDisplayedScrollingRowIndex, row);
+            editor.Bounds = grid.GetCellDisplayRectangle(columnIndex, row, false);
+            editor.EditValueChanged += (s, e) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, editor.EditValue));
             editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); } else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); } };
             editor.Leave += (s, e) => CloseEditor();
             ActiveEditor = editor;
-            grid.Controls.Add(editor);
-            editor.Focus();
-            ShownEditor?.Invoke(this, EventArgs.Empty);
+            showing = true;
+            try { grid.Controls.Add(editor); editor.Focus(); } finally { showing = false; }
         }
         protected virtual bool CanEdit(GridColumn column) => column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly;
         public bool PostEditor()
         {
             BaseEdit editor = ActiveEditor;
             if (editor == null || !editor.IsModified) return true;
-            var e = new BaseContainerValidateEditorEventArgs(editor.EditValue);
-            ValidatingEditor?.Invoke(this, e);
-            if (!e.Valid) { InvalidValueException?.Invoke(this, e); return false; }
+            if (!editor.DoValidate()) return false;
             editor.IsModified = false;
-            SetRowCellValue(FocusedRowHandle, FocusedColumn, e.Value);
+            if (FocusedRowHandle == GridControl.NewItemRowHandle && pendingNew < 0 && list is IBindingList bindingList)
+            {
+                bindingList.AddNew();
+                pendingNew = list.Count - 1;
+                RefreshData();
+                OnNewRow(GridControl.NewItemRowHandle);
+            }
+            SetRowCellValue(FocusedRowHandle, FocusedColumn, editor.EditValue);
             return true;
         }
         public void CloseEditor() { if (PostEditor()) HideEditor(); }
-        public void HideEditor()
+        internal void HideEditor()
         {
             BaseEdit editor = ActiveEditor;
             if (editor == null) return;
             ActiveEditor = null;
             editor.Parent?.Controls.Remove(editor);
             editor.Dispose();
-            HiddenEditor?.Invoke(this, EventArgs.Empty);
+            SyncCurrentCell();
         }
-        public bool ValidateEditor() => PostEditor();
         public virtual bool UpdateCurrentRow()
         {
             CloseEditor();
-            if (!IsDataRow(FocusedRowHandle)) return true;
-            var e = new ValidateRowEventArgs(FocusedRowHandle, GetFocusedRow());
+            if (GetRow(FocusedRowHandle) == null) return true;
+            var e = new ValidateRowEventArgs(FocusedRowHandle, GetRow(FocusedRowHandle));
             ValidateRow?.Invoke(this, e);
-            if (!e.Valid) { InvalidRowException?.Invoke(this, e); return false; }
+            if (!e.Valid) { if (!string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(GridControl, e.ErrorText); return false; }
             (e.Row as IEditableObject)?.EndEdit();
+            if (pendingNew < 0) return true;
+            int index = pendingNew;
+            pendingNew = -1;
+            (list as ICancelAddNew)?.EndNew(index);
+            RefreshData();
+            FocusedRowHandle = index;
             return true;
         }
 
-        // Display
-        internal string DisplayText(int rowHandle, GridColumn column, object value)
-        {
-            string text = column.RealColumnEdit.GetDisplayText(value);
-            if (CustomColumnDisplayText == null) return text;
-            var e = new CustomColumnDisplayTextEventArgs { Column = column, Value = value, ListSourceRowIndex = rowHandle, DisplayText = text };
-            CustomColumnDisplayText(this, e);
-            return e.DisplayText;
-        }
         internal int GetBestWidth(GridColumn column)
         {
             Font font = Grid?.Font ?? Control.DefaultFont;
@@ -389,12 +369,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event CellValueChangedEventHandler CellValueChanged;
         public event CellValueChangedEventHandler CellValueChanging;
         public event ValidateRowEventHandler ValidateRow;
-        public event ValidateRowEventHandler InvalidRowException;
-        public event BaseContainerValidateEditorEventHandler ValidatingEditor;
-        public event BaseContainerValidateEditorEventHandler InvalidValueException;
         public event CancelEventHandler ShowingEditor;
-        public event EventHandler ShownEditor;
-        public event EventHandler HiddenEditor;
-        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+        public event EventHandler RowCountChanged;
     }
 }
