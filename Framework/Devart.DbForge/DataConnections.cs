@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using Devart.DbForge.Data;
+using Devart.DbForge.DbObjects;
 
 namespace Devart.DbForge
 {
 	/// <summary>
-	/// Access to a database server through a provider.
+	/// Access to a database server through a provider: connections, scripts and the objects read from its catalog.
 	/// </summary>
 	public interface IDataConnectionSupport
 	{
@@ -12,7 +15,51 @@ namespace Devart.DbForge
 
 		string ConnectionString { get; }
 
+		/// <summary>
+		/// The current database of the connection.
+		/// </summary>
 		string Database { get; }
+
+		SchemaType SchemaType { get; }
+
+		bool IsOpen { get; }
+
+		ServerInformation ServerInformation { get; }
+
+		IDataConnection DataConnection { get; }
+
+		IDbObjectManager DbObjectManager { get; }
+
+		object DbObjectNodeFactory { get; }
+
+		IDbObjectHierarchy Hierarchy { get; }
+
+		void Open();
+
+		/// <summary>
+		/// Takes the connection for exclusive use (opened); give it back with <see cref="UnlockIDbConnection"/>.
+		/// </summary>
+		IDbConnection LockIDbConnection(object owner = null);
+
+		void UnlockIDbConnection(IDbConnection connection, bool close = false);
+
+		int ExecuteNonQuery(string sql);
+
+		IDbScript CreateScript(string text);
+
+		string[] GetDatabaseNames(bool refresh);
+
+		DbDatabase FindDatabase(string name, string[] groups);
+
+		/// <summary>
+		/// Creates and reads the object named <paramref name="fullName"/> of one of <paramref name="types"/>; null when the
+		/// server has no such object or the type is unknown.
+		/// </summary>
+		IDbObject CreateObjectByType(string fullName, bool useCache, bool describe, bool describeChildren, string ownerType, ICollection<string> types);
+
+		IDbObject CreateObjectByType(string fullName, bool useCache, bool describe, bool describeChildren, string ownerType, params string[] types);
+
+		IDbDataTable CreateDataTable();
 	}
 
 	/// <summary>
@@ -31,15 +78,11 @@ namespace Devart.DbForge
 	}
 
 	/// <summary>
-	/// A database object.
+	/// The explorer tree of a connection's objects.
 	/// </summary>
-	public interface IDbObject
+	public interface IDbObjectHierarchy
 	{
-		string Name { get; set; }
-
-		/// <summary>
-		/// Gets the script that turns <paramref name="target"/> into this object (its CREATE script when there is none).
-		/// </summary>
-		string GetAlterText(IDbObject target, object options = null);
+		void DeleteObject(IDbObject dbObject);
 	}
+
 }

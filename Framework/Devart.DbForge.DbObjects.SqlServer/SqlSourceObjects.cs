@@ -1,0 +1,130 @@
+using System;
+using Devart.Shell;
+
+namespace Devart.DbForge.DbObjects.SqlServer
+{
+	/// <summary>
+	/// A SQL Server view: definition, options, and the indexes, statistics and triggers it can have.
+	/// </summary>
+	public class SqlView : DbView
+	{
+		public SqlView(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			Indexes = new DbObjectCollection(this, typeof(SqlIndex));
+			Statistics = new DbObjectCollection(this, typeof(SqlStatistics));
+		}
+
+		public override string ObjectType => "View";
+
+		/// <summary>
+		/// The text of the view as the server keeps it; <see cref="DbSourceObject.Sql"/> again.
+		/// </summary>
+		public string DefinitionText
+		{
+			get { return Sql; }
+			set { Sql = value; }
+		}
+
+		public bool IsEncrypted { get; set; }
+
+		public bool CheckOption { get; set; }
+
+		public bool IsSchemaBound { get; set; }
+
+		public bool HasMetadata { get; set; }
+
+		public DbObjectCollection Indexes { get; private set; }
+
+		public DbObjectCollection Statistics { get; private set; }
+
+		public SqlStatistics CreateStatistics()
+		{
+			return new SqlStatistics(Container, DbObjectCollection.GetDefaultObjectName(Statistics, true, "ST_" + Name), this);
+		}
+
+		public SqlDmlTrigger CreateTrigger(string name)
+		{
+			return new SqlDmlTrigger(Container, name ?? DbObjectCollection.GetDefaultObjectName(Triggers, true, "TR_" + Name), this);
+		}
+	}
+
+	/// <summary>
+	/// A SQL Server trigger.
+	/// </summary>
+	public class SqlTrigger : DbTrigger
+	{
+		public SqlTrigger(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+		}
+
+		public bool IsDisabled { get; set; }
+
+		public bool IsEncrypted { get; set; }
+	}
+
+	/// <summary>
+	/// A DML trigger of a table or view: AFTER/INSTEAD OF and its events.
+	/// </summary>
+	public class SqlDmlTrigger : SqlTrigger
+	{
+		public SqlDmlTrigger(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			Type = "AFTER";
+		}
+
+		/// <summary>
+		/// AFTER or INSTEAD OF.
+		/// </summary>
+		public string Type { get; set; }
+
+		/// <summary>
+		/// The events, as the trigger names them: "INSERT, UPDATE".
+		/// </summary>
+		public string Event { get; set; }
+
+		public bool IsNotForReplication { get; set; }
+	}
+
+	public enum FunctionCategory
+	{
+		Unknown,
+		Scalar,
+		TableValued,
+		Aggregate
+	}
+
+	public class SqlFunction : DbSourceObject
+	{
+		public SqlFunction(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+		}
+
+		public override string ObjectType => "Function";
+
+		public FunctionCategory Category { get; set; }
+
+		/// <summary>
+		/// False for CLR functions.
+		/// </summary>
+		public bool IsClr { get; set; }
+
+		public bool IsTSqlFunction() => !IsClr;
+
+		public bool IsScalar() => Category == FunctionCategory.Scalar;
+
+		public bool CanDebug() => IsTSqlFunction();
+
+		public bool CanLaunchDebug() => IsTSqlFunction() && IsScalar();
+	}
+
+	public class SqlProcedure : DbStoredProcedure
+	{
+		public SqlProcedure(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+		}
+
+		public override string ObjectType => "Procedure";
+
+		public bool CanDebug() => true;
+	}
+}

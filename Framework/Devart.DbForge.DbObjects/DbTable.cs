@@ -1,0 +1,455 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Devart.Shell;
+
+namespace Devart.DbForge.DbObjects
+{
+	/// <summary>
+	/// An object whose name the server may have made up (a constraint declared without a name).
+	/// </summary>
+	public interface IDbSystemNamedObject
+	{
+		bool IsSystemNamed { get; set; }
+	}
+
+	/// <summary>
+	/// A data type of a column: name, length (-1 for max), precision and scale.
+	/// </summary>
+	public class DbColumnType : ICloneable
+	{
+		private static readonly string[] stringTypes = { "char", "varchar", "nchar", "nvarchar", "text", "ntext", "sysname", "xml" };
+		private static readonly string[] binaryTypes = { "binary", "varbinary", "image", "timestamp", "rowversion" };
+		private static readonly string[] integerTypes = { "bit", "tinyint", "smallint", "int", "bigint" };
+		private static readonly string[] numericTypes = { "tinyint", "smallint", "int", "bigint", "decimal", "numeric", "float", "real", "money", "smallmoney", "bit" };
+
+		public DbColumnType()
+		{
+			Name = string.Empty;
+		}
+
+		public DbColumnType(string name, int length = 0, int? precision = null, int? scale = null)
+		{
+			Name = name;
+			Length = length;
+			Precision = precision;
+			Scale = scale;
+		}
+
+		public string Name { get; set; }
+
+		public int Length { get; set; }
+
+		public int? Precision { get; set; }
+
+		public int? Scale { get; set; }
+
+		public virtual int DefaultLength => PropertyHasEffect("Length") ? (BaseName == "datetime2" || BaseName == "time" || BaseName == "datetimeoffset" ? 7 : 1) : 0;
+
+		public virtual int? DefaultPrecision => BaseName == "float" ? 53 : PropertyHasEffect("Precision") ? 18 : (int?)null;
+
+		public virtual int? DefaultScale => PropertyHasEffect("Scale") ? 0 : (int?)null;
+
+		protected virtual string BaseName => (Name ?? string.Empty).ToLowerInvariant();
+
+		public bool IsString => stringTypes.Contains(BaseName);
+
+		public bool IsBinary => binaryTypes.Contains(BaseName);
+
+		public bool IsInteger => integerTypes.Contains(BaseName);
+
+		public bool IsNumeric => numericTypes.Contains(BaseName);
+
+		/// <summary>
+		/// True when the property means something for this type ("Length" for char types, "Precision"/"Scale" for decimals, …).
+		/// </summary>
+		public virtual bool PropertyHasEffect(string property)
+		{
+			switch (property)
+			{
+				case "Length":
+					return new[] { "char", "varchar", "nchar", "nvarchar", "binary", "varbinary" }.Contains(BaseName);
+				case "Precision":
+					return new[] { "decimal", "numeric", "float" }.Contains(BaseName);
+				case "Scale":
+					return new[] { "decimal", "numeric", "datetime2", "time", "datetimeoffset" }.Contains(BaseName);
+				default:
+					return true;
+			}
+		}
+
+		/// <summary>
+		/// The type as a script writes it: varchar(50), nvarchar(max), decimal(18, 2), float(53).
+		/// </summary>
+		public virtual string GetTypeString(ServerInformation serverInformation = null)
+		{
+			string name = Name;
+			if (PropertyHasEffect("Length"))
+				return name + "(" + (Length < 0 ? "max" : Length.ToString(CultureInfo.InvariantCulture)) + ")";
+			if (PropertyHasEffect("Precision") && Precision.HasValue)
+				return name + "(" + Precision.Value.ToString(CultureInfo.InvariantCulture) + (PropertyHasEffect("Scale") && Scale.HasValue ? ", " + Scale.Value.ToString(CultureInfo.InvariantCulture) : string.Empty) + ")";
+			if (PropertyHasEffect("Scale") && Scale.HasValue)
+				return name + "(" + Scale.Value.ToString(CultureInfo.InvariantCulture) + ")";
+			return name;
+		}
+
+		public virtual IEnumerable<string> GetNames()
+		{
+			return new[] { "bigint", "binary", "bit", "char", "date", "datetime", "datetime2", "datetimeoffset", "decimal", "float", "geography", "geometry",
+				"hierarchyid", "image", "int", "money", "nchar", "ntext", "numeric", "nvarchar", "real", "smalldatetime", "smallint", "smallmoney",
+				"sql_variant", "sysname", "text", "time", "timestamp", "tinyint", "uniqueidentifier", "varbinary", "varchar", "xml" };
+		}
+
+		public void InitializeFromModel(IDataTypeModel model)
+		{
+			Name = model.Name;
+			Length = model.Length ?? (PropertyHasEffect("Length") ? DefaultLength : 0);
+			Precision = model.Precision ?? DefaultPrecision;
+			Scale = model.Scale ?? DefaultScale;
+		}
+
+		public virtual object Clone()
+		{
+			return MemberwiseClone();
+		}
+
+		public virtual void CopyTo(DbColumnType target)
+		{
+			foreach (System.Reflection.PropertyInfo property in GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.DeclaringType.IsInstanceOfType(target)))
+				property.SetValue(target, property.GetValue(this));
+		}
+
+		public override string ToString() => GetTypeString();
+	}
+
+	/// <summary>
+	/// A column of a table or a view.
+	/// </summary>
+	public class DbColumn : DbObject, IDbColumn
+	{
+		public DbColumn(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			DataType = CreateDataType();
+			Nullable = true;
+		}
+
+		protected virtual DbColumnType CreateDataType() => new DbColumnType("int");
+
+		public DbColumnType DataType { get; set; }
+
+		public bool Nullable { get; set; }
+
+		public bool IsComputed { get; set; }
+
+		public bool IsPersisted { get; set; }
+
+		public string ComputeExpression { get; set; }
+
+		public string DefaultValue { get; set; }
+
+		public string Comment { get; set; }
+
+		public string Collation { get; set; }
+
+		public int Length
+		{
+			get { return DataType.Length; }
+			set { DataType.Length = value; }
+		}
+
+		public int? Precision
+		{
+			get { return DataType.Precision; }
+			set { DataType.Precision = value; }
+		}
+
+		public int? Scale
+		{
+			get { return DataType.Scale; }
+			set { DataType.Scale = value; }
+		}
+
+		/// <summary>
+		/// True when the column is in the table's primary key (set by the loader and the editors).
+		/// </summary>
+		public bool IsPrimary { get; set; }
+
+		/// <summary>
+		/// True when a one-column unique key is on the column.
+		/// </summary>
+		public bool IsUnique { get; set; }
+
+		public bool IsInUniqueKey()
+		{
+			return (OwnerObject as DbTable)?.Constraints.OfType<DbUniqueKey>().Any(key => key.ContainsColumn(this)) ?? false;
+		}
+	}
+
+	/// <summary>
+	/// A table: its columns, indexes, constraints and triggers.
+	/// </summary>
+	public class DbTable : DbObject, IDbTable
+	{
+		public DbTable(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			Columns = new DbColumnCollection(this, ColumnType);
+			Indexes = new DbObjectCollection(this, typeof(DbIndex));
+			Constraints = new DbObjectCollection(this, typeof(DbConstraint));
+			Triggers = new DbObjectCollection(this, typeof(DbTrigger));
+		}
+
+		protected virtual Type ColumnType => typeof(DbColumn);
+
+		public DbColumnCollection Columns { get; private set; }
+
+		public DbObjectCollection Indexes { get; private set; }
+
+		public DbObjectCollection Constraints { get; private set; }
+
+		public DbObjectCollection Triggers { get; private set; }
+
+		public string Comment { get; set; }
+
+		public bool Partitioned { get; set; }
+
+		/// <summary>
+		/// The primary key; setting it replaces the key among the constraints (null removes it).
+		/// </summary>
+		public DbUniqueKey PrimaryKey
+		{
+			get { return Constraints.OfType<DbUniqueKey>().FirstOrDefault(key => key.IsPrimary); }
+			set
+			{
+				DbUniqueKey old = PrimaryKey;
+				if (old == value)
+					return;
+				int index = old != null ? Constraints.IndexOf(old) : 0;
+				if (old != null)
+					Constraints.Remove(old);
+				if (value != null)
+				{
+					value.IsPrimary = true;
+					Constraints.Insert(index, value);
+				}
+			}
+		}
+
+		public virtual IDbObject CreateColumn()
+		{
+			return (DbColumn)Activator.CreateInstance(ColumnType, Container, DbObjectCollection.GetDefaultObjectName(Columns, true, "Column"), this);
+		}
+
+		/// <summary>
+		/// A new constraint of <paramref name="type"/> ("PrimaryKey", "UniqueKey", "ForeignKey", "Check"), not yet added.
+		/// </summary>
+		public virtual IDbConstraint CreateConstraint(string type)
+		{
+			switch (type)
+			{
+				case "PrimaryKey":
+					return new DbUniqueKey(Container, "PK_" + Name, this) { IsPrimary = true };
+				case "UniqueKey":
+					return new DbUniqueKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "UK_" + Name), this);
+				case "ForeignKey":
+					return new DbForeignKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "FK_" + Name), this);
+				case "Check":
+					return new DbCheckConstraint(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "CK_" + Name), this);
+				default:
+					throw new ArgumentException("Unknown constraint type: " + type, nameof(type));
+			}
+		}
+
+		public virtual IDbIndex CreateIndex(string type)
+		{
+			return new DbIndex(Container, DbObjectCollection.GetDefaultObjectName(Indexes, true, "IX_" + Name), this);
+		}
+
+		public virtual void DeleteConstraint(IDbConstraint constraint)
+		{
+			Constraints.Remove(constraint);
+		}
+
+		public void DeletePrimaryKey()
+		{
+			if (PrimaryKey != null)
+				DeleteConstraint(PrimaryKey);
+		}
+
+		/// <summary>
+		/// True when <paramref name="index"/> is the index of one of the table's keys.
+		/// </summary>
+		public static bool IsIndexConstraint(IDbTable table, IDbIndex index)
+		{
+			return table.Constraints.OfType<DbUniqueKey>().Any(key => string.Equals(key.IndexName ?? key.Name, index.Name, StringComparison.OrdinalIgnoreCase));
+		}
+	}
+
+	/// <summary>
+	/// An index; its columns refer to the table's columns, each with its sort order.
+	/// </summary>
+	public class DbIndex : DbObject, IDbIndex
+	{
+		public enum SortOrderType
+		{
+			Ascending,
+			Descending,
+			Included,
+			None
+		}
+
+		private Dictionary<string, SortOrderType> sortOrders = new Dictionary<string, SortOrderType>(StringComparer.OrdinalIgnoreCase);
+
+		public DbIndex(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			Columns = new DbColumnCollection(this, typeof(DbColumn), false);
+		}
+
+		public override string ObjectType => "Index";
+
+		public DbColumnCollection Columns { get; private set; }
+
+		public bool Unique { get; set; }
+
+		public virtual bool IsSortOrderSupported => true;
+
+		public SortOrderType GetSortOrder(IDbColumn column)
+		{
+			SortOrderType order;
+			return column != null && sortOrders.TryGetValue(column.Name, out order) ? order : SortOrderType.Ascending;
+		}
+
+		public void ChangeSortOrder(IDbColumn column, SortOrderType sortOrder)
+		{
+			sortOrders[column.Name] = sortOrder;
+		}
+
+		public void AddColumn(IDbColumn column, SortOrderType sortOrder = SortOrderType.Ascending)
+		{
+			Columns.Add(column);
+			sortOrders[column.Name] = sortOrder;
+		}
+
+		public void RemoveColumn(IDbColumn column)
+		{
+			Columns.Remove(column);
+			sortOrders.Remove(column.Name);
+		}
+
+		public void MoveColumn(int oldIndex, int newIndex)
+		{
+			Columns.Move(oldIndex, newIndex);
+		}
+
+		public static string GetSortOrderKeyword(SortOrderType sortOrder)
+		{
+			return sortOrder == SortOrderType.Descending ? "DESC" : sortOrder == SortOrderType.Ascending ? "ASC" : string.Empty;
+		}
+	}
+
+	/// <summary>
+	/// A constraint of a table; its columns refer to the table's columns.
+	/// </summary>
+	public abstract class DbConstraint : DbObject, IDbConstraint
+	{
+		protected DbConstraint(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			Columns = new DbColumnCollection(this, typeof(DbColumn), false);
+		}
+
+		public abstract string Type { get; }
+
+		public override string ObjectType => "Constraint";
+
+		public DbColumnCollection Columns { get; private set; }
+
+		public void AddColumn(IDbColumn column)
+		{
+			Columns.Add(column);
+		}
+
+		public bool ContainsColumn(IDbColumn column)
+		{
+			return Columns.IndexOf(column.Name) >= 0;
+		}
+	}
+
+	/// <summary>
+	/// A primary or unique key.
+	/// </summary>
+	public class DbUniqueKey : DbConstraint
+	{
+		public DbUniqueKey(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+		}
+
+		public bool IsPrimary { get; set; }
+
+		/// <summary>
+		/// The index that enforces the key (the key's own name on SQL Server).
+		/// </summary>
+		public string IndexName { get; set; }
+
+		public override string Type => IsPrimary ? "PrimaryKey" : "UniqueKey";
+	}
+
+	/// <summary>
+	/// A foreign key: its columns and the columns of the referenced table.
+	/// </summary>
+	public class DbForeignKey : DbConstraint, IDbForeignKey
+	{
+		public DbForeignKey(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			DeleteRule = UpdateRule = "NO ACTION";
+			Enabled = true;
+		}
+
+		public override string Type => "ForeignKey";
+
+		public string ReferencedTableDatabase { get; set; }
+
+		public string ReferencedTableSchema { get; set; }
+
+		public string ReferencedTableName { get; set; }
+
+		/// <summary>
+		/// Names of the referenced table's columns, one for each column of the key.
+		/// </summary>
+		public List<string> ReferencedColumns { get; private set; } = new List<string>();
+
+		/// <summary>
+		/// The name of the key the foreign key refers to.
+		/// </summary>
+		public string ReferencedConstraint { get; set; }
+
+		public string DeleteRule { get; set; }
+
+		public string UpdateRule { get; set; }
+
+		public bool Enabled { get; set; }
+
+		public string FullReferencedName => NameConverter.Build(ReferencedTableDatabase ?? Owner, ReferencedTableSchema, ReferencedTableName);
+
+		public string GenerateDefaultName()
+		{
+			return "FK_" + OwnerObject?.Name + "_" + ReferencedTableName;
+		}
+	}
+
+	/// <summary>
+	/// A CHECK constraint.
+	/// </summary>
+	public class DbCheckConstraint : DbConstraint
+	{
+		public DbCheckConstraint(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+			Enabled = true;
+		}
+
+		public override string Type => "Check";
+
+		public string Condition { get; set; }
+
+		public bool Enabled { get; set; }
+	}
+}

@@ -1,0 +1,321 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Devart.DbForge.DbObjects;
+
+namespace Devart.DbForge
+{
+	/// <summary>
+	/// A database object: its names, its owner, its state against the server, and its scripts.
+	/// </summary>
+	public interface IDbObject
+	{
+		string Name { get; set; }
+
+		/// <summary>
+		/// The database of the object (the server's for a database).
+		/// </summary>
+		string Owner { get; set; }
+
+		string SchemaName { get; set; }
+
+		string FullName { get; }
+
+		string ObjectType { get; }
+
+		IDbObject OwnerObject { get; }
+
+		object ObjectId { get; }
+
+		bool IsNotCreated { get; set; }
+
+		bool IsSystem { get; }
+
+		DbObjectState ObjectState { get; set; }
+
+		IDataConnectionSupport ConnectionSupport { get; }
+
+		ServerInformation ServerInformation { get; }
+
+		SchemaType SchemaType { get; }
+
+		bool CanRename { get; }
+
+		bool SupportsRefactoring { get; }
+
+		bool Describe(bool force, object options = null);
+
+		bool Describe(string[] groups, bool force, object options = null);
+
+		bool PartialDescribe(bool force, string[] groups);
+
+		void DescribeAs(IDbObject target, object options);
+
+		bool IsGroupDescribed(string group);
+
+		void SetGroupDescribed(string group, bool described);
+
+		DbObjectState GetObjectState();
+
+		void CheckObjectValid();
+
+		/// <summary>
+		/// Makes a copy of the object (its children too) owned by <paramref name="owner"/>.
+		/// </summary>
+		IDbObject CloneTo(IDbObject owner);
+
+		IDbObject Duplicate(string database, string name);
+
+		string GetDdlText(object options = null);
+
+		/// <summary>
+		/// Gets the script that turns <paramref name="target"/> into this object (its CREATE script when there is none).
+		/// </summary>
+		string GetAlterText(IDbObject target, object options = null);
+
+		string GetNameWithSchema();
+
+		/// <summary>
+		/// The database the object is in.
+		/// </summary>
+		DbDatabase Database { get; }
+
+		void Rename(string newName);
+	}
+
+	/// <summary>
+	/// A list of objects of one kind owned by an object.
+	/// </summary>
+	public interface IDbObjectCollection : IList
+	{
+		DbObject Owner { get; }
+
+		bool Filled { get; }
+
+		bool CaseSensitive { get; }
+
+		int IndexOf(string name);
+
+		IDbObject AddNew(IDbObject owner);
+
+		void CreateChildren(object filter, object context, bool force, SchemaType schemaType, object options);
+	}
+
+	public interface IDbColumn : IDbObject
+	{
+		DbColumnType DataType { get; set; }
+
+		bool Nullable { get; set; }
+
+		bool IsPrimary { get; }
+
+		bool IsUnique { get; }
+
+		bool IsComputed { get; set; }
+
+		bool IsPersisted { get; set; }
+
+		string ComputeExpression { get; set; }
+
+		string DefaultValue { get; set; }
+
+		string Comment { get; set; }
+
+		string OldName { get; set; }
+	}
+
+	public interface IDbTable : IDbObject
+	{
+		DbColumnCollection Columns { get; }
+
+		DbObjectCollection Indexes { get; }
+
+		DbObjectCollection Constraints { get; }
+
+		DbObjectCollection Triggers { get; }
+
+		DbUniqueKey PrimaryKey { get; set; }
+
+		string Comment { get; set; }
+
+		IDbObject CreateColumn();
+
+		IDbConstraint CreateConstraint(string type);
+
+		IDbIndex CreateIndex(string type);
+
+		void DeleteConstraint(IDbConstraint constraint);
+
+		void DeletePrimaryKey();
+	}
+
+	public interface IDbIndex : IDbObject
+	{
+		DbColumnCollection Columns { get; }
+
+		bool Unique { get; set; }
+
+		string OldName { get; set; }
+
+		DbIndex.SortOrderType GetSortOrder(IDbColumn column);
+
+		void ChangeSortOrder(IDbColumn column, DbIndex.SortOrderType sortOrder);
+
+		void AddColumn(IDbColumn column, DbIndex.SortOrderType sortOrder = DbIndex.SortOrderType.Ascending);
+
+		void RemoveColumn(IDbColumn column);
+	}
+
+	public interface IDbConstraint : IDbObject
+	{
+		/// <summary>
+		/// Kind of the constraint: "PrimaryKey", "UniqueKey", "ForeignKey", "Check", "Default".
+		/// </summary>
+		string Type { get; }
+
+		DbColumnCollection Columns { get; }
+
+		string OldName { get; set; }
+	}
+
+	public interface IDbForeignKey : IDbConstraint
+	{
+		string ReferencedTableDatabase { get; set; }
+
+		string ReferencedTableSchema { get; set; }
+
+		string ReferencedTableName { get; set; }
+
+		List<string> ReferencedColumns { get; }
+
+		string FullReferencedName { get; }
+
+		string DeleteRule { get; set; }
+
+		string UpdateRule { get; set; }
+	}
+
+	/// <summary>
+	/// Objects a connection has read, by identifier, and the news of their changes.
+	/// </summary>
+	public interface IDbObjectManager
+	{
+		event EventHandler<DbObjectEventArgs> ObjectAdded;
+
+		event EventHandler<DbObjectEventArgs> ObjectRemoved;
+
+		event EventHandler<DbObjectEventArgs> ObjectModified;
+
+		event EventHandler<DbObjectRenamedEventArgs> ObjectRenamed;
+
+		string GetObjectId(Type type, string fullName, string ownerType);
+
+		IDbObject GetObject(string objectId);
+
+		void AddObject(IDbObject dbObject, bool notify = true);
+
+		void RemoveObject(IDbObject dbObject);
+
+		void RenameObject(IDbObject dbObject, string newFullName, string oldFullName);
+
+		void ModifyObject(IDbObject dbObject);
+	}
+
+	/// <summary>
+	/// Reads objects from the server.
+	/// </summary>
+	public interface IDbObjectDescriber
+	{
+		object Options { get; set; }
+
+		bool ForceRefresh { get; set; }
+
+		void DescribeSingleObject(IDbObject dbObject);
+	}
+
+	public class DbObjectEventArgs : EventArgs
+	{
+		public DbObjectEventArgs(IDbObject dbObject)
+		{
+			DbObject = dbObject;
+		}
+
+		public IDbObject DbObject { get; }
+	}
+
+	public class DbObjectRenamedEventArgs : DbObjectEventArgs
+	{
+		public DbObjectRenamedEventArgs(IDbObject dbObject, object oldId, object newId) : base(dbObject)
+		{
+			OldId = oldId;
+			NewId = newId;
+		}
+
+		public object OldId { get; }
+
+		public object NewId { get; }
+	}
+
+	public enum SampleMeasurementUnit
+	{
+		Percent,
+		Rows
+	}
+
+	public enum DbObjectState
+	{
+		None,
+		Independent,
+		Created,
+		Existing,
+		Changed,
+		Actual,
+		NotExisted
+	}
+
+	/// <summary>
+	/// Which schemas the object lists read.
+	/// </summary>
+	public enum SchemaType
+	{
+		Generic,
+		Active,
+		ServerWide
+	}
+
+	/// <summary>
+	/// A kind of database object, named as <see cref="IDbObject.ObjectType"/> names it.
+	/// </summary>
+	public sealed class DbObjectType
+	{
+		private static readonly Dictionary<string, DbObjectType> types = new Dictionary<string, DbObjectType>(StringComparer.OrdinalIgnoreCase);
+
+		public static readonly DbObjectType Database = FromString("Database");
+		public static readonly DbObjectType Schema = FromString("Schema");
+		public static readonly DbObjectType Table = FromString("Table");
+		public static readonly DbObjectType View = FromString("View");
+		public static readonly DbObjectType Column = FromString("Column");
+		public static readonly DbObjectType MaterializedView = FromString("MaterializedView");
+		public static readonly DbObjectType Cluster = FromString("Cluster");
+
+		private DbObjectType(string name)
+		{
+			Name = name;
+		}
+
+		public string Name { get; }
+
+		public static DbObjectType FromString(string name)
+		{
+			lock (types)
+			{
+				DbObjectType type;
+				if (!types.TryGetValue(name ?? string.Empty, out type))
+					types[name ?? string.Empty] = type = new DbObjectType(name ?? string.Empty);
+				return type;
+			}
+		}
+
+		public override string ToString() => Name;
+	}
+}

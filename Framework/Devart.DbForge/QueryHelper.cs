@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Devart.DbForge.Data;
+using Devart.Shell.Common;
+
+namespace Devart.DbForge
+{
+	public enum OutputMessageType
+	{
+		Information,
+		Message,
+		Output,
+		Error,
+		Finish
+	}
+
+	/// <summary>
+	/// Runs queries and scripts on a connection's locked ADO.NET connection.
+	/// </summary>
+	public static class QueryHelper
+	{
+		private static T Run<T>(IDataConnectionSupport connectionSupport, string sql, IDictionary<string, object> parameters, Func<IDbCommand, T> action)
+		{
+			connectionSupport.Open();
+			IDbConnection connection = connectionSupport.LockIDbConnection();
+			try
+			{
+				using (IDbCommand command = connection.CreateCommand())
+				{
+					command.CommandText = sql;
+					if (parameters != null)
+						foreach (KeyValuePair<string, object> pair in parameters)
+						{
+							IDbDataParameter parameter = command.CreateParameter();
+							parameter.ParameterName = pair.Key;
+							parameter.Value = pair.Value ?? DBNull.Value;
+							command.Parameters.Add(parameter);
+						}
+					return action(command);
+				}
+			}
+			finally
+			{
+				connectionSupport.UnlockIDbConnection(connection);
+			}
+		}
+
+		/// <summary>
+		/// Runs <paramref name="sql"/> and gives its reader to <paramref name="read"/>.
+		/// </summary>
+		public static void ExecuteReader(IDataConnectionSupport connectionSupport, string sql, Action<IDataReader> read, IDictionary<string, object> parameters = null)
+		{
+			Run(connectionSupport, sql, parameters, command =>
+			{
+				using (IDataReader reader = command.ExecuteReader())
+					read(reader);
+				return 0;
+			});
+		}
+
+		/// <summary>
+		/// The first column of the first row, null when there is no row.
+		/// </summary>
+		public static object ExecuteScalar(IDataConnectionSupport connectionSupport, string sql, IDictionary<string, object> parameters = null)
+		{
+			return Run(connectionSupport, sql, parameters, command => command.ExecuteScalar());
+		}
+
+		/// <summary>
+		/// Runs a script batch by batch (batches split on GO lines).
+		/// </summary>
+		public static void ExecuteScript(IDataConnectionSupport connectionSupport, string script)
+		{
+			Run(connectionSupport, "", null, command =>
+			{
+				foreach (string batch in DbScript.SplitBatches(script))
+				{
+					command.CommandText = batch;
+					command.ExecuteNonQuery();
+				}
+				return 0;
+			});
+		}
+
+		public static void OutputTextToSqlLog(OutputMessageType type, string text, bool isSql, ServerInformation serverInformation)
+		{
+			Tracer.WriteLine(type + ": " + text);
+		}
+	}
+
+	/// <summary>
+	/// Reads objects of a connection's server into the object model.
+	/// </summary>
+	public interface IDbObjectLoader
+	{
+		/// <summary>
+		/// Fills <paramref name="dbObject"/> with the <paramref name="groups"/> (all when null) read from the server;
+		/// false when the server has no such object.
+		/// </summary>
+		bool Load(DbObjects.DbObject dbObject, ICollection<string> groups);
+
+		/// <summary>
+		/// Fills a collection of <paramref name="owner"/> with its items read from the server.
+		/// </summary>
+		void LoadChildren(DbObjects.DbObject owner, DbObjects.DbObjectCollection collection);
+	}
+
+	/// <summary>
+	/// Writes the scripts of objects in the server's dialect.
+	/// </summary>
+	public interface IDbObjectScripter
+	{
+		string GetCreateScript(DbObjects.DbObject dbObject);
+
+		string GetAlterScript(DbObjects.DbObject dbObject, DbObjects.DbObject target);
+	}
+}
