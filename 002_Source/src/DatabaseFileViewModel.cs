@@ -149,7 +149,7 @@ namespace DatabaseFiles
         public DbFileType FileType
         {
             get =>
-                DatabaseFile?.FileType ?? DbFileType.Rows;
+                DatabaseFile?.FileType ?? DbFileType.Data;
 
             set
             {
@@ -160,7 +160,7 @@ namespace DatabaseFiles
 
                 switch (DatabaseFile.FileType)
                 {
-                    case DbFileType.Rows:
+                    case DbFileType.Data:
                         Filegroup = DefaultStandardFilegroup == null ? string.Empty : DefaultStandardFilegroup.Name;
                         break;
                     case DbFileType.FileStream:

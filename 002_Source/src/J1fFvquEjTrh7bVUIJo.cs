@@ -9,6 +9,7 @@ using ExternalModels;
 
 namespace StatisticsViews
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
 	internal class StatisticsCollectionViewModel : DbObjectCollectionViewModel
 	{
 		protected override IDbObjectCollection TargetCollection

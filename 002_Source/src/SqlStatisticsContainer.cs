@@ -5,6 +5,7 @@ using Devart.Shell;
 
 namespace ColumnEvents
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
     internal class ColumnStatisticsSenderEvent : CompositePresentationEventWithSender<KeyValuePair<IDbColumn, SqlStatistics>>
     {
     }

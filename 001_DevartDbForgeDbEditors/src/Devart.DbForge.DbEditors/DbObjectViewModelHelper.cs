@@ -320,7 +320,7 @@ namespace Devart.DbForge.DbObjects
       Guard.ArgumentNotNull(dbObject, "dbObject");
       if (EditHelper.AllowAutogenerateName(dbObject))
         SetObjectNameAction(dbObject,
-          EditHelper.GenerateName(dbObject, collection, AppendIndexerOptions.Object));
+          EditHelper.GenerateName(dbObject, collection, AppendIndexerOptions.AppendForNextEqual));
     }
 
     protected void SetObjectNameAction(IDbObject dbObject, string name)
@@ -356,7 +356,7 @@ namespace Devart.DbForge.DbObjects
 			if (dbIndex == null)
 	      constraint.Columns.Add(column);
 			else
-				dbIndex.AddColumn(column, DbIndex.SortOrderType.Asc);
+				dbIndex.AddColumn(column, DbIndex.SortOrderType.Ascending);
 
 			ServiceManager.Events.GetEvent<DbConstraintColumnAddedEvent>().Publish(Sender, new KeyValuePair<IDbColumn, IDbConstraint>(column, constraint));
     }
@@ -404,7 +404,7 @@ namespace Devart.DbForge.DbObjects
       DbIndex dbIndex = (DbIndex)index;
       DbIndex.SortOrderType sortOrder = dbIndex.IsSortOrderSupported
         ? dbIndex.GetSortOrder((DbColumn)column)
-        : DbIndex.SortOrderType.Asc;
+        : DbIndex.SortOrderType.Ascending;
 
       dbIndex.RemoveColumn(columnIndex);
       dbIndex.AddColumn(newColumn, sortOrder);
@@ -434,7 +434,7 @@ namespace Devart.DbForge.DbObjects
       {
         DbIndex.SortOrderType sortOrder = dbIndex.IsSortOrderSupported
           ? dbIndex.GetSortOrder((DbColumn)column)
-          : DbIndex.SortOrderType.Asc;
+          : DbIndex.SortOrderType.Ascending;
 
         dbIndex.RemoveColumn(columnIndex);
         dbIndex.AddColumn(newColumn, sortOrder);

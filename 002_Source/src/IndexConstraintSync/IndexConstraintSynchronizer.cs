@@ -13,6 +13,7 @@ using SqlXmlIndexEvents;
 
 namespace IndexConstraintSync
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
 
     internal class IndexConstraintSynchronizer : DbObjectViewModelHelper
     {
@@ -287,7 +288,7 @@ namespace IndexConstraintSync
                 this.SetObjectNameAction(table, name);
                 foreach (IDbObject uniqueIndex in uniqueConstraints.Where(IsIndexUnconstrained).ToArray())
                 {
-                    this.SetObjectName(uniqueIndex, this.EditHelper.GenerateName(uniqueIndex, indicesAndConstraints, AppendIndexerOptions.OnlyIfExists));
+                    this.SetObjectName(uniqueIndex, this.EditHelper.GenerateName(uniqueIndex, indicesAndConstraints, AppendIndexerOptions.AppendForNextEqual));
                 }
             }
             else
@@ -410,7 +411,7 @@ namespace IndexConstraintSync
             SqlRelationalIndex relationalIndex = index as SqlRelationalIndex;
             if (relationalIndex != null)
             {
-                relationalIndex.IsPartitionColumnRegular = (!isPartitionColumnRegular && !(relationalIndex.GetSortOrder(dbColumn) == DbIndex.SortOrderType.Geography));
+                relationalIndex.IsPartitionColumnRegular = (!isPartitionColumnRegular && !(relationalIndex.GetSortOrder(dbColumn) == DbIndex.SortOrderType.Included));
                 return;
             }
 

@@ -123,7 +123,7 @@ namespace Devart.DbForge.DbObjects
         {
             get
             {
-                return DbIndex.SortOrderType.ASC;
+                return DbIndex.SortOrderType.Ascending;
             }
         }
 

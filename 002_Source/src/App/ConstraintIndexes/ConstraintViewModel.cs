@@ -2,6 +2,7 @@ namespace App.ConstraintIndexes
 {
     using System;
     using System.ComponentModel;
+    using Devart.DbForge;
     using Devart.DbForge.DbObjects;
     using Devart.DbForge.DbObjects.SqlServer;
     using Devart.DbForge.SqlServer;

@@ -99,7 +99,7 @@ namespace Devart.DbForge.DbObjects
                 }
 
                 if (autoName && EditHelper.AllowAutogenerateName(this.DbObject))
-                    Name = EditHelper.GenerateName(this.DbObject, DbObjectViewModelHelper.GetIndexesAndConsrtaints(Table), AppendIndexerOptions.AppendIndexerIfNameExist);
+                    Name = EditHelper.GenerateName(this.DbObject, DbObjectViewModelHelper.GetIndexesAndConsrtaints(Table), AppendIndexerOptions.AppendForNextEqual);
 
                 OnPropertyChanged("Unique");
             }

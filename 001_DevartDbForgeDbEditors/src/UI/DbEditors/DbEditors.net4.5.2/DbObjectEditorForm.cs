@@ -242,7 +242,7 @@ namespace Devart.DbForge.DbObjects
             //Check editor form modes
             int editModeCount = 0;
             if ((editorFormMode & EditorFormMode.Edit) == EditorFormMode.Edit) editModeCount++;
-            if ((editorFormMode & EditorFormMode.Constructor) == EditorFormMode.Constructor) editModeCount++;
+            if ((editorFormMode & EditorFormMode.Create) == EditorFormMode.Create) editModeCount++;
             if ((editorFormMode & EditorFormMode.ReadOnly) == EditorFormMode.ReadOnly) editModeCount++;
             if (editModeCount > 1) throw new ArgumentException("editorFormMode");
             if (((editorFormMode & EditorFormMode.Filling) == EditorFormMode.Filling) &&
@@ -276,7 +276,7 @@ namespace Devart.DbForge.DbObjects
                 this.m_localOwnerDbObject = (DbObject)ownerDbObject.CloneTo(null);
                 this.m_localDbObject = (DbObject)dbObject.CloneTo(this.m_localOwnerDbObject);
             }
-            else if ((editorFormMode & EditorFormMode.Constructor) == EditorFormMode.Constructor)
+            else if ((editorFormMode & EditorFormMode.Create) == EditorFormMode.Create)
             {
                 this.m_localOwnerDbObject = (DbObject)ownerDbObject.CloneTo(null);
 
@@ -463,7 +463,7 @@ namespace Devart.DbForge.DbObjects
             DbObjectEditHelper dbObjectEditHelper = (DbObjectEditHelper)container.Resolve<IDbObjectEditHelper>();
             ISchemaComparisonOptions options = container.Resolve<IDbObjectScriptGenerationHelper>().CreateMinimalSynchronizationOptions();
             TuneOptions(options);
-            return dbObjectEditHelper.Post((m_editorFormMode & EditorFormMode.Constructor) == EditorFormMode.Constructor,
+            return dbObjectEditHelper.Post((m_editorFormMode & EditorFormMode.Create) == EditorFormMode.Create,
                 OwnerDbObject, this.DbObject,
                 LocalOwnerDbObject, LocalDbObject, options);
         }
@@ -474,7 +474,7 @@ namespace Devart.DbForge.DbObjects
             DbObjectEditHelper dbObjectEditHelper = (DbObjectEditHelper)container.Resolve<IDbObjectEditHelper>();
             ISchemaComparisonOptions options = container.Resolve<IDbObjectScriptGenerationHelper>().CreateMinimalSynchronizationOptions();
             TuneOptions(options);
-            return dbObjectEditHelper.GetPostScript((m_editorFormMode & EditorFormMode.Constructor) == EditorFormMode.Constructor,
+            return dbObjectEditHelper.GetPostScript((m_editorFormMode & EditorFormMode.Create) == EditorFormMode.Create,
                 OwnerDbObject, this.DbObject,
                 LocalOwnerDbObject, LocalDbObject, options);
         }

@@ -98,7 +98,7 @@ namespace Devart.DbForge.DbObjects
     {
       if (State == PageState.Invalid)
         throw new InvalidOperationException("Invalid page cannot be updated");
-      State = PageState.Valid;
+      State = PageState.Actual;
     }
 
     public virtual void SaveControlsState()

@@ -87,7 +87,7 @@ namespace SqlServerEditHelpers
             var file = obj as SqlDbFile;
             if (file != null)
             {
-                if (file.FileType != DbFileType.LOG)
+                if (file.FileType != DbFileType.Log)
                     return new string[] { file.OwnerObject.Name };
                 else
                     return new string[] { file.OwnerObject.Name, "log" };

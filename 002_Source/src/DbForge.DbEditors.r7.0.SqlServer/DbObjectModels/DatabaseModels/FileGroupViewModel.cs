@@ -52,7 +52,7 @@ namespace FileGroupViewModels
 
         public SqlDbFileGroupType GroupType
         {
-            get { return Filegroup != null ? Filegroup.GroupType : SqlDbFileGroupType.Default; }
+            get { return Filegroup != null ? Filegroup.GroupType : SqlDbFileGroupType.Rows; }
         }
 
         public bool Default

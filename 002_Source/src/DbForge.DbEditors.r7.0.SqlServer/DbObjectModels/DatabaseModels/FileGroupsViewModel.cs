@@ -42,11 +42,11 @@ namespace FileGroups
         {
             switch (groupType)
             {
-                case SqlDbFileGroupType.Filestream:
+                case SqlDbFileGroupType.FileStreamDataFilegroup:
                     return DbObject.ConnectionSupport.ServerInformation.IsPropertySupported("SupportsFilestream");
 
-                case SqlDbFileGroupType.MemoryOptimized:
-                    return !Database.Filegroups.Exists(existingFilegroup => existingFilegroup.GroupType == SqlDbFileGroupType.MemoryOptimized);
+                case SqlDbFileGroupType.MemoryOptimizedDataFilegroup:
+                    return !Database.Filegroups.Exists(existingFilegroup => existingFilegroup.GroupType == SqlDbFileGroupType.MemoryOptimizedDataFilegroup);
 
                 default:
                     return true;
@@ -70,10 +70,10 @@ namespace FileGroups
         public void AddFileGroup(SqlDbFileGroupType groupType)
         {
             SqlDbFileGroup filegroup = new SqlDbFileGroup(string.Empty, Database);
-            filegroup.Name = EditHelper.GenerateName(filegroup, Database.Filegroups, AppendIndexerOptions.UseParentheses);
+            filegroup.Name = EditHelper.GenerateName(filegroup, Database.Filegroups, AppendIndexerOptions.AppendForNextEqual);
             filegroup.GroupType = groupType;
 
-            if (filegroup.GroupType == SqlDbFileGroupType.Filestream || filegroup.GroupType == SqlDbFileGroupType.Default)
+            if (filegroup.GroupType == SqlDbFileGroupType.FileStreamDataFilegroup || filegroup.GroupType == SqlDbFileGroupType.Rows)
                 filegroup.IsDefault = Database.Filegroups.Count(fg => fg.GroupType == groupType) == 0;
 
             Database.Filegroups.Add(filegroup);
@@ -122,14 +122,14 @@ namespace FileGroups
         public bool CanEditFileGroup(int filegroupIndex)
         {
             FileGroupViewModel viewModel = GetFilegroup(filegroupIndex);
-            return !viewModel.Filegroup.GetIsPrimary(NameConverter) && viewModel.GroupType != SqlDbFileGroupType.MemoryOptimized;
+            return !viewModel.Filegroup.GetIsPrimary(NameConverter) && viewModel.GroupType != SqlDbFileGroupType.MemoryOptimizedDataFilegroup;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CanMakeDefault(int filegroupIndex)
         {
             FileGroupViewModel viewModel = GetFilegroup(filegroupIndex);
-            return !viewModel.Default && viewModel.GroupType != SqlDbFileGroupType.MemoryOptimized;
+            return !viewModel.Default && viewModel.GroupType != SqlDbFileGroupType.MemoryOptimizedDataFilegroup;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -170,7 +170,7 @@ public class DbObjectEditorControl : UserControl, IHelpContextProvider, INavigab
     if (path.PathValue.ToString() == "General")
     {
       tabControl.SelectedTabPage = tpGeneral;
-      status = NavigationStatus.Okay;
+      status = NavigationStatus.Succeeded;
     }
     return new NavigationResult(status);
   }

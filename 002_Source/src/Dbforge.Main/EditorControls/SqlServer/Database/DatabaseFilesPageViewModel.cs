@@ -77,7 +77,7 @@ namespace SqlDatabaseFiles
         public void AddFile()
         {
             var file = new SqlDbFile(string.Empty, Database);
-            file.Name = EditHelper.GenerateName(file, Database.DbFiles, AppendIndexerOptions.AppendNewIndexer);
+            file.Name = EditHelper.GenerateName(file, Database.DbFiles, AppendIndexerOptions.AppendForFirstEqual);
             file.Filegroup = SqlDbFileGroup.GetDefaultFilegroupName(file.FileType == DbFileType.FileStream, Database);
             file.IsNotCreated = true;
             file.PhysicalName = file.GeneratePhysicalName(Database);

@@ -353,7 +353,7 @@ namespace ColumnEditors
                 if (pk != null)
                 {
                     pk.Columns.Clear();
-                    foreach (DbColumn pcol in parentOriginal.PrimaryKey.Columns)
+                    foreach (Devart.DbForge.DbObjects.DbColumn pcol in parentOriginal.PrimaryKey.Columns)
                     {
                         pk.AddColumn(pcol);
                     }
