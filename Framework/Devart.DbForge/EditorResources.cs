@@ -261,6 +261,9 @@ namespace Devart.DbForge
 		public static string RenameWithRefactoringGetDependentObjectsList => "Rename with refactoring get dependent objects list";
 		public static string RenameWithRefactoringRunScript => "Rename with refactoring run script";
 		public static string RenameWithRefactoringStart => "Renaming {0} to {1} with refactoring...: {0}, {1}";
+		public static string ScriptChanges => "Script changes";
+		public static string ScriptChangesToClipboard => "Script Changes to the Clipboard";
+		public static string ScriptChangesToQuery => "Script Changes to a New SQL Window";
 		public static string SqlFileFilter => "SQL files (*.sql)|*.sql";
 		public static string TableAltered => "Table altered";
 		public static string TableCreated => "Table created";

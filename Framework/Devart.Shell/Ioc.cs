@@ -68,6 +68,11 @@ namespace Devart.Shell
 			builder.Register(typeof(TImplementation), typeof(TService), name, true);
 		}
 
+		public static T Resolve<T>(this IIocContainer container)
+		{
+			return container.Resolve<T>(new object[0]);
+		}
+
 		public static void RegisterInstance<TService>(this IIocContainerBuilder builder, TService instance, string name = null)
 		{
 			builder.RegisterInstance(typeof(TService), instance, name);

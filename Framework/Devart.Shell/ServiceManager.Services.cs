@@ -10,6 +10,16 @@ namespace Devart.Shell
 		private static readonly List<Action> serviceCreatedWaiters = new List<Action>();
 
 		/// <summary>
+		/// The root container with the shell's own implementations, which the providers' registrations may replace.
+		/// </summary>
+		private static IocContainer CreateRootContainer()
+		{
+			IocContainer root = new IocContainer(null);
+			root.Register<Devart.DbForge.UI.Interfaces.DatabaseComboBoxPresenter, Devart.DbForge.UI.Interfaces.IDatabaseComboBoxPresenter>();
+			return root;
+		}
+
+		/// <summary>
 		/// Gets the service <typeparamref name="T"/>; when nobody registered it, registers the shell's own <paramref name="create"/>.
 		/// </summary>
 		private static T GetOrAdd<T>(Func<T> create) where T : class

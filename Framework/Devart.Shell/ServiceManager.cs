@@ -13,7 +13,7 @@ namespace Devart.Shell
 		private static readonly Dictionary<Type, Func<object>> factories = new Dictionary<Type, Func<object>>();
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
 		private static readonly Dictionary<Guid, IIocContainer> providerContainers = new Dictionary<Guid, IIocContainer>();
-		private static IocContainer container = new IocContainer(null);
+		private static IocContainer container = CreateRootContainer();
 
 		/// <summary>
 		/// Registers the service <typeparamref name="T"/>, created by <paramref name="factory"/> when first asked for.
@@ -82,7 +82,7 @@ namespace Devart.Shell
 				services.Clear();
 				factories.Clear();
 				providerContainers.Clear();
-				container = new IocContainer(null);
+				container = CreateRootContainer();
 			}
 			foreach (object service in loaded)
 				(service as IService)?.Unload();

@@ -1,0 +1,64 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using Devart.DbForge.UI.Interfaces;
+using Devart.Shell;
+using Devart.Shell.Controls;
+
+namespace Devart.DbForge.Controls
+{
+	/// <summary>
+	/// A combo box of database (or schema) names, read when it first drops down, with a "&lt;Refresh...&gt;" item that reads them anew.
+	/// </summary>
+	public class DatabaseComboBox : ComboBoxWithActiveItem
+	{
+		public DatabaseComboBox()
+		{
+			Properties.ActiveItem = ControlsSR.ComboBoxWithActiveItemRefresh;
+		}
+
+		/// <summary>
+		/// How the items are shown.
+		/// </summary>
+		public IDatabaseComboBoxPresenter Presenter { get; set; } = new DatabaseComboBoxPresenter();
+	}
+
+	/// <summary>
+	/// The buttons of an object editor dialog: Update Database (OK), Script Changes (to a query or the clipboard), Cancel.
+	/// </summary>
+	public class DatabaseActionButtonsPanel : UserControl
+	{
+		private readonly ContextMenuStrip scriptMenu = new ContextMenuStrip();
+
+		public event EventHandler ButtonOkClicked;
+
+		public event ItemClickEventHandler ScriptChangesToQuery;
+
+		public event ItemClickEventHandler ScriptChangesToClipboard;
+
+		public DatabaseActionButtonsPanel()
+		{
+			Height = 32;
+			FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
+			ButtonCancel = new SimpleButton { Text = GlossaryRes.CancelButton, DialogResult = DialogResult.Cancel, AutoSize = true };
+			ButtonScriptChanges = new SimpleButton { Text = DbStringsRes.ScriptChanges, AutoSize = true };
+			ButtonOk = new SimpleButton { Text = GlossaryRes.OkButton, AutoSize = true, ImageAlign = ContentAlignment.MiddleLeft, TextImageRelation = TextImageRelation.ImageBeforeText };
+			BarButtonItem toQuery = new BarButtonItem { Caption = DbStringsRes.ScriptChangesToQuery };
+			BarButtonItem toClipboard = new BarButtonItem { Caption = DbStringsRes.ScriptChangesToClipboard };
+			scriptMenu.Items.Add(toQuery.Caption, null, (sender, e) => ScriptChangesToQuery?.Invoke(this, new ItemClickEventArgs(toQuery)));
+			scriptMenu.Items.Add(toClipboard.Caption, null, (sender, e) => ScriptChangesToClipboard?.Invoke(this, new ItemClickEventArgs(toClipboard)));
+			ButtonScriptChanges.Click += (sender, e) => scriptMenu.Show(ButtonScriptChanges, new Point(0, ButtonScriptChanges.Height));
+			ButtonOk.Click += (sender, e) => ButtonOkClicked?.Invoke(this, EventArgs.Empty);
+			panel.Controls.AddRange(new Control[] { ButtonCancel, ButtonScriptChanges, ButtonOk });
+			Controls.Add(panel);
+		}
+
+		public SimpleButton ButtonOk { get; }
+
+		public SimpleButton ButtonCancel { get; }
+
+		public SimpleButton ButtonScriptChanges { get; }
+	}
+}
