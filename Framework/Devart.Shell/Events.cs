@@ -138,7 +138,8 @@ namespace Devart.Shell
 	}
 
 	/// <summary>
-	/// An event that carries its sender with a payload of type <typeparamref name="TPayload"/>.
+	/// An event that carries its sender with a payload of type <typeparamref name="TPayload"/>; handlers get the
+	/// payload, filters get the sender too (so that a view can ignore what other views published).
 	/// </summary>
 	public class CompositePresentationEventWithSender<TPayload> : EventBase
 	{
@@ -147,22 +148,22 @@ namespace Devart.Shell
 			PublishCore(sender, payload);
 		}
 
-		public void Subscribe(Action<object, TPayload> action)
+		public void Subscribe(Action<TPayload> action)
 		{
 			Subscribe(action, ThreadOption.PublisherThread, false, null);
 		}
 
-		public void Subscribe(Action<object, TPayload> action, Func<object, TPayload, bool> filter)
+		public void Subscribe(Action<TPayload> action, Func<object, TPayload, bool> filter)
 		{
 			Subscribe(action, ThreadOption.PublisherThread, false, filter);
 		}
 
-		public void Subscribe(Action<object, TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Func<object, TPayload, bool> filter)
+		public void Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Func<object, TPayload, bool> filter)
 		{
-			Add(action, (sender, payload) => action(sender, (TPayload)payload), filter == null ? null : (Func<object, object, bool>)((sender, payload) => filter(sender, (TPayload)payload)), threadOption);
+			Add(action, (sender, payload) => action((TPayload)payload), filter == null ? null : (Func<object, object, bool>)((sender, payload) => filter(sender, (TPayload)payload)), threadOption);
 		}
 
-		public void Unsubscribe(Action<object, TPayload> action)
+		public void Unsubscribe(Action<TPayload> action)
 		{
 			Remove(action);
 		}

@@ -81,16 +81,6 @@ namespace Devart.Shell.Common.AsyncOperation
 	}
 }
 
-namespace Devart.Shell.Common.ImageRepository
-{
-	/// <summary>
-	/// The shell's image repository.
-	/// </summary>
-	internal static class NamespaceDoc
-	{
-	}
-}
-
 namespace Devart.Shell.Common.Options
 {
 	/// <summary>
@@ -205,16 +195,6 @@ namespace Devart.Shell.Ole
 {
 	/// <summary>
 	/// OLE helpers of the shell.
-	/// </summary>
-	internal static class NamespaceDoc
-	{
-	}
-}
-
-namespace Devart.Shell.Plugins
-{
-	/// <summary>
-	/// Plug-ins of the shell.
 	/// </summary>
 	internal static class NamespaceDoc
 	{
