@@ -15,6 +15,8 @@ namespace Devart.Shell
 
 		IDocumentWindow Window { get; }
 
+		DocumentViewCollection Views { get; }
+
 		void SetModified(bool modified);
 	}
 
@@ -33,6 +35,41 @@ namespace Devart.Shell
 	}
 
 	/// <summary>
+	/// The views of a document by name (null when there is none of that name) and by index.
+	/// </summary>
+	public class DocumentViewCollection : IEnumerable<IDocumentView>
+	{
+		private readonly List<IDocumentView> views = new List<IDocumentView>();
+
+		public IDocumentView this[string name] => views.Find(v => string.Equals(v.Name, name, StringComparison.OrdinalIgnoreCase));
+
+		public IDocumentView this[int index] => views[index];
+
+		public int Count => views.Count;
+
+		public void Add(IDocumentView view)
+		{
+			views.Remove(this[view.Name]);
+			views.Add(view);
+		}
+
+		public bool Remove(IDocumentView view)
+		{
+			return views.Remove(view);
+		}
+
+		public IEnumerator<IDocumentView> GetEnumerator()
+		{
+			return views.GetEnumerator();
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			return views.GetEnumerator();
+		}
+	}
+
+	/// <summary>
 	/// The window that shows a document; its active view is the one the user sees.
 	/// </summary>
 	public interface IDocumentWindow : IWindow
@@ -40,6 +77,24 @@ namespace Devart.Shell
 		IDocument Document { get; }
 
 		IDocumentView ActiveView { get; set; }
+
+		/// <summary>
+		/// The document's caption or modified state changed: the window shows it again.
+		/// </summary>
+		void OnDocumentStateChanged();
+	}
+
+	/// <summary>
+	/// Event data that is one value.
+	/// </summary>
+	public class EventArgs<T> : EventArgs
+	{
+		public EventArgs(T value)
+		{
+			Value = value;
+		}
+
+		public T Value { get; }
 	}
 
 	/// <summary>

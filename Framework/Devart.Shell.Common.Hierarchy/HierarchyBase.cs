@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Devart.Shell.Common.Hierarchy
+{
+	/// <summary>
+	/// A tree of nodes shown by a hierarchy window (the Database Explorer); documents remember the hierarchy they were opened from.
+	/// </summary>
+	public class HierarchyBase : IHierarchy
+	{
+		public string Name { get; set; }
+
+		public IList<INode> Nodes { get; } = new List<INode>();
+	}
+}
