@@ -11,6 +11,18 @@ namespace Devart.Common
 		public static void FixFPU(bool force)
 		{
 		}
+
+		/// <summary>
+		/// The handle of the control that has the keyboard focus in the active form (zero when none), found through the
+		/// forms' active controls so that it works where user32 is not available.
+		/// </summary>
+		public static System.IntPtr GetFocus()
+		{
+			System.Windows.Forms.Control control = System.Windows.Forms.Form.ActiveForm;
+			while (control is System.Windows.Forms.ContainerControl container && container.ActiveControl != null)
+				control = container.ActiveControl;
+			return control != null && control.IsHandleCreated ? control.Handle : System.IntPtr.Zero;
+		}
 	}
 }
 

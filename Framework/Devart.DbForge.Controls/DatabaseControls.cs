@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -14,9 +15,52 @@ namespace Devart.DbForge.Controls
 	/// </summary>
 	public class DatabaseComboBox : ComboBoxWithActiveItem
 	{
+		private IDataConnectionSupport connectionSupport;
+
 		public DatabaseComboBox()
 		{
 			Properties.ActiveItem = ControlsSR.ComboBoxWithActiveItemRefresh;
+			Initialize += (sender, e) =>
+			{
+				if (ForceRefresh && !Initialized && ObjectsGetter != null)
+				{
+					ForceRefresh = false;
+					e.Cancel = true;
+					LoadItems(true);
+				}
+			};
+		}
+
+		/// <summary>
+		/// The connection whose database names the list shows (unless <see cref="ComboBoxWithActiveItem.ObjectsGetter"/> is set otherwise).
+		/// </summary>
+		public IDataConnectionSupport ConnectionSupport
+		{
+			get { return connectionSupport; }
+			set
+			{
+				connectionSupport = value;
+				ObjectsGetter = value == null ? (Func<bool, ICollection>)null : force => value.GetDatabaseNames(force);
+				Initialized = false;
+			}
+		}
+
+		/// <summary>
+		/// Whether an empty item heads the list.
+		/// </summary>
+		public bool CanBeEmpty { get; set; } = true;
+
+		/// <summary>
+		/// Whether the first load reads the names anew rather than from the connection's cache.
+		/// </summary>
+		public bool ForceRefresh { get; set; }
+
+		/// <summary>
+		/// Binds a property of the combo box to a property of a view model (see <see cref="Shell.Common.BindingHelper"/>).
+		/// </summary>
+		public void Bind(string propertyName, object dataSource, string dataMember, DataSourceUpdateMode updateMode)
+		{
+			Shell.Common.BindingHelper.Bind(this, propertyName, dataSource, dataMember, updateMode);
 		}
 
 		/// <summary>
@@ -33,6 +77,8 @@ namespace Devart.DbForge.Controls
 		private readonly ContextMenuStrip scriptMenu = new ContextMenuStrip();
 
 		public event EventHandler ButtonOkClicked;
+
+		public event EventHandler ButtonCancelClicked;
 
 		public event ItemClickEventHandler ScriptChangesToQuery;
 
@@ -51,6 +97,7 @@ namespace Devart.DbForge.Controls
 			scriptMenu.Items.Add(toClipboard.Caption, null, (sender, e) => ScriptChangesToClipboard?.Invoke(this, new ItemClickEventArgs(toClipboard)));
 			ButtonScriptChanges.Click += (sender, e) => scriptMenu.Show(ButtonScriptChanges, new Point(0, ButtonScriptChanges.Height));
 			ButtonOk.Click += (sender, e) => ButtonOkClicked?.Invoke(this, EventArgs.Empty);
+			ButtonCancel.Click += (sender, e) => ButtonCancelClicked?.Invoke(this, EventArgs.Empty);
 			panel.Controls.AddRange(new Control[] { ButtonCancel, ButtonScriptChanges, ButtonOk });
 			Controls.Add(panel);
 		}

@@ -13,5 +13,10 @@ namespace Devart.DbForge.Options
 		}
 
 		public IIocContainer Container { get; }
+
+		/// <summary>
+		/// Whether double quotes delimit identifiers (QUOTED_IDENTIFIER) in the text to format.
+		/// </summary>
+		public bool AnsiQuotes { get; set; } = true;
 	}
 }

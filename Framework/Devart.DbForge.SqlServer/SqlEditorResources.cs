@@ -192,6 +192,12 @@ namespace Devart.DbForge.SqlServer
 		public static string SqlTableStatisticsEditorPage_lbSeparator_Text => "Separator:";
 		public static string SqlTableStorageEditorPage_lbSeparator_Text => "Separator:";
 		public static string SqlTableTriggersEditorPage_lbSeparator_Text => "Separator:";
+		public static string SqlTableTriggersView_biAdd_Caption => "Add";
+		public static string SqlTableTriggersView_biDelete_Caption => "Delete";
+		public static string SqlTableTriggersView_biDisable_Caption => "Disable";
+		public static string SqlTableTriggersView_biEdit_Caption => "Edit";
+		public static string SqlTableTriggersView_biEnable_Caption => "Enable";
+		public static string SqlTableTriggersView_riCheckEdit_Caption => "Check edit";
 		public static string SqlTableTypeView_Root_Text => "Root";
 		public static string SqlTableTypeView_lciType_Text => "Type:";
 		public static string SqlUniqueKeyView_Root_Text => "Root";

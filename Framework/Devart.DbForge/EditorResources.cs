@@ -313,4 +313,18 @@ namespace Devart.DbForge
 	{
 		public static string DataViewControl_SaveCachedChanges => "Save cached changes";
 	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class CommonServicesSR
+	{
+		public static string DeleteColumnCmdText => "Delete column cmd text";
+		public static string MoveDownColumnCmdText => "Move down column cmd text";
+		public static string MoveUpColumnCmdText => "Move up column cmd text";
+		public static string PleaseWait => "Please wait...";
+		public static string StopExecutionCmdText => "Stop execution cmd text";
+		public static string StopExecutionCmdToolTip => "Stop execution cmd tool tip";
+		public static string UpdateDatabaseCmdText => "Update database cmd text";
+	}
 }

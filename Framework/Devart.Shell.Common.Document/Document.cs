@@ -135,6 +135,18 @@ namespace Devart.Shell.Common.Document
 		{
 		}
 
+		/// <summary>
+		/// Makes <paramref name="view"/> visible and opens it in the document's window.
+		/// </summary>
+		public void OpenView(IDocumentView view)
+		{
+			if (view == null)
+				return;
+			view.Visible = true;
+			CreateViewControl(view);
+			Window?.OpenView(view);
+		}
+
 		public virtual void OnActivate()
 		{
 			if (Window?.ActiveView != null)

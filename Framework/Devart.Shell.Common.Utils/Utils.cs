@@ -13,8 +13,9 @@ namespace Devart.Shell.Common.Utils
 		/// Puts <paramref name="newControl"/> where <paramref name="oldControl"/> stands (parent, bounds, dock, anchor, tab order) and
 		/// makes it the one the caller holds; the old one is disposed when <paramref name="disposeOld"/>.
 		/// </summary>
-		public static void SubstituteControl<T>(Control newControl, ref T oldControl, bool disposeOld) where T : Control
+		public static void SubstituteControl<T>(object replacement, ref T oldControl, bool disposeOld) where T : Control
 		{
+			Control newControl = (Control)replacement;
 			Control old = oldControl;
 			Control parent = old.Parent;
 			newControl.Bounds = old.Bounds;

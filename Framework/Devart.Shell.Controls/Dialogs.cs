@@ -33,7 +33,7 @@ namespace Devart.Shell.Controls
 		}
 
 		[DefaultValue(null)]
-		public string HelpKeyword { get; set; }
+		public virtual string HelpKeyword { get; set; }
 
 		[DefaultValue(LayoutInfo.None)]
 		public LayoutInfo LayoutInfo
@@ -239,7 +239,7 @@ namespace Devart.Shell.Controls
 			Controls.Add(description);
 			Controls.Add(caption);
 			BorderStyle = BorderStyle.FixedSingle;
-			Caption = CommonServicesSR.PleaseWait;
+			Caption = Devart.DbForge.CommonServicesSR.PleaseWait;
 		}
 
 		public string Caption
@@ -252,6 +252,28 @@ namespace Devart.Shell.Controls
 		{
 			get { return description.Text; }
 			set { description.Text = value; }
+		}
+
+		/// <summary>
+		/// Shows a wait control with <paramref name="caption"/> over the middle of <paramref name="parent"/>.
+		/// </summary>
+		public static WaitControl PlaceStandardWaitControl(Control parent, string caption)
+		{
+			RemoveStandardWaitControl(parent);
+			WaitControl wait = new WaitControl { Name = nameof(WaitControl), Caption = caption, AutoSize = true };
+			parent.Controls.Add(wait);
+			wait.Location = new Point(Math.Max(0, (parent.ClientSize.Width - wait.Width) / 2), Math.Max(0, (parent.ClientSize.Height - wait.Height) / 2));
+			wait.BringToFront();
+			return wait;
+		}
+
+		public static void RemoveStandardWaitControl(Control parent)
+		{
+			foreach (WaitControl wait in parent.Controls.OfType<WaitControl>().ToArray())
+			{
+				parent.Controls.Remove(wait);
+				wait.Dispose();
+			}
 		}
 	}
 
@@ -288,6 +310,11 @@ namespace Devart.Shell.Controls
 		}
 
 		public bool Transparent { get; set; } = true;
+
+		/// <summary>
+		/// The glyph the button shows.
+		/// </summary>
+		public DevExpress.XtraEditors.Controls.ButtonPredefines Kind { get; set; }
 	}
 
 	/// <summary>
@@ -301,8 +328,12 @@ namespace Devart.Shell.Controls
 	/// <summary>
 	/// The look of the toolbars and popup menus of a form.
 	/// </summary>
-	public class StyledBarAndDockingController : Component
+	public class StyledBarAndDockingController : DevExpress.XtraBars.BarManagerController
 	{
+		public StyledBarAndDockingController(IContainer container)
+		{
+		}
+
 		public class BarProperties
 		{
 			public int MenuAnimationType { get; set; }

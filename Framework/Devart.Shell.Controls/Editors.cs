@@ -13,7 +13,7 @@ namespace Devart.Shell.Controls
 	/// <summary>
 	/// Settings of <see cref="MemoPopupEdit"/>: the size of the memo that drops down.
 	/// </summary>
-	public class RepositoryItemMemoPopupEdit : RepositoryItemPopupBase
+	public class RepositoryItemMemoPopupEdit : RepositoryItemPopupContainerEdit
 	{
 		public RepositoryItemMemoPopupEdit()
 		{
@@ -30,7 +30,7 @@ namespace Devart.Shell.Controls
 	/// <summary>
 	/// A one-line text editor whose button drops down a memo for long text; the memo's text becomes the value when it closes.
 	/// </summary>
-	public class MemoPopupEdit : PopupBaseEdit
+	public class MemoPopupEdit : PopupContainerEdit
 	{
 		private bool editorEnabled = true;
 
@@ -129,6 +129,24 @@ namespace Devart.Shell.Controls
 		{
 			get { return Properties.Initialized; }
 			set { Properties.Initialized = value; }
+		}
+
+		/// <summary>
+		/// Drops the items and the value; the items are read again when the list drops down.
+		/// </summary>
+		public void Clear()
+		{
+			loading = true;
+			try
+			{
+				Properties.Items.Clear();
+				EditValue = null;
+				Initialized = false;
+			}
+			finally
+			{
+				loading = false;
+			}
 		}
 
 		/// <summary>

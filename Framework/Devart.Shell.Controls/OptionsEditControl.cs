@@ -170,13 +170,16 @@ namespace Devart.Shell.Controls.OptionsEditGrid
 {
 	public class SelectedItemChangedEventArgs : EventArgs
 	{
-		public SelectedItemChangedEventArgs(string id, object value)
+		public SelectedItemChangedEventArgs(string name, object value)
 		{
-			Id = id;
+			Name = name;
 			Value = value;
 		}
 
-		public string Id { get; }
+		/// <summary>
+		/// The name of the option whose value changed.
+		/// </summary>
+		public string Name { get; }
 
 		public object Value { get; }
 	}

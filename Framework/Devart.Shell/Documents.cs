@@ -79,6 +79,11 @@ namespace Devart.Shell
 		IDocumentView ActiveView { get; set; }
 
 		/// <summary>
+		/// Shows <paramref name="view"/> in the window (a tab of its own).
+		/// </summary>
+		void OpenView(IDocumentView view);
+
+		/// <summary>
 		/// The document's caption or modified state changed: the window shows it again.
 		/// </summary>
 		void OnDocumentStateChanged();

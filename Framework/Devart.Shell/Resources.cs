@@ -55,18 +55,4 @@ namespace Devart.Shell
 		public static string ComboBoxItemDefault => "Combo box item default";
 		public static string ComboBoxWithActiveItemRefresh => "<Refresh...>";
 	}
-
-	/// <summary>
-	/// Captions of the user interface.
-	/// </summary>
-	public static class CommonServicesSR
-	{
-		public static string DeleteColumnCmdText => "Delete column cmd text";
-		public static string MoveDownColumnCmdText => "Move down column cmd text";
-		public static string MoveUpColumnCmdText => "Move up column cmd text";
-		public static string PleaseWait => "Please wait...";
-		public static string StopExecutionCmdText => "Stop execution cmd text";
-		public static string StopExecutionCmdToolTip => "Stop execution cmd tool tip";
-		public static string UpdateDatabaseCmdText => "Update database cmd text";
-	}
 }

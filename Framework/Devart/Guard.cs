@@ -38,15 +38,4 @@ namespace Devart
 				throw new ArgumentException(string.Format("{0} expected, {1} given.", expectedType.FullName, value.GetType().FullName));
 		}
 	}
-
-	public static class ObjectExtensions
-	{
-		/// <summary>
-		/// Disposes <paramref name="value"/> if it is disposable.
-		/// </summary>
-		public static void TryDispose(this object value)
-		{
-			(value as IDisposable)?.Dispose();
-		}
-	}
 }
