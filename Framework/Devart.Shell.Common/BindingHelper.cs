@@ -32,12 +32,26 @@ namespace Devart.Shell.Common
 			}
 			Binding binding = new Binding(propertyName, dataSource, dataMember, true, updateMode);
 			bindable.DataBindings.Add(binding);
+			System.Reflection.EventInfo editValueChanged = component.GetType().GetEvent("EditValueChanged");
+			if (updateMode == DataSourceUpdateMode.OnPropertyChanged && propertyName != "EditValue" && editValueChanged?.EventHandlerType == typeof(EventHandler))
+			{
+				// An editor's Text or Checked follows its edit value, which may change without their own change events.
+				EventHandler write = null;
+				write = (sender, e) =>
+				{
+					if (IsBound(bindable, binding))
+						binding.WriteValue();
+					else
+						editValueChanged.RemoveEventHandler(component, write);
+				};
+				editValueChanged.AddEventHandler(component, write);
+			}
 			if (notifying == null)
 				return;
 			PropertyChangedEventHandler handler = null;
 			handler = (sender, e) =>
 			{
-				if (!System.Linq.Enumerable.Contains(System.Linq.Enumerable.Cast<Binding>(bindable.DataBindings), binding))
+				if (!IsBound(bindable, binding))
 				{
 					notifying.PropertyChanged -= handler;
 					return;
@@ -46,6 +60,11 @@ namespace Devart.Shell.Common
 					binding.ReadValue();
 			};
 			notifying.PropertyChanged += handler;
+		}
+
+		private static bool IsBound(IBindableComponent bindable, Binding binding)
+		{
+			return System.Linq.Enumerable.Contains(System.Linq.Enumerable.Cast<Binding>(bindable.DataBindings), binding);
 		}
 
 		private static bool IsViewModelState(string propertyName)
