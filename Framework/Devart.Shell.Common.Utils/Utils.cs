@@ -104,3 +104,31 @@ namespace Devart.Shell.Common.Utils
 		}
 	}
 }
+
+namespace Devart.Shell.Common.Utils
+{
+	public static class XmlHelper
+	{
+		/// <summary>
+		/// Moves <paramref name="reader"/> to the next tag, which must be the start (or, when <paramref name="end"/>, the end)
+		/// tag <paramref name="name"/>; reads past an end tag.
+		/// </summary>
+		public static void CheckTag(System.Xml.XmlReader reader, string name, bool end)
+		{
+			reader.MoveToContent();
+			System.Xml.XmlNodeType expected = end ? System.Xml.XmlNodeType.EndElement : System.Xml.XmlNodeType.Element;
+			if (reader.NodeType != expected || reader.Name != name)
+				throw new System.Xml.XmlException(string.Format("<{0}{1}> expected, {2} <{3}> found.", end ? "/" : string.Empty, name, reader.NodeType, reader.Name));
+			if (end)
+				reader.ReadEndElement();
+		}
+	}
+
+	public static class RegUtils
+	{
+		/// <summary>
+		/// Where files are saved unless the user picks another folder: a path in the user's documents folder.
+		/// </summary>
+		public static string DefaultFileDirectory => System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "dbForge Studio") + System.IO.Path.DirectorySeparatorChar;
+	}
+}

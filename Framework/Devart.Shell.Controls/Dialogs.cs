@@ -33,7 +33,7 @@ namespace Devart.Shell.Controls
 		}
 
 		[DefaultValue(null)]
-		public virtual string HelpKeyword { get; set; }
+		protected virtual string HelpKeyword { get; set; }
 
 		[DefaultValue(LayoutInfo.None)]
 		public LayoutInfo LayoutInfo

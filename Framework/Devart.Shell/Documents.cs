@@ -331,3 +331,13 @@ namespace Devart.Shell
 	}
 
 }
+
+namespace Devart.Shell.Documents
+{
+	/// <summary>
+	/// A document of SQL text.
+	/// </summary>
+	public interface ISqlDocument : IDocument
+	{
+	}
+}

@@ -71,16 +71,6 @@ namespace Devart.Shell.Commands
 	}
 }
 
-namespace Devart.Shell.Common.AsyncOperation
-{
-	/// <summary>
-	/// Asynchronous operations of the shell.
-	/// </summary>
-	internal static class NamespaceDoc
-	{
-	}
-}
-
 namespace Devart.Shell.Common.Options
 {
 	/// <summary>

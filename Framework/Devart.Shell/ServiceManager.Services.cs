@@ -20,36 +20,41 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Gets the service <typeparamref name="T"/>; when nobody registered it, registers the shell's own <paramref name="create"/>.
+		/// The shell's own services, used for those nobody registered.
 		/// </summary>
-		private static T GetOrAdd<T>(Func<T> create) where T : class
+		private static readonly Dictionary<Type, Func<object>> shellServices = new Dictionary<Type, Func<object>>
 		{
-			T service = TryGetService<T>();
-			if (service != null)
-				return service;
-			lock (services)
-				if (!factories.ContainsKey(typeof(T)))
-					factories[typeof(T)] = () => create();
-			return GetService<T>();
-		}
+			{ typeof(IEventAggregator), () => new EventAggregator() },
+			{ typeof(IOptionsService), () => new OptionsService() },
+			{ typeof(IWaitService), () => new WaitService() },
+			{ typeof(IImageService), () => new ImageService() },
+			{ typeof(IOutputService), () => new OutputService() },
+			{ typeof(IStatusBarService), () => new StatusBarService() },
+			{ typeof(IVisualStyleService), () => new VisualStyleService() },
+			{ typeof(IAsyncOperationService), () => new AsyncOperationService() },
+			{ typeof(IErrorReportService), () => new ErrorReportService() },
+			{ typeof(ICommandService), () => new CommandService() }
+		};
 
-		public static IEventAggregator Events => GetOrAdd<IEventAggregator>(() => new EventAggregator());
+		public static IEventAggregator Events => GetService<IEventAggregator>();
 
-		public static IOptionsService Options => GetOrAdd<IOptionsService>(() => new OptionsService());
+		public static IOptionsService Options => GetService<IOptionsService>();
 
-		public static IWaitService Wait => GetOrAdd<IWaitService>(() => new WaitService());
+		public static IWaitService Wait => GetService<IWaitService>();
 
-		public static IImageService Images => GetOrAdd<IImageService>(() => new ImageService());
+		public static IImageService Images => GetService<IImageService>();
 
-		public static IOutputService Output => GetOrAdd<IOutputService>(() => new OutputService());
+		public static IOutputService Output => GetService<IOutputService>();
 
-		public static IStatusBarService StatusBar => GetOrAdd<IStatusBarService>(() => new StatusBarService());
+		public static IStatusBarService StatusBar => GetService<IStatusBarService>();
 
-		public static IVisualStyleService VisualStyle => GetOrAdd<IVisualStyleService>(() => new VisualStyleService());
+		public static IVisualStyleService VisualStyle => GetService<IVisualStyleService>();
 
-		public static IAsyncOperationService AsyncOperations => GetOrAdd<IAsyncOperationService>(() => new AsyncOperationService());
+		public static IAsyncOperationService AsyncOperations => GetService<IAsyncOperationService>();
 
 		public static IHelpService Help => TryGetService<IHelpService>();
+
+		public static IErrorReportService ErrorReport => GetService<IErrorReportService>();
 
 		public static ITextEditorService TextEditors => TryGetService<ITextEditorService>();
 

@@ -46,7 +46,7 @@ namespace Devart.Shell
 				object service;
 				if (services.TryGetValue(typeof(T), out service))
 					return (T)service;
-				if (!factories.TryGetValue(typeof(T), out factory))
+				if (!factories.TryGetValue(typeof(T), out factory) && !shellServices.TryGetValue(typeof(T), out factory))
 					return null;
 			}
 			object created = factory();
