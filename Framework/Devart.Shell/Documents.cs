@@ -339,5 +339,6 @@ namespace Devart.Shell.Documents
 	/// </summary>
 	public interface ISqlDocument : IDocument
 	{
+		void NavigateToError(IError error);
 	}
 }
