@@ -165,6 +165,11 @@ namespace Devart.Shell.Common.Document
 		{
 		}
 
+		public void StartExecution()
+		{
+			StartExecution(0);
+		}
+
 		public virtual bool CanExecute()
 		{
 			return false;

@@ -1,12 +1,10 @@
-using System.Drawing;
-
 namespace Devart.Shell.Plugins
 {
 	/// <summary>
-	/// Images of the editors' buttons (blank placeholders of the right size: the pictures are not part of this source).
+	/// Ids of the images of the editors' buttons.
 	/// </summary>
 	public static class Resource
 	{
-		public static Image ReferenceTableRefresh => new Bitmap(16, 16);
+		public const int ReferenceTableRefresh = 2702;
 	}
 }

@@ -59,6 +59,11 @@ namespace Devart.Shell
 
 		Image GetImage(int imageId, SkinColors colors);
 
+		/// <summary>
+		/// The image <paramref name="imageId"/> drawn at the given size.
+		/// </summary>
+		Image GetImage(int imageId, int width, int height);
+
 		int GetImageIndex(int imageId);
 
 		int GetImageIndex(int imageId, SkinColors colors);
@@ -87,6 +92,11 @@ namespace Devart.Shell
 		public Image GetImage(int imageId, SkinColors colors)
 		{
 			return ImageList.Images[GetImageIndex(imageId, colors)];
+		}
+
+		public Image GetImage(int imageId, int width, int height)
+		{
+			return new Bitmap(GetImage(imageId), width, height);
 		}
 
 		public int GetImageIndex(int imageId)
@@ -166,10 +176,10 @@ namespace Devart.Shell
 namespace Devart.Shell.Controls
 {
 	/// <summary>
-	/// Images built into the controls (blank placeholders of the right size).
+	/// Ids of the images built into the controls.
 	/// </summary>
 	public static class DevartEmbeddedImages
 	{
-		public static System.Drawing.Image Refresh16 => new System.Drawing.Bitmap(16, 16);
+		public const int Refresh16 = 2701;
 	}
 }

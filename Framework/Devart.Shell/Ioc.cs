@@ -68,9 +68,9 @@ namespace Devart.Shell
 			builder.Register(typeof(TImplementation), typeof(TService), name, true);
 		}
 
-		public static T Resolve<T>(this IIocContainer container)
+		public static T Resolve<T>(this IIocContainer container, params object[] args)
 		{
-			return container.Resolve<T>(new object[0]);
+			return container.Resolve<T>(args);
 		}
 
 		public static void RegisterInstance<TService>(this IIocContainerBuilder builder, TService instance, string name = null)
