@@ -33,7 +33,8 @@ namespace Devart.Shell
 			{ typeof(IVisualStyleService), () => new VisualStyleService() },
 			{ typeof(IAsyncOperationService), () => new AsyncOperationService() },
 			{ typeof(IErrorReportService), () => new ErrorReportService() },
-			{ typeof(ICommandService), () => new CommandService() }
+			{ typeof(ICommandService), () => new CommandService() },
+			{ typeof(IDocumentWindowFactory), () => new Controls.DocumentWindowFactory() }
 		};
 
 		public static IEventAggregator Events => GetService<IEventAggregator>();
