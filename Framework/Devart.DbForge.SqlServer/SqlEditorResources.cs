@@ -251,7 +251,7 @@ namespace Devart.DbForge.SqlServer
 		public static string SqlDatbaseFilegroupsViewMemoryOptimizedFilegroupsGroupRowCaption => "Memory optimized filegroups group row caption";
 		public static string SqlObjectDescription => "SQL object description";
 		public static string SqlObjectNotForReplication => "SQL object not for replication";
-		public static string SqlStatistics_EmptyColumns => "The statistics {0} have no columns.: {0}";
+		public static string SqlStatistics_EmptyColumns => "The statistics {0} have no columns.";
 		public static string SqlStorageCompressionViewCompressionType => "Compression type";
 		public static string SqlStorageCompressionViewFilegroup => "Filegroup";
 		public static string SqlStorageCompressionViewPartitionNumber => "Partition number";
@@ -266,9 +266,9 @@ namespace Devart.DbForge.SqlServer
 	{
 		public static string AutoGrowthFormText_Filestream => "Filestream";
 		public static string DatabaseEditorOptionsPageTitle => "Title";
-		public static string DatabaseMainPageAutogrowthAbsoluteValue => "By {0} MB: {0}";
-		public static string DatabaseMainPageAutogrowthPercentValue => "By {0} percent: {0}";
-		public static string DatabaseMainPageLimitedTo => "Limited to {0} MB: {0}";
+		public static string DatabaseMainPageAutogrowthAbsoluteValue => "By {0} MB";
+		public static string DatabaseMainPageAutogrowthPercentValue => "By {0} percent";
+		public static string DatabaseMainPageLimitedTo => "Limited to {0} MB";
 		public static string DatabaseMainPageUnlimited => "Unlimited";
 		public static string DatabaseOptionDescription_ActualOperationModeOption => "Specifies the actual operation mode setting of the database.";
 		public static string DatabaseOptionDescription_CollationOption => "Specifies the collation setting of the database.";
@@ -443,13 +443,13 @@ namespace Devart.DbForge.SqlServer
 		public static string IndexOption_XMin => "X min";
 		public static string IndexOption_YMax => "Y max";
 		public static string IndexOption_YMin => "Y min";
-		public static string NumberDays => "{0} days: {0}";
-		public static string NumberMinutes => "{0} minutes: {0}";
+		public static string NumberDays => "{0} days";
+		public static string NumberMinutes => "{0} minutes";
 		public static string OneHour => "One hour";
 		public static string OneMinute => "One minute";
 		public static string StatisticsUpdateDateUnknown => "Statistics update date unknown";
 		public static string TSql => "T-SQL";
-		public static string UnknownDatabase => "Unknown database: {0}: {0}";
+		public static string UnknownDatabase => "Unknown database: {0}";
 	}
 
 	/// <summary>

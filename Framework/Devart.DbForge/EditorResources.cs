@@ -118,7 +118,7 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class DbEditorsSR
 	{
-		public static string AskCreateUk => "The column {0} is not unique in {1}. Create a unique key {2} on it?: {0}, {1}, {2}";
+		public static string AskCreateUk => "The column {0} is not unique in {1}. Create a unique key {2} on it?";
 		public static string AskObjectRefactorAbort => "Ask object refactor abort";
 		public static string ColumnViewCategoryComputed => "Computed";
 		public static string ColumnViewCategoryDataType => "Data type";
@@ -144,13 +144,13 @@ namespace Devart.DbForge
 		public static string DbColumnsViewDataType => "Data type";
 		public static string DbColumnsViewName => "Name";
 		public static string DbColumnsViewNotNull => "Not null";
-		public static string DbConstraint_EmptyColumns => "The constraint {0} has no columns.: {0}";
+		public static string DbConstraint_EmptyColumns => "The constraint {0} has no columns.";
 		public static string DbForeignKeyReferencedColumnsViewPrimary => "Primary";
 		public static string DbForeignKeyReferencedColumnsViewUnique => "Unique";
-		public static string DbForeignKey_EmptyReferencedColumns => "The foreign key {0} has no referenced columns.: {0}";
+		public static string DbForeignKey_EmptyReferencedColumns => "The foreign key {0} has no referenced columns.";
 		public static string DbIndeterminateState => "Database indeterminate state";
 		public static string DbIndexColumnsViewSortOrder => "Sort order";
-		public static string DbIndex_EmptyColumns => "The index {0} has no columns.: {0}";
+		public static string DbIndex_EmptyColumns => "The index {0} has no columns.";
 		public static string DbObjectEditorForm_OwnerClusterName => "Owner cluster name";
 		public static string DbObjectEditorForm_OwnerMaterializedViewName => "Owner materialized view name";
 		public static string DbObjectEditorForm_OwnerTableName => "Owner table name";
@@ -159,7 +159,7 @@ namespace Devart.DbForge
 		public static string DbViewQueryTextEditorPageTitle => "Title";
 		public static string DbVirtualForeignKeyEditorForm_Text => "Database virtual foreign key editor form";
 		public static string DescriptionLabel => "Description label";
-		public static string EditorRefactorQuestion => "Editor refactor question";
+		public static string EditorRefactorQuestion => "The object was renamed. Update the objects that refer to it (refactoring)?";
 		public static string GenerateRefactorScript => "Generate refactor script";
 		public static string IndexesViewColumns => "Columns";
 		public static string IndexesViewName => "Name";
@@ -170,7 +170,7 @@ namespace Devart.DbForge
 		public static string ObjectEditorIndexesTitle => "Object editor indexes";
 		public static string OwnerNameCannotBeEmpty => "Owner name cannot be empty";
 		public static string PartitionAddBtnText => "Partition add btn text";
-		public static string PartitionAlreadyExists => "The partition {0} already exists.: {0}";
+		public static string PartitionAlreadyExists => "The partition {0} already exists.";
 		public static string PartitionControl_AddPartition => "Add partition";
 		public static string PartitionControl_AddSubPartition => "Add sub partition";
 		public static string PartitionControl_DeletePartition => "Delete partition";
@@ -190,8 +190,8 @@ namespace Devart.DbForge
 		public static string Partition_EnterPartition => "Enter partition";
 		public static string RefactoringExecuting => "Refactoring executing";
 		public static string RefactoringPrepare => "Refactoring prepare";
-		public static string RenameTo => "Rename {0} to {1}: {0}, {1}";
-		public static string SettingsLostWarning => "Settings lost warning";
+		public static string RenameTo => "Rename {0} to {1}";
+		public static string SettingsLostWarning => "The changes made on this page will be lost. Continue?";
 		public static string Unnamed => "Unnamed";
 	}
 
@@ -202,39 +202,39 @@ namespace Devart.DbForge
 	{
 		public static string AlterFaultWarning => "Alter fault warning";
 		public static string CannotCopyData => "Cannot copy data";
-		public static string CannotCopyDataSomeColumns => "Data of some columns cannot be copied: {0}: {0}";
+		public static string CannotCopyDataSomeColumns => "Data of some columns cannot be copied: {0}";
 		public static string ColumnNameEmpty => "Column name empty";
-		public static string ConstraintAlreadyExists => "The constraint {0} already exists.: {0}";
+		public static string ConstraintAlreadyExists => "The constraint {0} already exists.";
 		public static string CreateFaultWarning => "Create fault warning";
-		public static string DbColumnEditorForm_ColumnExists => "The column {0} already exists.: {0}";
+		public static string DbColumnEditorForm_ColumnExists => "The column {0} already exists.";
 		public static string DbColumnEditorForm_EmptyName => "Empty name";
-		public static string DbColumnEditorForm_IndexExists => "The index {0} already exists.: {0}";
-		public static string DbColumnEditorForm_InvalidDefault => "The default value of the column {0} is not valid.: {0}";
+		public static string DbColumnEditorForm_IndexExists => "The index {0} already exists.";
+		public static string DbColumnEditorForm_InvalidDefault => "The default value of the column {0} is not valid.";
 		public static string DbColumn_InvalidDataType => "Invalid data type";
 		public static string DbObjectDocument_InvalidSourceText => "Invalid source text";
 		public static string DbObjectDocument_SaveWithErrors => "Save with errors";
 		public static string DbObjectDocument_ScriptChangesWithErrors => "Script changes with errors";
-		public static string DbObjectDocument_SwitchToDesign => "Switch to design";
+		public static string DbObjectDocument_SwitchToDesign => "Switch to the designer";
 		public static string DbObjectEditor_EmptyName => "Empty name";
 		public static string DbObjectSource_NoChangeDatabase => "No change database";
 		public static string DbObjectSource_NoChangeSchema => "No change schema";
-		public static string DbObjectSource_OnlyOnePk => "Only one pk";
+		public static string DbObjectSource_OnlyOnePk => "A table can have only one primary key.";
 		public static string DbObjectSource_OnlyTypeName => "Only type name";
-		public static string DbTable_EmptyColumns => "The table {0} has no columns.: {0}";
+		public static string DbTable_EmptyColumns => "The table {0} has no columns.";
 		public static string DbViewEditor_EmptyQuery => "Empty query";
-		public static string EmptyBody => "Empty body";
-		public static string ErrorGeneral => "An error occurred: {0}: {0}";
+		public static string EmptyBody => "The body is empty.";
+		public static string ErrorGeneral => "An error occurred: {0}";
 		public static string ErrorProcedureIsRunning => "Error procedure is running";
 		public static string InvalidValue => "Invalid value";
-		public static string NameAlreadyUsed => "The name {0} is already used.: {0}";
+		public static string NameAlreadyUsed => "The name {0} is already used.";
 		public static string ObjectEditorFactory_NotSupported => "Not supported";
-		public static string ObjectExists => "{0} {1} already exists.: {0}, {1}";
-		public static string ObjectNotExists => "The object {0} does not exist.: {0}";
-		public static string ParseObjectErrorMessage => "Parse object error message";
+		public static string ObjectExists => "{0} {1} already exists.";
+		public static string ObjectNotExists => "The object {0} does not exist.";
+		public static string ParseObjectErrorMessage => "The object text contains errors.";
 		public static string PrimaryKeyAlreadyExists => "Primary key already exists";
 		public static string QuestionCannotCopyData => "Question cannot copy data";
 		public static string QuestionCannotCopyDataSomeColumns => "Question cannot copy data some columns";
-		public static string RefactorAborted => "Refactor aborted";
+		public static string RefactorAborted => "Refactoring was aborted.";
 	}
 
 	/// <summary>
@@ -243,33 +243,33 @@ namespace Devart.DbForge
 	public static class DbStringsRes
 	{
 		public static string DbForeignKeyInvalidColumn => "Database foreign key invalid column";
-		public static string DbObjectDocument_SavingObject => "Saving {0}...: {0}";
-		public static string DbObjectDocument_SavingObjectDone => "{0} saved.: {0}";
+		public static string DbObjectDocument_SavingObject => "Saving {0}...";
+		public static string DbObjectDocument_SavingObjectDone => "{0} saved.";
 		public static string DuplicateObjectForm_Hide => "Hide";
 		public static string ObjectAltered => "Object altered";
 		public static string ObjectCreated => "Object created";
-		public static string ObjectDuplicatedTo => "{0} was duplicated to {1}.: {0}, {1}";
-		public static string ObjectRenamed => "{0} was renamed to {1}.: {0}, {1}";
+		public static string ObjectDuplicatedTo => "{0} was duplicated to {1}.";
+		public static string ObjectRenamed => "{0} was renamed to {1}.";
 		public static string PrimaryKeyAbbr => "Primary key abbr";
-		public static string RefactorButtonText => "Refactor button text";
+		public static string RefactorButtonText => "Refactor";
 		public static string RefreshDatabasesItem => "Refresh databases item";
-		public static string RenameButtonText => "Rename button text";
-		public static string RenameObject => "Rename {0} {1}: {0}, {1}";
-		public static string RenameObjectRefactor => "Rename {0} {1} to {2}. Objects that depend on it ({3}) will be updated: {4}: {0}, {1}, {2}, {3}, {4}";
-		public static string RenameWithRefactoringDone => "Renaming with refactoring is done: {0}: {0}";
-		public static string RenameWithRefactoringGenScript => "Rename with refactoring gen script";
-		public static string RenameWithRefactoringGetDependentObjectsList => "Rename with refactoring get dependent objects list";
-		public static string RenameWithRefactoringRunScript => "Rename with refactoring run script";
-		public static string RenameWithRefactoringStart => "Renaming {0} to {1} with refactoring...: {0}, {1}";
+		public static string RenameButtonText => "Rename";
+		public static string RenameObject => "Rename {0} {1}";
+		public static string RenameObjectRefactor => "Rename {0} {1} to {2}. Objects that depend on it ({3}) will be updated: {4}";
+		public static string RenameWithRefactoringDone => "Renaming with refactoring is done: {0}";
+		public static string RenameWithRefactoringGenScript => "Generating the refactoring script...";
+		public static string RenameWithRefactoringGetDependentObjectsList => "Looking for dependent objects...";
+		public static string RenameWithRefactoringRunScript => "Running the refactoring script...";
+		public static string RenameWithRefactoringStart => "Renaming {0} to {1} with refactoring...";
 		public static string ScriptChanges => "Script changes";
 		public static string ScriptChangesToClipboard => "Script Changes to the Clipboard";
 		public static string ScriptChangesToQuery => "Script Changes to a New SQL Window";
 		public static string SqlFileFilter => "SQL files (*.sql)|*.sql";
-		public static string TableAltered => "Table altered";
+		public static string TableAltered => "Table {0} altered.";
 		public static string TableCreated => "Table created";
 		public static string TriggerAltered => "Trigger altered";
 		public static string TriggerCreated => "Trigger created";
-		public static string UniqueKeyAbbr => "Unique key abbr";
+		public static string UniqueKeyAbbr => "UK";
 		public static string ViewAltered => "View altered";
 		public static string ViewCreated => "View created";
 	}
@@ -279,12 +279,12 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class SR
 	{
-		public static string AskCloseOnDelete => "The object {0} was deleted. Close its document?: {0}";
+		public static string AskCloseOnDelete => "The object {0} was deleted. Close its document?";
 		public static string Continue => "Continue";
 		public static string ExecuteSaveSuggestion => "Execute save suggestion";
-		public static string ObjectModification => "The object {0} was modified. Save the changes?: {0}";
+		public static string ObjectModification => "The object {0} was modified. Save the changes?";
 		public static string OperationsConflict => "Operations conflict";
-		public static string OutsideObjectModification => "The object {0} was modified outside the editor. Reload it?: {0}";
+		public static string OutsideObjectModification => "The object {0} was modified outside the editor. Reload it?";
 		public static string SqlDocument_CloseExecuting => "Close executing";
 	}
 
@@ -293,9 +293,9 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class ProviderSR
 	{
-		public static string ObjectEditorOpenedYet => "An editor of {0} is already open.: {0}";
-		public static string ParseUnknownIdentifier => "Unknown identifier: {0}: {0}";
-		public static string ProjectCloseEditorOrNew => "The object {0} no longer exists. Close the editor or create it anew?: {0}";
+		public static string ObjectEditorOpenedYet => "An editor of {0} is already open.";
+		public static string ParseUnknownIdentifier => "Unknown identifier: {0}";
+		public static string ProjectCloseEditorOrNew => "The object {0} no longer exists. Close the editor or create it anew?";
 	}
 
 	/// <summary>
@@ -319,12 +319,12 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class CommonServicesSR
 	{
-		public static string DeleteColumnCmdText => "Delete column cmd text";
-		public static string MoveDownColumnCmdText => "Move down column cmd text";
-		public static string MoveUpColumnCmdText => "Move up column cmd text";
+		public static string DeleteColumnCmdText => "Delete column";
+		public static string MoveDownColumnCmdText => "Move down column";
+		public static string MoveUpColumnCmdText => "Move up column";
 		public static string PleaseWait => "Please wait...";
-		public static string StopExecutionCmdText => "Stop execution cmd text";
-		public static string StopExecutionCmdToolTip => "Stop execution cmd tool tip";
-		public static string UpdateDatabaseCmdText => "Update database cmd text";
+		public static string StopExecutionCmdText => "Stop execution";
+		public static string StopExecutionCmdToolTip => "Stop execution";
+		public static string UpdateDatabaseCmdText => "Update database";
 	}
 }

@@ -41,10 +41,10 @@ namespace Devart.Shell
 	/// </summary>
 	public static class ShellSR
 	{
-		public static string AskFileOverwrite => "The file {0} already exists. Overwrite it?: {0}";
-		public static string CannotSaveReadOnlyFile => "The file {0} is read-only and cannot be saved.: {0}";
-		public static string RefreshCmdTooltip => "Refresh cmd tooltip";
-		public static string SaveAsCmdText => "Save {0} As...: {0}";
+		public static string AskFileOverwrite => "The file {0} already exists. Overwrite it?";
+		public static string CannotSaveReadOnlyFile => "The file {0} is read-only and cannot be saved.";
+		public static string RefreshCmdTooltip => "Refresh";
+		public static string SaveAsCmdText => "Save {0} As...";
 	}
 
 	/// <summary>
