@@ -246,8 +246,8 @@ namespace Devart.DbForge
 		public static string DbObjectDocument_SavingObject => "Saving {0}...";
 		public static string DbObjectDocument_SavingObjectDone => "{0} saved.";
 		public static string DuplicateObjectForm_Hide => "Hide";
-		public static string ObjectAltered => "Object altered";
-		public static string ObjectCreated => "Object created";
+		public static string ObjectAltered => "Object {0} altered.";
+		public static string ObjectCreated => "Object {0} created.";
 		public static string ObjectDuplicatedTo => "{0} was duplicated to {1}.";
 		public static string ObjectRenamed => "{0} was renamed to {1}.";
 		public static string PrimaryKeyAbbr => "Primary key abbr";
@@ -266,12 +266,12 @@ namespace Devart.DbForge
 		public static string ScriptChangesToQuery => "Script Changes to a New SQL Window";
 		public static string SqlFileFilter => "SQL files (*.sql)|*.sql";
 		public static string TableAltered => "Table {0} altered.";
-		public static string TableCreated => "Table created";
-		public static string TriggerAltered => "Trigger altered";
-		public static string TriggerCreated => "Trigger created";
+		public static string TableCreated => "Table {0} created.";
+		public static string TriggerAltered => "Trigger {0} altered.";
+		public static string TriggerCreated => "Trigger {0} created.";
 		public static string UniqueKeyAbbr => "UK";
-		public static string ViewAltered => "View altered";
-		public static string ViewCreated => "View created";
+		public static string ViewAltered => "View {0} altered.";
+		public static string ViewCreated => "View {0} created.";
 	}
 
 	/// <summary>
