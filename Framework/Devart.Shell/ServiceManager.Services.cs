@@ -55,8 +55,6 @@ namespace Devart.Shell
 
 		public static IHelpService Help => TryGetService<IHelpService>();
 
-		public static IErrorReportService ErrorReport => GetService<IErrorReportService>();
-
 		public static ITextEditorService TextEditors => TryGetService<ITextEditorService>();
 
 		public static IErrorListService ErrorList => GetService<IErrorListService>();
