@@ -63,6 +63,7 @@ namespace Devart.DbForge.Integration
 			IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.Container;
 			registrar.Register(builder);
 			registrar.Register();
+			((IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId)).RegisterSingletone<SqlConnectionStringComparer, IConnectionStringComparer>();
 			builder.RegisterModules(GetType().Assembly, ServiceManager.Features.IsAvailable);
 			log.TraceInformation("Integration module created.");
 		}
@@ -81,9 +82,12 @@ namespace Devart.DbForge.Integration
 			log.TraceInformation("Startup finished.");
 		}
 
+		/// <summary>
+		/// Unloads the services while the host's windows are still shown, so that each can keep its state.
+		/// </summary>
 		public void BeginClose()
 		{
-			(ServiceManager.TryGetService<IWindowService>() as ILayoutStorage)?.SaveLayout();
+			ServiceManager.Reset();
 		}
 
 		public void QueryClose(out bool canClose)

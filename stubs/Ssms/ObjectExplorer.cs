@@ -201,6 +201,14 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 		{
 			tree.AfterSelect += (sender, e) => actionContext.OnCurrentContextChanged(this);
 			tree.NodeMouseClick += OnNodeMouseClick;
+			tree.AfterExpand += (sender, e) => tree.BeginInvoke(new Action(() => ((ExplorerHierarchy)tree.Hierarchies.Values.FirstOrDefault(h => h.Root == RootOf(e.Node)))?.OnEndAsynchronousUpdate()));
+		}
+
+		private static TreeNode RootOf(TreeNode node)
+		{
+			while (node.Parent != null)
+				node = node.Parent;
+			return node;
 		}
 
 		public TreeView Tree => tree;
@@ -280,7 +288,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 			{
 				dbConnection.ConnectionString = connectionString;
 				dbConnection.Open();
-				foreach (string database in Read(dbConnection, "SELECT name FROM sys.databases ORDER BY name").Select(r => (string)r[0]).ToList())
+				foreach (string database in Read(dbConnection, "SELECT name FROM sys.databases WHERE name NOT IN ('master', 'tempdb', 'model', 'msdb') ORDER BY name").Select(r => (string)r[0]).ToList())
 				{
 					string databaseUrn = string.Format("{0}/Database[@Name='{1}']", serverUrn, Quote(database));
 					ExplorerHierarchyNode databaseNode = Add(databases.Nodes, databases.Item, databaseUrn, database, serverInfo, connection, ObjectImage);
