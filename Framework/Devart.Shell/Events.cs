@@ -59,7 +59,14 @@ namespace Devart.Shell
 		{
 			Guard.ArgumentNotNull(handler, "handler");
 			lock (subscriptions)
-				subscriptions.Add(new Subscription { Handler = handler, Invoke = invoke, Filter = filter, ThreadOption = threadOption, Context = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext() });
+				subscriptions.Add(new Subscription
+				{
+					Handler = handler,
+					Invoke = invoke,
+					Filter = filter,
+					ThreadOption = threadOption,
+					Context = threadOption == ThreadOption.UserInterface ? SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext() : null
+				});
 		}
 
 		protected void Remove(Delegate handler)
