@@ -26,7 +26,7 @@ namespace Devart.Shell.Common.Document
 
 		public override string Moniker => moniker;
 
-		public void SetMoniker(string moniker)
+		protected void SetMoniker(string moniker)
 		{
 			this.moniker = moniker;
 		}

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Devart.Shell.Common.Hierarchy
 {
 	/// <summary>
@@ -7,8 +5,5 @@ namespace Devart.Shell.Common.Hierarchy
 	/// </summary>
 	public class HierarchyBase : IHierarchy
 	{
-		public string Name { get; set; }
-
-		public IList<INode> Nodes { get; } = new List<INode>();
 	}
 }

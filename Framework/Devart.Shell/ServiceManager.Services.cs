@@ -202,37 +202,20 @@ namespace Devart.Shell
 		string ActivePane { get; }
 
 		void OutputString(string pane, string text, bool activate);
-
-		string GetText(string pane);
 	}
 
+	/// <summary>
+	/// Writes the output to the trace listeners, each line headed by its pane.
+	/// </summary>
 	public class OutputService : IOutputService
 	{
-		private readonly Dictionary<string, System.Text.StringBuilder> panes = new Dictionary<string, System.Text.StringBuilder>();
-
 		public string ActivePane { get; private set; }
 
 		public void OutputString(string pane, string text, bool activate)
 		{
-			lock (panes)
-			{
-				System.Text.StringBuilder builder;
-				if (!panes.TryGetValue(pane, out builder))
-					panes[pane] = builder = new System.Text.StringBuilder();
-				builder.AppendLine(text);
-			}
 			if (activate || ActivePane == null)
 				ActivePane = pane;
 			Common.Tracer.WriteLine(pane + ": " + text);
-		}
-
-		public string GetText(string pane)
-		{
-			lock (panes)
-			{
-				System.Text.StringBuilder builder;
-				return panes.TryGetValue(pane, out builder) ? builder.ToString() : string.Empty;
-			}
 		}
 	}
 
