@@ -7,7 +7,12 @@ namespace Devart.Shell
 	public enum CommandStatus
 	{
 		Unsupported,
-		Supported
+		Supported,
+		/// <summary>
+		/// The handler ran the command; nobody else should.
+		/// </summary>
+		Handled,
+		Done
 	}
 
 	[Flags]
@@ -25,7 +30,16 @@ namespace Devart.Shell
 	/// </summary>
 	public interface ICommand
 	{
+		/// <summary>
+		/// The command's name within its <see cref="Category"/> ("UpdateDatabase" in "Document").
+		/// </summary>
+		string Name { get; }
+
+		string Category { get; }
+
 		string Text { get; set; }
+
+		string ToolTip { get; set; }
 
 		Image Image { get; }
 
@@ -36,8 +50,18 @@ namespace Devart.Shell
 		CommandBehaviour Behaviour { get; }
 	}
 
+	/// <summary>
+	/// Answers commands: updates their state and runs them. Handlers can be registered by command name and group.
+	/// </summary>
 	public interface ICommandTarget
 	{
+		/// <summary>
+		/// The context that picks the keyboard shortcuts while the target is active.
+		/// </summary>
+		string ShortcutContext { get; }
+
+		void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update);
+
 		CommandStatus UpdateCommand(ICommand command, object instance);
 
 		CommandStatus InvokeCommand(ICommand command, object instance);
@@ -53,6 +77,11 @@ namespace Devart.Shell
 		CommandStatus InvokeCommand(ICommand command, ICommandTarget target);
 
 		void RegisterCommandHandler(ICommandTarget handler);
+
+		/// <summary>
+		/// The command named <paramref name="name"/> in <paramref name="category"/>; created on first request.
+		/// </summary>
+		ICommand FindCommand(string name, string category);
 	}
 
 	public class Command : ICommand
@@ -66,7 +95,13 @@ namespace Devart.Shell
 			Visible = true;
 		}
 
+		public string Name { get; set; }
+
+		public string Category { get; set; }
+
 		public string Text { get; set; }
+
+		public string ToolTip { get; set; }
 
 		public Image Image { get; }
 
@@ -80,6 +115,18 @@ namespace Devart.Shell
 	public class CommandService : ICommandService
 	{
 		private readonly List<ICommandTarget> handlers = new List<ICommandTarget>();
+		private readonly Dictionary<string, ICommand> commands = new Dictionary<string, ICommand>(StringComparer.OrdinalIgnoreCase);
+
+		public ICommand FindCommand(string name, string category)
+		{
+			lock (commands)
+			{
+				ICommand command;
+				if (!commands.TryGetValue(category + "." + name, out command))
+					commands[category + "." + name] = command = new Command(name) { Name = name, Category = category };
+				return command;
+			}
+		}
 
 		public void RegisterCommandHandler(ICommandTarget handler)
 		{
@@ -88,10 +135,10 @@ namespace Devart.Shell
 
 		private CommandStatus Route(ICommandTarget target, Func<ICommandTarget, CommandStatus> action)
 		{
-			if (target != null && action(target) == CommandStatus.Supported)
+			if (target != null && action(target) != CommandStatus.Unsupported)
 				return CommandStatus.Supported;
 			foreach (ICommandTarget handler in handlers.ToArray())
-				if (action(handler) == CommandStatus.Supported)
+				if (action(handler) != CommandStatus.Unsupported)
 					return CommandStatus.Supported;
 			return CommandStatus.Unsupported;
 		}

@@ -14,7 +14,7 @@ namespace Devart.Shell
 		private static readonly Dictionary<Type, Func<object>> factories = new Dictionary<Type, Func<object>>();
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
 		private static readonly Dictionary<Guid, IIocContainer> providerContainers = new Dictionary<Guid, IIocContainer>();
-		private static IocContainer container = new IocContainer(null);
+		private static IocContainer container = CreateRootContainer();
 
 		/// <summary>
 		/// Registers the service <typeparamref name="T"/>, created by <paramref name="factory"/> when first asked for.
@@ -47,7 +47,7 @@ namespace Devart.Shell
 				object service;
 				if (services.TryGetValue(typeof(T), out service))
 					return (T)service;
-				if (!factories.TryGetValue(typeof(T), out factory))
+				if (!factories.TryGetValue(typeof(T), out factory) && !shellServices.TryGetValue(typeof(T), out factory))
 					return null;
 			}
 			object created = factory();
@@ -59,6 +59,7 @@ namespace Devart.Shell
 				services[typeof(T)] = created;
 			}
 			(created as IService)?.Load();
+			OnServiceCreated();
 			return (T)created;
 		}
 
@@ -82,7 +83,7 @@ namespace Devart.Shell
 				services.Clear();
 				factories.Clear();
 				providerContainers.Clear();
-				container = new IocContainer(null);
+				container = CreateRootContainer();
 			}
 			foreach (IService service in loaded.OfType<IService>())
 			{

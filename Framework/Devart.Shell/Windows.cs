@@ -1,11 +1,21 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Devart.Shell
 {
+	/// <summary>
+	/// The help topics that fit where the user is.
+	/// </summary>
 	public interface IHelpContext
 	{
+		IList<HelpKeyword> Keywords { get; }
+	}
+
+	public class HelpContext : IHelpContext
+	{
+		public IList<HelpKeyword> Keywords { get; } = new List<HelpKeyword>();
 	}
 
 	public interface IWindow
@@ -46,8 +56,12 @@ namespace Devart.Shell
 		public static readonly Guid PropertyBrowser = new Guid("EEFA5220-E298-11D0-8F78-00A0C9110057");
 	}
 
+	/// <summary>
+	/// A node of a hierarchy (a tree of the shell).
+	/// </summary>
 	public interface INode
 	{
+		int IconIndex { get; }
 	}
 
 	public interface IHierarchy

@@ -1,0 +1,330 @@
+namespace Devart.DbForge
+{
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class DbEditorsRes
+	{
+		public static string DbColumnEditorForm_chkComputed_Text => "Computed";
+		public static string DbColumnEditorForm_chkNullable_Text => "Nullable";
+		public static string DbColumnEditorForm_chkPersisted_Text => "Persisted";
+		public static string DbColumnEditorForm_chkPrimary_Text => "Primary";
+		public static string DbColumnEditorForm_chkUnique_Text => "Unique";
+		public static string DbColumnEditorForm_gbComputedExpression_Text => "Computed expression";
+		public static string DbColumnEditorForm_lbColumnType_Text => "Column type:";
+		public static string DbColumnEditorForm_lbComment_Text => "Comment:";
+		public static string DbColumnEditorForm_lbDefaultValue_Text => "Default value:";
+		public static string DbColumnEditorForm_lbLength_Text => "Length:";
+		public static string DbColumnEditorForm_lbObjectName_Text => "Object name:";
+		public static string DbColumnEditorForm_lbPrecision_Text => "Precision:";
+		public static string DbColumnEditorForm_lbScale_Text => "Scale:";
+		public static string DbColumnEditorForm_this_Text => "Column";
+		public static string DbColumnsListView_btMoveDown_Caption => "Move down";
+		public static string DbColumnsListView_btMoveDown_Hint => "Move down";
+		public static string DbColumnsListView_btMoveUp_Caption => "Move up";
+		public static string DbColumnsListView_btMoveUp_Hint => "Move up";
+		public static string DbColumnsListView_btRemove_Caption => "Remove";
+		public static string DbColumnsListView_btRemove_Hint => "Remove";
+		public static string DbColumnsListView_toolBar_Text => "Bar";
+		public static string DbForeignKeyEditorForm_btRefTableColumnDown_ToolTip => "Ref table column down";
+		public static string DbForeignKeyEditorForm_btRefTableColumnRemove_ToolTip => "Ref table column remove";
+		public static string DbForeignKeyEditorForm_btRefTableColumnUp_ToolTip => "Ref table column up";
+		public static string DbForeignKeyEditorForm_btTableColumnDown_ToolTip => "Table column down";
+		public static string DbForeignKeyEditorForm_btTableColumnRemove_ToolTip => "Table column remove";
+		public static string DbForeignKeyEditorForm_btTableColumnUp_ToolTip => "Table column up";
+		public static string DbForeignKeyEditorForm_chkShowColumnDetails_Text => "Show column details";
+		public static string DbForeignKeyEditorForm_gbRefTable_Text => "Ref table";
+		public static string DbForeignKeyEditorForm_gbRefView_Text => "Ref view";
+		public static string DbForeignKeyEditorForm_gbTable_Text => "Table";
+		public static string DbForeignKeyEditorForm_lbDeleteRule_Text => "Delete rule:";
+		public static string DbForeignKeyEditorForm_lbObjectName_Text => "Object name:";
+		public static string DbForeignKeyEditorForm_lbRefDatabaseName_Text => "Ref database name:";
+		public static string DbForeignKeyEditorForm_lbRefTableConstraintColumns_Text => "Ref table constraint columns:";
+		public static string DbForeignKeyEditorForm_lbRefTableName_Text => "Ref table name:";
+		public static string DbForeignKeyEditorForm_lbTableConstraintColumns_Text => "Table constraint columns:";
+		public static string DbForeignKeyEditorForm_lbTableName_Text => "Table name:";
+		public static string DbForeignKeyEditorForm_lbUpdateRule_Text => "Update rule:";
+		public static string DbForeignKeyEditorForm_this_Text => "Foreign key";
+		public static string DbForeignKeyEditorForm_tpAdvanced_Text => "Advanced";
+		public static string DbForeignKeyEditorForm_tpGeneral_Text => "General";
+		public static string DbObjectCollectionViewer_colName_Caption => "Name";
+		public static string DbObjectCommentView_Root_Text => "Root";
+		public static string DbObjectCommentView_lciComment_Text => "Comment:";
+		public static string DbObjectEditorControl_tpGeneral_Text => "General";
+		public static string DbObjectEditorForm_lbObjectName_Text => "Object name:";
+		public static string DbObjectEditorForm_this_Text => "Object";
+		public static string DbObjectNameView_Root_Text => "Root";
+		public static string DbObjectNameView_lciName_Text => "Name:";
+		public static string DbObjectOwnerView_Root_Text => "Root";
+		public static string DbObjectOwnerView_lciOwner_Text => "Owner:";
+		public static string DbPartitionControl_btAdd_Text => "Add";
+		public static string DbPartitionControl_btRemove_Text => "Remove";
+		public static string DbPartitionControl_colPartitionColumns_ColumnName => "Column name";
+		public static string DbPartitionControl_colSubPartitionColumns_ColumnName => "Column name";
+		public static string DbPartitionControl_esiEmpty_Text => "Empty";
+		public static string DbPartitionControl_gcPartitionColumns_Caption => "Partition columns";
+		public static string DbPartitionControl_gcSubPartitionColumns_Caption => "Sub partition columns";
+		public static string DbPartitionControl_lcMain_Text => "Main:";
+		public static string DbPartitionControl_lcgRoot_Text => "Root";
+		public static string DbPartitionControl_lciAdd_Text => "Add:";
+		public static string DbPartitionControl_lciComment_Text => "Comment:";
+		public static string DbPartitionControl_lciLine_Text => "Line:";
+		public static string DbPartitionControl_lciName_Text => "Name:";
+		public static string DbPartitionControl_lciPartitionEditors_Text => "Partition editors:";
+		public static string DbPartitionControl_lciPartitionTree_Text => "Partition tree:";
+		public static string DbPartitionControl_lciPartitionType_Text => "Partition type:";
+		public static string DbPartitionControl_lciQuantity_Text => "Quantity:";
+		public static string DbPartitionControl_lciRemove_Text => "Remove:";
+		public static string DbPartitionControl_lciSubpartitionEditors_Text => "Subpartition editors:";
+		public static string DbPartitionControl_lciSubpartitionType_Text => "Subpartition type:";
+		public static string DbPartitionControl_lciType_Text => "Type:";
+		public static string DbPartitionControl_lciValue_Text => "Value:";
+		public static string DbTableColumnsView_biDelete_Caption => "Delete";
+		public static string DbTableColumnsView_biFindColumn_Caption => "Find column";
+		public static string DbTableColumnsView_biInsertColumn_Caption => "Insert column";
+		public static string DbTableColumnsView_biMoveDown_Caption => "Move down";
+		public static string DbTableColumnsView_biMoveUp_Caption => "Move up";
+		public static string DbTableColumnsView_biNewColumn_Caption => "New column";
+		public static string DbTableConstraintsView_biAddCheckConstraint_Caption => "Add check constraint";
+		public static string DbTableConstraintsView_biAddForeignKey_Caption => "Add foreign key";
+		public static string DbTableConstraintsView_biAddPrimaryKey_Caption => "Add primary key";
+		public static string DbTableConstraintsView_biAddUniqueKey_Caption => "Add unique key";
+		public static string DbTableConstraintsView_biDeleteConstraint_Caption => "Delete constraint";
+		public static string DbTableIndexesView_biDeleteIndex_Caption => "Delete index";
+		public static string DbViewGeneralEditorPage_lbQueryText_Text => "Query text:";
+		public static string DuplicateObjectForm_chkCopyData_Properties_Caption => "Copy data";
+		public static string DuplicateObjectForm_lbDatabase_Text => "Database:";
+		public static string DuplicateObjectForm_lbName_Text => "Name:";
+		public static string DuplicateObjectForm_lbSchema_Text => "Schema:";
+		public static string DuplicateObjectForm_this_Text => "Duplicate object";
+		public static string ErrorPanel_linkLabel_Text => "Label";
+		public static string GeneralEditorPage_lbName_Text => "Name:";
+		public static string GeneralEditorPage_lbOwner_Text => "Owner:";
+		public static string NewObjectForm_btCancel_Text => "Cancel";
+		public static string NewObjectForm_lbLocation_Text => "Location:";
+		public static string NewObjectForm_lbName_Text => "Name:";
+		public static string NewObjectForm_lbType_Text => "Type:";
+		public static string NewObjectForm_miRefresh_Caption => "Refresh";
+		public static string NewObjectForm_this_Text => "New object";
+		public static string ObjectRefactorPreviewForm_chkDoNotExecuteScript_Text => "Do not execute script";
+		public static string ObjectRefactorPreviewForm_lbPreview_Text => "Preview:";
+		public static string ObjectRefactorRenameForm_chkAllDatabases_Text => "All databases";
+		public static string SelectListControl_lbAvailable_Text => "Available:";
+		public static string SelectListControl_lbSelection_Text => "Selection:";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class DbEditorsSR
+	{
+		public static string AskCreateUk => "The column {0} is not unique in {1}. Create a unique key {2} on it?";
+		public static string AskObjectRefactorAbort => "Ask object refactor abort";
+		public static string ColumnViewCategoryComputed => "Computed";
+		public static string ColumnViewCategoryDataType => "Data type";
+		public static string ColumnViewCategoryMain => "Main";
+		public static string ColumnViewCategoryMiscellaneous => "Miscellaneous";
+		public static string ColumnViewComment => "Comment";
+		public static string ColumnViewComputeExpression => "Compute expression";
+		public static string ColumnViewComputed => "Computed";
+		public static string ColumnViewDataType => "Data type";
+		public static string ColumnViewDefault => "Default";
+		public static string ColumnViewLength => "Length";
+		public static string ColumnViewName => "Name";
+		public static string ColumnViewNotNull => "Not null";
+		public static string ColumnViewPersisted => "Persisted";
+		public static string ColumnViewPrecision => "Precision";
+		public static string ColumnViewPrimary => "Primary";
+		public static string ColumnViewScale => "Scale";
+		public static string ColumnViewUnique => "Unique";
+		public static string Computed => "Computed";
+		public static string ConstraintsViewColumnsColumn => "Columns column";
+		public static string ConstraintsViewConstraintTypeColumn => "Constraint type column";
+		public static string ConstraintsViewNameColumn => "Name column";
+		public static string DbColumnsViewDataType => "Data type";
+		public static string DbColumnsViewName => "Name";
+		public static string DbColumnsViewNotNull => "Not null";
+		public static string DbConstraint_EmptyColumns => "The constraint {0} has no columns.";
+		public static string DbForeignKeyReferencedColumnsViewPrimary => "Primary";
+		public static string DbForeignKeyReferencedColumnsViewUnique => "Unique";
+		public static string DbForeignKey_EmptyReferencedColumns => "The foreign key {0} has no referenced columns.";
+		public static string DbIndeterminateState => "Database indeterminate state";
+		public static string DbIndexColumnsViewSortOrder => "Sort order";
+		public static string DbIndex_EmptyColumns => "The index {0} has no columns.";
+		public static string DbObjectEditorForm_OwnerClusterName => "Owner cluster name";
+		public static string DbObjectEditorForm_OwnerMaterializedViewName => "Owner materialized view name";
+		public static string DbObjectEditorForm_OwnerTableName => "Owner table name";
+		public static string DbObjectEditorForm_OwnerViewName => "Owner view name";
+		public static string DbViewQueryDesignEditorPageTitle => "Title";
+		public static string DbViewQueryTextEditorPageTitle => "Title";
+		public static string DbVirtualForeignKeyEditorForm_Text => "Database virtual foreign key editor form";
+		public static string DescriptionLabel => "Description label";
+		public static string EditorRefactorQuestion => "The object was renamed. Update the objects that refer to it (refactoring)?";
+		public static string GenerateRefactorScript => "Generate refactor script";
+		public static string IndexesViewColumns => "Columns";
+		public static string IndexesViewName => "Name";
+		public static string IndexesViewUnique => "Unique";
+		public static string ObjectEditorColumnsTitle => "Object editor columns";
+		public static string ObjectEditorConstraintsTitle => "Object editor constraints";
+		public static string ObjectEditorGeneralTitle => "Object editor general";
+		public static string ObjectEditorIndexesTitle => "Object editor indexes";
+		public static string OwnerNameCannotBeEmpty => "Owner name cannot be empty";
+		public static string PartitionAddBtnText => "Partition add btn text";
+		public static string PartitionAlreadyExists => "The partition {0} already exists.";
+		public static string PartitionControl_AddPartition => "Add partition";
+		public static string PartitionControl_AddSubPartition => "Add sub partition";
+		public static string PartitionControl_DeletePartition => "Delete partition";
+		public static string PartitionControl_DeleteSubpartition => "Delete subpartition";
+		public static string PartitionControl_PartitionQuantity => "Partition quantity";
+		public static string PartitionControl_Remove => "Remove";
+		public static string PartitionControl_SubPartitionQuantity => "Sub partition quantity";
+		public static string PartitionTypeHash => "Partition type hash";
+		public static string PartitionTypeKey => "Partition type key";
+		public static string PartitionTypeLinearHash => "Partition type linear hash";
+		public static string PartitionTypeLinearKey => "Partition type linear key";
+		public static string PartitionTypeList => "Partition type list";
+		public static string PartitionTypeListColumns => "Partition type list columns";
+		public static string PartitionTypeNone => "Partition type none";
+		public static string PartitionTypeRange => "Partition type range";
+		public static string PartitionTypeRangeColumns => "Partition type range columns";
+		public static string Partition_EnterPartition => "Enter partition";
+		public static string RefactoringExecuting => "Refactoring executing";
+		public static string RefactoringPrepare => "Refactoring prepare";
+		public static string RenameTo => "Rename {0} to {1}";
+		public static string SettingsLostWarning => "The changes made on this page will be lost. Continue?";
+		public static string Unnamed => "Unnamed";
+	}
+
+	/// <summary>
+	/// Error messages of the object editors.
+	/// </summary>
+	public static class DbErrorsRes
+	{
+		public static string AlterFaultWarning => "Alter fault warning";
+		public static string CannotCopyData => "Cannot copy data";
+		public static string CannotCopyDataSomeColumns => "Data of some columns cannot be copied: {0}";
+		public static string ColumnNameEmpty => "Column name empty";
+		public static string ConstraintAlreadyExists => "The constraint {0} already exists.";
+		public static string CreateFaultWarning => "Create fault warning";
+		public static string DbColumnEditorForm_ColumnExists => "The column {0} already exists.";
+		public static string DbColumnEditorForm_EmptyName => "Empty name";
+		public static string DbColumnEditorForm_IndexExists => "The index {0} already exists.";
+		public static string DbColumnEditorForm_InvalidDefault => "The default value of the column {0} is not valid.";
+		public static string DbColumn_InvalidDataType => "Invalid data type";
+		public static string DbObjectDocument_InvalidSourceText => "Invalid source text";
+		public static string DbObjectDocument_SaveWithErrors => "Save with errors";
+		public static string DbObjectDocument_ScriptChangesWithErrors => "Script changes with errors";
+		public static string DbObjectDocument_SwitchToDesign => "Switch to the designer";
+		public static string DbObjectEditor_EmptyName => "Empty name";
+		public static string DbObjectSource_NoChangeDatabase => "No change database";
+		public static string DbObjectSource_NoChangeSchema => "No change schema";
+		public static string DbObjectSource_OnlyOnePk => "A table can have only one primary key.";
+		public static string DbObjectSource_OnlyTypeName => "Only type name";
+		public static string DbTable_EmptyColumns => "The table {0} has no columns.";
+		public static string DbViewEditor_EmptyQuery => "Empty query";
+		public static string EmptyBody => "The body is empty.";
+		public static string ErrorGeneral => "An error occurred: {0}";
+		public static string ErrorProcedureIsRunning => "Error procedure is running";
+		public static string InvalidValue => "Invalid value";
+		public static string NameAlreadyUsed => "The name {0} is already used.";
+		public static string ObjectEditorFactory_NotSupported => "Not supported";
+		public static string ObjectExists => "{0} {1} already exists.";
+		public static string ObjectNotExists => "The object {0} does not exist.";
+		public static string ParseObjectErrorMessage => "The object text contains errors.";
+		public static string PrimaryKeyAlreadyExists => "Primary key already exists";
+		public static string QuestionCannotCopyData => "Question cannot copy data";
+		public static string QuestionCannotCopyDataSomeColumns => "Question cannot copy data some columns";
+		public static string RefactorAborted => "Refactoring was aborted.";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class DbStringsRes
+	{
+		public static string DbForeignKeyInvalidColumn => "Database foreign key invalid column";
+		public static string DbObjectDocument_SavingObject => "Saving {0}...";
+		public static string DbObjectDocument_SavingObjectDone => "{0} saved.";
+		public static string DuplicateObjectForm_Hide => "Hide";
+		public static string ObjectAltered => "Object {0} altered.";
+		public static string ObjectCreated => "Object {0} created.";
+		public static string ObjectDuplicatedTo => "{0} was duplicated to {1}.";
+		public static string ObjectRenamed => "{0} was renamed to {1}.";
+		public static string PrimaryKeyAbbr => "Primary key abbr";
+		public static string RefactorButtonText => "Refactor";
+		public static string RefreshDatabasesItem => "Refresh databases item";
+		public static string RenameButtonText => "Rename";
+		public static string RenameObject => "Rename {0} {1}";
+		public static string RenameObjectRefactor => "Rename {0} {1} to {2}. Objects that depend on it ({3}) will be updated: {4}";
+		public static string RenameWithRefactoringDone => "Renaming with refactoring is done: {0}";
+		public static string RenameWithRefactoringGenScript => "Generating the refactoring script...";
+		public static string RenameWithRefactoringGetDependentObjectsList => "Looking for dependent objects...";
+		public static string RenameWithRefactoringRunScript => "Running the refactoring script...";
+		public static string RenameWithRefactoringStart => "Renaming {0} to {1} with refactoring...";
+		public static string ScriptChanges => "Script changes";
+		public static string ScriptChangesToClipboard => "Script Changes to the Clipboard";
+		public static string ScriptChangesToQuery => "Script Changes to a New SQL Window";
+		public static string SqlFileFilter => "SQL files (*.sql)|*.sql";
+		public static string TableAltered => "Table {0} altered.";
+		public static string TableCreated => "Table {0} created.";
+		public static string TriggerAltered => "Trigger {0} altered.";
+		public static string TriggerCreated => "Trigger {0} created.";
+		public static string UniqueKeyAbbr => "UK";
+		public static string ViewAltered => "View {0} altered.";
+		public static string ViewCreated => "View {0} created.";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class SR
+	{
+		public static string AskCloseOnDelete => "The object {0} was deleted. Close its document?";
+		public static string Continue => "Continue";
+		public static string ExecuteSaveSuggestion => "Execute save suggestion";
+		public static string ObjectModification => "The object {0} was modified. Save the changes?";
+		public static string OperationsConflict => "Operations conflict";
+		public static string OutsideObjectModification => "The object {0} was modified outside the editor. Reload it?";
+		public static string SqlDocument_CloseExecuting => "Close executing";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class ProviderSR
+	{
+		public static string ObjectEditorOpenedYet => "An editor of {0} is already open.";
+		public static string ParseUnknownIdentifier => "Unknown identifier: {0}";
+		public static string ProjectCloseEditorOrNew => "The object {0} no longer exists. Close the editor or create it anew?";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class StringsRes
+	{
+		public static string DoNotShowMessageAgain => "Do not show message again";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class DataEditorSR
+	{
+		public static string DataViewControl_SaveCachedChanges => "Save cached changes";
+	}
+
+	/// <summary>
+	/// Captions of the user interface.
+	/// </summary>
+	public static class CommonServicesSR
+	{
+		public static string DeleteColumnCmdText => "Delete column";
+		public static string MoveDownColumnCmdText => "Move down column";
+		public static string MoveUpColumnCmdText => "Move up column";
+		public static string PleaseWait => "Please wait...";
+		public static string StopExecutionCmdText => "Stop execution";
+		public static string StopExecutionCmdToolTip => "Stop execution";
+		public static string UpdateDatabaseCmdText => "Update database";
+	}
+}

@@ -1,0 +1,9 @@
+namespace Devart.Shell.Common.Hierarchy
+{
+	/// <summary>
+	/// A tree of nodes shown by a hierarchy window (the Database Explorer); documents remember the hierarchy they were opened from.
+	/// </summary>
+	public class HierarchyBase : IHierarchy
+	{
+	}
+}
