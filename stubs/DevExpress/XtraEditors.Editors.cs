@@ -280,24 +280,28 @@ namespace DevExpress.XtraEditors
         public event EventHandler ValueChanged;
     }
 
-    // A check box with a bool EditValue; ones with a radio group index uncheck the others of their group.
+    // A check box with a bool EditValue; ones with a radio group index uncheck the others of their group. Like a WinForms CheckBox it
+    // raises CheckedChanged whenever Checked changes, set from code (Checked, CheckState, EditValue) or by the user.
     public class CheckEdit : BaseEdit
     {
-        public CheckEdit() { base.EditValue = false; }
+        bool wasChecked;
+        public CheckEdit() { base.EditValue = false; EditValueChanged += (s, e) => OnValueChanged(); }
         public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckEdit();
         CheckBox Box => (CheckBox)Inner;
         protected override Control CreateInner()
         {
             var box = new CheckBox { AutoCheck = true };
-            box.CheckedChanged += (s, e) =>
-            {
-                if (!SetValueCore(box.Checked, true)) return;
-                if (box.Checked && Properties.RadioGroupIndex >= 0 && Parent != null)
-                    foreach (var other in Parent.Controls.OfType<CheckEdit>().Where(c => c != this && c.Properties.RadioGroupIndex == Properties.RadioGroupIndex)) other.Checked = false;
-                CheckedChanged?.Invoke(this, e);
-            };
+            box.CheckedChanged += (s, e) => SetValueCore(box.Checked, true);
             return box;
+        }
+        void OnValueChanged()
+        {
+            if (Checked == wasChecked) return;
+            wasChecked = Checked;
+            if (Checked && Properties.RadioGroupIndex >= 0 && Parent != null)
+                foreach (var other in Parent.Controls.OfType<CheckEdit>().Where(c => c != this && c.Properties.RadioGroupIndex == Properties.RadioGroupIndex)) other.Checked = false;
+            CheckedChanged?.Invoke(this, EventArgs.Empty);
         }
         protected override void OnInnerTextChanged() { }
         protected override void ApplyProperties() { if (Inner is CheckBox box) { box.Text = Properties.Caption; box.AutoCheck = !Properties.ReadOnly; } }
