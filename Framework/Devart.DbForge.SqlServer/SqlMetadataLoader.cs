@@ -11,6 +11,8 @@ using Row = System.Collections.Generic.Dictionary<string, object>;
 
 namespace Devart.DbForge.SqlServer
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
+
 	/// <summary>
 	/// Reads SQL Server objects into the model from the catalog views (sys.tables, sys.columns, sys.indexes, …).
 	/// </summary>

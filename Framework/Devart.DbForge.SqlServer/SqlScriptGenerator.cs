@@ -9,6 +9,8 @@ using Devart.DbForge.DbObjects.SqlServer;
 
 namespace Devart.DbForge.SqlServer
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
+
 	/// <summary>
 	/// T-SQL scripts of model objects: CREATE scripts, and the ALTER script that turns one state of an object into another.
 	/// </summary>
