@@ -411,7 +411,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 	/// <summary>
 	/// A schema of a database.
 	/// </summary>
-	public class SqlSchema : DbObject
+	public class SqlSchema : DbObject, IAuthorizable
 	{
 		public static readonly string[] SystemSchemas = { "sys", "INFORMATION_SCHEMA", "guest", "db_owner", "db_accessadmin", "db_securityadmin", "db_ddladmin", "db_backupoperator", "db_datareader", "db_datawriter", "db_denydatareader", "db_denydatawriter" };
 

@@ -45,7 +45,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 	/// <summary>
 	/// A B-tree index (clustered or not), possibly the index of a primary or unique key, filtered, partitioned.
 	/// </summary>
-	public class SqlRelationalIndex : SqlIndex
+	public class SqlRelationalIndex : SqlIndex, IRelationalIndex
 	{
 		public SqlRelationalIndex(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{

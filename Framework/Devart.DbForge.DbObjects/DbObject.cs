@@ -257,8 +257,14 @@ namespace Devart.DbForge.DbObjects
 			if (!force && wanted.All(IsGroupDescribed))
 				return false;
 			IDbObjectLoader loader = ConnectionSupport as IDbObjectLoader;
-			if (loader == null || !loader.Load(this, groups))
+			if (loader == null)
 				return false;
+			if (!loader.Load(this, groups))
+			{
+				if (IsNotCreated)
+					return false;
+				throw new NotExistedException(FullName);
+			}
 			foreach (string group in wanted)
 				describedGroups.Add(group);
 			IsNotCreated = false;
@@ -295,10 +301,14 @@ namespace Devart.DbForge.DbObjects
 			return ObjectState;
 		}
 
+		/// <summary>
+		/// Throws <see cref="NotExistedException"/> when the object read from the server is no longer there.
+		/// </summary>
 		public virtual void CheckObjectValid()
 		{
-			if (string.IsNullOrEmpty(Name))
-				throw new InvalidOperationException(string.Format("The {0} has no name.", ObjectType.ToLowerInvariant()));
+			IDbObjectLoader loader = ConnectionSupport as IDbObjectLoader;
+			if (!IsNotCreated && IsSchemaObject && loader != null && !loader.Load((DbObject)MemberwiseClone(), new[] { "Id" }))
+				throw new NotExistedException(FullName);
 		}
 
 		#endregion

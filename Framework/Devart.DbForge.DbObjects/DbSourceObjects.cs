@@ -40,7 +40,7 @@ namespace Devart.DbForge.DbObjects
 	/// <summary>
 	/// A view and its columns.
 	/// </summary>
-	public class DbView : DbSourceObject
+	public class DbView : DbSourceObject, IDbView
 	{
 		public DbView(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
@@ -86,7 +86,7 @@ namespace Devart.DbForge.DbObjects
 		private string tableOwner;
 	}
 
-	public class DbStoredProcedure : DbSourceObject
+	public class DbStoredProcedure : DbSourceObject, IDbProcedure
 	{
 		public DbStoredProcedure(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{

@@ -7,6 +7,18 @@ using Devart.Shell;
 namespace Devart.DbForge.DbObjects
 {
 	/// <summary>
+	/// A B-tree index, possibly the one of a primary or unique key.
+	/// </summary>
+	public interface IRelationalIndex : IDbIndex
+	{
+		bool IsPrimary { get; set; }
+
+		bool IsUniqueConstraint { get; set; }
+
+		bool Clustered { get; set; }
+	}
+
+	/// <summary>
 	/// An object whose name the server may have made up (a constraint declared without a name).
 	/// </summary>
 	public interface IDbSystemNamedObject

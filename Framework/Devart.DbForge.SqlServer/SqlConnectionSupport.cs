@@ -34,6 +34,7 @@ namespace Devart.DbForge.SqlServer
 				registered = true;
 				IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId);
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
+				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}

@@ -124,10 +124,55 @@ namespace Devart.DbForge
 		string OldName { get; set; }
 	}
 
-	public interface IDbTable : IDbObject
+	/// <summary>
+	/// An object with columns (a table or a view).
+	/// </summary>
+	public interface IDbColumnsContainer
 	{
 		DbColumnCollection Columns { get; }
+	}
 
+	public interface IDbView : IDbObject, IDbColumnsContainer
+	{
+	}
+
+	public interface IDbProcedure : IDbObject
+	{
+	}
+
+	/// <summary>
+	/// An object owned by a database principal.
+	/// </summary>
+	public interface IAuthorizable
+	{
+		string PrincipalName { get; set; }
+	}
+
+	/// <summary>
+	/// The object is no longer on the server.
+	/// </summary>
+	public class NotExistedException : Exception
+	{
+		public NotExistedException(string objectName) : base(string.Format(System.Globalization.CultureInfo.CurrentCulture, "The object {0} does not exist.", objectName))
+		{
+			ObjectName = objectName;
+		}
+
+		public string ObjectName { get; }
+	}
+
+	/// <summary>
+	/// The server already has an object of the name.
+	/// </summary>
+	public class ObjectAlreadyExistsException : Exception
+	{
+		public ObjectAlreadyExistsException(string objectName) : base(string.Format(System.Globalization.CultureInfo.CurrentCulture, "The object {0} already exists.", objectName))
+		{
+		}
+	}
+
+	public interface IDbTable : IDbObject, IDbColumnsContainer
+	{
 		DbObjectCollection Indexes { get; }
 
 		DbObjectCollection Constraints { get; }
