@@ -65,6 +65,6 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 		}
 
-		public override string Type => "Default";
+		public override string Type => "DefaultConstraint";
 	}
 }

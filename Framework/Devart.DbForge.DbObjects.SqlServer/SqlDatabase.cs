@@ -378,33 +378,32 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public SqlScopedConfiguration ScopedConfiguration { get; private set; }
 
-		public string GetUserAccessKeyword()
+		public static string GetUserAccessKeyword(RestrictAccess access)
 		{
-			return UserAccess == RestrictAccess.Single ? "SINGLE_USER" : UserAccess == RestrictAccess.Restricted ? "RESTRICTED_USER" : "MULTI_USER";
+			return access == RestrictAccess.Single ? "SINGLE_USER" : access == RestrictAccess.Restricted ? "RESTRICTED_USER" : "MULTI_USER";
 		}
 
-		public string GetPageVerificationKeyword()
+		public static string GetPageVerificationKeyword(PageVerification verification)
 		{
-			return PageVerifyOption == PageVerification.TornPageDetection ? "TORN_PAGE_DETECTION" : PageVerifyOption == PageVerification.Checksum ? "CHECKSUM" : "NONE";
+			return verification == PageVerification.TornPageDetection ? "TORN_PAGE_DETECTION" : verification == PageVerification.Checksum ? "CHECKSUM" : "NONE";
 		}
 
-		public string GetRetentionPeriodUnitsKeyword()
+		public static string GetRetentionPeriodUnitsKeyword(RetentionPeriodUnit unit)
 		{
-			return RetentionPeriodUnits.ToString().ToUpperInvariant();
+			return unit.ToString().ToUpperInvariant();
 		}
 
-		public string GetNonTransactedAccessString()
+		public static string GetNonTransactedAccessString(NonTransactedFileStreamAccess access)
 		{
-			return NonTransactedAccess == NonTransactedFileStreamAccess.ReadOnly ? "READ_ONLY" : NonTransactedAccess.ToString().ToUpperInvariant();
+			return access == NonTransactedFileStreamAccess.ReadOnly ? "READ_ONLY" : access.ToString().ToUpperInvariant();
 		}
 
 		/// <summary>
 		/// The compatibility level the server's version gives new databases (90 for 2005 … 160 for 2022).
 		/// </summary>
-		public int GetCompatibilityLevel()
+		public static int GetCompatibilityLevel(ServerInformation serverInformation)
 		{
-			int major = ServerInformation?.MajorVersion ?? 15;
-			return major * 10;
+			return (serverInformation?.MajorVersion ?? 15) * 10;
 		}
 	}
 

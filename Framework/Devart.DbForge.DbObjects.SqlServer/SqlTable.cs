@@ -14,15 +14,15 @@ namespace Devart.DbForge.DbObjects.SqlServer
 	/// <summary>
 	/// Where an object's data lies: filegroup or partition scheme, text and FILESTREAM filegroups, compression.
 	/// </summary>
-	public class SqlStorageOptions : ICloneable
+	public class SqlStorageOptions : DbObject
 	{
-		public SqlStorageOptions(DbObject ownerObject)
+		public SqlStorageOptions(DbObject ownerObject) : base(ownerObject?.Container, "StorageOptions", ownerObject)
 		{
-			OwnerObject = ownerObject;
 		}
 
-		public DbObject OwnerObject { get; set; }
-
+		/// <summary>
+		/// The table or index whose storage this is.
+		/// </summary>
 		public DbObject DbObject => OwnerObject;
 
 		public string Filegroup { get; set; }
@@ -56,13 +56,6 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public Dictionary<string, List<int>> DataCompressions { get; set; } = new Dictionary<string, List<int>>(StringComparer.OrdinalIgnoreCase);
 
 		public bool SortInTempDb { get; set; }
-
-		public object Clone()
-		{
-			SqlStorageOptions copy = (SqlStorageOptions)MemberwiseClone();
-			copy.DataCompressions = DataCompressions.ToDictionary(pair => pair.Key, pair => new List<int>(pair.Value), StringComparer.OrdinalIgnoreCase);
-			return copy;
-		}
 	}
 
 	/// <summary>
@@ -100,7 +93,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public SqlStorageOptions StorageOptions { get; set; }
 
-		public IEnumerable<DbConstraint> ConstraintsWithoutKeys => Constraints.Cast<DbConstraint>().Where(constraint => !(constraint is DbUniqueKey));
+		public IEnumerable<DbConstraint> ConstraintsWithoutKeys => Constraints.OfType<DbConstraint>();
 
 		public SqlStatistics CreateStatistics()
 		{
@@ -116,15 +109,15 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 			switch (type)
 			{
-				case "PrimaryKey":
+				case "Primary":
 					return new SqlUniqueKey(Container, "PK_" + Name, true, this);
 				case "UniqueKey":
 					return new SqlUniqueKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "KEY_" + Name + "_"), false, this);
 				case "ForeignKey":
 					return new SqlForeignKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "FK_" + Name + "_"), this);
-				case "Check":
+				case "CheckConstraint":
 					return new SqlCheckConstraint(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "CK_" + Name + "_"), this);
-				case "Default":
+				case "DefaultConstraint":
 					return new SqlDefaultConstraint(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "DF_" + Name + "_"), this);
 				default:
 					return base.CreateConstraint(type);
@@ -160,7 +153,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 			SqlRelationalIndex index = new SqlRelationalIndex(Container, key.Name, this) { Unique = true, IsPrimary = key.IsPrimary, IsUniqueConstraint = !key.IsPrimary, Clustered = key.IsPrimary && GetClusteredIndex() == null };
 			foreach (DbColumn column in key.Columns)
-				index.AddColumn(column, DbIndex.SortOrderType.Ascending);
+				index.AddColumn(column, key.GetSortOrder(column));
 			return index;
 		}
 
@@ -174,9 +167,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			return table.Indexes.OfType<SqlRelationalIndex>().FirstOrDefault(index => (index.IsPrimary || index.IsUniqueConstraint) && string.Equals(index.Name, constraint.Name, StringComparison.OrdinalIgnoreCase));
 		}
 
-		public static DbUniqueKey GetConstraintByRelationalIndex(IDbTable table, IDbIndex index)
+		public static SqlUniqueKey GetConstraintByRelationalIndex(IDbTable table, IDbIndex index)
 		{
-			return table.Constraints.OfType<DbUniqueKey>().FirstOrDefault(key => string.Equals(key.Name, index.Name, StringComparison.OrdinalIgnoreCase));
+			return table.Constraints.OfType<SqlUniqueKey>().FirstOrDefault(key => string.Equals(key.Name, index.Name, StringComparison.OrdinalIgnoreCase));
 		}
 	}
 

@@ -249,11 +249,11 @@ namespace Devart.DbForge.DbObjects
 		/// Reads the object's <paramref name="groups"/> (all when null) from the server; false when the object is not
 		/// on the server or nothing was to be read.
 		/// </summary>
-		public virtual bool Describe(string[] groups, bool force, object options = null)
+		public virtual bool Describe(ICollection<string> groups, bool force, object options = null)
 		{
 			if (IsNotCreated && ObjectId == null || ConnectionSupport == null)
 				return false;
-			string[] wanted = groups ?? new[] { "*" };
+			ICollection<string> wanted = groups ?? new[] { "*" };
 			if (!force && wanted.All(IsGroupDescribed))
 				return false;
 			IDbObjectLoader loader = ConnectionSupport as IDbObjectLoader;
@@ -358,6 +358,14 @@ namespace Devart.DbForge.DbObjects
 						children.AddReference(childCopy);
 					}
 					value = children;
+				}
+				else if (value is DbObject && ((DbObject)value).OwnerObject == this)
+				{
+					DbObject part = (DbObject)value;
+					DbObject partCopy = (DbObject)part.MemberwiseClone();
+					part.CopyInto(partCopy, map);
+					partCopy.OwnerObject = copy;
+					value = partCopy;
 				}
 				else if (field.Name != "<OwnerObject>k__BackingField")
 					value = CopyValue(value);

@@ -170,15 +170,15 @@ namespace Devart.DbForge.DbObjects
 			set { DataType.Length = value; }
 		}
 
-		public int? Precision
+		public int Precision
 		{
-			get { return DataType.Precision; }
+			get { return DataType.Precision ?? 0; }
 			set { DataType.Precision = value; }
 		}
 
-		public int? Scale
+		public int Scale
 		{
-			get { return DataType.Scale; }
+			get { return DataType.Scale ?? 0; }
 			set { DataType.Scale = value; }
 		}
 
@@ -192,9 +192,12 @@ namespace Devart.DbForge.DbObjects
 		/// </summary>
 		public bool IsUnique { get; set; }
 
-		public bool IsInUniqueKey()
+		/// <summary>
+		/// True when a unique key (or, with <paramref name="includePrimary"/>, the primary key) has the column.
+		/// </summary>
+		public bool IsInUniqueKey(bool includePrimary = true)
 		{
-			return (OwnerObject as DbTable)?.Constraints.OfType<DbUniqueKey>().Any(key => key.ContainsColumn(this)) ?? false;
+			return (OwnerObject as DbTable)?.Constraints.OfType<DbUniqueKey>().Any(key => (includePrimary || !key.IsPrimary) && key.ContainsColumn(this)) ?? false;
 		}
 	}
 
@@ -253,19 +256,19 @@ namespace Devart.DbForge.DbObjects
 		}
 
 		/// <summary>
-		/// A new constraint of <paramref name="type"/> ("PrimaryKey", "UniqueKey", "ForeignKey", "Check"), not yet added.
+		/// A new constraint of <paramref name="type"/> ("Primary", "UniqueKey", "ForeignKey", "CheckConstraint"), not yet added.
 		/// </summary>
 		public virtual IDbConstraint CreateConstraint(string type)
 		{
 			switch (type)
 			{
-				case "PrimaryKey":
+				case "Primary":
 					return new DbUniqueKey(Container, "PK_" + Name, this) { IsPrimary = true };
 				case "UniqueKey":
 					return new DbUniqueKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "UK_" + Name), this);
 				case "ForeignKey":
 					return new DbForeignKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "FK_" + Name), this);
-				case "Check":
+				case "CheckConstraint":
 					return new DbCheckConstraint(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "CK_" + Name), this);
 				default:
 					throw new ArgumentException("Unknown constraint type: " + type, nameof(type));
@@ -293,7 +296,7 @@ namespace Devart.DbForge.DbObjects
 		/// </summary>
 		public static bool IsIndexConstraint(IDbTable table, IDbIndex index)
 		{
-			return table.Constraints.OfType<DbUniqueKey>().Any(key => string.Equals(key.IndexName ?? key.Name, index.Name, StringComparison.OrdinalIgnoreCase));
+			return table.Constraints.OfType<DbUniqueKey>().Any(key => key != index && string.Equals(key.IndexName ?? key.Name, index.Name, StringComparison.OrdinalIgnoreCase));
 		}
 	}
 
@@ -348,6 +351,11 @@ namespace Devart.DbForge.DbObjects
 			sortOrders.Remove(column.Name);
 		}
 
+		public void RemoveColumn(int index)
+		{
+			RemoveColumn(Columns[index]);
+		}
+
 		public void MoveColumn(int oldIndex, int newIndex)
 		{
 			Columns.Move(oldIndex, newIndex);
@@ -387,13 +395,16 @@ namespace Devart.DbForge.DbObjects
 	}
 
 	/// <summary>
-	/// A primary or unique key.
+	/// A primary or unique key: an index-like list of columns that is also a constraint.
 	/// </summary>
-	public class DbUniqueKey : DbConstraint
+	public class DbUniqueKey : DbIndex, IDbConstraint
 	{
 		public DbUniqueKey(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
+			Unique = true;
 		}
+
+		public override string ObjectType => "Constraint";
 
 		public bool IsPrimary { get; set; }
 
@@ -402,7 +413,17 @@ namespace Devart.DbForge.DbObjects
 		/// </summary>
 		public string IndexName { get; set; }
 
-		public override string Type => IsPrimary ? "PrimaryKey" : "UniqueKey";
+		public string Type => IsPrimary ? "Primary" : "UniqueKey";
+
+		public bool ContainsColumn(IDbColumn column)
+		{
+			return ContainsColumn(column.Name);
+		}
+
+		public bool ContainsColumn(string columnName)
+		{
+			return Columns.IndexOf(columnName) >= 0;
+		}
 	}
 
 	/// <summary>
@@ -458,7 +479,7 @@ namespace Devart.DbForge.DbObjects
 			Enabled = true;
 		}
 
-		public override string Type => "Check";
+		public override string Type => "CheckConstraint";
 
 		public string Condition { get; set; }
 

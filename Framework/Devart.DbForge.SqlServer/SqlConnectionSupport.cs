@@ -50,7 +50,7 @@ namespace Devart.DbForge.SqlServer
 	/// A connection to a SQL Server: one ADO.NET connection taken in turn, the server's information, the objects read
 	/// from its catalog.
 	/// </summary>
-	public class SqlConnectionSupport : IDataConnectionSupport, IDataConnection, IDbObjectLoader, IDbObjectScripter, IDbObjectHierarchy
+	public class SqlConnectionSupport : IDataConnectionSupport, IDataConnection, IDbObjectLoader, IDbObjectScripter, IHierarchy
 	{
 		private readonly object sync = new object();
 		private readonly string initialDatabase;
@@ -93,7 +93,9 @@ namespace Devart.DbForge.SqlServer
 
 		public object DbObjectNodeFactory => null;
 
-		public IDbObjectHierarchy Hierarchy => this;
+		public IHierarchy Hierarchy => this;
+
+		public bool IsRefreshing => false;
 
 		public IIocContainer Container => ServiceManager.GetContainer(Constants.SqlProviderId);
 
@@ -295,6 +297,12 @@ namespace Devart.DbForge.SqlServer
 
 		string IDbObjectScripter.GetAlterScript(DbObject dbObject, DbObject target) => SqlScriptGenerator.GetAlterScript(dbObject, target);
 
-		void IDbObjectHierarchy.DeleteObject(IDbObject dbObject) => DbObjectManager.RemoveObject(dbObject);
+		/// <summary>
+		/// Forgets a dropped object and tells the editors.
+		/// </summary>
+		public void DeleteObject(IDbObject dbObject, bool notify = true)
+		{
+			DbObjectManager.RemoveObject(dbObject);
+		}
 	}
 }

@@ -180,7 +180,7 @@ namespace Devart.DbForge.SqlServer
 			Row heap = Rows(database, "SELECT i.index_id, ds.name, ds.type FROM sys.indexes i JOIN sys.data_spaces ds ON ds.data_space_id = i.data_space_id WHERE i.object_id = " + id + " AND i.index_id IN (0, 1)").FirstOrDefault();
 			SqlIndex clustered = table.GetClusteredIndex();
 			if (clustered != null)
-				table.StorageOptions = (SqlStorageOptions)clustered.StorageOptions.Clone();
+				table.StorageOptions = (SqlStorageOptions)clustered.StorageOptions.CloneTo(table);
 			else if (heap != null)
 				SetDataSpace(table.StorageOptions, Text(heap, "name"), Text(heap, "type"), defaultFilegroup);
 			table.StorageOptions.OwnerObject = table;
@@ -329,7 +329,7 @@ namespace Devart.DbForge.SqlServer
 				foreach (Row column in indexColumns.Where(c => Int(c, "index_id") == Int(row, "unique_index_id") && !Bool(c, "is_included_column")))
 				{
 					DbColumn keyColumn = Column(table, Int(column, "column_id"));
-					key.Columns.Add(keyColumn);
+					key.AddColumn(keyColumn, Bool(column, "is_descending_key") ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
 					if (primary)
 						keyColumn.IsPrimary = true;
 				}

@@ -34,8 +34,8 @@ namespace Devart.DbForge.SqlServer
 				return CreateIndex((SqlIndex)dbObject);
 			if (dbObject is SqlStatistics)
 				return CreateStatistics((SqlStatistics)dbObject);
-			if (dbObject is DbConstraint)
-				return "ALTER TABLE " + TableName(dbObject.OwnerObject) + " ADD " + ConstraintDefinition((DbConstraint)dbObject) + ";";
+			if (dbObject is IDbConstraint)
+				return "ALTER TABLE " + TableName(dbObject.OwnerObject) + " ADD " + ConstraintDefinition(dbObject) + ";";
 			if (dbObject is SqlDatabase)
 				return CreateDatabase((SqlDatabase)dbObject);
 			if (dbObject is SqlSchema)
@@ -78,24 +78,24 @@ namespace Devart.DbForge.SqlServer
 			return !string.IsNullOrEmpty(storage.PartitionSchemeName) ? " ON " + Q(storage.PartitionSchemeName) + " (" + Q(storage.PartitionColumnName) + ")" : string.IsNullOrEmpty(storage.Filegroup) ? string.Empty : " ON " + Q(storage.Filegroup);
 		}
 
-		public static string ConstraintDefinition(DbConstraint constraint)
+		public static string ConstraintDefinition(DbObject constraint)
 		{
+			DbColumnCollection columns = ((IDbConstraint)constraint).Columns;
 			string name = "CONSTRAINT " + Q(constraint.Name) + " ";
 			if (constraint is SqlDefaultConstraint)
-				return name + "DEFAULT " + ((SqlDefaultConstraint)constraint).Condition + " FOR " + Q(constraint.Columns.Count > 0 ? constraint.Columns[0].Name : string.Empty);
+				return name + "DEFAULT " + ((SqlDefaultConstraint)constraint).Condition + " FOR " + Q(columns.Count > 0 ? columns[0].Name : string.Empty);
 			if (constraint is DbCheckConstraint)
 				return name + "CHECK " + (((SqlCheckConstraint)constraint)?.IsNotForReplication == true ? "NOT FOR REPLICATION " : string.Empty) + "(" + TrimParentheses(((DbCheckConstraint)constraint).Condition) + ")";
 			if (constraint is DbForeignKey)
 			{
 				DbForeignKey key = (DbForeignKey)constraint;
-				return name + "FOREIGN KEY (" + string.Join(", ", key.Columns.Cast<DbColumn>().Select(c => Q(c.Name))) + ") REFERENCES " + names.Build(key.ReferencedTableSchema, key.ReferencedTableName) +
+				return name + "FOREIGN KEY (" + string.Join(", ", columns.Cast<DbColumn>().Select(c => Q(c.Name))) + ") REFERENCES " + names.Build(key.ReferencedTableSchema, key.ReferencedTableName) +
 					" (" + string.Join(", ", key.ReferencedColumns.Select(Q)) + ")" + (key.DeleteRule != "NO ACTION" ? " ON DELETE " + key.DeleteRule : string.Empty) + (key.UpdateRule != "NO ACTION" ? " ON UPDATE " + key.UpdateRule : string.Empty);
 			}
 			DbUniqueKey unique = (DbUniqueKey)constraint;
 			SqlRelationalIndex index = (constraint.OwnerObject as SqlTable)?.Indexes.OfType<SqlRelationalIndex>().FirstOrDefault(i => string.Equals(i.Name, constraint.Name, StringComparison.OrdinalIgnoreCase));
-			string columns = index != null ? Columns(index) : string.Join(", ", unique.Columns.Cast<DbColumn>().Select(c => Q(c.Name)));
 			bool clustered = index != null ? index.Clustered : unique.IsPrimary;
-			return name + (unique.IsPrimary ? "PRIMARY KEY" : "UNIQUE") + (clustered ? " CLUSTERED" : " NONCLUSTERED") + " (" + columns + ")" + (index != null ? Storage(index.StorageOptions) : string.Empty);
+			return name + (unique.IsPrimary ? "PRIMARY KEY" : "UNIQUE") + (clustered ? " CLUSTERED" : " NONCLUSTERED") + " (" + Columns(unique) + ")" + (index != null ? Storage(index.StorageOptions) : string.Empty);
 		}
 
 		private static string TrimParentheses(string expression)
@@ -108,7 +108,7 @@ namespace Devart.DbForge.SqlServer
 		{
 			StringBuilder script = new StringBuilder("CREATE TABLE ").Append(TableName(table)).Append(" (\r\n");
 			List<string> lines = table.Columns.Cast<DbColumn>().Select(ColumnDefinition).ToList();
-			lines.AddRange(table.Constraints.Cast<DbConstraint>().Where(c => !(c is SqlDefaultConstraint)).OrderBy(c => c is DbForeignKey ? 1 : 0).Select(ConstraintDefinition));
+			lines.AddRange(table.Constraints.Cast<DbObject>().Where(c => !(c is SqlDefaultConstraint)).OrderBy(c => c is DbForeignKey ? 1 : 0).Select(ConstraintDefinition));
 			script.Append(string.Join(",\r\n", lines.Select(line => "  " + line))).Append("\r\n)").Append(Storage(table.StorageOptions));
 			if (!table.StorageOptions.IsDefaultTextFilegroup && !string.IsNullOrEmpty(table.StorageOptions.TextFilegroup))
 				script.Append(" TEXTIMAGE_ON ").Append(Q(table.StorageOptions.TextFilegroup));
@@ -278,7 +278,7 @@ namespace Devart.DbForge.SqlServer
 				script.Append(Rename(target, source.Name));
 			if (source is DbSourceObject)
 				return script.Append(Regex.Replace(((DbSourceObject)source).Sql ?? string.Empty, @"^\s*CREATE\b", "ALTER", RegexOptions.IgnoreCase)).ToString();
-			if (source is SqlIndex || source is SqlStatistics || source is DbConstraint)
+			if (source is SqlIndex || source is SqlStatistics || source is IDbConstraint)
 				return script.Append(Drop(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
 			return script.ToString();
 		}
@@ -292,7 +292,7 @@ namespace Devart.DbForge.SqlServer
 
 		private static string Drop(DbObject target)
 		{
-			if (target is DbConstraint)
+			if (target is IDbConstraint)
 				return "ALTER TABLE " + TableName(target.OwnerObject) + " DROP CONSTRAINT " + Q(target.Name) + ";";
 			if (target is SqlStatistics)
 				return "DROP STATISTICS " + names.Build(target.SchemaName, target.OwnerObject.Name, target.Name) + ";";
@@ -306,12 +306,12 @@ namespace Devart.DbForge.SqlServer
 			if (source.Name != target.Name || source.SchemaName != target.SchemaName)
 				script.Append(Rename(target, source.Name));
 			Func<IEnumerable<DbObject>, DbObject, DbObject> find = (items, item) => items.FirstOrDefault(other => string.Equals(other.Name, item.OldName ?? item.Name, StringComparison.OrdinalIgnoreCase));
-			List<DbConstraint> oldConstraints = target.Constraints.Cast<DbConstraint>().ToList();
-			List<DbConstraint> newConstraints = source.Constraints.Cast<DbConstraint>().ToList();
+			List<DbObject> oldConstraints = target.Constraints.Cast<DbObject>().ToList();
+			List<DbObject> newConstraints = source.Constraints.Cast<DbObject>().ToList();
 			List<SqlIndex> oldIndexes = target.Indexes.OfType<SqlIndex>().Where(i => !(i is SqlRelationalIndex) || !((SqlRelationalIndex)i).IsPrimary && !((SqlRelationalIndex)i).IsUniqueConstraint).ToList();
 			List<SqlIndex> newIndexes = source.Indexes.OfType<SqlIndex>().Where(i => !(i is SqlRelationalIndex) || !((SqlRelationalIndex)i).IsPrimary && !((SqlRelationalIndex)i).IsUniqueConstraint).ToList();
-			Func<DbObject, string> text = item => item is DbConstraint ? ConstraintDefinition((DbConstraint)item) : item is SqlIndex ? CreateIndex((SqlIndex)item) : string.Empty;
-			List<DbObject> dropped = oldConstraints.Where(c => !newConstraints.Any(n => find(new[] { c }, n) != null && text(n) == text(c))).Cast<DbObject>()
+			Func<DbObject, string> text = item => item is IDbConstraint ? ConstraintDefinition(item) : item is SqlIndex ? CreateIndex((SqlIndex)item) : string.Empty;
+			List<DbObject> dropped = oldConstraints.Where(c => !newConstraints.Any(n => find(new[] { c }, n) != null && text(n) == text(c)))
 				.Concat(oldIndexes.Where(i => !newIndexes.Any(n => find(new[] { i }, n) != null && text(n) == text(i)))).ToList();
 			foreach (DbObject item in dropped.OrderBy(i => i is DbForeignKey ? 0 : 1))
 				script.Append(Drop(item)).Append("\r\n");
@@ -333,8 +333,8 @@ namespace Devart.DbForge.SqlServer
 							: "ALTER TABLE " + table + " ALTER COLUMN " + Regex.Replace(ColumnDefinition(column), @" IDENTITY \([^)]*\)( NOT FOR REPLICATION)?| ROWGUIDCOL", string.Empty) + ";\r\n");
 				}
 			}
-			foreach (DbObject item in newConstraints.Cast<DbObject>().Concat(newIndexes).Where(n => !(find(oldConstraints.Cast<DbObject>().Concat(oldIndexes), n) is DbObject old) || dropped.Contains(old)).OrderBy(i => i is DbForeignKey ? 1 : 0))
-				script.Append(item is SqlIndex ? CreateIndex((SqlIndex)item) : "ALTER TABLE " + table + " ADD " + ConstraintDefinition((DbConstraint)item) + ";").Append("\r\n");
+			foreach (DbObject item in newConstraints.Concat(newIndexes).Where(n => !(find(oldConstraints.Concat(oldIndexes), n) is DbObject old) || dropped.Contains(old)).OrderBy(i => i is DbForeignKey ? 1 : 0))
+				script.Append(item is SqlIndex ? CreateIndex((SqlIndex)item) : "ALTER TABLE " + table + " ADD " + ConstraintDefinition(item) + ";").Append("\r\n");
 			if (source.Comment != target.Comment)
 				script.Append(string.IsNullOrEmpty(target.Comment) ? Comment(source.Comment, "TABLE", source) : "EXEC sys.sp_updateextendedproperty N'MS_Description', " + N(source.Comment) + ", 'SCHEMA', " + N(source.SchemaName) + ", 'TABLE', " + N(source.Name) + "\r\n");
 			return script.ToString();

@@ -32,7 +32,10 @@ namespace Devart.DbForge
 
 		object DbObjectNodeFactory { get; }
 
-		IDbObjectHierarchy Hierarchy { get; }
+		/// <summary>
+		/// The tree that shows the connection's objects.
+		/// </summary>
+		Devart.Shell.IHierarchy Hierarchy { get; }
 
 		void Open();
 
@@ -75,14 +78,6 @@ namespace Devart.DbForge
 	public interface IDataConnectionService : IEnumerable<IDataConnection>
 	{
 		IDataConnection FindConnection(Guid providerId, string connectionString, string database);
-	}
-
-	/// <summary>
-	/// The explorer tree of a connection's objects.
-	/// </summary>
-	public interface IDbObjectHierarchy
-	{
-		void DeleteObject(IDbObject dbObject);
 	}
 
 }

@@ -45,7 +45,7 @@ namespace Devart.DbForge
 
 		bool Describe(bool force, object options = null);
 
-		bool Describe(string[] groups, bool force, object options = null);
+		bool Describe(ICollection<string> groups, bool force, object options = null);
 
 		bool PartialDescribe(bool force, string[] groups);
 
@@ -214,7 +214,7 @@ namespace Devart.DbForge
 	public interface IDbConstraint : IDbObject
 	{
 		/// <summary>
-		/// Kind of the constraint: "PrimaryKey", "UniqueKey", "ForeignKey", "Check", "Default".
+		/// Kind of the constraint: "Primary", "UniqueKey", "ForeignKey", "CheckConstraint", "DefaultConstraint".
 		/// </summary>
 		string Type { get; }
 
@@ -253,7 +253,7 @@ namespace Devart.DbForge
 
 		event EventHandler<DbObjectRenamedEventArgs> ObjectRenamed;
 
-		string GetObjectId(Type type, string fullName, string ownerType);
+		string GetObjectId(Type type, string fullName, Type ownerType);
 
 		IDbObject GetObject(string objectId);
 
@@ -263,7 +263,7 @@ namespace Devart.DbForge
 
 		void RenameObject(IDbObject dbObject, string newFullName, string oldFullName);
 
-		void ModifyObject(IDbObject dbObject);
+		void ModifyObject(IDbObject dbObject, bool notify = true);
 	}
 
 	/// <summary>
@@ -329,19 +329,19 @@ namespace Devart.DbForge
 	}
 
 	/// <summary>
-	/// A kind of database object, named as <see cref="IDbObject.ObjectType"/> names it.
+	/// A kind of database object, named as <see cref="IDbObject.ObjectType"/> names it; the names convert to kinds and back.
 	/// </summary>
 	public sealed class DbObjectType
 	{
 		private static readonly Dictionary<string, DbObjectType> types = new Dictionary<string, DbObjectType>(StringComparer.OrdinalIgnoreCase);
 
-		public static readonly DbObjectType Database = FromString("Database");
-		public static readonly DbObjectType Schema = FromString("Schema");
-		public static readonly DbObjectType Table = FromString("Table");
-		public static readonly DbObjectType View = FromString("View");
-		public static readonly DbObjectType Column = FromString("Column");
-		public static readonly DbObjectType MaterializedView = FromString("MaterializedView");
-		public static readonly DbObjectType Cluster = FromString("Cluster");
+		public const string Database = "Database";
+		public const string Schema = "Schema";
+		public const string Table = "Table";
+		public const string View = "View";
+		public const string Column = "Column";
+		public const string MaterializedView = "MaterializedView";
+		public const string Cluster = "Cluster";
 
 		private DbObjectType(string name)
 		{
@@ -360,6 +360,10 @@ namespace Devart.DbForge
 				return type;
 			}
 		}
+
+		public static implicit operator DbObjectType(string name) => FromString(name);
+
+		public static implicit operator string(DbObjectType type) => type?.Name;
 
 		public override string ToString() => Name;
 	}

@@ -29,10 +29,10 @@ namespace Devart.DbForge
 		/// <summary>
 		/// The identifier of an object of <paramref name="type"/> named <paramref name="fullName"/>: "Kind:[part].[part]".
 		/// </summary>
-		public string GetObjectId(Type type, string fullName, string ownerType)
+		public string GetObjectId(Type type, string fullName, Type ownerType)
 		{
-			string kind = type.Name.StartsWith("Sql", StringComparison.Ordinal) ? type.Name.Substring(3) : type.Name;
-			return (ownerType != null ? ownerType + "/" : string.Empty) + kind + ":" + converter.Build(converter.Split(fullName ?? string.Empty));
+			Func<Type, string> kind = t => t.Name.StartsWith("Sql", StringComparison.Ordinal) ? t.Name.Substring(3) : t.Name;
+			return (ownerType != null ? kind(ownerType) + "/" : string.Empty) + kind(type) + ":" + converter.Build(converter.Split(fullName ?? string.Empty));
 		}
 
 		private string GetObjectId(IDbObject dbObject)
@@ -78,9 +78,10 @@ namespace Devart.DbForge
 			ObjectRenamed?.Invoke(this, new DbObjectRenamedEventArgs(dbObject, oldId, newId));
 		}
 
-		public void ModifyObject(IDbObject dbObject)
+		public void ModifyObject(IDbObject dbObject, bool notify = true)
 		{
-			ObjectModified?.Invoke(this, new DbObjectEventArgs(dbObject));
+			if (notify)
+				ObjectModified?.Invoke(this, new DbObjectEventArgs(dbObject));
 		}
 	}
 
