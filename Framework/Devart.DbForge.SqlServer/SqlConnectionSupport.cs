@@ -35,6 +35,7 @@ namespace Devart.DbForge.SqlServer
 				IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId);
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
+				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}
@@ -47,6 +48,59 @@ namespace Devart.DbForge.SqlServer
 	}
 
 	/// <summary>
+	/// The connection lent to callers: the ADO.NET connection, which they may not dispose.
+	/// </summary>
+	internal class LentConnection : IDbConnectionExtension
+	{
+		private readonly IDbConnection connection;
+
+		public LentConnection(IDbConnection connection)
+		{
+			this.connection = connection;
+		}
+
+		public string ConnectionString
+		{
+			get { return connection.ConnectionString; }
+			set { connection.ConnectionString = value; }
+		}
+
+		public int ConnectionTimeout => connection.ConnectionTimeout;
+
+		public string Database => connection.Database;
+
+		public ConnectionState State => connection.State;
+
+		public IDbTransaction BeginTransaction() => connection.BeginTransaction();
+
+		public IDbTransaction BeginTransaction(IsolationLevel level) => connection.BeginTransaction(level);
+
+		public void ChangeDatabase(string databaseName) => connection.ChangeDatabase(databaseName);
+
+		public void Close() => connection.Close();
+
+		public IDbCommand CreateCommand() => connection.CreateCommand();
+
+		public void Open() => connection.Open();
+
+		public void Dispose()
+		{
+		}
+	}
+
+	/// <summary>
+	/// Creates SQL Server model objects by kind (see <see cref="SqlConnectionSupport.GetObjectClass"/>).
+	/// </summary>
+	public class SqlDbObjectFactory : IDbObjectFactory
+	{
+		public IDbObject CreateObject(string objectType, string name, IDbObject owner)
+		{
+			Type objectClass = SqlConnectionSupport.GetObjectClass(objectType);
+			return objectClass == null ? null : (IDbObject)Activator.CreateInstance(objectClass, ServiceManager.GetContainer(Constants.SqlProviderId), name, (DbObject)owner);
+		}
+	}
+
+	/// <summary>
 	/// A connection to a SQL Server: one ADO.NET connection taken in turn, the server's information, the objects read
 	/// from its catalog.
 	/// </summary>
@@ -55,6 +109,7 @@ namespace Devart.DbForge.SqlServer
 		private readonly object sync = new object();
 		private readonly string initialDatabase;
 		private DbConnection connection;
+		private LentConnection lent;
 		private int lockDepth;
 		private string lockedDatabase;
 		private ServerInformation serverInformation;
@@ -136,7 +191,7 @@ namespace Devart.DbForge.SqlServer
 				Open();
 				if (lockDepth++ == 0)
 					lockedDatabase = connection.Database;
-				return connection;
+				return lent ?? (lent = new LentConnection(connection));
 			}
 			catch
 			{

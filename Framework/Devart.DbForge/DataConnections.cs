@@ -66,6 +66,21 @@ namespace Devart.DbForge
 	}
 
 	/// <summary>
+	/// The ADO.NET connection a connection support lends out (see <see cref="IDataConnectionSupport.LockIDbConnection"/>).
+	/// </summary>
+	public interface IDbConnectionExtension : IDbConnection
+	{
+	}
+
+	/// <summary>
+	/// Creates model objects of a provider by kind.
+	/// </summary>
+	public interface IDbObjectFactory
+	{
+		IDbObject CreateObject(string objectType, string name, IDbObject owner);
+	}
+
+	/// <summary>
 	/// A connection of the database explorer.
 	/// </summary>
 	public interface IDataConnection
