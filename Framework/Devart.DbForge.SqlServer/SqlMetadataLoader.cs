@@ -404,6 +404,7 @@ namespace Devart.DbForge.SqlServer
 			Dictionary<int, Row> hash = optional("SELECT index_id, bucket_count FROM sys.hash_indexes WHERE object_id = ");
 			Dictionary<int, Row> xml = optional("SELECT xi.index_id, xi.using_xml_index_id, xi.secondary_type_desc, pi.name AS primary_name FROM sys.xml_indexes xi LEFT JOIN sys.indexes pi ON pi.object_id = xi.object_id AND pi.index_id = xi.using_xml_index_id WHERE xi.object_id = ");
 			Dictionary<int, Row> spatial = optional("SELECT * FROM sys.spatial_index_tessellations WHERE object_id = ");
+			Dictionary<int, Row> spatialSchemes = optional("SELECT index_id, tessellation_scheme FROM sys.spatial_indexes WHERE object_id = ");
 			foreach (Row row in rows)
 			{
 				int indexId = Int(row, "index_id");
@@ -419,7 +420,7 @@ namespace Devart.DbForge.SqlServer
 					case 4:
 						Row tessellation;
 						spatial.TryGetValue(indexId, out tessellation);
-						SqlSpatialIndex spatialIndex = new SqlSpatialIndex(owner.Container, name, owner) { GridTesselation = Text(tessellation, "tessellation_scheme"), CellsPerObject = Int(tessellation, "cells_per_object", 16) };
+						SqlSpatialIndex spatialIndex = new SqlSpatialIndex(owner.Container, name, owner) { GridTesselation = Text(tessellation, "tessellation_scheme") ?? Text(spatialSchemes.ContainsKey(indexId) ? spatialSchemes[indexId] : null, "tessellation_scheme"), CellsPerObject = Int(tessellation, "cells_per_object", 16) };
 						spatialIndex.XMin = Convert.ToDouble(Value(tessellation, "bounding_box_xmin") ?? 0d, CultureInfo.InvariantCulture);
 						spatialIndex.YMin = Convert.ToDouble(Value(tessellation, "bounding_box_ymin") ?? 0d, CultureInfo.InvariantCulture);
 						spatialIndex.XMax = Convert.ToDouble(Value(tessellation, "bounding_box_xmax") ?? 0d, CultureInfo.InvariantCulture);
@@ -469,7 +470,7 @@ namespace Devart.DbForge.SqlServer
 					DbColumn indexColumn = Column(owner, Int(column, "column_id"));
 					if (Int(column, "partition_ordinal") > 0)
 						index.StorageOptions.PartitionColumnName = indexColumn.Name;
-					if (Int(column, "key_ordinal") == 0 && !Bool(column, "is_included_column") && !(index is SqlColumnstoreIndex))
+					if (Int(column, "key_ordinal") == 0 && !Bool(column, "is_included_column") && index is SqlRelationalIndex)
 						continue;
 					index.AddColumn(indexColumn, Bool(column, "is_included_column") ? DbIndex.SortOrderType.Included : Bool(column, "is_descending_key") ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
 				}

@@ -45,6 +45,18 @@ GO
 CREATE VIEW dbo.BigOrders WITH SCHEMABINDING AS SELECT Id, Code, Quantity FROM dbo.Orders WHERE Quantity > 10
 GO
 EXEC sys.sp_addextendedproperty N'MS_Description', N'Orders of the shop', 'SCHEMA', N'dbo', 'TABLE', N'Orders'
+GO
+CREATE TABLE dbo.Places (Id int NOT NULL PRIMARY KEY CLUSTERED, Doc xml NULL, Shape geometry NULL, Y int NOT NULL)
+GO
+CREATE PRIMARY XML INDEX PX_Places_Doc ON dbo.Places (Doc)
+GO
+CREATE XML INDEX SX_Places_Doc ON dbo.Places (Doc) USING XML INDEX PX_Places_Doc FOR PATH
+GO
+CREATE SPATIAL INDEX SI_Places_Shape ON dbo.Places (Shape) USING GEOMETRY_GRID WITH (BOUNDING_BOX = (0, 0, 100, 100))
+GO
+CREATE NONCLUSTERED COLUMNSTORE INDEX CS_Places ON dbo.Places (Id, Y)
+GO
+CREATE TABLE dbo.Years (Y int NOT NULL, Note varchar(10) NULL)
 GO";
 
 		public StandInServerFixture()
@@ -144,6 +156,52 @@ GO";
 		}
 
 		[Fact]
+		public void XmlSpatialAndColumnstoreIndexesAreRead()
+		{
+			SqlTable table = (SqlTable)connection.CreateObjectByType("dbo.Places", false, true, true, null, "Table");
+			SqlXmlIndex primary = (SqlXmlIndex)table.Indexes["PX_Places_Doc"];
+			Assert.True(primary.IsPrimary);
+			Assert.Same(table.Columns["Doc"], primary.Columns[0]);
+			SqlXmlIndex secondary = (SqlXmlIndex)table.Indexes["SX_Places_Doc"];
+			Assert.False(secondary.IsPrimary);
+			Assert.Equal("PX_Places_Doc", secondary.PrimaryIndex);
+			Assert.Equal("PATH", secondary.SecondaryIndexType);
+			SqlSpatialIndex spatial = (SqlSpatialIndex)table.Indexes["SI_Places_Shape"];
+			Assert.Equal("GEOMETRY_GRID", spatial.GridTesselation);
+			Assert.Same(table.Columns["Shape"], spatial.Columns[0]);
+			SqlColumnstoreIndex columnstore = (SqlColumnstoreIndex)table.Indexes["CS_Places"];
+			Assert.False(columnstore.Clustered);
+			Assert.Equal(new[] { "Id", "Y" }, columnstore.Columns.Cast<DbColumn>().Select(c => c.Name));
+		}
+
+		[Fact]
+		public void AlterScriptOfAChangedCopyRunsOnTheServer()
+		{
+			SqlTable years = (SqlTable)connection.CreateObjectByType("dbo.Years", false, true, true, null, "Table");
+			SqlTable copy = (SqlTable)years.CloneTo(null);
+			copy.Columns["Note"].DataType.Length = 50;
+			copy.Columns.Add(new SqlColumn(copy.Container, "Added", copy) { DataType = new SqlColumnType("int") });
+			SqlCheckConstraint check = (SqlCheckConstraint)copy.CreateConstraint("CheckConstraint");
+			check.Condition = "([Y]>(1990))";
+			copy.Constraints.Add(check);
+			QueryHelper.ExecuteScript(connection, copy.GetAlterText(years));
+			years.Describe(true);
+			Assert.Equal(new[] { "Y int", "Note varchar(50)", "Added int" }, years.Columns.Cast<DbColumn>().Select(c => c.Name + " " + c.DataType.GetTypeString()));
+			Assert.Equal(check.Name, years.Constraints.OfType<SqlCheckConstraint>().Single().Name);
+		}
+
+		[Fact]
+		public void DroppedObjectAnswersNotExisted()
+		{
+			connection.ExecuteNonQuery("USE Shop; CREATE TABLE dbo.Temporary (Id int NULL)");
+			SqlTable table = (SqlTable)connection.CreateObjectByType("dbo.Temporary", false, true, true, null, "Table");
+			table.CheckObjectValid();
+			connection.ExecuteNonQuery("USE Shop; DROP TABLE dbo.Temporary");
+			Assert.Throws<NotExistedException>(() => table.Describe(true));
+			Assert.Throws<NotExistedException>(() => table.CheckObjectValid());
+		}
+
+		[Fact]
 		public void StatisticsAreRead()
 		{
 			SqlStatistics statistics = Orders.Statistics.Cast<SqlStatistics>().Single(s => s.Name == "ST_Orders_Price");
@@ -185,7 +243,7 @@ GO";
 			Assert.Equal(100 * 1024, archive.MaxSize);
 			Assert.Equal(DbFileType.Log, database.DbFiles.Single(f => f.Name == "Shop_log").FileType);
 			database.Tables.CreateChildren(null, null, true, Devart.DbForge.SchemaType.Generic, null);
-			Assert.Equal(new[] { "Customers", "Orders" }, database.Tables.Cast<DbObject>().Select(t => t.Name));
+			Assert.Equal(new[] { "Customers", "Orders", "Places" }, database.Tables.Cast<DbObject>().Select(t => t.Name).Where(name => name != "Years"));
 			Assert.Contains("Shop", connection.GetDatabaseNames(true));
 		}
 
