@@ -295,7 +295,9 @@ namespace Devart.DbForge.SqlServer
 		/// <summary>
 		/// Finds the object named <paramref name="fullName"/> ([database].[schema].[name], shorter names in the current
 		/// database and default schema) of the first of <paramref name="types"/> the server has; null when the server has
-		/// no such object or no type is known.
+		/// no such object or no type is known. The object's own properties are read; its parts too when
+		/// <paramref name="describe"/> or <paramref name="describeChildren"/>; an object read before is taken from the
+		/// object manager when <paramref name="useCache"/>.
 		/// </summary>
 		public IDbObject CreateObjectByType(string fullName, bool useCache, bool describe, bool describeChildren, string ownerType, ICollection<string> types)
 		{
@@ -332,11 +334,12 @@ namespace Devart.DbForge.SqlServer
 						return cached;
 					}
 				}
-				if (!Loader.Load(dbObject, describe ? null : new[] { SqlMetadataLoader.IdentityGroup }))
+				bool full = describe || describeChildren;
+				if (!Loader.Load(dbObject, full ? null : new[] { SqlMetadataLoader.IdentityGroup }))
 					continue;
 				dbObject.IsNotCreated = false;
 				dbObject.ObjectState = DbObjectState.Existing;
-				if (describe)
+				if (full)
 					dbObject.SetGroupDescribed("*", true);
 				DbObjectManager.AddObject(dbObject, false);
 				return dbObject;

@@ -155,15 +155,15 @@ namespace Devart.DbForge.SqlServer
 			Row row = FindSchemaObject(table, "sys.tables");
 			if (row == null)
 				return false;
-			if (identityOnly)
-				return true;
-			int id = (int)table.ObjectId;
-			string database = table.Owner;
 			table.IsMemoryOptimized = Bool(row, "is_memory_optimized");
 			table.Durability = Int(row, "durability") == 0;
 			table.Type = Bool(row, "is_filetable") ? TableType.FileTable : TableType.Table;
 			table.LockEscalation = Text(row, "lock_escalation_desc");
 			table.IsSystem = Bool(row, "is_ms_shipped");
+			if (identityOnly)
+				return true;
+			int id = (int)table.ObjectId;
+			string database = table.Owner;
 			table.Constraints.Clear();
 			Dictionary<int, string> comments = Comments(database, 1, id);
 			string comment;
@@ -544,16 +544,16 @@ namespace Devart.DbForge.SqlServer
 			Row row = FindSchemaObject(view, "sys.views", ", m.definition, m.is_schema_bound", " LEFT JOIN sys.sql_modules m ON m.object_id = o.object_id");
 			if (row == null)
 				return false;
-			if (identityOnly)
-				return true;
-			int id = (int)view.ObjectId;
-			string database = view.Owner;
 			view.Sql = Text(row, "definition");
 			view.IsEncrypted = view.Sql == null;
 			view.IsSchemaBound = Bool(row, "is_schema_bound");
 			view.CheckOption = Bool(row, "with_check_option");
 			Match options = view.Sql != null ? viewOptions.Match(view.Sql) : Match.Empty;
 			view.HasMetadata = options.Success && options.Groups["options"].Value.IndexOf("VIEW_METADATA", StringComparison.OrdinalIgnoreCase) >= 0;
+			if (identityOnly)
+				return true;
+			int id = (int)view.ObjectId;
+			string database = view.Owner;
 			Dictionary<int, string> comments = Comments(database, 1, id);
 			string comment;
 			view.Comment = comments.TryGetValue(0, out comment) ? comment : null;
