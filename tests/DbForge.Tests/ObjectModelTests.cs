@@ -283,6 +283,29 @@ GO";
 		}
 
 		[Fact]
+		public void CatalogQueriesAnswerTheEditors()
+		{
+			Func<string, string[]> names = sql =>
+			{
+				System.Collections.Generic.List<string> values = new System.Collections.Generic.List<string>();
+				QueryHelper.ExecuteReader(connection, sql, reader =>
+				{
+					while (reader.Read())
+						values.Add(reader.GetString(0));
+				});
+				return values.ToArray();
+			};
+			ServerInformation server = connection.ServerInformation;
+			Assert.Equal(new[] { "dbo" }, names(SqlMetadataSql.GetSchemasWithTables(server, Devart.DbForge.SchemaType.Generic, "Shop")));
+			Assert.Equal(new[] { "Orders" }, names(SqlMetadataSql.GetSqlForDefNames(server, Devart.DbForge.SchemaType.Generic, "Table", "dbo", "Shop", "Ord")));
+			string tables = SqlMetadataSql.GetTablesSqlText(server, Devart.DbForge.SchemaType.Generic, "Shop", MetaDataQueryType.Names);
+			string system = SqlMetadataSql.GetSystemObjectsCondition(OwnerType.Table, server);
+			Assert.NotNull(QueryHelper.ExecuteScalar(connection, string.Format(tables, string.Empty, "''", "Y", "N'dbo'", system, "Orders", string.Empty)));
+			Assert.Null(QueryHelper.ExecuteScalar(connection, string.Format(tables, string.Empty, "''", "Y", "N'dbo'", system, "Nothing", string.Empty)));
+			Assert.Equal("Shop", connection.Database);
+		}
+
+		[Fact]
 		public void ServerInformationComesFromTheServer()
 		{
 			Assert.True(connection.ServerInformation.ServerVersionNumber >= 9000000);
