@@ -428,7 +428,9 @@ namespace Devart.DbForge.DbObjects
 		/// <summary>
 		/// A new (not yet created) copy of the object named <paramref name="newName"/> in <paramref name="database"/>.
 		/// </summary>
-		public virtual IDbObject Duplicate(string database, string newName)
+		IDbObject IDbObject.Duplicate(string database, string newName) => Duplicate(database, newName);
+
+		public virtual DbObject Duplicate(string database, string newName)
 		{
 			DbObject copy = (DbObject)CloneTo(null);
 			copy.Name = newName;

@@ -9,9 +9,9 @@ namespace Devart.DbForge.DbObjects
 	/// <summary>
 	/// The objects of one kind that an object owns (its columns, indexes, …) or refers to (an index's columns).
 	/// </summary>
-	public class DbObjectCollection : IDbObjectCollection
+	public class DbObjectCollection : CollectionBase, IDbObjectCollection
 	{
-		private readonly List<DbObject> items = new List<DbObject>();
+		private ArrayList items => InnerList;
 
 		public DbObjectCollection(DbObject owner, Type itemType, bool ownsItems = true)
 		{
@@ -38,27 +38,19 @@ namespace Devart.DbForge.DbObjects
 
 		public bool CaseSensitive { get; set; }
 
-		public int Count => items.Count;
-
 		public DbObject this[int index]
 		{
-			get { return items[index]; }
+			get { return (DbObject)items[index]; }
 			set { items[index] = Adopt(value); }
 		}
 
-		object IList.this[int index]
-		{
-			get { return items[index]; }
-			set { this[index] = (DbObject)value; }
-		}
-
-		public DbObject this[string name] => IndexOf(name) < 0 ? null : items[IndexOf(name)];
+		public DbObject this[string name] => IndexOf(name) < 0 ? null : (DbObject)items[IndexOf(name)];
 
 		internal DbObjectCollection CreateEmpty(DbObject owner)
 		{
-			DbObjectCollection copy = (DbObjectCollection)MemberwiseClone();
-			copy.Owner = owner;
-			typeof(DbObjectCollection).GetField("items", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(copy, new List<DbObject>());
+			DbObjectCollection copy = (DbObjectCollection)Activator.CreateInstance(GetType(), owner, ItemType, OwnsItems);
+			copy.Filled = Filled;
+			copy.CaseSensitive = CaseSensitive;
 			return copy;
 		}
 
@@ -70,8 +62,8 @@ namespace Devart.DbForge.DbObjects
 		internal void Remap(Dictionary<DbObject, DbObject> map)
 		{
 			for (int i = 0; i < items.Count; i++)
-				if (map.ContainsKey(items[i]))
-					items[i] = map[items[i]];
+				if (map.ContainsKey((DbObject)items[i]))
+					items[i] = map[(DbObject)items[i]];
 		}
 
 		private DbObject Adopt(DbObject item)
@@ -105,7 +97,7 @@ namespace Devart.DbForge.DbObjects
 
 		public void Move(int oldIndex, int newIndex)
 		{
-			DbObject item = items[oldIndex];
+			object item = items[oldIndex];
 			items.RemoveAt(oldIndex);
 			items.Insert(newIndex, item);
 		}
@@ -125,30 +117,23 @@ namespace Devart.DbForge.DbObjects
 			items.Remove((DbObject)value);
 		}
 
-		public void RemoveAt(int index)
-		{
-			items.RemoveAt(index);
-		}
-
-		public void Clear()
-		{
-			items.Clear();
-		}
-
 		public bool Contains(object value)
 		{
-			return items.Contains(value as DbObject);
+			return items.Contains(value);
 		}
 
 		public int IndexOf(object value)
 		{
-			return value is string ? IndexOf((string)value) : items.IndexOf(value as DbObject);
+			return value is string ? IndexOf((string)value) : items.IndexOf(value);
 		}
 
 		public int IndexOf(string name)
 		{
 			StringComparison comparison = CaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-			return items.FindIndex(item => string.Equals(item.Name, name, comparison));
+			for (int i = 0; i < items.Count; i++)
+				if (string.Equals(((DbObject)items[i]).Name, name, comparison))
+					return i;
+			return -1;
 		}
 
 		/// <summary>
@@ -186,17 +171,20 @@ namespace Devart.DbForge.DbObjects
 			return GetDefaultObjectName(collection, true, prefixes.Length > 0 ? prefixes[0] : string.Empty);
 		}
 
-		public IEnumerator GetEnumerator() => items.GetEnumerator();
+	}
 
-		public void CopyTo(Array array, int index) => ((ICollection)items).CopyTo(array, index);
+	/// <summary>
+	/// A collection whose items are read as <typeparamref name="T"/>.
+	/// </summary>
+	public class DbObjectCollection<T> : DbObjectCollection where T : class
+	{
+		public DbObjectCollection(DbObject owner, Type itemType, bool ownsItems = true) : base(owner, itemType, ownsItems)
+		{
+		}
 
-		public bool IsReadOnly => false;
+		public new T this[int index] => (T)(object)base[index];
 
-		public bool IsFixedSize => false;
-
-		public object SyncRoot => this;
-
-		public bool IsSynchronized => false;
+		public new T this[string name] => (T)(object)base[name];
 	}
 
 	/// <summary>

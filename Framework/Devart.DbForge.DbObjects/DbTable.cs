@@ -132,6 +132,8 @@ namespace Devart.DbForge.DbObjects
 				property.SetValue(target, property.GetValue(this));
 		}
 
+		public static explicit operator string(DbColumnType type) => type?.GetTypeString();
+
 		public override string ToString() => GetTypeString();
 	}
 
@@ -209,8 +211,8 @@ namespace Devart.DbForge.DbObjects
 		public DbTable(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
 			Columns = new DbColumnCollection(this, ColumnType);
-			Indexes = new DbObjectCollection(this, typeof(DbIndex));
-			Constraints = new DbObjectCollection(this, typeof(DbConstraint));
+			Indexes = new DbObjectCollection<DbIndex>(this, typeof(DbIndex));
+			Constraints = new DbObjectCollection<IDbConstraint>(this, typeof(DbConstraint));
 			Triggers = new DbObjectCollection(this, typeof(DbTrigger));
 		}
 
@@ -218,9 +220,9 @@ namespace Devart.DbForge.DbObjects
 
 		public DbColumnCollection Columns { get; private set; }
 
-		public DbObjectCollection Indexes { get; private set; }
+		public DbObjectCollection<DbIndex> Indexes { get; private set; }
 
-		public DbObjectCollection Constraints { get; private set; }
+		public DbObjectCollection<IDbConstraint> Constraints { get; private set; }
 
 		public DbObjectCollection Triggers { get; private set; }
 

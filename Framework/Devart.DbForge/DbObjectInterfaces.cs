@@ -173,9 +173,9 @@ namespace Devart.DbForge
 
 	public interface IDbTable : IDbObject, IDbColumnsContainer
 	{
-		DbObjectCollection Indexes { get; }
+		DbObjectCollection<DbIndex> Indexes { get; }
 
-		DbObjectCollection Constraints { get; }
+		DbObjectCollection<IDbConstraint> Constraints { get; }
 
 		DbObjectCollection Triggers { get; }
 
