@@ -1,11 +1,10 @@
 using System;
 using System.Data.Common;
-using System.Linq;
 
 namespace Devart.Data.SqlServer
 {
 	/// <summary>
-	/// The parts of a SQL Server connection string, under their usual names and synonyms.
+	/// A SQL Server connection string read by its parts, under their usual names and synonyms.
 	/// </summary>
 	public class SqlConnectionStringBuilder : DbConnectionStringBuilder
 	{
@@ -26,11 +25,5 @@ namespace Devart.Data.SqlServer
 		}
 
 		public string DataSource => Get("Data Source", "Server", "Address", "Addr");
-
-		public string InitialCatalog => Get("Initial Catalog", "Database");
-
-		public string UserID => Get("User ID", "UID", "User");
-
-		public bool IntegratedSecurity => new[] { "true", "yes", "sspi" }.Contains(Get("Integrated Security", "Trusted_Connection").ToLowerInvariant());
 	}
 }

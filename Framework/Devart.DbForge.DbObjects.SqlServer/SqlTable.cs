@@ -85,8 +85,6 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public TableType Type { get; set; }
 
-		public bool IsSystemVersioned { get; set; }
-
 		public string LockEscalation { get; set; }
 
 		public DbObjectCollection Statistics { get; private set; }

@@ -108,8 +108,6 @@ namespace Devart.DbForge.DbObjects
 
 		public DbColumnType DataType { get; set; }
 
-		public System.Data.ParameterDirection Direction { get; set; }
-
 		public object Value { get; set; }
 	}
 

@@ -146,6 +146,8 @@ namespace Devart.DbForge.SqlServer
 
 		public IDbObjectManager DbObjectManager { get; }
 
+		public event EventHandler DbObjectManagerInvalidated;
+
 		public object DbObjectNodeFactory => null;
 
 		public IHierarchy Hierarchy => this;

@@ -30,6 +30,11 @@ namespace Devart.DbForge
 
 		IDbObjectManager DbObjectManager { get; }
 
+		/// <summary>
+		/// Raised when <see cref="DbObjectManager"/> is replaced and the objects read before are to be forgotten.
+		/// </summary>
+		event EventHandler DbObjectManagerInvalidated;
+
 		object DbObjectNodeFactory { get; }
 
 		/// <summary>
