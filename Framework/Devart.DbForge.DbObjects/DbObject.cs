@@ -368,7 +368,15 @@ namespace Devart.DbForge.DbObjects
 					value = partCopy;
 				}
 				else if (field.Name != "<OwnerObject>k__BackingField")
+				{
 					value = CopyValue(value);
+					foreach (object item in value as IList ?? new object[0])
+					{
+						PropertyInfo owner = item?.GetType().GetProperty("OwnerObject");
+						if (owner != null && owner.CanWrite && owner.GetValue(item) == this)
+							owner.SetValue(item, copy);
+					}
+				}
 				else
 					continue;
 				field.SetValue(copy, value);

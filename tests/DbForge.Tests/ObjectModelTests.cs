@@ -280,6 +280,21 @@ GO";
 			copy.Columns.Add(new SqlColumn(copy.Container, "Shipped", copy) { DataType = new SqlColumnType("bit") });
 			Assert.Equal("ALTER TABLE [dbo].[Orders] ADD [Shipped] bit NULL;", copy.GetAlterText(table).Trim());
 			Assert.StartsWith("CREATE TABLE [dbo].[Orders] (", table.GetDdlText());
+			DbObject duplicate = table.Duplicate("Archive", "OldOrders");
+			Assert.True(duplicate.IsNotCreated);
+			Assert.Equal("[Archive].[dbo].[OldOrders]", duplicate.FullName);
+			Assert.True(((SqlTable)duplicate).Columns.Cast<DbColumn>().All(c => c.IsNotCreated && c.OwnerObject == duplicate));
+		}
+
+		[Fact]
+		public void DatabaseCopiesOwnTheirFiles()
+		{
+			SqlDatabase database = (SqlDatabase)connection.FindDatabase("Shop", null);
+			SqlDatabase copy = (SqlDatabase)database.CloneTo(null);
+			Assert.NotSame(database.DbFiles[0], copy.DbFiles[0]);
+			Assert.Same(copy, copy.DbFiles[0].OwnerObject);
+			Assert.Same(copy, copy.Filegroups[0].OwnerObject);
+			Assert.Equal(database.DbFiles.Select(f => f.Name), copy.DbFiles.Select(f => f.Name));
 		}
 
 		[Fact]
