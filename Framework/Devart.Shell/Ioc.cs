@@ -17,6 +17,16 @@ namespace Devart.Shell
 		bool IsRegistered<T>();
 
 		bool IsRegistered<T>(string name);
+
+		/// <summary>
+		/// A dependency on <typeparamref name="T"/> resolved when its value is first asked for.
+		/// </summary>
+		IIocDependency<T> CreateDependency<T>();
+	}
+
+	public interface IIocDependency<T>
+	{
+		T Value { get; }
 	}
 
 	public interface IIocContainerBuilder
@@ -56,6 +66,11 @@ namespace Devart.Shell
 		public static void RegisterSingletone<TImplementation, TService>(this IIocContainerBuilder builder, string name = null) where TImplementation : TService
 		{
 			builder.Register(typeof(TImplementation), typeof(TService), name, true);
+		}
+
+		public static T Resolve<T>(this IIocContainer container, params object[] args)
+		{
+			return container.Resolve<T>(args);
 		}
 
 		public static void RegisterInstance<TService>(this IIocContainerBuilder builder, TService instance, string name = null)
@@ -130,6 +145,36 @@ namespace Devart.Shell
 		public bool IsRegistered<T>(string name)
 		{
 			return Find(typeof(T), name) != null;
+		}
+
+		public IIocDependency<T> CreateDependency<T>()
+		{
+			return new Dependency<T>(this);
+		}
+
+		private class Dependency<T> : IIocDependency<T>
+		{
+			private readonly IocContainer container;
+			private T value;
+			private bool resolved;
+
+			public Dependency(IocContainer container)
+			{
+				this.container = container;
+			}
+
+			public T Value
+			{
+				get
+				{
+					if (!resolved)
+					{
+						value = container.Resolve<T>();
+						resolved = true;
+					}
+					return value;
+				}
+			}
 		}
 
 		public T Resolve<T>(params object[] args)

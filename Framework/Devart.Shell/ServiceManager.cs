@@ -13,7 +13,7 @@ namespace Devart.Shell
 		private static readonly Dictionary<Type, Func<object>> factories = new Dictionary<Type, Func<object>>();
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
 		private static readonly Dictionary<Guid, IIocContainer> providerContainers = new Dictionary<Guid, IIocContainer>();
-		private static IocContainer container = new IocContainer(null);
+		private static IocContainer container = CreateRootContainer();
 
 		/// <summary>
 		/// Registers the service <typeparamref name="T"/>, created by <paramref name="factory"/> when first asked for.
@@ -46,7 +46,7 @@ namespace Devart.Shell
 				object service;
 				if (services.TryGetValue(typeof(T), out service))
 					return (T)service;
-				if (!factories.TryGetValue(typeof(T), out factory))
+				if (!factories.TryGetValue(typeof(T), out factory) && !shellServices.TryGetValue(typeof(T), out factory))
 					return null;
 			}
 			object created = factory();
@@ -58,6 +58,7 @@ namespace Devart.Shell
 				services[typeof(T)] = created;
 			}
 			(created as IService)?.Load();
+			OnServiceCreated();
 			return (T)created;
 		}
 
@@ -81,7 +82,7 @@ namespace Devart.Shell
 				services.Clear();
 				factories.Clear();
 				providerContainers.Clear();
-				container = new IocContainer(null);
+				container = CreateRootContainer();
 			}
 			foreach (object service in loaded)
 				(service as IService)?.Unload();
