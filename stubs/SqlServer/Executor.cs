@@ -49,7 +49,7 @@ namespace SqlServerStandIn
                         throw new SqlServerException(message, 102, errors[0].Line, 15);
                     }
                     Target = Db;
-                    foreach (var statement in script.Batches.SelectMany(b => b.Statements)) Execute(statement);
+                    ExecuteStatements(script.Batches.SelectMany(b => b.Statements));
                 }
             }
             finally { Current = previous; }
@@ -98,14 +98,20 @@ namespace SqlServerStandIn
                 case DeclareVariableStatement declare:
                     foreach (var declaration in declare.Declarations) variables[declaration.VariableName.Value] = declaration.Value == null ? null : Evaluate(declaration.Value);
                     break;
-                case SetVariableStatement set: variables[set.Variable.Name] = Evaluate(set.Expression); break;
+                case SetVariableStatement set when set.Expression != null: Assign(set.Variable.Name, set.AssignmentKind, set.Expression); break;
                 case IfStatement condition:
-                    var predicate = new Translator(this, condition.Predicate);
-                    Target = Route(predicate);
-                    var holds = Convert.ToInt64(Scalar("SELECT CASE WHEN " + predicate.Render(condition.Predicate) + " THEN 1 ELSE 0 END")) == 1;
-                    if (holds) Execute(condition.ThenStatement);
+                    if (Holds(condition.Predicate)) Execute(condition.ThenStatement);
                     else if (condition.ElseStatement != null) Execute(condition.ElseStatement);
                     break;
+                case WhileStatement loop:
+                    while (Holds(loop.Predicate))
+                    {
+                        try { Execute(loop.Statement); }
+                        catch (FlowSignal signal) when (signal.Statement is BreakStatement) { break; }
+                        catch (FlowSignal signal) when (signal.Statement is ContinueStatement) { }
+                    }
+                    break;
+                case BreakStatement _: case ContinueStatement _: case ReturnStatement _: throw new FlowSignal(statement);
                 case BeginEndBlockStatement block: foreach (var inner in block.StatementList.Statements) Execute(inner); break;
                 case BeginTransactionStatement _:
                     if (Session.TransactionCount++ == 0)
@@ -123,6 +129,7 @@ namespace SqlServerStandIn
                     Session.TransactionCount = 0;
                     Session.TransactionDatabase.Execute("ROLLBACK");
                     break;
+                case PredicateSetStatement set when set.Options.HasFlag(SetOptions.NoCount): Session.NoCount = set.IsOn; break;
                 case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
                 case SetCommandStatement _: case SetRowCountStatement _: case SetErrorLevelStatement _: case SetTextSizeStatement _:
                     break;
@@ -149,6 +156,46 @@ namespace SqlServerStandIn
             }
         }
 
+        // BREAK, CONTINUE and RETURN unwind to the enclosing loop, procedure or batch.
+        sealed class FlowSignal : Exception
+        {
+            public FlowSignal(TSqlStatement statement) { Statement = statement; }
+            public TSqlStatement Statement { get; }
+        }
+
+        void ExecuteStatements(IEnumerable<TSqlStatement> statements)
+        {
+            try { foreach (var statement in statements) Execute(statement); }
+            catch (FlowSignal signal) when (signal.Statement is ReturnStatement) { }
+        }
+
+        bool Holds(BooleanExpression predicate)
+        {
+            var translator = new Translator(this, predicate);
+            Target = Route(translator);
+            return Convert.ToInt64(Scalar("SELECT CASE WHEN " + translator.Render(predicate) + " THEN 1 ELSE 0 END")) == 1;
+        }
+
+        void Assign(string variable, AssignmentKind kind, ScalarExpression expression)
+        {
+            var translator = new Translator(this, expression);
+            Target = Route(translator);
+            var value = "(" + translator.Render(expression) + ")";
+            switch (kind)
+            {
+                case AssignmentKind.AddEquals: value = $"TSQL_STANDIN_ADD({variable}, {value})"; break;
+                case AssignmentKind.SubtractEquals: value = $"{variable} - {value}"; break;
+                case AssignmentKind.MultiplyEquals: value = $"{variable} * {value}"; break;
+                case AssignmentKind.DivideEquals: value = $"{variable} / {value}"; break;
+                case AssignmentKind.ModEquals: value = $"{variable} % {value}"; break;
+                case AssignmentKind.BitwiseAndEquals: value = $"{variable} & {value}"; break;
+                case AssignmentKind.BitwiseOrEquals: value = $"{variable} | {value}"; break;
+                case AssignmentKind.BitwiseXorEquals: value = $"({variable} | {value}) - ({variable} & {value})"; break;
+                case AssignmentKind.ConcatEquals: value = $"{variable} || {value}"; break;
+            }
+            variables[variable] = Scalar("SELECT " + value);
+        }
+
         // Queries ------------------------------------------------------------------------------------------------------
 
         List<SqliteParameter> Parameters() => variables.Select(v => new SqliteParameter(v.Key, SqliteValue(v.Value))).ToList();
@@ -159,6 +206,8 @@ namespace SqlServerStandIn
             {
                 case null: return DBNull.Value;
                 case DateTime date: return date.ToString(Dates.Format, CultureInfo.InvariantCulture);
+                case DateTimeOffset offset: return offset.ToString("yyyy-MM-dd HH:mm:ss.fffffff zzz", CultureInfo.InvariantCulture);
+                case TimeSpan time: return time.ToString("c", CultureInfo.InvariantCulture);
                 case Guid guid: return guid.ToString();
                 case bool flag: return flag ? 1 : 0;
                 case decimal number: return (double)number;
@@ -319,7 +368,7 @@ namespace SqlServerStandIn
                 throw;
             }
             Session.RowCount = count;
-            result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
+            if (!Session.NoCount) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + count;
         }
 
         SqlServerException ConstraintViolation(SqliteException exception, string verb, long tableId)
@@ -386,13 +435,22 @@ namespace SqlServerStandIn
                 : name == "sp_dropextendedproperty" ? Signature("@name", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name.EndsWith("extendedproperty") ? Signature("@name", "@value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name")
                 : name == "sp_executesql" ? Signature("@stmt", "@params")
-                : throw new SqlServerException($"Could not find stored procedure '{name}'.", 2812);
+                : null;
+            if (signature == null)
+            {
+                ExecuteUserProcedure(procedure);
+                return;
+            }
             foreach (var parameter in procedure.Parameters)
             {
                 var value = Evaluate(parameter.ParameterValue);
                 if (parameter.Variable != null) arguments[parameter.Variable.Name] = value;
                 else if (position < signature.Length) arguments[signature[position++]] = value;
-                else if (name == "sp_executesql") variables["@p" + position++] = value;
+                else if (name == "sp_executesql" && arguments.TryGetValue("@params", out var declared))
+                {
+                    var declaredNames = Regex.Matches(declared?.ToString() ?? "", @"@\w+").Cast<Match>().Select(m => m.Value).ToList();
+                    if (position - signature.Length < declaredNames.Count) arguments[declaredNames[position++ - signature.Length]] = value;
+                }
             }
             object Argument(string key) => arguments.TryGetValue(key, out var value) ? value : null;
             switch (name)
@@ -413,9 +471,45 @@ namespace SqlServerStandIn
         {
             var inner = new Executor(Server, Session, new DbParameter[0]);
             foreach (var variable in variables) inner.variables[variable.Key] = variable.Value;
-            var innerResult = inner.Run(script);
-            result.Tables.AddRange(innerResult.Tables);
-            if (innerResult.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + innerResult.RecordsAffected;
+            Merge(inner.Run(script));
+        }
+
+        void Merge(ExecutionResult inner)
+        {
+            result.Tables.AddRange(inner.Tables);
+            if (inner.RecordsAffected >= 0) result.RecordsAffected = Math.Max(0, result.RecordsAffected) + inner.RecordsAffected;
+        }
+
+        // User procedures run their stored body with the arguments bound to its parameters (OUTPUT parameters are not returned).
+        void ExecuteUserProcedure(ExecutableProcedureReference procedure)
+        {
+            var reference = procedure.ProcedureReference.ProcedureReference.Name;
+            var id = FindObject(Db, reference);
+            var definition = id == null ? null : (string)Db.Scalar("SELECT m.definition FROM \"sys.sql_modules\" m JOIN \"sys.objects$\" o ON o.object_id = m.object_id WHERE o.object_id = @0 AND o.type = 'P'", id);
+            if (definition == null) throw new SqlServerException($"Could not find stored procedure '{Render(reference)}'.", 2812);
+            var body = (ProcedureStatementBody)((TSqlScript)new TSql160Parser(true).Parse(new StringReader(definition), out _)).Batches[0].Statements[0];
+            var inner = new Executor(Server, Session, new DbParameter[0]);
+            var position = 0;
+            foreach (var argument in procedure.Parameters)
+            {
+                var name = argument.Variable?.Name ?? (position < body.Parameters.Count ? body.Parameters[position].VariableName.Value
+                    : throw new SqlServerException($"Procedure or function {reference.BaseIdentifier.Value} has too many arguments specified.", 8144));
+                position++;
+                inner.variables[name] = Evaluate(argument.ParameterValue);
+            }
+            foreach (var parameter in body.Parameters.Where(p => !inner.variables.ContainsKey(p.VariableName.Value)))
+                inner.variables[parameter.VariableName.Value] = parameter.Value != null ? Evaluate(parameter.Value)
+                    : throw new SqlServerException($"Procedure or function '{reference.BaseIdentifier.Value}' expects parameter '{parameter.VariableName.Value}', which was not supplied.", 201);
+            var previous = Current;
+            var noCount = Session.NoCount;
+            Current = inner;
+            try { inner.ExecuteStatements(body.StatementList.Statements); }
+            finally
+            {
+                Current = previous;
+                Session.NoCount = noCount;
+            }
+            Merge(inner.result);
         }
 
         // DBCC SHOW_STATISTICS ----------------------------------------------------------------------------------------

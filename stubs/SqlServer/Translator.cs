@@ -83,6 +83,7 @@ namespace SqlServerStandIn
                 {
                     case TSqlTokenType.SingleLineComment: case TSqlTokenType.MultilineComment: text.Append(' '); break;
                     case TSqlTokenType.UnicodeStringLiteral: text.Append(token.Text.Substring(1)); break;
+                    case TSqlTokenType.HexLiteral: text.Append("X'").Append(token.Text.Length % 2 == 1 ? "0" : "").Append(token.Text.Substring(2)).Append('\''); break;
                     default: text.Append(token.Text); break;
                 }
             }
@@ -122,8 +123,31 @@ namespace SqlServerStandIn
             if (parts != null && parts.Count >= 3) Replace(node, () => string.Join(".", parts.Skip(parts.Count - 2).Select(p => Names.Bracket(p.Value))));
         }
 
+        // SELECT expr ... FOR XML PATH('') concatenates the values: group_concat over the query without the FOR clause.
+        readonly HashSet<SelectElement> concatenated = new HashSet<SelectElement>();
+        const string ConcatenatedColumn = "$concatenated";
+
         public override void Visit(QuerySpecification node)
         {
+            if (node.ForClause is XmlForClause xml)
+            {
+                if (node.SelectElements.Count != 1 || !xml.Options.Any(o => o.OptionKind == XmlForClauseOptions.Path && (o.Value == null || o.Value.Value == "")))
+                    throw new SqlServerException("FOR XML is supported by the stand-in SQL Server only as single-column FOR XML PATH('') concatenation.");
+                concatenated.Add(node.SelectElements[0]);
+                var forKeyword = node.ForClause.FirstTokenIndex;
+                while (forKeyword > node.FirstTokenIndex && tokens[forKeyword].TokenType != TSqlTokenType.For) forKeyword--;
+                Replace(forKeyword, node.LastTokenIndex, () => "");
+                // Named columns become elements (<name>value</name>); without TYPE the text is XML-escaped.
+                var element = node.SelectElements[0] is SelectScalarExpression { ColumnName: { } alias } ? alias.Value
+                    : node.SelectElements[0] is SelectScalarExpression { Expression: ColumnReferenceExpression reference } ? reference.MultiPartIdentifier.Identifiers.Last().Value : null;
+                if (element == "text()" || element == "*" || element == "") element = null;
+                var value = $"\"{ConcatenatedColumn}\"";
+                if (!xml.Options.Any(o => o.OptionKind == XmlForClauseOptions.Type)) value = $"replace(replace(replace({value}, '&', '&amp;'), '<', '&lt;'), '>', '&gt;')";
+                if (element != null) value = $"'<{element}>' || {value} || '</{element}>'";
+                Replace(node, () => $"SELECT group_concat({value}, '') FROM ({Render(node)})");
+                if (node.SelectElements[0] is SelectScalarExpression { Expression: ColumnReferenceExpression column })
+                    Replace(column, () => string.Join(".", column.MultiPartIdentifier.Identifiers.Select(i => Names.Bracket(i.Value))) + $" AS \"{ConcatenatedColumn}\"");
+            }
             if (node.TopRowFilter != null)
             {
                 var top = node.TopRowFilter;
@@ -153,7 +177,8 @@ namespace SqlServerStandIn
 
         public override void Visit(SelectScalarExpression node)
         {
-            if (node.ColumnName != null) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(node.ColumnName.Value));
+            if (concatenated.Contains(node)) Replace(node, () => Render(node.Expression) + $" AS \"{ConcatenatedColumn}\"");
+            else if (node.ColumnName != null) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(node.ColumnName.Value));
             else if (!(node.Expression is ColumnReferenceExpression)) Replace(node, () => Render(node.Expression) + " AS " + Names.Bracket(UnnamedColumn));
         }
 
@@ -178,7 +203,7 @@ namespace SqlServerStandIn
         public override void Visit(RightFunctionCall node) => Replace(node, () => $"substr({Render(node.Parameters[0])}, -({Render(node.Parameters[1])}))");
 
         public override void Visit(ParameterlessCall node) => Replace(node, () =>
-            node.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp ? "GETDATE()"
+            node.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp ? "TSQL_GETDATE()"
             : node.ParameterlessCallType == ParameterlessCallType.CurrentUser || node.ParameterlessCallType == ParameterlessCallType.User ? "'dbo'"
             : Names.Literal(executor.Session.Login));
 
@@ -188,11 +213,18 @@ namespace SqlServerStandIn
             {
                 case "@@VERSION": return Names.Literal(executor.Server.Version);
                 case "@@SERVERNAME": return Names.Literal(executor.Server.Name);
-                case "@@IDENTITY": return "SCOPE_IDENTITY()";
+                case "@@IDENTITY": return "TSQL_SCOPE_IDENTITY()";
                 case "@@ROWCOUNT": return executor.Session.RowCount.ToString(CultureInfo.InvariantCulture);
                 case "@@SPID": return "52";
                 case "@@LANGUAGE": return "'us_english'";
                 case "@@MAX_PRECISION": return "38";
+                case "@@MICROSOFTVERSION": return "218107809";
+                case "@@SERVICENAME": return "'MSSQLSERVER'";
+                case "@@LOCK_TIMEOUT": return "-1";
+                case "@@TEXTSIZE": return "2147483647";
+                case "@@DATEFIRST": return "7";
+                case "@@OPTIONS": return "5496";
+                case "@@NESTLEVEL": case "@@PROCID": return "0";
                 case "@@TRANCOUNT": return executor.Session.TransactionCount.ToString(CultureInfo.InvariantCulture);
                 case "@@ERROR": case "@@FETCH_STATUS": return "0";
                 default: throw new SqlServerException($"Must declare the scalar variable \"{node.Name}\".", 137);
@@ -207,7 +239,7 @@ namespace SqlServerStandIn
             if (IsString(node.FirstExpression) || IsString(node.SecondExpression))
                 Replace(node, () => $"({Render(node.FirstExpression)} || {Render(node.SecondExpression)})");
             else if (!IsNumber(node.FirstExpression) && !IsNumber(node.SecondExpression))
-                Replace(node, () => $"STANDIN_ADD({Render(node.FirstExpression)}, {Render(node.SecondExpression)})");
+                Replace(node, () => $"TSQL_STANDIN_ADD({Render(node.FirstExpression)}, {Render(node.SecondExpression)})");
         }
 
         static bool IsNumber(ScalarExpression expression) =>
@@ -235,9 +267,18 @@ namespace SqlServerStandIn
             }
         }
 
+        // T-SQL functions implemented as SQLite functions (Functions.cs), registered as TSQL_<name>.
+        static readonly HashSet<string> RegisteredFunctions = new HashSet<string>(typeof(Translator).Assembly.GetTypes()
+            .Select(t => t.GetCustomAttributes(typeof(Mono.Data.Sqlite.SqliteFunctionAttribute), false).Cast<Mono.Data.Sqlite.SqliteFunctionAttribute>().FirstOrDefault()?.Name)
+            .Where(n => n != null && n.StartsWith("TSQL_") && !n.StartsWith("TSQL_STANDIN_")).Select(n => n.Substring(5)), StringComparer.OrdinalIgnoreCase);
+
+        public override void Visit(LikePredicate node) => Replace(node, () =>
+            $"TSQL_STANDIN_LIKE({Render(node.SecondExpression)}, {Render(node.FirstExpression)}{(node.EscapeExpression == null ? "" : ", " + Render(node.EscapeExpression))}) = {(node.NotDefined ? 0 : 1)}");
+
         public override void Visit(FunctionCall node)
         {
             var name = node.FunctionName.Value.ToUpperInvariant();
+            if (node.CallTarget == null && RegisteredFunctions.Contains(name)) Replace(node.FunctionName, () => "TSQL_" + name);
             var arguments = node.Parameters;
             string Argument(int index) => index < arguments.Count ? Render(arguments[index]) : "NULL";
             // Catalog lookups read the "lookup$..." views, whose prefixed column names cannot capture the arguments' columns.
@@ -289,18 +330,29 @@ namespace SqlServerStandIn
                 }
             }
             string LiteralArgument(int index) => index < arguments.Count && arguments[index] is StringLiteral literal ? literal.Value : null;
-            const string ObjectByName = "(SELECT lookup_object_id FROM \"lookup$objects\" JOIN \"lookup$schemas\" ON lookup_schema_id = lookup_object_schema_id WHERE lookup_object_name = PARSENAME({0}, 1) AND lookup_schema_name = coalesce(PARSENAME({0}, 2), 'dbo') AND (PARSENAME({0}, 3) IS NULL OR PARSENAME({0}, 3) = DB_NAME()){1})";
+            const string ObjectByName = "(SELECT lookup_object_id FROM \"lookup$objects\" JOIN \"lookup$schemas\" ON lookup_schema_id = lookup_object_schema_id WHERE lookup_object_name = TSQL_PARSENAME({0}, 1) AND lookup_schema_name = coalesce(TSQL_PARSENAME({0}, 2), 'dbo') AND (TSQL_PARSENAME({0}, 3) IS NULL OR TSQL_PARSENAME({0}, 3) = TSQL_DB_NAME()){1})";
 
             switch (name)
             {
+                case "VALUE" when node.CallTarget is ExpressionCallTarget { Expression: ScalarSubquery subquery }:
+                    Replace(node, () => Render(subquery));
+                    return;
                 case "ISNULL": Replace(node, () => $"ifnull({Argument(0)}, {Argument(1)})"); break;
                 case "COUNT_BIG": Replace(node, () => Render(node).Replace(node.FunctionName.Value, "count")); break;
                 case "STRING_AGG": Replace(node, () => $"group_concat({Argument(0)}, {Argument(1)})"); break;
                 case "DATEADD": case "DATEDIFF": case "DATEPART": case "DATENAME":
-                    Replace(node, () => $"{(name == "DATENAME" ? "DATEPART" : name)}({Names.Literal(Render(arguments[0]).Trim())}, {string.Join(", ", arguments.Skip(1).Select(Render))})");
+                    Replace(node, () => $"TSQL_{(name == "DATENAME" ? "DATEPART" : name)}({Names.Literal(Render(arguments[0]).Trim())}, {string.Join(", ", arguments.Skip(1).Select(Render))})");
                     break;
                 case "OBJECT_ID":
-                    Replace(node, () => string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND lookup_type = trim({Argument(1)})" : ""));
+                    Replace(node, () =>
+                    {
+                        // A literal name in another database is looked up there now (the query runs in one database).
+                        var parts = arguments[0] is StringLiteral literal ? Names.Split(literal.Value) : null;
+                        if (parts?.Count == 3 && parts[0] != "" && !string.Equals(parts[0], executor.Target.Name, StringComparison.OrdinalIgnoreCase))
+                            return executor.Server.HasDatabase(parts[0]) && executor.FindObject(executor.Server.Database(parts[0]), parts[1] == "" ? "dbo" : parts[1], parts[2]) is long id
+                                ? id.ToString(CultureInfo.InvariantCulture) : "NULL";
+                        return string.Format(ObjectByName, Argument(0), arguments.Count > 1 ? $" AND lookup_type = trim({Argument(1)})" : "");
+                    });
                     break;
                 case "OBJECT_DEFINITION":
                     Replace(node, () => $"coalesce({Lookup("lookup_module_definition", "modules", $"lookup_module_object_id = {Argument(0)}")}, {Lookup("lookup_definition", "objects", $"lookup_object_id = {Argument(0)}")})");
@@ -312,7 +364,7 @@ namespace SqlServerStandIn
                 case "SCHEMA_NAME": Replace(node, () => arguments.Count == 0 ? "'dbo'" : Lookup("lookup_schema_name", "schemas", $"lookup_schema_id = {Argument(0)}")); break;
                 case "SCHEMA_ID": Replace(node, () => arguments.Count == 0 ? "1" : Lookup("lookup_schema_id", "schemas", $"lookup_schema_name = {Argument(0)}")); break;
                 case "TYPE_NAME": Replace(node, () => Lookup("lookup_type_name", "types", $"lookup_user_type_id = {Argument(0)}")); break;
-                case "TYPE_ID": Replace(node, () => Lookup("lookup_user_type_id", "types", $"lookup_type_name = PARSENAME({Argument(0)}, 1)")); break;
+                case "TYPE_ID": Replace(node, () => Lookup("lookup_user_type_id", "types", $"lookup_type_name = TSQL_PARSENAME({Argument(0)}, 1)")); break;
                 case "COL_NAME": Replace(node, () => Lookup("lookup_column_name", "columns", $"lookup_column_object_id = {Argument(0)} AND lookup_column_id = {Argument(1)}")); break;
                 case "COL_LENGTH":
                     Replace(node, () => Lookup("lookup_max_length", "columns", $"lookup_column_object_id = {string.Format(ObjectByName, Argument(0), "")} AND lookup_column_name = {Argument(1)}"));
