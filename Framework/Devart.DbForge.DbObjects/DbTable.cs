@@ -252,7 +252,7 @@ namespace Devart.DbForge.DbObjects
 			}
 		}
 
-		public virtual IDbObject CreateColumn()
+		public virtual IDbColumn CreateColumn()
 		{
 			return (DbColumn)Activator.CreateInstance(ColumnType, Container, DbObjectCollection.GetDefaultObjectName(Columns, true, "Column"), this);
 		}

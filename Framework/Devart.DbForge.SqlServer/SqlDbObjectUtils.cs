@@ -30,7 +30,7 @@ namespace Devart.DbForge.SqlServer
 	/// </summary>
 	public class SqlDbObjectDescriber : IDbObjectDescriber
 	{
-		public object Options { get; set; }
+		public Devart.Shell.IOptionGroup Options { get; set; }
 
 		public bool ForceRefresh { get; set; }
 

@@ -183,7 +183,7 @@ namespace Devart.DbForge
 
 		string Comment { get; set; }
 
-		IDbObject CreateColumn();
+		IDbColumn CreateColumn();
 
 		IDbConstraint CreateConstraint(string type);
 
@@ -271,7 +271,7 @@ namespace Devart.DbForge
 	/// </summary>
 	public interface IDbObjectDescriber
 	{
-		object Options { get; set; }
+		Devart.Shell.IOptionGroup Options { get; set; }
 
 		bool ForceRefresh { get; set; }
 

@@ -9,7 +9,7 @@ namespace Devart.DbForge
 	/// <summary>
 	/// What the connected server is and supports, asked of the server once and kept.
 	/// </summary>
-	public class ServerInformation
+	public class ServerInformation : Devart.Shell.IPropertyProvider
 	{
 		/// <summary>
 		/// Features and the SQL Server major version that brought them.
@@ -87,6 +87,8 @@ namespace Devart.DbForge
 				return value;
 			}
 		}
+
+		object Devart.Shell.IPropertyProvider.GetProperty(string name) => GetProperty(name);
 
 		/// <summary>
 		/// Sets a property; null makes it read again from the server when next asked.
