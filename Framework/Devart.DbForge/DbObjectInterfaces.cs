@@ -148,29 +148,6 @@ namespace Devart.DbForge
 		string PrincipalName { get; set; }
 	}
 
-	/// <summary>
-	/// The object is no longer on the server.
-	/// </summary>
-	public class NotExistedException : Exception
-	{
-		public NotExistedException(string objectName) : base(string.Format(System.Globalization.CultureInfo.CurrentCulture, "The object {0} does not exist.", objectName))
-		{
-			ObjectName = objectName;
-		}
-
-		public string ObjectName { get; }
-	}
-
-	/// <summary>
-	/// The server already has an object of the name.
-	/// </summary>
-	public class ObjectAlreadyExistsException : Exception
-	{
-		public ObjectAlreadyExistsException(string objectName) : base(string.Format(System.Globalization.CultureInfo.CurrentCulture, "The object {0} already exists.", objectName))
-		{
-		}
-	}
-
 	public interface IDbTable : IDbObject, IDbColumnsContainer
 	{
 		DbObjectCollection<DbIndex> Indexes { get; }
