@@ -153,7 +153,7 @@ namespace Devart.DbForge
 				case "DefaultLanguage":
 					return Convert.ToString(Scalar("SELECT l.name FROM sys.configurations c JOIN sys.syslanguages l ON l.langid = CAST(c.value_in_use AS int) WHERE c.name = 'default language'", "us_english"), CultureInfo.InvariantCulture);
 				case "DefaultFulltextLanguage":
-					return Convert.ToInt32(Scalar("SELECT CAST(value_in_use AS int) FROM sys.configurations WHERE name = 'default full-text language'", 1033), CultureInfo.InvariantCulture);
+					return Convert.ToString(Scalar("SELECT l.name FROM sys.configurations c JOIN sys.fulltext_languages l ON l.lcid = CAST(c.value_in_use AS int) WHERE c.name = 'default full-text language'", "English"), CultureInfo.InvariantCulture);
 				case "TwoDigitYearCutoff":
 					return Convert.ToInt32(Scalar("SELECT CAST(value_in_use AS int) FROM sys.configurations WHERE name = 'two digit year cutoff'", 2049), CultureInfo.InvariantCulture);
 				case "SelectInsertDisabledTypes":
