@@ -37,6 +37,9 @@ namespace Devart.DbForge
 
 namespace Devart.DbForge.Data
 {
+	/// <summary>
+	/// An error of a statement of a script.
+	/// </summary>
 	public class ScriptErrorEventArgs : EventArgs
 	{
 		public ScriptErrorEventArgs(Exception exception, string statement)
@@ -138,6 +141,9 @@ namespace Devart.DbForge.Data
 		void Open(IDataReader reader);
 	}
 
+	/// <summary>
+	/// Rows of a result set held in a data table.
+	/// </summary>
 	public class DbDataTable : IDbDataTable, System.ComponentModel.IListSource
 	{
 		public bool ReturnProviderSpecificTypes { get; set; }

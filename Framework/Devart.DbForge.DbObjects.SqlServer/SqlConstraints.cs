@@ -23,6 +23,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public string Comment { get; set; }
 	}
 
+	/// <summary>
+	/// A SQL Server foreign key.
+	/// </summary>
 	public class SqlForeignKey : DbForeignKey, IDbSystemNamedObject
 	{
 		public SqlForeignKey(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
@@ -41,6 +44,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public string Comment { get; set; }
 	}
 
+	/// <summary>
+	/// A SQL Server CHECK constraint.
+	/// </summary>
 	public class SqlCheckConstraint : DbCheckConstraint, IDbSystemNamedObject
 	{
 		public SqlCheckConstraint(IIocContainer container, string name, DbObject owner) : base(container, name, owner)

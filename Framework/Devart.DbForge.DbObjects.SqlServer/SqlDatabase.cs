@@ -5,6 +5,9 @@ using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects.SqlServer
 {
+	/// <summary>
+	/// Kind of a database file: rows data, log, FILESTREAM data.
+	/// </summary>
 	public enum DbFileType
 	{
 		Data,
@@ -12,6 +15,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		FileStream
 	}
 
+	/// <summary>
+	/// Kind of a filegroup: rows, FILESTREAM data, memory-optimized data.
+	/// </summary>
 	public enum SqlDbFileGroupType
 	{
 		Rows,
@@ -19,6 +25,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		MemoryOptimizedDataFilegroup
 	}
 
+	/// <summary>
+	/// Who may connect to a database.
+	/// </summary>
 	public enum RestrictAccess
 	{
 		Multiple,
@@ -26,6 +35,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		Restricted
 	}
 
+	/// <summary>
+	/// How a database checks its pages.
+	/// </summary>
 	public enum PageVerification
 	{
 		None,
@@ -33,6 +45,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		Checksum
 	}
 
+	/// <summary>
+	/// Unit of the change tracking retention period.
+	/// </summary>
 	public enum RetentionPeriodUnit
 	{
 		Minutes,
@@ -40,6 +55,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		Days
 	}
 
+	/// <summary>
+	/// Access to FileTable data without transactions.
+	/// </summary>
 	public enum NonTransactedFileStreamAccess
 	{
 		Off,
@@ -457,6 +475,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public bool Nullable { get; set; }
 	}
 
+	/// <summary>
+	/// An XML schema collection of a database.
+	/// </summary>
 	public class SqlXmlSchemaCollection : DbObject
 	{
 		public SqlXmlSchemaCollection(IIocContainer container, string name, DbObject owner) : base(container, name, owner)

@@ -85,6 +85,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public bool IsNotForReplication { get; set; }
 	}
 
+	/// <summary>
+	/// Kind of a function by what it returns.
+	/// </summary>
 	public enum FunctionCategory
 	{
 		Unknown,
@@ -93,6 +96,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		Aggregate
 	}
 
+	/// <summary>
+	/// A SQL Server function.
+	/// </summary>
 	public class SqlFunction : DbSourceObject
 	{
 		public SqlFunction(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
@@ -117,6 +123,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public bool CanLaunchDebug() => IsTSqlFunction() && IsScalar();
 	}
 
+	/// <summary>
+	/// A SQL Server stored procedure.
+	/// </summary>
 	public class SqlProcedure : DbStoredProcedure
 	{
 		public SqlProcedure(IIocContainer container, string name, DbObject owner) : base(container, name, owner)

@@ -5,6 +5,9 @@ using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects.SqlServer
 {
+	/// <summary>
+	/// Kind of a table.
+	/// </summary>
 	public enum TableType
 	{
 		Table,

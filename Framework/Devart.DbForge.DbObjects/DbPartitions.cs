@@ -6,6 +6,9 @@ using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects
 {
+	/// <summary>
+	/// How rows are split among partitions.
+	/// </summary>
 	public enum PartitionType
 	{
 		Undefined,
@@ -19,6 +22,9 @@ namespace Devart.DbForge.DbObjects
 		LinearKey
 	}
 
+	/// <summary>
+	/// Where a partition stands in the clause.
+	/// </summary>
 	public enum PartitionLevel
 	{
 		Partition,

@@ -86,6 +86,9 @@ namespace Devart.DbForge.DbObjects
 		private string tableOwner;
 	}
 
+	/// <summary>
+	/// A stored procedure and its parameters.
+	/// </summary>
 	public class DbStoredProcedure : DbSourceObject, IDbProcedure
 	{
 		public DbStoredProcedure(IIocContainer container, string name, DbObject owner) : base(container, name, owner)

@@ -307,6 +307,9 @@ namespace Devart.DbForge.DbObjects
 	/// </summary>
 	public class DbIndex : DbObject, IDbIndex
 	{
+		/// <summary>
+		/// How an index keeps a column: ascending, descending, or included at the leaf level.
+		/// </summary>
 		public enum SortOrderType
 		{
 			Ascending,

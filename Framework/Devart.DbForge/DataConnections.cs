@@ -95,6 +95,9 @@ namespace Devart.DbForge
 		IDataConnectionSupport ConnectionSupport { get; }
 	}
 
+	/// <summary>
+	/// The program's connections.
+	/// </summary>
 	public interface IDataConnectionService : IEnumerable<IDataConnection>
 	{
 		IDataConnection FindConnection(Guid providerId, string connectionString, string database);

@@ -101,6 +101,9 @@ namespace Devart.DbForge
 		void CreateChildren(object filter, object context, bool force, SchemaType schemaType, object options);
 	}
 
+	/// <summary>
+	/// A column of a table or view.
+	/// </summary>
 	public interface IDbColumn : IDbObject
 	{
 		DbColumnType DataType { get; set; }
@@ -132,10 +135,16 @@ namespace Devart.DbForge
 		DbColumnCollection Columns { get; }
 	}
 
+	/// <summary>
+	/// A view.
+	/// </summary>
 	public interface IDbView : IDbObject, IDbColumnsContainer
 	{
 	}
 
+	/// <summary>
+	/// A stored procedure.
+	/// </summary>
 	public interface IDbProcedure : IDbObject
 	{
 	}
@@ -148,6 +157,9 @@ namespace Devart.DbForge
 		string PrincipalName { get; set; }
 	}
 
+	/// <summary>
+	/// A table with its columns, indexes, constraints and triggers.
+	/// </summary>
 	public interface IDbTable : IDbObject, IDbColumnsContainer
 	{
 		DbObjectCollection<DbIndex> Indexes { get; }
@@ -171,6 +183,9 @@ namespace Devart.DbForge
 		void DeletePrimaryKey();
 	}
 
+	/// <summary>
+	/// An index: columns with their sort orders.
+	/// </summary>
 	public interface IDbIndex : IDbObject
 	{
 		DbColumnCollection Columns { get; }
@@ -188,6 +203,9 @@ namespace Devart.DbForge
 		void RemoveColumn(IDbColumn column);
 	}
 
+	/// <summary>
+	/// A constraint of a table on some of its columns.
+	/// </summary>
 	public interface IDbConstraint : IDbObject
 	{
 		/// <summary>
@@ -200,6 +218,9 @@ namespace Devart.DbForge
 		string OldName { get; set; }
 	}
 
+	/// <summary>
+	/// A foreign key and the table and columns it refers to.
+	/// </summary>
 	public interface IDbForeignKey : IDbConstraint
 	{
 		string ReferencedTableDatabase { get; set; }
@@ -255,6 +276,9 @@ namespace Devart.DbForge
 		void DescribeSingleObject(IDbObject dbObject);
 	}
 
+	/// <summary>
+	/// News of an object of the object manager.
+	/// </summary>
 	public class DbObjectEventArgs : EventArgs
 	{
 		public DbObjectEventArgs(IDbObject dbObject)
@@ -265,6 +289,9 @@ namespace Devart.DbForge
 		public IDbObject DbObject { get; }
 	}
 
+	/// <summary>
+	/// News of a renamed object: its identifiers before and after.
+	/// </summary>
 	public class DbObjectRenamedEventArgs : DbObjectEventArgs
 	{
 		public DbObjectRenamedEventArgs(IDbObject dbObject, object oldId, object newId) : base(dbObject)
@@ -278,12 +305,18 @@ namespace Devart.DbForge
 		public object NewId { get; }
 	}
 
+	/// <summary>
+	/// What a statistics sample counts.
+	/// </summary>
 	public enum SampleMeasurementUnit
 	{
 		Percent,
 		Rows
 	}
 
+	/// <summary>
+	/// Where an object stands against the server.
+	/// </summary>
 	public enum DbObjectState
 	{
 		None,

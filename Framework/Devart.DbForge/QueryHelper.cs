@@ -6,6 +6,9 @@ using Devart.Shell.Common;
 
 namespace Devart.DbForge
 {
+	/// <summary>
+	/// Kind of a line of the SQL log.
+	/// </summary>
 	public enum OutputMessageType
 	{
 		Information,

@@ -46,6 +46,9 @@ namespace Devart.DbForge
 		UseReservedWords = unchecked((int)0x80000000)
 	}
 
+	/// <summary>
+	/// How a built name is written.
+	/// </summary>
 	public enum SchemaObjectNameFormat
 	{
 		Full,
