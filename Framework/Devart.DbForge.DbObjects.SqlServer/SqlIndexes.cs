@@ -83,6 +83,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 		}
 
+		public override string ObjectType => "HashIndex";
+
 		public override bool IsSortOrderSupported => false;
 
 		public int BucketCount { get; set; }
@@ -97,6 +99,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 			IsPrimary = true;
 		}
+
+		public override string ObjectType => "XmlIndex";
 
 		public override bool IsSortOrderSupported => false;
 
@@ -123,6 +127,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			GridDensity = new List<string>();
 			CellsPerObject = 16;
 		}
+
+		public override string ObjectType => "SpatialIndex";
 
 		public override bool IsSortOrderSupported => false;
 
@@ -155,6 +161,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public SqlColumnstoreIndex(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
 		}
+
+		public override string ObjectType => "ColumnstoreIndex";
 
 		public override bool IsSortOrderSupported => false;
 

@@ -126,7 +126,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		}
 
 		/// <summary>
-		/// A new index of <paramref name="type"/>: "Index" (relational), "HashIndex", "XmlIndex", "SpatialIndex", "ColumnstoreIndex".
+		/// A new index of <paramref name="type"/>: "ClusteredIndex", "NonClusteredIndex", "HashIndex", "PrimaryXmlIndex",
+		/// "SecondaryXmlIndex", "SpatialIndex", "ClusteredColumnstoreIndex", "NonClusteredColumnstoreIndex"; not yet added.
 		/// </summary>
 		public override IDbIndex CreateIndex(string type)
 		{
@@ -134,16 +135,17 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			switch (type)
 			{
 				case "HashIndex":
-				case "RelationalHashIndex":
 					return new SqlRelationalHashIndex(Container, name, this);
-				case "XmlIndex":
-					return new SqlXmlIndex(Container, name, this);
+				case "PrimaryXmlIndex":
+				case "SecondaryXmlIndex":
+					return new SqlXmlIndex(Container, name, this) { IsPrimary = type == "PrimaryXmlIndex" };
 				case "SpatialIndex":
 					return new SqlSpatialIndex(Container, name, this);
-				case "ColumnstoreIndex":
-					return new SqlColumnstoreIndex(Container, name, this);
+				case "ClusteredColumnstoreIndex":
+				case "NonClusteredColumnstoreIndex":
+					return new SqlColumnstoreIndex(Container, name, this) { Clustered = type == "ClusteredColumnstoreIndex" };
 				default:
-					return new SqlRelationalIndex(Container, name, this);
+					return new SqlRelationalIndex(Container, name, this) { Clustered = type == "ClusteredIndex" };
 			}
 		}
 

@@ -384,7 +384,10 @@ namespace Devart.DbForge.DbObjects
 
 		public abstract string Type { get; }
 
-		public override string ObjectType => "Constraint";
+		/// <summary>
+		/// The constraint's kind, as <see cref="Type"/> names it.
+		/// </summary>
+		public override string ObjectType => Type;
 
 		public DbColumnCollection Columns { get; private set; }
 
@@ -409,7 +412,10 @@ namespace Devart.DbForge.DbObjects
 			Unique = true;
 		}
 
-		public override string ObjectType => "Constraint";
+		/// <summary>
+		/// "UniqueKey" for primary keys too; <see cref="Type"/> tells them apart.
+		/// </summary>
+		public override string ObjectType => "UniqueKey";
 
 		public bool IsPrimary { get; set; }
 
