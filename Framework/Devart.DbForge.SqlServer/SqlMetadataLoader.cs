@@ -112,6 +112,10 @@ namespace Devart.DbForge.SqlServer
 		public bool Load(DbObject dbObject, ICollection<string> groups)
 		{
 			bool identityOnly = groups != null && groups.Count == 1 && groups.Contains(IdentityGroup);
+			Func<bool, bool> databaseExists = refresh => connectionSupport.GetDatabaseNames(refresh).Contains(dbObject.Owner, StringComparer.OrdinalIgnoreCase);
+			bool inDatabase = !(dbObject is SqlDatabase) && (dbObject.IsSchemaObject || dbObject.OwnerObject == null);
+			if (inDatabase && !databaseExists(false) && !databaseExists(true))
+				return false;
 			if (dbObject is SqlDatabase)
 				return LoadDatabase((SqlDatabase)dbObject, identityOnly);
 			if (dbObject is SqlTable)

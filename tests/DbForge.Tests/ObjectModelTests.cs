@@ -252,6 +252,8 @@ GO";
 		{
 			Assert.Null(connection.CreateObjectByType("dbo.Orders", true, true, true, null, "NoSuchType"));
 			Assert.Null(connection.CreateObjectByType("dbo.NoSuchTable", true, true, true, null, "Table"));
+			Assert.Null(connection.CreateObjectByType("[NoSuchDatabase].[dbo].[Orders]", true, true, true, null, "Table"));
+			Assert.Null(connection.CreateObjectByType("NoSuchDatabase", true, true, true, null, "Database"));
 			Assert.Null(connection.DbObjectManager.GetObject("Table:[Shop].[dbo].[NoSuchTable]"));
 			Assert.Null(connection.DbObjectManager.GetObject(null));
 		}
