@@ -307,7 +307,7 @@ namespace Devart.DbForge.DbObjects
 		public virtual void CheckObjectValid()
 		{
 			IDbObjectLoader loader = ConnectionSupport as IDbObjectLoader;
-			if (!IsNotCreated && IsSchemaObject && loader != null && !loader.Load((DbObject)MemberwiseClone(), new[] { "Id" }))
+			if (!IsNotCreated && (IsSchemaObject || OwnerObject == null) && loader != null && !loader.Load((DbObject)MemberwiseClone(), new[] { "Id" }))
 				throw new NotExistedException(FullName);
 		}
 

@@ -103,11 +103,10 @@ namespace Devart.DbForge.DbObjects
 		}
 
 		/// <summary>
-		/// Creates an item of the collection's kind with a free default name and adds it.
+		/// Adds a new (not yet created) object at the end, as the owner's child.
 		/// </summary>
-		public IDbObject AddNew(IDbObject owner)
+		public IDbObject AddNew(IDbObject item)
 		{
-			DbObject item = (DbObject)Activator.CreateInstance(ItemType, Owner?.Container, GetDefaultObjectName(this, true, ItemType.Name.Replace("Sql", string.Empty).Replace("Db", string.Empty)), (DbObject)owner ?? Owner);
 			Add(item);
 			return item;
 		}

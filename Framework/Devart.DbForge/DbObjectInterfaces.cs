@@ -96,7 +96,7 @@ namespace Devart.DbForge
 
 		int IndexOf(string name);
 
-		IDbObject AddNew(IDbObject owner);
+		IDbObject AddNew(IDbObject item);
 
 		void CreateChildren(object filter, object context, bool force, SchemaType schemaType, object options);
 	}
