@@ -474,7 +474,7 @@ namespace Devart.DbForge.DbObjects
 
 		public string FullReferencedName => NameConverter.Build(ReferencedTableDatabase ?? Owner, ReferencedTableSchema, ReferencedTableName);
 
-		public string GenerateDefaultName()
+		public override string GenerateDefaultName()
 		{
 			return "FK_" + OwnerObject?.Name + "_" + ReferencedTableName;
 		}
