@@ -327,8 +327,10 @@ namespace Devart.DbForge.DbObjects
 			if (value is DbColumnType || value is ICloneable && !(value is string) && !(value is Array))
 				return ((ICloneable)value).Clone();
 			Type type = value?.GetType();
-			if (type != null && type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(List<>) || type.GetGenericTypeDefinition() == typeof(Dictionary<,>) || type.GetGenericTypeDefinition() == typeof(HashSet<>)))
+			if (type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type, value);
+			if (type != null && type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(Dictionary<,>) || type.GetGenericTypeDefinition() == typeof(HashSet<>)))
+				return Activator.CreateInstance(type, value, type.GetProperty("Comparer").GetValue(value));
 			return value;
 		}
 
