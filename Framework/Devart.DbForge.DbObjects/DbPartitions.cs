@@ -49,9 +49,9 @@ namespace Devart.DbForge.DbObjects
 
 		public PartitionType SubPartitionType { get; set; }
 
-		public List<string> PartitionColumns { get; set; } = new List<string>();
+		public System.Collections.ArrayList PartitionColumns { get; set; } = new System.Collections.ArrayList();
 
-		public List<string> SubPartitionColumns { get; set; } = new List<string>();
+		public System.Collections.ArrayList SubPartitionColumns { get; set; } = new System.Collections.ArrayList();
 
 		public int SubPartitionHashQuantity { get; set; }
 

@@ -89,6 +89,35 @@ namespace Devart.DbForge.SqlServer
 	}
 
 	/// <summary>
+	/// Nodes of SQL Server objects, with the images the shell's image list has for their kinds.
+	/// </summary>
+	public class SqlNodeFactory : INodeFactory
+	{
+		private class Node : INode
+		{
+			public int IconIndex { get; set; }
+		}
+
+		private static readonly Dictionary<string, int> images = new Dictionary<string, int>
+		{
+			{ "Index", Devart.DbForge.UI.DesignImages.unique_index_16X16_gif }, { "HashIndex", Devart.DbForge.UI.DesignImages.hash_index }, { "XmlIndex", Devart.DbForge.UI.DesignImages.xml_index },
+			{ "SpatialIndex", Devart.DbForge.UI.DesignImages.spatial_index }, { "ColumnstoreIndex", Devart.DbForge.UI.DesignImages.columnstore_index }
+		};
+
+		public INode CreateNode(IDbObject dbObject)
+		{
+			return new Node { IconIndex = GetNodeImageIndex(dbObject.ObjectType) };
+		}
+
+		public int GetNodeImageIndex(string objectType)
+		{
+			int id;
+			IImageService service = ServiceManager.TryGetService<IImageService>();
+			return service != null && images.TryGetValue(objectType ?? string.Empty, out id) ? service.GetImageIndex(id) : -1;
+		}
+	}
+
+	/// <summary>
 	/// Creates SQL Server model objects by kind (see <see cref="SqlConnectionSupport.GetObjectClass"/>).
 	/// </summary>
 	public class SqlDbObjectFactory : IDbObjectFactory
@@ -148,7 +177,7 @@ namespace Devart.DbForge.SqlServer
 
 		public event EventHandler DbObjectManagerInvalidated;
 
-		public object DbObjectNodeFactory => null;
+		public INodeFactory DbObjectNodeFactory { get; } = new SqlNodeFactory();
 
 		public IHierarchy Hierarchy => this;
 

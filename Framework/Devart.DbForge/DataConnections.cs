@@ -35,7 +35,7 @@ namespace Devart.DbForge
 		/// </summary>
 		event EventHandler DbObjectManagerInvalidated;
 
-		object DbObjectNodeFactory { get; }
+		INodeFactory DbObjectNodeFactory { get; }
 
 		/// <summary>
 		/// The tree that shows the connection's objects.
@@ -75,6 +75,19 @@ namespace Devart.DbForge
 	/// </summary>
 	public interface IDbConnectionExtension : IDbConnection
 	{
+	}
+
+	/// <summary>
+	/// Makes the tree nodes that show a connection's objects.
+	/// </summary>
+	public interface INodeFactory
+	{
+		Devart.Shell.INode CreateNode(IDbObject dbObject);
+
+		/// <summary>
+		/// The index of the image of an object kind in the shell's image list; -1 for a kind without an image.
+		/// </summary>
+		int GetNodeImageIndex(string objectType);
 	}
 
 	/// <summary>
