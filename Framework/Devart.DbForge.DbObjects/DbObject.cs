@@ -395,6 +395,16 @@ namespace Devart.DbForge.DbObjects
 					DbObjectCollection collection = value as DbObjectCollection;
 					if (collection != null && !collection.OwnsItems)
 						collection.Remap(map);
+					else if (value is IDictionary && value.GetType().IsGenericType && typeof(DbObject).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+					{
+						IDictionary dictionary = (IDictionary)value;
+						foreach (DbObject key in dictionary.Keys.Cast<DbObject>().Where(map.ContainsKey).ToList())
+						{
+							object item = dictionary[key];
+							dictionary.Remove(key);
+							dictionary[map[key]] = item;
+						}
+					}
 					else if (value is DbObject && field.Name != "<OwnerObject>k__BackingField" && map.ContainsKey((DbObject)value))
 						field.SetValue(copy, map[(DbObject)value]);
 				}

@@ -318,7 +318,7 @@ namespace Devart.DbForge.DbObjects
 			None
 		}
 
-		private Dictionary<string, SortOrderType> sortOrders = new Dictionary<string, SortOrderType>(StringComparer.OrdinalIgnoreCase);
+		private Dictionary<DbObject, SortOrderType> sortOrders = new Dictionary<DbObject, SortOrderType>();
 
 		public DbIndex(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
@@ -333,27 +333,36 @@ namespace Devart.DbForge.DbObjects
 
 		public virtual bool IsSortOrderSupported => true;
 
+		/// <summary>
+		/// The sort order of the column (of the index's column of that name when another instance is given).
+		/// </summary>
 		public SortOrderType GetSortOrder(IDbColumn column)
 		{
 			SortOrderType order;
-			return column != null && sortOrders.TryGetValue(column.Name, out order) ? order : SortOrderType.Ascending;
+			if (column is DbObject && sortOrders.TryGetValue((DbObject)column, out order))
+				return order;
+			KeyValuePair<DbObject, SortOrderType> named = sortOrders.FirstOrDefault(pair => string.Equals(pair.Key.Name, column?.Name, StringComparison.OrdinalIgnoreCase));
+			return named.Key != null ? named.Value : SortOrderType.Ascending;
 		}
 
 		public void ChangeSortOrder(IDbColumn column, SortOrderType sortOrder)
 		{
-			sortOrders[column.Name] = sortOrder;
+			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(c => c == column) ?? Columns[column.Name] ?? (DbObject)column;
+			sortOrders[key] = sortOrder;
 		}
 
 		public void AddColumn(IDbColumn column, SortOrderType sortOrder = SortOrderType.Ascending)
 		{
 			Columns.Add(column);
-			sortOrders[column.Name] = sortOrder;
+			sortOrders[(DbObject)column] = sortOrder;
 		}
 
 		public void RemoveColumn(IDbColumn column)
 		{
-			Columns.Remove(column);
-			sortOrders.Remove(column.Name);
+			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(c => c == column) ?? Columns[column.Name];
+			Columns.Remove(key);
+			if (key != null)
+				sortOrders.Remove(key);
 		}
 
 		public void RemoveColumn(int index)
