@@ -57,6 +57,8 @@ GO
 CREATE NONCLUSTERED COLUMNSTORE INDEX CS_Places ON dbo.Places (Id, Y)
 GO
 CREATE TABLE dbo.Years (Y int NOT NULL, Note varchar(10) NULL)
+GO
+CREATE TABLE dbo.Sessions (Id int NOT NULL PRIMARY KEY NONCLUSTERED, Data nvarchar(100) NULL) WITH (MEMORY_OPTIMIZED = ON, DURABILITY = SCHEMA_ONLY)
 GO";
 
 		public StandInServerFixture()
@@ -100,6 +102,16 @@ GO";
 			Assert.Equal("(1)", table.Columns["Quantity"].DefaultValue);
 			Assert.True(table.Columns["Total"].IsComputed);
 			Assert.True(table.Columns["Total"].IsPersisted);
+		}
+
+		[Fact]
+		public void MemoryOptimizedTableIsRead()
+		{
+			SqlTable table = (SqlTable)connection.CreateObjectByType("dbo.Sessions", false, false, false, null, "Table");
+			Assert.True(table.IsMemoryOptimized);
+			Assert.False(table.Durability);
+			Assert.False(Orders.IsMemoryOptimized);
+			Assert.True(Orders.Durability);
 		}
 
 		[Fact]
@@ -243,7 +255,7 @@ GO";
 			Assert.Equal(100 * 1024, archive.MaxSize);
 			Assert.Equal(DbFileType.Log, database.DbFiles.Single(f => f.Name == "Shop_log").FileType);
 			database.Tables.CreateChildren(null, null, true, Devart.DbForge.SchemaType.Generic, null);
-			Assert.Equal(new[] { "Customers", "Orders", "Places" }, database.Tables.Cast<DbObject>().Select(t => t.Name).Where(name => name != "Years"));
+			Assert.Equal(new[] { "Customers", "Orders", "Places" }, database.Tables.Cast<DbObject>().Select(t => t.Name).Where(name => name != "Years" && name != "Sessions"));
 			Assert.Contains("Shop", connection.GetDatabaseNames(true));
 		}
 
