@@ -229,8 +229,8 @@ namespace Devart.DbForge.DbObjects
 
 		private IEnumerable<PropertyInfo> SimpleProperties()
 		{
-			return GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && p.Name != "ObjectId"
-				&& (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(decimal) || Nullable.GetUnderlyingType(p.PropertyType) != null));
+			return GetType().GetProperties().Where(property => property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0 && property.Name != "ObjectId"
+				&& (property.PropertyType.IsPrimitive || property.PropertyType.IsEnum || property.PropertyType == typeof(string) || property.PropertyType == typeof(decimal) || Nullable.GetUnderlyingType(property.PropertyType) != null));
 		}
 
 		public string GetNameWithSchema()
@@ -340,7 +340,7 @@ namespace Devart.DbForge.DbObjects
 		private void CopyInto(DbObject copy, Dictionary<DbObject, DbObject> map)
 		{
 			map[this] = copy;
-			foreach (FieldInfo field in Fields(GetType()).Where(f => f.DeclaringType.IsInstanceOfType(copy) && !typeof(Delegate).IsAssignableFrom(f.FieldType)))
+			foreach (FieldInfo field in Fields(GetType()).Where(field => field.DeclaringType.IsInstanceOfType(copy) && !typeof(Delegate).IsAssignableFrom(field.FieldType)))
 			{
 				object value = field.GetValue(this);
 				DbObjectCollection collection = value as DbObjectCollection;
@@ -471,7 +471,7 @@ namespace Devart.DbForge.DbObjects
 		public IEnumerable<DbObject> OwnedObjects()
 		{
 			yield return this;
-			foreach (DbObjectCollection collection in Fields(GetType()).Select(f => f.GetValue(this)).OfType<DbObjectCollection>().Where(c => c.OwnsItems))
+			foreach (DbObjectCollection collection in Fields(GetType()).Select(field => field.GetValue(this)).OfType<DbObjectCollection>().Where(objectCollection => objectCollection.OwnsItems))
 				foreach (DbObject child in collection.Cast<DbObject>().ToList())
 					foreach (DbObject item in child.OwnedObjects())
 						yield return item;

@@ -128,7 +128,7 @@ namespace Devart.DbForge.DbObjects
 
 		public virtual void CopyTo(DbColumnType target)
 		{
-			foreach (System.Reflection.PropertyInfo property in GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.DeclaringType.IsInstanceOfType(target)))
+			foreach (System.Reflection.PropertyInfo property in GetType().GetProperties().Where(property => property.CanRead && property.CanWrite && property.DeclaringType.IsInstanceOfType(target)))
 				property.SetValue(target, property.GetValue(this));
 		}
 
@@ -347,7 +347,7 @@ namespace Devart.DbForge.DbObjects
 
 		public void ChangeSortOrder(IDbColumn column, SortOrderType sortOrder)
 		{
-			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(c => c == column) ?? Columns[column.Name] ?? (DbObject)column;
+			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(item => item == column) ?? Columns[column.Name] ?? (DbObject)column;
 			sortOrders[key] = sortOrder;
 		}
 
@@ -359,7 +359,7 @@ namespace Devart.DbForge.DbObjects
 
 		public void RemoveColumn(IDbColumn column)
 		{
-			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(c => c == column) ?? Columns[column.Name];
+			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(item => item == column) ?? Columns[column.Name];
 			Columns.Remove(key);
 			if (key != null)
 				sortOrders.Remove(key);

@@ -291,7 +291,7 @@ namespace Devart.DbForge.SqlServer
 			DbTable table = (DbTable)owner;
 			foreach (Row row in Rows(database, "SELECT d.name, d.object_id, d.parent_column_id, d.definition, d.is_system_named FROM sys.default_constraints d WHERE d.parent_object_id = " + id))
 			{
-				DbColumn column = columns.Cast<DbColumn>().FirstOrDefault(c => (int)c.ObjectId == Int(row, "parent_column_id"));
+				DbColumn column = columns.Cast<DbColumn>().FirstOrDefault(columnItem => (int)columnItem.ObjectId == Int(row, "parent_column_id"));
 				if (column == null)
 					continue;
 				column.DefaultValue = Text(row, "definition");
@@ -302,7 +302,7 @@ namespace Devart.DbForge.SqlServer
 			List<int> bound = rows.Where(row => Int(row, "default_object_id") != 0).Select(row => Int(row, "default_object_id")).Distinct().ToList();
 			if (bound.Count > 0)
 				foreach (Row row in Rows(database, "SELECT o.object_id, o.name, s.name AS schema_name FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE o.type = 'D' AND o.parent_object_id = 0 AND o.object_id IN (" + string.Join(", ", bound) + ")"))
-					foreach (Row columnRow in rows.Where(r => Int(r, "default_object_id") == Int(row, "object_id")))
+					foreach (Row columnRow in rows.Where(rowItem => Int(rowItem, "default_object_id") == Int(row, "object_id")))
 					{
 						SqlColumn column = (SqlColumn)columns[Text(columnRow, "name")];
 						column.DefaultName = Text(row, "name");
@@ -330,7 +330,7 @@ namespace Devart.DbForge.SqlServer
 			{
 				bool primary = Text(row, "type").Trim() == "PK";
 				SqlUniqueKey key = new SqlUniqueKey(table.Container, Text(row, "name"), primary, table) { ObjectId = Int(row, "object_id"), IsSystemNamed = Bool(row, "is_system_named"), IsNotCreated = false, IndexName = Text(row, "name") };
-				foreach (Row column in indexColumns.Where(c => Int(c, "index_id") == Int(row, "unique_index_id") && !Bool(c, "is_included_column")))
+				foreach (Row column in indexColumns.Where(rowItem => Int(rowItem, "index_id") == Int(row, "unique_index_id") && !Bool(rowItem, "is_included_column")))
 				{
 					DbColumn keyColumn = Column(table, Int(column, "column_id"));
 					key.AddColumn(keyColumn, Bool(column, "is_descending_key") ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
@@ -363,7 +363,7 @@ namespace Devart.DbForge.SqlServer
 					ReferencedConstraint = Text(row, "key_index_name"), DeleteRule = Rule(Text(row, "delete_referential_action_desc")), UpdateRule = Rule(Text(row, "update_referential_action_desc")),
 					Enabled = !Bool(row, "is_disabled"), IsNotForReplication = Bool(row, "is_not_for_replication"), IsNotTrusted = Bool(row, "is_not_trusted"), IsSystemNamed = Bool(row, "is_system_named")
 				};
-				foreach (Row column in columns.Where(c => Int(c, "constraint_object_id") == keyId).OrderBy(c => Int(c, "constraint_column_id")))
+				foreach (Row column in columns.Where(rowItem => Int(rowItem, "constraint_object_id") == keyId).OrderBy(rowItem => Int(rowItem, "constraint_column_id")))
 				{
 					key.Columns.Add(Column(table, Int(column, "parent_column_id")));
 					key.ReferencedColumns.Add(Text(column, "referenced_column"));
@@ -461,7 +461,7 @@ namespace Devart.DbForge.SqlServer
 				string comment;
 				index.Comment = comments.TryGetValue(indexId, out comment) ? comment : null;
 				SetDataSpace(index.StorageOptions, Text(row, "data_space_name"), Text(row, "data_space_type"), defaultFilegroup);
-				foreach (Row partition in partitions.Where(p => Int(p, "index_id") == indexId))
+				foreach (Row partition in partitions.Where(rowItem => Int(rowItem, "index_id") == indexId))
 				{
 					string compression = Text(partition, "data_compression_desc") ?? "NONE";
 					List<int> numbers;
@@ -469,7 +469,7 @@ namespace Devart.DbForge.SqlServer
 						index.StorageOptions.DataCompressions[compression] = numbers = new List<int>();
 					numbers.Add(Int(partition, "partition_number"));
 				}
-				foreach (Row column in indexColumns.Where(c => Int(c, "index_id") == indexId))
+				foreach (Row column in indexColumns.Where(rowItem => Int(rowItem, "index_id") == indexId))
 				{
 					DbColumn indexColumn = Column(owner, Int(column, "column_id"));
 					if (Int(column, "partition_ordinal") > 0)
@@ -505,7 +505,7 @@ namespace Devart.DbForge.SqlServer
 				Row date;
 				if (dates.TryGetValue(statsId, out date) && Value(date, "last_updated") != null)
 					item.LastUpdated = Convert.ToDateTime(Value(date, "last_updated"), CultureInfo.InvariantCulture);
-				foreach (Row column in columns.Where(c => Int(c, "stats_id") == statsId).OrderBy(c => Int(c, "stats_column_id")))
+				foreach (Row column in columns.Where(rowItem => Int(rowItem, "stats_id") == statsId).OrderBy(rowItem => Int(rowItem, "stats_column_id")))
 					item.Columns.Add(Column(owner, Int(column, "column_id")));
 				statistics.Add(item);
 			}
@@ -523,7 +523,7 @@ namespace Devart.DbForge.SqlServer
 			trigger.IsDisabled = Bool(row, "is_disabled");
 			trigger.IsNotForReplication = Bool(row, "is_not_for_replication");
 			trigger.Type = Bool(row, "is_instead_of_trigger") ? "INSTEAD OF" : "AFTER";
-			List<string> names = events.Where(e => Int(e, "object_id") == (int)trigger.ObjectId).Select(e => Text(e, "type_desc")).ToList();
+			List<string> names = events.Where(rowItem => Int(rowItem, "object_id") == (int)trigger.ObjectId).Select(rowItem => Text(rowItem, "type_desc")).ToList();
 			Match match = trigger.Sql != null ? triggerEvents.Match(trigger.Sql) : Match.Empty;
 			trigger.Event = names.Count > 0 ? string.Join(", ", names) : match.Success ? Regex.Replace(match.Groups[1].Value.ToUpperInvariant(), @"\s*,\s*", ", ") : null;
 		}
@@ -620,8 +620,8 @@ namespace Devart.DbForge.SqlServer
 			scheme.ObjectId = Int(row, "data_space_id");
 			scheme.PartitionFunctionName = Text(row, "function_name");
 			List<Row> filegroups = Rows(scheme.Owner, "SELECT fg.name, fg.type FROM sys.destination_data_spaces dds JOIN sys.filegroups fg ON fg.data_space_id = dds.data_space_id WHERE dds.partition_scheme_id = " + scheme.ObjectId + " ORDER BY dds.destination_id");
-			scheme.Filegroups = filegroups.Select(fg => Text(fg, "name")).ToList();
-			scheme.IsFilestream = filegroups.Any(fg => Text(fg, "type") == "FD");
+			scheme.Filegroups = filegroups.Select(rowItem => Text(rowItem, "name")).ToList();
+			scheme.IsFilestream = filegroups.Any(rowItem => Text(rowItem, "type") == "FD");
 			return true;
 		}
 

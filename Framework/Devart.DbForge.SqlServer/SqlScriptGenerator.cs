@@ -18,9 +18,9 @@ namespace Devart.DbForge.SqlServer
 	{
 		private static readonly ISchemaObjectNameConverter names = SchemaObjectNameConverter.Default;
 
-		private static string Q(string name) => names.QuoteName(name);
+		private static string Quote(string name) => names.QuoteName(name);
 
-		private static string N(string text) => "N'" + (text ?? string.Empty).Replace("'", "''") + "'";
+		private static string Literal(string text) => "N'" + (text ?? string.Empty).Replace("'", "''") + "'";
 
 		private static string TableName(DbObject dbObject) => names.Build(dbObject.SchemaName, dbObject.Name);
 
@@ -39,7 +39,7 @@ namespace Devart.DbForge.SqlServer
 			if (dbObject is SqlDatabase)
 				return CreateDatabase((SqlDatabase)dbObject);
 			if (dbObject is SqlSchema)
-				return "CREATE SCHEMA " + Q(dbObject.Name) + (((SqlSchema)dbObject).PrincipalName != null ? " AUTHORIZATION " + Q(((SqlSchema)dbObject).PrincipalName) : string.Empty) + ";";
+				return "CREATE SCHEMA " + Quote(dbObject.Name) + (((SqlSchema)dbObject).PrincipalName != null ? " AUTHORIZATION " + Quote(((SqlSchema)dbObject).PrincipalName) : string.Empty) + ";";
 			return string.Empty;
 		}
 
@@ -49,7 +49,7 @@ namespace Devart.DbForge.SqlServer
 		public static string ColumnDefinition(DbColumn column)
 		{
 			SqlColumn sqlColumn = column as SqlColumn;
-			StringBuilder text = new StringBuilder(Q(column.Name));
+			StringBuilder text = new StringBuilder(Quote(column.Name));
 			if (column.IsComputed)
 				return text.Append(" AS ").Append(column.ComputeExpression).Append(column.IsPersisted ? " PERSISTED" : string.Empty).ToString();
 			text.Append(' ').Append(column.DataType.GetTypeString());
@@ -68,32 +68,32 @@ namespace Devart.DbForge.SqlServer
 
 		private static string Columns(DbIndex index)
 		{
-			return string.Join(", ", index.Columns.Cast<DbColumn>().Where(c => index.GetSortOrder(c) != DbIndex.SortOrderType.Included).Select(c => Q(c.Name) + (index.IsSortOrderSupported && index.GetSortOrder(c) == DbIndex.SortOrderType.Descending ? " DESC" : string.Empty)));
+			return string.Join(", ", index.Columns.Cast<DbColumn>().Where(column => index.GetSortOrder(column) != DbIndex.SortOrderType.Included).Select(column => Quote(column.Name) + (index.IsSortOrderSupported && index.GetSortOrder(column) == DbIndex.SortOrderType.Descending ? " DESC" : string.Empty)));
 		}
 
 		private static string Storage(SqlStorageOptions storage)
 		{
 			if (storage == null || storage.IsDefaultFilegroup && string.IsNullOrEmpty(storage.PartitionSchemeName))
 				return string.Empty;
-			return !string.IsNullOrEmpty(storage.PartitionSchemeName) ? " ON " + Q(storage.PartitionSchemeName) + " (" + Q(storage.PartitionColumnName) + ")" : string.IsNullOrEmpty(storage.Filegroup) ? string.Empty : " ON " + Q(storage.Filegroup);
+			return !string.IsNullOrEmpty(storage.PartitionSchemeName) ? " ON " + Quote(storage.PartitionSchemeName) + " (" + Quote(storage.PartitionColumnName) + ")" : string.IsNullOrEmpty(storage.Filegroup) ? string.Empty : " ON " + Quote(storage.Filegroup);
 		}
 
 		public static string ConstraintDefinition(DbObject constraint)
 		{
 			DbColumnCollection columns = ((IDbConstraint)constraint).Columns;
-			string name = "CONSTRAINT " + Q(constraint.Name) + " ";
+			string name = "CONSTRAINT " + Quote(constraint.Name) + " ";
 			if (constraint is SqlDefaultConstraint)
-				return name + "DEFAULT " + ((SqlDefaultConstraint)constraint).Condition + " FOR " + Q(columns.Count > 0 ? columns[0].Name : string.Empty);
+				return name + "DEFAULT " + ((SqlDefaultConstraint)constraint).Condition + " FOR " + Quote(columns.Count > 0 ? columns[0].Name : string.Empty);
 			if (constraint is DbCheckConstraint)
 				return name + "CHECK " + (((SqlCheckConstraint)constraint)?.IsNotForReplication == true ? "NOT FOR REPLICATION " : string.Empty) + "(" + TrimParentheses(((DbCheckConstraint)constraint).Condition) + ")";
 			if (constraint is DbForeignKey)
 			{
 				DbForeignKey key = (DbForeignKey)constraint;
-				return name + "FOREIGN KEY (" + string.Join(", ", columns.Cast<DbColumn>().Select(c => Q(c.Name))) + ") REFERENCES " + names.Build(key.ReferencedTableSchema, key.ReferencedTableName) +
-					" (" + string.Join(", ", key.ReferencedColumns.Select(Q)) + ")" + (key.DeleteRule != "NO ACTION" ? " ON DELETE " + key.DeleteRule : string.Empty) + (key.UpdateRule != "NO ACTION" ? " ON UPDATE " + key.UpdateRule : string.Empty);
+				return name + "FOREIGN KEY (" + string.Join(", ", columns.Cast<DbColumn>().Select(column => Quote(column.Name))) + ") REFERENCES " + names.Build(key.ReferencedTableSchema, key.ReferencedTableName) +
+					" (" + string.Join(", ", key.ReferencedColumns.Select(Quote)) + ")" + (key.DeleteRule != "NO ACTION" ? " ON DELETE " + key.DeleteRule : string.Empty) + (key.UpdateRule != "NO ACTION" ? " ON UPDATE " + key.UpdateRule : string.Empty);
 			}
 			DbUniqueKey unique = (DbUniqueKey)constraint;
-			SqlRelationalIndex index = (constraint.OwnerObject as SqlTable)?.Indexes.OfType<SqlRelationalIndex>().FirstOrDefault(i => string.Equals(i.Name, constraint.Name, StringComparison.OrdinalIgnoreCase));
+			SqlRelationalIndex index = (constraint.OwnerObject as SqlTable)?.Indexes.OfType<SqlRelationalIndex>().FirstOrDefault(relationalIndex => string.Equals(relationalIndex.Name, constraint.Name, StringComparison.OrdinalIgnoreCase));
 			bool clustered = index != null ? index.Clustered : unique.IsPrimary;
 			return name + (unique.IsPrimary ? "PRIMARY KEY" : "UNIQUE") + (clustered ? " CLUSTERED" : " NONCLUSTERED") + " (" + Columns(unique) + ")" + (index != null ? Storage(index.StorageOptions) : string.Empty);
 		}
@@ -108,18 +108,18 @@ namespace Devart.DbForge.SqlServer
 		{
 			StringBuilder script = new StringBuilder("CREATE TABLE ").Append(TableName(table)).Append(" (\r\n");
 			List<string> lines = table.Columns.Cast<DbColumn>().Select(ColumnDefinition).ToList();
-			lines.AddRange(table.Constraints.Cast<DbObject>().Where(c => !(c is SqlDefaultConstraint)).OrderBy(c => c is DbForeignKey ? 1 : 0).Select(ConstraintDefinition));
+			lines.AddRange(table.Constraints.Cast<DbObject>().Where(item => !(item is SqlDefaultConstraint)).OrderBy(item => item is DbForeignKey ? 1 : 0).Select(ConstraintDefinition));
 			script.Append(string.Join(",\r\n", lines.Select(line => "  " + line))).Append("\r\n)").Append(Storage(table.StorageOptions));
 			if (!table.StorageOptions.IsDefaultTextFilegroup && !string.IsNullOrEmpty(table.StorageOptions.TextFilegroup))
-				script.Append(" TEXTIMAGE_ON ").Append(Q(table.StorageOptions.TextFilegroup));
+				script.Append(" TEXTIMAGE_ON ").Append(Quote(table.StorageOptions.TextFilegroup));
 			if (table.IsMemoryOptimized)
 				script.Append(" WITH (MEMORY_OPTIMIZED = ON, DURABILITY = ").Append(table.Durability ? "SCHEMA_AND_DATA" : "SCHEMA_ONLY").Append(")");
 			script.Append(";\r\nGO\r\n");
 			foreach (SqlDefaultConstraint constraint in table.Constraints.OfType<SqlDefaultConstraint>())
 				script.Append("ALTER TABLE ").Append(TableName(table)).Append(" ADD ").Append(ConstraintDefinition(constraint)).Append(";\r\nGO\r\n");
-			foreach (SqlIndex index in table.Indexes.OfType<SqlIndex>().Where(i => !(i is SqlRelationalIndex) || !((SqlRelationalIndex)i).IsPrimary && !((SqlRelationalIndex)i).IsUniqueConstraint))
+			foreach (SqlIndex index in table.Indexes.OfType<SqlIndex>().Where(index => !(index is SqlRelationalIndex) || !((SqlRelationalIndex)index).IsPrimary && !((SqlRelationalIndex)index).IsUniqueConstraint))
 				script.Append(CreateIndex(index)).Append("\r\nGO\r\n");
-			foreach (SqlStatistics statistics in table.Statistics.OfType<SqlStatistics>().Where(s => !s.IsAutoCreated))
+			foreach (SqlStatistics statistics in table.Statistics.OfType<SqlStatistics>().Where(statistics => !statistics.IsAutoCreated))
 				script.Append(CreateStatistics(statistics)).Append("\r\nGO\r\n");
 			foreach (DbTrigger trigger in table.Triggers.OfType<DbTrigger>())
 				script.Append(trigger.Sql?.Trim()).Append("\r\nGO\r\n");
@@ -129,8 +129,8 @@ namespace Devart.DbForge.SqlServer
 
 		private static string Comment(string comment, string level1Type, DbObject table, string level2Type = null, string level2Name = null)
 		{
-			return string.IsNullOrEmpty(comment) ? string.Empty : "EXEC sys.sp_addextendedproperty N'MS_Description', " + N(comment) + ", 'SCHEMA', " + N(table.SchemaName) + ", '" + level1Type + "', " + N(table.Name) +
-				(level2Type != null ? ", '" + level2Type + "', " + N(level2Name) : string.Empty) + "\r\nGO\r\n";
+			return string.IsNullOrEmpty(comment) ? string.Empty : "EXEC sys.sp_addextendedproperty N'MS_Description', " + Literal(comment) + ", 'SCHEMA', " + Literal(table.SchemaName) + ", '" + level1Type + "', " + Literal(table.Name) +
+				(level2Type != null ? ", '" + level2Type + "', " + Literal(level2Name) : string.Empty) + "\r\nGO\r\n";
 		}
 
 		private static string Comments(SqlTable table)
@@ -151,38 +151,38 @@ namespace Devart.DbForge.SqlServer
 			if (index is SqlXmlIndex)
 			{
 				SqlXmlIndex xml = (SqlXmlIndex)index;
-				script.Append(xml.IsPrimary ? "PRIMARY XML INDEX " : "XML INDEX ").Append(Q(index.Name)).Append(" ON ").Append(TableName(table)).Append(" (").Append(Columns(index)).Append(")");
+				script.Append(xml.IsPrimary ? "PRIMARY XML INDEX " : "XML INDEX ").Append(Quote(index.Name)).Append(" ON ").Append(TableName(table)).Append(" (").Append(Columns(index)).Append(")");
 				if (!xml.IsPrimary)
-					script.Append(" USING XML INDEX ").Append(Q(xml.PrimaryIndex)).Append(" FOR ").Append(xml.SecondaryIndexType);
+					script.Append(" USING XML INDEX ").Append(Quote(xml.PrimaryIndex)).Append(" FOR ").Append(xml.SecondaryIndexType);
 			}
 			else if (index is SqlSpatialIndex)
 			{
 				SqlSpatialIndex spatial = (SqlSpatialIndex)index;
-				script.Append("SPATIAL INDEX ").Append(Q(index.Name)).Append(" ON ").Append(TableName(table)).Append(" (").Append(Columns(index)).Append(")");
+				script.Append("SPATIAL INDEX ").Append(Quote(index.Name)).Append(" ON ").Append(TableName(table)).Append(" (").Append(Columns(index)).Append(")");
 				if (!string.IsNullOrEmpty(spatial.GridTesselation))
 					script.Append(" USING ").Append(spatial.GridTesselation);
 				if (spatial.GridTesselation != null && spatial.GridTesselation.StartsWith("GEOMETRY", StringComparison.OrdinalIgnoreCase))
 					options.Add(string.Format(CultureInfo.InvariantCulture, "BOUNDING_BOX = ({0}, {1}, {2}, {3})", spatial.XMin, spatial.YMin, spatial.XMax, spatial.YMax));
 				if (spatial.GridDensity.Count == 4)
-					options.Add("GRIDS = (" + string.Join(", ", spatial.GridDensity.Select((d, i) => "LEVEL_" + (i + 1) + " = " + d)) + ")");
+					options.Add("GRIDS = (" + string.Join(", ", spatial.GridDensity.Select((text, number) => "LEVEL_" + (number + 1) + " = " + text)) + ")");
 				options.Add("CELLS_PER_OBJECT = " + spatial.CellsPerObject.ToString(CultureInfo.InvariantCulture));
 			}
 			else if (index is SqlColumnstoreIndex)
 			{
 				SqlColumnstoreIndex columnstore = (SqlColumnstoreIndex)index;
-				script.Append(columnstore.Clustered ? "CLUSTERED COLUMNSTORE INDEX " : "NONCLUSTERED COLUMNSTORE INDEX ").Append(Q(index.Name)).Append(" ON ").Append(TableName(table));
+				script.Append(columnstore.Clustered ? "CLUSTERED COLUMNSTORE INDEX " : "NONCLUSTERED COLUMNSTORE INDEX ").Append(Quote(index.Name)).Append(" ON ").Append(TableName(table));
 				if (!columnstore.Clustered)
-					script.Append(" (").Append(string.Join(", ", index.Columns.Cast<DbColumn>().Select(c => Q(c.Name)))).Append(")");
+					script.Append(" (").Append(string.Join(", ", index.Columns.Cast<DbColumn>().Select(column => Quote(column.Name)))).Append(")");
 				if (!string.IsNullOrEmpty(columnstore.Filter))
 					script.Append(" WHERE ").Append(TrimParentheses(columnstore.Filter));
 			}
 			else
 			{
 				SqlRelationalIndex relational = (SqlRelationalIndex)index;
-				script.Append(index.Unique ? "UNIQUE " : string.Empty).Append(relational.Clustered ? "CLUSTERED" : "NONCLUSTERED").Append(" INDEX ").Append(Q(index.Name)).Append(" ON ").Append(TableName(table)).Append(" (").Append(Columns(index)).Append(")");
-				List<DbColumn> included = index.Columns.Cast<DbColumn>().Where(c => index.GetSortOrder(c) == DbIndex.SortOrderType.Included).ToList();
+				script.Append(index.Unique ? "UNIQUE " : string.Empty).Append(relational.Clustered ? "CLUSTERED" : "NONCLUSTERED").Append(" INDEX ").Append(Quote(index.Name)).Append(" ON ").Append(TableName(table)).Append(" (").Append(Columns(index)).Append(")");
+				List<DbColumn> included = index.Columns.Cast<DbColumn>().Where(column => index.GetSortOrder(column) == DbIndex.SortOrderType.Included).ToList();
 				if (included.Count > 0)
-					script.Append(" INCLUDE (").Append(string.Join(", ", included.Select(c => Q(c.Name)))).Append(")");
+					script.Append(" INCLUDE (").Append(string.Join(", ", included.Select(column => Quote(column.Name)))).Append(")");
 				if (!string.IsNullOrEmpty(relational.Filter))
 					script.Append(" WHERE ").Append(TrimParentheses(relational.Filter));
 				if (index is SqlRelationalHashIndex)
@@ -202,20 +202,20 @@ namespace Devart.DbForge.SqlServer
 				options.Add("ALLOW_PAGE_LOCKS = OFF");
 			if (index.MaxDop > 0)
 				options.Add("MAXDOP = " + index.MaxDop.ToString(CultureInfo.InvariantCulture));
-			foreach (KeyValuePair<string, List<int>> compression in index.StorageOptions.DataCompressions.Where(c => !string.Equals(c.Key, "NONE", StringComparison.OrdinalIgnoreCase) && !c.Key.StartsWith("COLUMNSTORE", StringComparison.OrdinalIgnoreCase)))
+			foreach (KeyValuePair<string, List<int>> compression in index.StorageOptions.DataCompressions.Where(pair => !string.Equals(pair.Key, "NONE", StringComparison.OrdinalIgnoreCase) && !pair.Key.StartsWith("COLUMNSTORE", StringComparison.OrdinalIgnoreCase)))
 				options.Add("DATA_COMPRESSION = " + compression.Key);
 			if (options.Count > 0)
 				script.Append(" WITH (").Append(string.Join(", ", options)).Append(")");
 			script.Append(Storage(index.StorageOptions)).Append(";");
 			if (index.IsDisabled)
-				script.Append("\r\nALTER INDEX ").Append(Q(index.Name)).Append(" ON ").Append(TableName(table)).Append(" DISABLE;");
+				script.Append("\r\nALTER INDEX ").Append(Quote(index.Name)).Append(" ON ").Append(TableName(table)).Append(" DISABLE;");
 			return script.ToString();
 		}
 
 		public static string CreateStatistics(SqlStatistics statistics)
 		{
-			StringBuilder script = new StringBuilder("CREATE STATISTICS ").Append(Q(statistics.Name)).Append(" ON ").Append(TableName(statistics.OwnerObject))
-				.Append(" (").Append(string.Join(", ", statistics.Columns.Cast<DbColumn>().Select(c => Q(c.Name)))).Append(")");
+			StringBuilder script = new StringBuilder("CREATE STATISTICS ").Append(Quote(statistics.Name)).Append(" ON ").Append(TableName(statistics.OwnerObject))
+				.Append(" (").Append(string.Join(", ", statistics.Columns.Cast<DbColumn>().Select(column => Quote(column.Name)))).Append(")");
 			if (!string.IsNullOrEmpty(statistics.FilterExpression))
 				script.Append(" WHERE ").Append(TrimParentheses(statistics.FilterExpression));
 			List<string> options = new List<string>();
@@ -232,7 +232,7 @@ namespace Devart.DbForge.SqlServer
 
 		private static string FileSpecification(SqlDbFile file)
 		{
-			StringBuilder text = new StringBuilder("(NAME = ").Append(N(file.Name)).Append(", FILENAME = ").Append(N(file.PhysicalName ?? file.GeneratePhysicalName(file.OwnerObject)));
+			StringBuilder text = new StringBuilder("(NAME = ").Append(Literal(file.Name)).Append(", FILENAME = ").Append(Literal(file.PhysicalName ?? file.GeneratePhysicalName(file.OwnerObject)));
 			if (file.FileType != DbFileType.FileStream)
 			{
 				text.AppendFormat(CultureInfo.InvariantCulture, ", SIZE = {0}KB", file.Size);
@@ -244,21 +244,21 @@ namespace Devart.DbForge.SqlServer
 
 		private static string CreateDatabase(SqlDatabase database)
 		{
-			StringBuilder script = new StringBuilder("CREATE DATABASE ").Append(Q(database.Name));
-			List<SqlDbFile> data = database.DbFiles.Where(f => f.FileType != DbFileType.Log).ToList();
+			StringBuilder script = new StringBuilder("CREATE DATABASE ").Append(Quote(database.Name));
+			List<SqlDbFile> data = database.DbFiles.Where(dbFile => dbFile.FileType != DbFileType.Log).ToList();
 			if (data.Count > 0)
 			{
 				List<string> groups = new List<string>();
-				foreach (IGrouping<string, SqlDbFile> group in data.GroupBy(f => f.Filegroup ?? "PRIMARY"))
+				foreach (IGrouping<string, SqlDbFile> group in data.GroupBy(dbFile => dbFile.Filegroup ?? "PRIMARY"))
 				{
-					SqlDbFileGroup filegroup = database.Filegroups.FirstOrDefault(g => string.Equals(g.Name, group.Key, StringComparison.OrdinalIgnoreCase));
-					string head = string.Equals(group.Key, "PRIMARY", StringComparison.OrdinalIgnoreCase) ? "PRIMARY" : "FILEGROUP " + Q(group.Key) +
+					SqlDbFileGroup filegroup = database.Filegroups.FirstOrDefault(dbFileGroup => string.Equals(dbFileGroup.Name, group.Key, StringComparison.OrdinalIgnoreCase));
+					string head = string.Equals(group.Key, "PRIMARY", StringComparison.OrdinalIgnoreCase) ? "PRIMARY" : "FILEGROUP " + Quote(group.Key) +
 						(filegroup?.GroupType == SqlDbFileGroupType.FileStreamDataFilegroup ? " CONTAINS FILESTREAM" : filegroup?.GroupType == SqlDbFileGroupType.MemoryOptimizedDataFilegroup ? " CONTAINS MEMORY_OPTIMIZED_DATA" : string.Empty) + (filegroup?.IsDefault == true ? " DEFAULT" : string.Empty);
 					groups.Add(head + "\r\n  " + string.Join(",\r\n  ", group.Select(FileSpecification)));
 				}
 				script.Append("\r\nON ").Append(string.Join(",\r\n", groups));
 			}
-			List<SqlDbFile> logs = database.DbFiles.Where(f => f.FileType == DbFileType.Log).ToList();
+			List<SqlDbFile> logs = database.DbFiles.Where(dbFile => dbFile.FileType == DbFileType.Log).ToList();
 			if (logs.Count > 0)
 				script.Append("\r\nLOG ON\r\n  ").Append(string.Join(",\r\n  ", logs.Select(FileSpecification)));
 			if (!string.IsNullOrEmpty(database.CollationName))
@@ -287,16 +287,16 @@ namespace Devart.DbForge.SqlServer
 		{
 			string kind = target is SqlIndex || target is SqlStatistics ? "INDEX" : target is DbColumn ? "COLUMN" : "OBJECT";
 			string name = target is SqlIndex || target is SqlStatistics || target is DbColumn ? names.Build(target.SchemaName, target.OwnerObject.Name, target.Name) : names.Build(target.SchemaName, target.Name);
-			return "EXEC sp_rename " + N(name) + ", " + N(newName) + ", '" + kind + "';\r\n";
+			return "EXEC sp_rename " + Literal(name) + ", " + Literal(newName) + ", '" + kind + "';\r\n";
 		}
 
 		private static string Drop(DbObject target)
 		{
 			if (target is IDbConstraint)
-				return "ALTER TABLE " + TableName(target.OwnerObject) + " DROP CONSTRAINT " + Q(target.Name) + ";";
+				return "ALTER TABLE " + TableName(target.OwnerObject) + " DROP CONSTRAINT " + Quote(target.Name) + ";";
 			if (target is SqlStatistics)
 				return "DROP STATISTICS " + names.Build(target.SchemaName, target.OwnerObject.Name, target.Name) + ";";
-			return "DROP INDEX " + Q(target.Name) + " ON " + TableName(target.OwnerObject) + ";";
+			return "DROP INDEX " + Quote(target.Name) + " ON " + TableName(target.OwnerObject) + ";";
 		}
 
 		private static string AlterTable(SqlTable source, SqlTable target)
@@ -308,15 +308,15 @@ namespace Devart.DbForge.SqlServer
 			Func<IEnumerable<DbObject>, DbObject, DbObject> find = (items, item) => items.FirstOrDefault(other => string.Equals(other.Name, item.OldName ?? item.Name, StringComparison.OrdinalIgnoreCase));
 			List<DbObject> oldConstraints = target.Constraints.Cast<DbObject>().ToList();
 			List<DbObject> newConstraints = source.Constraints.Cast<DbObject>().ToList();
-			List<SqlIndex> oldIndexes = target.Indexes.OfType<SqlIndex>().Where(i => !(i is SqlRelationalIndex) || !((SqlRelationalIndex)i).IsPrimary && !((SqlRelationalIndex)i).IsUniqueConstraint).ToList();
-			List<SqlIndex> newIndexes = source.Indexes.OfType<SqlIndex>().Where(i => !(i is SqlRelationalIndex) || !((SqlRelationalIndex)i).IsPrimary && !((SqlRelationalIndex)i).IsUniqueConstraint).ToList();
+			List<SqlIndex> oldIndexes = target.Indexes.OfType<SqlIndex>().Where(index => !(index is SqlRelationalIndex) || !((SqlRelationalIndex)index).IsPrimary && !((SqlRelationalIndex)index).IsUniqueConstraint).ToList();
+			List<SqlIndex> newIndexes = source.Indexes.OfType<SqlIndex>().Where(index => !(index is SqlRelationalIndex) || !((SqlRelationalIndex)index).IsPrimary && !((SqlRelationalIndex)index).IsUniqueConstraint).ToList();
 			Func<DbObject, string> text = item => item is IDbConstraint ? ConstraintDefinition(item) : item is SqlIndex ? CreateIndex((SqlIndex)item) : string.Empty;
-			List<DbObject> dropped = oldConstraints.Where(c => !newConstraints.Any(n => find(new[] { c }, n) != null && text(n) == text(c)))
-				.Concat(oldIndexes.Where(i => !newIndexes.Any(n => find(new[] { i }, n) != null && text(n) == text(i)))).ToList();
-			foreach (DbObject item in dropped.OrderBy(i => i is DbForeignKey ? 0 : 1))
+			List<DbObject> dropped = oldConstraints.Where(item => !newConstraints.Any(item => find(new[] { item }, item) != null && text(item) == text(item)))
+				.Concat(oldIndexes.Where(index => !newIndexes.Any(index => find(new[] { index }, index) != null && text(index) == text(index)))).ToList();
+			foreach (DbObject item in dropped.OrderBy(item => item is DbForeignKey ? 0 : 1))
 				script.Append(Drop(item)).Append("\r\n");
-			foreach (DbColumn column in target.Columns.Cast<DbColumn>().Where(c => find(source.Columns.Cast<DbObject>(), c) == null && !source.Columns.Cast<DbColumn>().Any(n => string.Equals(n.OldName, c.Name, StringComparison.OrdinalIgnoreCase))))
-				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Q(column.Name)).Append(";\r\n");
+			foreach (DbColumn column in target.Columns.Cast<DbColumn>().Where(column => find(source.Columns.Cast<DbObject>(), column) == null && !source.Columns.Cast<DbColumn>().Any(column => string.Equals(column.OldName, column.Name, StringComparison.OrdinalIgnoreCase))))
+				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(column.Name)).Append(";\r\n");
 			foreach (DbColumn column in source.Columns)
 			{
 				DbColumn old = (DbColumn)find(target.Columns.Cast<DbObject>(), column);
@@ -325,18 +325,18 @@ namespace Devart.DbForge.SqlServer
 				else
 				{
 					if (old.Name != column.Name)
-						script.Append("EXEC sp_rename " + N(names.Build(target.SchemaName, target.Name, old.Name)) + ", " + N(column.Name) + ", 'COLUMN';\r\n");
-					string before = ColumnDefinition(old).Substring(Q(old.Name).Length), after = ColumnDefinition(column).Substring(Q(column.Name).Length);
+						script.Append("EXEC sp_rename " + Literal(names.Build(target.SchemaName, target.Name, old.Name)) + ", " + Literal(column.Name) + ", 'COLUMN';\r\n");
+					string before = ColumnDefinition(old).Substring(Quote(old.Name).Length), after = ColumnDefinition(column).Substring(Quote(column.Name).Length);
 					if (before != after)
 						script.Append(column.IsComputed || old.IsComputed
-							? "ALTER TABLE " + table + " DROP COLUMN " + Q(column.Name) + ";\r\nALTER TABLE " + table + " ADD " + ColumnDefinition(column) + ";\r\n"
+							? "ALTER TABLE " + table + " DROP COLUMN " + Quote(column.Name) + ";\r\nALTER TABLE " + table + " ADD " + ColumnDefinition(column) + ";\r\n"
 							: "ALTER TABLE " + table + " ALTER COLUMN " + Regex.Replace(ColumnDefinition(column), @" IDENTITY \([^)]*\)( NOT FOR REPLICATION)?| ROWGUIDCOL", string.Empty) + ";\r\n");
 				}
 			}
-			foreach (DbObject item in newConstraints.Concat(newIndexes).Where(n => !(find(oldConstraints.Concat(oldIndexes), n) is DbObject old) || dropped.Contains(old)).OrderBy(i => i is DbForeignKey ? 1 : 0))
+			foreach (DbObject item in newConstraints.Concat(newIndexes).Where(item => !(find(oldConstraints.Concat(oldIndexes), item) is DbObject old) || dropped.Contains(old)).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is SqlIndex ? CreateIndex((SqlIndex)item) : "ALTER TABLE " + table + " ADD " + ConstraintDefinition(item) + ";").Append("\r\n");
 			if (source.Comment != target.Comment)
-				script.Append(string.IsNullOrEmpty(target.Comment) ? Comment(source.Comment, "TABLE", source) : "EXEC sys.sp_updateextendedproperty N'MS_Description', " + N(source.Comment) + ", 'SCHEMA', " + N(source.SchemaName) + ", 'TABLE', " + N(source.Name) + "\r\n");
+				script.Append(string.IsNullOrEmpty(target.Comment) ? Comment(source.Comment, "TABLE", source) : "EXEC sys.sp_updateextendedproperty N'MS_Description', " + Literal(source.Comment) + ", 'SCHEMA', " + Literal(source.SchemaName) + ", 'TABLE', " + Literal(source.Name) + "\r\n");
 			return script.ToString();
 		}
 	}

@@ -265,6 +265,33 @@ namespace Devart.DbForge
 	}
 
 	/// <summary>
+	/// Reads objects of a connection's server into the object model.
+	/// </summary>
+	public interface IDbObjectLoader
+	{
+		/// <summary>
+		/// Fills <paramref name="dbObject"/> with the <paramref name="groups"/> (all when null) read from the server;
+		/// false when the server has no such object.
+		/// </summary>
+		bool Load(DbObject dbObject, ICollection<string> groups);
+
+		/// <summary>
+		/// Fills a collection of <paramref name="owner"/> with its items read from the server.
+		/// </summary>
+		void LoadChildren(DbObject owner, DbObjectCollection collection);
+	}
+
+	/// <summary>
+	/// Writes the scripts of objects in the server's dialect.
+	/// </summary>
+	public interface IDbObjectScripter
+	{
+		string GetCreateScript(DbObject dbObject);
+
+		string GetAlterScript(DbObject dbObject, DbObject target);
+	}
+
+	/// <summary>
 	/// Reads objects from the server.
 	/// </summary>
 	public interface IDbObjectDescriber

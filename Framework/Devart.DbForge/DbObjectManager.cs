@@ -31,7 +31,7 @@ namespace Devart.DbForge
 		/// </summary>
 		public string GetObjectId(Type type, string fullName, Type ownerType)
 		{
-			Func<Type, string> kind = t => t.Name.StartsWith("Sql", StringComparison.Ordinal) ? t.Name.Substring(3) : t.Name;
+			Func<Type, string> kind = typeItem => typeItem.Name.StartsWith("Sql", StringComparison.Ordinal) ? typeItem.Name.Substring(3) : typeItem.Name;
 			return (ownerType != null ? kind(ownerType) + "/" : string.Empty) + kind(type) + ":" + converter.Build(converter.Split(fullName ?? string.Empty));
 		}
 
@@ -109,7 +109,7 @@ namespace Devart.DbForge
 			string key = builder.ConnectionString;
 			lock (connections)
 			{
-				IDataConnection connection = connections.FirstOrDefault(c => c.ConnectionSupport.Provider == providerId && string.Equals(c.ConnectionSupport.ConnectionString, key, StringComparison.OrdinalIgnoreCase));
+				IDataConnection connection = connections.FirstOrDefault(dataConnection => dataConnection.ConnectionSupport.Provider == providerId && string.Equals(dataConnection.ConnectionSupport.ConnectionString, key, StringComparison.OrdinalIgnoreCase));
 				if (connection == null && create != null && (connection = create(providerId, key)) != null)
 					connections.Add(connection);
 				return connection;

@@ -91,31 +91,4 @@ namespace Devart.DbForge
 			Tracer.WriteLine(type + ": " + text);
 		}
 	}
-
-	/// <summary>
-	/// Reads objects of a connection's server into the object model.
-	/// </summary>
-	public interface IDbObjectLoader
-	{
-		/// <summary>
-		/// Fills <paramref name="dbObject"/> with the <paramref name="groups"/> (all when null) read from the server;
-		/// false when the server has no such object.
-		/// </summary>
-		bool Load(DbObjects.DbObject dbObject, ICollection<string> groups);
-
-		/// <summary>
-		/// Fills a collection of <paramref name="owner"/> with its items read from the server.
-		/// </summary>
-		void LoadChildren(DbObjects.DbObject owner, DbObjects.DbObjectCollection collection);
-	}
-
-	/// <summary>
-	/// Writes the scripts of objects in the server's dialect.
-	/// </summary>
-	public interface IDbObjectScripter
-	{
-		string GetCreateScript(DbObjects.DbObject dbObject);
-
-		string GetAlterScript(DbObjects.DbObject dbObject, DbObjects.DbObject target);
-	}
 }

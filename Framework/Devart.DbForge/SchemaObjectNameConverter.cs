@@ -136,7 +136,7 @@ namespace Devart.DbForge
 		public static bool IsRegularIdentifier(string name)
 		{
 			return !string.IsNullOrEmpty(name) && name.Length <= 128 && (char.IsLetter(name[0]) || name[0] == '_' || name[0] == '@' || name[0] == '#')
-				&& name.All(c => char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '#' || c == '$') && !keywords.Contains(name);
+				&& name.All(character => char.IsLetterOrDigit(character) || character == '_' || character == '@' || character == '#' || character == '$') && !keywords.Contains(name);
 		}
 
 		public int Compare(string name1, string name2, ValidateOptions options = ValidateOptions.AllowQuotes)
@@ -235,13 +235,13 @@ namespace Devart.DbForge
 					part.Append(c);
 			}
 			parts.Add(part.ToString().Trim());
-			return parts.Where(p => keepEmpty || p.Length > 0).Select(p => clearQuotes ? ClearQuotes(p) : p).ToArray();
+			return parts.Where(textItem => keepEmpty || textItem.Length > 0).Select(textItem => clearQuotes ? ClearQuotes(textItem) : textItem).ToArray();
 		}
 
 		public string GetDbObjectFullName(string name, string[] ownerParts, bool quote)
 		{
 			string[] parts = (ownerParts ?? new string[0]).Concat(new[] { name }).Select(ClearQuotes).ToArray();
-			return quote ? Build(parts) : string.Join(".", parts.Where(p => !string.IsNullOrEmpty(p)));
+			return quote ? Build(parts) : string.Join(".", parts.Where(text => !string.IsNullOrEmpty(text)));
 		}
 	}
 }

@@ -45,7 +45,7 @@ namespace Devart.DbForge
 			this.connectionSupport = connectionSupport;
 			ServerVersion = serverVersion;
 			string[] parts = (serverVersion ?? "0").Split('.');
-			Func<int, int> part = i => i < parts.Length ? int.Parse(new string(parts[i].TakeWhile(char.IsDigit).ToArray()).PadLeft(1, '0'), CultureInfo.InvariantCulture) : 0;
+			Func<int, int> part = number => number < parts.Length ? int.Parse(new string(parts[number].TakeWhile(char.IsDigit).ToArray()).PadLeft(1, '0'), CultureInfo.InvariantCulture) : 0;
 			ServerVersionNumber = part(0) * 1000000 + part(1) * 10000 + Math.Min(part(2), 9999);
 		}
 
