@@ -180,7 +180,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		/// </summary>
 		public static string GetDefaultFilegroupName(bool filestream, SqlDatabase database)
 		{
-			SqlDbFileGroup group = database?.Filegroups.FirstOrDefault(dbFileGroup => dbFileGroup.IsDefault && dbFileGroup.IsFilestream == filestream);
+			SqlDbFileGroup group = database?.Filegroups.FirstOrDefault(filegroup => filegroup.IsDefault && filegroup.IsFilestream == filestream);
 			return group != null ? group.Name : filestream ? null : "PRIMARY";
 		}
 

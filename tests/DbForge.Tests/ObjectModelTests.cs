@@ -90,7 +90,7 @@ GO";
 			SqlTable table = Orders;
 			Assert.Equal("[Shop].[dbo].[Orders]", table.FullName);
 			Assert.Equal("Orders of the shop", table.Comment);
-			Assert.Equal(new[] { "Id", "CustomerId", "Code", "Quantity", "Price", "Total" }, table.Columns.Cast<DbColumn>().Select(c => c.Name));
+			Assert.Equal(new[] { "Id", "CustomerId", "Code", "Quantity", "Price", "Total" }, table.Columns.Cast<DbColumn>().Select(column => column.Name));
 			SqlColumn id = (SqlColumn)table.Columns["Id"];
 			Assert.True(id.IsIdentity);
 			Assert.Equal(10m, id.IdentitySeed);
@@ -119,9 +119,9 @@ GO";
 		{
 			SqlTable table = Orders;
 			Assert.Equal("PK_Orders", table.PrimaryKey.Name);
-			Assert.Equal(new[] { "Id" }, table.PrimaryKey.Columns.Cast<DbColumn>().Select(c => c.Name));
+			Assert.Equal(new[] { "Id" }, table.PrimaryKey.Columns.Cast<DbColumn>().Select(column => column.Name));
 			Assert.True(table.Columns["Id"].IsPrimary);
-			SqlUniqueKey unique = table.Constraints.OfType<SqlUniqueKey>().Single(k => !k.IsPrimary);
+			SqlUniqueKey unique = table.Constraints.OfType<SqlUniqueKey>().Single(uniqueKey => !uniqueKey.IsPrimary);
 			Assert.Equal("UK_Orders_Code", unique.Name);
 			Assert.True(table.Columns["Code"].IsUnique);
 		}
@@ -143,7 +143,7 @@ GO";
 		public void CheckAndDefaultConstraintsAreRead()
 		{
 			SqlTable table = Orders;
-			SqlCheckConstraint check = table.Constraints.OfType<SqlCheckConstraint>().Single(c => !(c is SqlDefaultConstraint));
+			SqlCheckConstraint check = table.Constraints.OfType<SqlCheckConstraint>().Single(checkConstraint => !(checkConstraint is SqlDefaultConstraint));
 			Assert.Equal("CK_Orders_Quantity", check.Name);
 			Assert.Contains("Quantity > 0", check.Condition);
 			Assert.True(check.Enabled);
@@ -156,7 +156,7 @@ GO";
 		public void IndexesAreRead()
 		{
 			SqlTable table = Orders;
-			SqlRelationalIndex primary = table.Indexes.OfType<SqlRelationalIndex>().Single(i => i.IsPrimary);
+			SqlRelationalIndex primary = table.Indexes.OfType<SqlRelationalIndex>().Single(relationalIndex => relationalIndex.IsPrimary);
 			Assert.True(primary.Clustered);
 			Assert.Same(primary, table.GetClusteredIndex());
 			SqlRelationalIndex index = (SqlRelationalIndex)table.Indexes["IX_Orders_Customer"];
@@ -183,7 +183,7 @@ GO";
 			Assert.Same(table.Columns["Shape"], spatial.Columns[0]);
 			SqlColumnstoreIndex columnstore = (SqlColumnstoreIndex)table.Indexes["CS_Places"];
 			Assert.False(columnstore.Clustered);
-			Assert.Equal(new[] { "Id", "Y" }, columnstore.Columns.Cast<DbColumn>().Select(c => c.Name));
+			Assert.Equal(new[] { "Id", "Y" }, columnstore.Columns.Cast<DbColumn>().Select(column => column.Name));
 		}
 
 		[Fact]
@@ -198,7 +198,7 @@ GO";
 			copy.Constraints.Add(check);
 			QueryHelper.ExecuteScript(connection, copy.GetAlterText(years));
 			years.Describe(true);
-			Assert.Equal(new[] { "Y int", "Note varchar(50)", "Added int" }, years.Columns.Cast<DbColumn>().Select(c => c.Name + " " + c.DataType.GetTypeString()));
+			Assert.Equal(new[] { "Y int", "Note varchar(50)", "Added int" }, years.Columns.Cast<DbColumn>().Select(column => column.Name + " " + column.DataType.GetTypeString()));
 			Assert.Equal(check.Name, years.Constraints.OfType<SqlCheckConstraint>().Single().Name);
 		}
 
@@ -216,9 +216,9 @@ GO";
 		[Fact]
 		public void StatisticsAreRead()
 		{
-			SqlStatistics statistics = Orders.Statistics.Cast<SqlStatistics>().Single(s => s.Name == "ST_Orders_Price");
+			SqlStatistics statistics = Orders.Statistics.Cast<SqlStatistics>().Single(statisticsItem => statisticsItem.Name == "ST_Orders_Price");
 			Assert.True(statistics.IsNorecompute);
-			Assert.Equal(new[] { "Price", "Quantity" }, statistics.Columns.Cast<DbColumn>().Select(c => c.Name));
+			Assert.Equal(new[] { "Price", "Quantity" }, statistics.Columns.Cast<DbColumn>().Select(column => column.Name));
 		}
 
 		[Fact]
@@ -239,23 +239,23 @@ GO";
 			SqlView view = (SqlView)connection.CreateObjectByType("Shop.dbo.BigOrders", false, true, true, null, "View");
 			Assert.True(view.IsSchemaBound);
 			Assert.Contains("Quantity > 10", view.Sql);
-			Assert.Equal(new[] { "Id", "Code", "Quantity" }, view.Columns.Cast<DbColumn>().Select(c => c.Name));
+			Assert.Equal(new[] { "Id", "Code", "Quantity" }, view.Columns.Cast<DbColumn>().Select(column => column.Name));
 		}
 
 		[Fact]
 		public void DatabaseIsRead()
 		{
 			SqlDatabase database = (SqlDatabase)connection.FindDatabase("Shop", null);
-			Assert.Equal(new[] { "PRIMARY", "Archive" }, database.Filegroups.Select(g => g.Name));
+			Assert.Equal(new[] { "PRIMARY", "Archive" }, database.Filegroups.Select(filegroup => filegroup.Name));
 			Assert.True(database.Filegroups[0].IsDefault);
-			SqlDbFile archive = database.DbFiles.Single(f => f.Name == "Shop_Archive");
+			SqlDbFile archive = database.DbFiles.Single(file => file.Name == "Shop_Archive");
 			Assert.Equal("Archive", archive.Filegroup);
 			Assert.Equal(DbFileType.Data, archive.FileType);
 			Assert.True(archive.IsPercentGrowth);
 			Assert.Equal(100 * 1024, archive.MaxSize);
-			Assert.Equal(DbFileType.Log, database.DbFiles.Single(f => f.Name == "Shop_log").FileType);
+			Assert.Equal(DbFileType.Log, database.DbFiles.Single(file => file.Name == "Shop_log").FileType);
 			database.Tables.CreateChildren(null, null, true, Devart.DbForge.SchemaType.Generic, null);
-			Assert.Equal(new[] { "Customers", "Orders", "Places" }, database.Tables.Cast<DbObject>().Select(t => t.Name).Where(name => name != "Years" && name != "Sessions"));
+			Assert.Equal(new[] { "Customers", "Orders", "Places" }, database.Tables.Cast<DbObject>().Select(item => item.Name).Where(name => name != "Years" && name != "Sessions"));
 			Assert.Contains("Shop", connection.GetDatabaseNames(true));
 		}
 
@@ -277,7 +277,7 @@ GO";
 			string id = connection.DbObjectManager.GetObjectId(typeof(SqlTable), "shop.DBO.orders", null);
 			Assert.Same(table, connection.DbObjectManager.GetObject(id));
 			object newId = null;
-			connection.DbObjectManager.ObjectRenamed += (sender, e) => newId = e.NewId;
+			connection.DbObjectManager.ObjectRenamed += (sender, objectRenamedEventArgs) => newId = objectRenamedEventArgs.NewId;
 			connection.DbObjectManager.RenameObject(table, "[Shop].[dbo].[Orders2]", table.FullName);
 			Assert.Same(table, connection.DbObjectManager.GetObject((string)newId));
 			connection.DbObjectManager.RenameObject(table, table.FullName, "[Shop].[dbo].[Orders2]");
@@ -300,7 +300,7 @@ GO";
 			DbObject duplicate = table.Duplicate("Archive", "OldOrders");
 			Assert.True(duplicate.IsNotCreated);
 			Assert.Equal("[Archive].[dbo].[OldOrders]", duplicate.FullName);
-			Assert.True(((SqlTable)duplicate).Columns.Cast<DbColumn>().All(c => c.IsNotCreated && c.OwnerObject == duplicate));
+			Assert.True(((SqlTable)duplicate).Columns.Cast<DbColumn>().All(column => column.IsNotCreated && column.OwnerObject == duplicate));
 		}
 
 		[Fact]
@@ -311,7 +311,7 @@ GO";
 			Assert.NotSame(database.DbFiles[0], copy.DbFiles[0]);
 			Assert.Same(copy, copy.DbFiles[0].OwnerObject);
 			Assert.Same(copy, copy.Filegroups[0].OwnerObject);
-			Assert.Equal(database.DbFiles.Select(f => f.Name), copy.DbFiles.Select(f => f.Name));
+			Assert.Equal(database.DbFiles.Select(file => file.Name), copy.DbFiles.Select(file => file.Name));
 		}
 
 		[Fact]
