@@ -5,6 +5,9 @@ using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects.SqlServer
 {
+	/// <summary>
+	/// Kind of a database file: rows data, log, FILESTREAM data.
+	/// </summary>
 	public enum DbFileType
 	{
 		Data,
@@ -12,6 +15,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		FileStream
 	}
 
+	/// <summary>
+	/// Kind of a filegroup: rows, FILESTREAM data, memory-optimized data.
+	/// </summary>
 	public enum SqlDbFileGroupType
 	{
 		Rows,
@@ -19,6 +25,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		MemoryOptimizedDataFilegroup
 	}
 
+	/// <summary>
+	/// Who may connect to a database.
+	/// </summary>
 	public enum RestrictAccess
 	{
 		Multiple,
@@ -26,6 +35,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		Restricted
 	}
 
+	/// <summary>
+	/// How a database checks its pages.
+	/// </summary>
 	public enum PageVerification
 	{
 		None,
@@ -33,6 +45,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		Checksum
 	}
 
+	/// <summary>
+	/// Unit of the change tracking retention period.
+	/// </summary>
 	public enum RetentionPeriodUnit
 	{
 		Minutes,
@@ -40,6 +55,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		Days
 	}
 
+	/// <summary>
+	/// Access to FileTable data without transactions.
+	/// </summary>
 	public enum NonTransactedFileStreamAccess
 	{
 		Off,
@@ -162,7 +180,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		/// </summary>
 		public static string GetDefaultFilegroupName(bool filestream, SqlDatabase database)
 		{
-			SqlDbFileGroup group = database?.Filegroups.FirstOrDefault(g => g.IsDefault && g.IsFilestream == filestream);
+			SqlDbFileGroup group = database?.Filegroups.FirstOrDefault(filegroup => filegroup.IsDefault && filegroup.IsFilestream == filestream);
 			return group != null ? group.Name : filestream ? null : "PRIMARY";
 		}
 
@@ -378,40 +396,39 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public SqlScopedConfiguration ScopedConfiguration { get; private set; }
 
-		public string GetUserAccessKeyword()
+		public static string GetUserAccessKeyword(RestrictAccess access)
 		{
-			return UserAccess == RestrictAccess.Single ? "SINGLE_USER" : UserAccess == RestrictAccess.Restricted ? "RESTRICTED_USER" : "MULTI_USER";
+			return access == RestrictAccess.Single ? "SINGLE_USER" : access == RestrictAccess.Restricted ? "RESTRICTED_USER" : "MULTI_USER";
 		}
 
-		public string GetPageVerificationKeyword()
+		public static string GetPageVerificationKeyword(PageVerification verification)
 		{
-			return PageVerifyOption == PageVerification.TornPageDetection ? "TORN_PAGE_DETECTION" : PageVerifyOption == PageVerification.Checksum ? "CHECKSUM" : "NONE";
+			return verification == PageVerification.TornPageDetection ? "TORN_PAGE_DETECTION" : verification == PageVerification.Checksum ? "CHECKSUM" : "NONE";
 		}
 
-		public string GetRetentionPeriodUnitsKeyword()
+		public static string GetRetentionPeriodUnitsKeyword(RetentionPeriodUnit unit)
 		{
-			return RetentionPeriodUnits.ToString().ToUpperInvariant();
+			return unit.ToString().ToUpperInvariant();
 		}
 
-		public string GetNonTransactedAccessString()
+		public static string GetNonTransactedAccessString(NonTransactedFileStreamAccess access)
 		{
-			return NonTransactedAccess == NonTransactedFileStreamAccess.ReadOnly ? "READ_ONLY" : NonTransactedAccess.ToString().ToUpperInvariant();
+			return access == NonTransactedFileStreamAccess.ReadOnly ? "READ_ONLY" : access.ToString().ToUpperInvariant();
 		}
 
 		/// <summary>
 		/// The compatibility level the server's version gives new databases (90 for 2005 … 160 for 2022).
 		/// </summary>
-		public int GetCompatibilityLevel()
+		public static int GetCompatibilityLevel(ServerInformation serverInformation)
 		{
-			int major = ServerInformation?.MajorVersion ?? 15;
-			return major * 10;
+			return (serverInformation?.MajorVersion ?? 15) * 10;
 		}
 	}
 
 	/// <summary>
 	/// A schema of a database.
 	/// </summary>
-	public class SqlSchema : DbObject
+	public class SqlSchema : DbObject, IAuthorizable
 	{
 		public static readonly string[] SystemSchemas = { "sys", "INFORMATION_SCHEMA", "guest", "db_owner", "db_accessadmin", "db_securityadmin", "db_ddladmin", "db_backupoperator", "db_datareader", "db_datawriter", "db_denydatareader", "db_denydatawriter" };
 
@@ -458,6 +475,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public bool Nullable { get; set; }
 	}
 
+	/// <summary>
+	/// An XML schema collection of a database.
+	/// </summary>
 	public class SqlXmlSchemaCollection : DbObject
 	{
 		public SqlXmlSchemaCollection(IIocContainer container, string name, DbObject owner) : base(container, name, owner)

@@ -229,8 +229,8 @@ namespace Devart.DbForge.DbObjects
 
 		private IEnumerable<PropertyInfo> SimpleProperties()
 		{
-			return GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && p.Name != "ObjectId"
-				&& (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(decimal) || Nullable.GetUnderlyingType(p.PropertyType) != null));
+			return GetType().GetProperties().Where(property => property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0 && property.Name != "ObjectId"
+				&& (property.PropertyType.IsPrimitive || property.PropertyType.IsEnum || property.PropertyType == typeof(string) || property.PropertyType == typeof(decimal) || Nullable.GetUnderlyingType(property.PropertyType) != null));
 		}
 
 		public string GetNameWithSchema()
@@ -249,16 +249,22 @@ namespace Devart.DbForge.DbObjects
 		/// Reads the object's <paramref name="groups"/> (all when null) from the server; false when the object is not
 		/// on the server or nothing was to be read.
 		/// </summary>
-		public virtual bool Describe(string[] groups, bool force, object options = null)
+		public virtual bool Describe(ICollection<string> groups, bool force, object options = null)
 		{
 			if (IsNotCreated && ObjectId == null || ConnectionSupport == null)
 				return false;
-			string[] wanted = groups ?? new[] { "*" };
+			ICollection<string> wanted = groups ?? new[] { "*" };
 			if (!force && wanted.All(IsGroupDescribed))
 				return false;
 			IDbObjectLoader loader = ConnectionSupport as IDbObjectLoader;
-			if (loader == null || !loader.Load(this, groups))
+			if (loader == null)
 				return false;
+			if (!loader.Load(this, groups))
+			{
+				if (IsNotCreated)
+					return false;
+				throw new NotExistedException(FullName);
+			}
 			foreach (string group in wanted)
 				describedGroups.Add(group);
 			IsNotCreated = false;
@@ -295,10 +301,14 @@ namespace Devart.DbForge.DbObjects
 			return ObjectState;
 		}
 
+		/// <summary>
+		/// Throws <see cref="NotExistedException"/> when the object read from the server is no longer there.
+		/// </summary>
 		public virtual void CheckObjectValid()
 		{
-			if (string.IsNullOrEmpty(Name))
-				throw new InvalidOperationException(string.Format("The {0} has no name.", ObjectType.ToLowerInvariant()));
+			IDbObjectLoader loader = ConnectionSupport as IDbObjectLoader;
+			if (!IsNotCreated && (IsSchemaObject || OwnerObject == null) && loader != null && !loader.Load((DbObject)MemberwiseClone(), new[] { "Id" }))
+				throw new NotExistedException(FullName);
 		}
 
 		#endregion
@@ -317,8 +327,10 @@ namespace Devart.DbForge.DbObjects
 			if (value is DbColumnType || value is ICloneable && !(value is string) && !(value is Array))
 				return ((ICloneable)value).Clone();
 			Type type = value?.GetType();
-			if (type != null && type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(List<>) || type.GetGenericTypeDefinition() == typeof(Dictionary<,>) || type.GetGenericTypeDefinition() == typeof(HashSet<>)))
+			if (type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type, value);
+			if (type != null && type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(Dictionary<,>) || type.GetGenericTypeDefinition() == typeof(HashSet<>)))
+				return Activator.CreateInstance(type, value, type.GetProperty("Comparer").GetValue(value));
 			return value;
 		}
 
@@ -328,7 +340,7 @@ namespace Devart.DbForge.DbObjects
 		private void CopyInto(DbObject copy, Dictionary<DbObject, DbObject> map)
 		{
 			map[this] = copy;
-			foreach (FieldInfo field in Fields(GetType()).Where(f => f.DeclaringType.IsInstanceOfType(copy) && !typeof(Delegate).IsAssignableFrom(f.FieldType)))
+			foreach (FieldInfo field in Fields(GetType()).Where(field => field.DeclaringType.IsInstanceOfType(copy) && !typeof(Delegate).IsAssignableFrom(field.FieldType)))
 			{
 				object value = field.GetValue(this);
 				DbObjectCollection collection = value as DbObjectCollection;
@@ -349,8 +361,24 @@ namespace Devart.DbForge.DbObjects
 					}
 					value = children;
 				}
+				else if (value is DbObject && ((DbObject)value).OwnerObject == this)
+				{
+					DbObject part = (DbObject)value;
+					DbObject partCopy = (DbObject)part.MemberwiseClone();
+					part.CopyInto(partCopy, map);
+					partCopy.OwnerObject = copy;
+					value = partCopy;
+				}
 				else if (field.Name != "<OwnerObject>k__BackingField")
+				{
 					value = CopyValue(value);
+					foreach (object item in value as IList ?? new object[0])
+					{
+						PropertyInfo owner = item?.GetType().GetProperty("OwnerObject");
+						if (owner != null && owner.CanWrite && owner.GetValue(item) == this)
+							owner.SetValue(item, copy);
+					}
+				}
 				else
 					continue;
 				field.SetValue(copy, value);
@@ -367,6 +395,16 @@ namespace Devart.DbForge.DbObjects
 					DbObjectCollection collection = value as DbObjectCollection;
 					if (collection != null && !collection.OwnsItems)
 						collection.Remap(map);
+					else if (value is IDictionary && value.GetType().IsGenericType && typeof(DbObject).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+					{
+						IDictionary dictionary = (IDictionary)value;
+						foreach (DbObject key in dictionary.Keys.Cast<DbObject>().Where(map.ContainsKey).ToList())
+						{
+							object item = dictionary[key];
+							dictionary.Remove(key);
+							dictionary[map[key]] = item;
+						}
+					}
 					else if (value is DbObject && field.Name != "<OwnerObject>k__BackingField" && map.ContainsKey((DbObject)value))
 						field.SetValue(copy, map[(DbObject)value]);
 				}
@@ -410,7 +448,9 @@ namespace Devart.DbForge.DbObjects
 		/// <summary>
 		/// A new (not yet created) copy of the object named <paramref name="newName"/> in <paramref name="database"/>.
 		/// </summary>
-		public virtual IDbObject Duplicate(string database, string newName)
+		IDbObject IDbObject.Duplicate(string database, string newName) => Duplicate(database, newName);
+
+		public virtual DbObject Duplicate(string database, string newName)
 		{
 			DbObject copy = (DbObject)CloneTo(null);
 			copy.Name = newName;
@@ -431,7 +471,7 @@ namespace Devart.DbForge.DbObjects
 		public IEnumerable<DbObject> OwnedObjects()
 		{
 			yield return this;
-			foreach (DbObjectCollection collection in Fields(GetType()).Select(f => f.GetValue(this)).OfType<DbObjectCollection>().Where(c => c.OwnsItems))
+			foreach (DbObjectCollection collection in Fields(GetType()).Select(field => field.GetValue(this)).OfType<DbObjectCollection>().Where(objectCollection => objectCollection.OwnsItems))
 				foreach (DbObject child in collection.Cast<DbObject>().ToList())
 					foreach (DbObject item in child.OwnedObjects())
 						yield return item;

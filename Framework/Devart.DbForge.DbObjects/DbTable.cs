@@ -7,6 +7,18 @@ using Devart.Shell;
 namespace Devart.DbForge.DbObjects
 {
 	/// <summary>
+	/// A B-tree index, possibly the one of a primary or unique key.
+	/// </summary>
+	public interface IRelationalIndex : IDbIndex
+	{
+		bool IsPrimary { get; set; }
+
+		bool IsUniqueConstraint { get; set; }
+
+		bool Clustered { get; set; }
+	}
+
+	/// <summary>
 	/// An object whose name the server may have made up (a constraint declared without a name).
 	/// </summary>
 	public interface IDbSystemNamedObject
@@ -116,9 +128,11 @@ namespace Devart.DbForge.DbObjects
 
 		public virtual void CopyTo(DbColumnType target)
 		{
-			foreach (System.Reflection.PropertyInfo property in GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.DeclaringType.IsInstanceOfType(target)))
+			foreach (System.Reflection.PropertyInfo property in GetType().GetProperties().Where(property => property.CanRead && property.CanWrite && property.DeclaringType.IsInstanceOfType(target)))
 				property.SetValue(target, property.GetValue(this));
 		}
+
+		public static explicit operator string(DbColumnType type) => type?.GetTypeString();
 
 		public override string ToString() => GetTypeString();
 	}
@@ -158,15 +172,15 @@ namespace Devart.DbForge.DbObjects
 			set { DataType.Length = value; }
 		}
 
-		public int? Precision
+		public int Precision
 		{
-			get { return DataType.Precision; }
+			get { return DataType.Precision ?? 0; }
 			set { DataType.Precision = value; }
 		}
 
-		public int? Scale
+		public int Scale
 		{
-			get { return DataType.Scale; }
+			get { return DataType.Scale ?? 0; }
 			set { DataType.Scale = value; }
 		}
 
@@ -180,9 +194,12 @@ namespace Devart.DbForge.DbObjects
 		/// </summary>
 		public bool IsUnique { get; set; }
 
-		public bool IsInUniqueKey()
+		/// <summary>
+		/// True when a unique key (or, with <paramref name="includePrimary"/>, the primary key) has the column.
+		/// </summary>
+		public bool IsInUniqueKey(bool includePrimary = true)
 		{
-			return (OwnerObject as DbTable)?.Constraints.OfType<DbUniqueKey>().Any(key => key.ContainsColumn(this)) ?? false;
+			return (OwnerObject as DbTable)?.Constraints.OfType<DbUniqueKey>().Any(key => (includePrimary || !key.IsPrimary) && key.ContainsColumn(this)) ?? false;
 		}
 	}
 
@@ -194,8 +211,8 @@ namespace Devart.DbForge.DbObjects
 		public DbTable(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
 			Columns = new DbColumnCollection(this, ColumnType);
-			Indexes = new DbObjectCollection(this, typeof(DbIndex));
-			Constraints = new DbObjectCollection(this, typeof(DbConstraint));
+			Indexes = new DbObjectCollection<DbIndex>(this, typeof(DbIndex));
+			Constraints = new DbObjectCollection<IDbConstraint>(this, typeof(DbConstraint));
 			Triggers = new DbObjectCollection(this, typeof(DbTrigger));
 		}
 
@@ -203,9 +220,9 @@ namespace Devart.DbForge.DbObjects
 
 		public DbColumnCollection Columns { get; private set; }
 
-		public DbObjectCollection Indexes { get; private set; }
+		public DbObjectCollection<DbIndex> Indexes { get; private set; }
 
-		public DbObjectCollection Constraints { get; private set; }
+		public DbObjectCollection<IDbConstraint> Constraints { get; private set; }
 
 		public DbObjectCollection Triggers { get; private set; }
 
@@ -235,25 +252,25 @@ namespace Devart.DbForge.DbObjects
 			}
 		}
 
-		public virtual IDbObject CreateColumn()
+		public virtual IDbColumn CreateColumn()
 		{
 			return (DbColumn)Activator.CreateInstance(ColumnType, Container, DbObjectCollection.GetDefaultObjectName(Columns, true, "Column"), this);
 		}
 
 		/// <summary>
-		/// A new constraint of <paramref name="type"/> ("PrimaryKey", "UniqueKey", "ForeignKey", "Check"), not yet added.
+		/// A new constraint of <paramref name="type"/> ("Primary", "UniqueKey", "ForeignKey", "CheckConstraint"), not yet added.
 		/// </summary>
 		public virtual IDbConstraint CreateConstraint(string type)
 		{
 			switch (type)
 			{
-				case "PrimaryKey":
+				case "Primary":
 					return new DbUniqueKey(Container, "PK_" + Name, this) { IsPrimary = true };
 				case "UniqueKey":
 					return new DbUniqueKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "UK_" + Name), this);
 				case "ForeignKey":
 					return new DbForeignKey(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "FK_" + Name), this);
-				case "Check":
+				case "CheckConstraint":
 					return new DbCheckConstraint(Container, DbObjectCollection.GetDefaultObjectName(Constraints, true, "CK_" + Name), this);
 				default:
 					throw new ArgumentException("Unknown constraint type: " + type, nameof(type));
@@ -281,7 +298,7 @@ namespace Devart.DbForge.DbObjects
 		/// </summary>
 		public static bool IsIndexConstraint(IDbTable table, IDbIndex index)
 		{
-			return table.Constraints.OfType<DbUniqueKey>().Any(key => string.Equals(key.IndexName ?? key.Name, index.Name, StringComparison.OrdinalIgnoreCase));
+			return table.Constraints.OfType<DbUniqueKey>().Any(key => key != index && string.Equals(key.IndexName ?? key.Name, index.Name, StringComparison.OrdinalIgnoreCase));
 		}
 	}
 
@@ -290,6 +307,9 @@ namespace Devart.DbForge.DbObjects
 	/// </summary>
 	public class DbIndex : DbObject, IDbIndex
 	{
+		/// <summary>
+		/// How an index keeps a column: ascending, descending, or included at the leaf level.
+		/// </summary>
 		public enum SortOrderType
 		{
 			Ascending,
@@ -298,7 +318,7 @@ namespace Devart.DbForge.DbObjects
 			None
 		}
 
-		private Dictionary<string, SortOrderType> sortOrders = new Dictionary<string, SortOrderType>(StringComparer.OrdinalIgnoreCase);
+		private Dictionary<DbObject, SortOrderType> sortOrders = new Dictionary<DbObject, SortOrderType>();
 
 		public DbIndex(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
@@ -313,27 +333,41 @@ namespace Devart.DbForge.DbObjects
 
 		public virtual bool IsSortOrderSupported => true;
 
+		/// <summary>
+		/// The sort order of the column (of the index's column of that name when another instance is given).
+		/// </summary>
 		public SortOrderType GetSortOrder(IDbColumn column)
 		{
 			SortOrderType order;
-			return column != null && sortOrders.TryGetValue(column.Name, out order) ? order : SortOrderType.Ascending;
+			if (column is DbObject && sortOrders.TryGetValue((DbObject)column, out order))
+				return order;
+			KeyValuePair<DbObject, SortOrderType> named = sortOrders.FirstOrDefault(pair => string.Equals(pair.Key.Name, column?.Name, StringComparison.OrdinalIgnoreCase));
+			return named.Key != null ? named.Value : SortOrderType.Ascending;
 		}
 
 		public void ChangeSortOrder(IDbColumn column, SortOrderType sortOrder)
 		{
-			sortOrders[column.Name] = sortOrder;
+			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(item => item == column) ?? Columns[column.Name] ?? (DbObject)column;
+			sortOrders[key] = sortOrder;
 		}
 
 		public void AddColumn(IDbColumn column, SortOrderType sortOrder = SortOrderType.Ascending)
 		{
 			Columns.Add(column);
-			sortOrders[column.Name] = sortOrder;
+			sortOrders[(DbObject)column] = sortOrder;
 		}
 
 		public void RemoveColumn(IDbColumn column)
 		{
-			Columns.Remove(column);
-			sortOrders.Remove(column.Name);
+			DbObject key = Columns.Cast<DbObject>().FirstOrDefault(item => item == column) ?? Columns[column.Name];
+			Columns.Remove(key);
+			if (key != null)
+				sortOrders.Remove(key);
+		}
+
+		public void RemoveColumn(int index)
+		{
+			RemoveColumn(Columns[index]);
 		}
 
 		public void MoveColumn(int oldIndex, int newIndex)
@@ -359,7 +393,10 @@ namespace Devart.DbForge.DbObjects
 
 		public abstract string Type { get; }
 
-		public override string ObjectType => "Constraint";
+		/// <summary>
+		/// The constraint's kind, as <see cref="Type"/> names it.
+		/// </summary>
+		public override string ObjectType => Type;
 
 		public DbColumnCollection Columns { get; private set; }
 
@@ -375,13 +412,19 @@ namespace Devart.DbForge.DbObjects
 	}
 
 	/// <summary>
-	/// A primary or unique key.
+	/// A primary or unique key: an index-like list of columns that is also a constraint.
 	/// </summary>
-	public class DbUniqueKey : DbConstraint
+	public class DbUniqueKey : DbIndex, IDbConstraint
 	{
 		public DbUniqueKey(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
+			Unique = true;
 		}
+
+		/// <summary>
+		/// "UniqueKey" for primary keys too; <see cref="Type"/> tells them apart.
+		/// </summary>
+		public override string ObjectType => "UniqueKey";
 
 		public bool IsPrimary { get; set; }
 
@@ -390,7 +433,17 @@ namespace Devart.DbForge.DbObjects
 		/// </summary>
 		public string IndexName { get; set; }
 
-		public override string Type => IsPrimary ? "PrimaryKey" : "UniqueKey";
+		public string Type => IsPrimary ? "Primary" : "UniqueKey";
+
+		public bool ContainsColumn(IDbColumn column)
+		{
+			return ContainsColumn(column.Name);
+		}
+
+		public bool ContainsColumn(string columnName)
+		{
+			return Columns.IndexOf(columnName) >= 0;
+		}
 	}
 
 	/// <summary>
@@ -430,7 +483,7 @@ namespace Devart.DbForge.DbObjects
 
 		public string FullReferencedName => NameConverter.Build(ReferencedTableDatabase ?? Owner, ReferencedTableSchema, ReferencedTableName);
 
-		public string GenerateDefaultName()
+		public override string GenerateDefaultName()
 		{
 			return "FK_" + OwnerObject?.Name + "_" + ReferencedTableName;
 		}
@@ -446,7 +499,7 @@ namespace Devart.DbForge.DbObjects
 			Enabled = true;
 		}
 
-		public override string Type => "Check";
+		public override string Type => "CheckConstraint";
 
 		public string Condition { get; set; }
 

@@ -34,6 +34,8 @@ namespace Devart.DbForge.SqlServer
 				registered = true;
 				IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId);
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
+				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
+				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}
@@ -46,14 +48,97 @@ namespace Devart.DbForge.SqlServer
 	}
 
 	/// <summary>
+	/// The connection lent to callers: the ADO.NET connection, which they may not dispose.
+	/// </summary>
+	internal class LentConnection : IDbConnectionExtension
+	{
+		private readonly IDbConnection connection;
+
+		public LentConnection(IDbConnection connection)
+		{
+			this.connection = connection;
+		}
+
+		public string ConnectionString
+		{
+			get { return connection.ConnectionString; }
+			set { connection.ConnectionString = value; }
+		}
+
+		public int ConnectionTimeout => connection.ConnectionTimeout;
+
+		public string Database => connection.Database;
+
+		public ConnectionState State => connection.State;
+
+		public IDbTransaction BeginTransaction() => connection.BeginTransaction();
+
+		public IDbTransaction BeginTransaction(IsolationLevel level) => connection.BeginTransaction(level);
+
+		public void ChangeDatabase(string databaseName) => connection.ChangeDatabase(databaseName);
+
+		public void Close() => connection.Close();
+
+		public IDbCommand CreateCommand() => connection.CreateCommand();
+
+		public void Open() => connection.Open();
+
+		public void Dispose()
+		{
+		}
+	}
+
+	/// <summary>
+	/// Nodes of SQL Server objects, with the images the shell's image list has for their kinds.
+	/// </summary>
+	public class SqlNodeFactory : INodeFactory
+	{
+		private class Node : INode
+		{
+			public int IconIndex { get; set; }
+		}
+
+		private static readonly Dictionary<string, int> images = new Dictionary<string, int>
+		{
+			{ "Index", Devart.DbForge.UI.DesignImages.unique_index_16X16_gif }, { "HashIndex", Devart.DbForge.UI.DesignImages.hash_index }, { "XmlIndex", Devart.DbForge.UI.DesignImages.xml_index },
+			{ "SpatialIndex", Devart.DbForge.UI.DesignImages.spatial_index }, { "ColumnstoreIndex", Devart.DbForge.UI.DesignImages.columnstore_index }
+		};
+
+		public INode CreateNode(IDbObject dbObject)
+		{
+			return new Node { IconIndex = GetNodeImageIndex(dbObject.ObjectType) };
+		}
+
+		public int GetNodeImageIndex(string objectType)
+		{
+			int id;
+			IImageService service = ServiceManager.TryGetService<IImageService>();
+			return service != null && images.TryGetValue(objectType ?? string.Empty, out id) ? service.GetImageIndex(id) : -1;
+		}
+	}
+
+	/// <summary>
+	/// Creates SQL Server model objects by kind (see <see cref="SqlConnectionSupport.GetObjectClass"/>).
+	/// </summary>
+	public class SqlDbObjectFactory : IDbObjectFactory
+	{
+		public IDbObject CreateObject(string objectType, string name, IDbObject owner)
+		{
+			Type objectClass = SqlConnectionSupport.GetObjectClass(objectType);
+			return objectClass == null ? null : (IDbObject)Activator.CreateInstance(objectClass, ServiceManager.GetContainer(Constants.SqlProviderId), name, (DbObject)owner);
+		}
+	}
+
+	/// <summary>
 	/// A connection to a SQL Server: one ADO.NET connection taken in turn, the server's information, the objects read
 	/// from its catalog.
 	/// </summary>
-	public class SqlConnectionSupport : IDataConnectionSupport, IDataConnection, IDbObjectLoader, IDbObjectScripter, IDbObjectHierarchy
+	public class SqlConnectionSupport : IDataConnectionSupport, IDataConnection, IDbObjectLoader, IDbObjectScripter, IHierarchy
 	{
 		private readonly object sync = new object();
 		private readonly string initialDatabase;
 		private DbConnection connection;
+		private LentConnection lent;
 		private int lockDepth;
 		private string lockedDatabase;
 		private ServerInformation serverInformation;
@@ -90,9 +175,13 @@ namespace Devart.DbForge.SqlServer
 
 		public IDbObjectManager DbObjectManager { get; }
 
-		public object DbObjectNodeFactory => null;
+		public event EventHandler DbObjectManagerInvalidated;
 
-		public IDbObjectHierarchy Hierarchy => this;
+		public INodeFactory DbObjectNodeFactory { get; } = new SqlNodeFactory();
+
+		public IHierarchy Hierarchy => this;
+
+		public bool IsRefreshing => false;
 
 		public IIocContainer Container => ServiceManager.GetContainer(Constants.SqlProviderId);
 
@@ -133,7 +222,7 @@ namespace Devart.DbForge.SqlServer
 				Open();
 				if (lockDepth++ == 0)
 					lockedDatabase = connection.Database;
-				return connection;
+				return lent ?? (lent = new LentConnection(connection));
 			}
 			catch
 			{
@@ -237,7 +326,9 @@ namespace Devart.DbForge.SqlServer
 		/// <summary>
 		/// Finds the object named <paramref name="fullName"/> ([database].[schema].[name], shorter names in the current
 		/// database and default schema) of the first of <paramref name="types"/> the server has; null when the server has
-		/// no such object or no type is known.
+		/// no such object or no type is known. The object's own properties are read; its parts too when
+		/// <paramref name="describe"/> or <paramref name="describeChildren"/>; an object read before is taken from the
+		/// object manager when <paramref name="useCache"/>.
 		/// </summary>
 		public IDbObject CreateObjectByType(string fullName, bool useCache, bool describe, bool describeChildren, string ownerType, ICollection<string> types)
 		{
@@ -274,11 +365,12 @@ namespace Devart.DbForge.SqlServer
 						return cached;
 					}
 				}
-				if (!Loader.Load(dbObject, describe ? null : new[] { SqlMetadataLoader.IdentityGroup }))
+				bool full = describe || describeChildren;
+				if (!Loader.Load(dbObject, full ? null : new[] { SqlMetadataLoader.IdentityGroup }))
 					continue;
 				dbObject.IsNotCreated = false;
 				dbObject.ObjectState = DbObjectState.Existing;
-				if (describe)
+				if (full)
 					dbObject.SetGroupDescribed("*", true);
 				DbObjectManager.AddObject(dbObject, false);
 				return dbObject;
@@ -294,6 +386,12 @@ namespace Devart.DbForge.SqlServer
 
 		string IDbObjectScripter.GetAlterScript(DbObject dbObject, DbObject target) => SqlScriptGenerator.GetAlterScript(dbObject, target);
 
-		void IDbObjectHierarchy.DeleteObject(IDbObject dbObject) => DbObjectManager.RemoveObject(dbObject);
+		/// <summary>
+		/// Forgets a dropped object and tells the editors.
+		/// </summary>
+		public void DeleteObject(IDbObject dbObject, bool notify = true)
+		{
+			DbObjectManager.RemoveObject(dbObject);
+		}
 	}
 }

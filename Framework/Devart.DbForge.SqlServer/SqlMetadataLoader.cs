@@ -11,6 +11,8 @@ using Row = System.Collections.Generic.Dictionary<string, object>;
 
 namespace Devart.DbForge.SqlServer
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
+
 	/// <summary>
 	/// Reads SQL Server objects into the model from the catalog views (sys.tables, sys.columns, sys.indexes, …).
 	/// </summary>
@@ -110,6 +112,10 @@ namespace Devart.DbForge.SqlServer
 		public bool Load(DbObject dbObject, ICollection<string> groups)
 		{
 			bool identityOnly = groups != null && groups.Count == 1 && groups.Contains(IdentityGroup);
+			Func<bool, bool> databaseExists = refresh => connectionSupport.GetDatabaseNames(refresh).Contains(dbObject.Owner, StringComparer.OrdinalIgnoreCase);
+			bool inDatabase = !(dbObject is SqlDatabase) && (dbObject.IsSchemaObject || dbObject.OwnerObject == null);
+			if (inDatabase && !databaseExists(false) && !databaseExists(true))
+				return false;
 			if (dbObject is SqlDatabase)
 				return LoadDatabase((SqlDatabase)dbObject, identityOnly);
 			if (dbObject is SqlTable)
@@ -153,15 +159,15 @@ namespace Devart.DbForge.SqlServer
 			Row row = FindSchemaObject(table, "sys.tables");
 			if (row == null)
 				return false;
-			if (identityOnly)
-				return true;
-			int id = (int)table.ObjectId;
-			string database = table.Owner;
 			table.IsMemoryOptimized = Bool(row, "is_memory_optimized");
 			table.Durability = Int(row, "durability") == 0;
 			table.Type = Bool(row, "is_filetable") ? TableType.FileTable : TableType.Table;
 			table.LockEscalation = Text(row, "lock_escalation_desc");
 			table.IsSystem = Bool(row, "is_ms_shipped");
+			if (identityOnly)
+				return true;
+			int id = (int)table.ObjectId;
+			string database = table.Owner;
 			table.Constraints.Clear();
 			Dictionary<int, string> comments = Comments(database, 1, id);
 			string comment;
@@ -178,7 +184,7 @@ namespace Devart.DbForge.SqlServer
 			Row heap = Rows(database, "SELECT i.index_id, ds.name, ds.type FROM sys.indexes i JOIN sys.data_spaces ds ON ds.data_space_id = i.data_space_id WHERE i.object_id = " + id + " AND i.index_id IN (0, 1)").FirstOrDefault();
 			SqlIndex clustered = table.GetClusteredIndex();
 			if (clustered != null)
-				table.StorageOptions = (SqlStorageOptions)clustered.StorageOptions.Clone();
+				table.StorageOptions = (SqlStorageOptions)clustered.StorageOptions.CloneTo(table);
 			else if (heap != null)
 				SetDataSpace(table.StorageOptions, Text(heap, "name"), Text(heap, "type"), defaultFilegroup);
 			table.StorageOptions.OwnerObject = table;
@@ -285,7 +291,7 @@ namespace Devart.DbForge.SqlServer
 			DbTable table = (DbTable)owner;
 			foreach (Row row in Rows(database, "SELECT d.name, d.object_id, d.parent_column_id, d.definition, d.is_system_named FROM sys.default_constraints d WHERE d.parent_object_id = " + id))
 			{
-				DbColumn column = columns.Cast<DbColumn>().FirstOrDefault(c => (int)c.ObjectId == Int(row, "parent_column_id"));
+				DbColumn column = columns.Cast<DbColumn>().FirstOrDefault(columnItem => (int)columnItem.ObjectId == Int(row, "parent_column_id"));
 				if (column == null)
 					continue;
 				column.DefaultValue = Text(row, "definition");
@@ -296,7 +302,7 @@ namespace Devart.DbForge.SqlServer
 			List<int> bound = rows.Where(row => Int(row, "default_object_id") != 0).Select(row => Int(row, "default_object_id")).Distinct().ToList();
 			if (bound.Count > 0)
 				foreach (Row row in Rows(database, "SELECT o.object_id, o.name, s.name AS schema_name FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE o.type = 'D' AND o.parent_object_id = 0 AND o.object_id IN (" + string.Join(", ", bound) + ")"))
-					foreach (Row columnRow in rows.Where(r => Int(r, "default_object_id") == Int(row, "object_id")))
+					foreach (Row columnRow in rows.Where(rowItem => Int(rowItem, "default_object_id") == Int(row, "object_id")))
 					{
 						SqlColumn column = (SqlColumn)columns[Text(columnRow, "name")];
 						column.DefaultName = Text(row, "name");
@@ -324,10 +330,10 @@ namespace Devart.DbForge.SqlServer
 			{
 				bool primary = Text(row, "type").Trim() == "PK";
 				SqlUniqueKey key = new SqlUniqueKey(table.Container, Text(row, "name"), primary, table) { ObjectId = Int(row, "object_id"), IsSystemNamed = Bool(row, "is_system_named"), IsNotCreated = false, IndexName = Text(row, "name") };
-				foreach (Row column in indexColumns.Where(c => Int(c, "index_id") == Int(row, "unique_index_id") && !Bool(c, "is_included_column")))
+				foreach (Row column in indexColumns.Where(rowItem => Int(rowItem, "index_id") == Int(row, "unique_index_id") && !Bool(rowItem, "is_included_column")))
 				{
 					DbColumn keyColumn = Column(table, Int(column, "column_id"));
-					key.Columns.Add(keyColumn);
+					key.AddColumn(keyColumn, Bool(column, "is_descending_key") ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
 					if (primary)
 						keyColumn.IsPrimary = true;
 				}
@@ -357,7 +363,7 @@ namespace Devart.DbForge.SqlServer
 					ReferencedConstraint = Text(row, "key_index_name"), DeleteRule = Rule(Text(row, "delete_referential_action_desc")), UpdateRule = Rule(Text(row, "update_referential_action_desc")),
 					Enabled = !Bool(row, "is_disabled"), IsNotForReplication = Bool(row, "is_not_for_replication"), IsNotTrusted = Bool(row, "is_not_trusted"), IsSystemNamed = Bool(row, "is_system_named")
 				};
-				foreach (Row column in columns.Where(c => Int(c, "constraint_object_id") == keyId).OrderBy(c => Int(c, "constraint_column_id")))
+				foreach (Row column in columns.Where(rowItem => Int(rowItem, "constraint_object_id") == keyId).OrderBy(rowItem => Int(rowItem, "constraint_column_id")))
 				{
 					key.Columns.Add(Column(table, Int(column, "parent_column_id")));
 					key.ReferencedColumns.Add(Text(column, "referenced_column"));
@@ -402,6 +408,7 @@ namespace Devart.DbForge.SqlServer
 			Dictionary<int, Row> hash = optional("SELECT index_id, bucket_count FROM sys.hash_indexes WHERE object_id = ");
 			Dictionary<int, Row> xml = optional("SELECT xi.index_id, xi.using_xml_index_id, xi.secondary_type_desc, pi.name AS primary_name FROM sys.xml_indexes xi LEFT JOIN sys.indexes pi ON pi.object_id = xi.object_id AND pi.index_id = xi.using_xml_index_id WHERE xi.object_id = ");
 			Dictionary<int, Row> spatial = optional("SELECT * FROM sys.spatial_index_tessellations WHERE object_id = ");
+			Dictionary<int, Row> spatialSchemes = optional("SELECT index_id, tessellation_scheme FROM sys.spatial_indexes WHERE object_id = ");
 			foreach (Row row in rows)
 			{
 				int indexId = Int(row, "index_id");
@@ -417,7 +424,7 @@ namespace Devart.DbForge.SqlServer
 					case 4:
 						Row tessellation;
 						spatial.TryGetValue(indexId, out tessellation);
-						SqlSpatialIndex spatialIndex = new SqlSpatialIndex(owner.Container, name, owner) { GridTesselation = Text(tessellation, "tessellation_scheme"), CellsPerObject = Int(tessellation, "cells_per_object", 16) };
+						SqlSpatialIndex spatialIndex = new SqlSpatialIndex(owner.Container, name, owner) { GridTesselation = Text(tessellation, "tessellation_scheme") ?? Text(spatialSchemes.ContainsKey(indexId) ? spatialSchemes[indexId] : null, "tessellation_scheme"), CellsPerObject = Int(tessellation, "cells_per_object", 16) };
 						spatialIndex.XMin = Convert.ToDouble(Value(tessellation, "bounding_box_xmin") ?? 0d, CultureInfo.InvariantCulture);
 						spatialIndex.YMin = Convert.ToDouble(Value(tessellation, "bounding_box_ymin") ?? 0d, CultureInfo.InvariantCulture);
 						spatialIndex.XMax = Convert.ToDouble(Value(tessellation, "bounding_box_xmax") ?? 0d, CultureInfo.InvariantCulture);
@@ -454,7 +461,7 @@ namespace Devart.DbForge.SqlServer
 				string comment;
 				index.Comment = comments.TryGetValue(indexId, out comment) ? comment : null;
 				SetDataSpace(index.StorageOptions, Text(row, "data_space_name"), Text(row, "data_space_type"), defaultFilegroup);
-				foreach (Row partition in partitions.Where(p => Int(p, "index_id") == indexId))
+				foreach (Row partition in partitions.Where(rowItem => Int(rowItem, "index_id") == indexId))
 				{
 					string compression = Text(partition, "data_compression_desc") ?? "NONE";
 					List<int> numbers;
@@ -462,12 +469,12 @@ namespace Devart.DbForge.SqlServer
 						index.StorageOptions.DataCompressions[compression] = numbers = new List<int>();
 					numbers.Add(Int(partition, "partition_number"));
 				}
-				foreach (Row column in indexColumns.Where(c => Int(c, "index_id") == indexId))
+				foreach (Row column in indexColumns.Where(rowItem => Int(rowItem, "index_id") == indexId))
 				{
 					DbColumn indexColumn = Column(owner, Int(column, "column_id"));
 					if (Int(column, "partition_ordinal") > 0)
 						index.StorageOptions.PartitionColumnName = indexColumn.Name;
-					if (Int(column, "key_ordinal") == 0 && !Bool(column, "is_included_column") && !(index is SqlColumnstoreIndex))
+					if (Int(column, "key_ordinal") == 0 && !Bool(column, "is_included_column") && index is SqlRelationalIndex)
 						continue;
 					index.AddColumn(indexColumn, Bool(column, "is_included_column") ? DbIndex.SortOrderType.Included : Bool(column, "is_descending_key") ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
 				}
@@ -498,7 +505,7 @@ namespace Devart.DbForge.SqlServer
 				Row date;
 				if (dates.TryGetValue(statsId, out date) && Value(date, "last_updated") != null)
 					item.LastUpdated = Convert.ToDateTime(Value(date, "last_updated"), CultureInfo.InvariantCulture);
-				foreach (Row column in columns.Where(c => Int(c, "stats_id") == statsId).OrderBy(c => Int(c, "stats_column_id")))
+				foreach (Row column in columns.Where(rowItem => Int(rowItem, "stats_id") == statsId).OrderBy(rowItem => Int(rowItem, "stats_column_id")))
 					item.Columns.Add(Column(owner, Int(column, "column_id")));
 				statistics.Add(item);
 			}
@@ -516,7 +523,7 @@ namespace Devart.DbForge.SqlServer
 			trigger.IsDisabled = Bool(row, "is_disabled");
 			trigger.IsNotForReplication = Bool(row, "is_not_for_replication");
 			trigger.Type = Bool(row, "is_instead_of_trigger") ? "INSTEAD OF" : "AFTER";
-			List<string> names = events.Where(e => Int(e, "object_id") == (int)trigger.ObjectId).Select(e => Text(e, "type_desc")).ToList();
+			List<string> names = events.Where(rowItem => Int(rowItem, "object_id") == (int)trigger.ObjectId).Select(rowItem => Text(rowItem, "type_desc")).ToList();
 			Match match = trigger.Sql != null ? triggerEvents.Match(trigger.Sql) : Match.Empty;
 			trigger.Event = names.Count > 0 ? string.Join(", ", names) : match.Success ? Regex.Replace(match.Groups[1].Value.ToUpperInvariant(), @"\s*,\s*", ", ") : null;
 		}
@@ -541,16 +548,16 @@ namespace Devart.DbForge.SqlServer
 			Row row = FindSchemaObject(view, "sys.views", ", m.definition, m.is_schema_bound", " LEFT JOIN sys.sql_modules m ON m.object_id = o.object_id");
 			if (row == null)
 				return false;
-			if (identityOnly)
-				return true;
-			int id = (int)view.ObjectId;
-			string database = view.Owner;
 			view.Sql = Text(row, "definition");
 			view.IsEncrypted = view.Sql == null;
 			view.IsSchemaBound = Bool(row, "is_schema_bound");
 			view.CheckOption = Bool(row, "with_check_option");
 			Match options = view.Sql != null ? viewOptions.Match(view.Sql) : Match.Empty;
 			view.HasMetadata = options.Success && options.Groups["options"].Value.IndexOf("VIEW_METADATA", StringComparison.OrdinalIgnoreCase) >= 0;
+			if (identityOnly)
+				return true;
+			int id = (int)view.ObjectId;
+			string database = view.Owner;
 			Dictionary<int, string> comments = Comments(database, 1, id);
 			string comment;
 			view.Comment = comments.TryGetValue(0, out comment) ? comment : null;
@@ -613,8 +620,8 @@ namespace Devart.DbForge.SqlServer
 			scheme.ObjectId = Int(row, "data_space_id");
 			scheme.PartitionFunctionName = Text(row, "function_name");
 			List<Row> filegroups = Rows(scheme.Owner, "SELECT fg.name, fg.type FROM sys.destination_data_spaces dds JOIN sys.filegroups fg ON fg.data_space_id = dds.data_space_id WHERE dds.partition_scheme_id = " + scheme.ObjectId + " ORDER BY dds.destination_id");
-			scheme.Filegroups = filegroups.Select(fg => Text(fg, "name")).ToList();
-			scheme.IsFilestream = filegroups.Any(fg => Text(fg, "type") == "FD");
+			scheme.Filegroups = filegroups.Select(rowItem => Text(rowItem, "name")).ToList();
+			scheme.IsFilestream = filegroups.Any(rowItem => Text(rowItem, "type") == "FD");
 			return true;
 		}
 

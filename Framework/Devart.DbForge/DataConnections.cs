@@ -30,9 +30,17 @@ namespace Devart.DbForge
 
 		IDbObjectManager DbObjectManager { get; }
 
-		object DbObjectNodeFactory { get; }
+		/// <summary>
+		/// Raised when <see cref="DbObjectManager"/> is replaced and the objects read before are to be forgotten.
+		/// </summary>
+		event EventHandler DbObjectManagerInvalidated;
 
-		IDbObjectHierarchy Hierarchy { get; }
+		INodeFactory DbObjectNodeFactory { get; }
+
+		/// <summary>
+		/// The tree that shows the connection's objects.
+		/// </summary>
+		Devart.Shell.IHierarchy Hierarchy { get; }
 
 		void Open();
 
@@ -63,6 +71,34 @@ namespace Devart.DbForge
 	}
 
 	/// <summary>
+	/// The ADO.NET connection a connection support lends out (see <see cref="IDataConnectionSupport.LockIDbConnection"/>).
+	/// </summary>
+	public interface IDbConnectionExtension : IDbConnection
+	{
+	}
+
+	/// <summary>
+	/// Makes the tree nodes that show a connection's objects.
+	/// </summary>
+	public interface INodeFactory
+	{
+		Devart.Shell.INode CreateNode(IDbObject dbObject);
+
+		/// <summary>
+		/// The index of the image of an object kind in the shell's image list; -1 for a kind without an image.
+		/// </summary>
+		int GetNodeImageIndex(string objectType);
+	}
+
+	/// <summary>
+	/// Creates model objects of a provider by kind.
+	/// </summary>
+	public interface IDbObjectFactory
+	{
+		IDbObject CreateObject(string objectType, string name, IDbObject owner);
+	}
+
+	/// <summary>
 	/// A connection of the database explorer.
 	/// </summary>
 	public interface IDataConnection
@@ -72,17 +108,12 @@ namespace Devart.DbForge
 		IDataConnectionSupport ConnectionSupport { get; }
 	}
 
+	/// <summary>
+	/// The program's connections.
+	/// </summary>
 	public interface IDataConnectionService : IEnumerable<IDataConnection>
 	{
 		IDataConnection FindConnection(Guid providerId, string connectionString, string database);
-	}
-
-	/// <summary>
-	/// The explorer tree of a connection's objects.
-	/// </summary>
-	public interface IDbObjectHierarchy
-	{
-		void DeleteObject(IDbObject dbObject);
 	}
 
 }

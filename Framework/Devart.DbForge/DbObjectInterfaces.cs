@@ -45,7 +45,7 @@ namespace Devart.DbForge
 
 		bool Describe(bool force, object options = null);
 
-		bool Describe(string[] groups, bool force, object options = null);
+		bool Describe(ICollection<string> groups, bool force, object options = null);
 
 		bool PartialDescribe(bool force, string[] groups);
 
@@ -96,11 +96,14 @@ namespace Devart.DbForge
 
 		int IndexOf(string name);
 
-		IDbObject AddNew(IDbObject owner);
+		IDbObject AddNew(IDbObject item);
 
 		void CreateChildren(object filter, object context, bool force, SchemaType schemaType, object options);
 	}
 
+	/// <summary>
+	/// A column of a table or view.
+	/// </summary>
 	public interface IDbColumn : IDbObject
 	{
 		DbColumnType DataType { get; set; }
@@ -124,13 +127,44 @@ namespace Devart.DbForge
 		string OldName { get; set; }
 	}
 
-	public interface IDbTable : IDbObject
+	/// <summary>
+	/// An object with columns (a table or a view).
+	/// </summary>
+	public interface IDbColumnsContainer
 	{
 		DbColumnCollection Columns { get; }
+	}
 
-		DbObjectCollection Indexes { get; }
+	/// <summary>
+	/// A view.
+	/// </summary>
+	public interface IDbView : IDbObject, IDbColumnsContainer
+	{
+	}
 
-		DbObjectCollection Constraints { get; }
+	/// <summary>
+	/// A stored procedure.
+	/// </summary>
+	public interface IDbProcedure : IDbObject
+	{
+	}
+
+	/// <summary>
+	/// An object owned by a database principal.
+	/// </summary>
+	public interface IAuthorizable
+	{
+		string PrincipalName { get; set; }
+	}
+
+	/// <summary>
+	/// A table with its columns, indexes, constraints and triggers.
+	/// </summary>
+	public interface IDbTable : IDbObject, IDbColumnsContainer
+	{
+		DbObjectCollection<DbIndex> Indexes { get; }
+
+		DbObjectCollection<IDbConstraint> Constraints { get; }
 
 		DbObjectCollection Triggers { get; }
 
@@ -138,7 +172,7 @@ namespace Devart.DbForge
 
 		string Comment { get; set; }
 
-		IDbObject CreateColumn();
+		IDbColumn CreateColumn();
 
 		IDbConstraint CreateConstraint(string type);
 
@@ -149,6 +183,9 @@ namespace Devart.DbForge
 		void DeletePrimaryKey();
 	}
 
+	/// <summary>
+	/// An index: columns with their sort orders.
+	/// </summary>
 	public interface IDbIndex : IDbObject
 	{
 		DbColumnCollection Columns { get; }
@@ -166,10 +203,13 @@ namespace Devart.DbForge
 		void RemoveColumn(IDbColumn column);
 	}
 
+	/// <summary>
+	/// A constraint of a table on some of its columns.
+	/// </summary>
 	public interface IDbConstraint : IDbObject
 	{
 		/// <summary>
-		/// Kind of the constraint: "PrimaryKey", "UniqueKey", "ForeignKey", "Check", "Default".
+		/// Kind of the constraint: "Primary", "UniqueKey", "ForeignKey", "CheckConstraint", "DefaultConstraint".
 		/// </summary>
 		string Type { get; }
 
@@ -178,6 +218,9 @@ namespace Devart.DbForge
 		string OldName { get; set; }
 	}
 
+	/// <summary>
+	/// A foreign key and the table and columns it refers to.
+	/// </summary>
 	public interface IDbForeignKey : IDbConstraint
 	{
 		string ReferencedTableDatabase { get; set; }
@@ -208,7 +251,7 @@ namespace Devart.DbForge
 
 		event EventHandler<DbObjectRenamedEventArgs> ObjectRenamed;
 
-		string GetObjectId(Type type, string fullName, string ownerType);
+		string GetObjectId(Type type, string fullName, Type ownerType);
 
 		IDbObject GetObject(string objectId);
 
@@ -218,7 +261,34 @@ namespace Devart.DbForge
 
 		void RenameObject(IDbObject dbObject, string newFullName, string oldFullName);
 
-		void ModifyObject(IDbObject dbObject);
+		void ModifyObject(IDbObject dbObject, bool notify = true);
+	}
+
+	/// <summary>
+	/// Reads objects of a connection's server into the object model.
+	/// </summary>
+	public interface IDbObjectLoader
+	{
+		/// <summary>
+		/// Fills <paramref name="dbObject"/> with the <paramref name="groups"/> (all when null) read from the server;
+		/// false when the server has no such object.
+		/// </summary>
+		bool Load(DbObject dbObject, ICollection<string> groups);
+
+		/// <summary>
+		/// Fills a collection of <paramref name="owner"/> with its items read from the server.
+		/// </summary>
+		void LoadChildren(DbObject owner, DbObjectCollection collection);
+	}
+
+	/// <summary>
+	/// Writes the scripts of objects in the server's dialect.
+	/// </summary>
+	public interface IDbObjectScripter
+	{
+		string GetCreateScript(DbObject dbObject);
+
+		string GetAlterScript(DbObject dbObject, DbObject target);
 	}
 
 	/// <summary>
@@ -226,13 +296,16 @@ namespace Devart.DbForge
 	/// </summary>
 	public interface IDbObjectDescriber
 	{
-		object Options { get; set; }
+		Devart.Shell.IOptionGroup Options { get; set; }
 
 		bool ForceRefresh { get; set; }
 
 		void DescribeSingleObject(IDbObject dbObject);
 	}
 
+	/// <summary>
+	/// News of an object of the object manager.
+	/// </summary>
 	public class DbObjectEventArgs : EventArgs
 	{
 		public DbObjectEventArgs(IDbObject dbObject)
@@ -243,6 +316,9 @@ namespace Devart.DbForge
 		public IDbObject DbObject { get; }
 	}
 
+	/// <summary>
+	/// News of a renamed object: its identifiers before and after.
+	/// </summary>
 	public class DbObjectRenamedEventArgs : DbObjectEventArgs
 	{
 		public DbObjectRenamedEventArgs(IDbObject dbObject, object oldId, object newId) : base(dbObject)
@@ -256,12 +332,18 @@ namespace Devart.DbForge
 		public object NewId { get; }
 	}
 
+	/// <summary>
+	/// What a statistics sample counts.
+	/// </summary>
 	public enum SampleMeasurementUnit
 	{
 		Percent,
 		Rows
 	}
 
+	/// <summary>
+	/// Where an object stands against the server.
+	/// </summary>
 	public enum DbObjectState
 	{
 		None,
@@ -284,19 +366,19 @@ namespace Devart.DbForge
 	}
 
 	/// <summary>
-	/// A kind of database object, named as <see cref="IDbObject.ObjectType"/> names it.
+	/// A kind of database object, named as <see cref="IDbObject.ObjectType"/> names it; the names convert to kinds and back.
 	/// </summary>
 	public sealed class DbObjectType
 	{
 		private static readonly Dictionary<string, DbObjectType> types = new Dictionary<string, DbObjectType>(StringComparer.OrdinalIgnoreCase);
 
-		public static readonly DbObjectType Database = FromString("Database");
-		public static readonly DbObjectType Schema = FromString("Schema");
-		public static readonly DbObjectType Table = FromString("Table");
-		public static readonly DbObjectType View = FromString("View");
-		public static readonly DbObjectType Column = FromString("Column");
-		public static readonly DbObjectType MaterializedView = FromString("MaterializedView");
-		public static readonly DbObjectType Cluster = FromString("Cluster");
+		public const string Database = "Database";
+		public const string Schema = "Schema";
+		public const string Table = "Table";
+		public const string View = "View";
+		public const string Column = "Column";
+		public const string MaterializedView = "MaterializedView";
+		public const string Cluster = "Cluster";
 
 		private DbObjectType(string name)
 		{
@@ -315,6 +397,10 @@ namespace Devart.DbForge
 				return type;
 			}
 		}
+
+		public static implicit operator DbObjectType(string name) => FromString(name);
+
+		public static implicit operator string(DbObjectType type) => type?.Name;
 
 		public override string ToString() => Name;
 	}

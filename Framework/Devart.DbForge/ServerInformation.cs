@@ -9,7 +9,7 @@ namespace Devart.DbForge
 	/// <summary>
 	/// What the connected server is and supports, asked of the server once and kept.
 	/// </summary>
-	public class ServerInformation
+	public class ServerInformation : Devart.Shell.IPropertyProvider
 	{
 		/// <summary>
 		/// Features and the SQL Server major version that brought them.
@@ -45,7 +45,7 @@ namespace Devart.DbForge
 			this.connectionSupport = connectionSupport;
 			ServerVersion = serverVersion;
 			string[] parts = (serverVersion ?? "0").Split('.');
-			Func<int, int> part = i => i < parts.Length ? int.Parse(new string(parts[i].TakeWhile(char.IsDigit).ToArray()).PadLeft(1, '0'), CultureInfo.InvariantCulture) : 0;
+			Func<int, int> part = number => number < parts.Length ? int.Parse(new string(parts[number].TakeWhile(char.IsDigit).ToArray()).PadLeft(1, '0'), CultureInfo.InvariantCulture) : 0;
 			ServerVersionNumber = part(0) * 1000000 + part(1) * 10000 + Math.Min(part(2), 9999);
 		}
 
@@ -87,6 +87,8 @@ namespace Devart.DbForge
 				return value;
 			}
 		}
+
+		object Devart.Shell.IPropertyProvider.GetProperty(string name) => GetProperty(name);
 
 		/// <summary>
 		/// Sets a property; null makes it read again from the server when next asked.
@@ -151,7 +153,7 @@ namespace Devart.DbForge
 				case "DefaultLanguage":
 					return Convert.ToString(Scalar("SELECT l.name FROM sys.configurations c JOIN sys.syslanguages l ON l.langid = CAST(c.value_in_use AS int) WHERE c.name = 'default language'", "us_english"), CultureInfo.InvariantCulture);
 				case "DefaultFulltextLanguage":
-					return Convert.ToInt32(Scalar("SELECT CAST(value_in_use AS int) FROM sys.configurations WHERE name = 'default full-text language'", 1033), CultureInfo.InvariantCulture);
+					return Convert.ToString(Scalar("SELECT l.name FROM sys.configurations c JOIN sys.fulltext_languages l ON l.lcid = CAST(c.value_in_use AS int) WHERE c.name = 'default full-text language'", "English"), CultureInfo.InvariantCulture);
 				case "TwoDigitYearCutoff":
 					return Convert.ToInt32(Scalar("SELECT CAST(value_in_use AS int) FROM sys.configurations WHERE name = 'two digit year cutoff'", 2049), CultureInfo.InvariantCulture);
 				case "SelectInsertDisabledTypes":
