@@ -18,8 +18,6 @@ namespace Devart.DbForge.SqlServer
 	[IocRegistration]
 	public class SqlServerProvider : IIocModuleRegistration
 	{
-		private static bool registered;
-
 		/// <summary>
 		/// The ADO.NET provider the program opens connections with: the "SqlProvider" setting, System.Data.SqlClient when unset.
 		/// </summary>
@@ -29,10 +27,10 @@ namespace Devart.DbForge.SqlServer
 		{
 			lock (typeof(SqlServerProvider))
 			{
-				if (registered)
+				IIocContainer container = ServiceManager.GetContainer(Constants.SqlProviderId);
+				if (container.IsRegistered<ISchemaObjectNameConverter>())
 					return;
-				registered = true;
-				IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId);
+				IIocContainerBuilder builder = (IIocContainerBuilder)container;
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();

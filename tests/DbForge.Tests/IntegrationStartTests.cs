@@ -161,8 +161,10 @@ namespace DbForge.Tests
 			Devart.DbForge.IDataConnection changed = null;
 			explorer.CurrentConnectionChanged += (sender, connection) => changed = connection;
 			fixture.Host.ObjectExplorer.Tree.SelectedNode = Find("Sales");
-			Assert.Equal("Sales", changed.ConnectionSupport.Database);
-			Assert.Equal("(local).Sales", explorer.CurrentConnection.Name);
+			Assert.Same(explorer.CurrentConnection, changed);
+			Assert.Equal(Devart.DbForge.Constants.SqlProviderId, changed.ConnectionSupport.Provider);
+			Assert.Contains("(local)", changed.ConnectionSupport.ConnectionString);
+			Assert.Equal("Sales", explorer.GetSelectedNode().DatabaseName);
 			Assert.True(explorer.GetSelectedNode().IsDatabaseNode);
 			fixture.Host.ObjectExplorer.Tree.SelectedNode = Find("dbo.Orders");
 			IDbExplorerNode table = explorer.GetSelectedNode();
