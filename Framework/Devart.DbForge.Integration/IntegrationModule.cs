@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using App.Integration;
 using Devart.DbForge.Integration.Interfaces;
@@ -41,6 +42,8 @@ namespace Devart.DbForge.Integration
 				return Control.FromHandle(handle) ?? (IWin32Window)new NativeWindow();
 			}
 		}
+
+		public CultureInfo LocaleInfo => CultureInfo.CurrentUICulture;
 	}
 
 	/// <summary>

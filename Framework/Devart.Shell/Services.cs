@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace Devart.Shell
@@ -74,6 +75,11 @@ namespace Devart.Shell
 		object InitParameters { get; }
 
 		IWin32Window MainWindow { get; }
+
+		/// <summary>
+		/// The language of the user interface.
+		/// </summary>
+		CultureInfo LocaleInfo { get; }
 	}
 
 	public interface IDocumentService

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using Devart.Shell;
@@ -140,14 +139,6 @@ public static class ShellServiceExtensions
 			activeWindow = window;
 			windowActivatedHandlers?.Invoke(window);
 		}
-	}
-
-	extension(IShell shell)
-	{
-		/// <summary>
-		/// The language of the user interface.
-		/// </summary>
-		public CultureInfo LocaleInfo => CultureInfo.CurrentUICulture;
 	}
 }
 
