@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 using Devart.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
@@ -7,7 +8,7 @@ using Microsoft.Win32;
 namespace Devart.DbForge.Integration.Services
 {
 	/// <summary>
-	/// The host's tool windows by id, each kept once it has been asked for.
+	/// The host's tool windows by id, each kept once it has been asked for; the active window and the modal mode.
 	/// </summary>
 	public abstract class PackageWindowService : IWindowService, IService
 	{
@@ -19,10 +20,50 @@ namespace Devart.DbForge.Integration.Services
 		}
 
 		protected readonly List<ToolWindowHolder> toolWindows = new List<ToolWindowHolder>();
+		private int modalDepth;
+
+		public event Action<IWindow> WindowActivated;
+
+		public IWindow ActiveWindow { get; private set; }
+
+		/// <summary>
+		/// The owner of modal dialogs: the main window.
+		/// </summary>
+		public IWin32Window DialogOwner => ServiceManager.MainWindow;
+
+		public bool IsModal => modalDepth > 0;
 
 		public IToolWindow FindToolWindow(Guid id)
 		{
 			return FindToolWindowInternal(id);
+		}
+
+		public void EnterModalMode(IntPtr owner)
+		{
+			modalDepth++;
+		}
+
+		public void LeaveModalMode()
+		{
+			if (modalDepth > 0)
+				modalDepth--;
+		}
+
+		/// <summary>
+		/// Creates the window that shows <paramref name="document"/> with the host's window factory.
+		/// </summary>
+		public IDocumentWindow CreateDocumentWindow(IDocument document)
+		{
+			IDocumentWindowFactory factory = ServiceManager.TryGetService<IDocumentWindowFactory>();
+			if (factory == null)
+				throw new InvalidOperationException("The host shows no document windows.");
+			return factory.CreateDocumentWindow(document);
+		}
+
+		public void OnWindowActivated(IWindow window)
+		{
+			ActiveWindow = window;
+			WindowActivated?.Invoke(window);
 		}
 
 		protected VsToolWindow FindToolWindowInternal(Guid id)

@@ -27,7 +27,7 @@ namespace Devart.Shell.Controls
 			tabs.Selected += (sender, e) => ShowActiveView();
 			Activated += (sender, e) =>
 			{
-				ShellServiceExtensions.OnWindowActivated(ServiceManager.TryGetService<IWindowService>(), this);
+				ServiceManager.TryGetService<IWindowService>()?.OnWindowActivated(this);
 				(Document as Common.Document.Document)?.OnActivate();
 			};
 			OnDocumentStateChanged();

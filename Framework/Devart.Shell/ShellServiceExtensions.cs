@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Windows.Forms;
 using Devart.Shell;
 
 /// <summary>
@@ -12,9 +11,6 @@ using Devart.Shell;
 public static class ShellServiceExtensions
 {
 	private static DocumentSavedHandler documentSaved;
-	private static Action<IWindow> windowActivatedHandlers;
-	private static IWindow activeWindow;
-	private static int modalDepth;
 	private static readonly Dictionary<Guid, IDocumentFactory> documentFactories = new Dictionary<Guid, IDocumentFactory>();
 
 	extension(IDocumentService service)
@@ -86,58 +82,6 @@ public static class ShellServiceExtensions
 			if (options == SaveOptions.CloseIfSaved && (document as ISavable)?.Modified == true)
 				return false;
 			return document.Window == null || document.Window.Close();
-		}
-	}
-
-	extension(IWindowService service)
-	{
-		/// <summary>
-		/// Raised when a window of the shell becomes active (subscribe with +=).
-		/// </summary>
-		public Action<IWindow> WindowActivated
-		{
-			get => windowActivatedHandlers;
-			set => windowActivatedHandlers = value;
-		}
-
-		public IWindow ActiveWindow => activeWindow;
-
-		/// <summary>
-		/// The owner of modal dialogs: the main window.
-		/// </summary>
-		public IWin32Window DialogOwner => ServiceManager.MainWindow;
-
-		public bool IsModal => modalDepth > 0;
-
-		public void EnterModalMode(IntPtr owner)
-		{
-			modalDepth++;
-		}
-
-		public void LeaveModalMode()
-		{
-			if (modalDepth > 0)
-				modalDepth--;
-		}
-
-		/// <summary>
-		/// Creates the window that shows <paramref name="document"/>, as the host's window factory does.
-		/// </summary>
-		public IDocumentWindow CreateDocumentWindow(IDocument document)
-		{
-			IDocumentWindowFactory factory = ServiceManager.TryGetService<IDocumentWindowFactory>();
-			if (factory == null)
-				throw new InvalidOperationException("The host shows no document windows.");
-			return factory.CreateDocumentWindow(document);
-		}
-
-		/// <summary>
-		/// Makes <paramref name="window"/> the active window and tells those who listen.
-		/// </summary>
-		public void OnWindowActivated(IWindow window)
-		{
-			activeWindow = window;
-			windowActivatedHandlers?.Invoke(window);
 		}
 	}
 }

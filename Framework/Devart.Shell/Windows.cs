@@ -43,9 +43,40 @@ namespace Devart.Shell
 		bool IsControlCreated { get; }
 	}
 
+	/// <summary>
+	/// The windows of the shell: its tool windows, the active window, the modal mode.
+	/// </summary>
 	public interface IWindowService
 	{
+		/// <summary>
+		/// Raised when a window of the shell becomes active.
+		/// </summary>
+		event Action<IWindow> WindowActivated;
+
+		IWindow ActiveWindow { get; }
+
+		/// <summary>
+		/// The owner of modal dialogs.
+		/// </summary>
+		IWin32Window DialogOwner { get; }
+
+		bool IsModal { get; }
+
 		IToolWindow FindToolWindow(Guid id);
+
+		void EnterModalMode(IntPtr owner);
+
+		void LeaveModalMode();
+
+		/// <summary>
+		/// Creates the window that shows <paramref name="document"/>.
+		/// </summary>
+		IDocumentWindow CreateDocumentWindow(IDocument document);
+
+		/// <summary>
+		/// Makes <paramref name="window"/> the active window and raises <see cref="WindowActivated"/>.
+		/// </summary>
+		void OnWindowActivated(IWindow window);
 	}
 
 	/// <summary>
