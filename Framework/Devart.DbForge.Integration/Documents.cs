@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Devart.DbForge.Integration.Interfaces;
 using Devart.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -7,11 +8,14 @@ using Microsoft.VisualStudio.Shell.Interop;
 namespace Devart.DbForge.Integration
 {
 	/// <summary>
-	/// The add-in's documents shown in the host's document well, found by moniker.
+	/// The add-in's documents shown in the host's document well, found by moniker, created by the registered factories.
 	/// </summary>
 	public class Dev10DocumentService : IDocumentService
 	{
 		private readonly Dictionary<string, IDocument> documents = new Dictionary<string, IDocument>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<Guid, IDocumentFactory> documentFactories = new Dictionary<Guid, IDocumentFactory>();
+
+		public event DocumentSavedHandler DocumentSaved;
 
 		public void AddDocument(IDocument document)
 		{
@@ -27,6 +31,50 @@ namespace Devart.DbForge.Integration
 		{
 			IDocument document;
 			return moniker != null && documents.TryGetValue(moniker, out document) ? document : null;
+		}
+
+		public bool IsFileDocument(string moniker)
+		{
+			return !string.IsNullOrEmpty(moniker) && moniker.IndexOfAny(Path.GetInvalidPathChars()) < 0 && (Path.IsPathRooted(moniker) || File.Exists(moniker));
+		}
+
+		public void RegisterDocumentFactory(Guid factoryId, IDocumentFactory factory)
+		{
+			documentFactories[factoryId] = factory;
+		}
+
+		public IDocument CreateDocument(string moniker, string view, Guid factoryId, bool createNew, IHierarchy hierarchy, INode item, IPropertyProvider docData)
+		{
+			List<IDocumentFactory> factories = new List<IDocumentFactory>();
+			IDocumentFactory registered;
+			if (factoryId == Guid.Empty)
+				factories.AddRange(documentFactories.Values);
+			else if (documentFactories.TryGetValue(factoryId, out registered))
+				factories.Add(registered);
+			foreach (IDocumentFactory factory in factories)
+			{
+				IDocument document = factory.CreateDocument(moniker, ref view, createNew, null, hierarchy, item, docData ?? factory.CreateDocData());
+				if (document != null)
+					return document;
+			}
+			return null;
+		}
+
+		public bool SaveDocument(IDocument document, SaveOptions options)
+		{
+			ISavable savable = document as ISavable;
+			if (savable == null)
+				return false;
+			savable.Save();
+			DocumentSaved?.Invoke(document, document.Moniker);
+			return true;
+		}
+
+		public bool CloseDocument(IDocument document, SaveOptions options)
+		{
+			if (options == SaveOptions.CloseIfSaved && (document as ISavable)?.Modified == true)
+				return false;
+			return document.Window == null || document.Window.Close();
 		}
 	}
 

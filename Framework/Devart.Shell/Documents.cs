@@ -212,6 +212,24 @@ namespace Devart.Shell
 		ITextSearchProvider SearchTarget { get; }
 	}
 
+	/// <summary>
+	/// A document that can be saved.
+	/// </summary>
+	public interface ISavable
+	{
+		bool Modified { get; }
+
+		void Save();
+	}
+
+	/// <summary>
+	/// Creates the windows that show documents; the host registers it.
+	/// </summary>
+	public interface IDocumentWindowFactory
+	{
+		IDocumentWindow CreateDocumentWindow(IDocument document);
+	}
+
 	public interface ITextEditSupport
 	{
 		ITextEditor Editor { get; }

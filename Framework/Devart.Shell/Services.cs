@@ -82,8 +82,40 @@ namespace Devart.Shell
 		CultureInfo LocaleInfo { get; }
 	}
 
+	public delegate void DocumentSavedHandler(IDocument document, string fileName);
+
+	/// <summary>
+	/// The documents of the shell: found by moniker, created by the registered factories, saved and closed.
+	/// </summary>
 	public interface IDocumentService
 	{
+		/// <summary>
+		/// Raised after a document was saved.
+		/// </summary>
+		event DocumentSavedHandler DocumentSaved;
+
 		IDocument FindDocument(string moniker);
+
+		/// <summary>
+		/// Whether <paramref name="moniker"/> names a file (a database object's moniker does not).
+		/// </summary>
+		bool IsFileDocument(string moniker);
+
+		void RegisterDocumentFactory(Guid factoryId, IDocumentFactory factory);
+
+		/// <summary>
+		/// Creates a document with the factory <paramref name="factoryId"/> (with the first registered factory that takes the moniker when empty).
+		/// </summary>
+		IDocument CreateDocument(string moniker, string view, Guid factoryId, bool createNew, IHierarchy hierarchy, INode item, IPropertyProvider docData);
+
+		/// <summary>
+		/// Saves <paramref name="document"/> and raises <see cref="DocumentSaved"/>; returns whether it was saved.
+		/// </summary>
+		bool SaveDocument(IDocument document, SaveOptions options);
+
+		/// <summary>
+		/// Closes the window of <paramref name="document"/>; with <see cref="SaveOptions.CloseIfSaved"/> only when it is not modified.
+		/// </summary>
+		bool CloseDocument(IDocument document, SaveOptions options);
 	}
 }
