@@ -9,7 +9,7 @@ namespace Devart.Shell.Controls
 	/// <summary>
 	/// A plain Windows Forms code editor: a multi-line text box with undo, read-only mode, selection by lines and columns.
 	/// </summary>
-	public class TextEditorControl : UserControl, ICodeEditor, ITextEditorFeatures
+	public class TextEditorControl : UserControl, ICodeEditor
 	{
 		private class TextChange : IOleUndoUnit
 		{
@@ -43,7 +43,7 @@ namespace Devart.Shell.Controls
 		private string lastText = string.Empty;
 		private bool silent;
 
-		public event EventHandler<TextChangedEventArgs> TextChanged;
+		public new event EventHandler<TextChangedEventArgs> TextChanged;
 
 		public TextEditorControl()
 		{
@@ -97,11 +97,6 @@ namespace Devart.Shell.Controls
 				int start = OffsetOf(new Point(value.Left, value.Top));
 				textBox.Select(start, Math.Max(0, OffsetOf(new Point(value.Right, value.Bottom)) - start));
 			}
-		}
-
-		void ITextEditorFeatures.RaiseTextChanged()
-		{
-			TextChanged?.Invoke(this, new TextChangedEventArgs());
 		}
 
 		public int GetLineLength(int line)

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
-using System.Runtime.CompilerServices;
-using Devart.Shell;
+using Devart.Ole.UndoManager;
 
 namespace Devart.Shell
 {
@@ -49,38 +48,23 @@ namespace Devart.Shell
 		string FormatText(string text, object context, Devart.DbForge.Options.CodeFormatterSettings settings);
 	}
 
+	/// <summary>
+	/// A text editor. Positions are points whose X is the column and Y the line, both from 0.
+	/// </summary>
 	public interface ITextEditor
 	{
+		/// <summary>
+		/// Raised when the text changes.
+		/// </summary>
+		event EventHandler<TextChangedEventArgs> TextChanged;
+
 		string Text { get; set; }
 
 		bool Modified { get; set; }
-	}
 
-	public interface ICodeEditor : ITextEditor
-	{
-	}
-
-	public interface ITextEditorService
-	{
-		ITextEditor CreateEditor(TextEditorType editorType);
-	}
-
-	public class TextChangedEventArgs : EventArgs
-	{
-	}
-
-	/// <summary>
-	/// The members of a text editor beyond <see cref="ITextEditor.Text"/> and <see cref="ITextEditor.Modified"/>.
-	/// An editor that implements <see cref="ITextEditorFeatures"/> (as <see cref="Controls.TextEditorControl"/> does)
-	/// answers them itself; for the host's editors that do not, they keep their state here.
-	/// </summary>
-	public interface ITextEditorFeatures
-	{
 		bool ReadOnly { get; set; }
 
-		ISource Source { get; set; }
-
-		global::Devart.Ole.UndoManager.IOleUndoManager UndoManager { get; }
+		IOleUndoManager UndoManager { get; }
 
 		IHelpContext HelpContext { get; }
 
@@ -90,120 +74,32 @@ namespace Devart.Shell
 
 		int LinesCount { get; }
 
-		event EventHandler<TextChangedEventArgs> TextChanged;
-
-		void RaiseTextChanged();
-
 		int GetLineLength(int line);
 
+		/// <summary>
+		/// Shows <paramref name="text"/> as the unmodified starting text.
+		/// </summary>
 		void InitializeText(string text);
 
 		void ReplaceText(Point start, Point end, string text);
 
 		void SetProperty(string name, object value);
 	}
-}
 
-/// <summary>
-/// The members of text editors beyond Text and Modified (see <see cref="Devart.Shell.ITextEditorFeatures"/>). Declared in the
-/// global namespace because some editors name the editor types with their namespace instead of importing it.
-/// </summary>
-public static class TextEditorExtensions
-{
-	private class State
+	/// <summary>
+	/// A text editor of code, with the source its language parses.
+	/// </summary>
+	public interface ICodeEditor : ITextEditor
 	{
-		public bool ReadOnly;
-		public ISource Source;
-		public EventHandler<TextChangedEventArgs> TextChanged;
-		public readonly HelpContext HelpContext = new HelpContext { Keywords = { null } };
+		ISource Source { get; set; }
 	}
 
-	private static readonly ConditionalWeakTable<ITextEditor, State> states = new ConditionalWeakTable<ITextEditor, State>();
-
-	private static State StateOf(ITextEditor editor) => states.GetOrCreateValue(editor);
-
-	extension(ITextEditor editor)
+	public interface ITextEditorService
 	{
-		public bool ReadOnly
-		{
-			get => editor is ITextEditorFeatures features ? features.ReadOnly : StateOf(editor).ReadOnly;
-			set { if (editor is ITextEditorFeatures features) features.ReadOnly = value; else StateOf(editor).ReadOnly = value; }
-		}
-
-		/// <summary>
-		/// Raised when the text changes (subscribe with +=).
-		/// </summary>
-		public EventHandler<TextChangedEventArgs> TextChanged
-		{
-			get => StateOf(editor).TextChanged;
-			set
-			{
-				if (editor is ITextEditorFeatures features)
-				{
-					features.TextChanged -= StateOf(editor).TextChanged;
-					features.TextChanged += value;
-				}
-				StateOf(editor).TextChanged = value;
-			}
-		}
-
-		public global::Devart.Ole.UndoManager.IOleUndoManager UndoManager => (editor as ITextEditorFeatures)?.UndoManager;
-
-		public IHelpContext HelpContext => (editor as ITextEditorFeatures)?.HelpContext ?? StateOf(editor).HelpContext;
-
-		public Point CaretPosition
-		{
-			get => (editor as ITextEditorFeatures)?.CaretPosition ?? Point.Empty;
-			set { if (editor is ITextEditorFeatures features) features.CaretPosition = value; }
-		}
-
-		public Rectangle Selection
-		{
-			get => (editor as ITextEditorFeatures)?.Selection ?? Rectangle.Empty;
-			set { if (editor is ITextEditorFeatures features) features.Selection = value; }
-		}
-
-		public int LinesCount => (editor as ITextEditorFeatures)?.LinesCount ?? (editor.Text ?? string.Empty).Split('\n').Length;
-
-		public int GetLineLength(int line)
-		{
-			if (editor is ITextEditorFeatures features)
-				return features.GetLineLength(line);
-			string[] lines = (editor.Text ?? string.Empty).Replace("\r", string.Empty).Split('\n');
-			return line >= 0 && line < lines.Length ? lines[line].Length : 0;
-		}
-
-		public void InitializeText(string text)
-		{
-			if (editor is ITextEditorFeatures features)
-				features.InitializeText(text);
-			else
-			{
-				editor.Text = text;
-				editor.Modified = false;
-			}
-		}
-
-		public void ReplaceText(Point start, Point end, string text)
-		{
-			if (editor is ITextEditorFeatures features)
-				features.ReplaceText(start, end, text);
-			else
-				editor.Text = text;
-		}
-
-		public void SetProperty(string name, object value)
-		{
-			(editor as ITextEditorFeatures)?.SetProperty(name, value);
-		}
+		ITextEditor CreateEditor(TextEditorType editorType);
 	}
 
-	extension(ICodeEditor editor)
+	public class TextChangedEventArgs : EventArgs
 	{
-		public ISource Source
-		{
-			get => editor is ITextEditorFeatures features ? features.Source : StateOf(editor).Source;
-			set { if (editor is ITextEditorFeatures features) features.Source = value; else StateOf(editor).Source = value; }
-		}
 	}
 }
