@@ -68,6 +68,12 @@ namespace Devart.DbForge.Integration
 			registrar.Register();
 			((IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId)).RegisterSingletone<SqlConnectionStringComparer, IConnectionStringComparer>();
 			builder.RegisterModules(GetType().Assembly, ServiceManager.Features.IsAvailable);
+			foreach (PackageCommands.Entry entry in PackageCommands.All)
+			{
+				ICommand command = ServiceManager.Commands.FindCommand(entry.Name, entry.Category);
+				command.Text = entry.Text;
+				AddCommand(new IdentifiedCommand(PackageCommands.CommandSet, entry.Id), command);
+			}
 			log.TraceInformation("Integration module created.");
 		}
 
@@ -113,13 +119,14 @@ namespace Devart.DbForge.Integration
 		{
 			ICommand target = commands[(IdentifiedCommand)command];
 			status = IntegrationCommandStatus.Supported;
-			if (ServiceManager.Commands.UpdateCommand(target, null) != CommandStatus.Supported)
+			bool answered = ServiceManager.Commands.UpdateCommand(target, null) == CommandStatus.Supported;
+			text = target.Text;
+			if (!answered)
 				return;
 			if (target.Enabled)
 				status |= IntegrationCommandStatus.Enabled;
 			if (!target.Visible)
 				status |= IntegrationCommandStatus.Invisible;
-			text = target.Text;
 		}
 
 		public void InvokeCommand(IVsCommand command)

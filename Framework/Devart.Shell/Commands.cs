@@ -133,8 +133,18 @@ namespace Devart.Shell
 			handlers.Add(handler);
 		}
 
+		/// <summary>
+		/// The target of commands given none: the active window's document, or the window itself.
+		/// </summary>
+		private static ICommandTarget ActiveTarget()
+		{
+			IWindow window = ServiceManager.TryGetService<IWindowService>()?.ActiveWindow;
+			return (window as IDocumentWindow)?.Document as ICommandTarget ?? window as ICommandTarget;
+		}
+
 		private CommandStatus Route(ICommandTarget target, Func<ICommandTarget, CommandStatus> action)
 		{
+			target = target ?? ActiveTarget();
 			if (target != null && action(target) != CommandStatus.Unsupported)
 				return CommandStatus.Supported;
 			foreach (ICommandTarget handler in handlers.ToArray())

@@ -39,6 +39,7 @@ namespace SsmsHost
 			right.Panel1.Controls.Add(documents);
 			right.Panel2.Controls.Add(bottom);
 			Controls.Add(main);
+			Controls.Add(CreateMenu());
 			main.SplitterDistance = 300;
 			right.SplitterDistance = right.Height - 200;
 			Trace.Listeners.Add(logListener = new LogListener(this));
@@ -125,6 +126,65 @@ namespace SsmsHost
 		{
 			Trace.Listeners.Remove(logListener);
 			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// The add-in's menu, filled from the package's command table: each item's state and run go through the package's command target.
+		/// </summary>
+		private MenuStrip CreateMenu()
+		{
+			ToolStripMenuItem addinMenu = new ToolStripMenuItem("dbForge");
+			foreach (PackageCommands.Entry entry in PackageCommands.All)
+			{
+				uint id = entry.Id;
+				addinMenu.DropDownItems.Add(new ToolStripMenuItem(entry.Text, null, (sender, e) => ExecCommand(id)) { Tag = id });
+			}
+			addinMenu.DropDownOpening += (sender, e) =>
+			{
+				foreach (ToolStripMenuItem item in addinMenu.DropDownItems)
+				{
+					string text;
+					Microsoft.VisualStudio.OLE.Interop.OLECMDF status = QueryCommand((uint)item.Tag, out text);
+					item.Enabled = status.HasFlag(Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_ENABLED);
+					item.Visible = !status.HasFlag(Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_INVISIBLE);
+					item.Text = text ?? item.Text;
+				}
+			};
+			return new MenuStrip { Items = { addinMenu } };
+		}
+
+		private Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget CommandTarget => ((IServiceProvider)Package)?.GetService(typeof(Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget)) as Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget;
+
+		/// <summary>
+		/// Asks the package's command target for the state and text of the command <paramref name="id"/>.
+		/// </summary>
+		public Microsoft.VisualStudio.OLE.Interop.OLECMDF QueryCommand(uint id, out string text)
+		{
+			Guid group = PackageCommands.CommandSet;
+			Microsoft.VisualStudio.OLE.Interop.OLECMD[] commands = { new Microsoft.VisualStudio.OLE.Interop.OLECMD { cmdID = id } };
+			const int length = 256;
+			IntPtr commandText = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(12 + length * 2);
+			try
+			{
+				System.Runtime.InteropServices.Marshal.WriteInt32(commandText, 0, 1);
+				System.Runtime.InteropServices.Marshal.WriteInt32(commandText, 4, 0);
+				System.Runtime.InteropServices.Marshal.WriteInt32(commandText, 8, length);
+				System.Runtime.InteropServices.Marshal.WriteInt16(commandText, 12, 0);
+				CommandTarget.QueryStatus(ref group, 1, commands, commandText);
+				int actual = System.Runtime.InteropServices.Marshal.ReadInt32(commandText, 4);
+				text = actual > 0 ? System.Runtime.InteropServices.Marshal.PtrToStringUni(commandText + 12) : null;
+			}
+			finally
+			{
+				System.Runtime.InteropServices.Marshal.FreeCoTaskMem(commandText);
+			}
+			return (Microsoft.VisualStudio.OLE.Interop.OLECMDF)commands[0].cmdf;
+		}
+
+		public int ExecCommand(uint id)
+		{
+			Guid group = PackageCommands.CommandSet;
+			return CommandTarget.Exec(ref group, id, 0, IntPtr.Zero, IntPtr.Zero);
 		}
 
 		public WindowFrame AddFrame(WindowFrame frame)

@@ -58,3 +58,56 @@ namespace DbForge.Tests
 		}
 	}
 }
+
+namespace DbForge.Tests
+{
+	using Devart.DbForge.Integration;
+	using Microsoft.VisualStudio.OLE.Interop;
+
+	public class CommandRoutingTests
+	{
+		private class UpdateDatabaseTarget : ICommandTarget
+		{
+			public int Invoked;
+
+			public string ShortcutContext => null;
+
+			public void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+			{
+			}
+
+			public CommandStatus UpdateCommand(ICommand command, object instance)
+			{
+				if (command.Name != "UpdateDatabase")
+					return CommandStatus.Unsupported;
+				command.Enabled = true;
+				return CommandStatus.Supported;
+			}
+
+			public CommandStatus InvokeCommand(ICommand command, object instance)
+			{
+				if (command.Name != "UpdateDatabase")
+					return CommandStatus.Unsupported;
+				Invoked++;
+				return CommandStatus.Supported;
+			}
+		}
+
+		[Fact]
+		public void AddinCommandIsAnsweredByTheModuleThroughThePackagesCommandTarget()
+		{
+			using (HostFixture fixture = new HostFixture())
+			{
+				string text;
+				OLECMDF status = fixture.Host.QueryCommand(PackageCommands.All[0].Id, out text);
+				Assert.Equal(OLECMDF.OLECMDF_SUPPORTED, status);
+				Assert.Equal("Update Database", text);
+				UpdateDatabaseTarget target = new UpdateDatabaseTarget();
+				ServiceManager.Commands.RegisterCommandHandler(target);
+				Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, fixture.Host.QueryCommand(PackageCommands.All[0].Id, out text));
+				Assert.Equal(0, fixture.Host.ExecCommand(PackageCommands.All[0].Id));
+				Assert.Equal(1, target.Invoked);
+			}
+		}
+	}
+}
