@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge.DbObjects.SqlServer;
+using Devart.Shell;
 
 namespace Devart.DbForge.SqlServer
 {
@@ -267,20 +269,52 @@ namespace Devart.DbForge.SqlServer
 		}
 
 		/// <summary>
-		/// The script that turns <paramref name="target"/> (the server's state) into <paramref name="source"/>.
+		/// The script that turns <paramref name="target"/> (the server's state) into <paramref name="source"/>; a table change the server
+		/// can't make in place rebuilds the table unless <paramref name="options"/> says "AllowTableRebuild" is false.
 		/// </summary>
-		public static string GetAlterScript(DbObject source, DbObject target)
+		public static string GetAlterScript(DbObject source, DbObject target, IOptionGroup options = null)
 		{
 			if (source is SqlTable && target is SqlTable)
-				return AlterTable((SqlTable)source, (SqlTable)target);
+				return NeedsRebuild((SqlTable)source, (SqlTable)target) ? RebuildTable((SqlTable)source, (SqlTable)target, options) : AlterTable((SqlTable)source, (SqlTable)target, options);
+			if (source is SqlDatabase && target is SqlDatabase)
+				return AlterDatabase((SqlDatabase)source, (SqlDatabase)target, options);
 			StringBuilder script = new StringBuilder();
 			if (source.Name != target.Name && !(source is DbDatabase))
 				script.Append(Rename(target, source.Name));
 			if (source is DbSourceObject)
-				return script.Append(Regex.Replace(((DbSourceObject)source).Sql ?? string.Empty, @"^\s*CREATE\b", "ALTER", RegexOptions.IgnoreCase)).ToString();
+				return ((DbSourceObject)source).Sql == ((DbSourceObject)target).Sql && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target)) ? script.ToString()
+					: script.Append(SourceAlter((DbSourceObject)source)).ToString();
 			if (source is SqlIndex || source is SqlStatistics || source is IDbConstraint)
-				return script.Append(Drop(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
+				return Shape(source) == Shape(target) ? script.ToString() : script.Append(Drop(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
 			return script.ToString();
+		}
+
+		/// <summary>
+		/// Whether the server can't turn <paramref name="target"/> into <paramref name="source"/> in place: a kept column changes its identity or
+		/// its place, or the table moves to another filegroup or into memory.
+		/// </summary>
+		public static bool NeedsRebuild(SqlTable source, SqlTable target)
+		{
+			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => Find(target.Columns, column) != null).ToList();
+			Func<DbColumn, string> identity = column => column is SqlColumn && ((SqlColumn)column).IsIdentity ? ((SqlColumn)column).IdentitySeed + "," + ((SqlColumn)column).IdentityIncrement : string.Empty;
+			return kept.Any(column => identity(column) != identity((DbColumn)Find(target.Columns, column))) || !kept.Select(column => Find(target.Columns, column)).SequenceEqual(target.Columns.Cast<DbObject>().Where(column => kept.Any(item => Find(target.Columns, item) == column)))
+				|| Storage(source.StorageOptions) != Storage(target.StorageOptions) || source.IsMemoryOptimized != target.IsMemoryOptimized;
+		}
+
+		private static string SourceAlter(DbSourceObject source)
+		{
+			string text = Regex.Replace(source.Sql ?? string.Empty, @"^\s*CREATE\b", "ALTER", RegexOptions.IgnoreCase).Trim();
+			if (!(source is SqlView))
+				return text;
+			SqlView view = (SqlView)source;
+			text = Regex.Replace(text, @"^(ALTER\s+VIEW\s+\S+(?:\s*\([^)]*\))?)(?:\s+WITH\s+[\w\s,]+?)?(\s+AS\b)", "$1" + (ViewOptions(view).Length > 0 ? " WITH " + ViewOptions(view) : string.Empty) + "$2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			text = Regex.Replace(text, @"\s+WITH\s+CHECK\s+OPTION\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);
+			return text + (view.CheckOption ? "\r\nWITH CHECK OPTION" : string.Empty) + ";";
+		}
+
+		private static string ViewOptions(SqlView view)
+		{
+			return string.Join(", ", new[] { view.IsEncrypted ? "ENCRYPTION" : null, view.IsSchemaBound ? "SCHEMABINDING" : null, view.HasMetadata ? "VIEW_METADATA" : null }.Where(option => option != null)) + (view.CheckOption ? ";CHECK" : string.Empty);
 		}
 
 		private static string Rename(DbObject target, string newName)
@@ -296,47 +330,172 @@ namespace Devart.DbForge.SqlServer
 				return "ALTER TABLE " + TableName(target.OwnerObject) + " DROP CONSTRAINT " + Quote(target.Name) + ";";
 			if (target is SqlStatistics)
 				return "DROP STATISTICS " + names.Build(target.SchemaName, target.OwnerObject.Name, target.Name) + ";";
+			if (target is DbTrigger)
+				return "DROP TRIGGER " + names.Build(target.SchemaName, target.Name) + ";";
 			return "DROP INDEX " + Quote(target.Name) + " ON " + TableName(target.OwnerObject) + ";";
 		}
 
-		private static string AlterTable(SqlTable source, SqlTable target)
+		/// <summary>
+		/// The item of <paramref name="items"/> that <paramref name="item"/> was: the one of its old name, else of its name.
+		/// </summary>
+		private static DbObject Find(IEnumerable items, DbObject item)
+		{
+			return items.Cast<DbObject>().FirstOrDefault(other => string.Equals(other.Name, string.IsNullOrEmpty(item.OldName) ? item.Name : item.OldName, StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>
+		/// The definition of a constraint, index, statistics or trigger with its own and its table's names left out.
+		/// </summary>
+		private static string Shape(DbObject item)
+		{
+			string text = item is IDbConstraint ? ConstraintDefinition(item) : item is SqlIndex ? CreateIndex((SqlIndex)item) : item is SqlStatistics ? CreateStatistics((SqlStatistics)item) : ((DbSourceObject)item).Sql ?? string.Empty;
+			return Regex.Replace(text.Replace(TableName(item.OwnerObject), "<table>").Replace(Quote(item.Name), "<name>"), @"\s+", " ").Trim();
+		}
+
+		private static IEnumerable<DbColumn> ColumnsOf(DbObject item)
+		{
+			return (item is IDbConstraint ? ((IDbConstraint)item).Columns : item is DbIndex ? ((DbIndex)item).Columns : item is SqlStatistics ? ((SqlStatistics)item).Columns : (IEnumerable)new DbColumn[0]).Cast<DbColumn>();
+		}
+
+		private static string Create(DbObject item, string table)
+		{
+			return item is IDbConstraint ? "ALTER TABLE " + table + " ADD " + ConstraintDefinition(item) + ";" : item is SqlIndex ? CreateIndex((SqlIndex)item) : item is SqlStatistics ? CreateStatistics((SqlStatistics)item) : ((DbSourceObject)item).Sql?.Trim() + "\r\nGO";
+		}
+
+		private static string SetComment(string comment, string oldComment, DbObject table, string level2Type = null, string level2Name = null)
+		{
+			if ((comment ?? string.Empty) == (oldComment ?? string.Empty))
+				return string.Empty;
+			if (string.IsNullOrEmpty(oldComment))
+				return Comment(comment, "TABLE", table, level2Type, level2Name);
+			string arguments = "'SCHEMA', " + Literal(table.SchemaName) + ", 'TABLE', " + Literal(table.Name) + (level2Type != null ? ", '" + level2Type + "', " + Literal(level2Name) : string.Empty);
+			return string.IsNullOrEmpty(comment) ? "EXEC sys.sp_dropextendedproperty N'MS_Description', " + arguments + "\r\n" : "EXEC sys.sp_updateextendedproperty N'MS_Description', " + Literal(comment) + ", " + arguments + "\r\n";
+		}
+
+		private static bool Option(IOptionGroup options, string name, bool defaultValue)
+		{
+			return options != null && options.IsOptionSupported(name) && options.GetValue(name) is bool ? (bool)options.GetValue(name) : defaultValue;
+		}
+
+		private static string AlterTable(SqlTable source, SqlTable target, IOptionGroup options)
 		{
 			StringBuilder script = new StringBuilder();
 			string table = TableName(source);
-			if (source.Name != target.Name || source.SchemaName != target.SchemaName)
+			if (source.Name != target.Name)
 				script.Append(Rename(target, source.Name));
-			Func<IEnumerable<DbObject>, DbObject, DbObject> find = (items, item) => items.FirstOrDefault(other => string.Equals(other.Name, item.OldName ?? item.Name, StringComparison.OrdinalIgnoreCase));
-			List<DbObject> oldConstraints = target.Constraints.Cast<DbObject>().ToList();
-			List<DbObject> newConstraints = source.Constraints.Cast<DbObject>().ToList();
-			List<SqlIndex> oldIndexes = target.Indexes.OfType<SqlIndex>().Where(index => !(index is SqlRelationalIndex) || !((SqlRelationalIndex)index).IsPrimary && !((SqlRelationalIndex)index).IsUniqueConstraint).ToList();
-			List<SqlIndex> newIndexes = source.Indexes.OfType<SqlIndex>().Where(index => !(index is SqlRelationalIndex) || !((SqlRelationalIndex)index).IsPrimary && !((SqlRelationalIndex)index).IsUniqueConstraint).ToList();
-			Func<DbObject, string> text = item => item is IDbConstraint ? ConstraintDefinition(item) : item is SqlIndex ? CreateIndex((SqlIndex)item) : string.Empty;
-			List<DbObject> dropped = oldConstraints.Where(item => !newConstraints.Any(item => find(new[] { item }, item) != null && text(item) == text(item)))
-				.Concat(oldIndexes.Where(index => !newIndexes.Any(index => find(new[] { index }, index) != null && text(index) == text(index)))).ToList();
-			foreach (DbObject item in dropped.OrderBy(item => item is DbForeignKey ? 0 : 1))
+			Func<SqlTable, IEnumerable<DbObject>> parts = owner => owner.Constraints.Cast<DbObject>()
+				.Concat(owner.Indexes.OfType<SqlIndex>().Where(index => !(index is SqlRelationalIndex) || !((SqlRelationalIndex)index).IsPrimary && !((SqlRelationalIndex)index).IsUniqueConstraint))
+				.Concat(owner.Statistics.OfType<SqlStatistics>().Where(statistics => !statistics.IsAutoCreated))
+				.Concat(Option(options, "IgnoreTableDMLTriggers", false) ? new DbObject[0] : owner.Triggers.Cast<DbObject>());
+			List<DbObject> oldParts = parts(target).ToList(), newParts = parts(source).ToList();
+			Func<DbColumn, string> definition = column => ColumnDefinition(column).Substring(Quote(column.Name).Length);
+			HashSet<string> changedColumns = new HashSet<string>(target.Columns.Cast<DbColumn>().Where(old => !(Find(source.Columns.Cast<DbObject>().Where(column => Find(target.Columns, column) == old), old) is DbColumn column)
+				|| definition(column) != definition(old)).Select(old => old.Name), StringComparer.OrdinalIgnoreCase);
+			Func<DbObject, DbObject> before = item => Find(oldParts, item);
+			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != Shape(before(item)) && !(item is DbTrigger) || ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
+			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && !changed(item))).ToList();
+			foreach (DbObject item in dropped.Where(old => !(old is DbTrigger) || !newParts.Any(item => before(item) == old)).OrderBy(item => item is DbForeignKey ? 0 : 1))
 				script.Append(Drop(item)).Append("\r\n");
-			foreach (DbColumn column in target.Columns.Cast<DbColumn>().Where(column => find(source.Columns.Cast<DbObject>(), column) == null && !source.Columns.Cast<DbColumn>().Any(column => string.Equals(column.OldName, column.Name, StringComparison.OrdinalIgnoreCase))))
-				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(column.Name)).Append(";\r\n");
+			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !source.Columns.Cast<DbObject>().Any(column => Find(target.Columns, column) == old)))
+				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(old.Name)).Append(";\r\n");
 			foreach (DbColumn column in source.Columns)
 			{
-				DbColumn old = (DbColumn)find(target.Columns.Cast<DbObject>(), column);
+				DbColumn old = (DbColumn)Find(target.Columns, column);
 				if (old == null)
 					script.Append("ALTER TABLE ").Append(table).Append(" ADD ").Append(ColumnDefinition(column)).Append(";\r\n");
 				else
 				{
 					if (old.Name != column.Name)
-						script.Append("EXEC sp_rename " + Literal(names.Build(target.SchemaName, target.Name, old.Name)) + ", " + Literal(column.Name) + ", 'COLUMN';\r\n");
-					string before = ColumnDefinition(old).Substring(Quote(old.Name).Length), after = ColumnDefinition(column).Substring(Quote(column.Name).Length);
-					if (before != after)
+						script.Append("EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, old.Name)) + ", " + Literal(column.Name) + ", 'COLUMN';\r\n");
+					if (definition(old) != definition(column))
 						script.Append(column.IsComputed || old.IsComputed
 							? "ALTER TABLE " + table + " DROP COLUMN " + Quote(column.Name) + ";\r\nALTER TABLE " + table + " ADD " + ColumnDefinition(column) + ";\r\n"
 							: "ALTER TABLE " + table + " ALTER COLUMN " + Regex.Replace(ColumnDefinition(column), @" IDENTITY \([^)]*\)( NOT FOR REPLICATION)?| ROWGUIDCOL", string.Empty) + ";\r\n");
 				}
 			}
-			foreach (DbObject item in newConstraints.Concat(newIndexes).Where(item => !(find(oldConstraints.Concat(oldIndexes), item) is DbObject old) || dropped.Contains(old)).OrderBy(item => item is DbForeignKey ? 1 : 0))
-				script.Append(item is SqlIndex ? CreateIndex((SqlIndex)item) : "ALTER TABLE " + table + " ADD " + ConstraintDefinition(item) + ";").Append("\r\n");
-			if (source.Comment != target.Comment)
-				script.Append(string.IsNullOrEmpty(target.Comment) ? Comment(source.Comment, "TABLE", source) : "EXEC sys.sp_updateextendedproperty N'MS_Description', " + Literal(source.Comment) + ", 'SCHEMA', " + Literal(source.SchemaName) + ", 'TABLE', " + Literal(source.Name) + "\r\n");
+			foreach (DbObject item in newParts.Where(item => before(item) != null && !dropped.Contains(before(item)) && before(item).Name != item.Name))
+				script.Append(item is IDbConstraint || item is DbTrigger ? Rename(before(item), item.Name) : "EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, before(item).Name)) + ", " + Literal(item.Name) + ", 'INDEX';\r\n");
+			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
+				script.Append(item is DbTrigger && before(item) != null ? SourceAlter((DbSourceObject)item) + "\r\nGO" : Create(item, table)).Append("\r\n");
+			if (Option(options, "IncludeComments", true))
+			{
+				script.Append(SetComment(source.Comment, target.Comment, source));
+				foreach (DbColumn column in source.Columns)
+					script.Append(SetComment(column.Comment, ((DbColumn)Find(target.Columns, column))?.Comment, source, "COLUMN", column.Name));
+				foreach (SqlIndex index in source.Indexes.OfType<SqlIndex>())
+					script.Append(SetComment(index.Comment, (before(index) as SqlIndex)?.Comment, source, "INDEX", index.Name));
+			}
+			return script.ToString();
+		}
+
+		/// <summary>
+		/// Rebuilds <paramref name="target"/> as <paramref name="source"/>: the old table is renamed and stripped of its constraints and triggers,
+		/// the new one created, the rows of the kept columns copied over and the old table dropped.
+		/// </summary>
+		private static string RebuildTable(SqlTable source, SqlTable target, IOptionGroup options)
+		{
+			if (!Option(options, "AllowTableRebuild", true))
+				throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, "The changes of table {0} need it to be rebuilt, which the options forbid.", TableName(target)));
+			string old = names.Build(target.SchemaName, "tmp_" + target.Name);
+			StringBuilder script = new StringBuilder(Rename(target, "tmp_" + target.Name));
+			foreach (DbObject item in target.Constraints.Cast<DbObject>().OrderBy(item => item is DbForeignKey ? 0 : 1))
+				script.Append("ALTER TABLE ").Append(old).Append(" DROP CONSTRAINT ").Append(Quote(item.Name)).Append(";\r\n");
+			foreach (DbObject trigger in target.Triggers)
+				script.Append(Drop(trigger)).Append("\r\n");
+			script.Append("GO\r\n").Append(CreateTable(source));
+			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => !column.IsComputed && Find(target.Columns, column) != null).ToList();
+			bool identity = kept.Any(column => column is SqlColumn && ((SqlColumn)column).IsIdentity);
+			if (kept.Count > 0)
+				script.Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " ON;\r\n" : string.Empty).Append("INSERT INTO ").Append(TableName(source)).Append(" (").Append(string.Join(", ", kept.Select(column => Quote(column.Name))))
+					.Append(") SELECT ").Append(string.Join(", ", kept.Select(column => Quote(Find(target.Columns, column).Name)))).Append(" FROM ").Append(old).Append(";\r\n").Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " OFF;\r\n" : string.Empty);
+			return script.Append("DROP TABLE ").Append(old).Append(";\r\n").ToString();
+		}
+
+		private static string AlterDatabase(SqlDatabase source, SqlDatabase target, IOptionGroup options)
+		{
+			StringBuilder script = new StringBuilder();
+			string database = Quote(target.Name);
+			if (source.Name != target.Name)
+				script.Append("ALTER DATABASE ").Append(database).Append(" MODIFY NAME = ").Append(database = Quote(source.Name)).Append(";\r\n");
+			if (Option(options, "IncludeFilesAndFilegroups", true))
+			{
+				foreach (SqlDbFileGroup group in source.Filegroups.Where(group => !target.Filegroups.Any(old => string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
+					script.Append("ALTER DATABASE ").Append(database).Append(" ADD FILEGROUP ").Append(Quote(group.Name))
+						.Append(group.GroupType == SqlDbFileGroupType.FileStreamDataFilegroup ? " CONTAINS FILESTREAM" : group.GroupType == SqlDbFileGroupType.MemoryOptimizedDataFilegroup ? " CONTAINS MEMORY_OPTIMIZED_DATA" : string.Empty).Append(";\r\n");
+				foreach (SqlDbFile old in target.DbFiles.Where(old => !source.DbFiles.Any(file => string.Equals(file.Name, old.Name, StringComparison.OrdinalIgnoreCase))))
+					script.Append("ALTER DATABASE ").Append(database).Append(" REMOVE FILE ").Append(Quote(old.Name)).Append(";\r\n");
+				foreach (SqlDbFile file in source.DbFiles)
+				{
+					SqlDbFile old = target.DbFiles.FirstOrDefault(item => string.Equals(item.Name, file.Name, StringComparison.OrdinalIgnoreCase));
+					if (old == null)
+						script.Append("ALTER DATABASE ").Append(database).Append(file.FileType == DbFileType.Log ? " ADD LOG FILE " : " ADD FILE ").Append(FileSpecification(file))
+							.Append(file.FileType == DbFileType.Log || string.IsNullOrEmpty(file.Filegroup) ? string.Empty : " TO FILEGROUP " + Quote(file.Filegroup)).Append(";\r\n");
+					else if (FileSpecification(file) != FileSpecification(old))
+						script.Append("ALTER DATABASE ").Append(database).Append(" MODIFY FILE ").Append(Regex.Replace(FileSpecification(file), @", FILENAME = N'[^']*'", string.Empty)).Append(";\r\n");
+				}
+				foreach (SqlDbFileGroup group in source.Filegroups.Where(group => group.IsDefault && !target.Filegroups.Any(old => old.IsDefault && string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
+					script.Append("ALTER DATABASE ").Append(database).Append(" MODIFY FILEGROUP ").Append(Quote(group.Name)).Append(" DEFAULT;\r\n");
+				foreach (SqlDbFileGroup old in target.Filegroups.Where(old => !source.Filegroups.Any(group => string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
+					script.Append("ALTER DATABASE ").Append(database).Append(" REMOVE FILEGROUP ").Append(Quote(old.Name)).Append(";\r\n");
+			}
+			if (!string.IsNullOrEmpty(source.CollationName) && !string.Equals(source.CollationName, target.CollationName, StringComparison.OrdinalIgnoreCase))
+				script.Append("ALTER DATABASE ").Append(database).Append(" COLLATE ").Append(source.CollationName).Append(";\r\n");
+			Func<bool, string> onOff = value => value ? "ON" : "OFF";
+			List<string> set = new List<string>();
+			if (!string.IsNullOrEmpty(source.Recovery) && !string.Equals(source.Recovery, target.Recovery, StringComparison.OrdinalIgnoreCase))
+				set.Add("RECOVERY " + source.Recovery.Replace("_", string.Empty).Replace("BULKLOGGED", "BULK_LOGGED"));
+			if (source.CompatibilityLevel != target.CompatibilityLevel && source.CompatibilityLevel > 0)
+				set.Add("COMPATIBILITY_LEVEL = " + source.CompatibilityLevel.ToString(CultureInfo.InvariantCulture));
+			if (source.IsReadOnly != target.IsReadOnly)
+				set.Add(source.IsReadOnly ? "READ_ONLY" : "READ_WRITE");
+			if (source.UserAccess != target.UserAccess)
+				set.Add(source.UserAccess == RestrictAccess.Single ? "SINGLE_USER" : source.UserAccess == RestrictAccess.Restricted ? "RESTRICTED_USER" : "MULTI_USER");
+			foreach (Tuple<string, bool, bool> option in new[] { Tuple.Create("AUTO_CLOSE", source.IsAutoClose, target.IsAutoClose), Tuple.Create("AUTO_SHRINK", source.IsAutoShrink, target.IsAutoShrink),
+				Tuple.Create("AUTO_CREATE_STATISTICS", source.IsAutoCreateStats, target.IsAutoCreateStats), Tuple.Create("AUTO_UPDATE_STATISTICS", source.IsAutoUpdateStats, target.IsAutoUpdateStats),
+				Tuple.Create("AUTO_UPDATE_STATISTICS_ASYNC", source.IsAutoUpdateStatsAsync, target.IsAutoUpdateStatsAsync), Tuple.Create("CURSOR_CLOSE_ON_COMMIT", source.IsCursorCloseOnCommit, target.IsCursorCloseOnCommit) }.Where(option => option.Item2 != option.Item3))
+				set.Add(option.Item1 + " " + onOff(option.Item2));
+			foreach (string option in set)
+				script.Append("ALTER DATABASE ").Append(database).Append(" SET ").Append(option).Append(";\r\n");
 			return script.ToString();
 		}
 	}

@@ -1,0 +1,178 @@
+using System;
+using System.Text.RegularExpressions;
+using Devart.DbForge.Compare;
+using Devart.DbForge.DbObjects;
+using Devart.DbForge.DbObjects.SqlServer;
+using Devart.DbForge.SqlServer;
+using Devart.Shell;
+using Devart.Shell.Common.OptionGroup;
+
+namespace Devart.DbForge
+{
+	/// <summary>
+	/// Options of comparing the edited state of an object with the server's and of scripting the difference.
+	/// </summary>
+	public interface ISchemaComparisonOptions : IOptionGroup
+	{
+	}
+
+	/// <summary>
+	/// Makes the comparison options the editors script their changes with.
+	/// </summary>
+	public interface IDbObjectScriptGenerationHelper
+	{
+		ISchemaComparisonOptions CreateMinimalSynchronizationOptions();
+
+		void TuneSynchronizationOptions(IOptionGroup options);
+	}
+}
+
+namespace Devart.DbForge.Compare
+{
+	/// <summary>
+	/// How the server gets from one state of an object to the other.
+	/// </summary>
+	public enum RebuildType
+	{
+		None,
+		Create,
+		Alter,
+		Rebuild
+	}
+
+	/// <summary>
+	/// The difference of an edited object from the server's: how it is made, and its script.
+	/// </summary>
+	public interface IDbDifference
+	{
+		RebuildType RebuildType { get; }
+
+		string Script { get; }
+	}
+
+	/// <summary>
+	/// Compares two states of an object.
+	/// </summary>
+	public interface ISchemaComparer
+	{
+		IDbDifference GetDifference(IDbObject source, IDbObject target, ISchemaComparisonOptions options, object context);
+	}
+
+	/// <summary>
+	/// Scripts the change from the server's state of an object (<c>target</c>, null for a new object) to the edited one.
+	/// </summary>
+	public interface IComparisonService
+	{
+		/// <summary>
+		/// The provider's container, where the comparer and the options are resolved.
+		/// </summary>
+		IIocContainer Container { get; }
+
+		/// <summary>
+		/// The CREATE script of <paramref name="source"/> when <paramref name="target"/> is null or not created, else the ALTER script;
+		/// GO lines between batches when <paramref name="separateBatches"/>, a USE of the database when <paramref name="useDatabase"/>,
+		/// extended properties when <paramref name="includeComments"/>.
+		/// </summary>
+		string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool separateBatches, bool useDatabase, bool includeComments);
+	}
+
+	/// <summary>
+	/// The options the SQL Server comparison understands, with their defaults.
+	/// </summary>
+	public class SchemaComparisonOptions : SimpleOptionGroup, ISchemaComparisonOptions
+	{
+		public SchemaComparisonOptions()
+		{
+			foreach (string name in new[] { "ExecuteAsSingleTransaction", "OpenedFromDocumentEditor", "IgnoreWhiteSpace", "IgnoreTableDMLTriggers", "IgnoreFullTextSearch", "IgnoreMemoryOptimized", "UseCreateOrAlter", "IncludeSetNoExec", "IncludeDatabaseNameInScript" })
+				AddOption(name, false);
+			foreach (string name in new[] { "RemoveControlChars", "IncludeFilesAndFilegroups", "IncludeComments", "AllowTableRebuild" })
+				AddOption(name, true);
+		}
+	}
+
+	/// <summary>
+	/// Compares SQL Server objects through the program's T-SQL generator.
+	/// </summary>
+	public class SqlSchemaComparer : ISchemaComparer
+	{
+		private class Difference : IDbDifference
+		{
+			public RebuildType RebuildType { get; set; }
+
+			public string Script { get; set; }
+		}
+
+		public IDbDifference GetDifference(IDbObject source, IDbObject target, ISchemaComparisonOptions options, object context)
+		{
+			if (target == null || target.IsNotCreated)
+				return new Difference { RebuildType = RebuildType.Create, Script = SqlScriptGenerator.GetCreateScript((DbObject)source) };
+			string script = SqlScriptGenerator.GetAlterScript((DbObject)source, (DbObject)target, options);
+			if (script.Trim().Length == 0)
+				return null;
+			bool rebuild = source is SqlTable && SqlScriptGenerator.NeedsRebuild((SqlTable)source, (SqlTable)target);
+			return new Difference { RebuildType = rebuild ? RebuildType.Rebuild : RebuildType.Alter, Script = script };
+		}
+	}
+
+	/// <summary>
+	/// The comparison service of the SQL Server provider.
+	/// </summary>
+	public class SqlComparisonService : IComparisonService
+	{
+		public SqlComparisonService(IIocContainer container)
+		{
+			Container = container;
+		}
+
+		public IIocContainer Container { get; }
+
+		/// <summary>
+		/// Registers the comparison, its options, the script generation helper and the script executor in the provider's container.
+		/// </summary>
+		public static void Register(IIocContainerBuilder builder)
+		{
+			builder.RegisterSingletone<SqlComparisonService, IComparisonService>();
+			builder.Register<SqlSchemaComparer, ISchemaComparer>();
+			builder.Register<SchemaComparisonOptions, ISchemaComparisonOptions>();
+			builder.Register<ScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
+			builder.Register<SqlExecutor, ISqlExecutor>();
+		}
+
+		private static bool Option(IOptionGroup options, string name) => options != null && options.IsOptionSupported(name) && Equals(options.GetValue(name), true);
+
+		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool separateBatches, bool useDatabase, bool includeComments)
+		{
+			options = options ?? new SchemaComparisonOptions();
+			if (options.IsOptionSupported("IncludeComments"))
+				options.SetValue("IncludeComments", includeComments);
+			string script = Container.Resolve<ISchemaComparer>().GetDifference(source, target, options, null)?.Script ?? string.Empty;
+			if (target == null && Option(options, "UseCreateOrAlter") && source is DbSourceObject)
+				script = Regex.Replace(script, @"^\s*CREATE\b", "CREATE OR ALTER", RegexOptions.IgnoreCase);
+			if (Option(options, "RemoveControlChars"))
+				script = Regex.Replace(script, @"[\x00-\x08\x0B\x0C\x0E-\x1F]", string.Empty);
+			if (!separateBatches)
+				script = Regex.Replace(script, @"^\s*GO\s*(\r?\n|$)", string.Empty, RegexOptions.Multiline | RegexOptions.IgnoreCase);
+			if ((useDatabase || Option(options, "IncludeDatabaseNameInScript")) && script.Length > 0 && !(source is DbDatabase))
+				script = "USE " + SchemaObjectNameConverter.Default.QuoteName(source.Owner) + (separateBatches ? "\r\nGO\r\n" : ";\r\n") + script;
+			return script;
+		}
+	}
+
+	/// <summary>
+	/// The options the editors save and script with.
+	/// </summary>
+	public class ScriptGenerationHelper : IDbObjectScriptGenerationHelper
+	{
+		public ISchemaComparisonOptions CreateMinimalSynchronizationOptions() => new SchemaComparisonOptions();
+
+		/// <summary>
+		/// Scripts shown to the user keep the whole object: comments, files and filegroups, the table's triggers.
+		/// </summary>
+		public void TuneSynchronizationOptions(IOptionGroup options)
+		{
+			options.SetValue("IncludeComments", true);
+			options.SetValue("IncludeFilesAndFilegroups", true);
+			options.SetValue("IgnoreTableDMLTriggers", false);
+		}
+	}
+}

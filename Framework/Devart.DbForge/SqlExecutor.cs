@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Devart.DbForge.Data;
+using Devart.Shell;
+using Devart.Shell.Common.AsyncOperation;
+
+namespace Devart.DbForge
+{
+	/// <summary>
+	/// What came of applying an editor's changes to the server.
+	/// </summary>
+	public enum ApplyChangesResult
+	{
+		Applied,
+		NoChanges,
+		ApplyCanceled,
+		CheckOutFailed,
+		Failed
+	}
+
+	/// <summary>
+	/// What a script header holds beside the date and the server.
+	/// </summary>
+	[Flags]
+	public enum ScriptHeaderExtensions
+	{
+		None = 0,
+		Signing = 1,
+		AddDbSeparator = 2,
+		AddScriptExtension = 4,
+		AddEofs = 8
+	}
+
+	/// <summary>
+	/// A SQL text run on a connection as an operation that can run on a worker thread.
+	/// </summary>
+	public interface IAsyncSqlOperation
+	{
+		string Sql { get; set; }
+
+		string Moniker { get; set; }
+
+		IDataConnectionSupport ConnectionSupport { get; set; }
+
+		IErrorProvider ErrorProvider { get; set; }
+
+		bool IsDone { get; }
+
+		void SetProperty(string name, object value);
+
+		void Cancel();
+	}
+
+	/// <summary>
+	/// Runs scripts for the documents: their SQL texts and the scripts that save their objects.
+	/// </summary>
+	public interface ISqlExecutor : IAsyncSqlOperation
+	{
+		string Name { get; set; }
+
+		bool ActivateOutput { get; set; }
+
+		/// <summary>
+		/// Runs the script <paramref name="getScript"/> makes with <paramref name="options"/>, in the database of <paramref name="target"/> (the
+		/// connection's when null).
+		/// </summary>
+		void SaveSourceObject(Func<ISchemaComparisonOptions, string> getScript, IDbObject target, ISchemaComparisonOptions options);
+	}
+
+	/// <summary>
+	/// Runs a script batch by batch on the connection's locked ADO.NET connection; stops at the first error unless "PropertyStopOnError" is false.
+	/// </summary>
+	public class SqlExecutor : AsyncOperation, ISqlExecutor
+	{
+		private readonly Dictionary<string, object> properties = new Dictionary<string, object> { { "PropertyStopOnError", true }, { "ShowErrorMessages", true } };
+
+		public string Sql { get; set; }
+
+		public string Moniker { get; set; }
+
+		public string Name { get; set; }
+
+		public bool ActivateOutput { get; set; } = true;
+
+		public IDataConnectionSupport ConnectionSupport { get; set; }
+
+		public IErrorProvider ErrorProvider { get; set; }
+
+		/// <summary>
+		/// The errors of the statements of the last run.
+		/// </summary>
+		public List<ScriptErrorEventArgs> Errors { get; } = new List<ScriptErrorEventArgs>();
+
+		public void SetProperty(string name, object value)
+		{
+			properties[name] = value;
+		}
+
+		public void SaveSourceObject(Func<ISchemaComparisonOptions, string> getScript, IDbObject target, ISchemaComparisonOptions options)
+		{
+			Sql = getScript(options);
+			Run(target?.Owner);
+		}
+
+		protected override void Execute()
+		{
+			Run(null);
+		}
+
+		private void Run(string database)
+		{
+			Errors.Clear();
+			ConnectionSupport.Open();
+			IDbConnection connection = ConnectionSupport.LockIDbConnection(this);
+			try
+			{
+				if (!string.IsNullOrEmpty(database) && connection.Database != database)
+					connection.ChangeDatabase(database);
+				using (IDbScript script = ConnectionSupport.CreateScript(Sql))
+				{
+					script.Connection = connection;
+					script.Error += (sender, args) =>
+					{
+						Errors.Add(args);
+						QueryHelper.OutputTextToSqlLog(OutputMessageType.Error, args.Exception.Message, false, ConnectionSupport.ServerInformation);
+						args.Ignore = Equals(properties["PropertyStopOnError"], false);
+					};
+					if (ActivateOutput)
+						QueryHelper.OutputTextToSqlLog(OutputMessageType.Information, Sql, true, ConnectionSupport.ServerInformation);
+					script.Execute();
+				}
+			}
+			finally
+			{
+				ConnectionSupport.UnlockIDbConnection(connection);
+			}
+		}
+	}
+}

@@ -1,0 +1,192 @@
+using System;
+using System.Linq;
+using Devart.DbForge;
+using Devart.DbForge.Compare;
+using Devart.DbForge.DbObjects;
+using Devart.DbForge.DbObjects.SqlServer;
+using Devart.DbForge.SqlServer;
+using Devart.Shell;
+using Xunit;
+
+namespace DbForge.Tests
+{
+	/// <summary>
+	/// Saving edited objects: the comparison service scripts the change of a copy of a seeded object, the executor runs it on the
+	/// stand-in server, and the object read back through the metadata loader has the new state.
+	/// </summary>
+	public class ScriptChangesTests
+	{
+		private static readonly SqlConnectionSupport connection = Seed();
+
+		private readonly IIocContainer container = ServiceManager.GetContainer(Constants.SqlProviderId);
+
+		private static SqlConnectionSupport Seed()
+		{
+			SqlServerStandIn.Server.Get("script-tests").ExecuteScript(@"CREATE DATABASE Depot
+GO
+USE Depot
+GO
+CREATE TABLE dbo.Parts (Id int NOT NULL CONSTRAINT PK_Parts PRIMARY KEY, Name nvarchar(50) NOT NULL, Weight int NULL)
+GO
+CREATE INDEX IX_Parts_Name ON dbo.Parts (Name)
+GO
+CREATE TABLE dbo.Bins (Id int NOT NULL, Code varchar(10) NOT NULL)
+GO
+INSERT INTO dbo.Bins (Id, Code) VALUES (1, 'A1'), (2, 'B2')
+GO
+CREATE TABLE dbo.Racks (Id int NOT NULL, Size int NULL)
+GO
+CREATE VIEW dbo.HeavyParts AS SELECT Id, Name FROM dbo.Parts WHERE Weight > 10
+GO");
+			return new SqlConnectionSupport("Data Source=script-tests;Initial Catalog=Depot;User ID=sa;Password=sa");
+		}
+
+		private static SqlTable Read(string name) => (SqlTable)connection.CreateObjectByType("dbo." + name, false, true, true, null, "Table");
+
+		private string Script(DbObject local, DbObject original)
+		{
+			return container.Resolve<IComparisonService>().GetAlterScript(local, original, container.Resolve<IDbObjectScriptGenerationHelper>().CreateMinimalSynchronizationOptions(), true, false, true).Trim();
+		}
+
+		private void Save(DbObject local, DbObject original)
+		{
+			ISqlExecutor executor = container.Resolve<ISqlExecutor>();
+			executor.ConnectionSupport = connection;
+			executor.SaveSourceObject(options => Script(local, original), original ?? local, null);
+		}
+
+		[Fact]
+		public void AddedColumnIsScriptedAndSaved()
+		{
+			SqlTable parts = Read("Parts"), local = (SqlTable)parts.CloneTo(null);
+			local.Columns.Add(new SqlColumn(local.Container, "Price", local) { DataType = new SqlColumnType("decimal") { Precision = 8, Scale = 2 } });
+			Assert.Equal("ALTER TABLE [dbo].[Parts] ADD [Price] decimal(8, 2) NULL;", Script(local, parts));
+			Save(local, parts);
+			Assert.Equal("decimal(8, 2)", Read("Parts").Columns["Price"].DataType.GetTypeString());
+		}
+
+		[Fact]
+		public void ChangedTypeAltersTheColumnAndRecreatesItsIndex()
+		{
+			SqlTable parts = Read("Parts"), local = (SqlTable)parts.CloneTo(null);
+			local.Columns["Name"].DataType.Length = 80;
+			Assert.Matches(@"^DROP INDEX \[IX_Parts_Name\] ON \[dbo\]\.\[Parts\];\r\nALTER TABLE \[dbo\]\.\[Parts\] ALTER COLUMN \[Name\] nvarchar\(80\)( COLLATE \w+)? NOT NULL;\r\nCREATE NONCLUSTERED INDEX \[IX_Parts_Name\] ON \[dbo\]\.\[Parts\] \(\[Name\]\);$", Script(local, parts));
+			Save(local, parts);
+			SqlTable saved = Read("Parts");
+			Assert.Equal("nvarchar(80)", saved.Columns["Name"].DataType.GetTypeString());
+			Assert.NotNull(saved.Indexes["IX_Parts_Name"]);
+		}
+
+		[Fact]
+		public void DroppedIndexIsDropped()
+		{
+			connection.ExecuteNonQuery("USE Depot; CREATE INDEX IX_Racks_Size ON dbo.Racks (Size)");
+			SqlTable racks = Read("Racks"), local = (SqlTable)racks.CloneTo(null);
+			local.Indexes.Remove(local.Indexes["IX_Racks_Size"]);
+			Assert.Equal("DROP INDEX [IX_Racks_Size] ON [dbo].[Racks];", Script(local, racks));
+			Save(local, racks);
+			Assert.Empty(Read("Racks").Indexes.Cast<DbObject>());
+		}
+
+		[Fact]
+		public void AddedCheckIsAdded()
+		{
+			SqlTable racks = Read("Racks"), local = (SqlTable)racks.CloneTo(null);
+			SqlCheckConstraint check = (SqlCheckConstraint)local.CreateConstraint("CheckConstraint");
+			check.Name = "CK_Racks_Size";
+			check.Condition = "([Size]>(0))";
+			local.Constraints.Add(check);
+			Assert.Equal("ALTER TABLE [dbo].[Racks] ADD CONSTRAINT [CK_Racks_Size] CHECK ([Size]>(0));", Script(local, racks));
+			Save(local, racks);
+			Assert.Equal("CK_Racks_Size", Read("Racks").Constraints.OfType<SqlCheckConstraint>().Single().Name);
+		}
+
+		[Fact]
+		public void BrokenCheckIsRefusedWithTheServersError()
+		{
+			SqlTable racks = Read("Racks"), local = (SqlTable)racks.CloneTo(null);
+			SqlCheckConstraint check = (SqlCheckConstraint)local.CreateConstraint("CheckConstraint");
+			check.Name = "CK_Racks_Broken";
+			check.Condition = "([Missing] >)";
+			local.Constraints.Add(check);
+			Exception error = Assert.ThrowsAny<Exception>(() => Save(local, racks));
+			Assert.False(string.IsNullOrEmpty(error.Message));
+			Assert.DoesNotContain(Read("Racks").Constraints.Cast<DbObject>(), constraint => constraint.Name == "CK_Racks_Broken");
+		}
+
+		[Fact]
+		public void RenamedTableIsRenamedAndKeepsItsColumns()
+		{
+			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Shelves (Id int NOT NULL)");
+			SqlTable shelves = Read("Shelves"), local = (SqlTable)shelves.CloneTo(null);
+			local.Name = "Boards";
+			Assert.Equal("EXEC sp_rename N'[dbo].[Shelves]', N'Boards', 'OBJECT';", Script(local, shelves));
+			Save(local, shelves);
+			Assert.Equal(new[] { "Id" }, Read("Boards").Columns.Cast<DbColumn>().Select(column => column.Name));
+		}
+
+		[Fact]
+		public void NewTableIsCreated()
+		{
+			SqlTable table = new SqlTable(container, "Pallets", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo", IsNotCreated = true };
+			table.Columns.Add(new SqlColumn(container, "Id", table) { DataType = new SqlColumnType("int"), Nullable = false });
+			Assert.StartsWith("CREATE TABLE [dbo].[Pallets] (\r\n  [Id] int NOT NULL\r\n)", Script(table, null));
+			Save(table, null);
+			Assert.Equal("int", Read("Pallets").Columns["Id"].DataType.GetTypeString());
+		}
+
+		[Fact]
+		public void UnchangedObjectHasNothingToApply()
+		{
+			SqlTable parts = Read("Parts");
+			Assert.Equal(string.Empty, Script((DbObject)parts.CloneTo(null), parts));
+			Assert.Null(container.Resolve<ISchemaComparer>().GetDifference(parts.CloneTo(null), parts, null, null));
+		}
+
+		[Fact]
+		public void IdentityChangeRebuildsTheTableWithItsRows()
+		{
+			SqlTable bins = Read("Bins"), local = (SqlTable)bins.CloneTo(null);
+			((SqlColumn)local.Columns["Id"]).IsIdentity = true;
+			Assert.Equal(RebuildType.Rebuild, container.Resolve<ISchemaComparer>().GetDifference(local, bins, null, null).RebuildType);
+			Save(local, bins);
+			Assert.True(((SqlColumn)Read("Bins").Columns["Id"]).IsIdentity);
+			Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection, "SELECT COUNT(*) FROM Depot.dbo.Bins")));
+		}
+
+		[Fact]
+		public void RebuildIsRefusedWhenTheOptionsForbidIt()
+		{
+			SqlTable bins = Read("Bins"), local = (SqlTable)bins.CloneTo(null);
+			local.Columns.Insert(0, new SqlColumn(local.Container, "First", local) { DataType = new SqlColumnType("int") });
+			local.Columns.Move(2, 1);
+			ISchemaComparisonOptions options = container.Resolve<IDbObjectScriptGenerationHelper>().CreateMinimalSynchronizationOptions();
+			options.SetValue("AllowTableRebuild", false);
+			Assert.Throws<InvalidOperationException>(() => container.Resolve<IComparisonService>().GetAlterScript(local, bins, options, true, false, true));
+		}
+
+		[Fact]
+		public void ChangedViewIsAltered()
+		{
+			SqlView view = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View"), local = (SqlView)view.CloneTo(null);
+			local.Sql = "CREATE VIEW dbo.HeavyParts AS SELECT Id, Name FROM dbo.Parts WHERE Weight > 20";
+			local.IsSchemaBound = true;
+			Assert.Equal("ALTER VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id, Name FROM dbo.Parts WHERE Weight > 20;", Script(local, view).Replace("GO", string.Empty).Trim());
+			Save(local, view);
+			SqlView saved = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View");
+			Assert.Contains("Weight > 20", saved.Sql);
+			Assert.True(saved.IsSchemaBound);
+		}
+
+		[Fact]
+		public void ObjectMonikerSplitsIntoTypeNameAndConnection()
+		{
+			string moniker = DocumentUtils.GenerateObjectMoniker(Read("Parts"));
+			string[] parts = DocumentUtils.SplitMoniker(moniker.Replace("[Parts]", "[Pa:rts]"), "[", "]");
+			Assert.Equal("Table", parts[0]);
+			Assert.Equal("[Depot].[dbo].[Pa:rts]", parts[1]);
+			Assert.Equal(connection.DataConnection?.Name ?? ((IDataConnection)connection).Name, parts[2]);
+			Assert.Null(DocumentUtils.SplitMoniker("C:", "[", "]"));
+		}
+	}
+}
