@@ -35,6 +35,7 @@ namespace Devart.DbForge.SqlServer
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
 				Devart.DbForge.Compare.SqlComparisonService.Register(builder);
+				Devart.DbForge.DbObjectModels.SqlServer.SqlScriptMapper.Register(builder);
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}

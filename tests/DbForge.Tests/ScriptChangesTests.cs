@@ -37,6 +37,12 @@ GO
 CREATE TABLE dbo.Racks (Id int NOT NULL, Size int NULL)
 GO
 CREATE VIEW dbo.HeavyParts AS SELECT Id, Name FROM dbo.Parts WHERE Weight > 10
+GO
+CREATE TABLE dbo.Crates (Id int IDENTITY(1, 1) NOT NULL CONSTRAINT PK_Crates PRIMARY KEY, Label nvarchar(20) NULL CONSTRAINT DF_Crates_Label DEFAULT ('x'), Qty int NOT NULL CONSTRAINT CK_Crates_Qty CHECK (Qty >= 0))
+GO
+CREATE INDEX IX_Crates_Qty ON dbo.Crates (Qty DESC) INCLUDE (Label)
+GO
+EXEC sys.sp_addextendedproperty N'MS_Description', N'Crates of parts', 'SCHEMA', N'dbo', 'TABLE', N'Crates'
 GO");
 			return new SqlConnectionSupport("Data Source=script-tests;Initial Catalog=Depot;User ID=sa;Password=sa");
 		}
@@ -176,6 +182,54 @@ GO");
 			SqlView saved = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View");
 			Assert.Contains("Weight > 20", saved.Sql);
 			Assert.True(saved.IsSchemaBound);
+		}
+
+		private class ErrorHandler : Devart.DbForge.Repository.IErrorHandler
+		{
+			public Exception Error;
+
+			public bool ProcessException(Exception ex, ErrorCategory category)
+			{
+				Error = ex;
+				return true;
+			}
+		}
+
+		private IDbObjectModel Parse(string text, ErrorHandler handler = null)
+		{
+			IDbObjectSourceConnection source = container.Resolve<IDbObjectSourceConnection>("ScriptSource", text, new Location(LocationType.Database, "Crates", Constants.SqlProviderId));
+			source.DefaultOwners.Add(DbObjectType.Database, "Depot");
+			Devart.DbForge.Repository.IObjectRepository repository = container.Resolve<Devart.DbForge.Repository.IObjectRepository>(new Devart.DbForge.Repository.RepositoryOptions(source) { ErrorHandler = handler });
+			repository.Mapper = container.Resolve<Devart.DbForge.Repository.IObjectMapper>("ScriptMapper", source);
+			repository.Fill(null);
+			return repository.GetRootObjects(DbObjectType.Database)[0];
+		}
+
+		[Fact]
+		public void EditedCodeIsReadBackIntoTheObject()
+		{
+			SqlTable crates = Read("Crates");
+			string ddl = crates.GetDdlText();
+			Func<string, SqlTable> read = text =>
+			{
+				SqlTable local = (SqlTable)crates.CloneTo(null);
+				container.Resolve<IDbObjectTransformer>().ToDbObjectFromModel(container, local, Parse(text).Members.GetMembersOfType(DbObjectType.Schema)[0].Members.GetMembersOfType(DbObjectType.Table)[0]);
+				return local;
+			};
+			Assert.Equal(string.Empty, Script(read(ddl), crates));
+			SqlTable edited = read(ddl.Replace("[Qty] int NOT NULL", "[Qty] int NOT NULL,\r\n  [Note] varchar(30) NULL").Replace("Crates of parts", "Boxes"));
+			Assert.Equal("ALTER TABLE [dbo].[Crates] ADD [Note] varchar(30) NULL;\r\nEXEC sys.sp_updateextendedproperty N'MS_Description', N'Boxes', 'SCHEMA', N'dbo', 'TABLE', N'Crates'", Script(edited, crates));
+		}
+
+		[Fact]
+		public void CodeErrorsAndUnknownNamesAreReported()
+		{
+			ErrorHandler handler = new ErrorHandler();
+			Parse("CREATE TABLE dbo.Crates (\nId int NOT NULL,", handler);
+			Assert.Equal(1, ((Devart.DbForge.ScriptSupport.ScriptObjectBuilderException)handler.Error).Error.Span.StartLine);
+			IDbObjectModel table = Parse("CREATE TABLE dbo.Crates (Id int NOT NULL)\nGO\nCREATE INDEX IX_Crates_Qty ON dbo.Crates (Qty)").Members[0].Members[0];
+			Assert.Equal("Qty", table.UnresolvedReferences.Single().Name);
+			Assert.Throws<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(() => Parse("CREATE TABLE"));
 		}
 
 		[Fact]

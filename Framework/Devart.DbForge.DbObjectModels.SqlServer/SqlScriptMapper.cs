@@ -1,0 +1,350 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Devart.DbForge.DbObjects;
+using Devart.DbForge.DbObjects.SqlServer;
+using Devart.DbForge.DeclarationRepository;
+using Devart.DbForge.Repository;
+using Devart.DbForge.ScriptSupport;
+using Devart.Shell;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+
+namespace Devart.DbForge.DbObjectModels.SqlServer
+{
+	/// <summary>
+	/// Reads the objects a T-SQL script declares (parsed with ScriptDom) into models: the database, its schemas, their tables (with
+	/// columns and the statements that add keys, indexes, statistics, triggers and comments to them) and views.
+	/// </summary>
+	public class SqlScriptMapper : IObjectMapper
+	{
+		private static readonly string[] scaledTypes = { "time", "datetime2", "datetimeoffset" };
+
+		private readonly IDbObjectSourceConnection connection;
+
+		public SqlScriptMapper(IDbObjectSourceConnection connection)
+		{
+			this.connection = connection;
+		}
+
+		/// <summary>
+		/// Registers the script repository, its mapper ("ScriptMapper"), source ("ScriptSource") and transformer in the provider's container.
+		/// </summary>
+		public static void Register(IIocContainerBuilder builder)
+		{
+			builder.Register<ObjectRepository, IObjectRepository>();
+			builder.Register<SqlScriptMapper, IObjectMapper>("ScriptMapper");
+			builder.Register<ScriptSourceConnection, IDbObjectSourceConnection>("ScriptSource");
+			builder.Register<SqlModelTransformer, IDbObjectTransformer>();
+		}
+
+		private static ScriptLocation Where(TSqlFragment fragment)
+		{
+			TSqlParserToken last = fragment.ScriptTokenStream[fragment.LastTokenIndex];
+			return new ScriptLocation(new TextSpan(fragment.StartLine - 1, fragment.StartColumn - 1, last.Line - 1, last.Column - 1 + (last.Text ?? string.Empty).Length));
+		}
+
+		private class ParseErrorInfo : IError
+		{
+			public ErrorCategory Category => ErrorCategory.Error;
+
+			public string Description { get; set; }
+
+			public string Moniker { get; set; }
+
+			public TextSpan Span { get; set; }
+
+			public IErrorProvider ErrorProvider => null;
+		}
+
+		public IList<IDbObjectModel> Map(RepositoryOptions options)
+		{
+			IDbObjectSourceConnection source = connection ?? options.SourceConnection;
+			IList<ParseError> errors;
+			TSqlScript script = (TSqlScript)new TSql160Parser(true).Parse(new StringReader(source.Text), out errors);
+			foreach (ParseError error in errors)
+			{
+				ScriptObjectBuilderException exception = new ScriptObjectBuilderException(new ParseErrorInfo { Description = error.Message, Moniker = source.Location?.Moniker, Span = new TextSpan(error.Line - 1, error.Column - 1, error.Line - 1, error.Column - 1) });
+				if (options.ErrorHandler == null || !options.ErrorHandler.ProcessException(exception, ErrorCategory.Error))
+					throw exception;
+			}
+			string defaultSchema;
+			source.DefaultOwners.TryGetValue(DbObjectType.Schema, out defaultSchema);
+			string databaseName;
+			source.DefaultOwners.TryGetValue(DbObjectType.Database, out databaseName);
+			DbObjectModel database = new DbObjectModel(databaseName, DbObjectType.Database, null, null);
+			Func<SchemaObjectName, DbObjectModel> schema = name =>
+			{
+				string schemaName = name.SchemaIdentifier?.Value ?? defaultSchema ?? "dbo";
+				DbObjectModel found = (DbObjectModel)database.Members.FirstOrDefault(member => string.Equals(member.Name, schemaName, StringComparison.OrdinalIgnoreCase));
+				if (found == null)
+					database.Members.Add(found = new DbObjectModel(schemaName, DbObjectType.Schema, database, null));
+				return found;
+			};
+			Func<SchemaObjectName, DbObjectModel> table = name => schema(name).Members.OfType<DbObjectModel>().FirstOrDefault(member => member.ObjectType == DbObjectType.Table && string.Equals(member.Name, name.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase));
+			foreach (TSqlStatement statement in script?.Batches.SelectMany(batch => batch.Statements) ?? new TSqlStatement[0])
+			{
+				SchemaObjectName owner = statement is CreateTableStatement ? ((CreateTableStatement)statement).SchemaObjectName : statement is AlterTableStatement ? ((AlterTableStatement)statement).SchemaObjectName
+					: statement is CreateIndexStatement ? ((CreateIndexStatement)statement).OnName : statement is CreateStatisticsStatement ? ((CreateStatisticsStatement)statement).OnName
+					: statement is CreateTriggerStatement ? ((CreateTriggerStatement)statement).TriggerObject.Name : statement is ExecuteStatement ? CommentTable((ExecuteStatement)statement, defaultSchema) : null;
+				if (statement is CreateTableStatement)
+				{
+					DbObjectModel created = new DbObjectModel(owner.BaseIdentifier.Value, DbObjectType.Table, schema(owner), Where(statement));
+					created.Definitions.Add(statement);
+					foreach (ColumnDefinition column in ((CreateTableStatement)statement).Definition.ColumnDefinitions)
+						created.Members.Add(new ColumnModel(column.ColumnIdentifier.Value, created, DataType(column.DataType), Where(column)));
+					schema(owner).Members.Add(created);
+				}
+				else if (statement is ViewStatementBody)
+				{
+					DbObjectModel view = new DbObjectModel(((ViewStatementBody)statement).SchemaObjectName.BaseIdentifier.Value, DbObjectType.View, schema(((ViewStatementBody)statement).SchemaObjectName), Where(statement));
+					view.Definitions.Add(statement);
+					schema(((ViewStatementBody)statement).SchemaObjectName).Members.Add(view);
+				}
+				else if (owner != null && table(owner) != null)
+					table(owner).Definitions.Add(statement);
+				else if (owner != null)
+					database.UnresolvedReferences.Add(new DbObjectReference(owner.BaseIdentifier.Value, null, null, Where(owner)));
+			}
+			foreach (DbObjectModel created in database.Members.SelectMany(member => member.Members).OfType<DbObjectModel>().Where(member => member.ObjectType == DbObjectType.Table))
+				foreach (Identifier column in created.Definitions.OfType<TSqlFragment>().SelectMany(ColumnNames).Where(column => !created.Members.Any(member => string.Equals(member.Name, column.Value, StringComparison.OrdinalIgnoreCase))))
+					created.UnresolvedReferences.Add(new DbObjectReference(column.Value, null, null, Where(column)));
+			return new List<IDbObjectModel> { database };
+		}
+
+		/// <summary>
+		/// The names of the table's own columns a statement uses: of its keys, checks' columns left aside, indexes and statistics.
+		/// </summary>
+		private static IEnumerable<Identifier> ColumnNames(TSqlFragment statement)
+		{
+			TableDefinition definition = statement is CreateTableStatement ? ((CreateTableStatement)statement).Definition : (statement as AlterTableAddTableElementStatement)?.Definition;
+			IEnumerable<ConstraintDefinition> constraints = definition?.TableConstraints ?? Enumerable.Empty<ConstraintDefinition>();
+			return constraints.OfType<UniqueConstraintDefinition>().SelectMany(key => key.Columns.Select(column => column.Column))
+				.Concat((statement as CreateIndexStatement)?.Columns.Select(column => column.Column) ?? Enumerable.Empty<ColumnReferenceExpression>())
+				.Concat((statement as CreateIndexStatement)?.IncludeColumns ?? Enumerable.Empty<ColumnReferenceExpression>())
+				.Concat((statement as CreateStatisticsStatement)?.Columns ?? Enumerable.Empty<ColumnReferenceExpression>())
+				.Select(column => column.MultiPartIdentifier.Identifiers.Last())
+				.Concat(constraints.OfType<ForeignKeyConstraintDefinition>().SelectMany(key => key.Columns));
+		}
+
+		/// <summary>
+		/// The table a sp_addextendedproperty call comments on, null for another statement.
+		/// </summary>
+		private static SchemaObjectName CommentTable(ExecuteStatement statement, string defaultSchema)
+		{
+			List<string> values = CommentArguments(statement);
+			if (values == null || values.Count < 6)
+				return null;
+			SchemaObjectName name = new SchemaObjectName();
+			name.Identifiers.Add(new Identifier { Value = values[3] ?? defaultSchema });
+			name.Identifiers.Add(new Identifier { Value = values[5] });
+			return name;
+		}
+
+		/// <summary>
+		/// The string arguments of a sp_addextendedproperty call, null for another statement.
+		/// </summary>
+		public static List<string> CommentArguments(ExecuteStatement statement)
+		{
+			ExecutableProcedureReference procedure = statement.ExecuteSpecification.ExecutableEntity as ExecutableProcedureReference;
+			string name = procedure?.ProcedureReference?.ProcedureReference?.Name?.BaseIdentifier?.Value;
+			if (!string.Equals(name, "sp_addextendedproperty", StringComparison.OrdinalIgnoreCase))
+				return null;
+			return procedure.Parameters.Select(parameter => (parameter.ParameterValue as StringLiteral)?.Value).ToList();
+		}
+
+		internal static IDbObjectReference DataType(DataTypeReference type)
+		{
+			if (type == null)
+				return null;
+			string name = type.Name.BaseIdentifier.Value.ToLowerInvariant();
+			if (!(type is SqlDataTypeReference))
+				return new DbObjectReference(type.Name.BaseIdentifier.Value, type.Name.SchemaIdentifier == null ? null : new DbObjectReference(type.Name.SchemaIdentifier.Value, null, null, null), null, Where(type));
+			List<int> values = ((SqlDataTypeReference)type).Parameters.Select(literal => literal is MaxLiteral ? -1 : int.Parse(literal.Value, CultureInfo.InvariantCulture)).ToList();
+			int? first = values.Count > 0 ? values[0] : (int?)null, second = values.Count > 1 ? values[1] : (int?)null;
+			bool numeric = name == "decimal" || name == "numeric" || name == "float";
+			return new DbObjectReference(name, null, new DataTypeModel(name, numeric || scaledTypes.Contains(name) ? null : first, numeric ? first : null, scaledTypes.Contains(name) ? first : second, Where(type)), Where(type));
+		}
+	}
+
+	/// <summary>
+	/// Makes a SQL Server table or view of the model of a script: its columns, keys, checks, defaults, indexes, statistics, triggers and comments.
+	/// </summary>
+	public class SqlModelTransformer : IDbObjectTransformer
+	{
+		private static string Text(TSqlFragment fragment)
+		{
+			return fragment == null ? null : string.Concat(Enumerable.Range(fragment.FirstTokenIndex, fragment.LastTokenIndex - fragment.FirstTokenIndex + 1).Select(index => fragment.ScriptTokenStream[index].Text)).Trim();
+		}
+
+		private static string Rule(DeleteUpdateAction action)
+		{
+			return action == DeleteUpdateAction.Cascade ? "CASCADE" : action == DeleteUpdateAction.SetNull ? "SET NULL" : action == DeleteUpdateAction.SetDefault ? "SET DEFAULT" : "NO ACTION";
+		}
+
+		public void ToDbObjectFromModel(IIocContainer container, DbObject dbObject, IDbObjectModel model)
+		{
+			DbObjectModel objectModel = (DbObjectModel)model;
+			dbObject.Name = model.Name;
+			dbObject.SchemaName = model.Parent?.Name ?? dbObject.SchemaName;
+			if (dbObject is SqlView)
+			{
+				ViewStatementBody view = objectModel.Definitions.OfType<ViewStatementBody>().First();
+				SqlView sqlView = (SqlView)dbObject;
+				sqlView.Sql = Text(view);
+				sqlView.IsSchemaBound = view.ViewOptions.Any(option => option.OptionKind == ViewOptionKind.SchemaBinding);
+				sqlView.IsEncrypted = view.ViewOptions.Any(option => option.OptionKind == ViewOptionKind.Encryption);
+				sqlView.HasMetadata = view.ViewOptions.Any(option => option.OptionKind == ViewOptionKind.ViewMetadata);
+				sqlView.CheckOption = view.WithCheckOption;
+				return;
+			}
+			SqlTable table = (SqlTable)dbObject;
+			foreach (DbObjectCollection collection in new[] { table.Constraints, table.Indexes, table.Statistics, table.Triggers, table.Columns })
+				collection.Clear();
+			table.Comment = null;
+			foreach (TSqlStatement statement in objectModel.Definitions.OfType<TSqlStatement>())
+				if (statement is CreateTableStatement)
+				{
+					foreach (ColumnDefinition definition in ((CreateTableStatement)statement).Definition.ColumnDefinitions)
+						AddColumn(table, definition);
+					AddConstraints(table, ((CreateTableStatement)statement).Definition.TableConstraints, null);
+				}
+				else if (statement is AlterTableAddTableElementStatement)
+					AddConstraints(table, ((AlterTableAddTableElementStatement)statement).Definition.TableConstraints, null);
+				else if (statement is CreateIndexStatement)
+				{
+					CreateIndexStatement create = (CreateIndexStatement)statement;
+					SqlRelationalIndex index = (SqlRelationalIndex)table.CreateIndex(create.Clustered == true ? "ClusteredIndex" : "NonClusteredIndex");
+					index.Name = create.Name.Value;
+					index.Unique = create.Unique;
+					index.Filter = create.FilterPredicate == null ? null : "(" + Text(create.FilterPredicate) + ")";
+					foreach (ColumnWithSortOrder column in create.Columns)
+						index.AddColumn(table.Columns[column.Column.MultiPartIdentifier.Identifiers.Last().Value], column.SortOrder == SortOrder.Descending ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
+					foreach (ColumnReferenceExpression column in create.IncludeColumns)
+						index.AddColumn(table.Columns[column.MultiPartIdentifier.Identifiers.Last().Value], DbIndex.SortOrderType.Included);
+					index.Fillfactor = create.IndexOptions.OfType<IndexExpressionOption>().Where(option => option.OptionKind == IndexOptionKind.FillFactor).Select(option => int.Parse(Text(option.Expression), CultureInfo.InvariantCulture)).FirstOrDefault();
+					table.Indexes.Add(index);
+				}
+				else if (statement is CreateStatisticsStatement)
+				{
+					CreateStatisticsStatement create = (CreateStatisticsStatement)statement;
+					SqlStatistics statistics = table.CreateStatistics();
+					statistics.Name = create.Name.Value;
+					statistics.FilterExpression = create.FilterPredicate == null ? null : "(" + Text(create.FilterPredicate) + ")";
+					statistics.IsNorecompute = create.StatisticsOptions.Any(option => option.OptionKind == StatisticsOptionKind.NoRecompute);
+					foreach (ColumnReferenceExpression column in create.Columns)
+						statistics.Columns.Add(table.Columns[column.MultiPartIdentifier.Identifiers.Last().Value]);
+					table.Statistics.Add(statistics);
+				}
+				else if (statement is CreateTriggerStatement)
+				{
+					SqlDmlTrigger trigger = table.CreateTrigger(((CreateTriggerStatement)statement).Name.BaseIdentifier.Value);
+					trigger.Sql = Text(statement);
+					table.Triggers.Add(trigger);
+				}
+				else if (statement is ExecuteStatement)
+				{
+					List<string> values = SqlScriptMapper.CommentArguments((ExecuteStatement)statement);
+					if (values.Count < 8)
+						table.Comment = values[1];
+					else if (string.Equals(values[6], "COLUMN", StringComparison.OrdinalIgnoreCase) && table.Columns[values[7]] != null)
+						table.Columns[values[7]].Comment = values[1];
+					else if (table.Indexes[values[7]] is SqlIndex)
+						((SqlIndex)table.Indexes[values[7]]).Comment = values[1];
+				}
+		}
+
+		private static void AddColumn(SqlTable table, ColumnDefinition definition)
+		{
+			SqlColumn column = new SqlColumn(table.Container, definition.ColumnIdentifier.Value, table) { Nullable = true, IsNotCreated = true };
+			table.Columns.Add(column);
+			if (definition.ComputedColumnExpression != null)
+			{
+				column.IsComputed = true;
+				column.ComputeExpression = "(" + Text(definition.ComputedColumnExpression).TrimStart('(').TrimEnd(')') + ")";
+				column.IsPersisted = definition.IsPersisted;
+			}
+			else
+			{
+				IDbObjectReference type = SqlScriptMapper.DataType(definition.DataType);
+				column.DataType = type.Object == null ? new SqlColumnType(type.Name) { IsUserDefined = true, UserDefinedName = type.Name, SchemaName = type.Parent?.Name } : new SqlColumnType();
+				if (type.Object != null)
+					column.DataType.InitializeFromModel((IDataTypeModel)type.Object);
+			}
+			column.Collation = definition.Collation?.Value;
+			column.IsRowGuidCol = definition.IsRowGuidCol;
+			column.IsSparse = definition.StorageOptions?.SparseOption == SparseColumnOption.Sparse;
+			if (definition.IdentityOptions != null)
+			{
+				column.IsIdentity = true;
+				column.IdentitySeed = definition.IdentityOptions.IdentitySeed == null ? 1 : decimal.Parse(Text(definition.IdentityOptions.IdentitySeed), CultureInfo.InvariantCulture);
+				column.IdentityIncrement = definition.IdentityOptions.IdentityIncrement == null ? 1 : decimal.Parse(Text(definition.IdentityOptions.IdentityIncrement), CultureInfo.InvariantCulture);
+				column.IsNotForReplication = definition.IdentityOptions.IsIdentityNotForReplication;
+			}
+			foreach (NullableConstraintDefinition nullable in definition.Constraints.OfType<NullableConstraintDefinition>())
+				column.Nullable = nullable.Nullable;
+			if (definition.DefaultConstraint != null)
+				AddConstraints(table, new ConstraintDefinition[] { definition.DefaultConstraint }, column);
+			AddConstraints(table, definition.Constraints.Where(constraint => !(constraint is NullableConstraintDefinition)), column);
+		}
+
+		private static void AddConstraints(SqlTable table, IEnumerable<ConstraintDefinition> constraints, SqlColumn column)
+		{
+			foreach (ConstraintDefinition definition in constraints)
+			{
+				DbObject constraint;
+				if (definition is UniqueConstraintDefinition)
+				{
+					UniqueConstraintDefinition unique = (UniqueConstraintDefinition)definition;
+					SqlUniqueKey key = (SqlUniqueKey)table.CreateConstraint(unique.IsPrimaryKey ? "Primary" : "UniqueKey");
+					foreach (ColumnWithSortOrder keyColumn in unique.Columns)
+						key.AddColumn(table.Columns[keyColumn.Column.MultiPartIdentifier.Identifiers.Last().Value], keyColumn.SortOrder == SortOrder.Descending ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
+					if (unique.Columns.Count == 0 && column != null)
+						key.AddColumn(column);
+					constraint = key;
+				}
+				else if (definition is ForeignKeyConstraintDefinition)
+				{
+					ForeignKeyConstraintDefinition foreign = (ForeignKeyConstraintDefinition)definition;
+					SqlForeignKey key = (SqlForeignKey)table.CreateConstraint("ForeignKey");
+					foreach (Identifier keyColumn in foreign.Columns)
+						key.Columns.Add(table.Columns[keyColumn.Value]);
+					if (foreign.Columns.Count == 0 && column != null)
+						key.Columns.Add(column);
+					key.ReferencedTableSchema = foreign.ReferenceTableName.SchemaIdentifier?.Value ?? table.SchemaName;
+					key.ReferencedTableName = foreign.ReferenceTableName.BaseIdentifier.Value;
+					key.ReferencedColumns.AddRange(foreign.ReferencedTableColumns.Select(referenced => referenced.Value));
+					key.DeleteRule = Rule(foreign.DeleteAction);
+					key.UpdateRule = Rule(foreign.UpdateAction);
+					constraint = key;
+				}
+				else if (definition is CheckConstraintDefinition)
+				{
+					SqlCheckConstraint check = (SqlCheckConstraint)table.CreateConstraint("CheckConstraint");
+					check.Condition = "(" + Text(((CheckConstraintDefinition)definition).CheckCondition) + ")";
+					check.IsNotForReplication = ((CheckConstraintDefinition)definition).NotForReplication;
+					constraint = check;
+				}
+				else
+				{
+					DefaultConstraintDefinition defaultDefinition = (DefaultConstraintDefinition)definition;
+					SqlColumn target = column ?? (SqlColumn)table.Columns[defaultDefinition.Column.Value];
+					SqlDefaultConstraint constraintOfDefault = (SqlDefaultConstraint)table.CreateConstraint("DefaultConstraint");
+					constraintOfDefault.Condition = target.DefaultValue = Text(defaultDefinition.Expression);
+					constraintOfDefault.Columns.Add(target);
+					constraint = constraintOfDefault;
+				}
+				if (definition.ConstraintIdentifier != null)
+					constraint.Name = definition.ConstraintIdentifier.Value;
+				table.Constraints.Add(constraint);
+				if (constraint is SqlUniqueKey)
+				{
+					SqlRelationalIndex index = table.CreateKeyIndex((SqlUniqueKey)constraint);
+					index.Clustered = ((UniqueConstraintDefinition)definition).Clustered ?? ((SqlUniqueKey)constraint).IsPrimary;
+					table.Indexes.Add(index);
+				}
+			}
+		}
+	}
+}
