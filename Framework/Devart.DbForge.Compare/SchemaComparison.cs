@@ -25,6 +25,11 @@ namespace Devart.DbForge
 
 		void TuneSynchronizationOptions(IOptionGroup options);
 	}
+
+	/// <summary>
+	/// Makes the script of an object's change when a refactoring script asks for it.
+	/// </summary>
+	public delegate string GetScriptAction();
 }
 
 namespace Devart.DbForge.Compare
@@ -135,7 +140,7 @@ namespace Devart.DbForge.Compare
 			builder.Register<SqlSchemaComparer, ISchemaComparer>();
 			builder.Register<SchemaComparisonOptions, ISchemaComparisonOptions>();
 			builder.Register<ScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
-			builder.Register<SqlExecutor, ISqlExecutor>();
+			builder.Register<DbScriptExecutor, ISqlExecutor>();
 		}
 
 		private static bool Option(IOptionGroup options, string name) => options != null && options.IsOptionSupported(name) && Equals(options.GetValue(name), true);

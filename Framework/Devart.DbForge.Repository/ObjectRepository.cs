@@ -92,6 +92,14 @@ namespace Devart.DbForge
 	}
 
 	/// <summary>
+	/// The span of a script's text that declares a model.
+	/// </summary>
+	public interface IScriptLocation
+	{
+		TextSpan Span { get; }
+	}
+
+	/// <summary>
 	/// Makes an object of the object model from the model of a script.
 	/// </summary>
 	public interface IDbObjectTransformer
@@ -151,7 +159,7 @@ namespace Devart.DbForge.Repository
 	/// <summary>
 	/// A span of a script's text (lines and columns from 0).
 	/// </summary>
-	public class ScriptLocation
+	public class ScriptLocation : IScriptLocation
 	{
 		public ScriptLocation(TextSpan span)
 		{

@@ -71,7 +71,7 @@ namespace Devart.DbForge
 	/// <summary>
 	/// Runs a script batch by batch on the connection's locked ADO.NET connection; stops at the first error unless "PropertyStopOnError" is false.
 	/// </summary>
-	public class SqlExecutor : AsyncOperation, ISqlExecutor
+	public class DbScriptExecutor : AsyncOperation, ISqlExecutor
 	{
 		private readonly Dictionary<string, object> properties = new Dictionary<string, object> { { "PropertyStopOnError", true }, { "ShowErrorMessages", true } };
 

@@ -3,10 +3,10 @@ using System.Globalization;
 using System.Text;
 using Devart.Shell;
 
-namespace Devart.DbForge.Utils
+namespace Devart.DbForge
 {
 	/// <summary>
-	/// Helpers of the object editors: script headers and option values.
+	/// Helpers of the object editors: script headers, the SQL log of saved objects, option values.
 	/// </summary>
 	public static partial class DbForgeUtils
 	{
@@ -23,6 +23,15 @@ namespace Devart.DbForge.Utils
 			if (addScriptExtension)
 				header.Append("\r\nSET ANSI_NULLS, ANSI_PADDING, ANSI_WARNINGS, ARITHABORT, CONCAT_NULL_YIELDS_NULL, QUOTED_IDENTIFIER ON\r\nSET NUMERIC_ROUNDABORT OFF\r\nGO\r\n");
 			return header.ToString();
+		}
+
+		/// <summary>
+		/// Writes to the SQL log that <paramref name="dbObject"/> is being saved, or the script <paramref name="sql"/> when <paramref name="isSql"/>.
+		/// </summary>
+		public static void AddSqlToOutput(IDataConnectionSupport connectionSupport, IDbObject dbObject, string sql, bool isSql)
+		{
+			string text = isSql || dbObject == null ? sql : string.Format(CultureInfo.CurrentCulture, "Saving {0} {1}", dbObject.ObjectType.ToLowerInvariant(), dbObject.FullName) + (string.IsNullOrEmpty(sql) ? string.Empty : "\r\n" + sql);
+			QueryHelper.OutputTextToSqlLog(OutputMessageType.Information, text, isSql, connectionSupport?.ServerInformation);
 		}
 
 		/// <summary>
