@@ -83,7 +83,7 @@ namespace Devart.DbForge.SqlServer
 		public static string ConstraintDefinition(DbObject constraint)
 		{
 			DbColumnCollection columns = ((IDbConstraint)constraint).Columns;
-			string name = "CONSTRAINT " + Quote(constraint.Name) + " ";
+			string name = constraint.IsNotCreated && (constraint as IDbSystemNamedObject)?.IsSystemNamed == true ? string.Empty : "CONSTRAINT " + Quote(constraint.Name) + " ";
 			if (constraint is SqlDefaultConstraint)
 				return name + "DEFAULT " + ((SqlDefaultConstraint)constraint).Condition + " FOR " + Quote(columns.Count > 0 ? columns[0].Name : string.Empty);
 			if (constraint is DbCheckConstraint)
@@ -381,8 +381,6 @@ namespace Devart.DbForge.SqlServer
 		{
 			StringBuilder script = new StringBuilder();
 			string table = TableName(source);
-			if (source.Name != target.Name)
-				script.Append(Rename(target, source.Name));
 			Func<SqlTable, IEnumerable<DbObject>> parts = owner => owner.Constraints.Cast<DbObject>()
 				.Concat(owner.Indexes.OfType<SqlIndex>().Where(index => !(index is SqlRelationalIndex) || !((SqlRelationalIndex)index).IsPrimary && !((SqlRelationalIndex)index).IsUniqueConstraint))
 				.Concat(owner.Statistics.OfType<SqlStatistics>().Where(statistics => !statistics.IsAutoCreated))
@@ -396,6 +394,8 @@ namespace Devart.DbForge.SqlServer
 			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && !changed(item))).ToList();
 			foreach (DbObject item in dropped.Where(old => !(old is DbTrigger) || !newParts.Any(item => before(item) == old)).OrderBy(item => item is DbForeignKey ? 0 : 1))
 				script.Append(Drop(item)).Append("\r\n");
+			if (source.Name != target.Name)
+				script.Append(Rename(target, source.Name));
 			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !source.Columns.Cast<DbObject>().Any(column => Find(target.Columns, column) == old)))
 				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(old.Name)).Append(";\r\n");
 			foreach (DbColumn column in source.Columns)

@@ -121,14 +121,25 @@ GO");
 		}
 
 		[Fact]
-		public void RenamedTableIsRenamedAndKeepsItsColumns()
+		public void RenamedTableIsRenamedAfterItsDropsAndBeforeItsOtherChanges()
 		{
-			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Shelves (Id int NOT NULL)");
-			SqlTable shelves = Read("Shelves"), local = (SqlTable)shelves.CloneTo(null);
-			local.Name = "Boards";
-			Assert.Equal("EXEC sp_rename N'[dbo].[Shelves]', N'Boards', 'OBJECT';", Script(local, shelves));
-			Save(local, shelves);
-			Assert.Equal(new[] { "Id" }, Read("Boards").Columns.Cast<DbColumn>().Select(column => column.Name));
+			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Stock (Id int NOT NULL CONSTRAINT PK_Stock PRIMARY KEY, Code varchar(10) NOT NULL, Qty int NULL); CREATE INDEX IX_Stock_Code ON dbo.Stock (Code)");
+			SqlTable stock = Read("Stock"), local = (SqlTable)stock.CloneTo(null);
+			local.Name = "Stocks";
+			local.Indexes.Remove(local.Indexes["IX_Stock_Code"]);
+			local.Columns["Qty"].DataType = new SqlColumnType("bigint");
+			local.Columns.Add(new SqlColumn(local.Container, "Price", local) { DataType = new SqlColumnType("money") });
+			SqlCheckConstraint check = (SqlCheckConstraint)local.CreateConstraint("CheckConstraint");
+			check.Name = "CK_Stock_Qty";
+			check.Condition = "([Qty]>=(0))";
+			local.Constraints.Add(check);
+			Assert.Equal("DROP INDEX [IX_Stock_Code] ON [dbo].[Stock];\r\nEXEC sp_rename N'[dbo].[Stock]', N'Stocks', 'OBJECT';\r\nALTER TABLE [dbo].[Stocks] ALTER COLUMN [Qty] bigint NULL;\r\n" +
+				"ALTER TABLE [dbo].[Stocks] ADD [Price] money NULL;\r\nALTER TABLE [dbo].[Stocks] ADD CONSTRAINT [CK_Stock_Qty] CHECK ([Qty]>=(0));", Script(local, stock));
+			Save(local, stock);
+			SqlTable saved = Read("Stocks");
+			Assert.Equal(new[] { "Id int", "Code varchar(10)", "Qty bigint", "Price money" }, saved.Columns.Cast<DbColumn>().Select(column => column.Name + " " + column.DataType.GetTypeString()));
+			Assert.Equal(new[] { "PK_Stock" }, saved.Indexes.Cast<DbObject>().Select(index => index.Name));
+			Assert.Equal(new[] { "PK_Stock", "CK_Stock_Qty" }, saved.Constraints.Cast<DbObject>().Select(constraint => constraint.Name));
 		}
 
 		[Fact]
