@@ -254,4 +254,31 @@ GO");
 			Assert.Null(DocumentUtils.SplitMoniker("C:", "[", "]"));
 		}
 	}
+
+	/// <summary>
+	/// Scripting changes to a new query from the started program: the script of an edited table of the host's server opens in a query window.
+	/// </summary>
+	public class ScriptChangesToQueryTests : IDisposable
+	{
+		private readonly HostFixture fixture = new HostFixture();
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+		}
+
+		[Fact]
+		public void ScriptOpensInANewQueryWindowOfTheConnection()
+		{
+			string server = System.Configuration.ConfigurationManager.AppSettings["ServerConnectionString"];
+			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Constants.SqlProviderId, server, "Sales").ConnectionSupport;
+			SqlTable customers = (SqlTable)connection.CreateObjectByType("Sales.dbo.Customers", false, true, true, null, "Table"), local = (SqlTable)customers.CloneTo(null);
+			local.Columns.Add(new SqlColumn(local.Container, "Phone", local) { DataType = new SqlColumnType("varchar", 20) });
+			IIocContainer container = ServiceManager.GetContainer(Constants.SqlProviderId);
+			string script = container.Resolve<IComparisonService>().GetAlterScript(local, customers, container.Resolve<IDbObjectScriptGenerationHelper>().CreateMinimalSynchronizationOptions(), true, false, true);
+			DocumentUtils.OpenNewSqlDocument(script, connection);
+			Assert.Equal("ALTER TABLE [dbo].[Customers] ADD [Phone] varchar(20) NULL;", fixture.Host.ActiveQueryDocument.Text.Trim());
+			Assert.Equal(connection.ConnectionString, fixture.Host.ActiveQueryDocument.ConnectionString);
+		}
+	}
 }
