@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Devart.DbForge.Compare;
 using Devart.DbForge.DbObjects;
@@ -6,6 +7,7 @@ using Devart.DbForge.DbObjects.SqlServer;
 using Devart.DbForge.SqlServer;
 using Devart.Shell;
 using Devart.Shell.Common.OptionGroup;
+using Devart.Shell.Data;
 
 namespace Devart.DbForge
 {
@@ -82,9 +84,9 @@ namespace Devart.DbForge.Compare
 	}
 
 	/// <summary>
-	/// The options the SQL Server comparison understands, with their defaults.
+	/// The options the SQL Server comparison understands, with their defaults; editors add their own groups of options.
 	/// </summary>
-	public class SchemaComparisonOptions : SimpleOptionGroup, ISchemaComparisonOptions
+	public class SchemaComparisonOptions : SimpleOptionGroup, ISchemaComparisonOptions, IOptionGroupsContainer
 	{
 		public SchemaComparisonOptions()
 		{
@@ -92,6 +94,15 @@ namespace Devart.DbForge.Compare
 				AddOption(name, false);
 			foreach (string name in new[] { "RemoveControlChars", "IncludeFilesAndFilegroups", "IncludeComments", "AllowTableRebuild" })
 				AddOption(name, true);
+		}
+
+		public void RegisterOptionGroup(IOptionGroup group)
+		{
+			foreach (string name in group.OptionNames.ToList())
+			{
+				AddOption(name, group.GetDefaultValue(name));
+				SetValue(name, group.GetValue(name));
+			}
 		}
 	}
 
@@ -114,7 +125,7 @@ namespace Devart.DbForge.Compare
 			string script = SqlScriptGenerator.GetAlterScript((DbObject)source, (DbObject)target, options);
 			if (script.Trim().Length == 0)
 				return null;
-			bool rebuild = source is SqlTable && SqlScriptGenerator.NeedsRebuild((SqlTable)source, (SqlTable)target);
+			bool rebuild = source is SqlTable && SqlScriptGenerator.NeedsRebuild((SqlTable)source, (SqlTable)target, options);
 			return new Difference { RebuildType = rebuild ? RebuildType.Rebuild : RebuildType.Alter, Script = script };
 		}
 	}

@@ -275,7 +275,7 @@ namespace Devart.DbForge.SqlServer
 		public static string GetAlterScript(DbObject source, DbObject target, IOptionGroup options = null)
 		{
 			if (source is SqlTable && target is SqlTable)
-				return NeedsRebuild((SqlTable)source, (SqlTable)target) ? RebuildTable((SqlTable)source, (SqlTable)target, options) : AlterTable((SqlTable)source, (SqlTable)target, options);
+				return NeedsRebuild((SqlTable)source, (SqlTable)target, options) ? RebuildTable((SqlTable)source, (SqlTable)target, options) : AlterTable((SqlTable)source, (SqlTable)target, options);
 			if (source is SqlDatabase && target is SqlDatabase)
 				return AlterDatabase((SqlDatabase)source, (SqlDatabase)target, options);
 			StringBuilder script = new StringBuilder();
@@ -293,11 +293,11 @@ namespace Devart.DbForge.SqlServer
 		/// Whether the server can't turn <paramref name="target"/> into <paramref name="source"/> in place: a kept column changes its identity or
 		/// its place, or the table moves to another filegroup or into memory.
 		/// </summary>
-		public static bool NeedsRebuild(SqlTable source, SqlTable target)
+		public static bool NeedsRebuild(SqlTable source, SqlTable target, IOptionGroup options = null)
 		{
-			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => Find(target.Columns, column) != null).ToList();
+			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null).ToList();
 			Func<DbColumn, string> identity = column => column is SqlColumn && ((SqlColumn)column).IsIdentity ? ((SqlColumn)column).IdentitySeed + "," + ((SqlColumn)column).IdentityIncrement : string.Empty;
-			return kept.Any(column => identity(column) != identity((DbColumn)Find(target.Columns, column))) || !kept.Select(column => Find(target.Columns, column)).SequenceEqual(target.Columns.Cast<DbObject>().Where(column => kept.Any(item => Find(target.Columns, item) == column)))
+			return kept.Any(column => identity(column) != identity(Was(target, column, options))) || !kept.Select(column => Was(target, column, options)).SequenceEqual(target.Columns.Cast<DbObject>().Where(column => kept.Any(item => Was(target, item, options) == column)))
 				|| Storage(source.StorageOptions) != Storage(target.StorageOptions) || source.IsMemoryOptimized != target.IsMemoryOptimized;
 		}
 
@@ -344,6 +344,14 @@ namespace Devart.DbForge.SqlServer
 		}
 
 		/// <summary>
+		/// The column of <paramref name="target"/> that <paramref name="column"/> was: by its old name unless the options say "UseColumnOldName" is false.
+		/// </summary>
+		private static DbColumn Was(SqlTable target, DbObject column, IOptionGroup options)
+		{
+			return (DbColumn)(Option(options, "UseColumnOldName", true) ? Find(target.Columns, column) : target.Columns.Cast<DbObject>().FirstOrDefault(other => string.Equals(other.Name, column.Name, StringComparison.OrdinalIgnoreCase)));
+		}
+
+		/// <summary>
 		/// The definition of a constraint, index, statistics or trigger with its own and its table's names left out.
 		/// </summary>
 		private static string Shape(DbObject item)
@@ -387,20 +395,22 @@ namespace Devart.DbForge.SqlServer
 				.Concat(Option(options, "IgnoreTableDMLTriggers", false) ? new DbObject[0] : owner.Triggers.Cast<DbObject>());
 			List<DbObject> oldParts = parts(target).ToList(), newParts = parts(source).ToList();
 			Func<DbColumn, string> definition = column => ColumnDefinition(column).Substring(Quote(column.Name).Length);
-			HashSet<string> changedColumns = new HashSet<string>(target.Columns.Cast<DbColumn>().Where(old => !(Find(source.Columns.Cast<DbObject>().Where(column => Find(target.Columns, column) == old), old) is DbColumn column)
+			HashSet<string> changedColumns = new HashSet<string>(target.Columns.Cast<DbColumn>().Where(old => !(source.Columns.Cast<DbColumn>().FirstOrDefault(column => Was(target, column, options) == old) is DbColumn column)
 				|| definition(column) != definition(old)).Select(old => old.Name), StringComparer.OrdinalIgnoreCase);
 			Func<DbObject, DbObject> before = item => Find(oldParts, item);
-			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != Shape(before(item)) && !(item is DbTrigger) || ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
+			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Quote(Was(target, column, options).Name), Quote(column.Name))).ToList();
+			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2)) && !(item is DbTrigger)
+				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
 			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && !changed(item))).ToList();
 			foreach (DbObject item in dropped.Where(old => !(old is DbTrigger) || !newParts.Any(item => before(item) == old)).OrderBy(item => item is DbForeignKey ? 0 : 1))
 				script.Append(Drop(item)).Append("\r\n");
 			if (source.Name != target.Name)
 				script.Append(Rename(target, source.Name));
-			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !source.Columns.Cast<DbObject>().Any(column => Find(target.Columns, column) == old)))
+			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !source.Columns.Cast<DbObject>().Any(column => Was(target, column, options) == old)))
 				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(old.Name)).Append(";\r\n");
 			foreach (DbColumn column in source.Columns)
 			{
-				DbColumn old = (DbColumn)Find(target.Columns, column);
+				DbColumn old = Was(target, column, options);
 				if (old == null)
 					script.Append("ALTER TABLE ").Append(table).Append(" ADD ").Append(ColumnDefinition(column)).Append(";\r\n");
 				else
@@ -421,7 +431,7 @@ namespace Devart.DbForge.SqlServer
 			{
 				script.Append(SetComment(source.Comment, target.Comment, source));
 				foreach (DbColumn column in source.Columns)
-					script.Append(SetComment(column.Comment, ((DbColumn)Find(target.Columns, column))?.Comment, source, "COLUMN", column.Name));
+					script.Append(SetComment(column.Comment, (Was(target, column, options))?.Comment, source, "COLUMN", column.Name));
 				foreach (SqlIndex index in source.Indexes.OfType<SqlIndex>())
 					script.Append(SetComment(index.Comment, (before(index) as SqlIndex)?.Comment, source, "INDEX", index.Name));
 			}
@@ -443,11 +453,11 @@ namespace Devart.DbForge.SqlServer
 			foreach (DbObject trigger in target.Triggers)
 				script.Append(Drop(trigger)).Append("\r\n");
 			script.Append("GO\r\n").Append(CreateTable(source));
-			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => !column.IsComputed && Find(target.Columns, column) != null).ToList();
+			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => !column.IsComputed && Was(target, column, options) != null).ToList();
 			bool identity = kept.Any(column => column is SqlColumn && ((SqlColumn)column).IsIdentity);
 			if (kept.Count > 0)
 				script.Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " ON;\r\n" : string.Empty).Append("INSERT INTO ").Append(TableName(source)).Append(" (").Append(string.Join(", ", kept.Select(column => Quote(column.Name))))
-					.Append(") SELECT ").Append(string.Join(", ", kept.Select(column => Quote(Find(target.Columns, column).Name)))).Append(" FROM ").Append(old).Append(";\r\n").Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " OFF;\r\n" : string.Empty);
+					.Append(") SELECT ").Append(string.Join(", ", kept.Select(column => Quote(Was(target, column, options).Name)))).Append(" FROM ").Append(old).Append(";\r\n").Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " OFF;\r\n" : string.Empty);
 			return script.Append("DROP TABLE ").Append(old).Append(";\r\n").ToString();
 		}
 

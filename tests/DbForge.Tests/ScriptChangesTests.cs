@@ -143,6 +143,22 @@ GO");
 		}
 
 		[Fact]
+		public void RenamedColumnKeyAndIndexAreRenamedInPlace()
+		{
+			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Trays (Id int NOT NULL CONSTRAINT PK_Trays PRIMARY KEY, Width int NULL); CREATE INDEX IX_Trays_Width ON dbo.Trays (Width)");
+			SqlTable trays = Read("Trays"), local = (SqlTable)trays.CloneTo(null);
+			local.Columns["Width"].Rename("Breadth");
+			local.Indexes["IX_Trays_Width"].Rename("IX_Trays_Breadth");
+			local.Constraints["PK_Trays"].Rename("PK_Tray");
+			local.Indexes["PK_Trays"].Rename("PK_Tray");
+			Assert.Equal("EXEC sp_rename N'[dbo].[Trays].[Width]', N'Breadth', 'COLUMN';\r\nEXEC sp_rename N'[dbo].[PK_Trays]', N'PK_Tray', 'OBJECT';\r\nEXEC sp_rename N'[dbo].[Trays].[IX_Trays_Width]', N'IX_Trays_Breadth', 'INDEX';", Script(local, trays));
+			Save(local, trays);
+			SqlTable saved = Read("Trays");
+			Assert.Equal(new[] { "Id", "Breadth" }, saved.Columns.Cast<DbColumn>().Select(column => column.Name));
+			Assert.Equal(new[] { "IX_Trays_Breadth", "PK_Tray" }, saved.Indexes.Cast<DbObject>().Select(index => index.Name).OrderBy(name => name));
+		}
+
+		[Fact]
 		public void NewTableIsCreated()
 		{
 			SqlTable table = new SqlTable(container, "Pallets", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo", IsNotCreated = true };
