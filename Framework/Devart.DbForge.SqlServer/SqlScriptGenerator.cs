@@ -283,7 +283,7 @@ namespace Devart.DbForge.SqlServer
 				script.Append(Rename(target, source.Name));
 			if (source is DbSourceObject)
 				return ((DbSourceObject)source).Sql == ((DbSourceObject)target).Sql && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target)) ? script.ToString()
-					: script.Append(SourceAlter((DbSourceObject)source)).ToString();
+					: script.Append(script.Length > 0 ? "GO\r\n" : string.Empty).Append(SourceAlter((DbSourceObject)source)).ToString();
 			if (source is SqlIndex || source is SqlStatistics || source is IDbConstraint)
 				return Shape(source) == Shape(target) ? script.ToString() : script.Append(Drop(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
 			return script.ToString();
@@ -367,7 +367,7 @@ namespace Devart.DbForge.SqlServer
 
 		private static string Create(DbObject item, string table)
 		{
-			return item is IDbConstraint ? "ALTER TABLE " + table + " ADD " + ConstraintDefinition(item) + ";" : item is SqlIndex ? CreateIndex((SqlIndex)item) : item is SqlStatistics ? CreateStatistics((SqlStatistics)item) : ((DbSourceObject)item).Sql?.Trim() + "\r\nGO";
+			return item is IDbConstraint ? "ALTER TABLE " + table + " ADD " + ConstraintDefinition(item) + ";" : item is SqlIndex ? CreateIndex((SqlIndex)item) : item is SqlStatistics ? CreateStatistics((SqlStatistics)item) : "GO\r\n" + ((DbSourceObject)item).Sql?.Trim() + "\r\nGO";
 		}
 
 		private static string SetComment(string comment, string oldComment, DbObject table, string level2Type = null, string level2Name = null)
@@ -399,7 +399,7 @@ namespace Devart.DbForge.SqlServer
 				|| definition(column) != definition(old)).Select(old => old.Name), StringComparer.OrdinalIgnoreCase);
 			Func<DbObject, DbObject> before = item => Find(oldParts, item);
 			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Quote(Was(target, column, options).Name), Quote(column.Name))).ToList();
-			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2)) && !(item is DbTrigger)
+			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2))
 				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
 			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && !changed(item))).ToList();
 			foreach (DbObject item in dropped.Where(old => !(old is DbTrigger) || !newParts.Any(item => before(item) == old)).OrderBy(item => item is DbForeignKey ? 0 : 1))
@@ -426,7 +426,7 @@ namespace Devart.DbForge.SqlServer
 			foreach (DbObject item in newParts.Where(item => before(item) != null && !dropped.Contains(before(item)) && before(item).Name != item.Name))
 				script.Append(item is IDbConstraint || item is DbTrigger ? Rename(before(item), item.Name) : "EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, before(item).Name)) + ", " + Literal(item.Name) + ", 'INDEX';\r\n");
 			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
-				script.Append(item is DbTrigger && before(item) != null ? SourceAlter((DbSourceObject)item) + "\r\nGO" : Create(item, table)).Append("\r\n");
+				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : Create(item, table)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))
 			{
 				script.Append(SetComment(source.Comment, target.Comment, source));

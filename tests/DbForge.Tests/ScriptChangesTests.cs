@@ -159,6 +159,46 @@ GO");
 		}
 
 		[Fact]
+		public void DroppedColumnNewDefaultStatisticsAndChangedTriggerAreApplied()
+		{
+			QueryHelper.ExecuteScript(connection, "USE Depot\nGO\nCREATE TABLE dbo.Lots (Id int NOT NULL, Note varchar(10) NULL, Kind int NULL)\nGO\nCREATE TRIGGER dbo.TR_Lots ON dbo.Lots AFTER INSERT AS SET NOCOUNT ON");
+			SqlTable lots = Read("Lots"), local = (SqlTable)lots.CloneTo(null);
+			local.Columns.Remove(local.Columns["Note"]);
+			SqlDefaultConstraint kind = (SqlDefaultConstraint)local.CreateConstraint("DefaultConstraint");
+			kind.IsSystemNamed = true;
+			kind.Condition = "((7))";
+			kind.Columns.Add(local.Columns["Kind"]);
+			local.Constraints.Add(kind);
+			SqlStatistics statistics = local.CreateStatistics();
+			statistics.Columns.Add(local.Columns["Kind"]);
+			local.Statistics.Add(statistics);
+			((DbTrigger)local.Triggers[0]).Sql = "CREATE TRIGGER dbo.TR_Lots ON dbo.Lots AFTER INSERT, UPDATE AS SET NOCOUNT ON";
+			Assert.Equal("ALTER TABLE [dbo].[Lots] DROP COLUMN [Note];\r\nALTER TABLE [dbo].[Lots] ADD DEFAULT ((7)) FOR [Kind];\r\nCREATE STATISTICS [ST_Lots1] ON [dbo].[Lots] ([Kind]);\r\n" +
+				"GO\r\nALTER TRIGGER dbo.TR_Lots ON dbo.Lots AFTER INSERT, UPDATE AS SET NOCOUNT ON\r\nGO", Script(local, lots));
+			Save(local, lots);
+			SqlTable saved = Read("Lots");
+			Assert.Equal(new[] { "Id", "Kind" }, saved.Columns.Cast<DbColumn>().Select(column => column.Name));
+			Assert.Equal("((7))", saved.Columns["Kind"].DefaultValue);
+			Assert.Equal("ST_Lots1", saved.Statistics.Cast<DbObject>().Single().Name);
+			Assert.Contains("UPDATE", ((DbTrigger)saved.Triggers[0]).Sql);
+		}
+
+		[Fact]
+		public void DatabaseFilegroupFileAndOptionsAreAltered()
+		{
+			SqlDatabase depot = (SqlDatabase)connection.CreateObjectByType("Depot", false, true, true, null, "Database"), local = (SqlDatabase)depot.CloneTo(null);
+			local.Filegroups.Add(new SqlDbFileGroup("Archive", local));
+			local.DbFiles.Add(new SqlDbFile("Depot_Archive", local) { Filegroup = "Archive", PhysicalName = @"C:\Data\Depot_Archive.ndf", Size = 4096, MaxSize = -1, Growth = 1024 });
+			local.Recovery = "SIMPLE";
+			Assert.Equal("ALTER DATABASE [Depot] ADD FILEGROUP [Archive];\r\nALTER DATABASE [Depot] ADD FILE (NAME = N'Depot_Archive', FILENAME = N'C:\\Data\\Depot_Archive.ndf', SIZE = 4096KB, MAXSIZE = UNLIMITED, FILEGROWTH = 1024KB) TO FILEGROUP [Archive];\r\n" +
+				"ALTER DATABASE [Depot] SET RECOVERY SIMPLE;", Script(local, depot));
+			Save(local, depot);
+			SqlDatabase saved = (SqlDatabase)connection.CreateObjectByType("Depot", false, true, true, null, "Database");
+			Assert.Equal("Archive", saved.DbFiles.Single(file => file.Name == "Depot_Archive").Filegroup);
+			Assert.Equal("SIMPLE", saved.Recovery);
+		}
+
+		[Fact]
 		public void NewTableIsCreated()
 		{
 			SqlTable table = new SqlTable(container, "Pallets", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo", IsNotCreated = true };
