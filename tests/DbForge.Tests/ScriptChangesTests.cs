@@ -199,6 +199,29 @@ GO");
 		}
 
 		[Fact]
+		public void ChangedIndexOptionIsRecreatedAndForeignKeyAddedLast()
+		{
+			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Slots (Id int NOT NULL, PartId int NULL); CREATE INDEX IX_Slots_Part ON dbo.Slots (PartId)");
+			SqlTable slots = Read("Slots"), local = (SqlTable)slots.CloneTo(null);
+			((SqlIndex)local.Indexes["IX_Slots_Part"]).Fillfactor = 70;
+			SqlForeignKey key = (SqlForeignKey)local.CreateConstraint("ForeignKey");
+			key.Name = "FK_Slots_Parts";
+			key.Columns.Add(local.Columns["PartId"]);
+			key.ReferencedTableSchema = "dbo";
+			key.ReferencedTableName = "Parts";
+			key.ReferencedColumns.Add("Id");
+			key.DeleteRule = "CASCADE";
+			key.UpdateRule = "NO ACTION";
+			local.Constraints.Add(key);
+			Assert.Equal("DROP INDEX [IX_Slots_Part] ON [dbo].[Slots];\r\nCREATE NONCLUSTERED INDEX [IX_Slots_Part] ON [dbo].[Slots] ([PartId]) WITH (FILLFACTOR = 70);\r\n" +
+				"ALTER TABLE [dbo].[Slots] ADD CONSTRAINT [FK_Slots_Parts] FOREIGN KEY ([PartId]) REFERENCES [dbo].[Parts] ([Id]) ON DELETE CASCADE;", Script(local, slots));
+			Save(local, slots);
+			SqlTable saved = Read("Slots");
+			Assert.Equal(70, ((SqlIndex)saved.Indexes["IX_Slots_Part"]).Fillfactor);
+			Assert.Equal("CASCADE", saved.Constraints.OfType<SqlForeignKey>().Single().DeleteRule);
+		}
+
+		[Fact]
 		public void NewTableIsCreated()
 		{
 			SqlTable table = new SqlTable(container, "Pallets", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo", IsNotCreated = true };
