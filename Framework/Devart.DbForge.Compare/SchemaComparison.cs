@@ -159,9 +159,9 @@ namespace Devart.DbForge.Compare
 		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool separateBatches, bool useDatabase, bool includeComments)
 		{
 			options = options ?? new SchemaComparisonOptions();
-			if (options.IsOptionSupported("IncludeComments"))
-				options.SetValue("IncludeComments", includeComments);
 			string script = Container.Resolve<ISchemaComparer>().GetDifference(source, target, options, null)?.Script ?? string.Empty;
+			if (!includeComments)
+				script = Regex.Replace(script, @"^EXEC sys\.sp_(add|update|drop)extendedproperty .*(\r?\n(GO\r?\n)?|$)", string.Empty, RegexOptions.Multiline);
 			if (target == null && Option(options, "UseCreateOrAlter") && source is DbSourceObject)
 				script = Regex.Replace(script, @"^\s*CREATE\b", "CREATE OR ALTER", RegexOptions.IgnoreCase);
 			if (Option(options, "RemoveControlChars"))

@@ -281,8 +281,9 @@ namespace Devart.DbForge.SqlServer
 			StringBuilder script = new StringBuilder();
 			if (source.Name != target.Name && !(source is DbDatabase))
 				script.Append(Rename(target, source.Name));
+			Func<DbObject, string> text = item => Option(options, "IgnoreWhiteSpace", false) ? Regex.Replace(((DbSourceObject)item).Sql ?? string.Empty, @"\s+", " ").Trim() : ((DbSourceObject)item).Sql;
 			if (source is DbSourceObject)
-				return ((DbSourceObject)source).Sql == ((DbSourceObject)target).Sql && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target)) ? script.ToString()
+				return text(source) == text(target) && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target)) ? script.ToString()
 					: script.Append(script.Length > 0 ? "GO\r\n" : string.Empty).Append(SourceAlter((DbSourceObject)source)).ToString();
 			if (source is SqlIndex || source is SqlStatistics || source is IDbConstraint)
 				return Shape(source) == Shape(target) ? script.ToString() : script.Append(Drop(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
