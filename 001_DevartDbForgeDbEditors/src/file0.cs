@@ -853,7 +853,7 @@ namespace Devart.DbForge
             return result;
         }
 
-        protected override void CreateViewControl(IDocumentView view)
+        protected internal override void CreateViewControl(IDocumentView view)
         {
             if (view.Control == null && IsEditorPageExits(view.Name))
                 ((DocumentView)view).Control = _dbObjectEditor.LoadEditorPage(null, view.Name);

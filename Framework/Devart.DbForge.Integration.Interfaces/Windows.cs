@@ -37,11 +37,6 @@ namespace Devart.DbForge.Integration.Interfaces
 		void RestoreLayout();
 	}
 
-	public interface ISelectedObjectsContainer
-	{
-		object SelectedObject { get; set; }
-	}
-
 	public interface IVsPropertyBrowserService
 	{
 		void UpdateSelectionContainer(IVsWindowFrame windowFrame, ICollection selectedObjects);

@@ -9,21 +9,11 @@ namespace Devart.DbForge.Interfaces
 		Popup
 	}
 
-	public enum CommandBarControlType
-	{
-		Button,
-		ComboBox
-	}
-
 	[Flags]
 	public enum CommandBarItemFlags
 	{
 		None = 0,
 		BeginGroup = 1
-	}
-
-	public interface ICommandBar
-	{
 	}
 
 	public interface IPopupProvider

@@ -244,7 +244,7 @@ namespace Devart.Shell
 	/// </summary>
 	public interface INavigable
 	{
-		bool CanNavigate(NavigationPath path);
+		bool IsPathSupported(NavigationPath path);
 
 		NavigationResult Navigate(NavigationPath path, EventHandler<NavigationResultEventArgs> navigationCompletedAsyncCallback);
 	}

@@ -61,7 +61,7 @@ namespace Devart.Shell
 	/// </summary>
 	public class CommandInfo
 	{
-		public CommandInfo(ICommand command, int position, Devart.DbForge.Interfaces.CommandBarControlType controlType)
+		public CommandInfo(ICommand command, int position, CommandBarControlType controlType)
 		{
 			Command = command;
 			Position = position;
@@ -72,7 +72,7 @@ namespace Devart.Shell
 
 		public int Position { get; }
 
-		public Devart.DbForge.Interfaces.CommandBarControlType ControlType { get; }
+		public CommandBarControlType ControlType { get; }
 	}
 }
 

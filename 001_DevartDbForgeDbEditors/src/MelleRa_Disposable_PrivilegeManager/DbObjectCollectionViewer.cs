@@ -11,7 +11,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using Devart.Shell.ServiceManager;
+using static Devart.Shell.ServiceManager;
 
 namespace Devart.DbForge.Security
 {
