@@ -40,9 +40,15 @@ namespace Devart.DbForge
 	/// </summary>
 	public interface IEditorPage
 	{
+		string Id { get; }
+
 		PageState State { get; set; }
 
 		bool Visible { get; set; }
+
+		IHelpContext HelpContext { get; }
+
+		void SaveControlsState();
 
 		void LoadToControls(IDbObject localObject);
 
@@ -63,6 +69,10 @@ namespace Devart.DbForge
 		string Name { get; }
 
 		string Title { get; set; }
+
+		string UIContext { get; set; }
+
+		string ShortcutContext { get; set; }
 
 		int ImageId { get; set; }
 
@@ -96,7 +106,11 @@ namespace Devart.DbForge
 
 		IEnumerable<IEditorPageInfo> GetEditorPages();
 
+		bool ConfirmApplyChanges();
+
 		ApplyChangesResult ApplyChanges();
+
+		string GetCurrentDdlText(bool toUpdateDatabase);
 
 		void Reload(IDbObject dbObject, bool reDescribe);
 
@@ -113,6 +127,14 @@ namespace Devart.DbForge
 		IDbObject DbObject { get; set; }
 
 		bool IsRunning { get; }
+
+		IHierarchy DbObjectHierarchy { get; }
+
+		void OpenView(string viewName);
+
+		void ShowView(string viewName);
+
+		void HideView(string viewName);
 	}
 
 	/// <summary>
@@ -153,6 +175,8 @@ namespace Devart.DbForge
 		public IDbObject LocalDbObject { get; }
 
 		public string Warning { get; set; }
+
+		public bool Cancel { get; set; }
 	}
 
 	/// <summary>

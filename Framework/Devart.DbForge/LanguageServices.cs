@@ -13,6 +13,9 @@ namespace Devart.DbForge
 		ICodeFormatter Formatter { get; }
 
 		ICodeFormatter CreateFormatter();
+
+		/// <summary>How the language quotes, compares and splits object names.</summary>
+		ISchemaObjectNameConverter NameConverter { get; }
 	}
 
 	/// <summary>
@@ -120,6 +123,8 @@ namespace Devart.DbForge
 		}
 
 		public ICodeFormatter Formatter { get; } = new PlainFormatter();
+
+		public ISchemaObjectNameConverter NameConverter => SchemaObjectNameConverter.Default;
 
 		public ICodeFormatter CreateFormatter()
 		{

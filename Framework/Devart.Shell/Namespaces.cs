@@ -151,16 +151,6 @@ namespace Devart.Shell.Interfaces.Input
 	}
 }
 
-namespace Devart.Shell.Interfaces.TextEditor
-{
-	/// <summary>
-	/// Text editor interfaces of the shell.
-	/// </summary>
-	internal static class NamespaceDoc
-	{
-	}
-}
-
 namespace Devart.Shell.IocService
 {
 	/// <summary>

@@ -229,7 +229,7 @@ namespace Devart.DbForge.DbObjects
       if (this.CodeEditor is IStatusBarUser statusBar)
         statusBar.SetInfo();
       else
-        ((DbTriggerEditor) this.Editor).SetStatusBarInfo();
+        ((DbTriggerEditor) this.Editor).ResetStatusBar();
     }
 
     #endregion

@@ -604,7 +604,7 @@ namespace Devart.DbForge.DbObjects
 					if (ddlScript.Length == 0)
 					{
 						Modified = false;
-						return ApplyChangesResult.Success;
+						return ApplyChangesResult.NoChanges;
 					}
 				}
 

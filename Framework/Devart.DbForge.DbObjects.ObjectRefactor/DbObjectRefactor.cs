@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Devart.Shell;
+using Devart.Shell.Interfaces.TextEditor;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+
+namespace Devart.DbForge.DbObjects.ObjectRefactor
+{
+	/// <summary>
+	/// Renaming with refactoring over the server's catalog: the modules whose text names the renamed object (a column
+	/// only where the module also names its table) are read from sys.sql_modules, their identifiers found with the T-SQL
+	/// tokenizer, and the script renames the object (sp_rename) and alters each module with the new name.
+	/// </summary>
+	public class DbObjectRefactor : IDbObjectRefactor
+	{
+		private class Item : IDbObjectRefactorItem
+		{
+			public TextAddress Address { get; set; }
+
+			public ITextMarker TextMarker { get; set; }
+
+			public IDbObject RenamingOriginalObject { get; set; }
+
+			public IDbObject DependentObject { get; set; }
+
+			public string DependentObjectText { get; set; }
+
+			public string MatchTextLine { get; set; }
+
+			public string OriginalText { get; set; }
+
+			public string RenameWithText { get; set; }
+
+			public string RenameWithNotValidatedText { get; set; }
+
+			public bool PerformRenaming { get; set; } = true;
+
+			/// <summary>The identifier token this occurrence is (null for the main item).</summary>
+			public TSqlParserToken Token { get; set; }
+		}
+
+		private class Entry : IDbObjectRefactorEntry
+		{
+			public IDbObjectRefactorItem MainItem { get; set; }
+
+			public IList<IDbObjectRefactorItem> Dependencies { get; } = new List<IDbObjectRefactorItem>();
+
+			public IList<IDbObjectRefactorItem> Siblings { get; } = new List<IDbObjectRefactorItem>();
+
+			public GetScriptAction MainObjectScriptGetter { get; set; }
+		}
+
+		private static readonly Dictionary<string, string> moduleTypes = new Dictionary<string, string>
+		{
+			{ "V", "View" }, { "P", "StoredProcedure" }, { "FN", "Function" }, { "IF", "Function" }, { "TF", "Function" }, { "TR", "Trigger" }
+		};
+
+		private readonly SynchronizationContext context = SynchronizationContext.Current ?? new SynchronizationContext();
+		private CancellationTokenSource cancellation;
+
+		public event EventHandler<GetEntriesDoneEventArgs> GetEntriesDone;
+
+		public event EventHandler<GenerateScriptDoneEventArgs> GenerateScriptDone;
+
+		public void GetEntriesAsync(IDbObject dbObject, string newName, bool allDatabases)
+		{
+			Run(token => (IList<IDbObjectRefactorEntry>)new List<IDbObjectRefactorEntry> { FindEntry(dbObject, newName, allDatabases, token) },
+				(entries, error, cancelled) => GetEntriesDone?.Invoke(this, new GetEntriesDoneEventArgs(entries, error, cancelled)));
+		}
+
+		public void GetEntriesAsync(IDbObject dbObject, IDbObject localDbObject, bool allDatabases)
+		{
+			GetEntriesAsync(dbObject, localDbObject.Name, allDatabases);
+		}
+
+		public void GenerateScriptAsync(IList<IDbObjectRefactorEntry> entries)
+		{
+			Run(token => GenerateScript(entries, token), (script, error, cancelled) => GenerateScriptDone?.Invoke(this, new GenerateScriptDoneEventArgs(script, error, cancelled)));
+		}
+
+		public void CancelAsync()
+		{
+			cancellation?.Cancel();
+		}
+
+		/// <summary>
+		/// Runs <paramref name="work"/> in the background and reports its result, error or cancellation on the caller's thread.
+		/// </summary>
+		private void Run<T>(Func<CancellationToken, T> work, Action<T, Exception, bool> done)
+		{
+			cancellation = new CancellationTokenSource();
+			CancellationToken token = cancellation.Token;
+			Task.Run(() => work(token), token).ContinueWith(task => context.Post(state =>
+				done(task.Status == TaskStatus.RanToCompletion ? task.Result : default(T), task.Exception?.GetBaseException(), task.IsCanceled || token.IsCancellationRequested), null));
+		}
+
+		private static IDbObjectRefactorEntry FindEntry(IDbObject dbObject, string newName, bool allDatabases, CancellationToken token)
+		{
+			ISchemaObjectNameConverter converter = ServiceManager.GetContainer(dbObject.ConnectionSupport.Provider).Resolve<ISchemaObjectNameConverter>();
+			string renameWith = converter.Validate(converter.NormalizeObjectName(newName));
+			Entry entry = new Entry
+			{
+				MainItem = new Item { RenamingOriginalObject = dbObject, DependentObject = dbObject, OriginalText = dbObject.Name, RenameWithText = renameWith, RenameWithNotValidatedText = newName }
+			};
+			IDbObject table = dbObject.OwnerObject is DbDatabase ? null : dbObject.OwnerObject;
+			IEnumerable<string> databases = allDatabases ? dbObject.ConnectionSupport.GetDatabaseNames(false) : new[] { dbObject.Owner };
+			foreach (string database in databases)
+			{
+				string sql = "SELECT s.name, o.name, o.type, m.definition FROM " + converter.QuoteName(database) + ".sys.sql_modules m JOIN " + converter.QuoteName(database) +
+					".sys.objects o ON o.object_id = m.object_id JOIN " + converter.QuoteName(database) + ".sys.schemas s ON s.schema_id = o.schema_id";
+				List<string[]> modules = new List<string[]>();
+				QueryHelper.ExecuteReader(dbObject.ConnectionSupport, sql, reader =>
+				{
+					while (reader.Read())
+						modules.Add(new[] { reader.GetString(0), reader.GetString(1), reader.GetString(2).Trim(), reader.IsDBNull(3) ? string.Empty : reader.GetString(3) });
+				});
+				foreach (string[] module in modules)
+				{
+					token.ThrowIfCancellationRequested();
+					string type;
+					if (!moduleTypes.TryGetValue(module[2], out type) || (converter.Compare(module[1], dbObject.Name) == 0 && table == null))
+						continue;
+					List<TSqlParserToken> names = Identifiers(module[3]).ToList();
+					if (table != null && !names.Any(name => converter.Compare(name.Text, table.Name) == 0))
+						continue;
+					IDbObject dependent = null;
+					string[] lines = module[3].Split('\n');
+					foreach (TSqlParserToken name in names.Where(name => converter.Compare(name.Text, dbObject.Name) == 0))
+					{
+						dependent = dependent ?? dbObject.ConnectionSupport.CreateObjectByType(converter.Build(database, module[0], module[1]), true, false, false, null, type);
+						entry.Dependencies.Add(new Item
+						{
+							RenamingOriginalObject = dbObject, DependentObject = dependent, DependentObjectText = module[3], MatchTextLine = lines[name.Line - 1].Trim(), OriginalText = name.Text,
+							RenameWithText = renameWith, RenameWithNotValidatedText = newName, Token = name,
+							Address = new TextAddress(Rectangle.FromLTRB(name.Column - 1, name.Line - 1, name.Column - 1 + name.Text.Length, name.Line - 1))
+						});
+					}
+				}
+			}
+			return entry;
+		}
+
+		/// <summary>
+		/// The identifiers of a T-SQL text, plain or quoted.
+		/// </summary>
+		private static IEnumerable<TSqlParserToken> Identifiers(string text)
+		{
+			IList<ParseError> errors;
+			return new TSql150Parser(true).GetTokenStream(new StringReader(text), out errors)
+				.Where(token => token.TokenType == TSqlTokenType.Identifier || token.TokenType == TSqlTokenType.QuotedIdentifier);
+		}
+
+		private static string GenerateScript(IList<IDbObjectRefactorEntry> entries, CancellationToken token)
+		{
+			StringBuilder script = new StringBuilder();
+			foreach (IDbObjectRefactorEntry entry in entries)
+			{
+				token.ThrowIfCancellationRequested();
+				if (entry.MainItem.PerformRenaming)
+					AppendBatch(script, entry.MainObjectScriptGetter != null ? entry.MainObjectScriptGetter() : RenameScript(entry.MainItem));
+				foreach (IGrouping<IDbObject, Item> module in entry.Dependencies.OfType<Item>().Where(item => item.PerformRenaming).GroupBy(item => item.DependentObject))
+					AppendBatch(script, AlterText(module.First().DependentObjectText, module.ToList()));
+			}
+			return script.ToString();
+		}
+
+		private static void AppendBatch(StringBuilder script, string batch)
+		{
+			script.Append(batch.TrimEnd()).AppendLine().AppendLine("GO");
+		}
+
+		/// <summary>
+		/// sp_rename of the object: schema objects by their schema-qualified name, parts (columns, indexes) by their table's.
+		/// </summary>
+		private static string RenameScript(IDbObjectRefactorItem item)
+		{
+			IDbObject dbObject = item.RenamingOriginalObject;
+			bool part = !(dbObject.OwnerObject == null || dbObject.OwnerObject is DbDatabase);
+			string name = part ? dbObject.OwnerObject.SchemaName + "." + dbObject.OwnerObject.Name + "." + dbObject.Name : dbObject.SchemaName + "." + dbObject.Name;
+			string kind = dbObject.ObjectType == "Column" ? ", 'COLUMN'" : dbObject.ObjectType.EndsWith("Index", StringComparison.Ordinal) ? ", 'INDEX'" : string.Empty;
+			return "EXEC sp_rename N'" + name.Replace("'", "''") + "', N'" + item.RenameWithNotValidatedText.Replace("'", "''") + "'" + kind;
+		}
+
+		/// <summary>
+		/// The module's text as an ALTER, with the renamed occurrences replaced (from the last, so that offsets hold).
+		/// </summary>
+		private static string AlterText(string text, List<Item> items)
+		{
+			StringBuilder altered = new StringBuilder(text);
+			foreach (Item item in items.OrderByDescending(item => item.Token.Offset))
+				altered.Remove(item.Token.Offset, item.Token.Text.Length).Insert(item.Token.Offset, item.RenameWithText);
+			IList<ParseError> errors;
+			TSqlParserToken create = new TSql150Parser(true).GetTokenStream(new StringReader(altered.ToString()), out errors).FirstOrDefault(token => token.TokenType == TSqlTokenType.Create);
+			return create == null ? altered.ToString() : altered.Remove(create.Offset, create.Text.Length).Insert(create.Offset, "ALTER").ToString();
+		}
+	}
+}
