@@ -27,11 +27,6 @@ namespace Devart.DbForge
 
 		void TuneSynchronizationOptions(IOptionGroup options);
 	}
-
-	/// <summary>
-	/// Makes the script of an object's change when a refactoring script asks for it.
-	/// </summary>
-	public delegate string GetScriptAction();
 }
 
 namespace Devart.DbForge.Compare

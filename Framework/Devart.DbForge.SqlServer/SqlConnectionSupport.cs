@@ -36,6 +36,7 @@ namespace Devart.DbForge.SqlServer
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
 				Devart.DbForge.Compare.SqlComparisonService.Register(builder);
 				Devart.DbForge.DbObjectModels.SqlServer.SqlScriptMapper.Register(builder);
+				builder.Register<Devart.DbForge.DbObjects.ObjectRefactor.DbObjectRefactor, IDbObjectRefactor>();
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}

@@ -8,31 +8,6 @@ using Devart.Shell.Common.AsyncOperation;
 namespace Devart.DbForge
 {
 	/// <summary>
-	/// What came of applying an editor's changes to the server.
-	/// </summary>
-	public enum ApplyChangesResult
-	{
-		Applied,
-		NoChanges,
-		ApplyCanceled,
-		CheckOutFailed,
-		Failed
-	}
-
-	/// <summary>
-	/// What a script header holds beside the date and the server.
-	/// </summary>
-	[Flags]
-	public enum ScriptHeaderExtensions
-	{
-		None = 0,
-		Signing = 1,
-		AddDbSeparator = 2,
-		AddScriptExtension = 4,
-		AddEofs = 8
-	}
-
-	/// <summary>
 	/// A SQL text run on a connection as an operation that can run on a worker thread.
 	/// </summary>
 	public interface IAsyncSqlOperation
