@@ -1,33 +1,11 @@
-using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Devart.DbForge.Compare;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge.DbObjects.SqlServer;
 using Devart.DbForge.SqlServer;
 using Devart.Shell;
 using Devart.Shell.Common.OptionGroup;
 using Devart.Shell.Data;
-
-namespace Devart.DbForge
-{
-	/// <summary>
-	/// Options of comparing the edited state of an object with the server's and of scripting the difference.
-	/// </summary>
-	public interface ISchemaComparisonOptions : IOptionGroup
-	{
-	}
-
-	/// <summary>
-	/// Makes the comparison options the editors script their changes with.
-	/// </summary>
-	public interface IDbObjectScriptGenerationHelper
-	{
-		ISchemaComparisonOptions CreateMinimalSynchronizationOptions();
-
-		void TuneSynchronizationOptions(IOptionGroup options);
-	}
-}
 
 namespace Devart.DbForge.Compare
 {
@@ -138,7 +116,7 @@ namespace Devart.DbForge.Compare
 		public IIocContainer Container { get; }
 
 		/// <summary>
-		/// Registers the comparison, its options, the script generation helper and the script executor in the provider's container.
+		/// Registers the comparison, its options, the script generation helper, the script executor and the snapshot formatter in the provider's container.
 		/// </summary>
 		public static void Register(IIocContainerBuilder builder)
 		{
@@ -146,7 +124,8 @@ namespace Devart.DbForge.Compare
 			builder.Register<SqlSchemaComparer, ISchemaComparer>();
 			builder.Register<SchemaComparisonOptions, ISchemaComparisonOptions>();
 			builder.Register<ScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
-			builder.Register<DbScriptExecutor, ISqlExecutor>();
+			builder.Register<Sql.DbScriptExecutor, ISqlExecutor>();
+			Devart.DbForge.Snapshot.SnapshotFormatter.Register(builder);
 		}
 
 		private static bool Option(IOptionGroup options, string name) => options != null && options.IsOptionSupported(name) && Equals(options.GetValue(name), true);

@@ -323,6 +323,19 @@ GO");
 		}
 
 		[Fact]
+		public void SnapshotHoldsTheObjectAndItsParts()
+		{
+			IIocContainer comparison = container.Resolve<IComparisonService>().Container;
+			System.Text.StringBuilder text = new System.Text.StringBuilder();
+			using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(text))
+				comparison.Resolve<Devart.DbForge.Snapshot.ISnapshotFormatter>().GetSerializer("Table").Serialize(writer, comparison.Resolve<Devart.DbForge.Snapshot.ISnapshotContext>(), Read("Crates"));
+			System.Xml.Linq.XElement table = System.Xml.Linq.XElement.Parse(text.ToString());
+			Assert.Equal("Crates", table.Attribute("Name").Value);
+			Assert.Equal("nvarchar(20)", table.Elements("Column").Single(column => column.Attribute("Name").Value == "Label").Attribute("DataType").Value);
+			Assert.Contains(table.Elements(), part => part.Attribute("Name").Value == "IX_Crates_Qty");
+		}
+
+		[Fact]
 		public void ObjectMonikerSplitsIntoTypeNameAndConnection()
 		{
 			string moniker = DocumentUtils.GenerateObjectMoniker(Read("Parts"));
