@@ -312,6 +312,17 @@ GO");
 		}
 
 		[Fact]
+		public void EditedViewCodeIsReadBackIntoTheView()
+		{
+			SqlView view = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View"), local = (SqlView)view.CloneTo(null);
+			IDbObjectModel model = Parse("CREATE VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id FROM dbo.Parts").Members[0].Members.Single();
+			container.Resolve<IDbObjectTransformer>().ToDbObjectFromModel(container, local, model);
+			Assert.Equal("CREATE VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id FROM dbo.Parts", local.Sql);
+			Assert.True(local.IsSchemaBound);
+			Assert.Equal("ALTER VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id FROM dbo.Parts;", Script(local, view));
+		}
+
+		[Fact]
 		public void CodeErrorsAndUnknownNamesAreReported()
 		{
 			ErrorHandler handler = new ErrorHandler();
