@@ -424,7 +424,7 @@ namespace Devart.DbForge.SqlServer
 							: "ALTER TABLE " + table + " ALTER COLUMN " + Regex.Replace(ColumnDefinition(column), @" IDENTITY \([^)]*\)( NOT FOR REPLICATION)?| ROWGUIDCOL", string.Empty) + ";\r\n");
 				}
 			}
-			foreach (DbObject item in newParts.Where(item => before(item) != null && !dropped.Contains(before(item)) && before(item).Name != item.Name))
+			foreach (DbObject item in newParts.Where(item => before(item) != null && (!dropped.Contains(before(item)) || item is DbTrigger) && before(item).Name != item.Name))
 				script.Append(item is IDbConstraint || item is DbTrigger ? Rename(before(item), item.Name) : "EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, before(item).Name)) + ", " + Literal(item.Name) + ", 'INDEX';\r\n");
 			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : Create(item, table)).Append("\r\n");
