@@ -85,6 +85,12 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 			Func<SchemaObjectName, DbObjectModel> table = name => schema(name).Members.OfType<DbObjectModel>().FirstOrDefault(member => member.ObjectType == DbObjectType.Table && string.Equals(member.Name, name.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase));
 			foreach (TSqlStatement statement in script?.Batches.SelectMany(batch => batch.Statements) ?? new TSqlStatement[0])
 			{
+				if (statement is UseStatement && databaseName != null && !string.Equals(((UseStatement)statement).DatabaseName.Value, databaseName, StringComparison.OrdinalIgnoreCase))
+				{
+					BindServerModelsException exception = new BindServerModelsException(string.Format(CultureInfo.CurrentCulture, "The script uses database {0}; its objects belong to {1}.", ((UseStatement)statement).DatabaseName.Value, databaseName));
+					if (options.ErrorHandler == null || !options.ErrorHandler.ProcessException(exception, ErrorCategory.Error))
+						throw exception;
+				}
 				SchemaObjectName owner = statement is CreateTableStatement ? ((CreateTableStatement)statement).SchemaObjectName : statement is AlterTableStatement ? ((AlterTableStatement)statement).SchemaObjectName
 					: statement is CreateIndexStatement ? ((CreateIndexStatement)statement).OnName : statement is CreateStatisticsStatement ? ((CreateStatisticsStatement)statement).OnName
 					: statement is CreateTriggerStatement ? ((CreateTriggerStatement)statement).TriggerObject.Name : statement is ExecuteStatement ? CommentTable((ExecuteStatement)statement, defaultSchema) : null;

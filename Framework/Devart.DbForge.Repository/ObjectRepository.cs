@@ -13,6 +13,16 @@ namespace Devart.DbForge.Repository
 	}
 
 	/// <summary>
+	/// The objects of a script can't be bound to the server's: the script declares them in another database than its source's.
+	/// </summary>
+	public class BindServerModelsException : Exception
+	{
+		public BindServerModelsException(string message) : base(message)
+		{
+		}
+	}
+
+	/// <summary>
 	/// Where a repository reads from and whom it tells of errors.
 	/// </summary>
 	public class RepositoryOptions

@@ -331,6 +331,7 @@ GO");
 			IDbObjectModel table = Parse("CREATE TABLE dbo.Crates (Id int NOT NULL)\nGO\nCREATE INDEX IX_Crates_Qty ON dbo.Crates (Qty)").Members[0].Members[0];
 			Assert.Equal("Qty", table.UnresolvedReferences.Single().Name);
 			Assert.Throws<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(() => Parse("CREATE TABLE"));
+			Assert.Throws<Devart.DbForge.Repository.BindServerModelsException>(() => Parse("USE Sales\nGO\nCREATE TABLE dbo.Crates (Id int NOT NULL)"));
 		}
 
 		[Fact]
