@@ -462,6 +462,20 @@ namespace Devart.DbForge.SqlServer
 			return script.Append("DROP TABLE ").Append(old).Append(";\r\n").ToString();
 		}
 
+		/// <summary>
+		/// The ON/OFF options of ALTER DATABASE … SET and the properties they set.
+		/// </summary>
+		private static readonly Dictionary<string, Func<SqlDatabase, bool>> databaseSwitches = new Dictionary<string, Func<SqlDatabase, bool>>
+		{
+			{ "AUTO_CLOSE", database => database.IsAutoClose }, { "AUTO_SHRINK", database => database.IsAutoShrink }, { "AUTO_CREATE_STATISTICS", database => database.IsAutoCreateStats },
+			{ "AUTO_UPDATE_STATISTICS", database => database.IsAutoUpdateStats }, { "AUTO_UPDATE_STATISTICS_ASYNC", database => database.IsAutoUpdateStatsAsync }, { "CURSOR_CLOSE_ON_COMMIT", database => database.IsCursorCloseOnCommit },
+			{ "ANSI_NULL_DEFAULT", database => database.IsAnsiNullDefault }, { "ANSI_NULLS", database => database.IsAnsiNulls }, { "ANSI_PADDING", database => database.IsAnsiPadding },
+			{ "ANSI_WARNINGS", database => database.IsAnsiWarnings }, { "ARITHABORT", database => database.IsArithabort }, { "CONCAT_NULL_YIELDS_NULL", database => database.IsConcatNullYieldsNull },
+			{ "NUMERIC_ROUNDABORT", database => database.IsNumericRoundabort }, { "QUOTED_IDENTIFIER", database => database.IsQuotedIdentifier }, { "RECURSIVE_TRIGGERS", database => database.IsRecursiveTriggers },
+			{ "DATE_CORRELATION_OPTIMIZATION", database => database.IsDateCorrelation }, { "READ_COMMITTED_SNAPSHOT", database => database.IsReadCommitedSnapshot }, { "ALLOW_SNAPSHOT_ISOLATION", database => database.IsSnapshotIsolation },
+			{ "TRUSTWORTHY", database => database.Trustworthy }, { "HONOR_BROKER_PRIORITY", database => database.IsHonorBrokerPriorityEnabled }, { "ENCRYPTION", database => database.IsEncrypted }
+		};
+
 		private static string AlterDatabase(SqlDatabase source, SqlDatabase target, IOptionGroup options)
 		{
 			StringBuilder script = new StringBuilder();
@@ -500,11 +514,17 @@ namespace Devart.DbForge.SqlServer
 			if (source.IsReadOnly != target.IsReadOnly)
 				set.Add(source.IsReadOnly ? "READ_ONLY" : "READ_WRITE");
 			if (source.UserAccess != target.UserAccess)
-				set.Add(source.UserAccess == RestrictAccess.Single ? "SINGLE_USER" : source.UserAccess == RestrictAccess.Restricted ? "RESTRICTED_USER" : "MULTI_USER");
-			foreach (Tuple<string, bool, bool> option in new[] { Tuple.Create("AUTO_CLOSE", source.IsAutoClose, target.IsAutoClose), Tuple.Create("AUTO_SHRINK", source.IsAutoShrink, target.IsAutoShrink),
-				Tuple.Create("AUTO_CREATE_STATISTICS", source.IsAutoCreateStats, target.IsAutoCreateStats), Tuple.Create("AUTO_UPDATE_STATISTICS", source.IsAutoUpdateStats, target.IsAutoUpdateStats),
-				Tuple.Create("AUTO_UPDATE_STATISTICS_ASYNC", source.IsAutoUpdateStatsAsync, target.IsAutoUpdateStatsAsync), Tuple.Create("CURSOR_CLOSE_ON_COMMIT", source.IsCursorCloseOnCommit, target.IsCursorCloseOnCommit) }.Where(option => option.Item2 != option.Item3))
-				set.Add(option.Item1 + " " + onOff(option.Item2));
+				set.Add(SqlDatabase.GetUserAccessKeyword(source.UserAccess));
+			if (source.PageVerifyOption != target.PageVerifyOption)
+				set.Add("PAGE_VERIFY " + SqlDatabase.GetPageVerificationKeyword(source.PageVerifyOption));
+			if (source.IsParameterizationForced != target.IsParameterizationForced)
+				set.Add("PARAMETERIZATION " + (source.IsParameterizationForced ? "FORCED" : "SIMPLE"));
+			if (source.IsCursorDefault != target.IsCursorDefault)
+				set.Add("CURSOR_DEFAULT " + (source.IsCursorDefault ? "LOCAL" : "GLOBAL"));
+			if (source.IsBrokerEnabled != target.IsBrokerEnabled)
+				set.Add(source.IsBrokerEnabled ? "ENABLE_BROKER" : "DISABLE_BROKER");
+			foreach (KeyValuePair<string, Func<SqlDatabase, bool>> option in databaseSwitches.Where(option => option.Value(source) != option.Value(target)))
+				set.Add(option.Key + " " + onOff(option.Value(source)));
 			foreach (string option in set)
 				script.Append("ALTER DATABASE ").Append(database).Append(" SET ").Append(option).Append(";\r\n");
 			return script.ToString();

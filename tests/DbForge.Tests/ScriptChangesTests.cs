@@ -190,12 +190,14 @@ GO");
 			local.Filegroups.Add(new SqlDbFileGroup("Archive", local));
 			local.DbFiles.Add(new SqlDbFile("Depot_Archive", local) { Filegroup = "Archive", PhysicalName = @"C:\Data\Depot_Archive.ndf", Size = 4096, MaxSize = -1, Growth = 1024 });
 			local.Recovery = "SIMPLE";
+			local.IsAutoShrink = !depot.IsAutoShrink;
 			Assert.Equal("ALTER DATABASE [Depot] ADD FILEGROUP [Archive];\r\nALTER DATABASE [Depot] ADD FILE (NAME = N'Depot_Archive', FILENAME = N'C:\\Data\\Depot_Archive.ndf', SIZE = 4096KB, MAXSIZE = UNLIMITED, FILEGROWTH = 1024KB) TO FILEGROUP [Archive];\r\n" +
-				"ALTER DATABASE [Depot] SET RECOVERY SIMPLE;", Script(local, depot));
+				"ALTER DATABASE [Depot] SET RECOVERY SIMPLE;\r\nALTER DATABASE [Depot] SET AUTO_SHRINK " + (local.IsAutoShrink ? "ON" : "OFF") + ";", Script(local, depot));
 			Save(local, depot);
 			SqlDatabase saved = (SqlDatabase)connection.CreateObjectByType("Depot", false, true, true, null, "Database");
 			Assert.Equal("Archive", saved.DbFiles.Single(file => file.Name == "Depot_Archive").Filegroup);
 			Assert.Equal("SIMPLE", saved.Recovery);
+			Assert.Equal(local.IsAutoShrink, saved.IsAutoShrink);
 		}
 
 		[Fact]
