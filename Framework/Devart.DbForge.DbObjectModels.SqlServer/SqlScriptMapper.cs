@@ -15,7 +15,8 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 {
 	/// <summary>
 	/// Reads the objects a T-SQL script declares (parsed with ScriptDom) into models: the database, its schemas, their tables (with
-	/// columns and the statements that add keys, indexes, statistics, triggers and comments to them) and views.
+	/// columns and the statements that add keys, indexes, statistics, triggers and comments to them), views, procedures, functions and
+	/// triggers of tables the script doesn't declare.
 	/// </summary>
 	public class SqlScriptMapper : IObjectMapper
 	{
@@ -93,7 +94,9 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 				}
 				SchemaObjectName owner = statement is CreateTableStatement ? ((CreateTableStatement)statement).SchemaObjectName : statement is AlterTableStatement ? ((AlterTableStatement)statement).SchemaObjectName
 					: statement is CreateIndexStatement ? ((CreateIndexStatement)statement).OnName : statement is CreateStatisticsStatement ? ((CreateStatisticsStatement)statement).OnName
-					: statement is CreateTriggerStatement ? ((CreateTriggerStatement)statement).TriggerObject.Name : statement is ExecuteStatement ? CommentTable((ExecuteStatement)statement, defaultSchema) : null;
+					: statement is TriggerStatementBody ? ((TriggerStatementBody)statement).TriggerObject.Name : statement is ExecuteStatement ? CommentTable((ExecuteStatement)statement, defaultSchema) : null;
+				SchemaObjectName module = statement is ViewStatementBody ? ((ViewStatementBody)statement).SchemaObjectName : statement is ProcedureStatementBody ? ((ProcedureStatementBody)statement).ProcedureReference.Name
+					: statement is FunctionStatementBody ? ((FunctionStatementBody)statement).Name : statement is TriggerStatementBody && table(owner) == null ? ((TriggerStatementBody)statement).Name : null;
 				if (statement is CreateTableStatement)
 				{
 					DbObjectModel created = new DbObjectModel(owner.BaseIdentifier.Value, DbObjectType.Table, schema(owner), Where(statement));
@@ -102,11 +105,11 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 						created.Members.Add(new ColumnModel(column.ColumnIdentifier.Value, created, DataType(column.DataType), Where(column)));
 					schema(owner).Members.Add(created);
 				}
-				else if (statement is ViewStatementBody)
+				else if (module != null)
 				{
-					DbObjectModel view = new DbObjectModel(((ViewStatementBody)statement).SchemaObjectName.BaseIdentifier.Value, DbObjectType.View, schema(((ViewStatementBody)statement).SchemaObjectName), Where(statement));
-					view.Definitions.Add(statement);
-					schema(((ViewStatementBody)statement).SchemaObjectName).Members.Add(view);
+					DbObjectModel declared = new DbObjectModel(module.BaseIdentifier.Value, statement is ViewStatementBody ? "View" : statement is ProcedureStatementBody ? "Procedure" : statement is FunctionStatementBody ? "Function" : "Trigger", schema(module), Where(statement));
+					declared.Definitions.Add(statement);
+					schema(module).Members.Add(declared);
 				}
 				else if (owner != null && table(owner) != null)
 					table(owner).Definitions.Add(statement);
@@ -175,7 +178,8 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 	}
 
 	/// <summary>
-	/// Makes a SQL Server table or view of the model of a script: its columns, keys, checks, defaults, indexes, statistics, triggers and comments.
+	/// Makes a SQL Server table of the model of a script (its columns, keys, checks, defaults, indexes, statistics, triggers and comments), or a
+	/// view, procedure, function or trigger (its text; a view's options too).
 	/// </summary>
 	public class SqlModelTransformer : IDbObjectTransformer
 	{
@@ -194,11 +198,13 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 			DbObjectModel objectModel = (DbObjectModel)model;
 			dbObject.Name = model.Name;
 			dbObject.SchemaName = model.Parent?.Name ?? dbObject.SchemaName;
-			if (dbObject is SqlView)
+			if (dbObject is DbSourceObject)
 			{
-				ViewStatementBody view = objectModel.Definitions.OfType<ViewStatementBody>().First();
-				SqlView sqlView = (SqlView)dbObject;
-				sqlView.Sql = Text(view);
+				((DbSourceObject)dbObject).Sql = Text(objectModel.Definitions.OfType<TSqlStatement>().First());
+				ViewStatementBody view = objectModel.Definitions.OfType<ViewStatementBody>().FirstOrDefault();
+				SqlView sqlView = dbObject as SqlView;
+				if (sqlView == null || view == null)
+					return;
 				sqlView.IsSchemaBound = view.ViewOptions.Any(option => option.OptionKind == ViewOptionKind.SchemaBinding);
 				sqlView.IsEncrypted = view.ViewOptions.Any(option => option.OptionKind == ViewOptionKind.Encryption);
 				sqlView.HasMetadata = view.ViewOptions.Any(option => option.OptionKind == ViewOptionKind.ViewMetadata);

@@ -325,6 +325,16 @@ GO");
 		}
 
 		[Fact]
+		public void EditedProcedureCodeIsReadBackIntoTheProcedure()
+		{
+			SqlProcedure procedure = new SqlProcedure(container, "CountParts", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo" };
+			IDbObjectModel model = Parse("CREATE PROCEDURE dbo.CountParts AS SELECT COUNT(*) FROM dbo.Parts").Members[0].Members.Single();
+			Assert.Equal("Procedure", (string)model.ObjectType);
+			container.Resolve<IDbObjectTransformer>().ToDbObjectFromModel(container, procedure, model);
+			Assert.Equal("CREATE PROCEDURE dbo.CountParts AS SELECT COUNT(*) FROM dbo.Parts", procedure.Sql);
+		}
+
+		[Fact]
 		public void CodeErrorsAndUnknownNamesAreReported()
 		{
 			ErrorHandler handler = new ErrorHandler();
