@@ -44,6 +44,7 @@ namespace Devart.DbForge
         private bool _isReloading;
         private bool _refreshVisualEditor;
         private IProcedureExecutor _procedureExecutor;
+        private ISqlCompleteWindowMultiHostHelper adapterMultiHelper;
         private bool _needReExecute;
         protected bool saving;
         protected ICodeFormatter sqlFormatter;

@@ -35,6 +35,9 @@ namespace Devart.DbForge.SqlServer
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
 				builder.Register<Devart.DbForge.DbObjects.ObjectRefactor.DbObjectRefactor, IDbObjectRefactor>();
+				builder.Register<Devart.DbForge.StandIns.SqlCompleteStandIn, ISqlCompleteWindowMultiHostHelper>();
+				if (ServiceManager.TryGetService<Devart.DbForge.DbEditors.IQueryBuilderService>() == null)
+					ServiceManager.AddService<Devart.DbForge.DbEditors.IQueryBuilderService>(new Devart.DbForge.StandIns.TextQueryBuilderService());
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}

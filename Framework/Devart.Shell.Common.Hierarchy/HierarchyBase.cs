@@ -5,5 +5,6 @@ namespace Devart.Shell.Common.Hierarchy
 	/// </summary>
 	public class HierarchyBase : IHierarchy
 	{
+		public bool IsRefreshing { get; protected set; }
 	}
 }

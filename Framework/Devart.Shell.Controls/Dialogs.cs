@@ -336,7 +336,7 @@ namespace Devart.Shell.Controls
 
 		public class BarProperties
 		{
-			public int MenuAnimationType { get; set; }
+			public DevExpress.XtraBars.AnimationType MenuAnimationType { get; set; }
 
 			public Size DefaultGlyphSize { get; set; } = new Size(16, 16);
 

@@ -66,6 +66,8 @@ namespace Devart.Shell
 
 	public interface IHierarchy
 	{
+		/// <summary>True while the tree reads its nodes anew.</summary>
+		bool IsRefreshing { get; }
 	}
 
 	public interface IHierarchyWindow : IWindow

@@ -16,6 +16,7 @@ namespace Crownwood.DotNetMagic.Controls
         public Node(string text) : this() { Text = text; }
         public new NodeCollection Nodes { get; }
         public new Node Parent => base.Parent as Node;
+        public new Node FirstNode => base.FirstNode as Node;
         public object Control { get; set; }
     }
 
@@ -56,7 +57,8 @@ namespace Crownwood.DotNetMagic.Controls
         public bool IgnoreEnsureDisplayedH { get; set; }
         public bool AutoEdit { get; set; }
         public new Node GetNodeAt(Point point) => base.GetNodeAt(point) as Node;
-        public void FocusNode(Node node) { SelectedNode = node; node?.EnsureVisible(); }
+        public new Node GetNodeAt(int x, int y) => base.GetNodeAt(x, y) as Node;
+        public Node FocusNode { get => SelectedNode; set { SelectedNode = value; value?.EnsureVisible(); } }
         public new event NodeEventHandler AfterSelect;
     }
 }

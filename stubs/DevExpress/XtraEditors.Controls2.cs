@@ -1,5 +1,6 @@
 // Stand-in for DevExpress XtraEditors (not available here): container, label, button and list controls, each a WinForms control underneath.
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -43,7 +44,8 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class SimpleButton : Button
+    public class BaseButton : Button { }
+    public class SimpleButton : BaseButton
     {
         public ImageLocation ImageLocation { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -98,9 +100,52 @@ namespace DevExpress.XtraEditors
     }
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
 
+    // The items of a list box, with the BeginUpdate/EndUpdate pair of DevExpress's item collections.
+    public class ListBoxItemCollection : ICollection
+    {
+        readonly ListBox owner;
+        protected readonly ListBox.ObjectCollection inner;
+        internal ListBoxItemCollection(ListBox owner, ListBox.ObjectCollection inner) { this.owner = owner; this.inner = inner; }
+        public int Count => inner.Count;
+        public object this[int index] { get => inner[index]; set => inner[index] = value; }
+        public int Add(object item) => inner.Add(item);
+        public void AddRange(object[] items) => inner.AddRange(items);
+        public void Insert(int index, object item) => inner.Insert(index, item);
+        public void Remove(object item) => inner.Remove(item);
+        public void RemoveAt(int index) => inner.RemoveAt(index);
+        public void Clear() => inner.Clear();
+        public bool Contains(object item) => inner.Contains(item);
+        public int IndexOf(object item) => inner.IndexOf(item);
+        public void BeginUpdate() => owner.BeginUpdate();
+        public void EndUpdate() => owner.EndUpdate();
+        public IEnumerator GetEnumerator() => inner.GetEnumerator();
+        public void CopyTo(Array array, int index) => ((ICollection)inner).CopyTo(array, index);
+        bool ICollection.IsSynchronized => false;
+        object ICollection.SyncRoot => inner;
+    }
+
+    // An item of a checked list box as DevExpress hands it out: its value, which the list shows.
+    public class CheckedListBoxItem
+    {
+        readonly ListBox.ObjectCollection items;
+        readonly int index;
+        internal CheckedListBoxItem(ListBox.ObjectCollection items, int index) { this.items = items; this.index = index; }
+        public object Value { get => items[index]; set => items[index] = value; }
+    }
+
+    public class CheckedListBoxItemCollection : ListBoxItemCollection
+    {
+        readonly CheckedListBox owner;
+        internal CheckedListBoxItemCollection(CheckedListBox owner, ListBox.ObjectCollection inner) : base(owner, inner) { this.owner = owner; }
+        public new CheckedListBoxItem this[int index] => new CheckedListBoxItem(inner, index);
+        public int Add(object item, bool isChecked) { int index = Add(item); owner.SetItemChecked(index, isChecked); return index; }
+    }
+
     // A list box; DrawItem handlers may change the appearance (colors, font) of each item or draw it themselves.
     public class ListBoxControl : ListBox
     {
+        public ListBoxControl() { Items = new ListBoxItemCollection(this, base.Items); }
+        public new ListBoxItemCollection Items { get; }
         ListBoxDrawItemEventHandler drawItem;
         public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; } remove => drawItem -= value; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -147,7 +192,8 @@ namespace DevExpress.XtraEditors
     // A checked list box; ItemChecking may cancel a check change.
     public class CheckedListBoxControl : CheckedListBox
     {
-        public CheckedListBoxControl() { CheckOnClick = true; }
+        public CheckedListBoxControl() { CheckOnClick = true; Items = new CheckedListBoxItemCollection(this, base.Items); }
+        public new CheckedListBoxItemCollection Items { get; }
         public event ItemCheckingEventHandler ItemChecking;
         public new event ListBoxDrawItemEventHandler DrawItem;
         protected override void OnItemCheck(ItemCheckEventArgs e)

@@ -67,7 +67,7 @@ namespace Devart.DbForge.DbObjects
     {
       base.OnChanged();
       if (!Modified)
-        GeneralPage.UpdateDesignPage(false);
+        if (GeneralPage != null) GeneralPage.TextEditor.Modified = false;
     }
   }
 }

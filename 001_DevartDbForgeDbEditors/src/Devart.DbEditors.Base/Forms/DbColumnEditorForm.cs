@@ -612,7 +612,7 @@ namespace Devart.DbForge.DbObjects
         void OnModifyObject(object sender, CancelEventArgs e)
         {
             ValidationStrategy validation = (ValidationStrategy)sender;
-            if (validation.Property == "Name")
+            if (validation.Property == "ValidatedName")
             {
                 if (this.edObjectName.Properties.ReadOnly || !this.NameChangedManually)
                     return;

@@ -44,7 +44,7 @@ namespace Devart.DbForge.DbObjects
             }
             for (int i = 0; i < collectionViewModel.Items.Count; i++)
             {
-                if (collectionViewModel.Items[i].DbObject.Name == dbObject.Name)
+                if (((DbObjectViewModel)collectionViewModel.Items[i]).DbObject.Name == dbObject.Name)
                 {
                     gridView.BeginSelection();
 

@@ -43,7 +43,7 @@ namespace Devart.DbForge.DbObjects
       }
 
       Table.Columns.Add(columnViewModel.DbObject);
-      ServiceManager.Events.GetEvent<DbColumnAddedEvent>().Publish(this, columnViewModel.DbObject);
+      ServiceManager.Events.GetEvent<DbColumnAddedEvent>().Publish(this, (IDbColumn)columnViewModel.DbObject);
       OnPropertyChanged("Items");
     }
 

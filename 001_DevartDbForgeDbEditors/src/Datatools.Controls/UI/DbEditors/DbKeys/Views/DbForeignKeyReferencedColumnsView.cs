@@ -145,7 +145,7 @@ namespace Devart.DbForge.DbObjects
         protected override void RemoveBinding()
         {
             DbForeignKeyViewModel emptyModel = (DbForeignKeyViewModel)this.CreateViewModel();
-            this.gridControl.DataSource = emptyModel.Columns;
+            this.gridControl.DataSource = emptyModel.ReferencedColumns;
             this.popupControl.DataSource = emptyModel.GetAvailableReferencedColumns();
             base.RemoveBinding();
         }

@@ -180,7 +180,7 @@ namespace Devart.DbForge.DbObjects
 						if (!ObjectEditHelper.NeedToGenerateReferencedKey(fKey, referencedTable)
 							|| !ObjectEditHelper.ConfirmForeignKeyIndexCreation(fKey))
 						{
-							return;
+							continue;
 						}
 						IDbTable newReferencedTable = (IDbTable)referencedTable.CloneTo(null);
 						DbIndex uk = CreateReferencedUk(newReferencedTable);
