@@ -34,6 +34,8 @@ namespace Devart.DbForge.SqlServer
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
+				Devart.DbForge.Compare.SqlComparisonService.Register(builder);
+				Devart.DbForge.DbObjectModels.SqlServer.SqlScriptMapper.Register(builder);
 				builder.Register<Devart.DbForge.DbObjects.ObjectRefactor.DbObjectRefactor, IDbObjectRefactor>();
 				builder.Register<Devart.DbForge.StandIns.SqlCompleteStandIn, ISqlCompleteWindowMultiHostHelper>();
 				if (ServiceManager.TryGetService<Devart.DbForge.DbEditors.IQueryBuilderService>() == null)
