@@ -8,6 +8,9 @@ namespace Devart.DbForge
 	/// </summary>
 	public interface IDbObjectEditHelper
 	{
+		/// <summary>True when the editors save source objects themselves rather than through the document.</summary>
+		bool CustomSaveSourceObjects { get; }
+
 		bool Post(bool isEdit, Devart.DbForge.DbObjects.DbObject ownerDbObject, Devart.DbForge.DbObjects.DbObject dbObject, Devart.DbForge.DbObjects.DbObject localOwnerDbObject, Devart.DbForge.DbObjects.DbObject localDbObject, ISchemaComparisonOptions options);
 
 		bool Post(string text, IDbObject editDbObject);

@@ -13,6 +13,7 @@ namespace Devart.Shell.Common.Document
 		private IDataConnectionSupport connectionSupport;
 		private string text = string.Empty;
 		private string moniker;
+		private ISqlExecutor sqlExecutor;
 		protected ICodeEditor codeEditor;
 		protected bool textModifiedByUser;
 		protected bool createErrorMarkers;
@@ -182,6 +183,23 @@ namespace Devart.Shell.Common.Document
 
 		protected virtual void OnSqlExecutorCreated()
 		{
+		}
+
+		/// <summary>
+		/// The executor that runs the document's SQL on its connection, created on first use.
+		/// </summary>
+		protected ISqlExecutor SqlExecutor
+		{
+			get
+			{
+				if (sqlExecutor == null)
+				{
+					sqlExecutor = container.Resolve<ISqlExecutor>();
+					sqlExecutor.ConnectionSupport = ConnectionSupport;
+					OnSqlExecutorCreated();
+				}
+				return sqlExecutor;
+			}
 		}
 
 		/// <summary>
