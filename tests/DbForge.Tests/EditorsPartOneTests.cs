@@ -24,6 +24,32 @@ namespace DbForge.Tests
 			host.Dispose();
 		}
 
+		private static void WaitFor(Func<bool> condition)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(10); !condition() && DateTime.Now < end; Thread.Sleep(10))
+				System.Windows.Forms.Application.DoEvents();
+		}
+
+		[Fact]
+		public void AnIndexMadeUniqueKeepsADefaultNameInStepAndAGivenNameAsItIs()
+		{
+			SqlTable items = (SqlTable)RefactoringTests.Connect("editors-indexes").CreateObjectByType("dbo.Items", false, true, true, null, "Table");
+			IDbObjectEditHelper helper = ServiceManager.GetContainer(items.ConnectionSupport.Provider).Resolve<IDbObjectEditHelper>();
+			DbTableIndexesViewModel indexes = new DbTableIndexesViewModel { DbObject = items };
+			indexes.CreateIndex("Index");
+			indexes.CreateIndex("Index");
+			DbIndexViewModel generated = (DbIndexViewModel)indexes.Items[indexes.Items.Count - 2], given = (DbIndexViewModel)indexes.Items[indexes.Items.Count - 1];
+			generated.DbObject.Name = helper.GenerateName(generated.DbObject, DbObjectViewModelHelper.GetIndexesAndConsrtaints(items));
+			given.DbObject.Name = "IX_Mine";
+			Assert.Equal("IDX_Items", generated.DbObject.Name);
+
+			generated.Unique = true;
+			given.Unique = true;
+
+			Assert.Equal("UK_Items", generated.DbObject.Name);
+			Assert.Equal("IX_Mine", given.DbObject.Name);
+		}
+
 		[Fact]
 		public void CollectionViewerListsAndSelectsTheCollectionsObjects()
 		{
