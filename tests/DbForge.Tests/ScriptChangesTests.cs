@@ -190,12 +190,14 @@ GO");
 			local.Filegroups.Add(new SqlDbFileGroup("Archive", local));
 			local.DbFiles.Add(new SqlDbFile("Depot_Archive", local) { Filegroup = "Archive", PhysicalName = @"C:\Data\Depot_Archive.ndf", Size = 4096, MaxSize = -1, Growth = 1024 });
 			local.Recovery = "SIMPLE";
+			local.IsAutoShrink = !depot.IsAutoShrink;
 			Assert.Equal("ALTER DATABASE [Depot] ADD FILEGROUP [Archive];\r\nALTER DATABASE [Depot] ADD FILE (NAME = N'Depot_Archive', FILENAME = N'C:\\Data\\Depot_Archive.ndf', SIZE = 4096KB, MAXSIZE = UNLIMITED, FILEGROWTH = 1024KB) TO FILEGROUP [Archive];\r\n" +
-				"ALTER DATABASE [Depot] SET RECOVERY SIMPLE;", Script(local, depot));
+				"ALTER DATABASE [Depot] SET RECOVERY SIMPLE;\r\nALTER DATABASE [Depot] SET AUTO_SHRINK " + (local.IsAutoShrink ? "ON" : "OFF") + ";", Script(local, depot));
 			Save(local, depot);
 			SqlDatabase saved = (SqlDatabase)connection.CreateObjectByType("Depot", false, true, true, null, "Database");
 			Assert.Equal("Archive", saved.DbFiles.Single(file => file.Name == "Depot_Archive").Filegroup);
 			Assert.Equal("SIMPLE", saved.Recovery);
+			Assert.Equal(local.IsAutoShrink, saved.IsAutoShrink);
 		}
 
 		[Fact]
@@ -312,6 +314,17 @@ GO");
 		}
 
 		[Fact]
+		public void EditedViewCodeIsReadBackIntoTheView()
+		{
+			SqlView view = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View"), local = (SqlView)view.CloneTo(null);
+			IDbObjectModel model = Parse("CREATE VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id FROM dbo.Parts").Members[0].Members.Single();
+			container.Resolve<IDbObjectTransformer>().ToDbObjectFromModel(container, local, model);
+			Assert.Equal("CREATE VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id FROM dbo.Parts", local.Sql);
+			Assert.True(local.IsSchemaBound);
+			Assert.Equal("ALTER VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id FROM dbo.Parts;", Script(local, view));
+		}
+
+		[Fact]
 		public void CodeErrorsAndUnknownNamesAreReported()
 		{
 			ErrorHandler handler = new ErrorHandler();
@@ -320,6 +333,7 @@ GO");
 			IDbObjectModel table = Parse("CREATE TABLE dbo.Crates (Id int NOT NULL)\nGO\nCREATE INDEX IX_Crates_Qty ON dbo.Crates (Qty)").Members[0].Members[0];
 			Assert.Equal("Qty", table.UnresolvedReferences.Single().Name);
 			Assert.Throws<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(() => Parse("CREATE TABLE"));
+			Assert.Throws<Devart.DbForge.Repository.BindServerModelsException>(() => Parse("USE Sales\nGO\nCREATE TABLE dbo.Crates (Id int NOT NULL)"));
 		}
 
 		[Fact]
