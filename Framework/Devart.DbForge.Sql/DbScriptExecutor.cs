@@ -8,7 +8,8 @@ using Devart.Shell.Common.AsyncOperation;
 namespace Devart.DbForge.Sql
 {
 	/// <summary>
-	/// Runs a script batch by batch on the connection's locked ADO.NET connection; stops at the first error unless "PropertyStopOnError" is false.
+	/// Runs a script batch by batch on the connection's locked ADO.NET connection; stops at the first error unless the script is fragmentary
+	/// or "PropertyStopOnError" is false. A batch that returns rows tells their columns.
 	/// </summary>
 	public class DbScriptExecutor : AsyncOperation, ISqlExecutor
 	{
@@ -22,9 +23,15 @@ namespace Devart.DbForge.Sql
 
 		public bool ActivateOutput { get; set; } = true;
 
+		public string Database { get; set; }
+
+		public bool IsFragmentaryExecute { get; set; }
+
 		public IDataConnectionSupport ConnectionSupport { get; set; }
 
 		public IErrorProvider ErrorProvider { get; set; }
+
+		public event EventHandler<SchemaTableAcquiredEventArgs> SchemaTableAcquired;
 
 		/// <summary>
 		/// The errors of the statements of the last run.
@@ -39,12 +46,12 @@ namespace Devart.DbForge.Sql
 		public void SaveSourceObject(Func<ISchemaComparisonOptions, string> getScript, IDbObject target, ISchemaComparisonOptions options)
 		{
 			Sql = getScript(options);
-			Run(target?.Owner);
+			Run(target?.Owner ?? Database);
 		}
 
 		protected override void Execute()
 		{
-			Run(null);
+			Run(Database);
 		}
 
 		private void Run(string database)
@@ -56,18 +63,29 @@ namespace Devart.DbForge.Sql
 			{
 				if (!string.IsNullOrEmpty(database) && connection.Database != database)
 					connection.ChangeDatabase(database);
+				if (ActivateOutput)
+					QueryHelper.OutputTextToSqlLog(OutputMessageType.Information, Sql, true, ConnectionSupport.ServerInformation);
 				using (IDbScript script = ConnectionSupport.CreateScript(Sql))
 				{
 					script.Connection = connection;
-					script.Error += (sender, args) =>
+					foreach (ISqlStatement statement in script.Statements)
 					{
-						Errors.Add(args);
-						QueryHelper.OutputTextToSqlLog(OutputMessageType.Error, args.Exception.Message, false, ConnectionSupport.ServerInformation);
-						args.Ignore = Equals(properties["PropertyStopOnError"], false);
-					};
-					if (ActivateOutput)
-						QueryHelper.OutputTextToSqlLog(OutputMessageType.Information, Sql, true, ConnectionSupport.ServerInformation);
-					script.Execute();
+						if (CancelRequested)
+							break;
+						try
+						{
+							using (IDataReader reader = statement.Execute())
+								if (reader != null && reader.FieldCount > 0)
+									SchemaTableAcquired?.Invoke(this, new SchemaTableAcquiredEventArgs(reader.GetSchemaTable()));
+						}
+						catch (Exception exception)
+						{
+							Errors.Add(new ScriptErrorEventArgs(exception, statement.Text));
+							QueryHelper.OutputTextToSqlLog(OutputMessageType.Error, exception.Message, false, ConnectionSupport.ServerInformation);
+							if (!IsFragmentaryExecute && !Equals(properties["PropertyStopOnError"], false))
+								throw;
+						}
+					}
 				}
 			}
 			finally

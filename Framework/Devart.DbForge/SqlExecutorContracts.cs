@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Devart.Shell;
 
 namespace Devart.DbForge
@@ -21,7 +20,25 @@ namespace Devart.DbForge
 
 		void SetProperty(string name, object value);
 
+		/// <summary>
+		/// Runs <see cref="Sql"/>: on a worker thread when <paramref name="async"/>, else before returning.
+		/// </summary>
+		void Start(bool async);
+
 		void Cancel();
+	}
+
+	/// <summary>
+	/// The columns of a result set a statement returned, before its rows are read.
+	/// </summary>
+	public class SchemaTableAcquiredEventArgs : EventArgs
+	{
+		public SchemaTableAcquiredEventArgs(System.Data.DataTable schemaTable)
+		{
+			SchemaTable = schemaTable;
+		}
+
+		public System.Data.DataTable SchemaTable { get; }
 	}
 
 	/// <summary>
@@ -32,6 +49,18 @@ namespace Devart.DbForge
 		string Name { get; set; }
 
 		bool ActivateOutput { get; set; }
+
+		/// <summary>
+		/// The database the SQL runs in (the connection's when empty).
+		/// </summary>
+		string Database { get; set; }
+
+		/// <summary>
+		/// Whether the SQL is a set of independent fragments: each statement runs even when one before it failed.
+		/// </summary>
+		bool IsFragmentaryExecute { get; set; }
+
+		event EventHandler<SchemaTableAcquiredEventArgs> SchemaTableAcquired;
 
 		/// <summary>
 		/// Runs the script <paramref name="getScript"/> makes with <paramref name="options"/>, in the database of <paramref name="target"/> (the

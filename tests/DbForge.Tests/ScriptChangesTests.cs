@@ -347,6 +347,22 @@ GO");
 		}
 
 		[Fact]
+		public void ExecutorTellsTheColumnsOfRowSetsAndRunsFragmentsPastTheirErrors()
+		{
+			ISqlExecutor executor = container.Resolve<ISqlExecutor>();
+			executor.ConnectionSupport = connection;
+			executor.Database = "Depot";
+			executor.Sql = "SELECT Id, Code FROM dbo.Bins\nGO\nSELECT Missing FROM dbo.Nothing\nGO\nSELECT Id FROM dbo.Racks";
+			System.Collections.Generic.List<int> columns = new System.Collections.Generic.List<int>();
+			executor.SchemaTableAcquired += (sender, e) => columns.Add(e.SchemaTable.Rows.Count);
+			executor.IsFragmentaryExecute = true;
+			executor.Start(false);
+			Assert.Equal(new[] { 2, 1 }, columns);
+			executor.IsFragmentaryExecute = false;
+			Assert.ThrowsAny<Exception>(() => executor.SaveSourceObject(options => executor.Sql, null, null));
+		}
+
+		[Fact]
 		public void SnapshotHoldsTheObjectAndItsParts()
 		{
 			IIocContainer comparison = container.Resolve<IComparisonService>().Container;
