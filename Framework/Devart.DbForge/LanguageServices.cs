@@ -16,6 +16,9 @@ namespace Devart.DbForge
 
 		/// <summary>How the language quotes, compares and splits object names.</summary>
 		ISchemaObjectNameConverter NameConverter { get; }
+
+		/// <summary>Reads the objects a script declares into <paramref name="info"/>.</summary>
+		void GetDatabaseObjects(System.IO.TextReader reader, DbObjectsInfo info);
 	}
 
 	/// <summary>
@@ -129,6 +132,14 @@ namespace Devart.DbForge
 		public ICodeFormatter CreateFormatter()
 		{
 			return new PlainFormatter();
+		}
+
+		/// <summary>
+		/// No parser of its own: the provider's script repository reads the objects.
+		/// </summary>
+		public void GetDatabaseObjects(System.IO.TextReader reader, DbObjectsInfo info)
+		{
+			DeclarationRepository.ScriptObjectReader.Read(reader, info);
 		}
 
 		public ISource CreateSource()

@@ -104,4 +104,26 @@ namespace Devart.DbForge
 	{
 		void ToDbObjectFromModel(IIocContainer container, DbObjects.DbObject dbObject, IDbObjectModel model);
 	}
+
+	/// <summary>
+	/// The objects a script declares, as a language service reads them, and what the reading assumes: the connection, the database,
+	/// the quoting rule.
+	/// </summary>
+	public class DbObjectsInfo
+	{
+		public IDataConnectionSupport ConnectionSupport { get; set; }
+
+		public ServerInformation ServerInformation { get; set; }
+
+		public string Owner { get; set; }
+
+		public bool AnsiQuotes { get; set; } = true;
+
+		public bool HasSyntaxErrors { get; set; }
+
+		/// <summary>
+		/// The objects read, by kind ("Table", "View"…).
+		/// </summary>
+		public Dictionary<string, List<IDbObject>> DbObjects { get; } = new Dictionary<string, List<IDbObject>>(StringComparer.OrdinalIgnoreCase);
+	}
 }

@@ -335,6 +335,19 @@ GO");
 		}
 
 		[Fact]
+		public void LanguageServiceReadsTheObjectsOfCode()
+		{
+			DbObjectsInfo info = new DbObjectsInfo { ConnectionSupport = connection, Owner = "Depot" };
+			new PlainDbLanguageService().GetDatabaseObjects(new System.IO.StringReader(Read("Crates").GetDdlText()), info);
+			Assert.False(info.HasSyntaxErrors);
+			SqlTable table = (SqlTable)info.DbObjects["Table"].Single();
+			Assert.Equal(new[] { "Id", "Label", "Qty" }, table.Columns.Cast<DbColumn>().Select(column => column.Name));
+			DbObjectsInfo broken = new DbObjectsInfo { ConnectionSupport = connection, Owner = "Depot" };
+			new PlainDbLanguageService().GetDatabaseObjects(new System.IO.StringReader("CREATE TABLE dbo.Crates (Id int"), broken);
+			Assert.True(broken.HasSyntaxErrors);
+		}
+
+		[Fact]
 		public void CodeErrorsAndUnknownNamesAreReported()
 		{
 			ErrorHandler handler = new ErrorHandler();
