@@ -49,6 +49,25 @@ namespace Devart.DbForge
 		}
 
 		/// <summary>
+		/// Opens the object document of <paramref name="dbObject"/>: the open one (activated) unless <paramref name="createNew"/>, else a new one
+		/// made by the document factory that takes its moniker; a new object is handed to its document.
+		/// </summary>
+		public static IDocument EditObject(IHierarchy hierarchy, IDbObject dbObject, bool createNew)
+		{
+			string moniker = GenerateObjectMoniker(dbObject);
+			IDocument document = createNew ? null : ServiceManager.Documents.FindDocument(moniker);
+			if (document != null)
+			{
+				document.Window?.Activate();
+				return document;
+			}
+			document = ServiceManager.Documents.CreateDocument(moniker, null, System.Guid.Empty, dbObject.IsNotCreated, hierarchy, null, null);
+			if (dbObject.IsNotCreated && document is IDbObjectDocument)
+				((IDbObjectDocument)document).DbObject = dbObject;
+			return document;
+		}
+
+		/// <summary>
 		/// Opens a new SQL document of the host with <paramref name="text"/>, connected to the database of <paramref name="connectionSupport"/>.
 		/// </summary>
 		public static void OpenNewSqlDocument(string text, IDataConnectionSupport connectionSupport)
