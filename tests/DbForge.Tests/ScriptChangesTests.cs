@@ -426,4 +426,65 @@ GO");
 			Assert.Equal(connection.ConnectionString, fixture.Host.ActiveQueryDocument.ConnectionString);
 		}
 	}
+
+	/// <summary>
+	/// Applying an editor's changes from the started program: the core editor of part 001 saves an edited table of the host's server.
+	/// </summary>
+	public class EditorApplyChangesTests : IDisposable
+	{
+		private readonly HostFixture fixture = new HostFixture();
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+		}
+
+		private class ObjectDocument : IDbObjectDocument
+		{
+			public IDbObject DbObject { get; set; }
+
+			public bool IsRunning => false;
+
+			public IHierarchy DbObjectHierarchy => null;
+
+			public string Moniker => DocumentUtils.GenerateObjectMoniker(DbObject);
+
+			public IDocumentWindow Window => null;
+
+			public DocumentViewCollection Views { get; } = new DocumentViewCollection();
+
+			public void SetModified(bool modified)
+			{
+			}
+
+			public void OpenView(string viewName)
+			{
+			}
+
+			public void ShowView(string viewName)
+			{
+			}
+
+			public void HideView(string viewName)
+			{
+			}
+		}
+
+		[Fact]
+		public void UnchangedSaveHasNothingToApplyAndAnAddedColumnIsSaved()
+		{
+			string server = System.Configuration.ConfigurationManager.AppSettings["ServerConnectionString"];
+			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Constants.SqlProviderId, server, "Sales").ConnectionSupport;
+			SqlTable orders = (SqlTable)connection.CreateObjectByType("Sales.dbo.Orders", false, true, true, null, "Table");
+			using (DbObjectEditor editor = new DbObjectEditor(ServiceManager.GetContainer(Constants.SqlProviderId)))
+			{
+				editor.Initialize(orders, new ObjectDocument { DbObject = orders });
+				Assert.Equal(ApplyChangesResult.NoChanges, editor.ApplyChanges());
+				SqlTable local = (SqlTable)editor.LocalObject;
+				local.Columns.Add(new SqlColumn(local.Container, "Shipped", local) { DataType = new SqlColumnType("bit") });
+				Assert.Equal(ApplyChangesResult.Applied, editor.ApplyChanges());
+			}
+			Assert.Equal("bit", ((SqlTable)connection.CreateObjectByType("Sales.dbo.Orders", false, true, true, null, "Table")).Columns["Shipped"].DataType.GetTypeString());
+		}
+	}
 }
