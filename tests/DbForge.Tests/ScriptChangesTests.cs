@@ -486,5 +486,24 @@ GO");
 			}
 			Assert.Equal("bit", ((SqlTable)connection.CreateObjectByType("Sales.dbo.Orders", false, true, true, null, "Table")).Columns["Shipped"].DataType.GetTypeString());
 		}
+
+		[Fact]
+		public void BrokenCheckIsRefusedByTheEditorWithTheServersError()
+		{
+			string server = System.Configuration.ConfigurationManager.AppSettings["ServerConnectionString"];
+			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Constants.SqlProviderId, server, "Sales").ConnectionSupport;
+			SqlTable customers = (SqlTable)connection.CreateObjectByType("Sales.dbo.Customers", false, true, true, null, "Table");
+			using (DbObjectEditor editor = new DbObjectEditor(ServiceManager.GetContainer(Constants.SqlProviderId)))
+			{
+				editor.Initialize(customers, new ObjectDocument { DbObject = customers });
+				SqlTable local = (SqlTable)editor.LocalObject;
+				SqlCheckConstraint check = (SqlCheckConstraint)local.CreateConstraint("CheckConstraint");
+				check.Condition = "([Nothing] >)";
+				local.Constraints.Add(check);
+				Exception error = Assert.ThrowsAny<Exception>(() => editor.ApplyChanges());
+				Assert.Contains("SqlServerStandIn", error.GetType().FullName);
+			}
+			Assert.Empty(((SqlTable)connection.CreateObjectByType("Sales.dbo.Customers", false, true, true, null, "Table")).Constraints.OfType<SqlCheckConstraint>());
+		}
 	}
 }
