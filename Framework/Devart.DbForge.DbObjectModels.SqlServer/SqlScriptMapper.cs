@@ -13,6 +13,8 @@ using Microsoft.SqlServer.TransactSql.ScriptDom;
 
 namespace Devart.DbForge.DbObjectModels.SqlServer
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
+
 	/// <summary>
 	/// Reads the objects a T-SQL script declares (parsed with ScriptDom) into models: the database, its schemas, their tables (with
 	/// columns and the statements that add keys, indexes, statistics, triggers and comments to them), views, procedures, functions and
