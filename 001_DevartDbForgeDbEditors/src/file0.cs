@@ -44,6 +44,7 @@ namespace Devart.DbForge
         private bool _isReloading;
         private bool _refreshVisualEditor;
         private IProcedureExecutor _procedureExecutor;
+        private ISqlCompleteWindowMultiHostHelper adapterMultiHelper;
         private bool _needReExecute;
         protected bool saving;
         protected ICodeFormatter sqlFormatter;
@@ -853,7 +854,7 @@ namespace Devart.DbForge
             return result;
         }
 
-        protected override void CreateViewControl(IDocumentView view)
+        protected internal override void CreateViewControl(IDocumentView view)
         {
             if (view.Control == null && IsEditorPageExits(view.Name))
                 ((DocumentView)view).Control = _dbObjectEditor.LoadEditorPage(null, view.Name);

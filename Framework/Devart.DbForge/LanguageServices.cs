@@ -13,6 +13,12 @@ namespace Devart.DbForge
 		ICodeFormatter Formatter { get; }
 
 		ICodeFormatter CreateFormatter();
+
+		/// <summary>How the language quotes, compares and splits object names.</summary>
+		ISchemaObjectNameConverter NameConverter { get; }
+
+		/// <summary>Reads the objects a script declares into <paramref name="info"/>.</summary>
+		void GetDatabaseObjects(System.IO.TextReader reader, DbObjectsInfo info);
 	}
 
 	/// <summary>
@@ -121,9 +127,19 @@ namespace Devart.DbForge
 
 		public ICodeFormatter Formatter { get; } = new PlainFormatter();
 
+		public ISchemaObjectNameConverter NameConverter => SchemaObjectNameConverter.Default;
+
 		public ICodeFormatter CreateFormatter()
 		{
 			return new PlainFormatter();
+		}
+
+		/// <summary>
+		/// No parser of its own: the provider's script repository reads the objects.
+		/// </summary>
+		public void GetDatabaseObjects(System.IO.TextReader reader, DbObjectsInfo info)
+		{
+			DeclarationRepository.ScriptObjectReader.Read(reader, info);
 		}
 
 		public ISource CreateSource()
