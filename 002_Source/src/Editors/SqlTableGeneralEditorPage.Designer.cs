@@ -1,4 +1,5 @@
 using DescriptionViews;
+using DurabilityViews;
 using SchemaViews;
 using SqlColumnViewEditors;
 using TableColumnsViews;

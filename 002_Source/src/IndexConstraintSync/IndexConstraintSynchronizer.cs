@@ -18,7 +18,7 @@ namespace IndexConstraintSync
     internal class IndexConstraintSynchronizer : DbObjectViewModelHelper
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public IndexConstraintSynchronizer(IocContainer container)
+        public IndexConstraintSynchronizer(IIocContainer container)
             : base(container)
         { }
 

@@ -178,7 +178,7 @@ namespace SqlStatistics.Views
 		protected override void InitNewRow(object c, InitNewRowEventArgs e)
 		{
 			base.InitNewRow(c, e);
-			this.GetStatisticsViewModel().uC9kI2esux(this.gridView.GetDataSourceRowIndex(e.RowHandle));
+			this.GetStatisticsViewModel().InitializeColumnAt(this.gridView.GetDataSourceRowIndex(e.RowHandle));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

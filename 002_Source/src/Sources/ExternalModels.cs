@@ -301,7 +301,7 @@ namespace ExternalModels {
 		private List<KeyValuePair<string, string>> ReadRow(IDataReader reader) {
 			List<KeyValuePair<string, string>> row = new List<KeyValuePair<string, string>>();
 			for (int i = 0; i < reader.FieldCount; i++)
-				row.Add(new KeyValuePair<string, string>(reader.GetName(i), reader.GetString(i)));
+				row.Add(new KeyValuePair<string, string>(reader.GetName(i), Convert.ToString(reader.GetValue(i))));
 			return row;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]

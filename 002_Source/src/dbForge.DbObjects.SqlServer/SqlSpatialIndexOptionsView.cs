@@ -67,7 +67,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 			base.InitializeBinding();
 			riTessellationScheme.Items.Clear();
-			riTessellationScheme.Items.AddRange(ViewModel.GetTessellationSchemes());
+			riTessellationScheme.Items.AddRange(ViewModel.AvailableBoundingBoxTessellation());
 			riLevel.Items.Clear();
 			riLevel.Items.AddRange(ViewModel.GetGridDensities());
 		}

@@ -115,9 +115,9 @@ namespace Devart.DbForge.DbObjects.SqlServer
                 return;
 
             this.biAddMemoryOptimized.Visibility = ViewModel.IsMemoryOptimizedSupported() ? BarItemVisibility.Always : BarItemVisibility.Never;
-            biAddRow.Enabled = ViewModel.CanAddFileGroup(SqlDbFileGroupType.Rows);
-            biAddFilestream.Enabled = ViewModel.CanAddFileGroup(SqlDbFileGroupType.FileStreamDataFilegroup);
-            biAddMemoryOptimized.Enabled = ViewModel.CanAddFileGroup(SqlDbFileGroupType.MemoryOptimizedDataFilegroup);
+            biAddRow.Enabled = ViewModel.CanAddFilegroup(SqlDbFileGroupType.Rows);
+            biAddFilestream.Enabled = ViewModel.CanAddFilegroup(SqlDbFileGroupType.FileStreamDataFilegroup);
+            biAddMemoryOptimized.Enabled = ViewModel.CanAddFilegroup(SqlDbFileGroupType.MemoryOptimizedDataFilegroup);
 
             biRemove.Enabled = gvFilegroups.IsDataRow(gvFilegroups.FocusedRowHandle) && ViewModel.IsNonPrimaryFileGroup(gvFilegroups.GetDataSourceRowIndex(gvFilegroups.FocusedRowHandle));
         }

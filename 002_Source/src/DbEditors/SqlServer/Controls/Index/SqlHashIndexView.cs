@@ -83,7 +83,7 @@ namespace Devart.DbForge.DbObjects.SqlServer {
 				return;
 			}
 			spinPending = false;
-			e.NewValue = Model.aamnwAMEZ9(Convert.ToInt32(e.OldValue), spinUp);
+			e.NewValue = Model.GetNeighbourPowerOfTwo(Convert.ToInt32(e.OldValue), spinUp);
     }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

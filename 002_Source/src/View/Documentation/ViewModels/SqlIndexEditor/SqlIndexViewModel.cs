@@ -399,7 +399,7 @@ namespace SqlIndexEditor
 
             for (int i = 0; i < reader.FieldCount; i++)
             {
-                statistics.Add(new System.Collections.Generic.KeyValuePair<string, string>(reader.GetName(i), reader.GetString(i)));
+                statistics.Add(new System.Collections.Generic.KeyValuePair<string, string>(reader.GetName(i), System.Convert.ToString(reader.GetValue(i))));
             }
             return statistics;
         }
@@ -539,7 +539,7 @@ namespace SqlIndexEditor
                 }
                 finally
                 {
-                    ServiceManager.Wait.Start();
+                    ServiceManager.Wait.Stop();
                 }
                 return fragmentationInfo;
             }

@@ -28,7 +28,7 @@ namespace ObjectViewModels
 				if (PrimaryXmlIndex == value)
 					return;
 
-				foreach (IDbColumn column in Index.Columns)
+				foreach (IDbColumn column in Index.Columns.ToList())
 					ViewModelHelper.RemoveColumnFromIndex(column, Index);
 
 				XmlIndex.PrimaryIndex = value;

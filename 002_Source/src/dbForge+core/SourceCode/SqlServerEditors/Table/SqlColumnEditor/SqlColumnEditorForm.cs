@@ -364,7 +364,7 @@ namespace ColumnEditors
         protected override List<string> GetColumnTypes()
         {
             List<string> types = base.GetColumnTypes();
-            types.AddRange(validator.UserTypes.Keys);
+            types.AddRange(validator.GetUserDataTypes().Keys);
             return types;
         }
 
