@@ -40,6 +40,15 @@ namespace Devart.DbForge.SqlServer
 		public static string SqlColumnstoreIndexView_lciOptions_Text => "Options:";
 		public static string SqlColumnstoreIndexView_lciStorage_Text => "Storage:";
 		public static string SqlColumnstoreIndexView_tcgTabs_Text => "Tabs";
+		public static string SqlDatabaseFilesView_biAddFile_Caption => "Add file";
+		public static string SqlDatabaseFilesView_biRemoveFile_Caption => "Remove file";
+		public static string SqlDatabaseFilesView_colAutogrowth_Caption => "Autogrowth / Maxsize";
+		public static string SqlDatabaseFilesView_colFileName_Caption => "File name";
+		public static string SqlDatabaseFilesView_colFileType_Caption => "File type";
+		public static string SqlDatabaseFilesView_colFilegroup_Caption => "Filegroup";
+		public static string SqlDatabaseFilesView_colLogicalName_Caption => "Logical name";
+		public static string SqlDatabaseFilesView_colPath_Caption => "Path";
+		public static string SqlDatabaseFilesView_colSize_Caption => "Size (MB)";
 		public static string SqlDatabaseFilegroupsView_biAddFilestream_Caption => "Add filestream";
 		public static string SqlDatabaseFilegroupsView_biAddFilestream_Hint => "Add filestream";
 		public static string SqlDatabaseFilegroupsView_biAddMemoryOptimized_Caption => "Add memory optimized";
@@ -92,6 +101,8 @@ namespace Devart.DbForge.SqlServer
 		public static string SqlHashIndexView_lciIndexType_Text => "Index type:";
 		public static string SqlHashIndexView_lciName_Text => "Name:";
 		public static string SqlHashPrimaryKeyView_lcMain_Text => "Main:";
+		public static string SecondaryXmlIndexView_lciPrimaryXmlIndex_Text => "Primary XML index:";
+		public static string SecondaryXmlIndexView_lciSecondaryType_Text => "Secondary type:";
 		public static string SqlHashPrimaryKeyView_lcgRoot_Text => "Root";
 		public static string SqlHashPrimaryKeyView_lciColumns_Text => "Columns:";
 		public static string SqlHashPrimaryKeyView_lciDescription_Text => "Description:";
@@ -176,6 +187,7 @@ namespace Devart.DbForge.SqlServer
 		public static string SqlStorageOptionsView_lciPartitionColumn_Text => "Partition column:";
 		public static string SqlStorageOptionsView_lciRegular_Text => "Regular:";
 		public static string SqlStorageOptionsView_lciTextImageFilegroup_Text => "Text image filegroup:";
+		public static string SqlTableConstraintsEditorPage_lbSeparator_Text => "Constraints";
 		public static string SqlTableConstraintsView_biAddHashPrimaryKey_Caption => "Add hash primary key";
 		public static string SqlTableDurabilityView_Root_Text => "Root";
 		public static string SqlTableDurabilityView_lciDurability_Text => "Durability:";
