@@ -33,6 +33,7 @@ namespace App.Storage
 					return;
 				}
 				regularDataSpace = value;
+				string before = StorageOptions.Filegroup + "." + StorageOptions.PartitionSchemeName;
 				if (GetFilegroupNames(false).Contains(regularDataSpace.GetValue()))
 				{
 					StorageOptions.PartitionSchemeName = string.Empty;
@@ -47,6 +48,7 @@ namespace App.Storage
 					string.IsNullOrEmpty(regularDataSpace.GetValue());
 				StorageOptions.DataCompressions.Clear();
 				LoadCompression();
+				PublishIfChanged<SqlStorageOptionsEvents.SqlStorageOptionsSenderEvent>(before, StorageOptions.Filegroup + "." + StorageOptions.PartitionSchemeName);
 				this.OnPropertyChanged("PartitionColumnEnabled");
 				this.OnPropertyChanged("RegularDataSpace");
 			}
@@ -76,7 +78,9 @@ namespace App.Storage
 					return;
 				}
 				partitionColumn = value;
+				string before = StorageOptions.PartitionColumnName;
 				StorageOptions.PartitionColumnName = PartitionColumn.GetValue();
+				PublishIfChanged<StorageOptionsChangeEvents.StorageOptionsChangedSenderEvent>(before, StorageOptions.PartitionColumnName);
 				this.OnPropertyChanged("PartitionColumn");
 			}
 		}
@@ -106,7 +110,9 @@ namespace App.Storage
 					return;
 				}
 				filestreamDataSpace = value;
+				string before = StorageOptions.FilestreamOption;
 				StorageOptions.FilestreamOption = filestreamDataSpace.GetValue();
+				PublishIfChanged<StorageOptionsRemoveEvents.StorageOptionsRemovedSenderEvent>(before, StorageOptions.FilestreamOption);
 				StorageOptions.IsDefaultFilestreamFilegroup = string.IsNullOrEmpty(StorageOptions.FilestreamOption);
 				this.OnPropertyChanged("FilestreamDataSpace");
 			}
@@ -150,7 +156,9 @@ namespace App.Storage
 					return;
 				}
 				textImageFilegroup = value;
+				string before = StorageOptions.TextFilegroup;
 				StorageOptions.TextFilegroup = textImageFilegroup.GetValue();
+				PublishIfChanged<StorageOptionsAddEvents.StorageOptionsAddedSenderEvent>(before, StorageOptions.TextFilegroup);
 				StorageOptions.IsDefaultTextFilegroup = string.IsNullOrEmpty(StorageOptions.TextFilegroup);
 				this.OnPropertyChanged("TextImageFilegroup");
 			}
@@ -475,6 +483,15 @@ namespace App.Storage
 			}
 			TextImageFilegroup = new ComboItem(
 				StorageOptions.TextFilegroup);
+		}
+
+		/// <summary>
+		/// Tells the other views of these storage options that a value changed, so that they reload it.
+		/// </summary>
+		private void PublishIfChanged<TEvent>(string before, string after) where TEvent : CompositePresentationEventWithSender<SqlStorageOptions>, new()
+		{
+			if (before != after)
+				ServiceManager.Events.GetEvent<TEvent>().Publish(this, StorageOptions);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
