@@ -10,8 +10,6 @@ using Devart.DbForge.DbObjects;
 using Devart.DbForge.Utils;
 using Devart.DbForge.SqlServer;
 using Devart.DbForge.DbObjects.SqlServer;
-using Devart.DbForge.SqlServer.SqlBatch;
-using Devart.DbForge.DbObjects.DDL.SqlServer;
 using DevExpress.XtraEditors;
 
 namespace ForeignKeyEditors

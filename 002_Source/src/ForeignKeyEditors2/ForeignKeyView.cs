@@ -14,7 +14,6 @@ using Devart.Shell.Controls;
 using Devart.Shell.Plugins;
 using Devart.DbForge.DbEditors;
 using Devart.DbForge.DbEditors.SqlServer;
-using Devart.DbForge.DbEditors.Commands;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge.DbObjectModels.SqlServer;
 using Devart.DbForge.DbObjects.SqlServer;

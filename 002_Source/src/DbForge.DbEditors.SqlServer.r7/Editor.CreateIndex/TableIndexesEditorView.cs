@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Devart.DbForge.DbExplorer;
 using System.Windows.Forms;
 using Devart.DbForge;
 using DevExpress.XtraGrid.Views.Grid;

@@ -5,7 +5,6 @@ using Devart.DbForge;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge.DbObjects.SqlServer;
 using System.Data.SqlClient;
-using Devart.DbForge.Common;
 using System.Windows.Forms;
 using Devart.Shell.Interfaces;
 using Devart.Shell.Common;

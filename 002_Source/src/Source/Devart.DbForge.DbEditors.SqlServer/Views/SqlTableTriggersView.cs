@@ -7,8 +7,6 @@ namespace TableTriggersEditor
     using Devart.DbForge.SqlServer;
     using Devart.DbForge.DbObjects;
     using Devart.DbForge.DbObjectModels.SqlServer;
-    using Devart.DbForge.DbObjects.Framework;
-    using Devart.DbForge.SqlTools;
     using DevExpress.XtraEditors;
     using SchemaViews;
     using DescriptionViews;

@@ -6,14 +6,11 @@ namespace ViewGeneralEditor
 
     using Devart.Common;
     using Devart.Data.SqlServer;
-    using Devart.Data.SqlServer.Metadata.LanguageSupport;
     using Devart.DbForge.DbObjectModels.SqlServer;
     using Devart.DbForge.DbObjects;
     using Devart.DbForge.Resources;
     using Devart.DbForge.Resources.Resources;
     using Devart.DbForge.Resources.SqlServer;
-    using Devart.DbForge.SqlConsole;
-    using Devart.DbForge.SqlTools;
     using Devart.DbForge.Utils;
 
     using DevExpress.XtraEditors;

@@ -1,7 +1,6 @@
 namespace Devart.DbForge.DbEditors.SqlServer
 {
   using Devart.DbForge.DbObjects;
-  using Devart.DbForge.DbObjectsEditor;
   using Devart.DbForge.SqlServer;
   using Devart.Shell;
   using DuplicateObjects;

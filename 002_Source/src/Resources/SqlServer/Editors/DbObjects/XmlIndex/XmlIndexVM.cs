@@ -28,7 +28,7 @@ namespace ObjectViewModels
 				if (PrimaryXmlIndex == value)
 					return;
 
-				foreach (IDbColumn column in Index.Columns.ToList())
+				foreach (IDbColumn column in Index.Columns.Cast<IDbColumn>().ToList())
 					ViewModelHelper.RemoveColumnFromIndex(column, Index);
 
 				XmlIndex.PrimaryIndex = value;
