@@ -464,7 +464,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public override string ObjectType => "UserDataType";
 
-		public string BaseType { get; set; }
+		public SqlColumnType BaseType { get; set; }
 
 		public int Length { get; set; }
 

@@ -94,7 +94,10 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public SqlStorageOptions StorageOptions { get; set; }
 
-		public IEnumerable<DbConstraint> ConstraintsWithoutKeys => Constraints.OfType<DbConstraint>();
+		/// <summary>
+		/// A snapshot of the table's constraints: callers add a new constraint to <c>Constraints</c> and then here.
+		/// </summary>
+		public ICollection<DbConstraint> ConstraintsWithoutKeys => Constraints.OfType<DbConstraint>().ToList();
 
 		public SqlStatistics CreateStatistics()
 		{

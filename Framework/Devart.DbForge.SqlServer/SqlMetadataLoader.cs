@@ -819,8 +819,8 @@ namespace Devart.DbForge.SqlServer
 				SqlUserDataType type = item as SqlUserDataType;
 				if (type != null)
 				{
-					type.BaseType = Text(row, "base_type");
-					type.Length = Length(type.BaseType, Int(row, "max_length"));
+					type.BaseType = new SqlColumnType(Text(row, "base_type"));
+					type.Length = Length(type.BaseType.Name, Int(row, "max_length"));
 					type.Precision = Int(row, "precision");
 					type.Scale = Int(row, "scale");
 					type.Nullable = Bool(row, "is_nullable");

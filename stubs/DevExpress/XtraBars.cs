@@ -78,6 +78,8 @@ namespace DevExpress.XtraBars
         public bool Visible { get => Item.Shown; set => Item.Visibility = value ? BarItemVisibility.Always : BarItemVisibility.Never; }
     }
 
+    // The designer's list of a menu's or bar's links.
+    public class LinksInfo : List<LinkPersistInfo> { }
     public class LinkPersistInfo
     {
         public LinkPersistInfo(BarItem item) : this(item, false) { }
@@ -94,7 +96,7 @@ namespace DevExpress.XtraBars
     // Links made from designer's LinksPersistInfo and added in code through ItemLinks.
     public abstract class BarLinksHolder : Component
     {
-        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
+        public LinksInfo LinksPersistInfo { get; set; } = new LinksInfo();
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         internal IEnumerable<BarItemLink> Links => LinksPersistInfo.Where(l => l.Item != null && !ItemLinks.Any(k => k.Item == l.Item)).Select(l => new BarItemLink(l.Item, l.BeginGroup)).Concat(ItemLinks);
         internal void Fill(ToolStripItemCollection items, bool menu)

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public class XtraUserControl : UserControl { }
+    public class XtraUserControl : UserControl { public AppearanceObject Appearance { get; } = new AppearanceObject(); }
     public class XtraScrollableControl : ScrollableControl
     {
         public XtraScrollableControl() { AutoScroll = true; }
@@ -74,7 +74,8 @@ namespace DevExpress.XtraEditors
         public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
         public new SplitFixedPanel FixedPanel { get => (SplitFixedPanel)base.FixedPanel; set => base.FixedPanel = (FixedPanel)value; }
         public SplitCollapsePanel CollapsePanel { get; set; }
-        public bool Collapsed => Panel1Collapsed || Panel2Collapsed;
+        // Collapses the panel CollapsePanel names.
+        public bool Collapsed { get => Panel1Collapsed || Panel2Collapsed; set { if (CollapsePanel == SplitCollapsePanel.Panel2) Panel2Collapsed = value; } }
         public SplitPanelVisibility PanelVisibility
         {
             get => visibility;

@@ -11,6 +11,8 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
+    // What an editor takes its style from (a layout control).
+    public interface IStyleController { }
     public abstract class BaseEdit : Control, ISupportInitialize
     {
         RepositoryItem properties;

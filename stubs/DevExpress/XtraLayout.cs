@@ -135,10 +135,10 @@ namespace DevExpress.XtraLayout
         internal override IEnumerable<LayoutControlItem> AllItems => TabPages.SelectMany(p => p.AllItems);
     }
 
-    public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
+    public class OptionsCustomizationForm { public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } }
     public class LayoutOptionsView { public bool UseParentAutoScaleFactor { get; set; } public AutoSizeMode AutoSizeModeInLayoutControl { get; set; } }
 
-    public class LayoutControl : Control, ISupportInitialize
+    public class LayoutControl : Control, ISupportInitialize, DevExpress.XtraEditors.IStyleController
     {
         LayoutControlGroup root;
         bool anchored;
