@@ -34,6 +34,7 @@ namespace Devart.DbForge.SqlServer
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
+				builder.Register<SqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}
