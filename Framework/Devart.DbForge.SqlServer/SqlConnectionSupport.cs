@@ -32,9 +32,9 @@ namespace Devart.DbForge.SqlServer
 					return;
 				IIocContainerBuilder builder = (IIocContainerBuilder)container;
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
+				builder.Register<SqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
-				builder.Register<SqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
 					ServiceManager.AddService<IDataConnectionService>(new DataConnectionService((provider, connectionString) => provider == Constants.SqlProviderId ? new SqlConnectionSupport(connectionString) : null));
 			}
