@@ -51,6 +51,20 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void ATableTakesOnePrimaryKeyFromItsConstraintsViewModel()
+		{
+			SqlTable codes = (SqlTable)RefactoringTests.Connect("editors-constraints").CreateObjectByType("dbo.Codes", false, true, true, null, "Table");
+			DbTableConstraintsViewModel constraints = new DbTableConstraintsViewModel { DbObject = codes };
+			constraints.AddConstraint("Primary");
+			Assert.Same(codes.PrimaryKey, ((DbObjectViewModel)constraints.Items[constraints.Items.Count - 1]).DbObject);
+			Assert.Contains(codes.PrimaryKey, codes.Constraints.Cast<object>());
+
+			Assert.Throws<MessageException>(() => constraints.AddConstraint("Primary"));
+			constraints.DeleteConstraint(constraints.Items.Count - 1);
+			Assert.Null(codes.PrimaryKey);
+		}
+
+		[Fact]
 		public void CollectionViewerListsAndSelectsTheCollectionsObjects()
 		{
 			SqlTable table = (SqlTable)RefactoringTests.Connect("editors-viewer").CreateObjectByType("dbo.Items", false, true, true, null, "Table");
