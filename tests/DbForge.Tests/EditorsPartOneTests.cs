@@ -65,6 +65,21 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void ANameTypedInOneNameBoxIsShownByTheOthers()
+		{
+			SqlTable codes = (SqlTable)RefactoringTests.Connect("editors-names").CreateObjectByType("dbo.Codes", false, true, true, null, "Table");
+			DbTableNameViewModel typed = new DbTableNameViewModel { DbObject = codes }, shown = new DbTableNameViewModel { DbObject = codes };
+			List<string> changes = new List<string>();
+			shown.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+
+			typed.ObjectName = "CodeList";
+
+			Assert.Equal("CodeList", codes.Name);
+			Assert.Contains("ObjectName", changes);
+			Assert.Equal("CodeList", shown.ObjectName);
+		}
+
+		[Fact]
 		public void CollectionViewerListsAndSelectsTheCollectionsObjects()
 		{
 			SqlTable table = (SqlTable)RefactoringTests.Connect("editors-viewer").CreateObjectByType("dbo.Items", false, true, true, null, "Table");
