@@ -24,6 +24,61 @@ namespace DbForge.Tests
 			host.Dispose();
 		}
 
+		private static void WaitFor(Func<bool> condition)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(10); !condition() && DateTime.Now < end; Thread.Sleep(10))
+				System.Windows.Forms.Application.DoEvents();
+		}
+
+		[Fact]
+		public void AnIndexMadeUniqueKeepsADefaultNameInStepAndAGivenNameAsItIs()
+		{
+			SqlTable items = (SqlTable)RefactoringTests.Connect("editors-indexes").CreateObjectByType("dbo.Items", false, true, true, null, "Table");
+			IDbObjectEditHelper helper = ServiceManager.GetContainer(items.ConnectionSupport.Provider).Resolve<IDbObjectEditHelper>();
+			DbTableIndexesViewModel indexes = new DbTableIndexesViewModel { DbObject = items };
+			indexes.CreateIndex("Index");
+			indexes.CreateIndex("Index");
+			DbIndexViewModel generated = (DbIndexViewModel)indexes.Items[indexes.Items.Count - 2], given = (DbIndexViewModel)indexes.Items[indexes.Items.Count - 1];
+			generated.DbObject.Name = helper.GenerateName(generated.DbObject, DbObjectViewModelHelper.GetIndexesAndConsrtaints(items));
+			given.DbObject.Name = "IX_Mine";
+			Assert.Equal("IDX_Items", generated.DbObject.Name);
+
+			generated.Unique = true;
+			given.Unique = true;
+
+			Assert.Equal("UK_Items", generated.DbObject.Name);
+			Assert.Equal("IX_Mine", given.DbObject.Name);
+		}
+
+		[Fact]
+		public void ATableTakesOnePrimaryKeyFromItsConstraintsViewModel()
+		{
+			SqlTable codes = (SqlTable)RefactoringTests.Connect("editors-constraints").CreateObjectByType("dbo.Codes", false, true, true, null, "Table");
+			DbTableConstraintsViewModel constraints = new DbTableConstraintsViewModel { DbObject = codes };
+			constraints.AddConstraint("Primary");
+			Assert.Same(codes.PrimaryKey, ((DbObjectViewModel)constraints.Items[constraints.Items.Count - 1]).DbObject);
+			Assert.Contains(codes.PrimaryKey, codes.Constraints.Cast<object>());
+
+			Assert.Throws<MessageException>(() => constraints.AddConstraint("Primary"));
+			constraints.DeleteConstraint(constraints.Items.Count - 1);
+			Assert.Null(codes.PrimaryKey);
+		}
+
+		[Fact]
+		public void ANameTypedInOneNameBoxIsShownByTheOthers()
+		{
+			SqlTable codes = (SqlTable)RefactoringTests.Connect("editors-names").CreateObjectByType("dbo.Codes", false, true, true, null, "Table");
+			DbTableNameViewModel typed = new DbTableNameViewModel { DbObject = codes }, shown = new DbTableNameViewModel { DbObject = codes };
+			List<string> changes = new List<string>();
+			shown.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+
+			typed.ObjectName = "CodeList";
+
+			Assert.Equal("CodeList", codes.Name);
+			Assert.Contains("ObjectName", changes);
+			Assert.Equal("CodeList", shown.ObjectName);
+		}
+
 		[Fact]
 		public void CollectionViewerListsAndSelectsTheCollectionsObjects()
 		{

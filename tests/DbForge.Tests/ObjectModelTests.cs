@@ -9,6 +9,8 @@ using Xunit;
 
 namespace DbForge.Tests
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
+
 	/// <summary>
 	/// A stand-in SQL Server seeded with a database whose objects the tests read through the object model.
 	/// </summary>
