@@ -32,6 +32,7 @@ namespace Devart.DbForge.SqlServer
 					return;
 				IIocContainerBuilder builder = (IIocContainerBuilder)container;
 				builder.RegisterInstance<ISchemaObjectNameConverter>(SchemaObjectNameConverter.Default);
+				builder.Register<SqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
 				builder.Register<SqlDbObjectDescriber, IDbObjectDescriber>();
 				builder.Register<SqlDbObjectFactory, IDbObjectFactory>();
 				Devart.DbForge.Compare.SqlComparisonService.Register(builder);

@@ -10,6 +10,8 @@ using Xunit;
 
 namespace DbForge.Tests
 {
+	using SqlStatistics = Devart.DbForge.DbObjects.SqlServer.SqlStatistics;
+
 	/// <summary>
 	/// Saving edited objects: the comparison service scripts the change of a copy of a seeded object, the executor runs it on the
 	/// stand-in server, and the object read back through the metadata loader has the new state.
