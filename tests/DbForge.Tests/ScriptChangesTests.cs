@@ -325,6 +325,29 @@ GO");
 		}
 
 		[Fact]
+		public void EditedProcedureCodeIsReadBackIntoTheProcedure()
+		{
+			SqlProcedure procedure = new SqlProcedure(container, "CountParts", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo" };
+			IDbObjectModel model = Parse("CREATE PROCEDURE dbo.CountParts AS SELECT COUNT(*) FROM dbo.Parts").Members[0].Members.Single();
+			Assert.Equal("Procedure", (string)model.ObjectType);
+			container.Resolve<IDbObjectTransformer>().ToDbObjectFromModel(container, procedure, model);
+			Assert.Equal("CREATE PROCEDURE dbo.CountParts AS SELECT COUNT(*) FROM dbo.Parts", procedure.Sql);
+		}
+
+		[Fact]
+		public void LanguageServiceReadsTheObjectsOfCode()
+		{
+			DbObjectsInfo info = new DbObjectsInfo { ConnectionSupport = connection, Owner = "Depot" };
+			new PlainDbLanguageService().GetDatabaseObjects(new System.IO.StringReader(Read("Crates").GetDdlText()), info);
+			Assert.False(info.HasSyntaxErrors);
+			SqlTable table = (SqlTable)info.DbObjects["Table"].Single();
+			Assert.Equal(new[] { "Id", "Label", "Qty" }, table.Columns.Cast<DbColumn>().Select(column => column.Name));
+			DbObjectsInfo broken = new DbObjectsInfo { ConnectionSupport = connection, Owner = "Depot" };
+			new PlainDbLanguageService().GetDatabaseObjects(new System.IO.StringReader("CREATE TABLE dbo.Crates (Id int"), broken);
+			Assert.True(broken.HasSyntaxErrors);
+		}
+
+		[Fact]
 		public void CodeErrorsAndUnknownNamesAreReported()
 		{
 			ErrorHandler handler = new ErrorHandler();
@@ -334,6 +357,22 @@ GO");
 			Assert.Equal("Qty", table.UnresolvedReferences.Single().Name);
 			Assert.Throws<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(() => Parse("CREATE TABLE"));
 			Assert.Throws<Devart.DbForge.Repository.BindServerModelsException>(() => Parse("USE Sales\nGO\nCREATE TABLE dbo.Crates (Id int NOT NULL)"));
+		}
+
+		[Fact]
+		public void ExecutorTellsTheColumnsOfRowSetsAndRunsFragmentsPastTheirErrors()
+		{
+			ISqlExecutor executor = container.Resolve<ISqlExecutor>();
+			executor.ConnectionSupport = connection;
+			executor.Database = "Depot";
+			executor.Sql = "SELECT Id, Code FROM dbo.Bins\nGO\nSELECT Missing FROM dbo.Nothing\nGO\nSELECT Id FROM dbo.Racks";
+			System.Collections.Generic.List<int> columns = new System.Collections.Generic.List<int>();
+			executor.SchemaTableAcquired += (sender, e) => columns.Add(e.SchemaTable.Rows.Count);
+			executor.IsFragmentaryExecute = true;
+			executor.Start(false);
+			Assert.Equal(new[] { 2, 1 }, columns);
+			executor.IsFragmentaryExecute = false;
+			Assert.ThrowsAny<Exception>(() => executor.SaveSourceObject(options => executor.Sql, null, null));
 		}
 
 		[Fact]
@@ -385,6 +424,67 @@ GO");
 			DocumentUtils.OpenNewSqlDocument(script, connection);
 			Assert.Equal("ALTER TABLE [dbo].[Customers] ADD [Phone] varchar(20) NULL;", fixture.Host.ActiveQueryDocument.Text.Trim());
 			Assert.Equal(connection.ConnectionString, fixture.Host.ActiveQueryDocument.ConnectionString);
+		}
+	}
+
+	/// <summary>
+	/// Applying an editor's changes from the started program: the core editor of part 001 saves an edited table of the host's server.
+	/// </summary>
+	public class EditorApplyChangesTests : IDisposable
+	{
+		private readonly HostFixture fixture = new HostFixture();
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+		}
+
+		private class ObjectDocument : IDbObjectDocument
+		{
+			public IDbObject DbObject { get; set; }
+
+			public bool IsRunning => false;
+
+			public IHierarchy DbObjectHierarchy => null;
+
+			public string Moniker => DocumentUtils.GenerateObjectMoniker(DbObject);
+
+			public IDocumentWindow Window => null;
+
+			public DocumentViewCollection Views { get; } = new DocumentViewCollection();
+
+			public void SetModified(bool modified)
+			{
+			}
+
+			public void OpenView(string viewName)
+			{
+			}
+
+			public void ShowView(string viewName)
+			{
+			}
+
+			public void HideView(string viewName)
+			{
+			}
+		}
+
+		[Fact]
+		public void UnchangedSaveHasNothingToApplyAndAnAddedColumnIsSaved()
+		{
+			string server = System.Configuration.ConfigurationManager.AppSettings["ServerConnectionString"];
+			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Constants.SqlProviderId, server, "Sales").ConnectionSupport;
+			SqlTable orders = (SqlTable)connection.CreateObjectByType("Sales.dbo.Orders", false, true, true, null, "Table");
+			using (DbObjectEditor editor = new DbObjectEditor(ServiceManager.GetContainer(Constants.SqlProviderId)))
+			{
+				editor.Initialize(orders, new ObjectDocument { DbObject = orders });
+				Assert.Equal(ApplyChangesResult.NoChanges, editor.ApplyChanges());
+				SqlTable local = (SqlTable)editor.LocalObject;
+				local.Columns.Add(new SqlColumn(local.Container, "Shipped", local) { DataType = new SqlColumnType("bit") });
+				Assert.Equal(ApplyChangesResult.Applied, editor.ApplyChanges());
+			}
+			Assert.Equal("bit", ((SqlTable)connection.CreateObjectByType("Sales.dbo.Orders", false, true, true, null, "Table")).Columns["Shipped"].DataType.GetTypeString());
 		}
 	}
 }
