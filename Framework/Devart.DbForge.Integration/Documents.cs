@@ -17,6 +17,8 @@ namespace Devart.DbForge.Integration
 
 		public event DocumentSavedHandler DocumentSaved;
 
+		public IEnumerable<IDocument> Documents => documents.Values;
+
 		public void AddDocument(IDocument document)
 		{
 			documents[document.Moniker] = document;

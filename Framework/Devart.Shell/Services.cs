@@ -94,6 +94,11 @@ namespace Devart.Shell
 		/// </summary>
 		event DocumentSavedHandler DocumentSaved;
 
+		/// <summary>
+		/// The documents open now.
+		/// </summary>
+		System.Collections.Generic.IEnumerable<IDocument> Documents { get; }
+
 		IDocument FindDocument(string moniker);
 
 		/// <summary>
