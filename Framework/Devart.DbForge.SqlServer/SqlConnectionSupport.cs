@@ -9,6 +9,7 @@ using Devart.DbForge.Data;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge.DbObjects.SqlServer;
 using Devart.Shell;
+using Devart.Shell.Common.Hierarchy;
 
 namespace Devart.DbForge.SqlServer
 {
@@ -143,7 +144,7 @@ namespace Devart.DbForge.SqlServer
 	/// A connection to a SQL Server: one ADO.NET connection taken in turn, the server's information, the objects read
 	/// from its catalog.
 	/// </summary>
-	public class SqlConnectionSupport : IDataConnectionSupport, IDataConnection, IDbObjectLoader, IDbObjectScripter, IHierarchy
+	public class SqlConnectionSupport : HierarchyBase, IDataConnectionSupport, IDataConnection, IDbObjectLoader, IDbObjectScripter
 	{
 		private readonly object sync = new object();
 		private readonly string initialDatabase;
@@ -191,7 +192,6 @@ namespace Devart.DbForge.SqlServer
 
 		public IHierarchy Hierarchy => this;
 
-		public bool IsRefreshing => false;
 
 		public IIocContainer Container => ServiceManager.GetContainer(Constants.SqlProviderId);
 
@@ -397,10 +397,11 @@ namespace Devart.DbForge.SqlServer
 		string IDbObjectScripter.GetAlterScript(DbObject dbObject, DbObject target) => SqlScriptGenerator.GetAlterScript(dbObject, target);
 
 		/// <summary>
-		/// Forgets a dropped object and tells the editors.
+		/// Drops an object of a table (a trigger, key, index or statistics) on the server and forgets it.
 		/// </summary>
-		public void DeleteObject(IDbObject dbObject, bool notify = true)
+		public override void DeleteObject(IDbObject dbObject, bool notify)
 		{
+			ExecuteNonQuery(SqlScriptGenerator.GetDropScript((DbObject)dbObject));
 			DbObjectManager.RemoveObject(dbObject);
 		}
 	}

@@ -286,7 +286,7 @@ namespace Devart.DbForge.SqlServer
 				return text(source) == text(target) && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target)) ? script.ToString()
 					: script.Append(script.Length > 0 ? "GO\r\n" : string.Empty).Append(SourceAlter((DbSourceObject)source)).ToString();
 			if (source is SqlIndex || source is SqlStatistics || source is IDbConstraint)
-				return Shape(source) == Shape(target) ? script.ToString() : script.Append(Drop(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
+				return Shape(source) == Shape(target) ? script.ToString() : script.Append(GetDropScript(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
 			return script.ToString();
 		}
 
@@ -325,7 +325,7 @@ namespace Devart.DbForge.SqlServer
 			return "EXEC sp_rename " + Literal(name) + ", " + Literal(newName) + ", '" + kind + "';\r\n";
 		}
 
-		private static string Drop(DbObject target)
+		public static string GetDropScript(DbObject target)
 		{
 			if (target is IDbConstraint)
 				return "ALTER TABLE " + TableName(target.OwnerObject) + " DROP CONSTRAINT " + Quote(target.Name) + ";";
@@ -404,7 +404,7 @@ namespace Devart.DbForge.SqlServer
 				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
 			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && !changed(item))).ToList();
 			foreach (DbObject item in dropped.Where(old => !(old is DbTrigger) || !newParts.Any(item => before(item) == old)).OrderBy(item => item is DbForeignKey ? 0 : 1))
-				script.Append(Drop(item)).Append("\r\n");
+				script.Append(GetDropScript(item)).Append("\r\n");
 			if (source.Name != target.Name)
 				script.Append(Rename(target, source.Name));
 			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !source.Columns.Cast<DbObject>().Any(column => Was(target, column, options) == old)))
@@ -452,7 +452,7 @@ namespace Devart.DbForge.SqlServer
 			foreach (DbObject item in target.Constraints.Cast<DbObject>().OrderBy(item => item is DbForeignKey ? 0 : 1))
 				script.Append("ALTER TABLE ").Append(old).Append(" DROP CONSTRAINT ").Append(Quote(item.Name)).Append(";\r\n");
 			foreach (DbObject trigger in target.Triggers)
-				script.Append(Drop(trigger)).Append("\r\n");
+				script.Append(GetDropScript(trigger)).Append("\r\n");
 			script.Append("GO\r\n").Append(CreateTable(source));
 			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => !column.IsComputed && Was(target, column, options) != null).ToList();
 			bool identity = kept.Any(column => column is SqlColumn && ((SqlColumn)column).IsIdentity);

@@ -128,6 +128,11 @@ namespace Devart.DbForge
 
 		bool IsRunning { get; }
 
+		/// <summary>
+		/// Whether the document keeps its object; an unpinned one shows the next object opened of its kind.
+		/// </summary>
+		bool IsPinned { get; set; }
+
 		IHierarchy DbObjectHierarchy { get; }
 
 		void OpenView(string viewName);

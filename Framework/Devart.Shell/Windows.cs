@@ -99,6 +99,11 @@ namespace Devart.Shell
 	{
 		/// <summary>True while the tree reads its nodes anew.</summary>
 		bool IsRefreshing { get; }
+
+		/// <summary>
+		/// Drops <paramref name="dbObject"/> on its server and takes it out of the tree; <paramref name="notify"/> tells the open editors.
+		/// </summary>
+		void DeleteObject(Devart.DbForge.IDbObject dbObject, bool notify);
 	}
 
 	public interface IHierarchyWindow : IWindow

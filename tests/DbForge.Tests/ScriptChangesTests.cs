@@ -447,6 +447,8 @@ GO");
 
 			public bool IsRunning => false;
 
+			public bool IsPinned { get; set; }
+
 			public IHierarchy DbObjectHierarchy => null;
 
 			public string Moniker => DocumentUtils.GenerateObjectMoniker(DbObject);
