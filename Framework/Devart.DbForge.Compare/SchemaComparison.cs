@@ -65,7 +65,7 @@ namespace Devart.DbForge.Compare
 		{
 			foreach (string name in new[] { "ExecuteAsSingleTransaction", "OpenedFromDocumentEditor", "IgnoreWhiteSpace", "IgnoreTableDMLTriggers", "IgnoreFullTextSearch", "IgnoreMemoryOptimized", "UseCreateOrAlter", "IncludeSetNoExec", "IncludeDatabaseNameInScript" })
 				AddOption(name, false);
-			foreach (string name in new[] { "RemoveControlChars", "IncludeFilesAndFilegroups", "IncludeComments", "AllowTableRebuild" })
+			foreach (string name in new[] { "RemoveControlChars", "IncludeFilesAndFilegroups", "IncludeComments", "AllowTableRebuild", "ForceColumnOrder" })
 				AddOption(name, true);
 		}
 

@@ -84,6 +84,7 @@ namespace Devart.DbForge.Integration.Interfaces
 		ServerNode,
 		Database,
 		Table,
+		View,
 		DbProgrammabilityFolder,
 		DbTableValuedFunctions,
 		StoredProcedure

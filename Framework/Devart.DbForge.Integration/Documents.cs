@@ -10,7 +10,7 @@ namespace Devart.DbForge.Integration
 	/// <summary>
 	/// The add-in's documents shown in the host's document well, found by moniker, created by the registered factories.
 	/// </summary>
-	public class Dev10DocumentService : IDocumentService
+	public class Dev10DocumentService : IDocumentService, IDocumentWindowFactory
 	{
 		private readonly Dictionary<string, IDocument> documents = new Dictionary<string, IDocument>(StringComparer.OrdinalIgnoreCase);
 		private readonly Dictionary<Guid, IDocumentFactory> documentFactories = new Dictionary<Guid, IDocumentFactory>();
@@ -57,9 +57,60 @@ namespace Devart.DbForge.Integration
 			{
 				IDocument document = factory.CreateDocument(moniker, ref view, createNew, null, hierarchy, item, docData ?? factory.CreateDocData());
 				if (document != null)
+				{
+					AddDocument(document);
+					if (document.Window == null)
+						ServiceManager.Windows.CreateDocumentWindow(document);
+					document.Window?.Activate();
 					return document;
+				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Shows <paramref name="document"/> in a window frame of the host's document well.
+		/// </summary>
+		public IDocumentWindow CreateDocumentWindow(IDocument document)
+		{
+			IVsUIShell uiShell = (IVsUIShell)ServiceManager.GetService<IIntegratedServiceProvider>().GetService<SVsUIShell>();
+			FrameDocumentWindow window = new FrameDocumentWindow(document) { TopLevel = false, FormBorderStyle = System.Windows.Forms.FormBorderStyle.None, Visible = true };
+			Guid empty = Guid.Empty, slot = Guid.NewGuid();
+			Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(uiShell.CreateToolWindow((uint)__VSCREATETOOLWIN.CTW_fInitNew, 0, window, ref empty, ref slot, ref empty, null, window.Text, new int[1], out window.Frame));
+			window.Frame.SetProperty((int)__VSFPROPID.VSFPROPID_FrameMode, VSFRAMEMODE.VSFM_MdiChild);
+			window.FormClosed += (sender, e) => RemoveDocument(document);
+			if (document is Devart.Shell.Common.Document.Document shellDocument)
+				shellDocument.Window = window;
+			return window;
+		}
+
+		/// <summary>
+		/// A document window inside a host window frame: shown, activated and closed through the frame.
+		/// </summary>
+		private class FrameDocumentWindow : Devart.Shell.Controls.DocumentWindow, IDocumentWindow
+		{
+			public IVsWindowFrame Frame;
+
+			public FrameDocumentWindow(IDocument document) : base(document)
+			{
+			}
+
+			void IWindow.Activate()
+			{
+				Frame.Show();
+				OnActivated(EventArgs.Empty);
+			}
+
+			void IWindow.ShowNoActivate()
+			{
+				Frame.ShowNoActivate();
+			}
+
+			bool IWindow.Close()
+			{
+				Close();
+				return Frame.CloseFrame((uint)__FRAMECLOSE.FRAMECLOSE_NoSave) == 0;
+			}
 		}
 
 		public bool SaveDocument(IDocument document, SaveOptions options)

@@ -68,6 +68,16 @@ namespace Devart.DbForge.Integration
 			registrar.Register();
 			((IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId)).RegisterSingletone<SqlConnectionStringComparer, IConnectionStringComparer>();
 			builder.RegisterModules(GetType().Assembly, ServiceManager.Features.IsAvailable);
+			if (ServiceManager.Features.IsAvailable("AddinNativeDocuments"))
+			{
+				ServiceManager.RegisterService<IDocumentWindowFactory>(() => ServiceManager.Documents);
+				foreach (Type type in ReflectionUtils.GetLoadableTypes(GetType().Assembly))
+				{
+					DocumentFactoryAttribute attribute = (DocumentFactoryAttribute)Attribute.GetCustomAttribute(type, typeof(DocumentFactoryAttribute));
+					if (attribute != null && !type.IsAbstract && (attribute.Feature == null || ServiceManager.Features.IsAvailable(attribute.Feature)))
+						ServiceManager.Documents.RegisterDocumentFactory(attribute.Id, (IDocumentFactory)Activator.CreateInstance(type, true));
+				}
+			}
 			foreach (PackageCommands.Entry entry in PackageCommands.All)
 			{
 				ICommand command = ServiceManager.Commands.FindCommand(entry.Name, entry.Category);
@@ -87,7 +97,14 @@ namespace Devart.DbForge.Integration
 
 		public void FinishStartup()
 		{
-			ServiceManager.GetService<IObjectExplorerMenuHandler>().Start();
+			IObjectExplorerMenuHandler menus = ServiceManager.GetService<IObjectExplorerMenuHandler>();
+			if (ServiceManager.Features.IsAvailable("DbObjectEditors"))
+			{
+				menus.AddMenuItem("Edit Table", null, NodeType.Table, (sender, e) => ObjectExplorerEditing.EditSelectedObject(DbObjectType.Table));
+				menus.AddMenuItem("Edit View", null, NodeType.View, (sender, e) => ObjectExplorerEditing.EditSelectedObject(DbObjectType.View));
+				menus.AddMenuItem("Edit Database", null, NodeType.Database, (sender, e) => ObjectExplorerEditing.EditSelectedObject(DbObjectType.Database));
+			}
+			menus.Start();
 			log.TraceInformation("Startup finished.");
 		}
 

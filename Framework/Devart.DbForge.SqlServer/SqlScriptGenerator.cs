@@ -298,7 +298,7 @@ namespace Devart.DbForge.SqlServer
 		{
 			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null).ToList();
 			Func<DbColumn, string> identity = column => column is SqlColumn && ((SqlColumn)column).IsIdentity ? ((SqlColumn)column).IdentitySeed + "," + ((SqlColumn)column).IdentityIncrement : string.Empty;
-			return kept.Any(column => identity(column) != identity(Was(target, column, options))) || !kept.Select(column => Was(target, column, options)).SequenceEqual(target.Columns.Cast<DbObject>().Where(column => kept.Any(item => Was(target, item, options) == column)))
+			return kept.Any(column => identity(column) != identity(Was(target, column, options))) || Option(options, "ForceColumnOrder", true) && !kept.Select(column => Was(target, column, options)).SequenceEqual(target.Columns.Cast<DbObject>().Where(column => kept.Any(item => Was(target, item, options) == column)))
 				|| Storage(source.StorageOptions) != Storage(target.StorageOptions) || source.IsMemoryOptimized != target.IsMemoryOptimized;
 		}
 

@@ -31,6 +31,21 @@ namespace Devart.DbForge
 			throw new MissingMemberException(target.GetType().FullName, name);
 		}
 
+		/// <summary>
+		/// The types of <paramref name="assembly"/> that can be loaded here (those that need a missing assembly, such as WPF under Mono, left out).
+		/// </summary>
+		public static Type[] GetLoadableTypes(Assembly assembly)
+		{
+			try
+			{
+				return assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException exception)
+			{
+				return Array.FindAll(exception.Types, type => type != null);
+			}
+		}
+
 		public static object CreateInstance(Type type, params object[] args)
 		{
 			return Activator.CreateInstance(type, AnyMember | BindingFlags.Instance, null, args, null);

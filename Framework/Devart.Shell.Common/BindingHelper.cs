@@ -31,7 +31,14 @@ namespace Devart.Shell.Common
 				return;
 			}
 			Binding binding = new Binding(propertyName, dataSource, dataMember, true, updateMode);
-			bindable.DataBindings.Add(binding);
+			try
+			{
+				bindable.DataBindings.Add(binding);
+			}
+			catch (System.Reflection.TargetInvocationException)
+			{
+				// The view model can't give its value before its object is set: the control reads it when it changes.
+			}
 			System.Reflection.EventInfo editValueChanged = component.GetType().GetEvent("EditValueChanged");
 			if (updateMode == DataSourceUpdateMode.OnPropertyChanged && propertyName != "EditValue" && editValueChanged?.EventHandlerType == typeof(EventHandler))
 			{

@@ -7,7 +7,7 @@ namespace Devart.Shell.Controls
 	/// <summary>
 	/// A window that shows a document: a tab for each visible view, the active view being the selected tab.
 	/// </summary>
-	public class DocumentWindow : Form, IDocumentWindow
+	public class DocumentWindow : Form, IDocumentWindow, ISelectedObjectsContainer
 	{
 		private readonly System.Windows.Forms.TabControl tabs = new System.Windows.Forms.TabControl { Dock = DockStyle.Fill };
 
@@ -42,6 +42,11 @@ namespace Devart.Shell.Controls
 		}
 
 		public IHelpContext HelpContext { get; set; }
+
+		/// <summary>
+		/// The object the Properties window shows for this window.
+		/// </summary>
+		public object SelectedObject { get; set; }
 
 		public IDocumentView ActiveView
 		{

@@ -83,16 +83,7 @@ namespace Devart.Shell
 		/// </summary>
 		public static void RegisterModules(this IIocContainerBuilder builder, Assembly assembly, Func<string, bool> isFeatureAvailable)
 		{
-			Type[] types;
-			try
-			{
-				types = assembly.GetTypes();
-			}
-			catch (ReflectionTypeLoadException exception)
-			{
-				types = exception.Types.Where(t => t != null).ToArray();
-			}
-			foreach (Type type in types.Where(t => typeof(IIocModuleRegistration).IsAssignableFrom(t) && !t.IsAbstract))
+			foreach (Type type in Devart.DbForge.ReflectionUtils.GetLoadableTypes(assembly).Where(t => typeof(IIocModuleRegistration).IsAssignableFrom(t) && !t.IsAbstract))
 			{
 				IocRegistrationAttribute attribute = type.GetCustomAttribute<IocRegistrationAttribute>();
 				if (attribute != null && (attribute.Feature == null || isFeatureAvailable(attribute.Feature)))

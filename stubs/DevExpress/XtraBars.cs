@@ -176,7 +176,11 @@ namespace DevExpress.XtraBars
         public BarManager Manager { get; set; }
     }
 
-    public class BarManagerController { }
+    public class BarManagerController : ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
 
     public class BarManager : Component, ISupportInitialize
     {

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress XtraEditors (not available here): container, label, button and list controls, each a WinForms control underneath.
 using System;
+using System.ComponentModel;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
@@ -15,8 +16,11 @@ namespace DevExpress.XtraEditors
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
     }
 
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public new BorderStyles BorderStyle { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
@@ -143,8 +147,11 @@ namespace DevExpress.XtraEditors
     }
 
     // A list box; DrawItem handlers may change the appearance (colors, font) of each item or draw it themselves.
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public ListBoxControl() { Items = new ListBoxItemCollection(this, base.Items); }
         public new ListBoxItemCollection Items { get; }
         ListBoxDrawItemEventHandler drawItem;

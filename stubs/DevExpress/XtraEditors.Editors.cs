@@ -226,8 +226,11 @@ namespace DevExpress.XtraEditors
         public override void ClosePopup() => dropDown?.Close();
     }
 
-    public class PopupContainerControl : Panel
+    public class PopupContainerControl : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
     }
 
     public class HyperLinkEdit : ButtonEdit

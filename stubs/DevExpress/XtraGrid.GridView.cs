@@ -143,7 +143,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             object source = dataSource ?? GridControl?.DataSource;
             if (source is System.Data.DataTable table) source = table.DefaultView;
-            PropertyDescriptorCollection properties = source is ITypedList typed ? typed.GetItemProperties(null) : source is System.Collections.IList l && l.Count > 0 ? TypeDescriptor.GetProperties(l[0]) : null;
+            PropertyDescriptorCollection properties = source == null ? null : System.Windows.Forms.ListBindingHelper.GetListItemProperties(source);
             if (properties == null) return;
             BeginUpdate();
             foreach (PropertyDescriptor p in properties) if (Columns[p.Name] == null) Columns.AddVisible(p.Name);

@@ -169,6 +169,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (source is IListSource listSource) source = listSource.GetList();
             list = source as IList ?? (source as IEnumerable)?.Cast<object>().ToList();
             if (list is IBindingList bindingList) bindingList.ListChanged += OnListChanged;
+            if (Columns.Count == 0 && source != null) (this as DevExpress.XtraGrid.Views.Grid.GridView)?.PopulateColumns();
             defaultEdits.Clear();
             LayoutChanged();
             RefreshData();

@@ -35,8 +35,11 @@ namespace DevExpress.XtraLayout
         public int TextToControlDistance { get; set; } = 5;
     }
 
-    public abstract class BaseLayoutItem : Component
+    public abstract class BaseLayoutItem : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         LayoutVisibility visibility;
         internal BaseLayoutItem ParentItem;
         public string Name { get; set; }

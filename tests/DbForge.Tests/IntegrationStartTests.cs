@@ -19,14 +19,31 @@ namespace DbForge.Tests
 			Host = new MainForm();
 			Host.Show();
 			System.Windows.Forms.Application.DoEvents();
+			ServiceManager.AddService<IMessageService>(Messages);
 		}
 
 		public MainForm Host { get; }
+
+		/// <summary>
+		/// The messages the program showed, answered with their cancel button instead of a dialog.
+		/// </summary>
+		public RecordedMessages Messages { get; } = new RecordedMessages();
 
 		public void Dispose()
 		{
 			Host.Close();
 			Host.Dispose();
+		}
+	}
+
+	public class RecordedMessages : MessageService
+	{
+		public System.Collections.Generic.List<string> Shown { get; } = new System.Collections.Generic.List<string>();
+
+		public override int ShowMessage(System.Windows.Forms.IWin32Window owner, string text, string caption, string helpKeyword, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkText, ref bool isChecked)
+		{
+			Shown.Add(text);
+			return cancelButton;
 		}
 	}
 

@@ -31,6 +31,7 @@ namespace MenuItems
     private string _storedProcedurePath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/StoredProcedure\[[^\]]*\]$";
     private string _tableIndexPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]/Index\[[^\]]*\]$";
     private string _tablePath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]$";
+    private string _viewPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/View\[[^\]]*\]$";
     private string _tableValuedFunctionsFolderPath = @"^Server\[[^\]]*\]\/Database\[[^\]]*\]\/Folder\[\@Name=\'TableValuedFunctions\'[^\]]*\]$";
     private string _serverNodePath = @"^Server\[[^\]]*\]$";
     #endregion
@@ -109,6 +110,9 @@ namespace MenuItems
 
         case NodeType.Table:
           return _tablePath;
+
+        case NodeType.View:
+          return _viewPath;
 
         case NodeType.ServerNode:
           return _serverNodePath;

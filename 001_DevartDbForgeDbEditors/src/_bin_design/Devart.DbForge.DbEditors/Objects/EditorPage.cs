@@ -12,7 +12,7 @@ namespace Devart.DbForge.DbObjects
       Font = Devart.Shell.VisualStyleConstants.FontUI;
       AutoScroll = true;
 
-      State = PageState.Invalid;
+      State = PageState.NotLoaded;
     }
 
     protected override void Dispose(bool disposing)
