@@ -31,14 +31,8 @@ namespace Devart.Shell.Common
 				return;
 			}
 			Binding binding = new Binding(propertyName, dataSource, dataMember, true, updateMode);
-			try
-			{
-				bindable.DataBindings.Add(binding);
-			}
-			catch (System.Reflection.TargetInvocationException)
-			{
-				// The view model can't give its value before its object is set: the control reads it when it changes.
-			}
+			// A view model that can't give its value before its object is set is bound when it next changes.
+			bool added = TryAdd(bindable, binding);
 			System.Reflection.EventInfo editValueChanged = component.GetType().GetEvent("EditValueChanged");
 			if (updateMode == DataSourceUpdateMode.OnPropertyChanged && propertyName != "EditValue" && editValueChanged?.EventHandlerType == typeof(EventHandler))
 			{
@@ -48,7 +42,7 @@ namespace Devart.Shell.Common
 				{
 					if (IsBound(bindable, binding))
 						binding.WriteValue();
-					else
+					else if (added)
 						editValueChanged.RemoveEventHandler(component, write);
 				};
 				editValueChanged.AddEventHandler(component, write);
@@ -58,6 +52,11 @@ namespace Devart.Shell.Common
 			PropertyChangedEventHandler handler = null;
 			handler = (sender, e) =>
 			{
+				if (!added)
+				{
+					added = TryAdd(bindable, binding);
+					return;
+				}
 				if (!IsBound(bindable, binding))
 				{
 					notifying.PropertyChanged -= handler;
@@ -67,6 +66,20 @@ namespace Devart.Shell.Common
 					binding.ReadValue();
 			};
 			notifying.PropertyChanged += handler;
+		}
+
+		private static bool TryAdd(IBindableComponent bindable, Binding binding)
+		{
+			try
+			{
+				bindable.DataBindings.Add(binding);
+				return true;
+			}
+			catch (System.Reflection.TargetInvocationException)
+			{
+				bindable.DataBindings.Remove(binding);
+				return false;
+			}
 		}
 
 		private static bool IsBound(IBindableComponent bindable, Binding binding)
