@@ -66,7 +66,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 
 	public class NodeInformation : INodeInformation
 	{
-		private readonly MenuHandler menuHandler = new MenuHandler();
+		private readonly MenuHandler menuHandler;
 
 		public NodeInformation(string context, string name, INodeInformation parent, NodeConnection connection)
 		{
@@ -74,6 +74,8 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 			Name = name;
 			Parent = parent;
 			Connection = connection;
+			// The folders of a table's parts take no menu items of add-ins.
+			menuHandler = context.EndsWith("Folder[@Name='Columns']") || context.EndsWith("Folder[@Name='Keys']") || context.EndsWith("Folder[@Name='Triggers']") || context.EndsWith("Folder[@Name='Indexes']") ? null : new MenuHandler();
 		}
 
 		public string Context { get; }
@@ -368,7 +370,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 			ContextMenuStrip menu = new ContextMenuStrip();
 			if (node == null)
 				return menu;
-			foreach (object child in ((NodeInformation)node.Item.Context).MenuHandler.Children)
+			foreach (object child in ((NodeInformation)node.Item.Context).MenuHandler?.Children ?? new List<object>())
 			{
 				(child as ToolsMenuItemBase)?.UpdateMenuCommandStatus(null);
 				if (child is IWinformsMenuHandler handler)

@@ -41,3 +41,34 @@ namespace DbForge.Tests
 		}
 	}
 }
+
+namespace DbForge.Tests
+{
+	using System.Linq;
+	using System.Windows.Forms;
+
+	public class ObjectExplorerMenuTests : System.IDisposable
+	{
+		private readonly HostFixture fixture = new HostFixture();
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+		}
+
+		[Fact]
+		public void NodeWithoutMenuHandlerIsSkipped()
+		{
+			TreeView tree = fixture.Host.ObjectExplorer.Tree;
+			TreeNode columns = tree.Nodes.Cast<TreeNode>().SelectMany(All).First(n => n.Text == "Columns");
+			tree.SelectedNode = columns;
+			Assert.Empty(fixture.Messages.Shown);
+			Assert.Empty(fixture.Host.ObjectExplorer.CreateContextMenu((Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.ExplorerHierarchyNode)columns).Items);
+		}
+
+		private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNode node)
+		{
+			return new[] { node }.Concat(node.Nodes.Cast<TreeNode>().SelectMany(All));
+		}
+	}
+}

@@ -89,7 +89,7 @@ namespace MenuHandling
 			}
 			INodeInformation nodeInformation = arrNodes[0];
 			IMenuHandler menuHandler = nodeInformation.GetService(typeof(IMenuHandler)) as IMenuHandler;
-			if (!handledMenuHandlers.Contains(menuHandler))
+			if (menuHandler != null && !handledMenuHandlers.Contains(menuHandler))
 			{
 				MethodInfo method = menuHandler.GetType().GetMethod("AddChild");
 				for (int i = 0; i < menuItems.Count; i++)
