@@ -63,7 +63,7 @@ namespace Devart.DbForge.Compare
 	{
 		public SchemaComparisonOptions()
 		{
-			foreach (string name in new[] { "ExecuteAsSingleTransaction", "OpenedFromDocumentEditor", "IgnoreWhiteSpace", "IgnoreTableDMLTriggers", "IgnoreFullTextSearch", "IgnoreMemoryOptimized", "UseCreateOrAlter", "IncludeSetNoExec", "IncludeDatabaseNameInScript" })
+			foreach (string name in new[] { "ExecuteAsSingleTransaction", "OpenedFromDocumentEditor", "IgnoreWhiteSpace", "IgnoreTableDMLTriggers", "IgnoreInsteadOfTriggers", "IgnoreFullTextSearch", "IgnoreMemoryOptimized", "UseCreateOrAlter", "IncludeSetNoExec", "IncludeDatabaseNameInScript" })
 				AddOption(name, false);
 			foreach (string name in new[] { "RemoveControlChars", "IncludeFilesAndFilegroups", "IncludeComments", "AllowTableRebuild", "ForceColumnOrder" })
 				AddOption(name, true);

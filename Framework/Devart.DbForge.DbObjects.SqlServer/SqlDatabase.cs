@@ -246,7 +246,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 	/// <summary>
 	/// A SQL Server database: files, filegroups, options, schemas and the database-level objects the editors list.
 	/// </summary>
-	public class SqlDatabase : DbDatabase
+	public class SqlDatabase : DbDatabase, IAuthorizable
 	{
 		public SqlDatabase(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
@@ -295,6 +295,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		/// The login that owns the database.
 		/// </summary>
 		public string DatabaseOwner { get; set; }
+
+		string IAuthorizable.PrincipalName { get => DatabaseOwner; set => DatabaseOwner = value; }
 
 		public string CollationName { get; set; }
 

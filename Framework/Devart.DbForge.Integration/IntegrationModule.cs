@@ -66,6 +66,9 @@ namespace Devart.DbForge.Integration
 			IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.Container;
 			registrar.Register(builder);
 			registrar.Register();
+			// Without the host's native SQL editor (feature AddinNativeEditor) the editors' code views are WinForms text editors.
+			if (ServiceManager.TextEditors == null)
+				ServiceManager.AddService<ITextEditorService>(new Devart.Shell.Controls.TextEditorService());
 			((IIocContainerBuilder)ServiceManager.GetContainer(Constants.SqlProviderId)).RegisterSingletone<SqlConnectionStringComparer, IConnectionStringComparer>();
 			builder.RegisterModules(GetType().Assembly, ServiceManager.Features.IsAvailable);
 			if (ServiceManager.Features.IsAvailable("AddinNativeDocuments"))

@@ -39,6 +39,16 @@ namespace DbForge.Tests
 			Assert.Empty(fixture.Messages.Shown);
 			Assert.Contains(fixture.Host.Frames, frame => frame.View is IDocumentWindow window && window.Document == document && frame.Page.Parent != null);
 		}
+
+		[Theory]
+		[InlineData("dbo.CustomerOrders", "Edit View", "CustomerOrders")]
+		[InlineData("Inventory", "Edit Database", "Inventory")]
+		public void ViewAndDatabaseNodesOpenInEditorDocuments(string node, string command, string name)
+		{
+			MenuItem(node, command).PerformClick();
+			Assert.Empty(fixture.Messages.Shown);
+			Assert.Equal(name, ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single().DbObject.Name);
+		}
 	}
 }
 
