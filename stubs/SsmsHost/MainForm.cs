@@ -43,6 +43,7 @@ namespace SsmsHost
 			main.SplitterDistance = 300;
 			right.SplitterDistance = right.Height - 200;
 			Trace.Listeners.Add(logListener = new LogListener(this));
+			Application.ThreadException += OnThreadException;
 			ScriptFactory.NewScriptOpener = OpenBlankScript;
 		}
 
@@ -125,7 +126,16 @@ namespace SsmsHost
 		protected override void Dispose(bool disposing)
 		{
 			Trace.Listeners.Remove(logListener);
+			Application.ThreadException -= OnThreadException;
 			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// An error of a window's event is logged, as SSMS does, instead of ending the program.
+		/// </summary>
+		private static void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+		{
+			Trace.TraceError(e.Exception.ToString());
 		}
 
 		/// <summary>
