@@ -190,6 +190,8 @@ namespace DevExpress.XtraEditors
             if (index >= 0 && Box.SelectedIndex != index) Box.SelectedIndex = index;
             else if (index < 0) { if (Box.DropDownStyle == ComboBoxStyle.DropDownList) Box.SelectedIndex = -1; else SetInnerText(Properties.GetDisplayText(value)); }
         }
+        // A value the items do not have is still the editor's value and its text, as in DevExpress; a drop-down list can't show it.
+        public override string Text { get => Inner is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDownList && box.SelectedIndex < 0 ? Properties.GetDisplayText(EditValue) : base.Text; set => base.Text = value; }
         public int SelectedIndex { get => Box.SelectedIndex; set => EditValue = value >= 0 && value < ItemList.Count ? ValueOf(ItemList[value]) : null; }
         public object SelectedItem { get => SelectedIndex >= 0 ? ItemList[SelectedIndex] : null; set => EditValue = ValueOf(value); }
         public event EventHandler SelectedIndexChanged;
