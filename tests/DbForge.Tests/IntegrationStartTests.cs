@@ -40,10 +40,15 @@ namespace DbForge.Tests
 	{
 		public System.Collections.Generic.List<string> Shown { get; } = new System.Collections.Generic.List<string>();
 
+		/// <summary>
+		/// The button pressed for a message; the cancel button when not set or null.
+		/// </summary>
+		public System.Func<string, int?> Answer { get; set; }
+
 		public override int ShowMessage(System.Windows.Forms.IWin32Window owner, string text, string caption, string helpKeyword, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkText, ref bool isChecked)
 		{
 			Shown.Add(text);
-			return cancelButton;
+			return Answer?.Invoke(text) ?? cancelButton;
 		}
 	}
 

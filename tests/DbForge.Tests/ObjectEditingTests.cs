@@ -1,8 +1,10 @@
 using System.Linq;
 using System.Windows.Forms;
 using Devart.DbForge;
+using Devart.DbForge.Integration;
 using Devart.Shell;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Microsoft.VisualStudio.OLE.Interop;
 using Xunit;
 
 namespace DbForge.Tests
@@ -38,6 +40,40 @@ namespace DbForge.Tests
 			Assert.Equal("Orders", document.DbObject.Name);
 			Assert.Empty(fixture.Messages.Shown);
 			Assert.Contains(fixture.Host.Frames, frame => frame.View is IDocumentWindow window && window.Document == document && frame.Page.Parent != null);
+		}
+
+		private static System.Collections.Generic.IEnumerable<Control> All(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		[Fact]
+		public void TableRenamedInItsEditorIsRenamedOnTheServerByUpdateDatabase()
+		{
+			MenuItem("dbo.Customers", "Edit Table").PerformClick();
+			All((Control)fixture.Host.Frames.Last().View).OfType<DevExpress.XtraEditors.TextEdit>().First(c => c.Name == "edName").EditValue = "Clients";
+			uint id = PackageCommands.All.Single(c => c.Name == "UpdateDatabase").Id;
+			string text;
+			// The editor tells the document of a change after a short delay.
+			for (System.DateTime end = System.DateTime.Now.AddSeconds(10); fixture.Host.QueryCommand(id, out text) != (OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED) && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, fixture.Host.QueryCommand(id, out text));
+			// A renamed object asks whether to update the objects that refer to it: no, the table alone.
+			fixture.Messages.Answer = message => message == DbEditorsSR.EditorRefactorQuestion ? 1 : (int?)null;
+			SqlServerStandIn.Server server = SqlServerStandIn.Server.Get("(local)");
+			System.Func<string[]> tables = () => server.ExecuteScript("SELECT name FROM sys.tables ORDER BY name", "Sales").Last().Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]).ToArray();
+			try
+			{
+				Assert.Equal(0, fixture.Host.ExecCommand(id));
+				Assert.Equal(new[] { DbEditorsSR.EditorRefactorQuestion }, fixture.Messages.Shown);
+				Assert.Equal(new[] { "Clients", "Orders" }, tables());
+			}
+			finally
+			{
+				// The server is the other tests' too.
+				if (tables().Contains("Clients"))
+					server.ExecuteScript("EXEC sp_rename 'dbo.Clients', 'Customers'", "Sales");
+			}
 		}
 	}
 }
