@@ -1,5 +1,4 @@
 using System;
-using Devart.DbForge.Data.Interfaces;
 using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects

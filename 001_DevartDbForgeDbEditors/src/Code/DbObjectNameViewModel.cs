@@ -1,6 +1,4 @@
 using System;
-using Devart.DbForge.Data.Interfaces;
-using Devart.DbForge.Resources;
 using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Devart.DbForge.Data.Interfaces;
 using Devart.Shell;
 
 

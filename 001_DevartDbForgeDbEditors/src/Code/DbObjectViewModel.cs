@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Devart.DbForge.Data.Interfaces;
-using Devart.DbForge.Resources;
-using Devart.DbForge.UI.Docking.Encapsulators;
 using Devart.Shell;
 using Devart.Shell.Common;
 

@@ -8,7 +8,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using Devart.Common;
-using Devart.Common.Diagnostics;
 using Devart.Common.ObjectEditorFramework;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Devart.Shell.Common.Options;
 using Devart.Shell.Common.OptionGroup;
 using System.Resources;
 using System.Runtime.CompilerServices;

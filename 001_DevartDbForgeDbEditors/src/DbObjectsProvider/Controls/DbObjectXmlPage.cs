@@ -9,10 +9,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using Devart.DbForge.Compare;
-using Devart.DbForge.Data.Documents;
-using Devart.DbForge.Data.Interfaces;
 using Devart.DbForge.Snapshot;
-using Devart.DbForge.Utils.Serialization;
 using Devart.Shell;
 using Devart.Shell.Controls;
 

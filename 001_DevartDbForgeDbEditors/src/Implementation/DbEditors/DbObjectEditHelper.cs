@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using Devart.DbForge.Compare;
 using Devart.DbForge.DbObjects.ObjectRefactor;
-using Devart.DbForge.Resources;
 using Devart.DbForge.Sql;
 using Devart.DbForge.UI;
 using Devart.DbForge.Utils;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Devart.DbForge;
 using Devart.DbForge.DbObjectModels;
 using Devart.Shell.Common.Utils;
-using Devart.Shell.Controls.Navigators;
 using DevExpress.XtraEditors;
 
 namespace Devart.DbForge.DbObjects

@@ -8,7 +8,6 @@ namespace App.TriggerCollections
     using Devart.DbForge.DbObjects.SqlServer;
     using Devart.Shell;
     using Devart.Shell.Common;
-    using Devart.Shell.Controls.Popups;
     using Devart.Shell.Interfaces;
     using App.TriggerItems;
 

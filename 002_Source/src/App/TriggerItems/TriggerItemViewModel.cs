@@ -7,7 +7,6 @@ namespace App.TriggerItems
     using Devart.DbForge.DbObjects.SqlServer;
     using Devart.Shell.Common;
     using Devart.Shell.Interfaces;
-    using Devart.Shell.Controls.Popups;
     using Devart.Shell;
 
     internal class TriggerItemViewModel : DbObjectViewModel

@@ -10,10 +10,8 @@ using Devart.DbForge.SqlServer;
 using Devart.DbForge.DbObjectModels.SqlServer;
 using Devart.Shell;
 using Devart.Shell.Controls;
-using Devart.Shell.Commands;
 using Devart.DbForge.UI;
 using DevExpress.XtraBars;
-using Devart.Shell.Dialogs;
 using TableIndexes;
 
 

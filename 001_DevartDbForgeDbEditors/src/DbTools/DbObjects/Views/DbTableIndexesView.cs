@@ -14,12 +14,8 @@ using Devart.Common;
 using Devart.DbForge;
 using Devart.DbForge.DbEditors;
 using Devart.DbForge.DbObjectModels;
-using Devart.DbForge.DbObjectModels.Alter;
-using Devart.DbForge.DbObjectModels.Create;
-using Devart.DbForge.IDE;
 using Devart.Shell;
 using Devart.Shell.Controls;
-using Devart.Shell.Presentation;
 
 namespace Devart.DbForge.DbObjects
 {

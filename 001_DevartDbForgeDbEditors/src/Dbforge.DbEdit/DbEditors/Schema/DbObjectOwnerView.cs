@@ -2,7 +2,6 @@ namespace Devart.DbForge.DbObjects
 {
     using Devart.DbForge.Controls;
     using Devart.DbForge.DbObjectModels;
-    using Devart.DbForge.DbObjectModels.Schema;
     using Devart.Shell;
     using Devart.Shell.Common;
     using DevExpress.Utils;

@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 
-using Devart.DbForge.Data.Documents;
-using Devart.DbForge.Data.Interfaces;
 using Devart.Shell;
 using Devart.Shell.Interfaces;
 using Devart.Shell.Debugger;

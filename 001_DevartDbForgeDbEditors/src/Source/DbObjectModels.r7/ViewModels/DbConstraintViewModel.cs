@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Devart.DbForge;
-using Devart.DbForge.Data.Interfaces;
 using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects

@@ -6,8 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Devart.Shell.Controls;
 using Devart.Shell;
-using Devart.Shell.Commands;
-using Devart.DbForge.Resources;
 
 namespace Devart.DbForge.DbObjects
 {

@@ -13,7 +13,6 @@ using Devart.DbForge.Options;
 
 using Devart.DbForge.UI.Interfaces;
 using compLangSvc;
-using Devart.Shell.MvvmUI.Views;
 using System.Runtime.CompilerServices;
 
 namespace Devart.DbForge.DbObjects

@@ -5,12 +5,9 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using Devart.Shell;
-using Devart.Shell.Commands;
-using Devart.Shell.Common.UI;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Documents;
 using Devart.Shell.LanguageService;
-using Devart.Shell.MvvmUI.Views;
 
 using DevExpress.Utils;
 using DevExpress.XtraEditors;

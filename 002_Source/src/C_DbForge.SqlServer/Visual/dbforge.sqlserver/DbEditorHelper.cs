@@ -1,6 +1,5 @@
 using System;
 using Devart.Shell;
-using Devart.Shell.IocService;
 using Devart.DbForge;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge.DbObjects.SqlServer;

@@ -8,9 +8,6 @@ namespace ViewGeneralEditor
     using Devart.Data.SqlServer;
     using Devart.DbForge.DbObjectModels.SqlServer;
     using Devart.DbForge.DbObjects;
-    using Devart.DbForge.Resources;
-    using Devart.DbForge.Resources.Resources;
-    using Devart.DbForge.Resources.SqlServer;
     using Devart.DbForge.Utils;
 
     using DevExpress.XtraEditors;

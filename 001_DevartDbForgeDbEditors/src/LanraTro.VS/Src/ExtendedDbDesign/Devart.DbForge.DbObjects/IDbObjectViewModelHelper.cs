@@ -1,5 +1,4 @@
 using Devart.DbForge.DbObjectModels;
-using Devart.DbForge.Evolution.Actions;
 using Devart.DbForge;
 
 namespace Devart.DbForge.DbObjects

@@ -14,8 +14,6 @@ using Devart.DbForge.UI;
 using Devart.DbForge.Utils;
 using Devart.Shell;
 using Devart.Shell.Controls;
-using Devart.Shell.Resources;
-using Devart.Shell.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ namespace Devart.DbForge.DbObjects
     using System.Collections.Generic;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraEditors;
-    using Devart.DbForge.ObjectEditors;
     using Devart.Shell;
     using DevExpress.XtraGrid.Repository;
     using DevExpress.XtraEditors.Repository;

@@ -2,11 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Devart.Data.Model;
 using Devart.DbForge;
-using Devart.DbForge.Core;
-using Devart.DbForge.DbDataEditors;
-using Devart.DbForge.ModelAdapters;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Data;

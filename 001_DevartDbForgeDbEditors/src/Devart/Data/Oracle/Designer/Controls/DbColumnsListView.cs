@@ -18,7 +18,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using Devart.DbForge.Xml;
 using Devart.Ole;
 
 namespace Devart.DbForge.DbObjects

@@ -3,7 +3,6 @@ using System;
 using Devart.DbForge.DbObjectModels;
 using Devart.Shell;
 
-using Devart.Shell.ComponentModel;
 
 using Devart.DbForge.DbObjects;
 
