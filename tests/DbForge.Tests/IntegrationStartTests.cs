@@ -29,6 +29,26 @@ namespace DbForge.Tests
 		/// </summary>
 		public RecordedMessages Messages { get; } = new RecordedMessages();
 
+		/// <summary>
+		/// Runs <paramref name="action"/> on the next modal form of type <typeparamref name="TForm"/> the program shows
+		/// (a timer of the UI thread ticks inside the dialog's own message loop); the action closes it.
+		/// </summary>
+		public void OnDialog<TForm>(System.Action<TForm> action) where TForm : System.Windows.Forms.Form
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+			timer.Tick += (sender, e) =>
+			{
+				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+					if (form is TForm && form.Modal && form.Visible)
+					{
+						timer.Dispose();
+						action((TForm)form);
+						return;
+					}
+			};
+			timer.Start();
+		}
+
 		public void Dispose()
 		{
 			Host.Close();
