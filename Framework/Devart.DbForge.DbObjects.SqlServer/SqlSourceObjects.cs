@@ -4,13 +4,15 @@ using Devart.Shell;
 namespace Devart.DbForge.DbObjects.SqlServer
 {
 	/// <summary>
-	/// A SQL Server view: definition, options, and the indexes, statistics and triggers it can have.
+	/// A SQL Server view: definition, options, and the indexes, statistics and triggers it can have; its editor's index
+	/// pages take it for a table, one without keys.
 	/// </summary>
-	public class SqlView : DbView
+	public class SqlView : DbView, IDbTable
 	{
 		public SqlView(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{
-			Indexes = new DbObjectCollection(this, typeof(SqlIndex));
+			Indexes = new DbObjectCollection<DbIndex>(this, typeof(SqlIndex));
+			Constraints = new DbObjectCollection<IDbConstraint>(this, typeof(DbConstraint));
 			Statistics = new DbObjectCollection(this, typeof(SqlStatistics));
 		}
 
@@ -33,9 +35,44 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public bool HasMetadata { get; set; }
 
-		public DbObjectCollection Indexes { get; private set; }
+		public DbObjectCollection<DbIndex> Indexes { get; private set; }
+
+		public DbObjectCollection<IDbConstraint> Constraints { get; private set; }
 
 		public DbObjectCollection Statistics { get; private set; }
+
+		public DbUniqueKey PrimaryKey
+		{
+			get { return null; }
+			set { throw new NotSupportedException("A view has no keys."); }
+		}
+
+		public IDbColumn CreateColumn()
+		{
+			throw new NotSupportedException("The columns of a view come from its query.");
+		}
+
+		public IDbConstraint CreateConstraint(string type)
+		{
+			throw new NotSupportedException("A view has no constraints.");
+		}
+
+		/// <summary>
+		/// A new clustered ("ClusteredIndex") or nonclustered index, not yet added.
+		/// </summary>
+		public IDbIndex CreateIndex(string type)
+		{
+			return new SqlRelationalIndex(Container, DbObjectCollection.GetDefaultObjectName(Indexes, true, "IX_" + Name + "_"), this) { Clustered = type == "ClusteredIndex" };
+		}
+
+		public void DeleteConstraint(IDbConstraint constraint)
+		{
+			Constraints.Remove(constraint);
+		}
+
+		public void DeletePrimaryKey()
+		{
+		}
 
 		public SqlStatistics CreateStatistics()
 		{

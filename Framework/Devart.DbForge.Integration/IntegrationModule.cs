@@ -112,10 +112,13 @@ namespace Devart.DbForge.Integration
 		}
 
 		/// <summary>
-		/// Unloads the services while the host's windows are still shown, so that each can keep its state.
+		/// Unloads the services while the host's windows are still shown, so that each can keep its state; the open
+		/// documents are closed first, while their pages can still reach the services.
 		/// </summary>
 		public void BeginClose()
 		{
+			foreach (IDocument document in new List<IDocument>(ServiceManager.Documents.Documents))
+				ServiceManager.Documents.CloseDocument(document, SaveOptions.NoSave);
 			ServiceManager.Reset();
 		}
 

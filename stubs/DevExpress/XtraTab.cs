@@ -38,8 +38,10 @@ namespace DevExpress.XtraTab
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public XtraTabControl() { TabPages = new XtraTabPageCollection(base.TabPages); }
         public new XtraTabPageCollection TabPages { get; }
         public XtraTabPage SelectedTabPage { get => (XtraTabPage)SelectedTab; set => SelectedTab = value; }
