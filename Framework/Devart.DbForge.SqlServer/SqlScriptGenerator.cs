@@ -308,7 +308,8 @@ namespace Devart.DbForge.SqlServer
 			if (!(source is SqlView))
 				return text;
 			SqlView view = (SqlView)source;
-			text = Regex.Replace(text, @"^(ALTER\s+VIEW\s+\S+(?:\s*\([^)]*\))?)(?:\s+WITH\s+[\w\s,]+?)?(\s+AS\b)", "$1" + (ViewOptions(view).Length > 0 ? " WITH " + ViewOptions(view) : string.Empty) + "$2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			string options = ViewOptions(view).Split(';')[0];
+			text = Regex.Replace(text, @"^(ALTER\s+VIEW\s+\S+(?:\s*\([^)]*\))?)(?:\s+WITH\s+[\w\s,]+?)?(\s+AS\b)", "$1" + (options.Length > 0 ? " WITH " + options : string.Empty) + "$2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			text = Regex.Replace(text, @"\s+WITH\s+CHECK\s+OPTION\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);
 			return text + (view.CheckOption ? "\r\nWITH CHECK OPTION" : string.Empty) + ";";
 		}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.DbForge.Integration;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Microsoft.VisualStudio.OLE.Interop;
+using Xunit;
+
+namespace DbForge.Tests
+{
+	/// <summary>
+	/// A database of its own on the shared stand-in server, made before the host starts (Object Explorer reads the
+	/// server once) and dropped after; the object opened from Object Explorer in the host.
+	/// </summary>
+	public abstract class EditorPagesTest : IDisposable
+	{
+		protected readonly string Database = "Pages" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		protected readonly SqlServerStandIn.Server Server = SqlServerStandIn.Server.Get("(local)");
+		protected readonly HostFixture Fixture;
+
+		protected EditorPagesTest(string script)
+		{
+			Server.ExecuteScript("CREATE DATABASE " + Database);
+			Server.ExecuteScript(script, Database);
+			Fixture = new HostFixture();
+		}
+
+		public void Dispose()
+		{
+			Fixture.Dispose();
+			Server.ExecuteScript("DROP DATABASE " + Database);
+		}
+
+		protected Control Open(string node, string command)
+		{
+			TreeView tree = Fixture.Host.ObjectExplorer.Tree;
+			ExplorerHierarchyNode found = All(tree.Nodes).OfType<ExplorerHierarchyNode>().First(n => n.Text == node && n.Item.Context.Context.Contains("'" + Database + "'"));
+			tree.SelectedNode = found;
+			Fixture.Host.ObjectExplorer.CreateContextMenu(found).Items.Cast<ToolStripItem>().Single(i => i.Text == command).PerformClick();
+			return (Control)Fixture.Host.Frames.Last().View;
+		}
+
+		private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+		}
+
+		protected static T Find<T>(Control parent, string name) where T : Control
+		{
+			return All(parent).OfType<T>().First(c => c.Name == name);
+		}
+
+		protected static IEnumerable<Control> All(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		/// <summary>
+		/// Opens the document's page <paramref name="page"/> and gives its control.
+		/// </summary>
+		protected Control Page(string page)
+		{
+			Devart.DbForge.IDbObjectDocument document = Devart.Shell.ServiceManager.Documents.Documents.OfType<Devart.DbForge.IDbObjectDocument>().Single();
+			document.OpenView(page);
+			Application.DoEvents();
+			return (Control)((Devart.Shell.IDocument)document).Views[page].Control;
+		}
+
+		/// <summary>
+		/// Runs the dbForge menu's command once the document enables it (the editor tells the document of a change after a short delay).
+		/// </summary>
+		protected void Run(string command)
+		{
+			uint id = PackageCommands.All.Single(c => c.Name == command).Id;
+			string text;
+			for (DateTime end = DateTime.Now.AddSeconds(10); Fixture.Host.QueryCommand(id, out text) != (OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED) && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			Assert.Equal(0, Fixture.Host.ExecCommand(id));
+		}
+
+		/// <summary>
+		/// The script of the document's changes, as Script Changes shows it in a new query window.
+		/// </summary>
+		protected string ScriptChanges()
+		{
+			Run("ScriptChanges");
+			return Fixture.Host.ActiveQueryDocument.Text;
+		}
+
+		protected DataRow Row(string sql, string database = null)
+		{
+			return Server.ExecuteScript(sql, database ?? Database).Last().Rows.Cast<DataRow>().SingleOrDefault();
+		}
+	}
+
+	public class ViewPagesTests : EditorPagesTest
+	{
+		public ViewPagesTests() : base("CREATE TABLE dbo.Items (Id int NOT NULL, Name nvarchar(50) NULL)\nGO\nCREATE VIEW dbo.ItemNames WITH SCHEMABINDING AS SELECT Id, Name FROM dbo.Items")
+		{
+		}
+
+		[Fact]
+		public void GeneralPageShowsAndChangesTheViewTextAndOptions()
+		{
+			Open("dbo.ItemNames", "Edit View");
+			Control page = Page("General");
+			Assert.Equal("ItemNames", Find<Control>(page, "edName").Text);
+			Assert.True(Find<DevExpress.XtraEditors.CheckEdit>(page, "chkSchemaBinding").Checked);
+			Assert.False(Find<DevExpress.XtraEditors.CheckEdit>(page, "chkWithCheckOption").Checked);
+			Control text = Find<Control>(page, "edQueryTextStub");
+			Assert.Contains("SELECT Id, Name FROM dbo.Items", text.Text);
+			text.Text = text.Text.Replace("FROM dbo.Items", "FROM dbo.Items WHERE Id > 10");
+			Find<DevExpress.XtraEditors.CheckEdit>(page, "chkWithCheckOption").Checked = true;
+			string script = ScriptChanges();
+			Assert.Contains("WHERE Id > 10", script);
+			Assert.Contains("WITH CHECK OPTION", script);
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			DataRow view = Row("SELECT v.with_check_option, m.definition, m.is_schema_bound FROM sys.views v JOIN sys.sql_modules m ON m.object_id = v.object_id WHERE v.name = 'ItemNames'");
+			Assert.Equal(true, Convert.ToBoolean(view[0]));
+			Assert.Contains("WHERE Id > 10", (string)view[1]);
+			Assert.Equal(true, Convert.ToBoolean(view[2]));
+		}
+	}
+}
