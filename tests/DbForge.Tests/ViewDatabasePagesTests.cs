@@ -124,4 +124,53 @@ namespace DbForge.Tests
 			Assert.Equal(true, Convert.ToBoolean(view[2]));
 		}
 	}
+
+	public class DatabasePagesTests : EditorPagesTest
+	{
+		public DatabasePagesTests() : base("SELECT 1")
+		{
+		}
+
+		private static DevExpress.XtraGrid.Views.Grid.GridView Grid(Control page)
+		{
+			return (DevExpress.XtraGrid.Views.Grid.GridView)All(page).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+		}
+
+		private static void OpenCellEditor(DevExpress.XtraGrid.Views.Grid.GridView grid, int row, string field)
+		{
+			grid.FocusedRowHandle = row;
+			grid.FocusedColumn = grid.Columns[field];
+			// What a click on the cell does.
+			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, null);
+		}
+
+		[Fact]
+		public void GeneralPageShowsTheFilesAndAddsOneWithItsAutogrowth()
+		{
+			Open(Database, "Edit Database");
+			Control page = Page("General");
+			Assert.Equal(Database, Find<Control>(page, "edName").Text);
+			DevExpress.XtraGrid.Views.Grid.GridView files = Grid(page);
+			Assert.Equal(new[] { Database, Database + "_log" }, Enumerable.Range(0, files.RowCount).Select(i => (string)files.GetRowCellValue(i, "LogicalName")));
+			All(page).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Text == Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlDatabaseFilesView_biAddFile_Caption).PerformClick();
+			Assert.Equal(3, files.RowCount);
+			files.SetRowCellValue(2, "LogicalName", "Extra");
+			Fixture.OnDialog<Devart.Shell.Controls.SizeableDialog>(dialog =>
+			{
+				Find<DevExpress.XtraEditors.CheckEdit>(dialog, "rbInMbytes").Checked = true;
+				Find<DevExpress.XtraEditors.SpinEdit>(dialog, "udGrowthInMbytes").Value = 16;
+				Find<DevExpress.XtraEditors.CheckEdit>(dialog, "rbLimited").Checked = true;
+				Find<DevExpress.XtraEditors.SpinEdit>(dialog, "udFileSizeInMbytes").Value = 100;
+				dialog.DialogResult = DialogResult.OK;
+			});
+			OpenCellEditor(files, 2, "AutogrowthString");
+			DevExpress.XtraEditors.ButtonEdit autogrowth = (DevExpress.XtraEditors.ButtonEdit)files.ActiveEditor;
+			autogrowth.PerformClick(autogrowth.Properties.Buttons[0]);
+			Assert.Contains("ADD FILE (NAME = N'Extra'", ScriptChanges());
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			DataRow file = Row("SELECT growth, max_size, is_percent_growth FROM sys.database_files WHERE name = 'Extra'");
+			Assert.Equal(new object[] { 16 * 1024 / 8, 100 * 1024 / 8, false }, new[] { Convert.ToInt32(file[0]), Convert.ToInt32(file[1]), (object)Convert.ToBoolean(file[2]) });
+		}
+	}
 }

@@ -42,6 +42,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			btAddFile.Click += (sender, e) => { FilesViewModel.AddFile(); UpdateControlState(); };
 			btRemoveFile.Click += (sender, e) => { gvFiles.CloseEditor(); FilesViewModel.RemoveFile(gvFiles.GetFocusedDataSourceRowIndex()); UpdateControlState(); };
 			gvFiles.FocusedRowChanged += (sender, e) => UpdateControlState();
+			riAutogrowth.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
+			riPath.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
 			riFilegroup.QueryPopUp += OnFilegroupQueryPopUp;
 			riAutogrowth.ButtonClick += OnAutogrowthButtonClick;
 			riPath.ButtonClick += OnPathButtonClick;
