@@ -119,9 +119,9 @@ namespace DbForge.Tests
 			Run("UpdateDatabase");
 			Assert.Empty(Fixture.Messages.Shown);
 			DataRow view = Row("SELECT v.with_check_option, m.definition, m.is_schema_bound FROM sys.views v JOIN sys.sql_modules m ON m.object_id = v.object_id WHERE v.name = 'ItemNames'");
-			Assert.Equal(true, Convert.ToBoolean(view[0]));
+			Assert.True(Convert.ToBoolean(view[0]));
 			Assert.Contains("WHERE Id > 10", (string)view[1]);
-			Assert.Equal(true, Convert.ToBoolean(view[2]));
+			Assert.True(Convert.ToBoolean(view[2]));
 		}
 	}
 
@@ -171,6 +171,39 @@ namespace DbForge.Tests
 			Assert.Empty(Fixture.Messages.Shown);
 			DataRow file = Row("SELECT growth, max_size, is_percent_growth FROM sys.database_files WHERE name = 'Extra'");
 			Assert.Equal(new object[] { 16 * 1024 / 8, 100 * 1024 / 8, false }, new[] { Convert.ToInt32(file[0]), Convert.ToInt32(file[1]), (object)Convert.ToBoolean(file[2]) });
+		}
+	
+		[Fact]
+		public void FilegroupsPageAddsAFilegroup()
+		{
+			Open(Database, "Edit Database");
+			Control page = Page("PageFilegroups");
+			DevExpress.XtraGrid.Views.Grid.GridView filegroups = Grid(page);
+			Assert.Equal(new[] { "PRIMARY" }, Enumerable.Range(0, filegroups.RowCount).Select(i => (string)filegroups.GetRowCellValue(i, "Name")));
+			// The toolbar's first button adds a rows filegroup.
+			All(page).OfType<ToolStrip>().Single().Items[0].PerformClick();
+			filegroups.SetRowCellValue(1, "Name", "Archive");
+			Assert.Contains("ADD FILEGROUP [Archive]", ScriptChanges());
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.NotNull(Row("SELECT name FROM sys.filegroups WHERE name = 'Archive'"));
+		}
+
+		[Fact]
+		public void OptionsPageShowsAndChangesTheRecoveryModel()
+		{
+			Open(Database, "Edit Database");
+			DevExpress.XtraGrid.Views.Grid.GridView options = ((Devart.Shell.Controls.OptionsEditControl)Find<Control>(Page("PageOptions"), "gcOptions")).GridView;
+			int recovery = Enumerable.Range(0, options.RowCount).Single(i => (string)options.GetRowCellValue(i, "Id") == "RecoveryModel");
+			Assert.Equal("FULL", options.GetRowCellValue(recovery, "Value"));
+			// The row's editor offers the recovery models.
+			Devart.Shell.Controls.OptionsEditControl control = (Devart.Shell.Controls.OptionsEditControl)options.GridControl.Parent;
+			DevExpress.XtraEditors.Repository.RepositoryItemComboBox models = (DevExpress.XtraEditors.Repository.RepositoryItemComboBox)((Devart.Shell.Controls.IOptionGroupEditorController)Devart.Shell.Common.OptionGroup.OptionGroupInfo.FromType(control.OptionGroup.GetType()).Controller).GetEditor(null, control.OptionGroup, "RecoveryModel");
+			options.SetRowCellValue(recovery, "Value", models.Items.Cast<object>().Single(item => (string)item.GetType().GetProperty("Value").GetValue(item) == "SIMPLE"));
+			Assert.Contains("SET RECOVERY SIMPLE", ScriptChanges());
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal("SIMPLE", Row("SELECT recovery_model_desc FROM sys.databases WHERE name = '" + Database + "'", "master")[0]);
 		}
 	}
 }
