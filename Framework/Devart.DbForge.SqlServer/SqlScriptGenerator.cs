@@ -283,8 +283,11 @@ namespace Devart.DbForge.SqlServer
 				script.Append(Rename(target, source.Name));
 			Func<DbObject, string> text = item => Option(options, "IgnoreWhiteSpace", false) ? Regex.Replace(((DbSourceObject)item).Sql ?? string.Empty, @"\s+", " ").Trim() : ((DbSourceObject)item).Sql;
 			if (source is DbSourceObject)
-				return text(source) == text(target) && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target)) ? script.ToString()
-					: script.Append(script.Length > 0 ? "GO\r\n" : string.Empty).Append(SourceAlter((DbSourceObject)source)).ToString();
+			{
+				bool same = text(source) == text(target) && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target));
+				string alter = same ? script.ToString() : script.Append(script.Length > 0 ? "GO\r\n" : string.Empty).Append(SourceAlter((DbSourceObject)source)).ToString();
+				return source is SqlView ? alter + AlterViewIndexes((SqlView)source, (SqlView)target, !same) : alter;
+			}
 			if (source is SqlIndex || source is SqlStatistics || source is IDbConstraint)
 				return Shape(source) == Shape(target) ? script.ToString() : script.Append(GetDropScript(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
 			return script.ToString();
@@ -312,6 +315,23 @@ namespace Devart.DbForge.SqlServer
 			text = Regex.Replace(text, @"^(ALTER\s+VIEW\s+\S+(?:\s*\([^)]*\))?)(?:\s+WITH\s+[\w\s,]+?)?(\s+AS\b)", "$1" + (options.Length > 0 ? " WITH " + options : string.Empty) + "$2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			text = Regex.Replace(text, @"\s+WITH\s+CHECK\s+OPTION\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);
 			return text + (view.CheckOption ? "\r\nWITH CHECK OPTION" : string.Empty) + ";";
+		}
+
+		/// <summary>
+		/// The indexes of a view: dropped when gone or changed, created when new or changed; all created again after
+		/// ALTER VIEW (<paramref name="altered"/>), which drops them. The clustered index comes first and goes last.
+		/// </summary>
+		private static string AlterViewIndexes(SqlView source, SqlView target, bool altered)
+		{
+			StringBuilder script = new StringBuilder();
+			List<DbObject> old = target.Indexes.Cast<DbObject>().ToList();
+			Func<DbObject, bool> kept = index => !altered && Find(old, index) != null && Shape(Find(old, index)) == Shape(index);
+			Func<DbObject, int> clusteredFirst = index => index is SqlRelationalIndex && ((SqlRelationalIndex)index).Clustered ? 0 : 1;
+			foreach (DbObject index in old.Where(index => !altered && !source.Indexes.Cast<DbObject>().Any(item => Find(old, item) == index && kept(item))).OrderByDescending(clusteredFirst))
+				script.Append("\r\n").Append(GetDropScript(index));
+			foreach (SqlIndex index in source.Indexes.OfType<SqlIndex>().Where(index => !kept(index)).OrderBy(clusteredFirst))
+				script.Append("\r\n").Append(CreateIndex(index));
+			return script.Length > 0 && altered ? "\r\nGO" + script : script.ToString().TrimStart();
 		}
 
 		private static string ViewOptions(SqlView view)

@@ -89,6 +89,14 @@ namespace DbForge.Tests
 			return Fixture.Host.ActiveQueryDocument.Text;
 		}
 
+		protected static void OpenCellEditor(DevExpress.XtraGrid.Views.Grid.GridView grid, int row, string field)
+		{
+			grid.FocusedRowHandle = row;
+			grid.FocusedColumn = grid.Columns[field];
+			// What a click on the cell does.
+			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, null);
+		}
+
 		protected DataRow Row(string sql, string database = null)
 		{
 			return Server.ExecuteScript(sql, database ?? Database).Last().Rows.Cast<DataRow>().SingleOrDefault();
@@ -123,6 +131,25 @@ namespace DbForge.Tests
 			Assert.Contains("WHERE Id > 10", (string)view[1]);
 			Assert.True(Convert.ToBoolean(view[2]));
 		}
+		[Fact]
+		public void IndexesPageAddsAUniqueClusteredIndex()
+		{
+			Open("dbo.ItemNames", "Edit View");
+			Control page = Page("Indexes");
+			Control list = All(page).Single(c => c.GetType().Name == "TableIndexesEditorView");
+			((DevExpress.XtraBars.BarButtonItem)list.GetType().GetField("biAddClusteredIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list)).PerformClick();
+			Find<DevExpress.XtraEditors.CheckEdit>(page, "chkUnique").Checked = true;
+			// The key column typed in the columns grid's new row.
+			DevExpress.XtraGrid.Views.Grid.GridView columns = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(Find<Control>(page, "indexColumnsView"), "gridControl").MainView;
+			OpenCellEditor(columns, DevExpress.XtraGrid.GridControl.NewItemRowHandle, "Name");
+			columns.ActiveEditor.EditValue = "Id";
+			columns.CloseEditor();
+			Assert.Contains("CREATE UNIQUE CLUSTERED INDEX [IX_ItemNames_1] ON [dbo].[ItemNames] ([Id]", ScriptChanges());
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			DataRow index = Row("SELECT i.type_desc, i.is_unique, c.name FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.name = 'IX_ItemNames_1'");
+			Assert.Equal(new object[] { "CLUSTERED", true, "Id" }, new[] { index[0], Convert.ToBoolean(index[1]), index[2] });
+		}
 	}
 
 	public class DatabasePagesTests : EditorPagesTest
@@ -134,14 +161,6 @@ namespace DbForge.Tests
 		private static DevExpress.XtraGrid.Views.Grid.GridView Grid(Control page)
 		{
 			return (DevExpress.XtraGrid.Views.Grid.GridView)All(page).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
-		}
-
-		private static void OpenCellEditor(DevExpress.XtraGrid.Views.Grid.GridView grid, int row, string field)
-		{
-			grid.FocusedRowHandle = row;
-			grid.FocusedColumn = grid.Columns[field];
-			// What a click on the cell does.
-			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, null);
 		}
 
 		[Fact]
