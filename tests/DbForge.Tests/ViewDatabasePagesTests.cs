@@ -150,6 +150,43 @@ namespace DbForge.Tests
 			DataRow index = Row("SELECT i.type_desc, i.is_unique, c.name FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.name = 'IX_ItemNames_1'");
 			Assert.Equal(new object[] { "CLUSTERED", true, "Id" }, new[] { index[0], Convert.ToBoolean(index[1]), index[2] });
 		}
+		[Fact]
+		public void PagesShowTheViewsIndexStatisticsAndTrigger()
+		{
+			Server.ExecuteScript("CREATE UNIQUE CLUSTERED INDEX IX_ItemNames ON dbo.ItemNames (Id)\nGO\nCREATE STATISTICS ST_ItemNames ON dbo.ItemNames (Name)\nGO\n" +
+				"CREATE TRIGGER dbo.TR_ItemNames ON dbo.ItemNames INSTEAD OF INSERT AS INSERT INTO dbo.Items (Id, Name) SELECT Id, Name FROM inserted", Database);
+			Open("dbo.ItemNames", "Edit View");
+			Func<string, string, string, string[]> names = (page, gridName, field) =>
+			{
+				DevExpress.XtraGrid.Views.Base.ColumnView grid = (DevExpress.XtraGrid.Views.Base.ColumnView)Find<DevExpress.XtraGrid.GridControl>(Page(page), gridName).MainView;
+				return Enumerable.Range(0, grid.RowCount).Select(i => Convert.ToString(grid.GetRowCellValue(i, field))).ToArray();
+			};
+			Assert.Equal(new[] { "IX_ItemNames" }, names("Indexes", "gcIndexes", "Name"));
+			Assert.Equal(new[] { "ST_ItemNames" }, names("Statistics", "gcStatistics", "NameValue"));
+			Assert.Equal(new[] { "TR_ItemNames" }, names("Triggers", "gcTriggers", "NameValue"));
+		}
+
+		[Fact]
+		public void GeneralPageRefusesToUnbindAnIndexedView()
+		{
+			Server.ExecuteScript("CREATE UNIQUE CLUSTERED INDEX IX_ItemNames ON dbo.ItemNames (Id)", Database);
+			Open("dbo.ItemNames", "Edit View");
+			Find<DevExpress.XtraEditors.CheckEdit>(Page("General"), "chkSchemaBinding").Checked = false;
+			Run("UpdateDatabase");
+			Assert.Equal(new[] { Devart.DbForge.SqlServer.SqlObjectEditorsSR.SchemabindingRequiredForIndexedView }, Fixture.Messages.Shown);
+			Assert.True(Convert.ToBoolean(Row("SELECT m.is_schema_bound FROM sys.sql_modules m JOIN sys.views v ON v.object_id = m.object_id WHERE v.name = 'ItemNames'")[0]));
+		}
+
+		[Fact]
+		public void IndexesPageRefusesAnIndexWithoutColumns()
+		{
+			Open("dbo.ItemNames", "Edit View");
+			Control list = All(Page("Indexes")).Single(c => c.GetType().Name == "TableIndexesEditorView");
+			((DevExpress.XtraBars.BarButtonItem)list.GetType().GetField("biAddClusteredIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list)).PerformClick();
+			Run("UpdateDatabase");
+			Assert.Equal(new[] { string.Format(Devart.DbForge.DbEditorsSR.DbIndex_EmptyColumns, "IX_ItemNames_1") }, Fixture.Messages.Shown);
+			Assert.Null(Row("SELECT name FROM sys.indexes WHERE name = 'IX_ItemNames_1'"));
+		}
 	}
 
 	public class DatabasePagesTests : EditorPagesTest
@@ -223,6 +260,16 @@ namespace DbForge.Tests
 			Run("UpdateDatabase");
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Equal("SIMPLE", Row("SELECT recovery_model_desc FROM sys.databases WHERE name = '" + Database + "'", "master")[0]);
+		}
+	
+		[Fact]
+		public void GeneralPageRefusesAnEmptyName()
+		{
+			Open(Database, "Edit Database");
+			Find<Control>(Page("General"), "edName").Text = string.Empty;
+			Run("UpdateDatabase");
+			Assert.Equal(new[] { Devart.DbForge.DbErrorsRes.DbObjectEditor_EmptyName }, Fixture.Messages.Shown);
+			Assert.NotNull(Row("SELECT name FROM sys.databases WHERE name = '" + Database + "'", "master"));
 		}
 	}
 }
