@@ -33,13 +33,12 @@ namespace DbForge.Tests
 			Server.ExecuteScript("DROP DATABASE " + Database);
 		}
 
-		protected Control Open(string node, string command)
+		protected void Open(string node, string command)
 		{
 			TreeView tree = Fixture.Host.ObjectExplorer.Tree;
 			ExplorerHierarchyNode found = All(tree.Nodes).OfType<ExplorerHierarchyNode>().First(n => n.Text == node && n.Item.Context.Context.Contains("'" + Database + "'"));
 			tree.SelectedNode = found;
 			Fixture.Host.ObjectExplorer.CreateContextMenu(found).Items.Cast<ToolStripItem>().Single(i => i.Text == command).PerformClick();
-			return (Control)Fixture.Host.Frames.Last().View;
 		}
 
 		private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
@@ -131,13 +130,22 @@ namespace DbForge.Tests
 			Assert.Contains("WHERE Id > 10", (string)view[1]);
 			Assert.True(Convert.ToBoolean(view[2]));
 		}
+
+		/// <summary>
+		/// The indexes list's menu item "Add Clustered Index".
+		/// </summary>
+		private static void AddClusteredIndex(Control page)
+		{
+			Control list = All(page).Single(c => c.GetType().Name == "TableIndexesEditorView");
+			((DevExpress.XtraBars.BarButtonItem)list.GetType().GetField("biAddClusteredIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list)).PerformClick();
+		}
+
 		[Fact]
 		public void IndexesPageAddsAUniqueClusteredIndex()
 		{
 			Open("dbo.ItemNames", "Edit View");
 			Control page = Page("Indexes");
-			Control list = All(page).Single(c => c.GetType().Name == "TableIndexesEditorView");
-			((DevExpress.XtraBars.BarButtonItem)list.GetType().GetField("biAddClusteredIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list)).PerformClick();
+			AddClusteredIndex(page);
 			Find<DevExpress.XtraEditors.CheckEdit>(page, "chkUnique").Checked = true;
 			// The key column typed in the columns grid's new row.
 			DevExpress.XtraGrid.Views.Grid.GridView columns = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(Find<Control>(page, "indexColumnsView"), "gridControl").MainView;
@@ -150,6 +158,7 @@ namespace DbForge.Tests
 			DataRow index = Row("SELECT i.type_desc, i.is_unique, c.name FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.name = 'IX_ItemNames_1'");
 			Assert.Equal(new object[] { "CLUSTERED", true, "Id" }, new[] { index[0], Convert.ToBoolean(index[1]), index[2] });
 		}
+
 		[Fact]
 		public void PagesShowTheViewsIndexStatisticsAndTrigger()
 		{
@@ -181,8 +190,7 @@ namespace DbForge.Tests
 		public void IndexesPageRefusesAnIndexWithoutColumns()
 		{
 			Open("dbo.ItemNames", "Edit View");
-			Control list = All(Page("Indexes")).Single(c => c.GetType().Name == "TableIndexesEditorView");
-			((DevExpress.XtraBars.BarButtonItem)list.GetType().GetField("biAddClusteredIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list)).PerformClick();
+			AddClusteredIndex(Page("Indexes"));
 			Run("UpdateDatabase");
 			Assert.Equal(new[] { string.Format(Devart.DbForge.DbEditorsSR.DbIndex_EmptyColumns, "IX_ItemNames_1") }, Fixture.Messages.Shown);
 			Assert.Null(Row("SELECT name FROM sys.indexes WHERE name = 'IX_ItemNames_1'"));
@@ -228,7 +236,7 @@ namespace DbForge.Tests
 			DataRow file = Row("SELECT growth, max_size, is_percent_growth FROM sys.database_files WHERE name = 'Extra'");
 			Assert.Equal(new object[] { 16 * 1024 / 8, 100 * 1024 / 8, false }, new[] { Convert.ToInt32(file[0]), Convert.ToInt32(file[1]), (object)Convert.ToBoolean(file[2]) });
 		}
-	
+
 		[Fact]
 		public void FilegroupsPageAddsAFilegroup()
 		{
@@ -261,7 +269,7 @@ namespace DbForge.Tests
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Equal("SIMPLE", Row("SELECT recovery_model_desc FROM sys.databases WHERE name = '" + Database + "'", "master")[0]);
 		}
-	
+
 		[Fact]
 		public void GeneralPageRefusesAnEmptyName()
 		{
