@@ -26,7 +26,13 @@ namespace Devart.DbForge.Integration
 
 		public void RemoveDocument(IDocument document)
 		{
-			documents.Remove(document.Moniker);
+			// A saved document may have a new moniker (its object renamed): it goes under the one it was added with.
+			foreach (KeyValuePair<string, IDocument> entry in documents)
+				if (entry.Value == document)
+				{
+					documents.Remove(entry.Key);
+					return;
+				}
 		}
 
 		public IDocument FindDocument(string moniker)

@@ -132,16 +132,20 @@ namespace Devart.Shell.Common.Document
 		{
 			textModifiedByUser = true;
 			if (!LockWindowUpdate)
+			{
+				SetModified(true);
 				OnDocumentChanged(true);
+			}
 		}
 
 		/// <summary>
-		/// The document changed: it is modified when <paramref name="modified"/>.
+		/// The document's state changed (its text, name or moniker): its window shows it anew when <paramref name="notify"/>.
+		/// A saved document tells of its new name this way, so this leaves the modified state as it is.
 		/// </summary>
-		protected virtual void OnDocumentChanged(bool modified)
+		protected virtual void OnDocumentChanged(bool notify)
 		{
-			if (modified)
-				SetModified(true);
+			if (notify)
+				Window?.OnDocumentStateChanged();
 		}
 
 		/// <summary>

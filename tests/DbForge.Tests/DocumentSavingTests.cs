@@ -1,0 +1,127 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.DbForge;
+using Devart.DbForge.DbObjects;
+using Devart.DbForge.Integration;
+using Devart.Shell;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Microsoft.VisualStudio.OLE.Interop;
+using Xunit;
+
+namespace DbForge.Tests
+{
+	/// <summary>
+	/// Saving a table edited in its document from the started program: the pages' view models change it, the document's
+	/// commands script the changes and update the database, and the table reopened shows what the server holds.
+	/// </summary>
+	public class DocumentSavingTests : IDisposable
+	{
+		private static readonly SqlServerStandIn.Server server = SqlServerStandIn.Server.Get("(local)");
+
+		private HostFixture fixture;
+
+		public DocumentSavingTests()
+		{
+			// Object Explorer reads the server when the host starts.
+			server.ExecuteScript("CREATE TABLE dbo.Shipments (Id int NOT NULL CONSTRAINT PK_Shipments PRIMARY KEY, Code varchar(10) NOT NULL, Qty int NULL)\nGO\nCREATE INDEX IX_Shipments_Code ON dbo.Shipments (Code)", "Sales");
+			fixture = new HostFixture();
+		}
+
+		public void Dispose()
+		{
+			fixture.Dispose();
+			foreach (string table in Tables().Where(name => name != "Customers" && name != "Orders"))
+				server.ExecuteScript("DROP TABLE dbo." + table, "Sales");
+		}
+
+		private static string[] Tables()
+		{
+			return server.ExecuteScript("SELECT name FROM sys.tables ORDER BY name", "Sales").Last().Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]).ToArray();
+		}
+
+		private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+		}
+
+		private static System.Collections.Generic.IEnumerable<Control> All(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		private IDbObjectDocument Edit(string node)
+		{
+			TreeView tree = fixture.Host.ObjectExplorer.Tree;
+			ExplorerHierarchyNode found = All(tree.Nodes).OfType<ExplorerHierarchyNode>().First(n => n.Text == node);
+			tree.SelectedNode = found;
+			fixture.Host.ObjectExplorer.CreateContextMenu(found).Items.Cast<ToolStripItem>().Single(i => i.Text == "Edit Table").PerformClick();
+			return ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
+		}
+
+		/// <summary>
+		/// The view model of the first view of type <typeparamref name="TView"/> on the page <paramref name="page"/>, the page shown as a user's click on its tab shows it.
+		/// </summary>
+		private static TViewModel ViewModel<TView, TViewModel>(IDbObjectDocument document, string page) where TView : DbObjectView where TViewModel : DbObjectViewModel
+		{
+			document.Window.ActiveView = document.Views[page];
+			return (TViewModel)All((Control)document.Views[page].Control).OfType<TView>().First().ViewModel;
+		}
+
+		private OLECMDF Command(string name, out uint id)
+		{
+			id = PackageCommands.All.Single(c => c.Name == name).Id;
+			string text;
+			// The editor tells the document of a change after a short delay.
+			for (DateTime end = DateTime.Now.AddSeconds(10); fixture.Host.QueryCommand(id, out text) != (OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED) && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			return fixture.Host.QueryCommand(id, out text);
+		}
+
+		private static string[] Names(DbObjectCollectionViewModel collection)
+		{
+			return collection.Items.Cast<DbObjectViewModel>().Select(item => item is DbColumnViewModel column ? column.Name + " " + column.DataType : item.DbObject.Name).ToArray();
+		}
+
+		[Fact]
+		public void EditedTableIsScriptedUpdatedAndReopenedWithItsNewState()
+		{
+			IDbObjectDocument document = Edit("dbo.Shipments");
+			DbTableColumnsViewModel columns = ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General");
+			columns.InsertColumn(columns.Items.Count);
+			((DbColumnViewModel)columns.Items[3]).Name = "Price";
+			((DbColumnViewModel)columns.Items[3]).DataType = "money";
+			((DbColumnViewModel)columns.Items[2]).DataType = "bigint";
+			DbTableIndexesViewModel indexes = ViewModel<DbTableIndexesView, DbTableIndexesViewModel>(document, "Indexes");
+			indexes.DeleteIndex(Array.IndexOf(Names(indexes), "IX_Shipments_Code"));
+			DbTableConstraintsViewModel constraints = ViewModel<DbTableConstraintsView, DbTableConstraintsViewModel>(document, "Constraints");
+			constraints.AddConstraint("CheckConstraint");
+			((DbCheckConstraintViewModel)constraints.Items[constraints.Items.Count - 1]).Condition = "([Qty]>=(0))";
+			ViewModel<DbTableNameView, DbTableNameViewModel>(document, "General").ObjectName = "Consignments";
+			uint script, update;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("ScriptChanges", out script));
+			// A renamed object asks whether to update the objects that refer to it: no, the table alone.
+			fixture.Messages.Answer = message => message == DbEditorsSR.EditorRefactorQuestion ? 1 : (int?)null;
+			Assert.Equal(0, fixture.Host.ExecCommand(script));
+			// The script opens in a new query window, under a header of comments.
+			Assert.Equal(new[] { "DROP INDEX [IX_Shipments_Code] ON [dbo].[Shipments];", "EXEC sp_rename N'[dbo].[Shipments]', N'Consignments', 'OBJECT';",
+				"ALTER TABLE [dbo].[Consignments] ALTER COLUMN [Qty] bigint NULL;", "ALTER TABLE [dbo].[Consignments] ADD [Price] money NULL;",
+				"ALTER TABLE [dbo].[Consignments] ADD CONSTRAINT [CK_Shipments_1] CHECK ([Qty]>=(0));" },
+				fixture.Host.ActiveQueryDocument.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(0, fixture.Host.ExecCommand(update));
+			Assert.False(((ISavable)document).Modified);
+			Assert.Equal(new[] { DbEditorsSR.EditorRefactorQuestion, DbEditorsSR.EditorRefactorQuestion }, fixture.Messages.Shown);
+			Assert.Equal(new[] { "Consignments", "Customers", "Orders" }, Tables());
+			Assert.True(ServiceManager.Documents.CloseDocument(document, SaveOptions.CloseIfSaved));
+			Assert.Empty(ServiceManager.Documents.Documents);
+			// Object Explorer shows the new name once the host reads the server again.
+			fixture.Dispose();
+			fixture = new HostFixture();
+			document = Edit("dbo.Consignments");
+			Assert.Equal(new[] { "Id int", "Code varchar(10)", "Qty bigint", "Price money" }, Names(ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General")));
+			Assert.Equal(new[] { "PK_Shipments" }, Names(ViewModel<DbTableIndexesView, DbTableIndexesViewModel>(document, "Indexes")));
+			Assert.Equal(new[] { "PK_Shipments", "CK_Shipments_1" }, Names(ViewModel<DbTableConstraintsView, DbTableConstraintsViewModel>(document, "Constraints")));
+		}
+	}
+}
