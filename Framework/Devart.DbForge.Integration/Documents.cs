@@ -19,9 +19,9 @@ namespace Devart.DbForge.Integration
 
 		public IEnumerable<IDocument> Documents => documents.Values;
 
-		public void AddDocument(IDocument document)
+		public void AddDocument(string moniker, IDocument document)
 		{
-			documents[document.Moniker] = document;
+			documents[moniker] = document;
 		}
 
 		public void RemoveDocument(IDocument document)
@@ -64,7 +64,8 @@ namespace Devart.DbForge.Integration
 				IDocument document = factory.CreateDocument(moniker, ref view, createNew, null, hierarchy, item, docData ?? factory.CreateDocData());
 				if (document != null)
 				{
-					AddDocument(document);
+					// Under the moniker it is opened with: a new object's document has its object only after.
+					AddDocument(moniker, document);
 					if (document.Window == null)
 						ServiceManager.Windows.CreateDocumentWindow(document);
 					document.Window?.Activate();

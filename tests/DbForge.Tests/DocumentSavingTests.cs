@@ -123,5 +123,60 @@ namespace DbForge.Tests
 			Assert.Equal(new[] { "PK_Shipments" }, Names(ViewModel<DbTableIndexesView, DbTableIndexesViewModel>(document, "Indexes")));
 			Assert.Equal(new[] { "PK_Shipments", "CK_Shipments_1" }, Names(ViewModel<DbTableConstraintsView, DbTableConstraintsViewModel>(document, "Constraints")));
 		}
+
+		[Fact]
+		public void NewTableFromItsEditorIsCreatedOnTheServer()
+		{
+			string connectionString = System.Configuration.ConfigurationManager.AppSettings["ServerConnectionString"];
+			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Devart.DbForge.Constants.SqlProviderId, connectionString, "Sales").ConnectionSupport;
+			DbObject table = (DbObject)ServiceManager.GetContainer(Devart.DbForge.Constants.SqlProviderId).Resolve<IDbObjectFactory>().CreateObject("Table", "Pallets", null);
+			table.ConnectionSupport = connection;
+			table.Owner = "Sales";
+			table.SchemaName = "dbo";
+			IDbObjectDocument document = (IDbObjectDocument)DocumentUtils.EditObject(connection.Hierarchy, table, false);
+			DbTableColumnsViewModel columns = ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General");
+			columns.InsertColumn(columns.Items.Count);
+			((DbColumnViewModel)columns.Items[columns.Items.Count - 1]).Name = "Id";
+			((DbColumnViewModel)columns.Items[columns.Items.Count - 1]).DataType = "int";
+			uint update;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(0, fixture.Host.ExecCommand(update));
+			Assert.False(((ISavable)document).Modified);
+			Assert.Equal(new[] { "Id int" }, ((DbTable)connection.CreateObjectByType("Sales.dbo.Pallets", false, true, true, null, "Table")).Columns.Cast<DbColumn>().Select(column => column.Name + " " + column.DataType.GetTypeString()));
+		}
+
+		[Fact]
+		public void ChangeUndoneHasNothingToSave()
+		{
+			IDbObjectDocument document = Edit("dbo.Shipments");
+			DbColumnViewModel code = (DbColumnViewModel)ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General").Items[1];
+			code.DataType = "varchar(20)";
+			code.DataType = "varchar(10)";
+			uint update;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(0, fixture.Host.ExecCommand(update));
+			// Nothing is run nor asked, and the document is saved as it is.
+			Assert.DoesNotContain("Saving", fixture.Host.Log);
+			Assert.Empty(fixture.Messages.Shown);
+			Assert.False(((ISavable)document).Modified);
+			string text;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED, fixture.Host.QueryCommand(update, out text));
+		}
+
+		[Fact]
+		public void BrokenCheckIsRefusedWithTheServersErrorAndTheDocumentStaysModified()
+		{
+			string error = Assert.ThrowsAny<Exception>(() => server.ExecuteScript("ALTER TABLE dbo.Shipments ADD CONSTRAINT CK_Broken CHECK ([Missing] >)", "Sales")).Message;
+			IDbObjectDocument document = Edit("dbo.Shipments");
+			DbTableConstraintsViewModel constraints = ViewModel<DbTableConstraintsView, DbTableConstraintsViewModel>(document, "Constraints");
+			constraints.AddConstraint("CheckConstraint");
+			((DbCheckConstraintViewModel)constraints.Items[constraints.Items.Count - 1]).Condition = "([Missing] >)";
+			uint update;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(0, fixture.Host.ExecCommand(update));
+			Assert.Equal(new[] { error }, fixture.Messages.Shown);
+			Assert.True(((ISavable)document).Modified);
+			Assert.DoesNotContain(server.ExecuteScript("SELECT name FROM sys.check_constraints", "Sales").Last().Rows.Cast<System.Data.DataRow>(), row => ((string)row[0]).StartsWith("CK_Shipments"));
+		}
 	}
 }

@@ -1131,8 +1131,8 @@ namespace Devart.DbForge.DbObjects
 				}
 				catch (Exception)
 				{
-					if (!DbForgeUtils.GetOptionValue<bool>(MinimalSynchronizationOptions, "ExecuteAsSingleTransaction", false))
-						throw;
+					// The script has no transaction that would undo what ran before a refused statement: the server's error stops the save.
+					throw;
 				}
 				if (reader != null && !reader.IsClosed)
 					reader.Close();
