@@ -233,9 +233,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             };
             grid.CurrentCellChanged += (s, e) =>
             {
-                if (Busy || grid.CurrentCell == null || grid.CurrentCell.RowIndex < 0) return;
-                FocusedColumn = grid.Columns[grid.CurrentCell.ColumnIndex].Tag as GridColumn;
-                FocusedRowHandle = ToHandle(grid.CurrentCell.RowIndex);
+                DataGridViewCell cell = grid.CurrentCell;
+                if (Busy || cell == null || cell.RowIndex < 0) return;
+                // Focusing the column may move the grid's current cell.
+                FocusedColumn = grid.Columns[cell.ColumnIndex].Tag as GridColumn;
+                FocusedRowHandle = ToHandle(cell.RowIndex);
             };
             grid.CellMouseClick += (s, e) =>
             {

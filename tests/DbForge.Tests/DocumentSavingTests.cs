@@ -31,7 +31,8 @@ namespace DbForge.Tests
 		public void Dispose()
 		{
 			fixture.Dispose();
-			foreach (string table in Tables().Where(name => name != "Customers" && name != "Orders"))
+			// The server is the other tests' too.
+			foreach (string table in Tables().Intersect(new[] { "Shipments", "Consignments", "Pallets" }))
 				server.ExecuteScript("DROP TABLE dbo." + table, "Sales");
 		}
 
@@ -141,6 +142,7 @@ namespace DbForge.Tests
 			uint update;
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
+			Assert.DoesNotContain("Exception", fixture.Host.Log);
 			Assert.False(((ISavable)document).Modified);
 			Assert.Equal(new[] { "Id int" }, ((DbTable)connection.CreateObjectByType("Sales.dbo.Pallets", false, true, true, null, "Table")).Columns.Cast<DbColumn>().Select(column => column.Name + " " + column.DataType.GetTypeString()));
 		}
