@@ -5,7 +5,6 @@ using Devart.DbForge;
 using Devart.DbForge.DbObjects;
 using Devart.DbForge.Integration;
 using Devart.Shell;
-using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using Microsoft.VisualStudio.OLE.Interop;
 using Xunit;
 
@@ -54,7 +53,7 @@ namespace DbForge.Tests
 		private IDbObjectDocument Edit(string node)
 		{
 			TreeView tree = fixture.Host.ObjectExplorer.Tree;
-			ExplorerHierarchyNode found = All(tree.Nodes).OfType<ExplorerHierarchyNode>().First(n => n.Text == node);
+			Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.ExplorerHierarchyNode found = All(tree.Nodes).OfType<Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.ExplorerHierarchyNode>().First(n => n.Text == node);
 			tree.SelectedNode = found;
 			fixture.Host.ObjectExplorer.CreateContextMenu(found).Items.Cast<ToolStripItem>().Single(i => i.Text == "Edit Table").PerformClick();
 			return ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
