@@ -87,7 +87,12 @@ namespace Devart.DbForge.Integration.Interfaces
 		View,
 		DbProgrammabilityFolder,
 		DbTableValuedFunctions,
-		StoredProcedure
+		StoredProcedure,
+		DbTablesFolder,
+		DbViewsFolder,
+		Trigger,
+		Column,
+		ForeignKey
 	}
 
 	public interface IDbExplorerMenuItem

@@ -106,6 +106,14 @@ namespace Devart.DbForge.Integration
 				menus.AddMenuItem("Edit Table", null, NodeType.Table, (sender, e) => ObjectExplorerEditing.EditSelectedObject(DbObjectType.Table));
 				menus.AddMenuItem("Edit View", null, NodeType.View, (sender, e) => ObjectExplorerEditing.EditSelectedObject(DbObjectType.View));
 				menus.AddMenuItem("Edit Database", null, NodeType.Database, (sender, e) => ObjectExplorerEditing.EditSelectedObject(DbObjectType.Database));
+				menus.AddMenuItem("Edit Trigger", null, NodeType.Trigger, (sender, e) => ObjectExplorerEditing.EditSelectedObject("Trigger"));
+				foreach (NodeType nodeType in new[] { NodeType.Database, NodeType.DbTablesFolder, NodeType.DbViewsFolder })
+					menus.AddMenuItem("New Object...", null, nodeType, (sender, e) => ObjectExplorerEditing.NewObject());
+				menus.AddMenuItem("Duplicate Table...", null, NodeType.Table, (sender, e) => ObjectExplorerEditing.DuplicateSelectedObject(DbObjectType.Table));
+				menus.AddMenuItem("Rename...", null, NodeType.Table, (sender, e) => ObjectExplorerEditing.RenameSelectedObject(DbObjectType.Table));
+				menus.AddMenuItem("Rename...", null, NodeType.View, (sender, e) => ObjectExplorerEditing.RenameSelectedObject(DbObjectType.View));
+				menus.AddMenuItem("Edit Column...", null, NodeType.Column, (sender, e) => ObjectExplorerEditing.EditSelectedPart());
+				menus.AddMenuItem("Edit Foreign Key...", null, NodeType.ForeignKey, (sender, e) => ObjectExplorerEditing.EditSelectedPart());
 			}
 			menus.Start();
 			log.TraceInformation("Startup finished.");

@@ -1,4 +1,6 @@
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Devart.DbForge.DbObjects;
 using Devart.DbForge.Integration.Interfaces;
 using Devart.Shell;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
@@ -17,20 +19,106 @@ namespace Devart.DbForge.Integration
 
 		public static IDocument EditSelectedObject(string objectType)
 		{
+			IDataConnectionSupport connection;
+			IDbObject dbObject = GetSelectedObject(objectType, out connection);
+			return dbObject == null ? null : DocumentUtils.EditObject(connection.Hierarchy, dbObject, false);
+		}
+
+		/// <summary>
+		/// Shows the provider's New Object dialog for the selected node's database.
+		/// </summary>
+		public static void NewObject()
+		{
+			IDataConnectionSupport connection;
+			if (GetSelectedContext(out connection) != null)
+				ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<IDialog>("NewSqlServerObjectForm", ServiceManager.GetContainer(Constants.SqlProviderId), connection).ShowDialog();
+		}
+
+		/// <summary>
+		/// Shows the Duplicate Object dialog for the selected node's object.
+		/// </summary>
+		public static IDbObject DuplicateSelectedObject(string objectType)
+		{
+			IDataConnectionSupport connection;
+			IDbObject dbObject = GetSelectedObject(objectType, out connection);
+			return dbObject == null ? null : ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<IDbObjectDuplicateForm>().Duplicate(dbObject);
+		}
+
+		/// <summary>
+		/// Shows the Rename dialog, with the refactoring of the objects that use it, for the selected node's object.
+		/// </summary>
+		public static void RenameSelectedObject(string objectType)
+		{
+			IDataConnectionSupport connection;
+			IDbObject dbObject = GetSelectedObject(objectType, out connection);
+			if (dbObject != null)
+				((DbObjectEditHelper)ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<IDbObjectEditHelper>()).RenameObjectWithRefactoring(dbObject);
+		}
+
+		/// <summary>
+		/// Shows the editor dialog of the selected column or foreign key, which saves it to the server.
+		/// </summary>
+		public static DialogResult EditSelectedPart()
+		{
+			DbTable table;
+			IDbObject part = GetSelectedPart(out table);
+			if (part == null)
+				return DialogResult.None;
+			IDbObjectEditorForm form = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<IDbObjectEditorFactory>().CreateEditorForm(part is DbColumn ? "Column" : "ForeignKey", null);
+			form.Initialize(EditorFormMode.Edit | EditorFormMode.Script, part, table);
+			return form.ShowDialog();
+		}
+
+		/// <summary>
+		/// The object of type <paramref name="objectType"/> the selected node shows, read from the server; null when the
+		/// node shows none. <paramref name="connection"/> is the connection to the node's database.
+		/// </summary>
+		public static IDbObject GetSelectedObject(string objectType, out IDataConnectionSupport connection)
+		{
+			string context = GetSelectedContext(out connection);
+			return context == null ? null : FindObject(connection, urnPart.Match(context), objectType, false);
+		}
+
+		/// <summary>
+		/// The column or foreign key the selected node shows, in its <paramref name="table"/> read from the server.
+		/// </summary>
+		public static IDbObject GetSelectedPart(out DbTable table)
+		{
+			IDataConnectionSupport connection;
+			string context = GetSelectedContext(out connection);
+			Match part = context == null ? Match.Empty : urnPart.Match(context);
+			table = part.Success ? FindObject(connection, urnPart.Match(context.Substring(0, part.Index - 1)), DbObjectType.Table, true) as DbTable : null;
+			if (table == null)
+				return null;
+			string name = part.Groups[2].Value.Replace("''", "'");
+			return (IDbObject)table.Columns[name] ?? table.Constraints[name];
+		}
+
+		/// <summary>
+		/// The selected node's URN and the connection to its database; null when no node is selected.
+		/// </summary>
+		private static string GetSelectedContext(out IDataConnectionSupport connection)
+		{
 			IObjectExplorerService explorer = ServiceManager.GetService<IIntegratedServiceProvider>().GetService<IObjectExplorerService>();
 			int count;
 			INodeInformation[] nodes;
 			explorer.GetSelectedNodes(out count, out nodes);
-			Match match = count == 0 ? Match.Empty : urnPart.Match(nodes[0].Context);
-			if (!match.Success)
+			connection = null;
+			if (count == 0)
 				return null;
 			IDbExplorerNode node = ServiceManager.Container.Resolve<IExplorerService>().GetSelectedNode();
-			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Constants.SqlProviderId, ((IDbExplorerNodeConnectionProperties)node).ConnectionString, node.DatabaseName).ConnectionSupport;
+			connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Constants.SqlProviderId, ((IDbExplorerNodeConnectionProperties)node).ConnectionString, node.DatabaseName).ConnectionSupport;
+			return nodes[0].Context;
+		}
+
+		private static IDbObject FindObject(IDataConnectionSupport connection, Match match, string objectType, bool describe)
+		{
+			if (!match.Success)
+				return null;
 			string name = match.Groups[2].Value.Replace("''", "'");
 			if (match.Groups[3].Success)
 				name = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<ISchemaObjectNameConverter>().Build(match.Groups[3].Value.Replace("''", "'"), name);
-			IDbObject dbObject = connection.CreateObjectByType(name, true, false, false, null, objectType);
-			return dbObject == null ? null : DocumentUtils.EditObject(connection.Hierarchy, dbObject, false);
+			return connection.CreateObjectByType(name, true, describe, false, null, objectType);
 		}
 	}
 }

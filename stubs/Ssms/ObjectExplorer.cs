@@ -324,7 +324,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 			string[][] parts =
 			{
 				new[] { "Columns", "Column", "SELECT c.name + ' (' + TYPE_NAME(c.user_type_id) + CASE WHEN c.is_nullable = 1 THEN ', null)' ELSE ', not null)' END, c.name FROM sys.columns c WHERE c.object_id = {0} ORDER BY c.column_id" },
-				new[] { "Keys", "Index", "SELECT name, name FROM sys.key_constraints WHERE parent_object_id = {0} UNION ALL SELECT name, name FROM sys.foreign_keys WHERE parent_object_id = {0} ORDER BY 1" },
+				new[] { "Keys", "Index", "SELECT name, name, 'Index' FROM sys.key_constraints WHERE parent_object_id = {0} UNION ALL SELECT name, name, 'ForeignKey' FROM sys.foreign_keys WHERE parent_object_id = {0} ORDER BY 1" },
 				new[] { "Triggers", "Trigger", "SELECT name, name FROM sys.triggers WHERE parent_id = {0} ORDER BY name" },
 				new[] { "Indexes", "Index", "SELECT name, name FROM sys.indexes WHERE object_id = {0} AND index_id > 0 ORDER BY name" }
 			};
@@ -333,7 +333,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 				List<object[]> rows = Read(dbConnection, string.Format(part[2], objectId)).ToList();
 				ExplorerHierarchyNode folder = Add(objectNode.Nodes, objectNode.Item, string.Format("{0}/Folder[@Name='{1}']", owner.Context, part[0]), part[0], owner, connection, FolderImage);
 				foreach (object[] row in rows)
-					Add(folder.Nodes, folder.Item, string.Format("{0}/{1}[@Name='{2}']", owner.Context, part[1], Quote((string)row[1])), (string)row[0], owner, connection, PartImage);
+					Add(folder.Nodes, folder.Item, string.Format("{0}/{1}[@Name='{2}']", owner.Context, row.Length > 2 ? row[2] : part[1], Quote((string)row[1])), (string)row[0], owner, connection, PartImage);
 			}
 		}
 

@@ -39,6 +39,8 @@ namespace ObjectEditorFactories
                     return new SqlTableEditor(ServiceManager.GetContainer(Constants.SqlProviderId));
                 case "View":
                     return new SqlViewEditor(ServiceManager.GetContainer(Constants.SqlProviderId));
+                case "Trigger":
+                    return new Devart.DbForge.DbObjects.DbTriggerEditor(ServiceManager.GetContainer(Constants.SqlProviderId));
             }
 
             return null;

@@ -34,6 +34,11 @@ namespace MenuItems
     private string _viewPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/View\[[^\]]*\]$";
     private string _tableValuedFunctionsFolderPath = @"^Server\[[^\]]*\]\/Database\[[^\]]*\]\/Folder\[\@Name=\'TableValuedFunctions\'[^\]]*\]$";
     private string _serverNodePath = @"^Server\[[^\]]*\]$";
+    private string _tablesFolderPath = @"^Server\[[^\]]*\]\/Database\[[^\]]*\]\/Folder\[\@Name=\'Tables\'[^\]]*\]$";
+    private string _viewsFolderPath = @"^Server\[[^\]]*\]\/Database\[[^\]]*\]\/Folder\[\@Name=\'Views\'[^\]]*\]$";
+    private string _triggerPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/(Table|View)\[[^\]]*\]/Trigger\[[^\]]*\]$";
+    private string _tableColumnPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]/Column\[[^\]]*\]$";
+    private string _tableForeignKeyPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]/ForeignKey\[[^\]]*\]$";
     #endregion
 
     #region Constructors
@@ -125,6 +130,21 @@ namespace MenuItems
 
         case NodeType.StoredProcedure:
           return _storedProcedurePath;
+
+        case NodeType.DbTablesFolder:
+          return _tablesFolderPath;
+
+        case NodeType.DbViewsFolder:
+          return _viewsFolderPath;
+
+        case NodeType.Trigger:
+          return _triggerPath;
+
+        case NodeType.Column:
+          return _tableColumnPath;
+
+        case NodeType.ForeignKey:
+          return _tableForeignKeyPath;
 
         default:
           throw new ArgumentException("Unsupported node type.");

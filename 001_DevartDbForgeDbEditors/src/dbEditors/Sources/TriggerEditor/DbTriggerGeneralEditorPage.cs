@@ -57,6 +57,8 @@ namespace Devart.DbForge.DbObjects
       {
         this.CodeEditor = (Control) ServiceManager.TextEditors.CreateEditor(TextEditorType.CodeEditor);
         this.CodeEditor.TextChanged += new EventHandler(this.OnCodeEditorTextChanged);
+        this.CodeEditor.Dock = DockStyle.Fill;
+        this.Controls.Add(this.CodeEditor);
       }
 
       ICodeEditor codeTextEditor = (ICodeEditor) this.CodeEditor;

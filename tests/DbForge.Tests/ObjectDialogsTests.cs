@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.DbForge;
+using Devart.DbForge.Integration;
+using Devart.Shell;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Xunit;
+
+namespace DbForge.Tests
+{
+	/// <summary>
+	/// A database of its own (Dialogs) seeded before the host starts, dropped after the test.
+	/// </summary>
+	public abstract class DialogsDatabaseTests : System.IDisposable
+	{
+		protected const string Seed = "CREATE TABLE dbo.Parents (ParentId int NOT NULL CONSTRAINT PK_Parents PRIMARY KEY, Title nvarchar(20) NOT NULL)\nGO\n" +
+			"CREATE TABLE dbo.Children (ChildId int NOT NULL CONSTRAINT PK_Children PRIMARY KEY, ParentId int NULL CONSTRAINT FK_Children_Parents REFERENCES dbo.Parents (ParentId), Note varchar(10) NULL)\nGO\n" +
+			"CREATE VIEW dbo.ParentTitles AS SELECT p.Title FROM dbo.Parents p\nGO\n" +
+			"CREATE TRIGGER dbo.TR_Parents ON dbo.Parents AFTER INSERT AS SELECT 1\nGO\n" +
+			"INSERT INTO dbo.Parents (ParentId, Title) VALUES (1, N'One'), (2, N'Two')\nGO\n";
+
+		protected static readonly SqlServerStandIn.Server Server = SqlServerStandIn.Server.Get("(local)");
+
+		protected DialogsDatabaseTests()
+		{
+			Server.ExecuteScript("CREATE DATABASE Dialogs");
+			Server.ExecuteScript(Seed, "Dialogs");
+			Fixture = new HostFixture();
+		}
+
+		protected HostFixture Fixture { get; }
+
+		public void Dispose()
+		{
+			Fixture.Dispose();
+			Server.ExecuteScript("DROP DATABASE Dialogs");
+		}
+
+		protected DataRow[] Query(string sql)
+		{
+			return Server.ExecuteScript(sql, "Dialogs").Last().Rows.Cast<DataRow>().ToArray();
+		}
+
+		/// <summary>
+		/// Clicks the item <paramref name="text"/> of the context menu of the node at <paramref name="path"/> under the database Dialogs.
+		/// </summary>
+		protected void Click(string path, string text)
+		{
+			TreeNode node = Fixture.Host.ObjectExplorer.Tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Dialogs");
+			foreach (string name in path.Split('/'))
+				node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+			Fixture.Host.ObjectExplorer.Tree.SelectedNode = node;
+			Fixture.Host.ObjectExplorer.CreateContextMenu((ExplorerHierarchyNode)node).Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+		}
+
+		protected static IEnumerable<Control> All(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		/// <summary>
+		/// Runs the host's dbForge → Update Database on the active document once the document knows of its change.
+		/// </summary>
+		protected void UpdateDatabase()
+		{
+			uint id = PackageCommands.All.Single(c => c.Name == "UpdateDatabase").Id;
+			string text;
+			for (System.DateTime end = System.DateTime.Now.AddSeconds(10); Fixture.Host.QueryCommand(id, out text) != (Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED | Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_ENABLED) && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			Assert.Equal(0, Fixture.Host.ExecCommand(id));
+		}
+	}
+
+	public class SourceObjectDocumentTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void TriggerNodeOpensTheTriggerWhoseEditedTextUpdateDatabaseSaves()
+		{
+			Click("Tables/dbo.Parents/Triggers/TR_Parents", "Edit Trigger");
+			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
+			Assert.Equal("TR_Parents", document.DbObject.Name);
+			ITextEditor editor = All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().Single();
+			Assert.Contains("SELECT 1", editor.Text);
+			editor.Text = editor.Text.Replace("SELECT 1", "SELECT 2");
+			UpdateDatabase();
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Contains("SELECT 2", (string)Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.triggers t ON t.object_id = m.object_id WHERE t.name = 'TR_Parents'").Single()[0]);
+		}
+	}
+}
