@@ -88,5 +88,16 @@ namespace DbForge.Tests
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Contains("SELECT 2", (string)Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.triggers t ON t.object_id = m.object_id WHERE t.name = 'TR_Parents'").Single()[0]);
 		}
+
+		[Fact]
+		public void ViewNodeOpensTheViewWhoseEditedTextUpdateDatabaseSaves()
+		{
+			Click("Views/dbo.ParentTitles", "Edit View");
+			ITextEditor editor = All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().First(e => e.Text.Contains("p.Title"));
+			editor.Text = editor.Text.Replace("p.Title", "p.ParentId, p.Title");
+			UpdateDatabase();
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Contains("p.ParentId, p.Title", (string)Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.views v ON v.object_id = m.object_id WHERE v.name = 'ParentTitles'").Single()[0]);
+		}
 	}
 }
