@@ -12,27 +12,28 @@ namespace Devart.DbForge.Integration
 	/// </summary>
 	public class Dev10DocumentService : IDocumentService, IDocumentWindowFactory
 	{
-		private readonly Dictionary<string, IDocument> documents = new Dictionary<string, IDocument>(StringComparer.OrdinalIgnoreCase);
+		// Found by their monikers as they are now: a new object's document has its moniker once it has its object.
+		private readonly List<IDocument> documents = new List<IDocument>();
 		private readonly Dictionary<Guid, IDocumentFactory> documentFactories = new Dictionary<Guid, IDocumentFactory>();
 
 		public event DocumentSavedHandler DocumentSaved;
 
-		public IEnumerable<IDocument> Documents => documents.Values;
+		public IEnumerable<IDocument> Documents => documents;
 
 		public void AddDocument(IDocument document)
 		{
-			documents[document.Moniker] = document;
+			if (!documents.Contains(document))
+				documents.Add(document);
 		}
 
 		public void RemoveDocument(IDocument document)
 		{
-			documents.Remove(document.Moniker);
+			documents.Remove(document);
 		}
 
 		public IDocument FindDocument(string moniker)
 		{
-			IDocument document;
-			return moniker != null && documents.TryGetValue(moniker, out document) ? document : null;
+			return moniker == null ? null : documents.Find(document => string.Equals(document.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
 		}
 
 		public bool IsFileDocument(string moniker)

@@ -25,13 +25,17 @@ namespace Devart.DbForge.Integration
 		}
 
 		/// <summary>
-		/// Shows the provider's New Object dialog for the selected node's database.
+		/// Shows the provider's New Object dialog for the selected node's database; the dialog creates the object as its
+		/// window goes.
 		/// </summary>
 		public static void NewObject()
 		{
 			IDataConnectionSupport connection;
-			if (GetSelectedContext(out connection) != null)
-				ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<IDialog>("NewSqlServerObjectForm", ServiceManager.GetContainer(Constants.SqlProviderId), connection).ShowDialog();
+			if (GetSelectedContext(out connection) == null)
+				return;
+			IDialog dialog = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<IDialog>("NewSqlServerObjectForm", ServiceManager.GetContainer(Constants.SqlProviderId), connection);
+			using ((System.IDisposable)dialog)
+				dialog.ShowDialog();
 		}
 
 		/// <summary>

@@ -161,6 +161,12 @@ namespace DevExpress.XtraEditors
         public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; } remove => drawItem -= value; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public SortOrder SortOrder { get => Sorted ? SortOrder.Ascending : SortOrder.None; set => Sorted = value != SortOrder.None; }
+        // The value of an item is an ImageListBoxItem's Value, else the item; setting it selects the item with that value.
+        public new object SelectedValue
+        {
+            get => SelectedItem is ImageListBoxItem item ? item.Value : SelectedItem;
+            set { SelectedIndex = -1; for (int i = 0; i < Items.Count; i++) if (Equals(Items[i] is ImageListBoxItem item ? item.Value : Items[i], value)) { SelectedIndex = i; break; } }
+        }
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             if (e.Index < 0) return;

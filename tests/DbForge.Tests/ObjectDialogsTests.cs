@@ -32,10 +32,36 @@ namespace DbForge.Tests
 
 		protected HostFixture Fixture { get; }
 
+		private System.Exception dialogError;
+
 		public void Dispose()
 		{
 			Fixture.Dispose();
 			Server.ExecuteScript("DROP DATABASE Dialogs");
+			Assert.Null(dialogError);
+		}
+
+		/// <summary>
+		/// Acts on the next dialog <typeparamref name="TForm"/>; cancels it when the action leaves it open or fails.
+		/// </summary>
+		protected void OnDialog<TForm>(System.Action<TForm> action) where TForm : Form
+		{
+			Fixture.OnDialog<TForm>(form =>
+			{
+				try
+				{
+					action(form);
+				}
+				catch (System.Exception ex)
+				{
+					dialogError = ex;
+				}
+				finally
+				{
+					if (form.Visible && form.DialogResult == DialogResult.None)
+						form.DialogResult = DialogResult.Cancel;
+				}
+			});
 		}
 
 		protected DataRow[] Query(string sql)
@@ -98,6 +124,34 @@ namespace DbForge.Tests
 			UpdateDatabase();
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Contains("p.ParentId, p.Title", (string)Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.views v ON v.object_id = m.object_id WHERE v.name = 'ParentTitles'").Single()[0]);
+		}
+	}
+
+	public class NewObjectDialogTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void NewObjectOnTheTablesFolderOpensANewTableDocumentWithTheGivenName()
+		{
+			bool emptyRefused = false;
+			OnDialog<Devart.DbForge.SqlServer.NewSqlServerObjectForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edName");
+				DevExpress.XtraEditors.SimpleButton create = All(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(c => c.Name == "btCreate");
+				// The dialog proposes a free name once it has read the database's names.
+				for (System.DateTime end = System.DateTime.Now.AddSeconds(10); !create.Enabled && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+					Application.DoEvents();
+				Assert.StartsWith("Table", name.Text);
+				name.Text = string.Empty;
+				emptyRefused = !create.Enabled;
+				name.Text = "Grandchildren";
+				create.PerformClick();
+			});
+			Click("Tables", "New Object...");
+			Assert.True(emptyRefused);
+			Assert.Empty(Fixture.Messages.Shown);
+			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
+			Assert.Equal(new[] { "Table", "Dialogs", "dbo", "Grandchildren" }, new[] { document.DbObject.ObjectType, document.DbObject.Owner, ((Devart.DbForge.DbObjects.DbObject)document.DbObject).SchemaName, document.DbObject.Name });
+			Assert.True(document.DbObject.IsNotCreated);
 		}
 	}
 }

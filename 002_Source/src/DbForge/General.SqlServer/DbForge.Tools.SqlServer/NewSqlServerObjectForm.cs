@@ -143,6 +143,22 @@ namespace Devart.DbForge.SqlServer {
 			return !invalidDatabase;
         }
 
+        /// <summary>
+        /// Creates the new object of the selected type in the selected database and opens it in its editor document.
+        /// </summary>
+        protected override void CreateNewObject() {
+            string objectType = ((DevExpress.XtraEditors.ImageListBoxItem)lvObjectType.SelectedItem).Value.ToString();
+            string[] name = container.Resolve<ISchemaObjectNameConverter>().Split(edName.Text);
+            Devart.DbForge.DbObjects.DbObject dbObject = (Devart.DbForge.DbObjects.DbObject)dbObjectFactory.CreateObject(objectType, name[name.Length - 1], null);
+            dbObject.ConnectionSupport = connectionSupport;
+            dbObject.Owner = tvLocation.SelectedNode.Text;
+            dbObject.SchemaName = name.Length > 1 ? name[name.Length - 2] : (string)connectionSupport.ServerInformation.GetProperty("DefaultSchema");
+            if (dbObject is SqlFunction) {
+                ((SqlFunction)dbObject).Category = GetCategory(objectType);
+            }
+            DocumentUtils.EditObject(connectionSupport.Hierarchy, dbObject, true);
+        }
+
         private static FunctionCategory GetCategory(string objectType) {
             switch (objectType) {
                 case "TableValuedFunction":
