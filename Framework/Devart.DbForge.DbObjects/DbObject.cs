@@ -296,8 +296,15 @@ namespace Devart.DbForge.DbObjects
 				describedGroups.Remove(group);
 		}
 
+		/// <summary>
+		/// The object's state; an object not yet created is <see cref="DbObjectState.Existing"/> when the server already
+		/// has an object of its name.
+		/// </summary>
 		public DbObjectState GetObjectState()
 		{
+			IDbObjectLoader loader = ConnectionSupport as IDbObjectLoader;
+			if (IsNotCreated && loader != null && (IsSchemaObject || OwnerObject == null) && loader.Load((DbObject)MemberwiseClone(), new[] { "Id" }))
+				return DbObjectState.Existing;
 			return ObjectState;
 		}
 
@@ -458,6 +465,9 @@ namespace Devart.DbForge.DbObjects
 				copy.Owner = database;
 			foreach (DbObject item in copy.OwnedObjects())
 			{
+				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's.
+				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
+					item.Name = item.Name.Replace(Name, newName);
 				item.IsNotCreated = true;
 				item.ObjectId = null;
 				item.ObjectState = DbObjectState.Independent;

@@ -19,7 +19,7 @@ namespace DbForge.Tests
 			"CREATE TABLE dbo.Children (ChildId int NOT NULL CONSTRAINT PK_Children PRIMARY KEY, ParentId int NULL CONSTRAINT FK_Children_Parents REFERENCES dbo.Parents (ParentId), Note varchar(10) NULL)\nGO\n" +
 			"CREATE VIEW dbo.ParentTitles AS SELECT p.Title FROM dbo.Parents p\nGO\n" +
 			"CREATE TRIGGER dbo.TR_Parents ON dbo.Parents AFTER INSERT AS SELECT 1\nGO\n" +
-			"INSERT INTO dbo.Parents (ParentId, Title) VALUES (1, N'One'), (2, N'Two')\nGO\n";
+			"INSERT INTO dbo.Parents (ParentId, Title) VALUES (1, N'One'), (2, N'Two')\nGO\nINSERT INTO dbo.Children (ChildId, ParentId, Note) VALUES (10, 1, 'a'), (20, 2, NULL)\nGO\n";
 
 		protected static readonly SqlServerStandIn.Server Server = SqlServerStandIn.Server.Get("(local)");
 
@@ -87,14 +87,22 @@ namespace DbForge.Tests
 		}
 
 		/// <summary>
+		/// Lets the program's timers and workers run until <paramref name="done"/> (at most 10 seconds).
+		/// </summary>
+		protected static void WaitFor(System.Func<bool> done)
+		{
+			for (System.DateTime end = System.DateTime.Now.AddSeconds(10); !done() && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+		}
+
+		/// <summary>
 		/// Runs the host's dbForge → Update Database on the active document once the document knows of its change.
 		/// </summary>
 		protected void UpdateDatabase()
 		{
 			uint id = PackageCommands.All.Single(c => c.Name == "UpdateDatabase").Id;
 			string text;
-			for (System.DateTime end = System.DateTime.Now.AddSeconds(10); Fixture.Host.QueryCommand(id, out text) != (Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED | Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_ENABLED) && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
-				Application.DoEvents();
+			WaitFor(() => Fixture.Host.QueryCommand(id, out text) == (Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED | Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_ENABLED));
 			Assert.Equal(0, Fixture.Host.ExecCommand(id));
 		}
 	}
@@ -138,8 +146,7 @@ namespace DbForge.Tests
 				DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edName");
 				DevExpress.XtraEditors.SimpleButton create = All(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(c => c.Name == "btCreate");
 				// The dialog proposes a free name once it has read the database's names.
-				for (System.DateTime end = System.DateTime.Now.AddSeconds(10); !create.Enabled && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
-					Application.DoEvents();
+				WaitFor(() => create.Enabled);
 				Assert.StartsWith("Table", name.Text);
 				name.Text = string.Empty;
 				emptyRefused = !create.Enabled;
@@ -152,6 +159,33 @@ namespace DbForge.Tests
 			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
 			Assert.Equal(new[] { "Table", "Dialogs", "dbo", "Grandchildren" }, new[] { document.DbObject.ObjectType, document.DbObject.Owner, ((Devart.DbForge.DbObjects.DbObject)document.DbObject).SchemaName, document.DbObject.Name });
 			Assert.True(document.DbObject.IsNotCreated);
+		}
+	}
+
+	public class DuplicateDialogTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void DuplicateTableWithCopyDataCreatesTheCopyWithItsRowsOnTheServer()
+		{
+			bool emptyRefused = false;
+			OnDialog<Devart.DbForge.DbObjects.DuplicateObjectForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edName");
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
+				Assert.Equal("Children_copy", name.Text);
+				name.Text = string.Empty;
+				emptyRefused = !buttons.ButtonOk.Enabled;
+				name.Text = "ChildrenCopy";
+				All(form).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "chkCopyData").Checked = true;
+				buttons.ButtonOk.PerformClick();
+				// The rows are copied by a background worker, which closes the dialog.
+				WaitFor(() => form.DialogResult != DialogResult.None);
+			});
+			Click("Tables/dbo.Children", "Duplicate Table...");
+			Assert.True(emptyRefused);
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal(new object[] { 10, 1, "a", 20, 2, System.DBNull.Value }, Query("SELECT ChildId, ParentId, Note FROM dbo.ChildrenCopy ORDER BY ChildId").SelectMany(r => r.ItemArray).ToArray());
+			Assert.Equal(new[] { "FK_ChildrenCopy_Parents", "PK_ChildrenCopy" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.ChildrenCopy') ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
 	}
 }

@@ -392,7 +392,7 @@ namespace Devart.DbForge.DbObjects
 			try
 			{
 				this.CreateDuplicatedObject();
-				if (newObject.GetObjectState() != DbObjectState.NotExisted)
+				if (newObject.GetObjectState() != DbObjectState.Independent)
 				{
 					ServiceManager.Messages.ShowError(this, string.Format(DbErrorsRes.ObjectExists, GlossaryRes.Object, NewObject.FullName));
 					DialogResult = DialogResult.None;
