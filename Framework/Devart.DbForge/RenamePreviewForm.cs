@@ -18,16 +18,18 @@ namespace Devart.DbForge
 	public class RenamePreviewForm : SizeableDialog
 	{
 		/// <summary>
-		/// Marks an occurrence by selecting it in the preview; deleting the marker clears the selection.
+		/// Marks an occurrence in the preview: it shows the text the occurrence gets, selected; deleting the marker
+		/// clears the selection.
 		/// </summary>
 		private class SelectionMarker : ITextMarker
 		{
 			private readonly TextEditorControl editor;
 
-			public SelectionMarker(TextEditorControl editor, Rectangle span)
+			public SelectionMarker(TextEditorControl editor, Rectangle span, string text)
 			{
 				this.editor = editor;
-				editor.Selection = span;
+				editor.ReplaceText(span.Location, new Point(span.Right, span.Bottom), text);
+				editor.Selection = new Rectangle(span.Location, new Size(text.Length, 0));
 			}
 
 			public void Delete()
@@ -139,12 +141,12 @@ namespace Devart.DbForge
 				((TextEditorControl)previewEditor).Selection = item.Address.TextSpan;
 		}
 
-		/// <summary>Marks the occurrences shown in the preview, last marked first so that the first stays selected.</summary>
+		/// <summary>Marks the occurrences shown in the preview, last marked first so that the first stays selected and the spans before a replaced one stay in place.</summary>
 		protected void UpdateCurrentListMarkers(List<IRefactorItem> items)
 		{
 			foreach (IRefactorItem item in items)
 				if (item.Address != null && GetTextForMarker(item) != null)
-					item.TextMarker = new SelectionMarker((TextEditorControl)previewEditor, item.Address.TextSpan);
+					item.TextMarker = new SelectionMarker((TextEditorControl)previewEditor, item.Address.TextSpan, GetTextForMarker(item));
 		}
 	}
 }

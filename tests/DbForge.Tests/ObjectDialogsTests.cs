@@ -188,4 +188,37 @@ namespace DbForge.Tests
 			Assert.Equal(new[] { "FK_ChildrenCopy_Parents", "PK_ChildrenCopy" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.ChildrenCopy') ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
 	}
+
+	public class RenameDialogTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void RenamingATableAViewUsesPreviewsTheViewsTextWithTheNewName()
+		{
+			bool emptyRefused = false;
+			string preview = null;
+			OnDialog<ObjectRefactorRenameForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => !c.ReadOnly);
+				DevExpress.XtraEditors.SimpleButton ok = (DevExpress.XtraEditors.SimpleButton)form.AcceptButton;
+				name.Text = string.Empty;
+				emptyRefused = !ok.Enabled;
+				name.Text = "Mothers";
+				ok.PerformClick();
+			});
+			OnDialog<ObjectRefactorPreviewForm>(form =>
+			{
+				DevExpress.XtraTreeList.TreeList changes = All(form).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+				// The dependent objects are found in the background.
+				WaitFor(() => changes.Nodes.Count > 0);
+				changes.FocusedNode = changes.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.Text == "ParentTitles").Nodes[0];
+				preview = All(form).OfType<ITextEditor>().Single().Text;
+				form.DialogResult = DialogResult.Cancel;
+			});
+			Click("Tables/dbo.Parents", "Rename...");
+			Assert.True(emptyRefused);
+			Assert.Contains("dbo.Mothers", preview);
+			Assert.DoesNotContain("dbo.Parents", preview);
+			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+	}
 }
