@@ -434,6 +434,10 @@ namespace Devart.DbForge.DbObjects
 			CopyInto(copy, map);
 			copy.OwnerObject = (DbObject)owner ?? OwnerObject;
 			Remap(map);
+			// Cloned into another owner (a copy of its own), the copy takes the place of its counterpart there.
+			if (owner != null && owner != OwnerObject)
+				foreach (DbObjectCollection collection in Fields(owner.GetType()).Select(field => field.GetValue(owner)).OfType<DbObjectCollection>().Where(items => items.OwnsItems && items.ItemType.IsInstanceOfType(copy) && items.IndexOf(Name) >= 0))
+					collection[collection.IndexOf(Name)] = copy;
 			return copy;
 		}
 

@@ -221,4 +221,51 @@ namespace DbForge.Tests
 			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
 	}
+
+	public class ColumnAndForeignKeyDialogTests : DialogsDatabaseTests
+	{
+		/// <summary>
+		/// Empties the dialog's name and presses OK (refused with its message), then gives the name back.
+		/// </summary>
+		private void PressOkWithEmptyName(Form form, Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons)
+		{
+			DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edObjectName");
+			string before = name.Text;
+			name.Text = string.Empty;
+			form.ValidateChildren();
+			buttons.ButtonOk.PerformClick();
+			Assert.Equal(DialogResult.None, form.DialogResult);
+			name.Text = before;
+			form.ValidateChildren();
+		}
+
+		[Fact]
+		public void ColumnDialogSavesTheColumnMadeNullableToTheServer()
+		{
+			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
+			{
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
+				All(form).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "chkNullable").Checked = true;
+				buttons.ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Parents/Columns/Title (nvarchar, not null)", "Edit Column...");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.True(System.Convert.ToBoolean(Query("SELECT is_nullable FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Parents') AND name = 'Title'").Single()[0]));
+		}
+
+		[Fact]
+		public void ForeignKeyDialogSavesTheKeysNewDeleteRuleToTheServer()
+		{
+			OnDialog<Devart.DbForge.DbObjects.DbForeignKeyEditorForm>(form =>
+			{
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
+				PressOkWithEmptyName(form, buttons);
+				form.cbDeleteRule.SelectedIndex = form.cbDeleteRule.Properties.Items.IndexOf("CASCADE");
+				buttons.ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Children/Keys/FK_Children_Parents", "Edit Foreign Key...");
+			Assert.Equal(new[] { DbErrorsRes.DbObjectEditor_EmptyName }, Fixture.Messages.Shown);
+			Assert.Equal("CASCADE", Query("SELECT delete_referential_action_desc FROM sys.foreign_keys WHERE name = 'FK_Children_Parents'").Single()[0]);
+		}
+	}
 }
