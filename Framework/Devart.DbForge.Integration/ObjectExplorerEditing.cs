@@ -94,6 +94,9 @@ namespace Devart.DbForge.Integration
 			table = part.Success ? FindObject(connection, urnPart.Match(context.Substring(0, part.Index - 1)), DbObjectType.Table, true) as DbTable : null;
 			if (table == null)
 				return null;
+			// The dialogs read a table's parts when not read yet: read now, a copy of the table keeps its own.
+			table.Columns.CreateChildren(null, null, false, table.SchemaType, null);
+			table.Constraints.CreateChildren(null, null, false, table.SchemaType, null);
 			string name = part.Groups[2].Value.Replace("''", "'");
 			return (IDbObject)table.Columns[name] ?? table.Constraints[name];
 		}

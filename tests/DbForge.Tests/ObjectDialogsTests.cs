@@ -227,16 +227,24 @@ namespace DbForge.Tests
 		/// <summary>
 		/// Empties the dialog's name and presses OK (refused with its message), then gives the name back.
 		/// </summary>
-		private void PressOkWithEmptyName(Form form, Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons)
+		private static void PressOkWithEmptyName(Form form, Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons)
 		{
 			DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edObjectName");
 			string before = name.Text;
 			name.Text = string.Empty;
-			form.ValidateChildren();
+			Leave(name);
 			buttons.ButtonOk.PerformClick();
 			Assert.Equal(DialogResult.None, form.DialogResult);
 			name.Text = before;
-			form.ValidateChildren();
+			Leave(name);
+		}
+
+		/// <summary>
+		/// Validates <paramref name="box"/> as the focus leaving it does.
+		/// </summary>
+		private static void Leave(Control box)
+		{
+			typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { new System.ComponentModel.CancelEventArgs() });
 		}
 
 		[Fact]
