@@ -87,6 +87,22 @@ namespace DbForge.Tests
 		}
 
 		/// <summary>
+		/// The control of type <typeparamref name="T"/> named <paramref name="name"/> in <paramref name="form"/>.
+		/// </summary>
+		protected static T Named<T>(Control form, string name) where T : Control
+		{
+			return All(form).OfType<T>().Single(c => c.Name == name);
+		}
+
+		/// <summary>
+		/// The OK / Update Database and Cancel buttons of a dbForge dialog.
+		/// </summary>
+		protected static Devart.DbForge.Controls.DatabaseActionButtonsPanel Buttons(Control form)
+		{
+			return All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
+		}
+
+		/// <summary>
 		/// Lets the program's timers and workers run until <paramref name="done"/> (at most 10 seconds).
 		/// </summary>
 		protected static void WaitFor(System.Func<bool> done)
@@ -143,8 +159,8 @@ namespace DbForge.Tests
 			bool emptyRefused = false;
 			OnDialog<Devart.DbForge.SqlServer.NewSqlServerObjectForm>(form =>
 			{
-				DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edName");
-				DevExpress.XtraEditors.SimpleButton create = All(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(c => c.Name == "btCreate");
+				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edName");
+				DevExpress.XtraEditors.SimpleButton create = Named<DevExpress.XtraEditors.SimpleButton>(form, "btCreate");
 				// The dialog proposes a free name once it has read the database's names.
 				WaitFor(() => create.Enabled);
 				Assert.StartsWith("Table", name.Text);
@@ -170,13 +186,13 @@ namespace DbForge.Tests
 			bool emptyRefused = false;
 			OnDialog<Devart.DbForge.DbObjects.DuplicateObjectForm>(form =>
 			{
-				DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edName");
-				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
+				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edName");
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
 				Assert.Equal("Children_copy", name.Text);
 				name.Text = string.Empty;
 				emptyRefused = !buttons.ButtonOk.Enabled;
 				name.Text = "ChildrenCopy";
-				All(form).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "chkCopyData").Checked = true;
+				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkCopyData").Checked = true;
 				buttons.ButtonOk.PerformClick();
 				// The rows are copied by a background worker, which closes the dialog.
 				WaitFor(() => form.DialogResult != DialogResult.None);
@@ -229,7 +245,7 @@ namespace DbForge.Tests
 		/// </summary>
 		private static void PressOkWithEmptyName(Form form, Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons)
 		{
-			DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => c.Name == "edObjectName");
+			DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edObjectName");
 			string before = name.Text;
 			name.Text = string.Empty;
 			Leave(name);
@@ -252,8 +268,8 @@ namespace DbForge.Tests
 		{
 			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
 			{
-				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
-				All(form).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "chkNullable").Checked = true;
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
+				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkNullable").Checked = true;
 				buttons.ButtonOk.PerformClick();
 			});
 			Click("Tables/dbo.Parents/Columns/Title (nvarchar, not null)", "Edit Column...");
@@ -266,7 +282,7 @@ namespace DbForge.Tests
 		{
 			OnDialog<Devart.DbForge.DbObjects.DbForeignKeyEditorForm>(form =>
 			{
-				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
 				PressOkWithEmptyName(form, buttons);
 				form.cbDeleteRule.SelectedIndex = form.cbDeleteRule.Properties.Items.IndexOf("CASCADE");
 				buttons.ButtonOk.PerformClick();
