@@ -241,18 +241,20 @@ namespace DbForge.Tests
 	public class ColumnAndForeignKeyDialogTests : DialogsDatabaseTests
 	{
 		/// <summary>
-		/// Empties the dialog's name and presses OK (refused with its message), then gives the name back.
+		/// Empties the dialog's name box and leaves it, runs <paramref name="whileEmpty"/>, then gives the name back;
+		/// returns the error the box showed.
 		/// </summary>
-		private static void PressOkWithEmptyName(Form form, Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons)
+		private static string WithEmptyName(Form form, System.Action whileEmpty)
 		{
 			DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edObjectName");
 			string before = name.Text;
 			name.Text = string.Empty;
 			Leave(name);
-			buttons.ButtonOk.PerformClick();
-			Assert.Equal(DialogResult.None, form.DialogResult);
+			string error = name.ErrorText;
+			whileEmpty?.Invoke();
 			name.Text = before;
 			Leave(name);
+			return error;
 		}
 
 		/// <summary>
@@ -266,13 +268,17 @@ namespace DbForge.Tests
 		[Fact]
 		public void ColumnDialogSavesTheColumnMadeNullableToTheServer()
 		{
+			string nameError = null;
 			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
 			{
 				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
+				// The column's name box refuses an empty name with its error and keeps the column's name.
+				nameError = WithEmptyName(form, null);
 				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkNullable").Checked = true;
 				buttons.ButtonOk.PerformClick();
 			});
 			Click("Tables/dbo.Parents/Columns/Title (nvarchar, not null)", "Edit Column...");
+			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, nameError);
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.True(System.Convert.ToBoolean(Query("SELECT is_nullable FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Parents') AND name = 'Title'").Single()[0]));
 		}
@@ -283,7 +289,11 @@ namespace DbForge.Tests
 			OnDialog<Devart.DbForge.DbObjects.DbForeignKeyEditorForm>(form =>
 			{
 				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
-				PressOkWithEmptyName(form, buttons);
+				WithEmptyName(form, () =>
+				{
+					buttons.ButtonOk.PerformClick();
+					Assert.Equal(DialogResult.None, form.DialogResult);
+				});
 				form.cbDeleteRule.SelectedIndex = form.cbDeleteRule.Properties.Items.IndexOf("CASCADE");
 				buttons.ButtonOk.PerformClick();
 			});
