@@ -12,33 +12,28 @@ namespace Devart.DbForge.Integration
 	/// </summary>
 	public class Dev10DocumentService : IDocumentService, IDocumentWindowFactory
 	{
-		private readonly Dictionary<string, IDocument> documents = new Dictionary<string, IDocument>(StringComparer.OrdinalIgnoreCase);
+		// Found by their monikers as they are now: a new object's document has its moniker once it has its object.
+		private readonly List<IDocument> documents = new List<IDocument>();
 		private readonly Dictionary<Guid, IDocumentFactory> documentFactories = new Dictionary<Guid, IDocumentFactory>();
 
 		public event DocumentSavedHandler DocumentSaved;
 
-		public IEnumerable<IDocument> Documents => documents.Values;
+		public IEnumerable<IDocument> Documents => documents;
 
-		public void AddDocument(string moniker, IDocument document)
+		public void AddDocument(IDocument document)
 		{
-			documents[moniker] = document;
+			if (!documents.Contains(document))
+				documents.Add(document);
 		}
 
 		public void RemoveDocument(IDocument document)
 		{
-			// A saved document may have a new moniker (its object renamed): it goes under the one it was added with.
-			foreach (KeyValuePair<string, IDocument> entry in documents)
-				if (entry.Value == document)
-				{
-					documents.Remove(entry.Key);
-					return;
-				}
+			documents.Remove(document);
 		}
 
 		public IDocument FindDocument(string moniker)
 		{
-			IDocument document;
-			return moniker != null && documents.TryGetValue(moniker, out document) ? document : null;
+			return moniker == null ? null : documents.Find(document => string.Equals(document.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
 		}
 
 		public bool IsFileDocument(string moniker)
@@ -64,8 +59,7 @@ namespace Devart.DbForge.Integration
 				IDocument document = factory.CreateDocument(moniker, ref view, createNew, null, hierarchy, item, docData ?? factory.CreateDocData());
 				if (document != null)
 				{
-					// Under the moniker it is opened with: a new object's document has its object only after.
-					AddDocument(moniker, document);
+					AddDocument(document);
 					if (document.Window == null)
 						ServiceManager.Windows.CreateDocumentWindow(document);
 					document.Window?.Activate();

@@ -1,0 +1,305 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.DbForge;
+using Devart.DbForge.Integration;
+using Devart.Shell;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Xunit;
+
+namespace DbForge.Tests
+{
+	/// <summary>
+	/// A database of its own (Dialogs) seeded before the host starts, dropped after the test.
+	/// </summary>
+	public abstract class DialogsDatabaseTests : System.IDisposable
+	{
+		protected const string Seed = "CREATE TABLE dbo.Parents (ParentId int NOT NULL CONSTRAINT PK_Parents PRIMARY KEY, Title nvarchar(20) NOT NULL)\nGO\n" +
+			"CREATE TABLE dbo.Children (ChildId int NOT NULL CONSTRAINT PK_Children PRIMARY KEY, ParentId int NULL CONSTRAINT FK_Children_Parents REFERENCES dbo.Parents (ParentId), Note varchar(10) NULL)\nGO\n" +
+			"CREATE VIEW dbo.ParentTitles AS SELECT p.Title FROM dbo.Parents p\nGO\n" +
+			"CREATE TRIGGER dbo.TR_Parents ON dbo.Parents AFTER INSERT AS SELECT 1\nGO\n" +
+			"INSERT INTO dbo.Parents (ParentId, Title) VALUES (1, N'One'), (2, N'Two')\nGO\nINSERT INTO dbo.Children (ChildId, ParentId, Note) VALUES (10, 1, 'a'), (20, 2, NULL)\nGO\n";
+
+		protected static readonly SqlServerStandIn.Server Server = SqlServerStandIn.Server.Get("(local)");
+
+		protected DialogsDatabaseTests()
+		{
+			Server.ExecuteScript("CREATE DATABASE Dialogs");
+			Server.ExecuteScript(Seed, "Dialogs");
+			Fixture = new HostFixture();
+		}
+
+		protected HostFixture Fixture { get; }
+
+		private System.Exception dialogError;
+
+		public void Dispose()
+		{
+			Fixture.Dispose();
+			Server.ExecuteScript("DROP DATABASE Dialogs");
+			Assert.Null(dialogError);
+		}
+
+		/// <summary>
+		/// Acts on the next dialog <typeparamref name="TForm"/>; cancels it when the action leaves it open or fails.
+		/// </summary>
+		protected void OnDialog<TForm>(System.Action<TForm> action) where TForm : Form
+		{
+			Fixture.OnDialog<TForm>(form =>
+			{
+				try
+				{
+					action(form);
+				}
+				catch (System.Exception ex)
+				{
+					dialogError = ex;
+				}
+				finally
+				{
+					if (form.Visible && form.DialogResult == DialogResult.None)
+						form.DialogResult = DialogResult.Cancel;
+				}
+			});
+		}
+
+		protected DataRow[] Query(string sql)
+		{
+			return Server.ExecuteScript(sql, "Dialogs").Last().Rows.Cast<DataRow>().ToArray();
+		}
+
+		/// <summary>
+		/// Clicks the item <paramref name="text"/> of the context menu of the node at <paramref name="path"/> under the database Dialogs.
+		/// </summary>
+		protected void Click(string path, string text)
+		{
+			TreeNode node = Fixture.Host.ObjectExplorer.Tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Dialogs");
+			foreach (string name in path.Split('/'))
+				node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+			Fixture.Host.ObjectExplorer.Tree.SelectedNode = node;
+			Fixture.Host.ObjectExplorer.CreateContextMenu((ExplorerHierarchyNode)node).Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+		}
+
+		protected static IEnumerable<Control> All(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		/// <summary>
+		/// The control of type <typeparamref name="T"/> named <paramref name="name"/> in <paramref name="form"/>.
+		/// </summary>
+		protected static T Named<T>(Control form, string name) where T : Control
+		{
+			return All(form).OfType<T>().Single(c => c.Name == name);
+		}
+
+		/// <summary>
+		/// The OK / Update Database and Cancel buttons of a dbForge dialog.
+		/// </summary>
+		protected static Devart.DbForge.Controls.DatabaseActionButtonsPanel Buttons(Control form)
+		{
+			return All(form).OfType<Devart.DbForge.Controls.DatabaseActionButtonsPanel>().Single();
+		}
+
+		/// <summary>
+		/// Lets the program's timers and workers run until <paramref name="done"/> (at most 10 seconds).
+		/// </summary>
+		protected static void WaitFor(System.Func<bool> done)
+		{
+			for (System.DateTime end = System.DateTime.Now.AddSeconds(10); !done() && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Runs the host's dbForge → Update Database on the active document once the document knows of its change.
+		/// </summary>
+		protected void UpdateDatabase()
+		{
+			uint id = PackageCommands.All.Single(c => c.Name == "UpdateDatabase").Id;
+			string text;
+			WaitFor(() => Fixture.Host.QueryCommand(id, out text) == (Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED | Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_ENABLED));
+			Assert.Equal(0, Fixture.Host.ExecCommand(id));
+		}
+	}
+
+	public class SourceObjectDocumentTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void TriggerNodeOpensTheTriggerWhoseEditedTextUpdateDatabaseSaves()
+		{
+			Click("Tables/dbo.Parents/Triggers/TR_Parents", "Edit Trigger");
+			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
+			Assert.Equal("TR_Parents", document.DbObject.Name);
+			ITextEditor editor = All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().Single();
+			Assert.Contains("SELECT 1", editor.Text);
+			editor.Text = editor.Text.Replace("SELECT 1", "SELECT 2");
+			UpdateDatabase();
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Contains("SELECT 2", (string)Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.triggers t ON t.object_id = m.object_id WHERE t.name = 'TR_Parents'").Single()[0]);
+		}
+
+		[Fact]
+		public void ViewNodeOpensTheViewWhoseEditedTextUpdateDatabaseSaves()
+		{
+			Click("Views/dbo.ParentTitles", "Edit View");
+			ITextEditor editor = All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().First(e => e.Text.Contains("p.Title"));
+			editor.Text = editor.Text.Replace("p.Title", "p.ParentId, p.Title");
+			UpdateDatabase();
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Contains("p.ParentId, p.Title", (string)Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.views v ON v.object_id = m.object_id WHERE v.name = 'ParentTitles'").Single()[0]);
+		}
+	}
+
+	public class NewObjectDialogTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void NewObjectOnTheTablesFolderOpensANewTableDocumentWithTheGivenName()
+		{
+			bool emptyRefused = false;
+			OnDialog<Devart.DbForge.SqlServer.NewSqlServerObjectForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edName");
+				DevExpress.XtraEditors.SimpleButton create = Named<DevExpress.XtraEditors.SimpleButton>(form, "btCreate");
+				// The dialog proposes a free name once it has read the database's names.
+				WaitFor(() => create.Enabled);
+				Assert.StartsWith("Table", name.Text);
+				name.Text = string.Empty;
+				emptyRefused = !create.Enabled;
+				name.Text = "Grandchildren";
+				create.PerformClick();
+			});
+			Click("Tables", "New Object...");
+			Assert.True(emptyRefused);
+			Assert.Empty(Fixture.Messages.Shown);
+			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
+			Assert.Equal(new[] { "Table", "Dialogs", "dbo", "Grandchildren" }, new[] { document.DbObject.ObjectType, document.DbObject.Owner, ((Devart.DbForge.DbObjects.DbObject)document.DbObject).SchemaName, document.DbObject.Name });
+			Assert.True(document.DbObject.IsNotCreated);
+		}
+	}
+
+	public class DuplicateDialogTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void DuplicateTableWithCopyDataCreatesTheCopyWithItsRowsOnTheServer()
+		{
+			bool emptyRefused = false;
+			OnDialog<Devart.DbForge.DbObjects.DuplicateObjectForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edName");
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
+				Assert.Equal("Children_copy", name.Text);
+				name.Text = string.Empty;
+				emptyRefused = !buttons.ButtonOk.Enabled;
+				name.Text = "ChildrenCopy";
+				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkCopyData").Checked = true;
+				buttons.ButtonOk.PerformClick();
+				// The rows are copied by a background worker, which closes the dialog.
+				WaitFor(() => form.DialogResult != DialogResult.None);
+			});
+			Click("Tables/dbo.Children", "Duplicate Table...");
+			Assert.True(emptyRefused);
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal(new object[] { 10, 1, "a", 20, 2, System.DBNull.Value }, Query("SELECT ChildId, ParentId, Note FROM dbo.ChildrenCopy ORDER BY ChildId").SelectMany(r => r.ItemArray).ToArray());
+			Assert.Equal(new[] { "FK_ChildrenCopy_Parents", "PK_ChildrenCopy" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.ChildrenCopy') ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+	}
+
+	public class RenameDialogTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void RenamingATableAViewUsesPreviewsTheViewsTextWithTheNewName()
+		{
+			bool emptyRefused = false;
+			string preview = null;
+			OnDialog<ObjectRefactorRenameForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => !c.ReadOnly);
+				DevExpress.XtraEditors.SimpleButton ok = (DevExpress.XtraEditors.SimpleButton)form.AcceptButton;
+				name.Text = string.Empty;
+				emptyRefused = !ok.Enabled;
+				name.Text = "Mothers";
+				ok.PerformClick();
+			});
+			OnDialog<ObjectRefactorPreviewForm>(form =>
+			{
+				DevExpress.XtraTreeList.TreeList changes = All(form).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+				// The dependent objects are found in the background.
+				WaitFor(() => changes.Nodes.Count > 0);
+				changes.FocusedNode = changes.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.Text == "ParentTitles").Nodes[0];
+				preview = All(form).OfType<ITextEditor>().Single().Text;
+				form.DialogResult = DialogResult.Cancel;
+			});
+			Click("Tables/dbo.Parents", "Rename...");
+			Assert.True(emptyRefused);
+			Assert.Contains("dbo.Mothers", preview);
+			Assert.DoesNotContain("dbo.Parents", preview);
+			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+	}
+
+	public class ColumnAndForeignKeyDialogTests : DialogsDatabaseTests
+	{
+		/// <summary>
+		/// Empties the dialog's name box and leaves it, runs <paramref name="whileEmpty"/>, then gives the name back;
+		/// returns the error the box showed.
+		/// </summary>
+		private static string WithEmptyName(Form form, System.Action whileEmpty)
+		{
+			DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edObjectName");
+			string before = name.Text;
+			name.Text = string.Empty;
+			Leave(name);
+			string error = name.ErrorText;
+			whileEmpty?.Invoke();
+			name.Text = before;
+			Leave(name);
+			return error;
+		}
+
+		/// <summary>
+		/// Validates <paramref name="box"/> as the focus leaving it does.
+		/// </summary>
+		private static void Leave(Control box)
+		{
+			typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { new System.ComponentModel.CancelEventArgs() });
+		}
+
+		[Fact]
+		public void ColumnDialogSavesTheColumnMadeNullableToTheServer()
+		{
+			string nameError = null;
+			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
+			{
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
+				// The column's name box refuses an empty name with its error and keeps the column's name.
+				nameError = WithEmptyName(form, null);
+				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkNullable").Checked = true;
+				buttons.ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Parents/Columns/Title (nvarchar, not null)", "Edit Column...");
+			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, nameError);
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.True(System.Convert.ToBoolean(Query("SELECT is_nullable FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Parents') AND name = 'Title'").Single()[0]));
+		}
+
+		[Fact]
+		public void ForeignKeyDialogSavesTheKeysNewDeleteRuleToTheServer()
+		{
+			OnDialog<Devart.DbForge.DbObjects.DbForeignKeyEditorForm>(form =>
+			{
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
+				WithEmptyName(form, () =>
+				{
+					buttons.ButtonOk.PerformClick();
+					Assert.Equal(DialogResult.None, form.DialogResult);
+				});
+				form.cbDeleteRule.SelectedIndex = form.cbDeleteRule.Properties.Items.IndexOf("CASCADE");
+				buttons.ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Children/Keys/FK_Children_Parents", "Edit Foreign Key...");
+			Assert.Equal(new[] { DbErrorsRes.DbObjectEditor_EmptyName }, Fixture.Messages.Shown);
+			Assert.Equal("CASCADE", Query("SELECT delete_referential_action_desc FROM sys.foreign_keys WHERE name = 'FK_Children_Parents'").Single()[0]);
+		}
+	}
+}
