@@ -144,6 +144,8 @@ namespace Devart.Shell.Controls
 				silent = false;
 			}
 			lastText = textBox.Text;
+			if (Source != null)
+				Source.Text = lastText;
 			TextChanged?.Invoke(this, new TextChangedEventArgs());
 		}
 
@@ -153,6 +155,8 @@ namespace Devart.Shell.Controls
 				return;
 			undoManager.Add(new TextChange(this, lastText, textBox.Text));
 			lastText = textBox.Text;
+			if (Source != null)
+				Source.Text = lastText;
 			Modified = true;
 			OnTextChanged(e);
 			TextChanged?.Invoke(this, new TextChangedEventArgs());
