@@ -16,7 +16,7 @@ namespace DbForge.Tests
 	/// </summary>
 	public class DocumentSavingTests : IDisposable
 	{
-		private static readonly SqlServerStandIn.Server server = SqlServerStandIn.Server.Get("(local)");
+		internal static readonly SqlServerStandIn.Server server = SqlServerStandIn.Server.Get("(local)");
 
 		private HostFixture fixture;
 
@@ -40,17 +40,17 @@ namespace DbForge.Tests
 			return server.ExecuteScript("SELECT name FROM sys.tables ORDER BY name", "Sales").Last().Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]).ToArray();
 		}
 
-		private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		internal static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
 		{
 			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
 		}
 
-		private static System.Collections.Generic.IEnumerable<Control> All(Control control)
+		internal static System.Collections.Generic.IEnumerable<Control> All(Control control)
 		{
 			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 		}
 
-		private IDbObjectDocument Edit(string node)
+		internal static IDbObjectDocument Edit(HostFixture fixture, string node)
 		{
 			TreeView tree = fixture.Host.ObjectExplorer.Tree;
 			Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.ExplorerHierarchyNode found = All(tree.Nodes).OfType<Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.ExplorerHierarchyNode>().First(n => n.Text == node);
@@ -62,13 +62,13 @@ namespace DbForge.Tests
 		/// <summary>
 		/// The view model of the first view of type <typeparamref name="TView"/> on the page <paramref name="page"/>, the page shown as a user's click on its tab shows it.
 		/// </summary>
-		private static TViewModel ViewModel<TView, TViewModel>(IDbObjectDocument document, string page) where TView : DbObjectView where TViewModel : DbObjectViewModel
+		internal static TViewModel ViewModel<TView, TViewModel>(IDbObjectDocument document, string page) where TView : DbObjectView where TViewModel : DbObjectViewModel
 		{
 			document.Window.ActiveView = document.Views[page];
 			return (TViewModel)All((Control)document.Views[page].Control).OfType<TView>().First().ViewModel;
 		}
 
-		private OLECMDF Command(string name, out uint id)
+		internal static OLECMDF Command(HostFixture fixture, string name, out uint id)
 		{
 			id = PackageCommands.All.Single(c => c.Name == name).Id;
 			string text;
@@ -78,7 +78,7 @@ namespace DbForge.Tests
 			return fixture.Host.QueryCommand(id, out text);
 		}
 
-		private static string[] Names(DbObjectCollectionViewModel collection)
+		internal static string[] Names(DbObjectCollectionViewModel collection)
 		{
 			return collection.Items.Cast<DbObjectViewModel>().Select(item => item is DbColumnViewModel column ? column.Name + " " + column.DataType : item.DbObject.Name).ToArray();
 		}
@@ -86,7 +86,7 @@ namespace DbForge.Tests
 		[Fact]
 		public void EditedTableIsScriptedUpdatedAndReopenedWithItsNewState()
 		{
-			IDbObjectDocument document = Edit("dbo.Shipments");
+			IDbObjectDocument document = Edit(fixture, "dbo.Shipments");
 			DbTableColumnsViewModel columns = ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General");
 			columns.InsertColumn(columns.Items.Count);
 			((DbColumnViewModel)columns.Items[3]).Name = "Price";
@@ -99,7 +99,7 @@ namespace DbForge.Tests
 			((DbCheckConstraintViewModel)constraints.Items[constraints.Items.Count - 1]).Condition = "([Qty]>=(0))";
 			ViewModel<DbTableNameView, DbTableNameViewModel>(document, "General").ObjectName = "Consignments";
 			uint script, update;
-			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("ScriptChanges", out script));
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "ScriptChanges", out script));
 			// A renamed object asks whether to update the objects that refer to it: no, the table alone.
 			fixture.Messages.Answer = message => message == DbEditorsSR.EditorRefactorQuestion ? 1 : (int?)null;
 			Assert.Equal(0, fixture.Host.ExecCommand(script));
@@ -108,7 +108,7 @@ namespace DbForge.Tests
 				"ALTER TABLE [dbo].[Consignments] ALTER COLUMN [Qty] bigint NULL;", "ALTER TABLE [dbo].[Consignments] ADD [Price] money NULL;",
 				"ALTER TABLE [dbo].[Consignments] ADD CONSTRAINT [CK_Shipments_1] CHECK ([Qty]>=(0));" },
 				fixture.Host.ActiveQueryDocument.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
-			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
 			Assert.False(((ISavable)document).Modified);
 			Assert.Equal(new[] { DbEditorsSR.EditorRefactorQuestion, DbEditorsSR.EditorRefactorQuestion }, fixture.Messages.Shown);
@@ -118,7 +118,7 @@ namespace DbForge.Tests
 			// Object Explorer shows the new name once the host reads the server again.
 			fixture.Dispose();
 			fixture = new HostFixture();
-			document = Edit("dbo.Consignments");
+			document = Edit(fixture, "dbo.Consignments");
 			Assert.Equal(new[] { "Id int", "Code varchar(10)", "Qty bigint", "Price money" }, Names(ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General")));
 			Assert.Equal(new[] { "PK_Shipments" }, Names(ViewModel<DbTableIndexesView, DbTableIndexesViewModel>(document, "Indexes")));
 			Assert.Equal(new[] { "PK_Shipments", "CK_Shipments_1" }, Names(ViewModel<DbTableConstraintsView, DbTableConstraintsViewModel>(document, "Constraints")));
@@ -139,7 +139,7 @@ namespace DbForge.Tests
 			((DbColumnViewModel)columns.Items[columns.Items.Count - 1]).Name = "Id";
 			((DbColumnViewModel)columns.Items[columns.Items.Count - 1]).DataType = "int";
 			uint update;
-			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
 			Assert.DoesNotContain("Exception", fixture.Host.Log);
 			Assert.False(((ISavable)document).Modified);
@@ -149,12 +149,12 @@ namespace DbForge.Tests
 		[Fact]
 		public void ChangeUndoneHasNothingToSave()
 		{
-			IDbObjectDocument document = Edit("dbo.Shipments");
+			IDbObjectDocument document = Edit(fixture, "dbo.Shipments");
 			DbColumnViewModel code = (DbColumnViewModel)ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General").Items[1];
 			code.DataType = "varchar(20)";
 			code.DataType = "varchar(10)";
 			uint update;
-			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
 			// Nothing is run nor asked, and the document is saved as it is.
 			Assert.DoesNotContain("Saving", fixture.Host.Log);
@@ -168,12 +168,12 @@ namespace DbForge.Tests
 		public void BrokenCheckIsRefusedWithTheServersErrorAndTheDocumentStaysModified()
 		{
 			string error = Assert.ThrowsAny<Exception>(() => server.ExecuteScript("ALTER TABLE dbo.Shipments ADD CONSTRAINT CK_Broken CHECK ([Missing] >)", "Sales")).Message;
-			IDbObjectDocument document = Edit("dbo.Shipments");
+			IDbObjectDocument document = Edit(fixture, "dbo.Shipments");
 			DbTableConstraintsViewModel constraints = ViewModel<DbTableConstraintsView, DbTableConstraintsViewModel>(document, "Constraints");
 			constraints.AddConstraint("CheckConstraint");
 			((DbCheckConstraintViewModel)constraints.Items[constraints.Items.Count - 1]).Condition = "([Missing] >)";
 			uint update;
-			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command("UpdateDatabase", out update));
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
 			Assert.Equal(new[] { error }, fixture.Messages.Shown);
 			Assert.True(((ISavable)document).Modified);
