@@ -236,12 +236,18 @@ namespace DevExpress.XtraGrid.Views.Base
         // Adds an item to the list for the new item row and raises InitNewRow for it.
         public virtual void AddNewRow()
         {
+            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a0\n");
             if (!(list is IBindingList bindingList) || !bindingList.AllowNew || !UpdateCurrentRow()) return;
+            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a1\n");
             bindingList.AddNew();
+            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a2\n");
             pendingNew = list.Count - 1;
             RefreshData();
+            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a3\n");
             FocusedRowHandle = GridControl.NewItemRowHandle;
+            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a4\n");
             OnNewRow(GridControl.NewItemRowHandle);
+            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a5\n");
         }
         protected virtual void OnNewRow(int rowHandle) { }
 
@@ -254,7 +260,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (value != GridControl.InvalidRowHandle && ToGridRow(value) < 0) value = DataRowCount > 0 ? Math.Max(0, Math.Min(value, DataRowCount - 1)) : GridControl.InvalidRowHandle;
                 if (value == focusedRowHandle) return;
                 CloseEditor();
-                if (pendingNew >= 0 && !UpdateCurrentRow()) return;
+                if (pendingNew >= 0 && value != GridControl.NewItemRowHandle && !UpdateCurrentRow()) return;
                 if (value == GridControl.NewItemRowHandle && ToGridRow(value) < 0) value = DataRowCount - 1;
                 focusedRowHandle = value;
                 SyncCurrentCell();
@@ -339,12 +345,16 @@ namespace DevExpress.XtraGrid.Views.Base
             editor.Dispose();
             SyncCurrentCell();
         }
+        bool validatingRow;
         public virtual bool UpdateCurrentRow()
         {
             CloseEditor();
-            if (GetRow(FocusedRowHandle) == null) return true;
+            // A ValidateRow handler that posts the row again is inside this call already.
+            if (GetRow(FocusedRowHandle) == null || validatingRow) return true;
             var e = new ValidateRowEventArgs(FocusedRowHandle, GetRow(FocusedRowHandle));
-            ValidateRow?.Invoke(this, e);
+            validatingRow = true;
+            try { ValidateRow?.Invoke(this, e); }
+            finally { validatingRow = false; }
             if (!e.Valid) { if (!string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(GridControl, e.ErrorText); return false; }
             (e.Row as IEditableObject)?.EndEdit();
             if (pendingNew < 0) return true;

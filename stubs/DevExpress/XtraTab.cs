@@ -38,9 +38,11 @@ namespace DevExpress.XtraTab
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, System.ComponentModel.ISupportInitialize
     {
         public XtraTabControl() { TabPages = new XtraTabPageCollection(base.TabPages); }
+        public void BeginInit() => SuspendLayout();
+        public void EndInit() => ResumeLayout();
         public new XtraTabPageCollection TabPages { get; }
         public XtraTabPage SelectedTabPage { get => (XtraTabPage)SelectedTab; set => SelectedTab = value; }
         public int SelectedTabPageIndex { get => SelectedIndex; set => SelectedIndex = value; }

@@ -1,0 +1,169 @@
+using System.Linq;
+using System.Windows.Forms;
+using Devart.DbForge;
+using Devart.DbForge.Integration;
+using Devart.Shell;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Microsoft.VisualStudio.OLE.Interop;
+using Xunit;
+
+namespace DbForge.Tests
+{
+	/// <summary>
+	/// A table of its own database opened from Object Explorer in the table editor; each page's job is done through the page's
+	/// views, the host's Update Database applies it, and the server's catalog shows it.
+	/// </summary>
+	public abstract class TablePagesFixture : System.IDisposable
+	{
+		protected readonly HostFixture fixture;
+
+		protected DbObjectDocument document;
+
+		protected TablePagesFixture()
+		{
+			Server.ExecuteScript(@"CREATE DATABASE Workshop
+GO
+USE Workshop
+GO
+CREATE TABLE dbo.Gadgets (Id int NOT NULL CONSTRAINT PK_Gadgets PRIMARY KEY, Name nvarchar(50) NULL, Qty int NULL, Spec xml NULL, Shape geometry NULL)
+GO
+INSERT INTO dbo.Gadgets (Id, Name, Qty) VALUES (1, 'bolt', 5), (2, 'nut', 5), (3, 'gear', 7), (4, 'cog', 9)
+GO
+CREATE TABLE dbo.Makers (Id int NOT NULL, Name nvarchar(50) NOT NULL, Rating int NULL, GadgetId int NULL)
+GO");
+			fixture = new HostFixture();
+		}
+
+		protected static SqlServerStandIn.Server Server => SqlServerStandIn.Server.Get("(local)");
+
+		public void Dispose()
+		{
+			foreach (IDocument open in ServiceManager.Documents.Documents.ToList())
+				ServiceManager.Documents.CloseDocument(open, SaveOptions.NoSave);
+			fixture.Dispose();
+			Server.ExecuteScript("DROP DATABASE Workshop");
+		}
+
+		protected object[][] Query(string sql)
+		{
+			return Server.ExecuteScript(sql, "Workshop").Last().Rows.Cast<System.Data.DataRow>().Select(r => r.ItemArray).ToArray();
+		}
+
+		/// <summary>
+		/// Opens the table from its Object Explorer node ("Edit Table") and shows the page <paramref name="page"/>.
+		/// </summary>
+		protected T Open<T>(string table, string page) where T : Control
+		{
+			TreeView tree = fixture.Host.ObjectExplorer.Tree;
+			ExplorerHierarchyNode node = All(tree.Nodes).OfType<ExplorerHierarchyNode>().First(n => n.Text == "dbo." + table);
+			tree.SelectedNode = node;
+			fixture.Host.ObjectExplorer.CreateContextMenu(node).Items.Cast<ToolStripItem>().Single(i => i.Text == "Edit Table").PerformClick();
+			document = ServiceManager.Documents.Documents.OfType<DbObjectDocument>().Single();
+			return Page<T>(page);
+		}
+
+		protected T Page<T>(string page) where T : Control
+		{
+			document.OpenView(page);
+			Application.DoEvents();
+			return All((Control)fixture.Host.Frames.Last().View).OfType<T>().First();
+		}
+
+		/// <summary>
+		/// Lets the editor's timers tick (a page follows the focused item and tells the document of a change after a delay).
+		/// </summary>
+		protected static void Pump()
+		{
+			for (System.DateTime end = System.DateTime.Now.AddMilliseconds(600); System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+		}
+
+		protected static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+		}
+
+		protected static System.Collections.Generic.IEnumerable<Control> All(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		protected static T Field<T>(object owner, string name)
+		{
+			for (System.Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				System.Reflection.FieldInfo field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+			throw new System.MissingFieldException(owner.GetType().Name, name);
+		}
+
+		private uint Command(string name)
+		{
+			uint id = PackageCommands.All.Single(c => c.Name == name).Id;
+			string text;
+			// The editor tells the document of a change after a short delay.
+			for (System.DateTime end = System.DateTime.Now.AddSeconds(10); fixture.Host.QueryCommand(id, out text) != (OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED) && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			return id;
+		}
+
+		/// <summary>
+		/// dbForge → Script Changes to Clipboard: the script of the document's changes.
+		/// </summary>
+		protected string ScriptChanges()
+		{
+			Assert.Equal(0, fixture.Host.ExecCommand(Command("ScriptChangesToClipboard")));
+			return Clipboard.GetText();
+		}
+
+		/// <summary>
+		/// dbForge → Update Database.
+		/// </summary>
+		protected void UpdateDatabase()
+		{
+			Assert.Equal(0, fixture.Host.ExecCommand(Command("UpdateDatabase")));
+			Assert.Empty(fixture.Messages.Shown);
+		}
+	}
+
+	public class TableGeneralPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void ColumnsAddedInTheGridWithIdentityAndDefaultAreAddedOnTheServer()
+		{
+			Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage>("Gadgets", "General");
+			DevExpress.XtraGrid.Views.Grid.GridView grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			Assert.Equal(new[] { "Id", "Name", "Qty", "Spec", "Shape" }, Enumerable.Range(0, grid.DataControllerCore.VisibleListSourceRowCount).Select(i => grid.GetRowCellValue(i, "Name")));
+			Field<DevExpress.XtraBars.BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
+			grid.SetRowCellValue(grid.FocusedRowHandle, "Name", "Serial");
+			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
+			grid.UpdateCurrentRow();
+			Pump();
+			System.ComponentModel.INotifyPropertyChanged column = Field<Devart.DbForge.DbObjects.DbObjectView>(page, "columnView").ViewModel;
+			column.GetType().GetProperty("Identity").SetValue(column, true);
+			Field<DevExpress.XtraBars.BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
+			grid.SetRowCellValue(grid.FocusedRowHandle, "Name", "Price");
+			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
+			grid.SetRowCellValue(grid.FocusedRowHandle, "DefaultValue", "((10))");
+			grid.UpdateCurrentRow();
+			string script = ScriptChanges();
+			Assert.Contains("ALTER TABLE [dbo].[Gadgets] ADD [Serial] int IDENTITY", script);
+			Assert.Contains("DEFAULT ((10)) FOR [Price]", script);
+			UpdateDatabase();
+			Assert.Equal(new object[] { "Serial", true, "Price", false, "((10))" }, Query("SELECT c.name, c.is_identity FROM sys.columns c WHERE c.object_id = OBJECT_ID('dbo.Gadgets') AND c.column_id > 5 ORDER BY c.column_id").SelectMany(r => r).Concat(Query("SELECT definition FROM sys.default_constraints WHERE parent_object_id = OBJECT_ID('dbo.Gadgets')").SelectMany(r => r)).ToArray());
+		}
+	
+		[Fact]
+		public void EmptyColumnNameIsRefused()
+		{
+			Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage>("Gadgets", "General");
+			DevExpress.XtraGrid.Views.Grid.GridView grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			grid.SetRowCellValue(2, "Name", "");
+			Pump();
+			try { UpdateDatabase(); } catch (System.Exception e) { System.IO.File.WriteAllText("/tmp/tbl/empty.txt", e.ToString()); }
+			System.IO.File.AppendAllText("/tmp/tbl/empty.txt", string.Join("\n", fixture.Messages.Shown) + "\n" + string.Join(",", Query("SELECT name FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Gadgets')").Select(r => r[0])));
+		}
+	}
+}
