@@ -73,6 +73,17 @@ namespace Devart.Shell.Common
 			try
 			{
 				bindable.DataBindings.Add(binding);
+				// Mono leaves a binding removed from its control listening to both sides (.NET detaches it): once removed it moves no value.
+				CollectionChangeEventHandler detach = null;
+				detach = (sender, e) =>
+				{
+					if (IsBound(bindable, binding))
+						return;
+					binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+					binding.ControlUpdateMode = ControlUpdateMode.Never;
+					bindable.DataBindings.CollectionChanged -= detach;
+				};
+				bindable.DataBindings.CollectionChanged += detach;
 				return true;
 			}
 			catch (System.Reflection.TargetInvocationException)

@@ -9,7 +9,7 @@ namespace Devart.Shell.Controls
 	/// <summary>
 	/// A plain Windows Forms code editor: a multi-line text box with undo, read-only mode, selection by lines and columns.
 	/// </summary>
-	public class TextEditorControl : UserControl, ICodeEditor
+	public class TextEditorControl : UserControl, ICodeEditor, IPropertyProvider
 	{
 		private class TextChange : IOleUndoUnit
 		{
@@ -124,6 +124,11 @@ namespace Devart.Shell.Controls
 		public void SetProperty(string name, object value)
 		{
 			properties[name] = value;
+		}
+
+		public bool IsPropertySupported(string name)
+		{
+			return properties.ContainsKey(name);
 		}
 
 		public object GetProperty(string name)

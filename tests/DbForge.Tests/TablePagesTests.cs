@@ -78,6 +78,25 @@ GO");
 				Application.DoEvents();
 		}
 
+		/// <summary>
+		/// Adds a row to a grid the way its new item row does when a user types in it.
+		/// </summary>
+		protected static void AddRow(DevExpress.XtraGrid.Views.Grid.GridView grid, string field, object value)
+		{
+			grid.AddNewRow();
+			grid.SetRowCellValue(grid.FocusedRowHandle, field, value);
+			grid.UpdateCurrentRow();
+			Pump();
+		}
+
+		/// <summary>
+		/// The visible control of type <typeparamref name="T"/> inside <paramref name="parent"/>.
+		/// </summary>
+		protected static T Visible<T>(Control parent) where T : Control
+		{
+			return All(parent).OfType<T>().First(c => c.Visible);
+		}
+
 		protected static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
 		{
 			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
@@ -160,10 +179,42 @@ GO");
 		{
 			Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage>("Gadgets", "General");
 			DevExpress.XtraGrid.Views.Grid.GridView grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<object>(page, "columnsView"), "gvCollection");
-			grid.SetRowCellValue(2, "Name", "");
+			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, Assert.Throws<MessageException>(() => grid.SetRowCellValue(2, "Name", "")).Message);
+			Assert.Equal("Qty", grid.GetRowCellValue(2, "Name"));
+		}
+	}
+
+	public class TableConstraintsPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void KeysCheckAndForeignKeyAddedOnTheConstraintsPageAreAddedOnTheServer()
+		{
+			Devart.DbForge.DbObjects.SqlServer.SqlTableConstraintsEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableConstraintsEditorPage>("Makers", "Constraints");
+			Control list = Field<Control>(page, "constraintsView"), detail = Field<Control>(page, "constraintView");
+			System.Action<string, string> key = (item, column) =>
+			{
+				Field<DevExpress.XtraBars.BarButtonItem>(list, item).PerformClick();
+				Pump();
+				AddRow(Field<DevExpress.XtraGrid.Views.Grid.GridView>(Visible<Devart.DbForge.DbObjects.DbConstraintColumnsView>(detail), "gridView"), "Name", column);
+			};
+			key("biAddPrimaryKey", "Id");
+			key("biAddUniqueKey", "Name");
+			Field<DevExpress.XtraBars.BarButtonItem>(list, "biAddCheckConstraint").PerformClick();
 			Pump();
-			try { UpdateDatabase(); } catch (System.Exception e) { System.IO.File.WriteAllText("/tmp/tbl/empty.txt", e.ToString()); }
-			System.IO.File.AppendAllText("/tmp/tbl/empty.txt", string.Join("\n", fixture.Messages.Shown) + "\n" + string.Join(",", Query("SELECT name FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Gadgets')").Select(r => r[0])));
+			((Devart.DbForge.DbObjects.DbCheckConstraintViewModel)((Devart.DbForge.DbObjects.DbMultiConstraintView)detail).ConstraintViewModel).Condition = "Rating >= 0";
+			Field<DevExpress.XtraBars.BarButtonItem>(list, "biAddForeignKey").PerformClick();
+			Pump();
+			Control foreignKey = All(detail).First(c => c.Visible && c.GetType().Name == "ForeignKeyView");
+			Field<DevExpress.XtraEditors.ComboBoxEdit>(foreignKey, "cbReferencedTable").Text = "Gadgets";
+			AddRow(Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(foreignKey, "ccColumns"), "gridView"), "Name", "GadgetId");
+			AddRow(Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(foreignKey, "rcReferencedColumns"), "gridView"), "Name", "Id");
+			string script = ScriptChanges();
+			Assert.Contains("ADD CONSTRAINT [PK_Makers_Id] PRIMARY KEY CLUSTERED ([Id])", script);
+			Assert.Contains("CHECK (Rating >= 0)", script);
+			UpdateDatabase();
+			Assert.Equal(new[] { "PK:Id", "UQ:Name" }, Query("SELECT k.type, c.name FROM sys.key_constraints k JOIN sys.index_columns ic ON ic.object_id = k.parent_object_id AND ic.index_id = k.unique_index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Makers') ORDER BY k.type").Select(r => r[0] + ":" + r[1]));
+			Assert.Equal("(Rating >= 0)", Query("SELECT definition FROM sys.check_constraints WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
+			Assert.Equal("Gadgets", Query("SELECT OBJECT_NAME(referenced_object_id) FROM sys.foreign_keys WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
 		}
 	}
 }
