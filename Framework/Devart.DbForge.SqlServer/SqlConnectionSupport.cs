@@ -40,11 +40,13 @@ namespace Devart.DbForge.SqlServer
 				Devart.DbForge.DbObjectModels.SqlServer.SqlScriptMapper.Register(builder);
 				builder.Register<Devart.DbForge.DbObjects.ObjectRefactor.DbObjectRefactor, IDbObjectRefactor>();
 				builder.Register<Devart.DbForge.StandIns.SqlCompleteStandIn, ISqlCompleteWindowMultiHostHelper>();
-				// The editors' provider-neutral helpers, unless the SQL Server editors' module has registered its own.
+				// The editors' provider-neutral helpers, unless the SQL Server editors' module has registered its own; in the root
+				// container, where that module registers (also when it does so later), and which the provider's container falls back to.
+				IIocContainerBuilder root = (IIocContainerBuilder)ServiceManager.Container;
 				if (!container.IsRegistered<IDbObjectEditHelper>())
-					builder.Register<Devart.DbForge.DbObjects.DbObjectEditHelper, IDbObjectEditHelper>();
+					root.Register<Devart.DbForge.DbObjects.DbObjectEditHelper, IDbObjectEditHelper>();
 				if (!container.IsRegistered<Devart.DbForge.DbObjects.IDbObjectViewModelHelper>())
-					builder.Register<Devart.DbForge.DbObjects.DbObjectViewModelHelper, Devart.DbForge.DbObjects.IDbObjectViewModelHelper>();
+					root.Register<Devart.DbForge.DbObjects.DbObjectViewModelHelper, Devart.DbForge.DbObjects.IDbObjectViewModelHelper>();
 				if (ServiceManager.TryGetService<Devart.DbForge.DbEditors.IQueryBuilderService>() == null)
 					ServiceManager.AddService<Devart.DbForge.DbEditors.IQueryBuilderService>(new Devart.DbForge.StandIns.TextQueryBuilderService());
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)

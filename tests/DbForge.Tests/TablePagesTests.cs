@@ -97,6 +97,24 @@ GO");
 			return All(parent).OfType<T>().First(c => c.Visible);
 		}
 
+		/// <summary>
+		/// The visible view of the type named <paramref name="type"/> inside <paramref name="parent"/> (the pages' views are internal).
+		/// </summary>
+		protected static Control Shown(Control parent, string type)
+		{
+			return All(parent).First(c => c.Visible && c.GetType().Name == type);
+		}
+
+		protected static DevExpress.XtraGrid.Views.Grid.GridView Grid(Control view, string field)
+		{
+			return Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(view, field), "gridView");
+		}
+
+		protected static void Set(object viewModel, string property, object value)
+		{
+			viewModel.GetType().GetProperty(property).SetValue(viewModel, value);
+		}
+
 		protected static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
 		{
 			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
@@ -138,12 +156,12 @@ GO");
 		}
 
 		/// <summary>
-		/// dbForge → Update Database.
+		/// dbForge → Update Database, which shows the <paramref name="messages"/>.
 		/// </summary>
-		protected void UpdateDatabase()
+		protected void UpdateDatabase(params string[] messages)
 		{
 			Assert.Equal(0, fixture.Host.ExecCommand(Command("UpdateDatabase")));
-			Assert.Empty(fixture.Messages.Shown);
+			Assert.Equal(messages, fixture.Messages.Shown);
 		}
 	}
 
@@ -215,6 +233,51 @@ GO");
 			Assert.Equal(new[] { "PK:Id", "UQ:Name" }, Query("SELECT k.type, c.name FROM sys.key_constraints k JOIN sys.index_columns ic ON ic.object_id = k.parent_object_id AND ic.index_id = k.unique_index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Makers') ORDER BY k.type").Select(r => r[0] + ":" + r[1]));
 			Assert.Equal("(Rating >= 0)", Query("SELECT definition FROM sys.check_constraints WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
 			Assert.Equal("Gadgets", Query("SELECT OBJECT_NAME(referenced_object_id) FROM sys.foreign_keys WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
+		}
+	}
+
+	public class TableIndexesPageTests : TablePagesFixture
+	{
+		private Control list, host;
+
+		private Control Add(string item, string view, string column)
+		{
+			Field<DevExpress.XtraBars.BarButtonItem>(list, item).PerformClick();
+			Pump();
+			Control shown = Shown(host, view);
+			AddRow(Grid(shown, view == "SqlRelationalIndexView" ? "indexColumnsView" : "columnsView"), "Name", column);
+			return shown;
+		}
+
+		[Fact]
+		public void IndexesOfEachKindAddedOnTheIndexesPageAreCreatedOnTheServer()
+		{
+			Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			list = Field<Control>(page, "indexesView");
+			host = Field<Control>(page, "indexView");
+			AddRow(Grid(Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Name"), "includedColumnsView"), "Name", "Qty");
+			Set(((Devart.DbForge.DbObjects.DbObjectView)Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Qty")).ViewModel, "Filter", "Qty > 0");
+			Add("biAddPrimaryXmlIndex", "SqlPrimaryXmlIndexView", "Spec");
+			Devart.DbForge.DbObjects.DbObjectViewModel spatial = ((Devart.DbForge.DbObjects.DbObjectView)Add("biAddSpatialIndex", "SqlSpatialIndexView", "Shape")).ViewModel;
+			Set(spatial, "TessellationScheme", "GEOMETRY_AUTO_GRID");
+			Set(spatial, "XMax", 100d);
+			Set(spatial, "YMax", 100d);
+			Add("biAddNonclusteredColumnstoreIndex", "SqlColumnstoreIndexView", "Qty");
+			string script = ScriptChanges();
+			Assert.Contains("INCLUDE ([Qty])", script);
+			Assert.Contains("BOUNDING_BOX = (0, 0, 100, 100)", script);
+			UpdateDatabase();
+			Assert.Equal(new[] { "IX_Gadgets_1|NONCLUSTERED|False||Name|False", "IX_Gadgets_1|NONCLUSTERED|False||Qty|True", "IX_Gadgets_2|NONCLUSTERED|True|(Qty > 0)|Qty|False", "IX_Gadgets_3|XML|False||Spec|False", "IX_Gadgets_4|SPATIAL|False||Shape|False", "IX_Gadgets_5|NONCLUSTERED COLUMNSTORE|False||Qty|False" }, Query("SELECT i.name, i.type_desc, i.has_filter, i.filter_definition, c.name, ic.is_included_column FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets') AND i.index_id > 1 ORDER BY i.name, ic.index_column_id").Select(r => string.Join("|", r)));
+		}
+
+		[Fact]
+		public void IndexWithoutColumnsIsRefused()
+		{
+			Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			Field<DevExpress.XtraBars.BarButtonItem>(Field<Control>(page, "indexesView"), "biAddNonclusteredIndex").PerformClick();
+			Pump();
+			UpdateDatabase(string.Format(DbEditorsSR.DbIndex_EmptyColumns, "IX_Gadgets_1"));
+			Assert.Equal("PK_Gadgets", Query("SELECT name FROM sys.indexes WHERE object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
 		}
 	}
 }
