@@ -280,4 +280,26 @@ GO");
 			Assert.Equal("PK_Gadgets", Query("SELECT name FROM sys.indexes WHERE object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
 		}
 	}
+
+	public class TableStatisticsPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void StatisticsAddedOnTheStatisticsPageAreCreatedAndShowTheHistogramOfTheRows()
+		{
+			Control page = Open<Control>("Gadgets", "Statistics");
+			page = All((Control)fixture.Host.Frames.Last().View).First(c => c.GetType().Name == "StatisticsEditorPage");
+			Field<DevExpress.XtraBars.BarButtonItem>(Field<Control>(page, "statisticsListView"), "biAdd").PerformClick();
+			Pump();
+			AddRow(Grid(Field<Control>(page, "statisticsView"), "columnsListView"), "Name", "Qty");
+			Assert.Contains("CREATE STATISTICS [ST_Gadgets1] ON [dbo].[Gadgets] ([Qty])", ScriptChanges());
+			UpdateDatabase();
+			Assert.Equal("Qty", Query("SELECT COL_NAME(object_id, column_id) FROM sys.stats_columns WHERE object_id = OBJECT_ID('dbo.Gadgets') AND stats_id = (SELECT stats_id FROM sys.stats WHERE name = 'ST_Gadgets1')").Single()[0]);
+			// The saved statistics, selected in the list, show their histogram on the details tab.
+			Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(page, "statisticsListView"), "gvStatistics").FocusedRowHandle = 0;
+			Control details = Field<Control>(page, "statisticsView");
+			Field<DevExpress.XtraTab.XtraTabControl>(details, "tcMain").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(details, "tpDetails");
+			System.Data.DataTable histogram = ((System.ComponentModel.IListSource)Field<DevExpress.XtraGrid.GridControl>(details, "gcHistogramData").DataSource).GetList() is System.Data.DataView view ? view.Table : null;
+			Assert.Equal(new[] { "5:2", "7:1", "9:1" }, histogram.Rows.Cast<System.Data.DataRow>().Select(r => r["RANGE_HI_KEY"] + ":" + r["EQ_ROWS"]));
+		}
+	}
 }
