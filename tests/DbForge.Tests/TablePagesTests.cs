@@ -66,8 +66,13 @@ GO");
 		{
 			document.OpenView(page);
 			Application.DoEvents();
-			return All((Control)fixture.Host.Frames.Last().View).OfType<T>().First();
+			return All(View).OfType<T>().First();
 		}
+
+		/// <summary>
+		/// The window of the document.
+		/// </summary>
+		protected Control View => (Control)fixture.Host.Frames.Last().View;
 
 		/// <summary>
 		/// Lets the editor's timers tick (a page follows the focused item and tells the document of a change after a delay).
@@ -286,8 +291,8 @@ GO");
 		[Fact]
 		public void StatisticsAddedOnTheStatisticsPageAreCreatedAndShowTheHistogramOfTheRows()
 		{
-			Control page = Open<Control>("Gadgets", "Statistics");
-			page = All((Control)fixture.Host.Frames.Last().View).First(c => c.GetType().Name == "StatisticsEditorPage");
+			Open<Control>("Gadgets", "Statistics");
+			Control page = Shown(View, "StatisticsEditorPage");
 			Field<DevExpress.XtraBars.BarButtonItem>(Field<Control>(page, "statisticsListView"), "biAdd").PerformClick();
 			Pump();
 			AddRow(Grid(Field<Control>(page, "statisticsView"), "columnsListView"), "Name", "Qty");
@@ -300,6 +305,25 @@ GO");
 			Field<DevExpress.XtraTab.XtraTabControl>(details, "tcMain").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(details, "tpDetails");
 			System.Data.DataTable histogram = ((System.ComponentModel.IListSource)Field<DevExpress.XtraGrid.GridControl>(details, "gcHistogramData").DataSource).GetList() is System.Data.DataView view ? view.Table : null;
 			Assert.Equal(new[] { "5:2", "7:1", "9:1" }, histogram.Rows.Cast<System.Data.DataRow>().Select(r => r["RANGE_HI_KEY"] + ":" + r["EQ_ROWS"]));
+		}
+	}
+
+	public class TableStoragePageTests : TablePagesFixture
+	{
+		[Fact]
+		public void TableMovedToAnotherFilegroupOnTheStoragePageIsMovedOnTheServer()
+		{
+			Server.ExecuteScript("ALTER DATABASE Workshop ADD FILEGROUP Archive\nGO\nALTER DATABASE Workshop ADD FILE (NAME = Archive1, FILENAME = 'Archive1.ndf') TO FILEGROUP Archive", "Workshop");
+			Open<Control>("Gadgets", "PageStorage");
+			DevExpress.XtraEditors.ComboBoxEdit dataSpace = Field<DevExpress.XtraEditors.ComboBoxEdit>(Shown(View, "SqlStorageOptionsView"), "cbRegularDataSpace");
+			Assert.Equal("PRIMARY", dataSpace.EditValue.ToString());
+			// The user opens the data space list and picks the other filegroup.
+			typeof(Control).GetMethod("OnEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dataSpace, new object[] { System.EventArgs.Empty });
+			dataSpace.EditValue = dataSpace.Properties.Items.Cast<object>().Single(i => i.ToString().Contains("Archive"));
+			Pump();
+			Assert.Contains("PRIMARY KEY CLUSTERED ([Id]) ON [Archive]", ScriptChanges());
+			UpdateDatabase();
+			Assert.Equal("Archive", Query("SELECT d.name FROM sys.indexes i JOIN sys.data_spaces d ON d.data_space_id = i.data_space_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
 		}
 	}
 }
