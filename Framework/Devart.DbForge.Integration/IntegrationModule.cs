@@ -81,6 +81,7 @@ namespace Devart.DbForge.Integration
 						ServiceManager.Documents.RegisterDocumentFactory(attribute.Id, (IDocumentFactory)Activator.CreateInstance(type, true));
 				}
 			}
+			(ServiceManager.CommandBars as Devart.DbForge.Utils.AddinPopupServiceBase)?.RegisterPopupProvider(typeof(Devart.DbForge.DbObjects.SqlServer.SqlTrigger), new TriggerCommandTarget());
 			foreach (PackageCommands.Entry entry in PackageCommands.All)
 			{
 				ICommand command = ServiceManager.Commands.FindCommand(entry.Name, entry.Category);

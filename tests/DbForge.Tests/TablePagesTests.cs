@@ -326,4 +326,25 @@ GO");
 			Assert.Equal("Archive", Query("SELECT d.name FROM sys.indexes i JOIN sys.data_spaces d ON d.data_space_id = i.data_space_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
 		}
 	}
+
+	public class TableTriggersPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void TriggerListedOnTheTriggersPageIsDisabledAndDeletedOnTheServer()
+		{
+			Server.ExecuteScript("CREATE TRIGGER dbo.Gadgets_Audit ON dbo.Gadgets AFTER INSERT AS SET NOCOUNT ON", "Workshop");
+			Open<Control>("Gadgets", "Triggers");
+			Control view = Shown(View, "SqlTableTriggersView");
+			DevExpress.XtraGrid.Views.Grid.GridView grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(view, "gvTriggers");
+			Assert.Equal(new object[] { "Gadgets_Audit", true }, new[] { grid.GetRowCellValue(0, "NameValue"), grid.GetRowCellValue(0, "IsEnabledValue") });
+			grid.FocusedRowHandle = 0;
+			Field<DevExpress.XtraBars.BarButtonItem>(view, "biDisable").PerformClick();
+			Assert.Equal(false, grid.GetRowCellValue(0, "IsEnabledValue"));
+			Assert.Equal(true, Query("SELECT is_disabled FROM sys.triggers WHERE name = 'Gadgets_Audit'").Single()[0]);
+			Field<DevExpress.XtraBars.BarButtonItem>(view, "biDelete").PerformClick();
+			Assert.Equal(0, grid.DataControllerCore.VisibleListSourceRowCount);
+			Assert.Empty(Query("SELECT name FROM sys.triggers"));
+			Assert.Empty(fixture.Messages.Shown);
+		}
+	}
 }
