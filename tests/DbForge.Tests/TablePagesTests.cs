@@ -344,6 +344,9 @@ GO");
 			Field<DevExpress.XtraBars.BarButtonItem>(view, "biDelete").PerformClick();
 			Assert.Equal(0, grid.DataControllerCore.VisibleListSourceRowCount);
 			Assert.Empty(Query("SELECT name FROM sys.triggers"));
+			// Add opens the new trigger's document.
+			Field<DevExpress.XtraBars.BarButtonItem>(view, "biAdd").PerformClick();
+			Assert.Equal("Trigger:(local).Workshop:[Workshop].[dbo].[trigger1]", ServiceManager.Documents.Documents.Last().Moniker);
 			Assert.Empty(fixture.Messages.Shown);
 		}
 	}
