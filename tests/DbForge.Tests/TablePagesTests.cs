@@ -1,8 +1,12 @@
 using System.Linq;
 using System.Windows.Forms;
 using Devart.DbForge;
+using Devart.DbForge.DbObjects;
+using Devart.DbForge.DbObjects.SqlServer;
 using Devart.DbForge.Integration;
 using Devart.Shell;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid.Views.Grid;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using Microsoft.VisualStudio.OLE.Interop;
 using Xunit;
@@ -86,7 +90,7 @@ GO");
 		/// <summary>
 		/// Adds a row to a grid the way its new item row does when a user types in it.
 		/// </summary>
-		protected static void AddRow(DevExpress.XtraGrid.Views.Grid.GridView grid, string field, object value)
+		protected static void AddRow(GridView grid, string field, object value)
 		{
 			grid.AddNewRow();
 			grid.SetRowCellValue(grid.FocusedRowHandle, field, value);
@@ -110,9 +114,9 @@ GO");
 			return All(parent).First(c => c.Visible && c.GetType().Name == type);
 		}
 
-		protected static DevExpress.XtraGrid.Views.Grid.GridView Grid(Control view, string field)
+		protected static GridView Grid(Control view, string field)
 		{
-			return Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(view, field), "gridView");
+			return Field<GridView>(Field<Control>(view, field), "gridView");
 		}
 
 		protected static void Set(object viewModel, string property, object value)
@@ -175,17 +179,17 @@ GO");
 		[Fact]
 		public void ColumnsAddedInTheGridWithIdentityAndDefaultAreAddedOnTheServer()
 		{
-			Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage>("Gadgets", "General");
-			DevExpress.XtraGrid.Views.Grid.GridView grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
 			Assert.Equal(new[] { "Id", "Name", "Qty", "Spec", "Shape" }, Enumerable.Range(0, grid.DataControllerCore.VisibleListSourceRowCount).Select(i => grid.GetRowCellValue(i, "Name")));
-			Field<DevExpress.XtraBars.BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
+			Field<BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
 			grid.SetRowCellValue(grid.FocusedRowHandle, "Name", "Serial");
 			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
 			grid.UpdateCurrentRow();
 			Pump();
-			System.ComponentModel.INotifyPropertyChanged column = Field<Devart.DbForge.DbObjects.DbObjectView>(page, "columnView").ViewModel;
+			System.ComponentModel.INotifyPropertyChanged column = Field<DbObjectView>(page, "columnView").ViewModel;
 			column.GetType().GetProperty("Identity").SetValue(column, true);
-			Field<DevExpress.XtraBars.BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
+			Field<BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
 			grid.SetRowCellValue(grid.FocusedRowHandle, "Name", "Price");
 			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
 			grid.SetRowCellValue(grid.FocusedRowHandle, "DefaultValue", "((10))");
@@ -200,8 +204,8 @@ GO");
 		[Fact]
 		public void EmptyColumnNameIsRefused()
 		{
-			Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableGeneralEditorPage>("Gadgets", "General");
-			DevExpress.XtraGrid.Views.Grid.GridView grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
 			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, Assert.Throws<MessageException>(() => grid.SetRowCellValue(2, "Name", "")).Message);
 			Assert.Equal("Qty", grid.GetRowCellValue(2, "Name"));
 		}
@@ -212,25 +216,25 @@ GO");
 		[Fact]
 		public void KeysCheckAndForeignKeyAddedOnTheConstraintsPageAreAddedOnTheServer()
 		{
-			Devart.DbForge.DbObjects.SqlServer.SqlTableConstraintsEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableConstraintsEditorPage>("Makers", "Constraints");
+			SqlTableConstraintsEditorPage page = Open<SqlTableConstraintsEditorPage>("Makers", "Constraints");
 			Control list = Field<Control>(page, "constraintsView"), detail = Field<Control>(page, "constraintView");
 			System.Action<string, string> key = (item, column) =>
 			{
-				Field<DevExpress.XtraBars.BarButtonItem>(list, item).PerformClick();
+				Field<BarButtonItem>(list, item).PerformClick();
 				Pump();
-				AddRow(Field<DevExpress.XtraGrid.Views.Grid.GridView>(Visible<Devart.DbForge.DbObjects.DbConstraintColumnsView>(detail), "gridView"), "Name", column);
+				AddRow(Field<GridView>(Visible<DbConstraintColumnsView>(detail), "gridView"), "Name", column);
 			};
 			key("biAddPrimaryKey", "Id");
 			key("biAddUniqueKey", "Name");
-			Field<DevExpress.XtraBars.BarButtonItem>(list, "biAddCheckConstraint").PerformClick();
+			Field<BarButtonItem>(list, "biAddCheckConstraint").PerformClick();
 			Pump();
-			((Devart.DbForge.DbObjects.DbCheckConstraintViewModel)((Devart.DbForge.DbObjects.DbMultiConstraintView)detail).ConstraintViewModel).Condition = "Rating >= 0";
-			Field<DevExpress.XtraBars.BarButtonItem>(list, "biAddForeignKey").PerformClick();
+			((DbCheckConstraintViewModel)((DbMultiConstraintView)detail).ConstraintViewModel).Condition = "Rating >= 0";
+			Field<BarButtonItem>(list, "biAddForeignKey").PerformClick();
 			Pump();
 			Control foreignKey = All(detail).First(c => c.Visible && c.GetType().Name == "ForeignKeyView");
 			Field<DevExpress.XtraEditors.ComboBoxEdit>(foreignKey, "cbReferencedTable").Text = "Gadgets";
-			AddRow(Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(foreignKey, "ccColumns"), "gridView"), "Name", "GadgetId");
-			AddRow(Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(foreignKey, "rcReferencedColumns"), "gridView"), "Name", "Id");
+			AddRow(Field<GridView>(Field<Control>(foreignKey, "ccColumns"), "gridView"), "Name", "GadgetId");
+			AddRow(Field<GridView>(Field<Control>(foreignKey, "rcReferencedColumns"), "gridView"), "Name", "Id");
 			string script = ScriptChanges();
 			Assert.Contains("ADD CONSTRAINT [PK_Makers_Id] PRIMARY KEY CLUSTERED ([Id])", script);
 			Assert.Contains("CHECK (Rating >= 0)", script);
@@ -247,7 +251,7 @@ GO");
 
 		private Control Add(string item, string view, string column)
 		{
-			Field<DevExpress.XtraBars.BarButtonItem>(list, item).PerformClick();
+			Field<BarButtonItem>(list, item).PerformClick();
 			Pump();
 			Control shown = Shown(host, view);
 			AddRow(Grid(shown, view == "SqlRelationalIndexView" ? "indexColumnsView" : "columnsView"), "Name", column);
@@ -257,13 +261,13 @@ GO");
 		[Fact]
 		public void IndexesOfEachKindAddedOnTheIndexesPageAreCreatedOnTheServer()
 		{
-			Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
 			list = Field<Control>(page, "indexesView");
 			host = Field<Control>(page, "indexView");
 			AddRow(Grid(Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Name"), "includedColumnsView"), "Name", "Qty");
-			Set(((Devart.DbForge.DbObjects.DbObjectView)Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Qty")).ViewModel, "Filter", "Qty > 0");
+			Set(((DbObjectView)Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Qty")).ViewModel, "Filter", "Qty > 0");
 			Add("biAddPrimaryXmlIndex", "SqlPrimaryXmlIndexView", "Spec");
-			Devart.DbForge.DbObjects.DbObjectViewModel spatial = ((Devart.DbForge.DbObjects.DbObjectView)Add("biAddSpatialIndex", "SqlSpatialIndexView", "Shape")).ViewModel;
+			DbObjectViewModel spatial = ((DbObjectView)Add("biAddSpatialIndex", "SqlSpatialIndexView", "Shape")).ViewModel;
 			Set(spatial, "TessellationScheme", "GEOMETRY_AUTO_GRID");
 			Set(spatial, "XMax", 100d);
 			Set(spatial, "YMax", 100d);
@@ -278,8 +282,8 @@ GO");
 		[Fact]
 		public void IndexWithoutColumnsIsRefused()
 		{
-			Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage page = Open<Devart.DbForge.DbObjects.SqlServer.SqlTableIndexesEditorPage>("Gadgets", "Indexes");
-			Field<DevExpress.XtraBars.BarButtonItem>(Field<Control>(page, "indexesView"), "biAddNonclusteredIndex").PerformClick();
+			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			Field<BarButtonItem>(Field<Control>(page, "indexesView"), "biAddNonclusteredIndex").PerformClick();
 			Pump();
 			UpdateDatabase(string.Format(DbEditorsSR.DbIndex_EmptyColumns, "IX_Gadgets_1"));
 			Assert.Equal("PK_Gadgets", Query("SELECT name FROM sys.indexes WHERE object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
@@ -293,14 +297,14 @@ GO");
 		{
 			Open<Control>("Gadgets", "Statistics");
 			Control page = Shown(View, "StatisticsEditorPage");
-			Field<DevExpress.XtraBars.BarButtonItem>(Field<Control>(page, "statisticsListView"), "biAdd").PerformClick();
+			Field<BarButtonItem>(Field<Control>(page, "statisticsListView"), "biAdd").PerformClick();
 			Pump();
 			AddRow(Grid(Field<Control>(page, "statisticsView"), "columnsListView"), "Name", "Qty");
 			Assert.Contains("CREATE STATISTICS [ST_Gadgets1] ON [dbo].[Gadgets] ([Qty])", ScriptChanges());
 			UpdateDatabase();
 			Assert.Equal("Qty", Query("SELECT COL_NAME(object_id, column_id) FROM sys.stats_columns WHERE object_id = OBJECT_ID('dbo.Gadgets') AND stats_id = (SELECT stats_id FROM sys.stats WHERE name = 'ST_Gadgets1')").Single()[0]);
 			// The saved statistics, selected in the list, show their histogram on the details tab.
-			Field<DevExpress.XtraGrid.Views.Grid.GridView>(Field<Control>(page, "statisticsListView"), "gvStatistics").FocusedRowHandle = 0;
+			Field<GridView>(Field<Control>(page, "statisticsListView"), "gvStatistics").FocusedRowHandle = 0;
 			Control details = Field<Control>(page, "statisticsView");
 			Field<DevExpress.XtraTab.XtraTabControl>(details, "tcMain").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(details, "tpDetails");
 			System.Data.DataTable histogram = ((System.ComponentModel.IListSource)Field<DevExpress.XtraGrid.GridControl>(details, "gcHistogramData").DataSource).GetList() is System.Data.DataView view ? view.Table : null;
@@ -335,17 +339,17 @@ GO");
 			Server.ExecuteScript("CREATE TRIGGER dbo.Gadgets_Audit ON dbo.Gadgets AFTER INSERT AS SET NOCOUNT ON", "Workshop");
 			Open<Control>("Gadgets", "Triggers");
 			Control view = Shown(View, "SqlTableTriggersView");
-			DevExpress.XtraGrid.Views.Grid.GridView grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(view, "gvTriggers");
+			GridView grid = Field<GridView>(view, "gvTriggers");
 			Assert.Equal(new object[] { "Gadgets_Audit", true }, new[] { grid.GetRowCellValue(0, "NameValue"), grid.GetRowCellValue(0, "IsEnabledValue") });
 			grid.FocusedRowHandle = 0;
-			Field<DevExpress.XtraBars.BarButtonItem>(view, "biDisable").PerformClick();
+			Field<BarButtonItem>(view, "biDisable").PerformClick();
 			Assert.Equal(false, grid.GetRowCellValue(0, "IsEnabledValue"));
 			Assert.Equal(true, Query("SELECT is_disabled FROM sys.triggers WHERE name = 'Gadgets_Audit'").Single()[0]);
-			Field<DevExpress.XtraBars.BarButtonItem>(view, "biDelete").PerformClick();
+			Field<BarButtonItem>(view, "biDelete").PerformClick();
 			Assert.Equal(0, grid.DataControllerCore.VisibleListSourceRowCount);
 			Assert.Empty(Query("SELECT name FROM sys.triggers"));
 			// Add opens the new trigger's document.
-			Field<DevExpress.XtraBars.BarButtonItem>(view, "biAdd").PerformClick();
+			Field<BarButtonItem>(view, "biAdd").PerformClick();
 			Assert.Equal("Trigger:(local).Workshop:[Workshop].[dbo].[trigger1]", ServiceManager.Documents.Documents.Last().Moniker);
 			Assert.Empty(fixture.Messages.Shown);
 		}
