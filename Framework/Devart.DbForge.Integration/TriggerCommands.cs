@@ -12,6 +12,9 @@ namespace Devart.DbForge.Integration
 	{
 		public string ShortcutContext => string.Empty;
 
+		/// <summary>
+		/// The target runs its three commands only; it takes no handlers of others.
+		/// </summary>
 		public void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
 		{
 		}
