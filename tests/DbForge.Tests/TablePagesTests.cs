@@ -42,6 +42,7 @@ GO");
 
 		public void Dispose()
 		{
+			// The documents are closed before the host (the Triggers page needs the document service while it is disposed).
 			foreach (IDocument open in ServiceManager.Documents.Documents.ToList())
 				ServiceManager.Documents.CloseDocument(open, SaveOptions.NoSave);
 			fixture.Dispose();
