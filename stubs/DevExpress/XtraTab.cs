@@ -43,6 +43,8 @@ namespace DevExpress.XtraTab
         public void BeginInit() { }
         public void EndInit() { }
         public XtraTabControl() { TabPages = new XtraTabPageCollection(base.TabPages); }
+        public void BeginInit() => SuspendLayout();
+        public void EndInit() => ResumeLayout();
         public new XtraTabPageCollection TabPages { get; }
         public XtraTabPage SelectedTabPage { get => (XtraTabPage)SelectedTab; set => SelectedTab = value; }
         public int SelectedTabPageIndex { get => SelectedIndex; set => SelectedIndex = value; }

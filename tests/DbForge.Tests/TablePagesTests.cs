@@ -1,0 +1,358 @@
+using System.Linq;
+using System.Windows.Forms;
+using Devart.DbForge;
+using Devart.DbForge.DbObjects;
+using Devart.DbForge.DbObjects.SqlServer;
+using Devart.DbForge.Integration;
+using Devart.Shell;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid.Views.Grid;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using Microsoft.VisualStudio.OLE.Interop;
+using Xunit;
+
+namespace DbForge.Tests
+{
+	/// <summary>
+	/// A table of its own database opened from Object Explorer in the table editor; each page's job is done through the page's
+	/// views, the host's Update Database applies it, and the server's catalog shows it.
+	/// </summary>
+	public abstract class TablePagesFixture : System.IDisposable
+	{
+		protected readonly HostFixture fixture;
+
+		protected DbObjectDocument document;
+
+		protected TablePagesFixture()
+		{
+			Server.ExecuteScript(@"CREATE DATABASE Workshop
+GO
+USE Workshop
+GO
+CREATE TABLE dbo.Gadgets (Id int NOT NULL CONSTRAINT PK_Gadgets PRIMARY KEY, Name nvarchar(50) NULL, Qty int NULL, Spec xml NULL, Shape geometry NULL)
+GO
+INSERT INTO dbo.Gadgets (Id, Name, Qty) VALUES (1, 'bolt', 5), (2, 'nut', 5), (3, 'gear', 7), (4, 'cog', 9)
+GO
+CREATE TABLE dbo.Makers (Id int NOT NULL, Name nvarchar(50) NOT NULL, Rating int NULL, GadgetId int NULL)
+GO");
+			fixture = new HostFixture();
+		}
+
+		protected static SqlServerStandIn.Server Server => SqlServerStandIn.Server.Get("(local)");
+
+		public void Dispose()
+		{
+			// The documents are closed before the host (the Triggers page needs the document service while it is disposed).
+			foreach (IDocument open in ServiceManager.Documents.Documents.ToList())
+				ServiceManager.Documents.CloseDocument(open, SaveOptions.NoSave);
+			fixture.Dispose();
+			Server.ExecuteScript("DROP DATABASE Workshop");
+		}
+
+		protected object[][] Query(string sql)
+		{
+			return Server.ExecuteScript(sql, "Workshop").Last().Rows.Cast<System.Data.DataRow>().Select(r => r.ItemArray).ToArray();
+		}
+
+		/// <summary>
+		/// Opens the table from its Object Explorer node ("Edit Table") and shows the page <paramref name="page"/>.
+		/// </summary>
+		protected T Open<T>(string table, string page) where T : Control
+		{
+			TreeView tree = fixture.Host.ObjectExplorer.Tree;
+			ExplorerHierarchyNode node = All(tree.Nodes).OfType<ExplorerHierarchyNode>().First(n => n.Text == "dbo." + table);
+			tree.SelectedNode = node;
+			fixture.Host.ObjectExplorer.CreateContextMenu(node).Items.Cast<ToolStripItem>().Single(i => i.Text == "Edit Table").PerformClick();
+			document = ServiceManager.Documents.Documents.OfType<DbObjectDocument>().Single();
+			return Page<T>(page);
+		}
+
+		protected T Page<T>(string page) where T : Control
+		{
+			document.OpenView(page);
+			Application.DoEvents();
+			return All(View).OfType<T>().First();
+		}
+
+		/// <summary>
+		/// The window of the document.
+		/// </summary>
+		protected Control View => (Control)fixture.Host.Frames.Last().View;
+
+		/// <summary>
+		/// Lets the editor's timers tick (a page follows the focused item and tells the document of a change after a delay).
+		/// </summary>
+		protected static void Pump()
+		{
+			for (System.DateTime end = System.DateTime.Now.AddMilliseconds(600); System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Adds a row to a grid the way its new item row does when a user types in it.
+		/// </summary>
+		protected static void AddRow(GridView grid, string field, object value)
+		{
+			grid.AddNewRow();
+			grid.SetRowCellValue(grid.FocusedRowHandle, field, value);
+			grid.UpdateCurrentRow();
+			Pump();
+		}
+
+		/// <summary>
+		/// The visible control of type <typeparamref name="T"/> inside <paramref name="parent"/>.
+		/// </summary>
+		protected static T Visible<T>(Control parent) where T : Control
+		{
+			return All(parent).OfType<T>().First(c => c.Visible);
+		}
+
+		/// <summary>
+		/// The visible view of the type named <paramref name="type"/> inside <paramref name="parent"/> (the pages' views are internal).
+		/// </summary>
+		protected static Control Shown(Control parent, string type)
+		{
+			return All(parent).First(c => c.Visible && c.GetType().Name == type);
+		}
+
+		protected static GridView Grid(Control view, string field)
+		{
+			return Field<GridView>(Field<Control>(view, field), "gridView");
+		}
+
+		protected static void Set(object viewModel, string property, object value)
+		{
+			viewModel.GetType().GetProperty(property).SetValue(viewModel, value);
+		}
+
+		protected static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+		}
+
+		protected static System.Collections.Generic.IEnumerable<Control> All(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+		}
+
+		protected static T Field<T>(object owner, string name)
+		{
+			for (System.Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				System.Reflection.FieldInfo field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+			throw new System.MissingFieldException(owner.GetType().Name, name);
+		}
+
+		private uint Command(string name)
+		{
+			uint id = PackageCommands.All.Single(c => c.Name == name).Id;
+			string text;
+			// The editor tells the document of a change after a short delay.
+			for (System.DateTime end = System.DateTime.Now.AddSeconds(10); fixture.Host.QueryCommand(id, out text) != (OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED) && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			return id;
+		}
+
+		/// <summary>
+		/// dbForge → Script Changes to Clipboard: the script of the document's changes.
+		/// </summary>
+		protected string ScriptChanges()
+		{
+			Assert.Equal(0, fixture.Host.ExecCommand(Command("ScriptChangesToClipboard")));
+			return Clipboard.GetText();
+		}
+
+		/// <summary>
+		/// dbForge → Update Database, which shows the <paramref name="messages"/>.
+		/// </summary>
+		protected void UpdateDatabase(params string[] messages)
+		{
+			Assert.Equal(0, fixture.Host.ExecCommand(Command("UpdateDatabase")));
+			Assert.Equal(messages, fixture.Messages.Shown);
+		}
+	}
+
+	public class TableGeneralPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void ColumnsAddedInTheGridWithIdentityAndDefaultAreAddedOnTheServer()
+		{
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			Assert.Equal(new[] { "Id", "Name", "Qty", "Spec", "Shape" }, Enumerable.Range(0, grid.DataControllerCore.VisibleListSourceRowCount).Select(i => grid.GetRowCellValue(i, "Name")));
+			Field<BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
+			grid.SetRowCellValue(grid.FocusedRowHandle, "Name", "Serial");
+			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
+			grid.UpdateCurrentRow();
+			Pump();
+			System.ComponentModel.INotifyPropertyChanged column = Field<DbObjectView>(page, "columnView").ViewModel;
+			column.GetType().GetProperty("Identity").SetValue(column, true);
+			Field<BarButtonItem>(Field<object>(page, "columnsView"), "biNewColumn").PerformClick();
+			grid.SetRowCellValue(grid.FocusedRowHandle, "Name", "Price");
+			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
+			grid.SetRowCellValue(grid.FocusedRowHandle, "DefaultValue", "((10))");
+			grid.UpdateCurrentRow();
+			string script = ScriptChanges();
+			Assert.Contains("ALTER TABLE [dbo].[Gadgets] ADD [Serial] int IDENTITY", script);
+			Assert.Contains("DEFAULT ((10)) FOR [Price]", script);
+			UpdateDatabase();
+			Assert.Equal(new object[] { "Serial", true, "Price", false, "((10))" }, Query("SELECT c.name, c.is_identity FROM sys.columns c WHERE c.object_id = OBJECT_ID('dbo.Gadgets') AND c.column_id > 5 ORDER BY c.column_id").SelectMany(r => r).Concat(Query("SELECT definition FROM sys.default_constraints WHERE parent_object_id = OBJECT_ID('dbo.Gadgets')").SelectMany(r => r)).ToArray());
+		}
+	
+		[Fact]
+		public void EmptyColumnNameIsRefused()
+		{
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, Assert.Throws<MessageException>(() => grid.SetRowCellValue(2, "Name", "")).Message);
+			Assert.Equal("Qty", grid.GetRowCellValue(2, "Name"));
+		}
+	}
+
+	public class TableConstraintsPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void KeysCheckAndForeignKeyAddedOnTheConstraintsPageAreAddedOnTheServer()
+		{
+			SqlTableConstraintsEditorPage page = Open<SqlTableConstraintsEditorPage>("Makers", "Constraints");
+			Control list = Field<Control>(page, "constraintsView"), detail = Field<Control>(page, "constraintView");
+			System.Action<string, string> key = (item, column) =>
+			{
+				Field<BarButtonItem>(list, item).PerformClick();
+				Pump();
+				AddRow(Field<GridView>(Visible<DbConstraintColumnsView>(detail), "gridView"), "Name", column);
+			};
+			key("biAddPrimaryKey", "Id");
+			key("biAddUniqueKey", "Name");
+			Field<BarButtonItem>(list, "biAddCheckConstraint").PerformClick();
+			Pump();
+			((DbCheckConstraintViewModel)((DbMultiConstraintView)detail).ConstraintViewModel).Condition = "Rating >= 0";
+			Field<BarButtonItem>(list, "biAddForeignKey").PerformClick();
+			Pump();
+			Control foreignKey = All(detail).First(c => c.Visible && c.GetType().Name == "ForeignKeyView");
+			Field<DevExpress.XtraEditors.ComboBoxEdit>(foreignKey, "cbReferencedTable").Text = "Gadgets";
+			AddRow(Field<GridView>(Field<Control>(foreignKey, "ccColumns"), "gridView"), "Name", "GadgetId");
+			AddRow(Field<GridView>(Field<Control>(foreignKey, "rcReferencedColumns"), "gridView"), "Name", "Id");
+			string script = ScriptChanges();
+			Assert.Contains("ADD CONSTRAINT [PK_Makers_Id] PRIMARY KEY CLUSTERED ([Id])", script);
+			Assert.Contains("CHECK (Rating >= 0)", script);
+			UpdateDatabase();
+			Assert.Equal(new[] { "PK:Id", "UQ:Name" }, Query("SELECT k.type, c.name FROM sys.key_constraints k JOIN sys.index_columns ic ON ic.object_id = k.parent_object_id AND ic.index_id = k.unique_index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Makers') ORDER BY k.type").Select(r => r[0] + ":" + r[1]));
+			Assert.Equal("(Rating >= 0)", Query("SELECT definition FROM sys.check_constraints WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
+			Assert.Equal("Gadgets", Query("SELECT OBJECT_NAME(referenced_object_id) FROM sys.foreign_keys WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
+		}
+	}
+
+	public class TableIndexesPageTests : TablePagesFixture
+	{
+		private Control list, host;
+
+		private Control Add(string item, string view, string column)
+		{
+			Field<BarButtonItem>(list, item).PerformClick();
+			Pump();
+			Control shown = Shown(host, view);
+			AddRow(Grid(shown, view == "SqlRelationalIndexView" ? "indexColumnsView" : "columnsView"), "Name", column);
+			return shown;
+		}
+
+		[Fact]
+		public void IndexesOfEachKindAddedOnTheIndexesPageAreCreatedOnTheServer()
+		{
+			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			list = Field<Control>(page, "indexesView");
+			host = Field<Control>(page, "indexView");
+			AddRow(Grid(Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Name"), "includedColumnsView"), "Name", "Qty");
+			Set(((DbObjectView)Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Qty")).ViewModel, "Filter", "Qty > 0");
+			Add("biAddPrimaryXmlIndex", "SqlPrimaryXmlIndexView", "Spec");
+			DbObjectViewModel spatial = ((DbObjectView)Add("biAddSpatialIndex", "SqlSpatialIndexView", "Shape")).ViewModel;
+			Set(spatial, "TessellationScheme", "GEOMETRY_AUTO_GRID");
+			Set(spatial, "XMax", 100d);
+			Set(spatial, "YMax", 100d);
+			Add("biAddNonclusteredColumnstoreIndex", "SqlColumnstoreIndexView", "Qty");
+			string script = ScriptChanges();
+			Assert.Contains("INCLUDE ([Qty])", script);
+			Assert.Contains("BOUNDING_BOX = (0, 0, 100, 100)", script);
+			UpdateDatabase();
+			Assert.Equal(new[] { "IX_Gadgets_1|NONCLUSTERED|False||Name|False", "IX_Gadgets_1|NONCLUSTERED|False||Qty|True", "IX_Gadgets_2|NONCLUSTERED|True|(Qty > 0)|Qty|False", "IX_Gadgets_3|XML|False||Spec|False", "IX_Gadgets_4|SPATIAL|False||Shape|False", "IX_Gadgets_5|NONCLUSTERED COLUMNSTORE|False||Qty|False" }, Query("SELECT i.name, i.type_desc, i.has_filter, i.filter_definition, c.name, ic.is_included_column FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets') AND i.index_id > 1 ORDER BY i.name, ic.index_column_id").Select(r => string.Join("|", r)));
+		}
+
+		[Fact]
+		public void IndexWithoutColumnsIsRefused()
+		{
+			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			Field<BarButtonItem>(Field<Control>(page, "indexesView"), "biAddNonclusteredIndex").PerformClick();
+			Pump();
+			UpdateDatabase(string.Format(DbEditorsSR.DbIndex_EmptyColumns, "IX_Gadgets_1"));
+			Assert.Equal("PK_Gadgets", Query("SELECT name FROM sys.indexes WHERE object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
+		}
+	}
+
+	public class TableStatisticsPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void StatisticsAddedOnTheStatisticsPageAreCreatedAndShowTheHistogramOfTheRows()
+		{
+			Open<Control>("Gadgets", "Statistics");
+			Control page = Shown(View, "StatisticsEditorPage");
+			Field<BarButtonItem>(Field<Control>(page, "statisticsListView"), "biAdd").PerformClick();
+			Pump();
+			AddRow(Grid(Field<Control>(page, "statisticsView"), "columnsListView"), "Name", "Qty");
+			Assert.Contains("CREATE STATISTICS [ST_Gadgets1] ON [dbo].[Gadgets] ([Qty])", ScriptChanges());
+			UpdateDatabase();
+			Assert.Equal("Qty", Query("SELECT COL_NAME(object_id, column_id) FROM sys.stats_columns WHERE object_id = OBJECT_ID('dbo.Gadgets') AND stats_id = (SELECT stats_id FROM sys.stats WHERE name = 'ST_Gadgets1')").Single()[0]);
+			// The saved statistics, selected in the list, show their histogram on the details tab.
+			Field<GridView>(Field<Control>(page, "statisticsListView"), "gvStatistics").FocusedRowHandle = 0;
+			Control details = Field<Control>(page, "statisticsView");
+			Field<DevExpress.XtraTab.XtraTabControl>(details, "tcMain").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(details, "tpDetails");
+			System.Data.DataTable histogram = ((System.ComponentModel.IListSource)Field<DevExpress.XtraGrid.GridControl>(details, "gcHistogramData").DataSource).GetList() is System.Data.DataView view ? view.Table : null;
+			Assert.Equal(new[] { "5:2", "7:1", "9:1" }, histogram.Rows.Cast<System.Data.DataRow>().Select(r => r["RANGE_HI_KEY"] + ":" + r["EQ_ROWS"]));
+		}
+	}
+
+	public class TableStoragePageTests : TablePagesFixture
+	{
+		[Fact]
+		public void TableMovedToAnotherFilegroupOnTheStoragePageIsMovedOnTheServer()
+		{
+			Server.ExecuteScript("ALTER DATABASE Workshop ADD FILEGROUP Archive\nGO\nALTER DATABASE Workshop ADD FILE (NAME = Archive1, FILENAME = 'Archive1.ndf') TO FILEGROUP Archive", "Workshop");
+			Open<Control>("Gadgets", "PageStorage");
+			DevExpress.XtraEditors.ComboBoxEdit dataSpace = Field<DevExpress.XtraEditors.ComboBoxEdit>(Shown(View, "SqlStorageOptionsView"), "cbRegularDataSpace");
+			Assert.Equal("PRIMARY", dataSpace.EditValue.ToString());
+			// The user opens the data space list and picks the other filegroup.
+			typeof(Control).GetMethod("OnEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dataSpace, new object[] { System.EventArgs.Empty });
+			dataSpace.EditValue = dataSpace.Properties.Items.Cast<object>().Single(i => i.ToString().Contains("Archive"));
+			Pump();
+			Assert.Contains("PRIMARY KEY CLUSTERED ([Id]) ON [Archive]", ScriptChanges());
+			UpdateDatabase();
+			Assert.Equal("Archive", Query("SELECT d.name FROM sys.indexes i JOIN sys.data_spaces d ON d.data_space_id = i.data_space_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
+		}
+	}
+
+	public class TableTriggersPageTests : TablePagesFixture
+	{
+		[Fact]
+		public void TriggerListedOnTheTriggersPageIsDisabledAndDeletedOnTheServer()
+		{
+			Server.ExecuteScript("CREATE TRIGGER dbo.Gadgets_Audit ON dbo.Gadgets AFTER INSERT AS SET NOCOUNT ON", "Workshop");
+			Open<Control>("Gadgets", "Triggers");
+			Control view = Shown(View, "SqlTableTriggersView");
+			GridView grid = Field<GridView>(view, "gvTriggers");
+			Assert.Equal(new object[] { "Gadgets_Audit", true }, new[] { grid.GetRowCellValue(0, "NameValue"), grid.GetRowCellValue(0, "IsEnabledValue") });
+			grid.FocusedRowHandle = 0;
+			Field<BarButtonItem>(view, "biDisable").PerformClick();
+			Assert.Equal(false, grid.GetRowCellValue(0, "IsEnabledValue"));
+			Assert.Equal(true, Query("SELECT is_disabled FROM sys.triggers WHERE name = 'Gadgets_Audit'").Single()[0]);
+			Field<BarButtonItem>(view, "biDelete").PerformClick();
+			Assert.Equal(0, grid.DataControllerCore.VisibleListSourceRowCount);
+			Assert.Empty(Query("SELECT name FROM sys.triggers"));
+			// Add opens the new trigger's document.
+			Field<BarButtonItem>(view, "biAdd").PerformClick();
+			Assert.Equal("Trigger:(local).Workshop:[Workshop].[dbo].[trigger1]", ServiceManager.Documents.Documents.Last().Moniker);
+			Assert.Empty(fixture.Messages.Shown);
+		}
+	}
+}
