@@ -59,8 +59,7 @@ namespace Devart.DbForge.Integration
 				IDocument document = factory.CreateDocument(moniker, ref view, createNew, null, hierarchy, item, docData ?? factory.CreateDocData());
 				if (document != null)
 				{
-					// A new object's document takes its moniker when it is handed the object, after this.
-					documents[document.Moniker ?? moniker] = document;
+					AddDocument(document);
 					if (document.Window == null)
 						ServiceManager.Windows.CreateDocumentWindow(document);
 					document.Window?.Activate();

@@ -40,13 +40,13 @@ namespace Devart.DbForge.SqlServer
 				Devart.DbForge.DbObjectModels.SqlServer.SqlScriptMapper.Register(builder);
 				builder.Register<Devart.DbForge.DbObjects.ObjectRefactor.DbObjectRefactor, IDbObjectRefactor>();
 				builder.Register<Devart.DbForge.StandIns.SqlCompleteStandIn, ISqlCompleteWindowMultiHostHelper>();
-				// The editors' provider-neutral helpers, unless the SQL Server editors' module has registered its own; kept in the
-				// shell's container, where that module, registered later, replaces them.
-				IIocContainerBuilder shell = (IIocContainerBuilder)ServiceManager.Container;
+				// The editors' provider-neutral helpers, unless the SQL Server editors' module has registered its own; in the root
+				// container, where that module registers (also when it does so later), and which the provider's container falls back to.
+				IIocContainerBuilder root = (IIocContainerBuilder)ServiceManager.Container;
 				if (!container.IsRegistered<IDbObjectEditHelper>())
-					shell.Register<Devart.DbForge.DbObjects.DbObjectEditHelper, IDbObjectEditHelper>();
+					root.Register<Devart.DbForge.DbObjects.DbObjectEditHelper, IDbObjectEditHelper>();
 				if (!container.IsRegistered<Devart.DbForge.DbObjects.IDbObjectViewModelHelper>())
-					shell.Register<Devart.DbForge.DbObjects.DbObjectViewModelHelper, Devart.DbForge.DbObjects.IDbObjectViewModelHelper>();
+					root.Register<Devart.DbForge.DbObjects.DbObjectViewModelHelper, Devart.DbForge.DbObjects.IDbObjectViewModelHelper>();
 				if (ServiceManager.TryGetService<Devart.DbForge.DbEditors.IQueryBuilderService>() == null)
 					ServiceManager.AddService<Devart.DbForge.DbEditors.IQueryBuilderService>(new Devart.DbForge.StandIns.TextQueryBuilderService());
 				if (ServiceManager.TryGetService<IDataConnectionService>() == null)
@@ -404,6 +404,14 @@ namespace Devart.DbForge.SqlServer
 		public override void DeleteObject(IDbObject dbObject, bool notify)
 		{
 			ExecuteNonQuery(SqlScriptGenerator.GetDropScript((DbObject)dbObject));
+			// The table read before (which lists held by the editors show) no longer has it; a trigger read on its own names its table.
+			DbTrigger trigger = dbObject as DbTrigger;
+			IDbTable table = ((DbObject)dbObject).OwnerObject as IDbTable ?? (trigger == null ? null : DbObjectManager.GetObject(DbObjectManager.GetObjectId(typeof(SqlTable),
+				SchemaObjectNameConverter.Default.Build(((DbObject)dbObject).Owner, trigger.TableOwner, trigger.TableName), null)) as IDbTable);
+			if (table != null)
+				foreach (System.Collections.IList collection in new System.Collections.IList[] { table.Triggers, table.Indexes, table.Constraints, (table as SqlTable)?.Statistics })
+					foreach (IDbObject same in (collection ?? new IDbObject[0]).Cast<IDbObject>().Where(o => o.GetType() == dbObject.GetType() && o.Name == dbObject.Name).ToList())
+						collection.Remove(same);
 			DbObjectManager.RemoveObject(dbObject);
 		}
 	}

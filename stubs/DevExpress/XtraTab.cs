@@ -40,8 +40,6 @@ namespace DevExpress.XtraTab
 
     public class XtraTabControl : TabControl, System.ComponentModel.ISupportInitialize
     {
-        public void BeginInit() { }
-        public void EndInit() { }
         public XtraTabControl() { TabPages = new XtraTabPageCollection(base.TabPages); }
         public void BeginInit() => SuspendLayout();
         public void EndInit() => ResumeLayout();
