@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
@@ -67,6 +68,7 @@ namespace Devart.Shell.Controls
 		private readonly GridControl grid = new GridControl { Dock = DockStyle.Fill };
 		private readonly Label description = new Label { Dock = DockStyle.Bottom, Height = 60, AutoEllipsis = true };
 		private readonly List<OptionRow> rows = new List<OptionRow>();
+		private readonly RepositoryItemButtonEdit specialEditor = new RepositoryItemButtonEdit { TextEditStyle = TextEditStyles.DisableTextEditor };
 		private object context;
 
 		public event EventHandler<OptionsEditGrid.SelectedItemChangedEventArgs> ValueChanged;
@@ -81,6 +83,9 @@ namespace Devart.Shell.Controls
 			GridView.Columns["Category"].OptionsColumn.AllowEdit = false;
 			GridView.Columns["Name"].OptionsColumn.AllowEdit = false;
 			GridView.FocusedRowChanged += (sender, e) => description.Text = FocusedRow?.Description;
+			GridView.CustomRowCellEdit += OnCustomRowCellEdit;
+			specialEditor.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
+			specialEditor.ButtonClick += OnSpecialEditorButtonClick;
 			Controls.Add(grid);
 			Controls.Add(description);
 		}
@@ -116,6 +121,8 @@ namespace Devart.Shell.Controls
 		private OptionRow FocusedRow => GridView.FocusedRowHandle >= 0 && GridView.FocusedRowHandle < rows.Count ? rows[GridView.FocusedRowHandle] : null;
 
 		private IOptionGroupController Controller => OptionGroup == null ? null : OptionGroupInfo.FromType(OptionGroup.GetType()).Controller;
+
+		private IOptionGroupEditorController EditorController => Controller as IOptionGroupEditorController;
 
 		/// <summary>
 		/// Shows the options of <paramref name="group"/> that its controller says are visible.
@@ -160,8 +167,32 @@ namespace Devart.Shell.Controls
 				OptionGroup.SetValue(id, value);
 			else if (!controller.OnValueChanging(context, OptionGroup, id, value, optionsToRefresh) || !controller.SetValue(context, OptionGroup, id, value, optionsToRefresh))
 				return;
+			OnValueChanged(id, value);
+		}
+
+		private void OnValueChanged(string id, object value)
+		{
 			GridView.RefreshData();
 			ValueChanged?.Invoke(this, new OptionsEditGrid.SelectedItemChangedEventArgs(id, value));
+		}
+
+		/// <summary>
+		/// A value cell gets the editor its option's controller gives, or a button to the option's special editor.
+		/// </summary>
+		private void OnCustomRowCellEdit(object sender, CustomRowCellEditEventArgs e)
+		{
+			IOptionGroupEditorController controller = EditorController;
+			if (controller == null || e.Column.FieldName != "Value" || e.RowHandle < 0 || e.RowHandle >= rows.Count)
+				return;
+			string id = rows[e.RowHandle].Id;
+			e.RepositoryItem = controller.HasSpecialEditor(context, OptionGroup, id) ? specialEditor : controller.GetEditor(context, OptionGroup, id) ?? e.RepositoryItem;
+		}
+
+		private void OnSpecialEditorButtonClick(object sender, ButtonPressedEventArgs e)
+		{
+			string id = FocusedRow.Id;
+			if (EditorController.Edit(context, OptionGroup, id, new List<string>()))
+				OnValueChanged(id, GetOptionValue(id));
 		}
 	}
 }

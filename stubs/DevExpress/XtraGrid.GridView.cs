@@ -106,6 +106,15 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
     public delegate void RowClickEventHandler(object sender, RowClickEventArgs e);
 
+    public class CustomRowCellEditEventArgs : EventArgs
+    {
+        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem) { RowHandle = rowHandle; Column = column; RepositoryItem = repositoryItem; }
+        public int RowHandle { get; }
+        public GridColumn Column { get; }
+        public RepositoryItem RepositoryItem { get; set; }
+    }
+    public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
+
     public class PopupMenuShowingEventArgs : EventArgs { }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
@@ -164,6 +173,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (hit.ColumnIndex >= 0) info.Column = Grid.Columns[hit.ColumnIndex].Tag as GridColumn;
             return info;
         }
+        // The row's own editor of a cell, for its text and its editing.
+        internal override RepositoryItem RowCellEdit(int rowHandle, GridColumn column)
+        {
+            var e = new CustomRowCellEditEventArgs(rowHandle, column, column.RealColumnEdit);
+            CustomRowCellEdit?.Invoke(this, e);
+            return e.RepositoryItem ?? column.RealColumnEdit;
+        }
         protected override void OnNewRow(int rowHandle) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(rowHandle));
 
         // Rebuilds the DataGridView columns from the visible columns.
@@ -211,7 +227,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 int rowHandle = ToHandle(e.RowIndex);
                 if (column == null || GetRow(rowHandle) == null) return;
                 object value = GetRowCellValue(rowHandle, column);
-                e.Value = grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? (object)(value is bool b && b) : column.RealColumnEdit.GetDisplayText(value);
+                e.Value = grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? (object)(value is bool b && b) : RowCellEdit(rowHandle, column).GetDisplayText(value);
             };
             grid.CellFormatting += (s, e) =>
             {
@@ -275,6 +291,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event InitNewRowEventHandler InitNewRow;
         public event RowClickEventHandler RowClick;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event CustomRowCellEditEventHandler CustomRowCellEdit;
     }
 }
 

@@ -297,7 +297,7 @@ namespace DevExpress.XtraGrid.Views.Base
             ShowingEditor?.Invoke(this, cancel);
             if (cancel.Cancel) return;
             focusedColumn = column;
-            RepositoryItem item = column.RealColumnEdit;
+            RepositoryItem item = RowCellEdit(rowHandle, column);
             BaseEdit editor = item.CreateEditor();
             editor.SetProperties(item);
             editor.EditValue = GetRowCellValue(FocusedRowHandle, column);
@@ -312,6 +312,7 @@ namespace DevExpress.XtraGrid.Views.Base
             showing = true;
             try { grid.Controls.Add(editor); editor.Focus(); } finally { showing = false; }
         }
+        internal virtual RepositoryItem RowCellEdit(int rowHandle, GridColumn column) => column.RealColumnEdit;
         protected virtual bool CanEdit(GridColumn column) => column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly;
         public bool PostEditor()
         {

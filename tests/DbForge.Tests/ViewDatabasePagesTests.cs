@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.DbForge.Integration;
+using Devart.DbForge.SqlServer;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using Microsoft.VisualStudio.OLE.Interop;
 using Xunit;
@@ -260,10 +261,12 @@ namespace DbForge.Tests
 			DevExpress.XtraGrid.Views.Grid.GridView options = ((Devart.Shell.Controls.OptionsEditControl)Find<Control>(Page("PageOptions"), "gcOptions")).GridView;
 			int recovery = Enumerable.Range(0, options.RowCount).Single(i => (string)options.GetRowCellValue(i, "Id") == "RecoveryModel");
 			Assert.Equal("FULL", options.GetRowCellValue(recovery, "Value"));
-			// The row's editor offers the recovery models.
-			Devart.Shell.Controls.OptionsEditControl control = (Devart.Shell.Controls.OptionsEditControl)options.GridControl.Parent;
-			DevExpress.XtraEditors.Repository.RepositoryItemComboBox models = (DevExpress.XtraEditors.Repository.RepositoryItemComboBox)((Devart.Shell.Controls.IOptionGroupEditorController)Devart.Shell.Common.OptionGroup.OptionGroupInfo.FromType(control.OptionGroup.GetType()).Controller).GetEditor(null, control.OptionGroup, "RecoveryModel");
-			options.SetRowCellValue(recovery, "Value", models.Items.Cast<object>().Single(item => (string)item.GetType().GetProperty("Value").GetValue(item) == "SIMPLE"));
+			// The row's own editor offers the recovery models.
+			OpenCellEditor(options, recovery, "Value");
+			DevExpress.XtraEditors.ComboBoxEdit models = (DevExpress.XtraEditors.ComboBoxEdit)options.ActiveEditor;
+			Assert.Equal(new[] { MsSqlSR.DatabaseOptionsPageFullRecoveryModel, MsSqlSR.DatabaseOptionsPageSimpleRecoveryModel, MsSqlSR.DatabaseOptionsPageBulkLoggedRecoveryModel }, models.Properties.Items.Cast<object>().Select(m => m.ToString()));
+			models.SelectedItem = models.Properties.Items[1];
+			options.PostEditor();
 			Assert.Contains("SET RECOVERY SIMPLE", ScriptChanges());
 			Run("UpdateDatabase");
 			Assert.Empty(Fixture.Messages.Shown);
