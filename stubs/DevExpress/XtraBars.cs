@@ -38,15 +38,21 @@ namespace DevExpress.XtraBars
 
     public class BarItem : Component
     {
+        string caption, hint;
+        bool enabled = true;
+        BarItemVisibility visibility;
+        // A shown bar's buttons follow the item's texts and state set after the bar is built.
+        internal event EventHandler Changed;
+        void Set<T>(ref T field, T value) { field = value; Changed?.Invoke(this, EventArgs.Empty); }
         public BarManager Manager { get; set; }
         public string Name { get; set; }
-        public string Caption { get; set; }
+        public string Caption { get => caption; set => Set(ref caption, value); }
         public int Id { get; set; }
-        public bool Enabled { get; set; } = true;
-        public BarItemVisibility Visibility { get; set; }
+        public bool Enabled { get => enabled; set => Set(ref enabled, value); }
+        public BarItemVisibility Visibility { get => visibility; set => Set(ref visibility, value); }
         public int ImageIndex { get; set; } = -1;
         public Image Glyph { get; set; }
-        public string Hint { get; set; }
+        public string Hint { get => hint; set => Set(ref hint, value); }
         public BarShortcut ItemShortcut { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
         public object Tag { get; set; }
@@ -203,7 +209,7 @@ namespace DevExpress.XtraBars
         public void BeginInit() { }
         public void EndInit()
         {
-            foreach (BarItem item in Items) item.Manager = item.Manager ?? this;
+            foreach (BarItem item in Items) { item.Manager = item.Manager ?? this; item.Changed += (s, e) => { foreach (Bar bar in Bars.Where(b => b.Visible)) bar.Fill(bar.Strip.Items, false); }; }
             foreach (Bar bar in Bars.Where(b => b.Visible))
             {
                 DockStyle side = bar.DockStyle == BarDockStyle.Bottom ? DockStyle.Bottom : bar.DockStyle == BarDockStyle.Left ? DockStyle.Left : bar.DockStyle == BarDockStyle.Right ? DockStyle.Right : DockStyle.Top;

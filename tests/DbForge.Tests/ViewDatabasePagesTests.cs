@@ -245,8 +245,7 @@ namespace DbForge.Tests
 			Control page = Page("PageFilegroups");
 			DevExpress.XtraGrid.Views.Grid.GridView filegroups = Grid(page);
 			Assert.Equal(new[] { "PRIMARY" }, Enumerable.Range(0, filegroups.RowCount).Select(i => (string)filegroups.GetRowCellValue(i, "Name")));
-			// The toolbar's first button adds a rows filegroup.
-			All(page).OfType<ToolStrip>().Single().Items[0].PerformClick();
+			All(page).OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(b => b.Text == Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlDatabaseFilegroupsView_biAddRow_Caption).PerformClick();
 			filegroups.SetRowCellValue(1, "Name", "Archive");
 			Assert.Contains("ADD FILEGROUP [Archive]", ScriptChanges());
 			Run("UpdateDatabase");
