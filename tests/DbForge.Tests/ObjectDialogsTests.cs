@@ -226,8 +226,12 @@ namespace DbForge.Tests
 				DevExpress.XtraTreeList.TreeList changes = All(form).OfType<DevExpress.XtraTreeList.TreeList>().Single();
 				// The dependent objects are found in the background.
 				WaitFor(() => changes.Nodes.Count > 0);
-				changes.FocusedNode = changes.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.Text == "ParentTitles").Nodes[0];
+				DevExpress.XtraTreeList.Nodes.TreeListNode view = changes.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.Text == "ParentTitles");
+				// The view's own node shows the view's text, as its occurrence line does.
+				changes.FocusedNode = view;
 				preview = All(form).OfType<ITextEditor>().Single().Text;
+				changes.FocusedNode = view.Nodes[0];
+				Assert.Equal(preview, All(form).OfType<ITextEditor>().Single().Text);
 				form.DialogResult = DialogResult.Cancel;
 			});
 			Click("Tables/dbo.Parents", "Rename...");

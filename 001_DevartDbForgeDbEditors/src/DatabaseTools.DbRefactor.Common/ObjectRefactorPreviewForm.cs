@@ -203,7 +203,7 @@ namespace Devart.DbForge
         {
             base.AfterSelect(node);
             TreeListNode child = node;
-            while (child.Tag == null)
+            while (child.Tag == null || child.Tag is IDbObject)
             {
                 child = child.Nodes[0];
             }
