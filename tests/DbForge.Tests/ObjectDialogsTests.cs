@@ -270,7 +270,7 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
-		public void ColumnDialogSavesTheColumnMadeNullableToTheServer()
+		public void ColumnDialogSavesTheColumnsNewTypeAndLengthToTheServer()
 		{
 			string nameError = null;
 			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
@@ -278,13 +278,20 @@ namespace DbForge.Tests
 				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
 				// The column's name box refuses an empty name with its error and keeps the column's name.
 				nameError = WithEmptyName(form, null);
-				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkNullable").Checked = true;
+				// Each box is applied as the focus leaves it, the last as the OK button takes it.
+				DevExpress.XtraEditors.ComboBoxEdit type = Named<DevExpress.XtraEditors.ComboBoxEdit>(form, "cbColumnType");
+				type.Focus();
+				type.SelectedItem = "nvarchar";
+				DevExpress.XtraEditors.SpinEdit length = Named<DevExpress.XtraEditors.SpinEdit>(form, "udLength");
+				length.Focus();
+				length.Value = 40;
+				buttons.ButtonOk.Focus();
 				buttons.ButtonOk.PerformClick();
 			});
-			Click("Tables/dbo.Parents/Columns/Title (nvarchar, not null)", "Edit Column...");
+			Click("Tables/dbo.Children/Columns/Note (varchar, null)", "Edit Column...");
 			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, nameError);
 			Assert.Empty(Fixture.Messages.Shown);
-			Assert.True(System.Convert.ToBoolean(Query("SELECT is_nullable FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Parents') AND name = 'Title'").Single()[0]));
+			Assert.Equal(new object[] { "nvarchar", (short)80 }, Query("SELECT TYPE_NAME(system_type_id), max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND name = 'Note'").Single().ItemArray);
 		}
 
 		[Fact]
