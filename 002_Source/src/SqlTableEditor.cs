@@ -98,6 +98,7 @@ internal class SqlTableEditor : DbTableEditor
         }
 
         ((DbIndex)sqlRelationalIndex).Unique = true;
+        sqlRelationalIndex.IsUniqueConstraint = true;
         table.Indexes.Add(sqlRelationalIndex);
     }
 

@@ -242,6 +242,37 @@ namespace DbForge.Tests
 		}
 	}
 
+	public class ForeignKeyReferencedKeyTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void UpdateDatabaseOffersTheReferencedKeyOfEachForeignKeyThatNeedsOne()
+		{
+			Server.ExecuteScript("ALTER TABLE dbo.Children ADD Title nvarchar(20) NULL", "Dialogs");
+			Click("Tables/dbo.Children", "Edit Table");
+			Devart.DbForge.DbObjects.DbObjectEditor editor = (Devart.DbForge.DbObjects.DbObjectEditor)typeof(DbObjectDocument).GetProperty("VisualEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ServiceManager.Documents.Documents.OfType<DbObjectDocument>().Single());
+			Devart.DbForge.DbObjects.DbTable table = (Devart.DbForge.DbObjects.DbTable)editor.LocalObject;
+			// The first new key refers to the primary key, the second to a column no key covers.
+			foreach (string column in new[] { "ParentId", "Title" })
+			{
+				Devart.DbForge.DbObjects.DbForeignKey key = (Devart.DbForge.DbObjects.DbForeignKey)table.CreateConstraint("ForeignKey");
+				key.Name = "FK_Children_Parents_" + column;
+				key.AddColumn(table.Columns[column]);
+				key.ReferencedTableSchema = "dbo";
+				key.ReferencedTableName = "Parents";
+				key.ReferencedColumns.Add(column);
+				table.Constraints.Add(key);
+			}
+			// As a page does once the model changed.
+			editor.OnDbObjectChanged();
+			// Yes: create the key the second one needs.
+			Fixture.Messages.Answer = message => 0;
+			UpdateDatabase();
+			Assert.Equal(new[] { string.Format(DbEditorsSR.AskCreateUk, "FK_Children_Parents_Title", "dbo", "Parents") }, Fixture.Messages.Shown);
+			Assert.Equal(new object[] { "Title" }, Query("SELECT c.name FROM sys.key_constraints k JOIN sys.index_columns ic ON ic.object_id = k.parent_object_id AND ic.index_id = k.unique_index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Parents') AND k.type = 'UQ'").Select(r => r[0]).ToArray());
+			Assert.Equal(new[] { "FK_Children_Parents", "FK_Children_Parents_ParentId", "FK_Children_Parents_Title" }, Query("SELECT name FROM sys.foreign_keys ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+	}
+
 	public class ColumnAndForeignKeyDialogTests : DialogsDatabaseTests
 	{
 		/// <summary>
