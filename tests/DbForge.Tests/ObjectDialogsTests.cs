@@ -226,8 +226,12 @@ namespace DbForge.Tests
 				DevExpress.XtraTreeList.TreeList changes = All(form).OfType<DevExpress.XtraTreeList.TreeList>().Single();
 				// The dependent objects are found in the background.
 				WaitFor(() => changes.Nodes.Count > 0);
-				changes.FocusedNode = changes.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.Text == "ParentTitles").Nodes[0];
+				DevExpress.XtraTreeList.Nodes.TreeListNode view = changes.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.Text == "ParentTitles");
+				// The view's own node shows the view's text, as its occurrence line does.
+				changes.FocusedNode = view;
 				preview = All(form).OfType<ITextEditor>().Single().Text;
+				changes.FocusedNode = view.Nodes[0];
+				Assert.Equal(preview, All(form).OfType<ITextEditor>().Single().Text);
 				form.DialogResult = DialogResult.Cancel;
 			});
 			Click("Tables/dbo.Parents", "Rename...");
@@ -235,6 +239,37 @@ namespace DbForge.Tests
 			Assert.Contains("dbo.Mothers", preview);
 			Assert.DoesNotContain("dbo.Parents", preview);
 			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+	}
+
+	public class ForeignKeyReferencedKeyTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void UpdateDatabaseOffersTheReferencedKeyOfEachForeignKeyThatNeedsOne()
+		{
+			Server.ExecuteScript("ALTER TABLE dbo.Children ADD Title nvarchar(20) NULL", "Dialogs");
+			Click("Tables/dbo.Children", "Edit Table");
+			Devart.DbForge.DbObjects.DbObjectEditor editor = (Devart.DbForge.DbObjects.DbObjectEditor)typeof(DbObjectDocument).GetProperty("VisualEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ServiceManager.Documents.Documents.OfType<DbObjectDocument>().Single());
+			Devart.DbForge.DbObjects.DbTable table = (Devart.DbForge.DbObjects.DbTable)editor.LocalObject;
+			// The first new key refers to the primary key, the second to a column no key covers.
+			foreach (string column in new[] { "ParentId", "Title" })
+			{
+				Devart.DbForge.DbObjects.DbForeignKey key = (Devart.DbForge.DbObjects.DbForeignKey)table.CreateConstraint("ForeignKey");
+				key.Name = "FK_Children_Parents_" + column;
+				key.AddColumn(table.Columns[column]);
+				key.ReferencedTableSchema = "dbo";
+				key.ReferencedTableName = "Parents";
+				key.ReferencedColumns.Add(column);
+				table.Constraints.Add(key);
+			}
+			// As a page does once the model changed.
+			editor.OnDbObjectChanged();
+			// Yes: create the key the second one needs.
+			Fixture.Messages.Answer = message => 0;
+			UpdateDatabase();
+			Assert.Equal(new[] { string.Format(DbEditorsSR.AskCreateUk, "FK_Children_Parents_Title", "dbo", "Parents") }, Fixture.Messages.Shown);
+			Assert.Equal(new object[] { "Title" }, Query("SELECT c.name FROM sys.key_constraints k JOIN sys.index_columns ic ON ic.object_id = k.parent_object_id AND ic.index_id = k.unique_index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Parents') AND k.type = 'UQ'").Select(r => r[0]).ToArray());
+			Assert.Equal(new[] { "FK_Children_Parents", "FK_Children_Parents_ParentId", "FK_Children_Parents_Title" }, Query("SELECT name FROM sys.foreign_keys ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
 	}
 
@@ -266,7 +301,7 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
-		public void ColumnDialogSavesTheColumnMadeNullableToTheServer()
+		public void ColumnDialogSavesTheColumnsNewTypeAndLengthToTheServer()
 		{
 			string nameError = null;
 			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
@@ -274,13 +309,20 @@ namespace DbForge.Tests
 				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
 				// The column's name box refuses an empty name with its error and keeps the column's name.
 				nameError = WithEmptyName(form, null);
-				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkNullable").Checked = true;
+				// Each box is applied as the focus leaves it, the last as the OK button takes it.
+				DevExpress.XtraEditors.ComboBoxEdit type = Named<DevExpress.XtraEditors.ComboBoxEdit>(form, "cbColumnType");
+				type.Focus();
+				type.SelectedItem = "nvarchar";
+				DevExpress.XtraEditors.SpinEdit length = Named<DevExpress.XtraEditors.SpinEdit>(form, "udLength");
+				length.Focus();
+				length.Value = 40;
+				buttons.ButtonOk.Focus();
 				buttons.ButtonOk.PerformClick();
 			});
-			Click("Tables/dbo.Parents/Columns/Title (nvarchar, not null)", "Edit Column...");
+			Click("Tables/dbo.Children/Columns/Note (varchar, null)", "Edit Column...");
 			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, nameError);
 			Assert.Empty(Fixture.Messages.Shown);
-			Assert.True(System.Convert.ToBoolean(Query("SELECT is_nullable FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Parents') AND name = 'Title'").Single()[0]));
+			Assert.Equal(new object[] { "nvarchar", (short)80 }, Query("SELECT TYPE_NAME(system_type_id), max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND name = 'Note'").Single().ItemArray);
 		}
 
 		[Fact]
