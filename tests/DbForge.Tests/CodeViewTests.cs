@@ -40,12 +40,12 @@ namespace DbForge.Tests
 		}
 
 		/// <summary>
-		/// Types <paramref name="text"/> over the code and lets the document read it (it does so half a second after the last change).
+		/// Types <paramref name="text"/> over the code and lets the document read it (it does so half a second after the last change; a loaded machine may take longer).
 		/// </summary>
 		private static void Type(TextBox code, string text)
 		{
 			code.Text = text;
-			for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+			for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end; System.Threading.Thread.Sleep(10))
 				Application.DoEvents();
 		}
 
