@@ -102,6 +102,15 @@ namespace Devart.DbForge.Controls
 			Controls.Add(panel);
 		}
 
+		/// <summary>
+		/// The size of the buttons in a row, which a dialog sized by its contents makes room for.
+		/// </summary>
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			Size buttons = Controls[0].GetPreferredSize(Size.Empty);
+			return new Size(buttons.Width, Math.Max(buttons.Height, Height));
+		}
+
 		public SimpleButton ButtonOk { get; }
 
 		public SimpleButton ButtonCancel { get; }
