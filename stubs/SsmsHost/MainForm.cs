@@ -59,6 +59,11 @@ namespace SsmsHost
 
 		public ListView ErrorList { get; } = new ListView { Dock = DockStyle.Fill, View = View.Details };
 
+		/// <summary>
+		/// The errors the add-in lists, shown in <see cref="ErrorList"/>.
+		/// </summary>
+		public ErrorListPane Errors { get; private set; }
+
 		public List<WindowFrame> Frames { get; } = new List<WindowFrame>();
 
 		public string Log => logBox.Text;
@@ -98,6 +103,9 @@ namespace SsmsHost
 			// By reflection: Start takes the add-in's own copy of EnvDTE80.DTE2, which Mono does not unify with the SDK's.
 			typeof(SqlVsPackage).GetMethod("Start").Invoke(Package, new[] { Dte.Automation, VsShellService });
 			VsShell.RaiseShellInitialized();
+			// In place of the add-in's error list service, whose VS SDK error list provider needs WPF.
+			Errors = new ErrorListPane(ErrorList);
+			Devart.Shell.ServiceManager.AddService<Devart.Shell.IErrorListService>(Errors);
 			object commandTarget = ((IServiceProvider)Package).GetService(typeof(Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget));
 			Trace.TraceInformation("Package {0} loaded; its command target is {1}.", packageType, commandTarget?.GetType().FullName);
 		}

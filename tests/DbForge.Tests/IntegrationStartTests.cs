@@ -20,8 +20,6 @@ namespace DbForge.Tests
 			Host.Show();
 			System.Windows.Forms.Application.DoEvents();
 			ServiceManager.AddService<IMessageService>(Messages);
-			// The integration's error list lists through the SDK's error list provider, which needs WPF.
-			ServiceManager.AddService<IErrorListService>(Errors);
 		}
 
 		public MainForm Host { get; }
@@ -34,7 +32,7 @@ namespace DbForge.Tests
 		/// <summary>
 		/// The errors the program listed.
 		/// </summary>
-		public RecordedErrors Errors { get; } = new RecordedErrors();
+		public ErrorListPane Errors => Host.Errors;
 
 		/// <summary>
 		/// Runs <paramref name="action"/> on the next modal form of type <typeparamref name="TForm"/> the program shows
@@ -82,47 +80,6 @@ namespace DbForge.Tests
 	/// <summary>
 	/// The error list, kept in memory.
 	/// </summary>
-	public class RecordedErrors : IErrorListService
-	{
-		public System.Collections.Generic.List<IError> Errors { get; } = new System.Collections.Generic.List<IError>();
-
-		public event EventHandler<ErrorListEventArgs> ErrorsAdded { add { } remove { } }
-
-		public event EventHandler<ErrorListEventArgs> ErrorsChanged { add { } remove { } }
-
-		public event EventHandler<ErrorListEventArgs> ErrorsRemoved { add { } remove { } }
-
-		public int Count => Errors.Count;
-
-		public object SyncRoot => Errors;
-
-		public IWindow Window => null;
-
-		public IError this[int index] => Errors[index];
-
-		public void Add(System.Collections.Generic.IList<IError> errors) => Errors.AddRange(errors);
-
-		public void Add(IError error) => Errors.Add(error);
-
-		public void Clear() => Errors.Clear();
-
-		public void ForEach(Predicate<IError> action) => new System.Collections.Generic.List<IError>(Errors).ForEach(error => action(error));
-
-		public void RemoveError(IError error) => Errors.Remove(error);
-
-		public void RemoveErrors(Predicate<IError> match) => Errors.RemoveAll(match);
-
-		public void RemoveErrors(string moniker) => Errors.RemoveAll(error => error.Moniker == moniker);
-
-		public void RemoveErrors(IErrorProvider provider) => Errors.RemoveAll(error => error.ErrorProvider == provider);
-
-		public void SelectError(IError error)
-		{
-		}
-
-		public void SortErrors(Comparison<IError> comparison) => Errors.Sort(comparison);
-	}
-
 	public class IntegrationStartTests : IDisposable
 	{
 		private readonly HostFixture fixture = new HostFixture();
