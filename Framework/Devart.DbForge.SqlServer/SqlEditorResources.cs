@@ -191,8 +191,8 @@ namespace Devart.DbForge.SqlServer
 		public static string SqlTableConstraintsView_biAddHashPrimaryKey_Caption => "Add hash primary key";
 		public static string SqlTableDurabilityView_Root_Text => "Root";
 		public static string SqlTableDurabilityView_lciDurability_Text => "Durability:";
-		public static string SqlTableGeneralEditorPage_lbSeparatorLeft_Text => "Separator left:";
-		public static string SqlTableIndexesEditorPage_lbSeparator_Text => "Separator:";
+		public static string SqlTableGeneralEditorPage_lbSeparatorLeft_Text => "Columns";
+		public static string SqlTableIndexesEditorPage_lbSeparator_Text => "Indexes";
 		public static string SqlTableIndexesView_biAddClusteredColumnstoreIndex_Caption => "Add clustered columnstore index";
 		public static string SqlTableIndexesView_biAddClusteredIndex_Caption => "Add clustered index";
 		public static string SqlTableIndexesView_biAddHashIndex_Caption => "Add hash index";
@@ -201,9 +201,9 @@ namespace Devart.DbForge.SqlServer
 		public static string SqlTableIndexesView_biAddPrimaryXmlIndex_Caption => "Add primary XML index";
 		public static string SqlTableIndexesView_biAddSecondaryXmlIndex_Caption => "Add secondary XML index";
 		public static string SqlTableIndexesView_biAddSpatialIndex_Caption => "Add spatial index";
-		public static string SqlTableStatisticsEditorPage_lbSeparator_Text => "Separator:";
-		public static string SqlTableStorageEditorPage_lbSeparator_Text => "Separator:";
-		public static string SqlTableTriggersEditorPage_lbSeparator_Text => "Separator:";
+		public static string SqlTableStatisticsEditorPage_lbSeparator_Text => "Statistics";
+		public static string SqlTableStorageEditorPage_lbSeparator_Text => "Storage";
+		public static string SqlTableTriggersEditorPage_lbSeparator_Text => "Triggers";
 		public static string SqlTableTriggersView_biAdd_Caption => "Add";
 		public static string SqlTableTriggersView_biDelete_Caption => "Delete";
 		public static string SqlTableTriggersView_biDisable_Caption => "Disable";

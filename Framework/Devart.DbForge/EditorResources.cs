@@ -155,8 +155,8 @@ namespace Devart.DbForge
 		public static string DbObjectEditorForm_OwnerMaterializedViewName => "Owner materialized view name";
 		public static string DbObjectEditorForm_OwnerTableName => "Owner table name";
 		public static string DbObjectEditorForm_OwnerViewName => "Owner view name";
-		public static string DbViewQueryDesignEditorPageTitle => "Title";
-		public static string DbViewQueryTextEditorPageTitle => "Title";
+		public static string DbViewQueryDesignEditorPageTitle => "Design";
+		public static string DbViewQueryTextEditorPageTitle => "SQL";
 		public static string DbVirtualForeignKeyEditorForm_Text => "Database virtual foreign key editor form";
 		public static string DescriptionLabel => "Description label";
 		public static string EditorRefactorQuestion => "The object was renamed. Update the objects that refer to it (refactoring)?";
@@ -164,10 +164,10 @@ namespace Devart.DbForge
 		public static string IndexesViewColumns => "Columns";
 		public static string IndexesViewName => "Name";
 		public static string IndexesViewUnique => "Unique";
-		public static string ObjectEditorColumnsTitle => "Object editor columns";
-		public static string ObjectEditorConstraintsTitle => "Object editor constraints";
-		public static string ObjectEditorGeneralTitle => "Object editor general";
-		public static string ObjectEditorIndexesTitle => "Object editor indexes";
+		public static string ObjectEditorColumnsTitle => "Columns";
+		public static string ObjectEditorConstraintsTitle => "Constraints";
+		public static string ObjectEditorGeneralTitle => "General";
+		public static string ObjectEditorIndexesTitle => "Indexes";
 		public static string OwnerNameCannotBeEmpty => "Owner name cannot be empty";
 		public static string PartitionAddBtnText => "Partition add btn text";
 		public static string PartitionAlreadyExists => "The partition {0} already exists.";
