@@ -92,7 +92,8 @@ namespace Devart.DbForge.Integration.Interfaces
 		DbViewsFolder,
 		Trigger,
 		Column,
-		ForeignKey
+		ForeignKey,
+		DbColumnsFolder
 	}
 
 	public interface IDbExplorerMenuItem

@@ -114,6 +114,7 @@ namespace Devart.DbForge.Integration
 				menus.AddMenuItem("Rename...", null, NodeType.Table, (sender, e) => ObjectExplorerEditing.RenameSelectedObject(DbObjectType.Table));
 				menus.AddMenuItem("Rename...", null, NodeType.View, (sender, e) => ObjectExplorerEditing.RenameSelectedObject(DbObjectType.View));
 				menus.AddMenuItem("Edit Column...", null, NodeType.Column, (sender, e) => ObjectExplorerEditing.EditSelectedPart());
+				menus.AddMenuItem("New Column...", null, NodeType.DbColumnsFolder, (sender, e) => ObjectExplorerEditing.EditSelectedPart());
 				menus.AddMenuItem("Edit Foreign Key...", null, NodeType.ForeignKey, (sender, e) => ObjectExplorerEditing.EditSelectedPart());
 			}
 			menus.Start();

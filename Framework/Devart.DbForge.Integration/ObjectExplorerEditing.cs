@@ -60,16 +60,25 @@ namespace Devart.DbForge.Integration
 		}
 
 		/// <summary>
-		/// Shows the editor dialog of the selected column or foreign key, which saves it to the server.
+		/// Shows the editor dialog of the selected column or foreign key, or of a new column of the table whose Columns
+		/// folder is selected; the dialog saves it to the server.
 		/// </summary>
 		public static DialogResult EditSelectedPart()
 		{
 			DbTable table;
 			IDbObject part = GetSelectedPart(out table);
+			EditorFormMode mode = EditorFormMode.Edit;
+			if (part == null && table != null)
+			{
+				// The dialog's Create mode finds the new column in the table's columns.
+				part = (IDbObject)table.CreateColumn();
+				table.Columns.Add(part);
+				mode = EditorFormMode.Create;
+			}
 			if (part == null)
 				return DialogResult.None;
 			IDbObjectEditorForm form = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<IDbObjectEditorFactory>().CreateEditorForm(part is DbColumn ? "Column" : "ForeignKey", null);
-			form.Initialize(EditorFormMode.Edit | EditorFormMode.Script, part, table);
+			form.Initialize(mode | EditorFormMode.Script, part, table);
 			return form.ShowDialog();
 		}
 
@@ -84,7 +93,8 @@ namespace Devart.DbForge.Integration
 		}
 
 		/// <summary>
-		/// The column or foreign key the selected node shows, in its <paramref name="table"/> read from the server.
+		/// The column or foreign key the selected node shows, in its <paramref name="table"/> read from the server; null
+		/// for a folder of the table.
 		/// </summary>
 		public static IDbObject GetSelectedPart(out DbTable table)
 		{
@@ -98,7 +108,7 @@ namespace Devart.DbForge.Integration
 			table.Columns.CreateChildren(null, null, false, table.SchemaType, null);
 			table.Constraints.CreateChildren(null, null, false, table.SchemaType, null);
 			string name = part.Groups[2].Value.Replace("''", "'");
-			return (IDbObject)table.Columns[name] ?? table.Constraints[name];
+			return part.Groups[1].Value == "Folder" ? null : (IDbObject)table.Columns[name] ?? table.Constraints[name];
 		}
 
 		/// <summary>

@@ -428,7 +428,8 @@ namespace Devart.DbForge.SqlServer
 				script.Append(GetDropScript(item)).Append("\r\n");
 			if (source.Name != target.Name)
 				script.Append(Rename(target, source.Name));
-			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !source.Columns.Cast<DbObject>().Any(column => Was(target, column, options) == old)))
+			// A column the server has not yet (added to the table for a column dialog's Create mode) is not dropped.
+			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !old.IsNotCreated && !source.Columns.Cast<DbObject>().Any(column => Was(target, column, options) == old)))
 				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(old.Name)).Append(";\r\n");
 			foreach (DbColumn column in source.Columns)
 			{

@@ -18,12 +18,12 @@ namespace Devart.DbForge
 	[Flags]
 	public enum EditorFormMode
 	{
-		Edit = 0,
-		Create = 1,
-		ReadOnly = 2,
-		Filling = 4,
-		Script = 8,
-		Virtual = 16
+		Edit = 1,
+		Create = 2,
+		ReadOnly = 4,
+		Filling = 8,
+		Script = 16,
+		Virtual = 32
 	}
 
 	/// <summary>

@@ -74,8 +74,8 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 			Name = name;
 			Parent = parent;
 			Connection = connection;
-			// The folders of a table's parts take no menu items of add-ins.
-			menuHandler = context.EndsWith("Folder[@Name='Columns']") || context.EndsWith("Folder[@Name='Keys']") || context.EndsWith("Folder[@Name='Triggers']") || context.EndsWith("Folder[@Name='Indexes']") ? null : new MenuHandler();
+			// The folders of a table's parts but its Columns take no menu items of add-ins.
+			menuHandler = context.EndsWith("Folder[@Name='Keys']") || context.EndsWith("Folder[@Name='Triggers']") || context.EndsWith("Folder[@Name='Indexes']") ? null : new MenuHandler();
 		}
 
 		public string Context { get; }

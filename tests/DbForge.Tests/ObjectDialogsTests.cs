@@ -326,6 +326,26 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void NewColumnOnAColumnsFolderCreatesTheColumnOnTheServer()
+		{
+			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
+			{
+				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
+				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edObjectName");
+				name.Focus();
+				name.Text = "Rating";
+				DevExpress.XtraEditors.ComboBoxEdit type = Named<DevExpress.XtraEditors.ComboBoxEdit>(form, "cbColumnType");
+				type.Focus();
+				type.SelectedItem = "tinyint";
+				buttons.ButtonOk.Focus();
+				buttons.ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Children/Columns", "New Column...");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal(new object[] { "Rating", "tinyint" }, Query("SELECT name, TYPE_NAME(system_type_id) FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND column_id = 4").Single().ItemArray);
+		}
+
+		[Fact]
 		public void ForeignKeyDialogSavesTheKeysNewDeleteRuleToTheServer()
 		{
 			OnDialog<Devart.DbForge.DbObjects.DbForeignKeyEditorForm>(form =>

@@ -106,10 +106,10 @@ namespace DbForge.Tests
 		public void NodeWithoutMenuHandlerIsSkipped()
 		{
 			TreeView tree = fixture.Host.ObjectExplorer.Tree;
-			TreeNode columns = tree.Nodes.Cast<TreeNode>().SelectMany(All).First(n => n.Text == "Columns");
-			tree.SelectedNode = columns;
+			TreeNode keys = tree.Nodes.Cast<TreeNode>().SelectMany(All).First(n => n.Text == "Keys");
+			tree.SelectedNode = keys;
 			Assert.Empty(fixture.Messages.Shown);
-			Assert.Empty(fixture.Host.ObjectExplorer.CreateContextMenu((Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.ExplorerHierarchyNode)columns).Items);
+			Assert.Empty(fixture.Host.ObjectExplorer.CreateContextMenu((Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.ExplorerHierarchyNode)keys).Items);
 		}
 
 		private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNode node)

@@ -39,6 +39,7 @@ namespace MenuItems
     private string _triggerPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/(Table|View)\[[^\]]*\]/Trigger\[[^\]]*\]$";
     private string _tableColumnPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]/Column\[[^\]]*\]$";
     private string _tableForeignKeyPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]/ForeignKey\[[^\]]*\]$";
+    private string _tableColumnsFolderPath = @"^Server\[[^\]]*\]/Database\[[^\]]*\]/Table\[[^\]]*\]/Folder\[@Name='Columns'\]$";
     #endregion
 
     #region Constructors
@@ -145,6 +146,9 @@ namespace MenuItems
 
         case NodeType.ForeignKey:
           return _tableForeignKeyPath;
+
+        case NodeType.DbColumnsFolder:
+          return _tableColumnsFolderPath;
 
         default:
           throw new ArgumentException("Unsupported node type.");
