@@ -75,11 +75,11 @@ namespace Devart.DbForge.DbObjects
 		private string tableName;
 
 		/// <summary>
-		/// The schema of the trigger's table.
+		/// The owner (database) of the trigger's table; the table's schema is the trigger's.
 		/// </summary>
 		public string TableOwner
 		{
-			get { return tableOwner ?? OwnerObject?.SchemaName ?? SchemaName; }
+			get { return tableOwner ?? OwnerObject?.Owner ?? Owner; }
 			set { tableOwner = value; }
 		}
 

@@ -50,7 +50,7 @@ namespace Devart.DbForge.Integration
 			bool disable = command.Name == "DisableTrigger";
 			ISchemaObjectNameConverter names = SchemaObjectNameConverter.Default;
 			QueryHelper.ExecuteScript(trigger.ConnectionSupport, string.Format(CultureInfo.InvariantCulture, "{0} TRIGGER {1}.{2} ON {3}.{4}", disable ? "DISABLE" : "ENABLE",
-				names.QuoteName(trigger.SchemaName), names.QuoteName(trigger.Name), names.QuoteName(trigger.TableOwner), names.QuoteName(trigger.TableName)));
+				names.QuoteName(trigger.SchemaName), names.QuoteName(trigger.Name), names.QuoteName(trigger.SchemaName), names.QuoteName(trigger.TableName)));
 			trigger.IsDisabled = disable;
 			trigger.ConnectionSupport.DbObjectManager.ModifyObject(trigger);
 			return CommandStatus.Handled;

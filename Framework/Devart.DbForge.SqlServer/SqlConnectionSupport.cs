@@ -407,7 +407,7 @@ namespace Devart.DbForge.SqlServer
 			// The table read before (which lists held by the editors show) no longer has it; a trigger read on its own names its table.
 			DbTrigger trigger = dbObject as DbTrigger;
 			IDbTable table = ((DbObject)dbObject).OwnerObject as IDbTable ?? (trigger == null ? null : DbObjectManager.GetObject(DbObjectManager.GetObjectId(typeof(SqlTable),
-				SchemaObjectNameConverter.Default.Build(((DbObject)dbObject).Owner, trigger.TableOwner, trigger.TableName), null)) as IDbTable);
+				SchemaObjectNameConverter.Default.Build(trigger.TableOwner, trigger.SchemaName, trigger.TableName), null)) as IDbTable);
 			if (table != null)
 				foreach (System.Collections.IList collection in new System.Collections.IList[] { table.Triggers, table.Indexes, table.Constraints, (table as SqlTable)?.Statistics })
 					foreach (IDbObject same in (collection ?? new IDbObject[0]).Cast<IDbObject>().Where(o => o.GetType() == dbObject.GetType() && o.Name == dbObject.Name).ToList())

@@ -575,7 +575,6 @@ namespace Devart.DbForge.SqlServer
 			if (row == null)
 				return false;
 			trigger.TableName = Text(row, "table_name");
-			trigger.TableOwner = Text(row, "schema_name");
 			FillTrigger(trigger, row, OptionalRows(trigger.Owner, "SELECT object_id, type_desc FROM sys.trigger_events WHERE object_id = " + Int(row, "object_id")));
 			return true;
 		}

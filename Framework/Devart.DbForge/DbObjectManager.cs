@@ -54,6 +54,10 @@ namespace Devart.DbForge
 		{
 			lock (objects)
 				objects[GetObjectId(dbObject)] = dbObject;
+			// A new trigger joins the triggers of its table read before (which lists held by the editors show).
+			IDbTable table = (dbObject as DbObjects.DbTrigger)?.OwnerObject as IDbTable;
+			if (notify && table != null && !table.Triggers.Contains(dbObject))
+				table.Triggers.Add(dbObject);
 			if (notify)
 				ObjectAdded?.Invoke(this, new DbObjectEventArgs(dbObject));
 		}

@@ -335,23 +335,30 @@ GO");
 	public class TableTriggersPageTests : TablePagesFixture
 	{
 		[Fact]
-		public void TriggerListedOnTheTriggersPageIsDisabledAndDeletedOnTheServer()
+		public void TriggerAddedOnTheTriggersPageIsCreatedAndTheListedOneIsDisabledAndDeletedOnTheServer()
 		{
 			Server.ExecuteScript("CREATE TRIGGER dbo.Gadgets_Audit ON dbo.Gadgets AFTER INSERT AS SET NOCOUNT ON", "Workshop");
 			Open<Control>("Gadgets", "Triggers");
 			Control view = Shown(View, "SqlTableTriggersView");
 			GridView grid = Field<GridView>(view, "gvTriggers");
 			Assert.Equal(new object[] { "Gadgets_Audit", true }, new[] { grid.GetRowCellValue(0, "NameValue"), grid.GetRowCellValue(0, "IsEnabledValue") });
+			// Add opens the new trigger's document; the user types the trigger and updates the database.
+			Field<BarButtonItem>(view, "biAdd").PerformClick();
+			IDocument trigger = ServiceManager.Documents.Documents.Last();
+			Assert.Equal("Trigger:(local).Workshop:[Workshop].[dbo].[trigger1]", trigger.Moniker);
+			Visible<TextBox>((Control)fixture.Host.Frames.Last().View).Text = "CREATE TRIGGER dbo.trigger1 ON dbo.Gadgets\r\nAFTER UPDATE\r\nAS\r\nBEGIN\r\n  SET NOCOUNT ON;\r\nEND";
+			UpdateDatabase();
+			Assert.Empty(fixture.Errors.Errors);
+			Assert.Equal(new object[] { "Gadgets_Audit", "trigger1" }, Query("SELECT name FROM sys.triggers ORDER BY name").Select(r => r[0]));
+			// The table's list follows.
+			Assert.Equal(new object[] { "Gadgets_Audit", "trigger1" }, Enumerable.Range(0, grid.DataControllerCore.VisibleListSourceRowCount).Select(r => grid.GetRowCellValue(r, "NameValue")));
 			grid.FocusedRowHandle = 0;
 			Field<BarButtonItem>(view, "biDisable").PerformClick();
 			Assert.Equal(false, grid.GetRowCellValue(0, "IsEnabledValue"));
 			Assert.Equal(true, Query("SELECT is_disabled FROM sys.triggers WHERE name = 'Gadgets_Audit'").Single()[0]);
 			Field<BarButtonItem>(view, "biDelete").PerformClick();
-			Assert.Equal(0, grid.DataControllerCore.VisibleListSourceRowCount);
-			Assert.Empty(Query("SELECT name FROM sys.triggers"));
-			// Add opens the new trigger's document.
-			Field<BarButtonItem>(view, "biAdd").PerformClick();
-			Assert.Equal("Trigger:(local).Workshop:[Workshop].[dbo].[trigger1]", ServiceManager.Documents.Documents.Last().Moniker);
+			Assert.Equal("trigger1", grid.GetRowCellValue(0, "NameValue"));
+			Assert.Equal(new object[] { "trigger1" }, Query("SELECT name FROM sys.triggers").Select(r => r[0]));
 			Assert.Empty(fixture.Messages.Shown);
 		}
 	}
