@@ -277,7 +277,7 @@ namespace Devart.DbForge.SqlServer
 	public static class MsSqlSR
 	{
 		public static string AutoGrowthFormText_Filestream => "Filestream";
-		public static string DatabaseEditorOptionsPageTitle => "Title";
+		public static string DatabaseEditorOptionsPageTitle => "Options";
 		public static string DatabaseMainPageAutogrowthAbsoluteValue => "By {0} MB";
 		public static string DatabaseMainPageAutogrowthPercentValue => "By {0} percent";
 		public static string DatabaseMainPageLimitedTo => "Limited to {0} MB";

@@ -42,9 +42,6 @@ GO");
 
 		public void Dispose()
 		{
-			// The documents are closed before the host (the Triggers page needs the document service while it is disposed).
-			foreach (IDocument open in ServiceManager.Documents.Documents.ToList())
-				ServiceManager.Documents.CloseDocument(open, SaveOptions.NoSave);
 			fixture.Dispose();
 			Server.ExecuteScript("DROP DATABASE Workshop");
 		}
