@@ -167,7 +167,7 @@ namespace DevExpress.XtraEditors
             var box = new ComboBox();
             box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); };
             box.DropDownClosed += (s, e) => Properties.RaiseQueryCloseUp(this);
-            box.SelectedIndexChanged += (s, e) => { if (box.SelectedIndex >= 0 && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e); };
+            box.SelectedIndexChanged += (s, e) => { if (showingMissing) return; if (box.SelectedIndex >= 0 && box.SelectedIndex < ItemList.Count && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e); };
             box.KeyDown += (s, e) => Properties.RaiseKeyDown(this, e);
             return box;
         }
@@ -177,6 +177,8 @@ namespace DevExpress.XtraEditors
             base.ApplyProperties();
             if (!(Inner is ComboBox box)) return;
             box.DropDownStyle = ((RepositoryItemButtonEdit)base.Properties).TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+            // Without its text editor a combo still shows its value, as a drop-down list does.
+            box.Visible = true;
             box.Enabled = !base.Properties.ReadOnly;
             var items = ItemList.Cast<object>().ToArray();
             if (!box.Items.Cast<object>().SequenceEqual(items)) { box.Items.Clear(); box.Items.AddRange(items); ShowValue(EditValue); }
@@ -188,11 +190,24 @@ namespace DevExpress.XtraEditors
             object item = ItemOf(value);
             int index = item == null ? -1 : Box.Items.IndexOf(item);
             if (index >= 0 && Box.SelectedIndex != index) Box.SelectedIndex = index;
-            else if (index < 0) { if (Box.DropDownStyle == ComboBoxStyle.DropDownList) Box.SelectedIndex = -1; else SetInnerText(Properties.GetDisplayText(value)); }
+            else if (index < 0) { if (Box.DropDownStyle == ComboBoxStyle.DropDownList) ShowMissing(value); else SetInnerText(Properties.GetDisplayText(value)); }
+        }
+        bool showingMissing;
+        // A drop-down list shows a value its items lack as an entry of its own after them, until the items change.
+        void ShowMissing(object value)
+        {
+            showingMissing = true;
+            try
+            {
+                while (Box.Items.Count > ItemList.Count) Box.Items.RemoveAt(Box.Items.Count - 1);
+                if (value != null) Box.Items.Add(Properties.GetDisplayText(value));
+                Box.SelectedIndex = value == null ? -1 : Box.Items.Count - 1;
+            }
+            finally { showingMissing = false; }
         }
         // A value the items do not have is still the editor's value and its text, as in DevExpress; a drop-down list can't show it.
-        public override string Text { get => Inner is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDownList && box.SelectedIndex < 0 ? Properties.GetDisplayText(EditValue) : base.Text; set => base.Text = value; }
-        public int SelectedIndex { get => Box.SelectedIndex; set => EditValue = value >= 0 && value < ItemList.Count ? ValueOf(ItemList[value]) : null; }
+        public override string Text { get => Inner is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDownList && (box.SelectedIndex < 0 || box.SelectedIndex >= ItemList.Count) ? Properties.GetDisplayText(EditValue) : base.Text; set => base.Text = value; }
+        public int SelectedIndex { get => Box.SelectedIndex < ItemList.Count ? Box.SelectedIndex : -1; set => EditValue = value >= 0 && value < ItemList.Count ? ValueOf(ItemList[value]) : null; }
         public object SelectedItem { get => SelectedIndex >= 0 ? ItemList[SelectedIndex] : null; set => EditValue = ValueOf(value); }
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;

@@ -159,6 +159,8 @@ namespace DevExpress.XtraLayout
         public void BeginUpdate() => initializing++;
         public void EndUpdate() => EndInit();
         protected override void OnCreateControl() { base.OnCreateControl(); ApplyLayout(); }
+        // As laid out in the designer: a view sized by its contents keeps room for all its items.
+        public override Size GetPreferredSize(Size proposedSize) => Controls.Count == 0 ? Size : new Size(Controls.Cast<Control>().Max(c => c.Right) + 2, Controls.Cast<Control>().Max(c => c.Bottom) + 2);
 
         static IEnumerable<BaseLayoutItem> Walk(BaseLayoutItem item, bool visibleOnly)
         {
