@@ -288,6 +288,27 @@ GO");
 		}
 	}
 
+	public class TableIndexNameTests : TablePagesFixture
+	{
+		[Fact]
+		public void IndexNamedAsAnotherNewIndexIsRefusedWithTheServersError()
+		{
+			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			Control view = null;
+			foreach (string column in new[] { "Qty", "Name" })
+			{
+				Field<BarButtonItem>(Field<Control>(page, "indexesView"), "biAddNonclusteredIndex").PerformClick();
+				Pump();
+				view = Shown(Field<Control>(page, "indexView"), "SqlRelationalIndexView");
+				AddRow(Grid(view, "indexColumnsView"), "Name", column);
+			}
+			Set(((DbObjectView)view).ViewModel, "Name", "IX_Gadgets_1");
+			// The editor has no rule of its own against it: the server refuses the second index, and the save stops there.
+			UpdateDatabase("The operation failed because an index or statistics with name 'IX_Gadgets_1' already exists on table 'Gadgets'.");
+			Assert.Equal(new object[] { "Qty" }, Query("SELECT COL_NAME(ic.object_id, ic.column_id) FROM sys.index_columns ic JOIN sys.indexes i ON i.object_id = ic.object_id AND i.index_id = ic.index_id WHERE i.name = 'IX_Gadgets_1'").Single());
+		}
+	}
+
 	public class TableStatisticsPageTests : TablePagesFixture
 	{
 		[Fact]
