@@ -77,11 +77,23 @@ namespace Devart.DbForge.Data
 
 			public IDataReader Execute()
 			{
-				using (IDbCommand command = script.Connection.CreateCommand())
+				try
 				{
-					command.CommandText = Text;
-					return command.ExecuteReader();
+					return Command(Text).ExecuteReader();
 				}
+				catch when (Regex.IsMatch(script.Text, @"^\s*BEGIN\s+TRAN", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+				{
+					// A refused statement leaves no transaction of the script open on the connection, which is reused.
+					Command("IF @@TRANCOUNT > 0 ROLLBACK TRANSACTION").ExecuteNonQuery();
+					throw;
+				}
+			}
+
+			private IDbCommand Command(string text)
+			{
+				IDbCommand command = script.Connection.CreateCommand();
+				command.CommandText = text;
+				return command;
 			}
 		}
 

@@ -78,9 +78,22 @@ namespace SqlServerStandIn
             catch (SqlServerException exception)
             {
                 if (exception.LineNumber <= 1) exception.LineNumber = statement.StartLine;
+                AbortTransaction();
                 throw;
             }
-            catch (SqliteException exception) { throw Translate(exception, statement); }
+            catch (SqliteException exception)
+            {
+                AbortTransaction();
+                throw Translate(exception, statement);
+            }
+        }
+
+        // SET XACT_ABORT ON: a statement's error rolls back the open transaction (a trigger's, once it leaves the trigger).
+        void AbortTransaction()
+        {
+            if (!Session.XactAbort || Session.TransactionCount == 0 || Session.TriggerDepth > 0) return;
+            Session.TransactionCount = 0;
+            Session.TransactionDatabase.Transaction(false, "ROLLBACK");
         }
 
         void Dispatch(TSqlStatement statement)
@@ -147,6 +160,7 @@ namespace SqlServerStandIn
                     Session.TransactionDatabase.Transaction(false, "ROLLBACK");
                     break;
                 case PredicateSetStatement set when set.Options.HasFlag(SetOptions.NoCount): Session.NoCount = set.IsOn; break;
+                case PredicateSetStatement set when set.Options.HasFlag(SetOptions.XactAbort): Session.XactAbort = set.IsOn; break;
                 case PrintStatement _: case PredicateSetStatement _: case SetTransactionIsolationLevelStatement _: case SaveTransactionStatement _: case UpdateStatisticsStatement _:
                 case SetCommandStatement _: case SetRowCountStatement _: case SetErrorLevelStatement _: case SetTextSizeStatement _:
                     break;

@@ -104,7 +104,7 @@ namespace DbForge.Tests
 			uint clipboard;
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, DocumentSavingTests.Command(fixture, "ScriptChangesToClipboard", out clipboard));
 			Assert.Equal(0, fixture.Host.ExecCommand(clipboard));
-			Assert.Equal(new[] { "ALTER TABLE [dbo].[Parcels] ADD [Weight] int NULL;" }, Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
+			Assert.Equal(new[] { "SET XACT_ABORT ON", "GO", "BEGIN TRANSACTION", "GO", "ALTER TABLE [dbo].[Parcels] ADD [Weight] int NULL;", "COMMIT TRANSACTION", "GO" }, Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
 			// From the table's pages, Save As writes the table's DDL to the file the user names in the file dialog.
 			document.Window.ActiveView = document.Views["General"];
 			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Parcels" + Guid.NewGuid().ToString("N") + ".sql");

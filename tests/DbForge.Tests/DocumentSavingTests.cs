@@ -103,10 +103,10 @@ namespace DbForge.Tests
 			// A renamed object asks whether to update the objects that refer to it: no, the table alone.
 			fixture.Messages.Answer = message => message == DbEditorsSR.EditorRefactorQuestion ? 1 : (int?)null;
 			Assert.Equal(0, fixture.Host.ExecCommand(script));
-			// The script opens in a new query window, under a header of comments.
-			Assert.Equal(new[] { "DROP INDEX [IX_Shipments_Code] ON [dbo].[Shipments];", "EXEC sp_rename N'[dbo].[Shipments]', N'Consignments', 'OBJECT';",
+			// The script opens in a new query window, under a header of comments, as one transaction (the table's save options).
+			Assert.Equal(new[] { "SET XACT_ABORT ON", "GO", "BEGIN TRANSACTION", "GO", "DROP INDEX [IX_Shipments_Code] ON [dbo].[Shipments];", "EXEC sp_rename N'[dbo].[Shipments]', N'Consignments', 'OBJECT';",
 				"ALTER TABLE [dbo].[Consignments] ALTER COLUMN [Qty] bigint NULL;", "ALTER TABLE [dbo].[Consignments] ADD [Price] money NULL;",
-				"ALTER TABLE [dbo].[Consignments] ADD CONSTRAINT [CK_Shipments_1] CHECK ([Qty]>=(0));" },
+				"ALTER TABLE [dbo].[Consignments] ADD CONSTRAINT [CK_Shipments_1] CHECK ([Qty]>=(0));", "COMMIT TRANSACTION", "GO" },
 				fixture.Host.ActiveQueryDocument.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));

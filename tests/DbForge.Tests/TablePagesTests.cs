@@ -303,9 +303,9 @@ GO");
 				AddRow(Grid(view, "indexColumnsView"), "Name", column);
 			}
 			Set(((DbObjectView)view).ViewModel, "Name", "IX_Gadgets_1");
-			// The editor has no rule of its own against it: the server refuses the second index, and the save stops there.
+			// The editor has no rule of its own against it: the server refuses the second index, and the save's transaction undoes the first.
 			UpdateDatabase("The operation failed because an index or statistics with name 'IX_Gadgets_1' already exists on table 'Gadgets'.");
-			Assert.Equal(new object[] { "Qty" }, Query("SELECT COL_NAME(ic.object_id, ic.column_id) FROM sys.index_columns ic JOIN sys.indexes i ON i.object_id = ic.object_id AND i.index_id = ic.index_id WHERE i.name = 'IX_Gadgets_1'").Single());
+			Assert.Empty(Query("SELECT 1 FROM sys.indexes WHERE name = 'IX_Gadgets_1'"));
 		}
 	}
 
