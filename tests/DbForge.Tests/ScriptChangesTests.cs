@@ -500,6 +500,7 @@ GO");
 			using (DbObjectEditor editor = new DbObjectEditor(ServiceManager.GetContainer(Constants.SqlProviderId)))
 			{
 				editor.Initialize(customers, new ObjectDocument { DbObject = customers });
+				((Devart.Shell.IOptionGroup)editor.MinimalSynchronizationOptions).SetValue("ExecuteAsSingleTransaction", true);
 				SqlTable local = (SqlTable)editor.LocalObject;
 				SqlCheckConstraint check = (SqlCheckConstraint)local.CreateConstraint("CheckConstraint");
 				check.Condition = "([Nothing] >)";
@@ -507,6 +508,8 @@ GO");
 				Exception error = Assert.ThrowsAny<Exception>(() => editor.ApplyChanges());
 				Assert.Contains("SqlServerStandIn", error.GetType().FullName);
 			}
+			// The statement the server could not even parse left the save's transaction open: the script rolls it back on the reused connection.
+			Assert.Equal(0, Convert.ToInt32(QueryHelper.ExecuteScalar(connection, "SELECT @@TRANCOUNT")));
 			Assert.Empty(((SqlTable)connection.CreateObjectByType("Sales.dbo.Customers", false, true, true, null, "Table")).Constraints.OfType<SqlCheckConstraint>());
 		}
 	}

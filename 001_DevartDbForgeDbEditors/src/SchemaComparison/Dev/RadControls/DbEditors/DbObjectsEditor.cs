@@ -1131,7 +1131,7 @@ namespace Devart.DbForge.DbObjects
 				}
 				catch (Exception)
 				{
-					// The script has no transaction that would undo what ran before a refused statement: the server's error stops the save.
+					// A refused statement stops the save with the server's error (a script run as one transaction is rolled back).
 					throw;
 				}
 				if (reader != null && !reader.IsClosed)
