@@ -87,7 +87,8 @@ namespace Devart.DbForge.Controls
 		public DatabaseActionButtonsPanel()
 		{
 			Height = 32;
-			FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
+			// One row of buttons within the panel's height: a wrapped or lower row would hide a button.
+			FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, WrapContents = false };
 			ButtonCancel = new SimpleButton { Text = GlossaryRes.CancelButton, DialogResult = DialogResult.Cancel, AutoSize = true };
 			ButtonScriptChanges = new SimpleButton { Text = DbStringsRes.ScriptChanges, AutoSize = true };
 			ButtonOk = new SimpleButton { Text = GlossaryRes.OkButton, AutoSize = true, ImageAlign = ContentAlignment.MiddleLeft, TextImageRelation = TextImageRelation.ImageBeforeText };

@@ -35,8 +35,18 @@ namespace DevExpress.XtraEditors
 
     public class LabelControl : Label
     {
-        public new LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value == LabelAutoSizeMode.Horizontal || value == LabelAutoSizeMode.Default; } }
+        public new LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value != LabelAutoSizeMode.None; } }
         LabelAutoSizeMode autoSizeMode;
+        // Vertical keeps its width (widened to a line of its text where its parent has the room) and takes the height its text wraps to
+        // (a label lower than a line of its font draws no text).
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size line = base.GetPreferredSize(proposedSize);
+            if (autoSizeMode != LabelAutoSizeMode.Vertical) return line;
+            int width = Math.Max(Width, line.Width);
+            if (Parent != null && Dock == DockStyle.None) width = Math.Min(width, Math.Max(Width, Parent.ClientSize.Width - Left));
+            return new Size(width, Math.Max(line.Height, TextRenderer.MeasureText(Text, Font, new Size(width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical));
+        }
         bool lineVisible;
         public bool LineVisible { get => lineVisible; set { lineVisible = value; Invalidate(); } }
         public LineLocation LineLocation { get; set; }
