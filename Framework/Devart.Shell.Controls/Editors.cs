@@ -208,7 +208,8 @@ namespace Devart.Shell.Controls
 	{
 		public CheckGroupControl()
 		{
-			CheckEdit = new CheckEdit { Dock = DockStyle.Top, Height = 20 };
+			// In the caption, as the group's contents have the room below it.
+			CheckEdit = new CheckEdit { Location = new Point(6, 0), Width = Width - 12, Height = 20, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
 			CheckEdit.CheckedChanged += (sender, e) =>
 			{
 				foreach (Control control in Controls)

@@ -45,6 +45,7 @@ namespace DevExpress.XtraEditors
             if (autoSizeMode != LabelAutoSizeMode.Vertical) return line;
             int width = Math.Max(Width, line.Width);
             if (Parent != null && Dock == DockStyle.None) width = Math.Min(width, Math.Max(Width, Parent.ClientSize.Width - Left));
+            if (width >= line.Width) return new Size(width, line.Height);
             return new Size(width, Math.Max(line.Height, TextRenderer.MeasureText(Text, Font, new Size(width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical));
         }
         bool lineVisible;
