@@ -37,14 +37,20 @@ namespace DevExpress.XtraEditors
     {
         public new LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value != LabelAutoSizeMode.None; } }
         LabelAutoSizeMode autoSizeMode;
-        // Vertical keeps its width (widened to a line of its text where its parent has the room) and takes the height its text wraps to
+        // Vertical keeps its width (widened to a line of its text where its parent has the room before a control to its right) and takes the height its text wraps to
         // (a label lower than a line of its font draws no text).
         public override Size GetPreferredSize(Size proposedSize)
         {
             Size line = base.GetPreferredSize(proposedSize);
             if (autoSizeMode != LabelAutoSizeMode.Vertical) return line;
             int width = Math.Max(Width, line.Width);
-            if (Parent != null && Dock == DockStyle.None) width = Math.Min(width, Math.Max(Width, Parent.ClientSize.Width - Left));
+            if (Parent != null && Dock == DockStyle.None)
+            {
+                int room = Parent.ClientSize.Width - Left;
+                foreach (Control c in Parent.Controls)
+                    if (c != this && c.Left > Left && c.Top < Bottom && c.Bottom > Top) room = Math.Min(room, c.Left - Left);
+                width = Math.Min(width, Math.Max(Width, room));
+            }
             if (width >= line.Width) return new Size(width, line.Height);
             return new Size(width, Math.Max(line.Height, TextRenderer.MeasureText(Text, Font, new Size(width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical));
         }

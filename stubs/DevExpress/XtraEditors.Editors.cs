@@ -330,6 +330,12 @@ namespace DevExpress.XtraEditors
         protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
         public bool Checked { get => Box.Checked; set => EditValue = value; }
         public CheckState CheckState { get => Box.CheckState; set => Checked = value == CheckState.Checked; }
+        // AutoWidth: as wide as the box and its caption (a caption wider than the designed size was cut).
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if (base.Properties is RepositoryItemCheckEdit p && p.AutoWidth && Dock == DockStyle.None) width = Math.Max(width, TextRenderer.MeasureText(p.Caption ?? "", Font).Width + 24);
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
         public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
         public event EventHandler CheckedChanged;
     }
