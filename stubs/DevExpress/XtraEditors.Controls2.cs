@@ -48,10 +48,10 @@ namespace DevExpress.XtraEditors
             {
                 int room = Parent.ClientSize.Width - Left;
                 foreach (Control c in Parent.Controls)
-                    if (c != this && c.Left > Left && c.Top < Bottom && c.Bottom > Top) room = Math.Min(room, c.Left - Left);
-                width = Math.Min(width, Math.Max(Width, room));
+                    if (c != this && c.Left > Left + Font.Height && c.Top < Bottom && c.Bottom > Top) room = Math.Min(room, c.Left - Left);
+                width = Math.Min(width, room);
             }
-            if (width >= line.Width) return new Size(width, line.Height);
+            if (width >= line.Width || Text.IndexOf(' ') < 0) return new Size(width, line.Height);
             return new Size(width, Math.Max(line.Height, TextRenderer.MeasureText(Text, Font, new Size(width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical));
         }
         bool lineVisible;
