@@ -139,11 +139,13 @@ namespace DevExpress.XtraEditors
             buttonPanel.Controls.Clear();
             foreach (EditorButton button in Properties.Buttons.Where(ShowsButton))
             {
-                var b = new Button { Text = button.Caption ?? ButtonGlyph(button.Kind), Image = button.Image, Enabled = button.Enabled, Tag = button, Margin = Padding.Empty, Width = button.Width > 0 ? button.Width : 20, Height = 20, FlatStyle = FlatStyle.System, TabStop = false };
+                var b = new EditorButtonControl { Text = button.Caption ?? ButtonGlyph(button.Kind), Image = button.Image, Enabled = button.Enabled, Tag = button, Margin = Padding.Empty, Width = button.Width > 0 ? button.Width : 20, Height = 20, FlatStyle = FlatStyle.System, TabStop = false };
                 b.Click += (s, e) => PerformClick(button);
                 buttonPanel.Controls.Add(b);
             }
         }
+        // An editor's button takes no focus, as the focus leaving the text box closed a grid's cell editor before its button's click.
+        class EditorButtonControl : Button { public EditorButtonControl() { SetStyle(ControlStyles.Selectable, false); } }
         static string ButtonGlyph(ButtonPredefines kind) => kind == ButtonPredefines.Ellipsis ? "..." : kind == ButtonPredefines.Combo || kind == ButtonPredefines.Down ? "v" : kind == ButtonPredefines.Plus ? "+" : kind == ButtonPredefines.Minus ? "-" : kind == ButtonPredefines.Close || kind == ButtonPredefines.Delete ? "x" : "";
         public void PerformClick(EditorButton button) { var e = new ButtonPressedEventArgs(button); Properties.RaiseButtonClick(this, e); ButtonClick?.Invoke(this, e); }
         public event ButtonPressedEventHandler ButtonClick;
