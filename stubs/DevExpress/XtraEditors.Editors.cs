@@ -41,11 +41,11 @@ namespace DevExpress.XtraEditors
         }
 
         // AutoHeight: as high as a one-line inner control, which takes its height from its font (a lower editor cut the foot of
-        // its text, so that "_" showed as a space); not in a grid's cell.
-        int LineHeight => properties != null && properties.AutoHeight && Parent != null && !(Parent is DataGridView) ? (Inner is TextBox box && !box.Multiline ? box.PreferredHeight : Inner is ComboBox ? Inner.Height : 0) : 0;
+        // its text, so that "_" showed as a space); not in a grid's cell nor in a layout control, which size their editors.
+        int LineHeight => properties != null && properties.AutoHeight && Parent != null && !(Parent is DataGridView) && !(Parent is XtraLayout.LayoutControl) ? (Inner is TextBox box && !box.Multiline ? box.PreferredHeight : Inner is ComboBox ? Inner.Height : 0) : 0;
         void FitHeight() { if (LineHeight > Height) Height = LineHeight; }
         protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); FitHeight(); }
-        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified) => base.SetBoundsCore(x, y, width, Math.Max(height, LineHeight), specified);
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); FitHeight(); }
 
         protected abstract RepositoryItem CreateRepositoryItem();
         protected abstract Control CreateInner();
