@@ -35,9 +35,17 @@ namespace DevExpress.XtraEditors
             Inner.LostFocus += (s, e) => OnLostFocus(e);
             Inner.MouseDown += (s, e) => OnMouseDown(e);
             Inner.Click += (s, e) => OnClick(e);
+            Inner.SizeChanged += (s, e) => FitHeight();
             Size = new Size(100, 20);
             ApplyProperties();
         }
+
+        // AutoHeight: as high as a one-line inner control, which takes its height from its font (a lower editor cut the foot of
+        // its text, so that "_" showed as a space); not in a grid's cell nor in a layout control, which size their editors.
+        int LineHeight => properties != null && properties.AutoHeight && Parent != null && !(Parent is DataGridView) && !(Parent is XtraLayout.LayoutControl) ? (Inner is TextBox box && !box.Multiline ? box.PreferredHeight : Inner is ComboBox ? Inner.Height : 0) : 0;
+        void FitHeight() { if (LineHeight > Height) Height = LineHeight; }
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); FitHeight(); }
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); FitHeight(); }
 
         protected abstract RepositoryItem CreateRepositoryItem();
         protected abstract Control CreateInner();
@@ -131,11 +139,13 @@ namespace DevExpress.XtraEditors
             buttonPanel.Controls.Clear();
             foreach (EditorButton button in Properties.Buttons.Where(ShowsButton))
             {
-                var b = new Button { Text = button.Caption ?? ButtonGlyph(button.Kind), Image = button.Image, Enabled = button.Enabled, Tag = button, Margin = Padding.Empty, Width = button.Width > 0 ? button.Width : 20, Height = 20, FlatStyle = FlatStyle.System, TabStop = false };
+                var b = new EditorButtonControl { Text = button.Caption ?? ButtonGlyph(button.Kind), Image = button.Image, Enabled = button.Enabled, Tag = button, Margin = Padding.Empty, Width = button.Width > 0 ? button.Width : 20, Height = 20, FlatStyle = FlatStyle.System, TabStop = false };
                 b.Click += (s, e) => PerformClick(button);
                 buttonPanel.Controls.Add(b);
             }
         }
+        // An editor's button takes no focus, as the focus leaving the text box closed a grid's cell editor before its button's click.
+        class EditorButtonControl : Button { public EditorButtonControl() { SetStyle(ControlStyles.Selectable, false); } }
         static string ButtonGlyph(ButtonPredefines kind) => kind == ButtonPredefines.Ellipsis ? "..." : kind == ButtonPredefines.Combo || kind == ButtonPredefines.Down ? "v" : kind == ButtonPredefines.Plus ? "+" : kind == ButtonPredefines.Minus ? "-" : kind == ButtonPredefines.Close || kind == ButtonPredefines.Delete ? "x" : "";
         public void PerformClick(EditorButton button) { var e = new ButtonPressedEventArgs(button); Properties.RaiseButtonClick(this, e); ButtonClick?.Invoke(this, e); }
         public event ButtonPressedEventHandler ButtonClick;
@@ -330,6 +340,12 @@ namespace DevExpress.XtraEditors
         protected override void ShowValue(object value) => Box.Checked = value is bool b && b;
         public bool Checked { get => Box.Checked; set => EditValue = value; }
         public CheckState CheckState { get => Box.CheckState; set => Checked = value == CheckState.Checked; }
+        // AutoWidth: as wide as the box and its caption (a caption wider than the designed size was cut).
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if (base.Properties is RepositoryItemCheckEdit p && p.AutoWidth && Dock == DockStyle.None) width = Math.Max(width, TextRenderer.MeasureText(p.Caption ?? "", Font).Width + 24);
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
         public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
         public event EventHandler CheckedChanged;
     }
