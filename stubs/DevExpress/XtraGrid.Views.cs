@@ -236,18 +236,12 @@ namespace DevExpress.XtraGrid.Views.Base
         // Adds an item to the list for the new item row and raises InitNewRow for it.
         public virtual void AddNewRow()
         {
-            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a0\n");
             if (!(list is IBindingList bindingList) || !bindingList.AllowNew || !UpdateCurrentRow()) return;
-            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a1\n");
             bindingList.AddNew();
-            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a2\n");
             pendingNew = list.Count - 1;
             RefreshData();
-            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a3\n");
             FocusedRowHandle = GridControl.NewItemRowHandle;
-            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a4\n");
             OnNewRow(GridControl.NewItemRowHandle);
-            System.IO.File.AppendAllText("/tmp/tbl/log.txt", "a5\n");
         }
         protected virtual void OnNewRow(int rowHandle) { }
 
