@@ -142,14 +142,12 @@ namespace Devart.DbForge.Compare
 				script = Regex.Replace(script, @"[\x00-\x08\x0B\x0C\x0E-\x1F]", string.Empty);
 			if (!separateBatches)
 				script = Regex.Replace(script, @"^\s*GO\s*(\r?\n|$)", string.Empty, RegexOptions.Multiline | RegexOptions.IgnoreCase);
+			string end = separateBatches ? "\r\nGO\r\n" : ";\r\n";
+			// One transaction on the server: with XACT_ABORT a refused statement rolls back what ran before it.
 			if (Option(options, "ExecuteAsSingleTransaction") && script.Length > 0)
-			{
-				// One transaction on the server: with XACT_ABORT a refused statement rolls back what ran before it.
-				string end = separateBatches ? "\r\nGO\r\n" : ";\r\n";
 				script = "SET XACT_ABORT ON" + end + "BEGIN TRANSACTION" + end + script + (script.EndsWith("\n") ? "" : "\r\n") + "COMMIT TRANSACTION" + end;
-			}
 			if ((useDatabase || Option(options, "IncludeDatabaseNameInScript")) && script.Length > 0 && !(source is DbDatabase))
-				script = "USE " + SchemaObjectNameConverter.Default.QuoteName(source.Owner) + (separateBatches ? "\r\nGO\r\n" : ";\r\n") + script;
+				script = "USE " + SchemaObjectNameConverter.Default.QuoteName(source.Owner) + end + script;
 			return script;
 		}
 	}

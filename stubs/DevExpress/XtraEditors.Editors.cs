@@ -215,8 +215,8 @@ namespace DevExpress.XtraEditors
             }
             finally { showingMissing = false; }
         }
-        // A value the items do not have is still the editor's value and its text, as in DevExpress; a drop-down list can't show it.
-        public override string Text { get => Inner is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDownList && (box.SelectedIndex < 0 || box.SelectedIndex >= ItemList.Count) ? Properties.GetDisplayText(EditValue) : base.Text; set => base.Text = value; }
+        // A value the items do not have is still the editor's value and its text, as in DevExpress (a drop-down list shows it as an entry of its own).
+        public override string Text { get => Inner is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDownList && box.SelectedIndex < 0 ? Properties.GetDisplayText(EditValue) : base.Text; set => base.Text = value; }
         public int SelectedIndex { get => Box.SelectedIndex < ItemList.Count ? Box.SelectedIndex : -1; set => EditValue = value >= 0 && value < ItemList.Count ? ValueOf(ItemList[value]) : null; }
         public object SelectedItem { get => SelectedIndex >= 0 ? ItemList[SelectedIndex] : null; set => EditValue = ValueOf(value); }
         public event EventHandler SelectedIndexChanged;

@@ -91,7 +91,11 @@ namespace SqlServerStandIn
         // SET XACT_ABORT ON: a statement's error rolls back the open transaction (a trigger's, once it leaves the trigger).
         void AbortTransaction()
         {
-            if (!Session.XactAbort || Session.TransactionCount == 0 || Session.TriggerDepth > 0) return;
+            if (Session.XactAbort && Session.TransactionCount > 0 && Session.TriggerDepth == 0) RollbackTransaction();
+        }
+
+        void RollbackTransaction()
+        {
             Session.TransactionCount = 0;
             Session.TransactionDatabase.Transaction(false, "ROLLBACK");
         }
@@ -156,8 +160,7 @@ namespace SqlServerStandIn
                     throw new SqlServerException("The transaction ended in the trigger. The batch has been aborted.", 3609);
                 case RollbackTransactionStatement _:
                     if (Session.TransactionCount == 0) throw new SqlServerException("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.", 3903);
-                    Session.TransactionCount = 0;
-                    Session.TransactionDatabase.Transaction(false, "ROLLBACK");
+                    RollbackTransaction();
                     break;
                 case PredicateSetStatement set when set.Options.HasFlag(SetOptions.NoCount): Session.NoCount = set.IsOn; break;
                 case PredicateSetStatement set when set.Options.HasFlag(SetOptions.XactAbort): Session.XactAbort = set.IsOn; break;
@@ -434,10 +437,7 @@ namespace SqlServerStandIn
             {
                 Target.Execute($"ROLLBACK TO {Temporary("trigger")}; RELEASE {Temporary("trigger")}");
                 if (Session.TriggerDepth == 0 && Session.TransactionCount > 0 && Session.TransactionRolledBack)
-                {
-                    Session.TransactionCount = 0;
-                    Session.TransactionDatabase.Transaction(false, "ROLLBACK");
-                }
+                    RollbackTransaction();
                 throw;
             }
             finally
