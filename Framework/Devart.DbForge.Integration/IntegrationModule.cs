@@ -66,6 +66,8 @@ namespace Devart.DbForge.Integration
 			IIocContainerBuilder builder = (IIocContainerBuilder)ServiceManager.Container;
 			registrar.Register(builder);
 			registrar.Register();
+			// The integration's Properties window service is the shell's property browser.
+			ServiceManager.RegisterService<IPropertyBrowserService>(() => ServiceManager.GetService<IVsPropertyBrowserService>());
 			// Without the host's native SQL editor (feature AddinNativeEditor) the editors' code views are WinForms text editors.
 			if (ServiceManager.TextEditors == null)
 				ServiceManager.AddService<ITextEditorService>(new Devart.Shell.Controls.TextEditorService());
