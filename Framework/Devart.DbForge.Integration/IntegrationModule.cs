@@ -53,12 +53,12 @@ namespace Devart.DbForge.Integration
 	public class IntegrationModule : IIntegrationModule
 	{
 		private static readonly Log log = IntegrationUtil.CreateLog();
-		private readonly Dictionary<IdentifiedCommand, ICommand> commands = new Dictionary<IdentifiedCommand, ICommand>();
+		private readonly CommandService commandService = new CommandService();
 
 		public IntegrationModule(DTE2 dte)
 		{
 			ServiceManager.AddService<IFeatureService>(new SettingsFeatureService());
-			ServiceManager.AddService<ICommandService>(new CommandService());
+			ServiceManager.AddService<ICommandService>(commandService);
 			ServiceManager.AddService<IMessageService>(new MessageService());
 			ServiceRegistrar registrar = new ServiceRegistrar(dte);
 			ServiceManager.AddService<IIntegratedServiceProvider>(registrar);
@@ -98,7 +98,7 @@ namespace Devart.DbForge.Integration
 		/// </summary>
 		public void AddCommand(IdentifiedCommand id, ICommand command)
 		{
-			commands[id] = command;
+			commandService.AddHostCommand(id, command);
 		}
 
 		public void FinishStartup()
@@ -147,12 +147,12 @@ namespace Devart.DbForge.Integration
 
 		public bool IsSupportedCommand(IVsCommand command)
 		{
-			return command is IdentifiedCommand && commands.ContainsKey((IdentifiedCommand)command);
+			return command is IdentifiedCommand && commandService.FindHostCommand((IdentifiedCommand)command) != null;
 		}
 
 		public void UpdateCommand(IVsCommand command, ref IntegrationCommandStatus status, ref string text)
 		{
-			ICommand target = commands[(IdentifiedCommand)command];
+			ICommand target = commandService.FindHostCommand((IdentifiedCommand)command);
 			status = IntegrationCommandStatus.Supported;
 			bool answered = ServiceManager.Commands.UpdateCommand(target, null) == CommandStatus.Supported;
 			text = target.Text;
@@ -166,7 +166,7 @@ namespace Devart.DbForge.Integration
 
 		public void InvokeCommand(IVsCommand command)
 		{
-			ServiceManager.Commands.InvokeCommand(commands[(IdentifiedCommand)command], null);
+			ServiceManager.Commands.InvokeCommand(commandService.FindHostCommand((IdentifiedCommand)command), null);
 		}
 	}
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Devart.DbForge.Integration;
+using Devart.DbForge.Integration.Interfaces;
+using Microsoft.VisualStudio.OLE.Interop;
 
 namespace Devart.Shell
 {
@@ -112,10 +115,15 @@ namespace Devart.Shell
 		public CommandBehaviour Behaviour { get; }
 	}
 
-	public class CommandService : ICommandService
+	/// <summary>
+	/// The shell's commands; also the host's commands (by group and id) that run them, answered for a tool window's
+	/// control as its command target.
+	/// </summary>
+	public class CommandService : ICommandService, IVsCommandService
 	{
 		private readonly List<ICommandTarget> handlers = new List<ICommandTarget>();
 		private readonly Dictionary<string, ICommand> commands = new Dictionary<string, ICommand>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<IdentifiedCommand, ICommand> hostCommands = new Dictionary<IdentifiedCommand, ICommand>();
 
 		public ICommand FindCommand(string name, string category)
 		{
@@ -161,6 +169,58 @@ namespace Devart.Shell
 		public CommandStatus InvokeCommand(ICommand command, ICommandTarget target)
 		{
 			return Route(target, t => t.InvokeCommand(command, null));
+		}
+
+		/// <summary>
+		/// Makes the host command <paramref name="id"/> run <paramref name="command"/>.
+		/// </summary>
+		public void AddHostCommand(IdentifiedCommand id, ICommand command)
+		{
+			hostCommands[id] = command;
+		}
+
+		/// <summary>
+		/// The command that the host command <paramref name="id"/> runs; <b>null</b> if none.
+		/// </summary>
+		public ICommand FindHostCommand(IdentifiedCommand id)
+		{
+			ICommand command;
+			hostCommands.TryGetValue(id, out command);
+			return command;
+		}
+
+		/// <summary>
+		/// The state of the host command, as <paramref name="target"/> or the registered handlers answer it; its text
+		/// stays the command table's. <paramref name="secondTarget"/> is not asked: the registered handlers follow
+		/// <paramref name="target"/>.
+		/// </summary>
+		public int QueryStatus(ref Guid commandGroup, uint commandCount, OLECMD[] oleCommands, IntPtr commandText, ICommandTarget target, ICommandTarget secondTarget)
+		{
+			ICommand command = FindHostCommand(new IdentifiedCommand(commandGroup, oleCommands[0].cmdID));
+			if (command == null)
+				return (int)Constants.OLECMDERR_E_NOTSUPPORTED;
+			OLECMDF status = OLECMDF.OLECMDF_SUPPORTED;
+			if (UpdateCommand(command, target) == CommandStatus.Supported)
+			{
+				if (command.Enabled)
+					status |= OLECMDF.OLECMDF_ENABLED;
+				if (!command.Visible)
+					status |= OLECMDF.OLECMDF_INVISIBLE;
+			}
+			oleCommands[0].cmdf = (uint)status;
+			return 0;
+		}
+
+		/// <summary>
+		/// Runs the host command on <paramref name="target"/> or the registered handlers.
+		/// </summary>
+		public int Exec(ref Guid commandGroup, uint commandId, uint options, IntPtr input, IntPtr output, ICommandTarget target, ICommandTarget secondTarget)
+		{
+			ICommand command = FindHostCommand(new IdentifiedCommand(commandGroup, commandId));
+			if (command == null)
+				return (int)Constants.OLECMDERR_E_NOTSUPPORTED;
+			InvokeCommand(command, target);
+			return 0;
 		}
 	}
 }

@@ -66,7 +66,7 @@ namespace DbForge.Tests
 
 	public class CommandRoutingTests
 	{
-		private class UpdateDatabaseTarget : ICommandTarget
+		private class UpdateDatabaseTarget : System.Windows.Forms.UserControl, ICommandTarget
 		{
 			public int Invoked;
 
@@ -93,8 +93,20 @@ namespace DbForge.Tests
 			}
 		}
 
+		/// <summary>
+		/// The shell's services as a pane's site: none.
+		/// </summary>
+		private class NoServices : Microsoft.VisualStudio.OLE.Interop.IServiceProvider
+		{
+			public int QueryService(ref Guid service, ref Guid riid, out IntPtr result)
+			{
+				result = IntPtr.Zero;
+				return -2147467262;
+			}
+		}
+
 		[Fact]
-		public void AddinCommandIsAnsweredByTheModuleThroughThePackagesCommandTarget()
+		public void AddinCommandIsAnsweredByTheModuleThroughThePackagesCommandTargetAndByAPanesControl()
 		{
 			using (HostFixture fixture = new HostFixture())
 			{
@@ -106,6 +118,19 @@ namespace DbForge.Tests
 				ServiceManager.Commands.RegisterCommandHandler(target);
 				Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, fixture.Host.QueryCommand(PackageCommands.All[0].Id, out text));
 				Assert.Equal(0, fixture.Host.ExecCommand(PackageCommands.All[0].Id));
+				Assert.Equal(1, target.Invoked);
+				// A package tool-window pane, sited as the shell sites it, answers for its hosted control.
+				DocumentSessionPane pane = new DocumentSessionPane();
+				((Microsoft.VisualStudio.Shell.Interop.IVsWindowPane)pane).SetSite(new NoServices());
+				UpdateDatabaseTarget hostedControl = new UpdateDatabaseTarget();
+				hostedControl.CreateControl();
+				((VsToolWindow)ServiceManager.Windows.FindToolWindow(typeof(DocumentSessionPane).GUID)).HostedControl = hostedControl;
+				Guid group = PackageCommands.CommandSet;
+				OLECMD[] commands = { new OLECMD { cmdID = PackageCommands.All[0].Id } };
+				Assert.Equal(0, pane.QueryStatus(ref group, 1, commands, IntPtr.Zero));
+				Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, (OLECMDF)commands[0].cmdf);
+				Assert.Equal(0, pane.Exec(ref group, PackageCommands.All[0].Id, 0, IntPtr.Zero, IntPtr.Zero));
+				Assert.Equal(1, hostedControl.Invoked);
 				Assert.Equal(1, target.Invoked);
 			}
 		}
