@@ -120,6 +120,9 @@ namespace Devart.DbForge.Integration
 				menus.AddMenuItem("Edit Foreign Key...", null, NodeType.ForeignKey, (sender, e) => ObjectExplorerEditing.EditSelectedPart());
 			}
 			menus.Start();
+			// The other Object Explorer parts join the tree before the user connects: node dragging, node extensions.
+			ServiceManager.GetService<IObjectExplorerDragDropHandler>();
+			ServiceManager.GetService<IObjectExplorerNodeExtensionManager>();
 			log.TraceInformation("Startup finished.");
 		}
 

@@ -74,7 +74,7 @@ namespace SsmsHost
 		public QueryDocument ActiveQueryDocument => documents.SelectedTab?.Controls.OfType<QueryDocument>().FirstOrDefault();
 
 		/// <summary>
-		/// Registers the shell's services, connects Object Explorer to the server and loads the add-in's package.
+		/// Registers the shell's services, loads the add-in's package and connects Object Explorer to the server.
 		/// </summary>
 		public void Start()
 		{
@@ -86,6 +86,12 @@ namespace SsmsHost
 			foreach (Type service in new[] { typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument), typeof(IVsRunningDocumentTable) })
 				Dte.AddService(service, openDocument);
 			Dte.AddService(typeof(IObjectExplorerService), ObjectExplorer);
+			// The package loads at start, before the user connects Object Explorer.
+			string packageType = ConfigurationManager.AppSettings["Package"];
+			Package = (SqlVsPackage)Activator.CreateInstance(typeof(SqlVsPackage).Assembly.GetType(packageType, true));
+			// By reflection: Start takes the add-in's own copy of EnvDTE80.DTE2, which Mono does not unify with the SDK's.
+			typeof(SqlVsPackage).GetMethod("Start").Invoke(Package, new[] { Dte.Automation, VsShellService });
+			VsShell.RaiseShellInitialized();
 			string provider = ConfigurationManager.AppSettings["SqlProvider"];
 			string connectionString = ConfigurationManager.AppSettings["ServerConnectionString"];
 			try
@@ -98,11 +104,6 @@ namespace SsmsHost
 			{
 				Trace.TraceError("Cannot connect to {0}: {1}", connectionString, exception.Message);
 			}
-			string packageType = ConfigurationManager.AppSettings["Package"];
-			Package = (SqlVsPackage)Activator.CreateInstance(typeof(SqlVsPackage).Assembly.GetType(packageType, true));
-			// By reflection: Start takes the add-in's own copy of EnvDTE80.DTE2, which Mono does not unify with the SDK's.
-			typeof(SqlVsPackage).GetMethod("Start").Invoke(Package, new[] { Dte.Automation, VsShellService });
-			VsShell.RaiseShellInitialized();
 			// In place of the add-in's error list service, whose VS SDK error list provider needs WPF.
 			Errors = new ErrorListPane(ErrorList);
 			Devart.Shell.ServiceManager.AddService<Devart.Shell.IErrorListService>(Errors);

@@ -226,9 +226,6 @@ namespace DbForge.Tests
 		public void NodeExtensionChangesTheIconAndRemovingItRestoresIt()
 		{
 			IObjectExplorerNodeExtensionManager extensions = ServiceManager.GetService<IObjectExplorerNodeExtensionManager>();
-			TreeNode server = fixture.Host.ObjectExplorer.Tree.Nodes[0];
-			server.Collapse();
-			server.Expand();
 			ExplorerHierarchyNode orders = (ExplorerHierarchyNode)Find("dbo.Orders"), customers = (ExplorerHierarchyNode)Find("dbo.Customers");
 			int originalImage = orders.ImageIndex;
 			INodeExtension ordersExtension = CreateExtension(orders), customersExtension = CreateExtension(customers);
