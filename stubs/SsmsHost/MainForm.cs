@@ -45,6 +45,7 @@ namespace SsmsHost
 			Trace.Listeners.Add(logListener = new LogListener(this));
 			Application.ThreadException += OnThreadException;
 			ScriptFactory.NewScriptOpener = OpenBlankScript;
+			Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache.VsExternalFilesManager.ExternalFilesProject = ComStandIn.Create<IVsProject>(new ExternalFilesProject(this));
 		}
 
 		public Dte Dte { get; }

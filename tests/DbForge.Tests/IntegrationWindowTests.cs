@@ -54,6 +54,16 @@ namespace DbForge.Tests
 				Assert.Equal("SELECT * FROM dbo.Orders", document.Text);
 				Assert.Equal("Sales", document.Database);
 				Assert.Equal("Data Source=(local);Initial Catalog=Sales", document.ConnectionString);
+				// A file opens through the host's external files project.
+				string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".sql");
+				System.IO.File.WriteAllText(file, "SELECT * FROM dbo.Products");
+				ServiceManager.GetService<IOpenDocumentProvider>().OpenDocumentFromFile(file, "Data Source=(local);Initial Catalog=Inventory", Constants.SqlProviderId, "Inventory");
+				System.IO.File.Delete(file);
+				document = fixture.Host.ActiveQueryDocument;
+				Assert.Equal(file, document.FullName);
+				Assert.Equal("SELECT * FROM dbo.Products", document.Text);
+				Assert.Equal("Inventory", document.Database);
+				Assert.Equal("Data Source=(local);Initial Catalog=Inventory", document.ConnectionString);
 			}
 		}
 	}
