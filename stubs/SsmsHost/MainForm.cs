@@ -82,7 +82,7 @@ namespace SsmsHost
 			VsShell = new VsShellHandler(new UIDataSource().Automation);
 			VsShellService = ComStandIn.Create<IVsShell>(VsShell, typeof(SVsShell));
 			Dte.AddService(typeof(SVsShell), VsShellService);
-			Dte.AddService(typeof(SVsUIShell), ComStandIn.Create<IVsUIShell>(new UiShellHandler(this), typeof(SVsUIShell)));
+			Dte.AddService(typeof(SVsUIShell), ComStandIn.Create<IVsUIShell>(new UiShellHandler(this), typeof(SVsUIShell), typeof(IVsUIShell7)));
 			IVsUIShellOpenDocument openDocument = ComStandIn.Create<IVsUIShellOpenDocument>(new OpenDocumentHandler(this), typeof(SVsUIShellOpenDocument), typeof(IVsRunningDocumentTable4));
 			foreach (Type service in new[] { typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument), typeof(IVsRunningDocumentTable) })
 				Dte.AddService(service, openDocument);

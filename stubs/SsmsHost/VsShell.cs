@@ -1,6 +1,6 @@
 // Part of the SSMS stand-in program (SQL Server Management Studio is not available here): the Visual Studio shell
-// services the add-in asks for (IVsShell, IVsUIShell, IVsUIShellOpenDocument), window frames over the host's tabs, and
-// the main window's UI data source.
+// services the add-in asks for (IVsShell, IVsUIShell, IVsUIShell7, IVsUIShellOpenDocument), window frames over the
+// host's tabs, and the main window's UI data source.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -154,11 +154,13 @@ namespace SsmsHost
 	}
 
 	/// <summary>
-	/// IVsUIShell: the main window, tool windows and the Properties window.
+	/// IVsUIShell: the main window, tool windows and the Properties window; IVsUIShell7: the frames' events.
 	/// </summary>
 	public class UiShellHandler
 	{
 		private readonly MainForm mainForm;
+		private readonly Dictionary<uint, IVsWindowFrameEvents> frameEventSinks = new Dictionary<uint, IVsWindowFrameEvents>();
+		private uint nextCookie = 1;
 
 		public UiShellHandler(MainForm mainForm)
 		{
@@ -181,7 +183,20 @@ namespace SsmsHost
 		public int CreateToolWindow(uint flags, uint toolWindowId, object tool, ref Guid toolClassId, ref Guid persistenceSlot, ref Guid autoActivate, Microsoft.VisualStudio.OLE.Interop.IServiceProvider serviceProvider, string caption, int[] defaultPosition, out IVsWindowFrame frame)
 		{
 			frame = mainForm.AddFrame(new WindowFrame(mainForm, persistenceSlot, caption, tool, null)).Frame;
+			foreach (IVsWindowFrameEvents sink in frameEventSinks.Values.ToList())
+				sink.OnFrameCreated(frame);
 			return 0;
+		}
+
+		public uint AdviseWindowFrameEvents(IVsWindowFrameEvents eventSink)
+		{
+			frameEventSinks[nextCookie] = eventSink;
+			return nextCookie++;
+		}
+
+		public void UnadviseWindowFrameEvents(uint cookie)
+		{
+			frameEventSinks.Remove(cookie);
 		}
 
 		public int RefreshPropertyBrowser(int dispid)

@@ -41,6 +41,13 @@ namespace DbForge.Tests
 				Assert.Null(fixture.Host.Frames.Single(f => f.PersistenceSlot == id).Page.Parent);
 				Assert.True(ServiceManager.Windows.FindToolWindow(id).Visible);
 			}
+			// The window service loaded before the window is created: the window is shown when it is created.
+			using (HostFixture fixture = new HostFixture())
+			{
+				Assert.False(ServiceManager.Windows.FindToolWindow(id).Visible);
+				CreateToolWindow(fixture.Host, id);
+				Assert.NotNull(fixture.Host.Frames.Single(f => f.PersistenceSlot == id).Page.Parent);
+			}
 			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Devart\dbForge\ToolWindows\" + id.ToString("B"));
 		}
 
