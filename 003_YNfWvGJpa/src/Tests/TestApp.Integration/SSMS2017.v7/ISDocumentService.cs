@@ -129,7 +129,7 @@ namespace App.DocumentProviders
 			ScriptFactory.OpenFileMode = OpenFileModeEnum.OpenAsNewFile;
 			try
 			{
-				Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(VsExternalFilesManager.GetExternalFilesProject(out var pProject));
+				VsExternalFilesManager.GetExternalFilesProject(out var pProject);
 				string extension = Path.GetExtension(fileName);
 				string text = Path.GetFileNameWithoutExtension(fileName);
 				pProject.GenerateUniqueItemName(Microsoft.VisualStudio.VSConstants.VSITEMID_ROOT, extension, text, out text);
