@@ -79,6 +79,7 @@ namespace Devart.DbForge.Integration
 			Guid empty = Guid.Empty, slot = Guid.NewGuid();
 			Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(uiShell.CreateToolWindow((uint)__VSCREATETOOLWIN.CTW_fInitNew, 0, window, ref empty, ref slot, ref empty, null, window.Text, new int[1], out window.Frame));
 			window.Frame.SetProperty((int)__VSFPROPID.VSFPROPID_FrameMode, VSFRAMEMODE.VSFM_MdiChild);
+			window.Frame.SetProperty((int)__VSFPROPID.VSFPROPID_ViewHelper, window);
 			window.FormClosed += (sender, e) => RemoveDocument(document);
 			if (document is Devart.Shell.Common.Document.Document shellDocument)
 				shellDocument.Window = window;
@@ -86,9 +87,10 @@ namespace Devart.DbForge.Integration
 		}
 
 		/// <summary>
-		/// A document window inside a host window frame: shown, activated and closed through the frame.
+		/// A document window inside a host window frame: shown, activated and closed through the frame; the active window
+		/// while its frame's tab is the one shown.
 		/// </summary>
-		private class FrameDocumentWindow : Devart.Shell.Controls.DocumentWindow, IDocumentWindow
+		private class FrameDocumentWindow : Devart.Shell.Controls.DocumentWindow, IDocumentWindow, IVsWindowFrameNotify
 		{
 			public IVsWindowFrame Frame;
 
@@ -111,6 +113,33 @@ namespace Devart.DbForge.Integration
 			{
 				Close();
 				return Frame.CloseFrame((uint)__FRAMECLOSE.FRAMECLOSE_NoSave) == 0;
+			}
+
+			/// <summary>
+			/// The frame's tab was shown (this window is activated) or another tab was (this window is no longer the active one).
+			/// </summary>
+			public int OnShow(int show)
+			{
+				if (show == (int)__FRAMESHOW.FRAMESHOW_TabActivated)
+					OnActivated(EventArgs.Empty);
+				else if (show == (int)__FRAMESHOW.FRAMESHOW_TabDeactivated && ServiceManager.Windows.ActiveWindow == this)
+					ServiceManager.Windows.OnWindowActivated(null);
+				return 0;
+			}
+
+			public int OnMove()
+			{
+				return 0;
+			}
+
+			public int OnSize()
+			{
+				return 0;
+			}
+
+			public int OnDockableChange(int dockable)
+			{
+				return 0;
 			}
 		}
 

@@ -37,6 +37,8 @@ namespace SsmsHost
 			main.Panel1.Controls.Add(ObjectExplorer.Tree);
 			main.Panel2.Controls.Add(right);
 			right.Panel1.Controls.Add(documents);
+			documents.Deselected += (sender, e) => NotifyFrame(e.TabPage, __FRAMESHOW.FRAMESHOW_TabDeactivated);
+			documents.Selected += (sender, e) => NotifyFrame(e.TabPage, __FRAMESHOW.FRAMESHOW_TabActivated);
 			right.Panel2.Controls.Add(bottom);
 			Controls.Add(main);
 			Controls.Add(CreateMenu());
@@ -217,6 +219,17 @@ namespace SsmsHost
 				documents.TabPages.Add(page);
 			if (activate)
 				documents.SelectedTab = page;
+		}
+
+		/// <summary>
+		/// Tells the view helper of the frame in <paramref name="page"/> that its tab was shown or left, as the shell does.
+		/// </summary>
+		private void NotifyFrame(TabPage page, __FRAMESHOW show)
+		{
+			object helper;
+			WindowFrame frame = Frames.FirstOrDefault(f => f.Page == page);
+			if (frame != null && frame.GetProperty((int)__VSFPROPID.VSFPROPID_ViewHelper, out helper) == 0)
+				(helper as IVsWindowFrameNotify)?.OnShow((int)show);
 		}
 
 		public void HidePage(TabPage page)

@@ -108,6 +108,10 @@ namespace DbForge.Tests
 				"ALTER TABLE [dbo].[Consignments] ALTER COLUMN [Qty] bigint NULL;", "ALTER TABLE [dbo].[Consignments] ADD [Price] money NULL;",
 				"ALTER TABLE [dbo].[Consignments] ADD CONSTRAINT [CK_Shipments_1] CHECK ([Qty]>=(0));", "COMMIT TRANSACTION", "GO" },
 				fixture.Host.ActiveQueryDocument.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
+			// The dbForge menu follows the shown tab: the query window has none of the document's commands until the document's tab is shown again.
+			string text;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED, fixture.Host.QueryCommand(script, out text));
+			fixture.ShowTab(document);
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
 			Assert.False(((ISavable)document).Modified);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Devart.DbForge.Integration.Interfaces;
 using Devart.Shell;
 using Microsoft.VisualStudio.OLE.Interop;
@@ -52,6 +53,15 @@ namespace DbForge.Tests
 					}
 			};
 			timer.Start();
+		}
+
+		/// <summary>
+		/// Shows the host's tab of <paramref name="document"/>, as a user's click on it does.
+		/// </summary>
+		public void ShowTab(IDocument document)
+		{
+			System.Windows.Forms.TabPage page = Host.Frames.Single(frame => frame.View == document.Window).Page;
+			((System.Windows.Forms.TabControl)page.Parent).SelectedTab = page;
 		}
 
 		public void Dispose()

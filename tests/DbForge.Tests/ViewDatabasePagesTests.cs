@@ -81,12 +81,14 @@ namespace DbForge.Tests
 		}
 
 		/// <summary>
-		/// The script of the document's changes, as Script Changes shows it in a new query window.
+		/// The script of the document's changes, as Script Changes shows it in a new query window; then the document's tab is shown again.
 		/// </summary>
 		protected string ScriptChanges()
 		{
 			Run("ScriptChanges");
-			return Fixture.Host.ActiveQueryDocument.Text;
+			string script = Fixture.Host.ActiveQueryDocument.Text;
+			Fixture.ShowTab(Devart.Shell.ServiceManager.Documents.Documents.Single());
+			return script;
 		}
 
 		protected static void OpenCellEditor(DevExpress.XtraGrid.Views.Grid.GridView grid, int row, string field)
