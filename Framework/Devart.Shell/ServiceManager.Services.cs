@@ -138,7 +138,7 @@ namespace Devart.Shell
 		{
 			{ "Document.SplittedDbObjectDocumentViewLayout", true },
 			{ "Document.ShowOutputParams", true },
-			{ "Document.PinDocumentByDefault", false },
+			{ "Document.PinDocumentByDefault", true },
 			{ "Document.PinDocumentDbSourceObject", false },
 			{ "Document.ShowTableDataView", false },
 			{ "Document.UseTransactions", false },

@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.DbForge;
+using Devart.DbForge.DbObjects;
 using Devart.DbForge.Integration;
 using Devart.Shell;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
@@ -175,6 +176,28 @@ namespace DbForge.Tests
 			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
 			Assert.Equal(new[] { "Table", "Dialogs", "dbo", "Grandchildren" }, new[] { document.DbObject.ObjectType, document.DbObject.Owner, ((Devart.DbForge.DbObjects.DbObject)document.DbObject).SchemaName, document.DbObject.Name });
 			Assert.True(document.DbObject.IsNotCreated);
+		}
+	}
+
+	public class TableDocumentsTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void TwoTablesOpenSideBySideAreEachSavedFromTheirShownTab()
+		{
+			Click("Tables/dbo.Parents", "Edit Table");
+			Click("Tables/dbo.Children", "Edit Table");
+			IDbObjectDocument[] documents = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().ToArray();
+			Assert.Equal(new[] { "Parents", "Children" }, documents.Select(document => document.DbObject.Name));
+			((DbColumnViewModel)DocumentSavingTests.ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(documents[0], "General").Items[1]).DataType = "nvarchar(40)";
+			((DbColumnViewModel)DocumentSavingTests.ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(documents[1], "General").Items[2]).DataType = "varchar(30)";
+			// Children's tab is shown: Update Database saves Children; then Parents', shown by the user, saves Parents.
+			UpdateDatabase();
+			Assert.Equal((short)30, Query("SELECT max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND name = 'Note'").Single()[0]);
+			Assert.True(((ISavable)documents[0]).Modified);
+			Fixture.ShowTab(documents[0]);
+			UpdateDatabase();
+			Assert.Equal((short)80, Query("SELECT max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Parents') AND name = 'Title'").Single()[0]);
+			Assert.Empty(Fixture.Messages.Shown);
 		}
 	}
 
