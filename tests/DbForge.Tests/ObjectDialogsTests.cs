@@ -134,6 +134,11 @@ namespace DbForge.Tests
 			Assert.Equal("TR_Parents", document.DbObject.Name);
 			ITextEditor editor = All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().Single();
 			Assert.Contains("SELECT 1", editor.Text);
+			// The editor is what the General page shows: no other control of the page covers it.
+			Control shown = (Control)((IDocument)document).Views["General"].Control;
+			while (shown != editor && shown.GetChildAtPoint(new System.Drawing.Point(shown.Width / 2, shown.Height / 2), GetChildAtPointSkip.Invisible) is Control child)
+				shown = child;
+			Assert.Same(editor, shown);
 			editor.Text = editor.Text.Replace("SELECT 1", "SELECT 2");
 			UpdateDatabase();
 			Assert.Empty(Fixture.Messages.Shown);

@@ -58,7 +58,7 @@ namespace Devart.DbForge.DbObjects
         this.CodeEditor = (Control) ServiceManager.TextEditors.CreateEditor(TextEditorType.CodeEditor);
         this.CodeEditor.TextChanged += new EventHandler(this.OnCodeEditorTextChanged);
         this.CodeEditor.Dock = DockStyle.Fill;
-        this.Controls.Add(this.CodeEditor);
+        this.scMain.Panel1.Controls.Add(this.CodeEditor);
       }
 
       ICodeEditor codeTextEditor = (ICodeEditor) this.CodeEditor;
