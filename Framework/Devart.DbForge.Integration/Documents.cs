@@ -60,7 +60,7 @@ namespace Devart.DbForge.Integration
 				if (document != null)
 				{
 					AddDocument(document);
-					if (document.Window == null)
+					if (document.Window == null && !createNew)
 						ServiceManager.Windows.CreateDocumentWindow(document);
 					document.Window?.Activate();
 					return document;

@@ -50,7 +50,7 @@ namespace Devart.DbForge
 
 		/// <summary>
 		/// Opens the object document of <paramref name="dbObject"/>: the open one (activated) unless <paramref name="createNew"/>, else a new one
-		/// made by the document factory that takes its moniker; a new object is handed to its document.
+		/// made by the document factory that takes its moniker; a new object is handed to its document, which is then shown.
 		/// </summary>
 		public static IDocument EditObject(IHierarchy hierarchy, IDbObject dbObject, bool createNew)
 		{
@@ -63,7 +63,10 @@ namespace Devart.DbForge
 			}
 			document = ServiceManager.Documents.CreateDocument(moniker, null, System.Guid.Empty, dbObject.IsNotCreated, hierarchy, null, null);
 			if (dbObject.IsNotCreated && document is IDbObjectDocument)
+			{
 				((IDbObjectDocument)document).DbObject = dbObject;
+				ServiceManager.Windows.CreateDocumentWindow(document).Activate();
+			}
 			return document;
 		}
 

@@ -109,7 +109,8 @@ namespace Devart.Shell
 		void RegisterDocumentFactory(Guid factoryId, IDocumentFactory factory);
 
 		/// <summary>
-		/// Creates a document with the factory <paramref name="factoryId"/> (with the first registered factory that takes the moniker when empty).
+		/// Creates a document with the factory <paramref name="factoryId"/> (with the first registered factory that takes the moniker when empty)
+		/// and shows it; a new one (<paramref name="createNew"/>) is shown by the caller once it has what it shows.
 		/// </summary>
 		IDocument CreateDocument(string moniker, string view, Guid factoryId, bool createNew, IHierarchy hierarchy, INode item, IPropertyProvider docData);
 

@@ -181,6 +181,7 @@ namespace DbForge.Tests
 			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
 			Assert.Equal(new[] { "Table", "Dialogs", "dbo", "Grandchildren" }, new[] { document.DbObject.ObjectType, document.DbObject.Owner, ((Devart.DbForge.DbObjects.DbObject)document.DbObject).SchemaName, document.DbObject.Name });
 			Assert.True(document.DbObject.IsNotCreated);
+			Assert.Equal("Table : [Dialogs].[dbo].[Grandchildren]", Fixture.Host.Frames.Last().Page.Text);
 		}
 	}
 

@@ -364,6 +364,7 @@ GO");
 			Field<BarButtonItem>(view, "biAdd").PerformClick();
 			IDocument trigger = ServiceManager.Documents.Documents.Last();
 			Assert.Equal("Trigger:(local).Workshop:[Workshop].[dbo].[trigger1]", trigger.Moniker);
+			Assert.Equal("Trigger : [Workshop].[dbo].[trigger1]", fixture.Host.Frames.Last().Page.Text);
 			Visible<TextBox>((Control)fixture.Host.Frames.Last().View).Text = "CREATE TRIGGER dbo.trigger1 ON dbo.Gadgets\r\nAFTER UPDATE\r\nAS\r\nBEGIN\r\n  SET NOCOUNT ON;\r\nEND";
 			UpdateDatabase();
 			Assert.Empty(fixture.Errors.Errors);
