@@ -262,8 +262,16 @@ namespace SsmsHost
 				this.form = form;
 			}
 
+			/// <summary>
+			/// Writes <paramref name="message"/> to the log box on the UI thread (a background worker's message is posted to it).
+			/// </summary>
 			public override void Write(string message)
 			{
+				if (form.logBox.InvokeRequired)
+				{
+					form.logBox.BeginInvoke(new Action<string>(Write), message);
+					return;
+				}
 				form.logBox.AppendText(message);
 				Console.Write(message);
 			}

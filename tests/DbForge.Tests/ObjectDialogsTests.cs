@@ -226,7 +226,12 @@ namespace DbForge.Tests
 				// The rows are copied by a background worker, which closes the dialog.
 				WaitFor(() => form.DialogResult != DialogResult.None);
 			});
+			// The copy's background worker writes the log; the host's Output pane is written on the UI thread.
+			System.Threading.Thread uiThread = System.Threading.Thread.CurrentThread;
+			bool writtenElsewhere = false;
+			All(Fixture.Host).OfType<TabPage>().Single(page => page.Text == "Output").Controls[0].TextChanged += (sender, e) => writtenElsewhere |= System.Threading.Thread.CurrentThread != uiThread;
 			Click("Tables/dbo.Children", "Duplicate Table...");
+			Assert.False(writtenElsewhere);
 			Assert.True(emptyRefused);
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Equal(new object[] { 10, 1, "a", 20, 2, System.DBNull.Value }, Query("SELECT ChildId, ParentId, Note FROM dbo.ChildrenCopy ORDER BY ChildId").SelectMany(r => r.ItemArray).ToArray());
