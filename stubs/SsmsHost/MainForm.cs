@@ -37,6 +37,8 @@ namespace SsmsHost
 			main.Panel1.Controls.Add(ObjectExplorer.Tree);
 			main.Panel2.Controls.Add(right);
 			right.Panel1.Controls.Add(documents);
+			documents.Deselected += (sender, e) => NotifyFrame(e.TabPage, __FRAMESHOW.FRAMESHOW_TabDeactivated);
+			documents.Selected += (sender, e) => NotifyFrame(e.TabPage, __FRAMESHOW.FRAMESHOW_TabActivated);
 			right.Panel2.Controls.Add(bottom);
 			Controls.Add(main);
 			Controls.Add(CreateMenu());
@@ -221,6 +223,17 @@ namespace SsmsHost
 				documents.SelectedTab = page;
 		}
 
+		/// <summary>
+		/// Tells the view helper of the frame in <paramref name="page"/> that its tab was shown or left, as the shell does.
+		/// </summary>
+		private void NotifyFrame(TabPage page, __FRAMESHOW show)
+		{
+			object helper;
+			WindowFrame frame = Frames.FirstOrDefault(f => f.Page == page);
+			if (frame != null && frame.GetProperty((int)__VSFPROPID.VSFPROPID_ViewHelper, out helper) == 0)
+				(helper as IVsWindowFrameNotify)?.OnShow((int)show);
+		}
+
 		public void HidePage(TabPage page)
 		{
 			documents.TabPages.Remove(page);
@@ -251,8 +264,16 @@ namespace SsmsHost
 				this.form = form;
 			}
 
+			/// <summary>
+			/// Writes <paramref name="message"/> to the log box on the UI thread (a background worker's message is posted to it).
+			/// </summary>
 			public override void Write(string message)
 			{
+				if (form.logBox.InvokeRequired)
+				{
+					form.logBox.BeginInvoke(new Action<string>(Write), message);
+					return;
+				}
 				form.logBox.AppendText(message);
 				Console.Write(message);
 			}

@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.DbForge;
+using Devart.DbForge.DbObjects;
 using Devart.DbForge.Integration;
 using Devart.Shell;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
@@ -133,6 +134,11 @@ namespace DbForge.Tests
 			Assert.Equal("TR_Parents", document.DbObject.Name);
 			ITextEditor editor = All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().Single();
 			Assert.Contains("SELECT 1", editor.Text);
+			// The editor is what the General page shows: no other control of the page covers it.
+			Control shown = (Control)((IDocument)document).Views["General"].Control;
+			while (shown != editor && shown.GetChildAtPoint(new System.Drawing.Point(shown.Width / 2, shown.Height / 2), GetChildAtPointSkip.Invisible) is Control child)
+				shown = child;
+			Assert.Same(editor, shown);
 			editor.Text = editor.Text.Replace("SELECT 1", "SELECT 2");
 			UpdateDatabase();
 			Assert.Empty(Fixture.Messages.Shown);
@@ -175,6 +181,29 @@ namespace DbForge.Tests
 			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
 			Assert.Equal(new[] { "Table", "Dialogs", "dbo", "Grandchildren" }, new[] { document.DbObject.ObjectType, document.DbObject.Owner, ((Devart.DbForge.DbObjects.DbObject)document.DbObject).SchemaName, document.DbObject.Name });
 			Assert.True(document.DbObject.IsNotCreated);
+			Assert.Equal("Table : [Dialogs].[dbo].[Grandchildren]", Fixture.Host.Frames.Last().Page.Text);
+		}
+	}
+
+	public class TableDocumentsTests : DialogsDatabaseTests
+	{
+		[Fact]
+		public void TwoTablesOpenSideBySideAreEachSavedFromTheirShownTab()
+		{
+			Click("Tables/dbo.Parents", "Edit Table");
+			Click("Tables/dbo.Children", "Edit Table");
+			IDbObjectDocument[] documents = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().ToArray();
+			Assert.Equal(new[] { "Parents", "Children" }, documents.Select(document => document.DbObject.Name));
+			((DbColumnViewModel)DocumentSavingTests.ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(documents[0], "General").Items[1]).DataType = "nvarchar(40)";
+			((DbColumnViewModel)DocumentSavingTests.ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(documents[1], "General").Items[2]).DataType = "varchar(30)";
+			// Children's tab is shown: Update Database saves Children; then Parents', shown by the user, saves Parents.
+			UpdateDatabase();
+			Assert.Equal((short)30, Query("SELECT max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND name = 'Note'").Single()[0]);
+			Assert.True(((ISavable)documents[0]).Modified);
+			Fixture.ShowTab(documents[0]);
+			UpdateDatabase();
+			Assert.Equal((short)80, Query("SELECT max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Parents') AND name = 'Title'").Single()[0]);
+			Assert.Empty(Fixture.Messages.Shown);
 		}
 	}
 
@@ -197,7 +226,12 @@ namespace DbForge.Tests
 				// The rows are copied by a background worker, which closes the dialog.
 				WaitFor(() => form.DialogResult != DialogResult.None);
 			});
+			// The copy's background worker writes the log; the host's Output pane is written on the UI thread.
+			System.Threading.Thread uiThread = System.Threading.Thread.CurrentThread;
+			bool writtenElsewhere = false;
+			All(Fixture.Host).OfType<TabPage>().Single(page => page.Text == "Output").Controls[0].TextChanged += (sender, e) => writtenElsewhere |= System.Threading.Thread.CurrentThread != uiThread;
 			Click("Tables/dbo.Children", "Duplicate Table...");
+			Assert.False(writtenElsewhere);
 			Assert.True(emptyRefused);
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Equal(new object[] { 10, 1, "a", 20, 2, System.DBNull.Value }, Query("SELECT ChildId, ParentId, Note FROM dbo.ChildrenCopy ORDER BY ChildId").SelectMany(r => r.ItemArray).ToArray());
