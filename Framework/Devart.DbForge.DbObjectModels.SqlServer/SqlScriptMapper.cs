@@ -147,7 +147,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 			List<string> values = CommentArguments(statement);
 			if (values == null || values.Count < 6)
 				return null;
-			SchemaObjectName name = new SchemaObjectName();
+			SchemaObjectName name = new SchemaObjectName { ScriptTokenStream = statement.ScriptTokenStream, FirstTokenIndex = statement.FirstTokenIndex, LastTokenIndex = statement.LastTokenIndex };
 			name.Identifiers.Add(new Identifier { Value = values[3] ?? defaultSchema });
 			name.Identifiers.Add(new Identifier { Value = values[5] });
 			return name;

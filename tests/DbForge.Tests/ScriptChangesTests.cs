@@ -358,6 +358,9 @@ GO");
 			IDbObjectModel table = Parse("CREATE TABLE dbo.Crates (Id int NOT NULL)\nGO\nCREATE INDEX IX_Crates_Qty ON dbo.Crates (Qty)").Members[0].Members[0];
 			Assert.Equal("Qty", table.UnresolvedReferences.Single().Name);
 			Assert.Throws<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(() => Parse("CREATE TABLE"));
+			// A comment on a table whose text doesn't parse: the parse error is listed, the comment's table is unknown.
+			Parse("CREATE TABLE dbo.Crates (Id int NOTATYPE (((\nGO\nEXEC sys.sp_addextendedproperty N'MS_Description', N'Boxes', 'SCHEMA', N'dbo', 'TABLE', N'Crates'", handler);
+			Assert.IsType<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(handler.Error);
 			Assert.Throws<Devart.DbForge.Repository.BindServerModelsException>(() => Parse("USE Sales\nGO\nCREATE TABLE dbo.Crates (Id int NOT NULL)"));
 		}
 
