@@ -278,6 +278,18 @@ GO");
 			Assert.True(saved.IsSchemaBound);
 		}
 
+		[Fact]
+		public void NewIndexNamedAsASavedOneIsCreatedAndRefusedWithTheServersError()
+		{
+			SqlTable parts = Read("Parts"), local = (SqlTable)parts.CloneTo(null);
+			SqlRelationalIndex index = (SqlRelationalIndex)local.CreateIndex("NonClusteredIndex");
+			index.Name = "IX_Parts_Name";
+			index.AddColumn(local.Columns["Weight"]);
+			local.Indexes.Add(index);
+			Assert.Equal("CREATE NONCLUSTERED INDEX [IX_Parts_Name] ON [dbo].[Parts] ([Weight]);", Script(local, parts));
+			Assert.Contains("IX_Parts_Name' already exists", Assert.ThrowsAny<Exception>(() => Save(local, parts)).Message);
+		}
+
 		private class ErrorHandler : Devart.DbForge.Repository.IErrorHandler
 		{
 			public Exception Error;
