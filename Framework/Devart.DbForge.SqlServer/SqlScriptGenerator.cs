@@ -424,7 +424,10 @@ namespace Devart.DbForge.SqlServer
 			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Quote(Was(target, column, options).Name), Quote(column.Name))).ToList();
 			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2))
 				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
-			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && !changed(item))).ToList();
+			// A key that only moves to another filegroup moves with its index (DROP_EXISTING), which keeps the foreign keys that reference it.
+			Func<DbObject, string> unplaced = item => Regex.Replace(Shape(item), @" ON \[.*$", string.Empty);
+			Func<DbObject, bool> moved = item => item is DbUniqueKey && changed(item) && before(item) is DbUniqueKey && unplaced(item) == unplaced(before(item)) && !ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
+			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && (!changed(item) || moved(item)))).ToList();
 			foreach (DbObject item in dropped.Where(old => !(old is DbTrigger) || !newParts.Any(item => before(item) == old)).OrderBy(item => item is DbForeignKey ? 0 : 1))
 				script.Append(GetDropScript(item)).Append("\r\n");
 			if (source.Name != target.Name)
@@ -449,6 +452,8 @@ namespace Devart.DbForge.SqlServer
 			}
 			foreach (DbObject item in newParts.Where(item => before(item) != null && (!dropped.Contains(before(item)) || item is DbTrigger) && before(item).Name != item.Name))
 				script.Append(item is IDbConstraint || item is DbTrigger ? Rename(before(item), item.Name) : "EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, before(item).Name)) + ", " + Literal(item.Name) + ", 'INDEX';\r\n");
+			foreach (DbObject item in newParts.Where(moved))
+				script.Append(Regex.Replace(ConstraintDefinition(item), @"^CONSTRAINT (.+) (?:PRIMARY KEY|UNIQUE) (\w+) (\(.*?\))", "CREATE UNIQUE $2 INDEX $1 ON " + table + " $3 WITH (DROP_EXISTING = ON)")).Append(";\r\n");
 			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : Create(item, table)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))

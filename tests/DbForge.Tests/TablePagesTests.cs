@@ -334,9 +334,10 @@ GO");
 	public class TableStoragePageTests : TablePagesFixture
 	{
 		[Fact]
-		public void TableMovedToAnotherFilegroupOnTheStoragePageIsMovedOnTheServer()
+		public void TableMovedToAnotherFilegroupOnTheStoragePageIsMovedOnTheServerWithTheKeysThatReferenceIt()
 		{
-			Server.ExecuteScript("ALTER DATABASE Workshop ADD FILEGROUP Archive\nGO\nALTER DATABASE Workshop ADD FILE (NAME = Archive1, FILENAME = 'Archive1.ndf') TO FILEGROUP Archive", "Workshop");
+			Server.ExecuteScript("ALTER DATABASE Workshop ADD FILEGROUP Archive\nGO\nALTER DATABASE Workshop ADD FILE (NAME = Archive1, FILENAME = 'Archive1.ndf') TO FILEGROUP Archive\nGO\n" +
+				"CREATE TABLE dbo.Parts (Id int NOT NULL, GadgetId int NULL CONSTRAINT FK_Parts_Gadgets REFERENCES dbo.Gadgets (Id) ON DELETE CASCADE)\nGO\nINSERT INTO dbo.Parts VALUES (1, 1)", "Workshop");
 			Open<Control>("Gadgets", "PageStorage");
 			DevExpress.XtraEditors.ComboBoxEdit dataSpace = Field<DevExpress.XtraEditors.ComboBoxEdit>(Shown(View, "SqlStorageOptionsView"), "cbRegularDataSpace");
 			Assert.Equal("PRIMARY", dataSpace.EditValue.ToString());
@@ -344,9 +345,11 @@ GO");
 			typeof(Control).GetMethod("OnEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dataSpace, new object[] { System.EventArgs.Empty });
 			dataSpace.EditValue = dataSpace.Properties.Items.Cast<object>().Single(i => i.ToString().Contains("Archive"));
 			Pump();
-			Assert.Contains("PRIMARY KEY CLUSTERED ([Id]) ON [Archive]", ScriptChanges());
+			// The key moves with its index, so that the foreign key that references it stays, and its rows with it.
+			Assert.Contains("CREATE UNIQUE CLUSTERED INDEX [PK_Gadgets] ON [dbo].[Gadgets] ([Id]) WITH (DROP_EXISTING = ON) ON [Archive];", ScriptChanges());
 			UpdateDatabase();
-			Assert.Equal("Archive", Query("SELECT d.name FROM sys.indexes i JOIN sys.data_spaces d ON d.data_space_id = i.data_space_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets')").Single()[0]);
+			Assert.Equal(new object[] { "Archive", true }, Query("SELECT d.name, i.is_primary_key FROM sys.indexes i JOIN sys.data_spaces d ON d.data_space_id = i.data_space_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets')").Single());
+			Assert.Equal(new object[] { "FK_Parts_Gadgets", 1 }, Query("SELECT f.name, (SELECT COUNT(*) FROM dbo.Parts) FROM sys.foreign_keys f").Single());
 		}
 	}
 
