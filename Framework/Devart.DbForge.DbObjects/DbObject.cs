@@ -469,9 +469,12 @@ namespace Devart.DbForge.DbObjects
 				copy.Owner = database;
 			foreach (DbObject item in copy.OwnedObjects())
 			{
-				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's.
+				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's, a trigger's
+				// text too (it names the trigger and its table).
 				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
 					item.Name = item.Name.Replace(Name, newName);
+				if (item is DbTrigger)
+					((DbTrigger)item).Sql = ((DbTrigger)item).Sql?.Replace(Name, newName);
 				item.IsNotCreated = true;
 				item.ObjectId = null;
 				item.ObjectState = DbObjectState.Independent;

@@ -181,8 +181,9 @@ namespace DbForge.Tests
 	public class DuplicateDialogTests : DialogsDatabaseTests
 	{
 		[Fact]
-		public void DuplicateTableWithCopyDataCreatesTheCopyWithItsRowsOnTheServer()
+		public void DuplicateTableWithCopyDataCreatesTheCopyWithItsRowsAndTriggerOnTheServer()
 		{
+			Server.ExecuteScript("CREATE TRIGGER dbo.TR_Children ON dbo.Children AFTER INSERT AS SELECT 1", "Dialogs");
 			bool emptyRefused = false;
 			OnDialog<Devart.DbForge.DbObjects.DuplicateObjectForm>(form =>
 			{
@@ -201,7 +202,7 @@ namespace DbForge.Tests
 			Assert.True(emptyRefused);
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Equal(new object[] { 10, 1, "a", 20, 2, System.DBNull.Value }, Query("SELECT ChildId, ParentId, Note FROM dbo.ChildrenCopy ORDER BY ChildId").SelectMany(r => r.ItemArray).ToArray());
-			Assert.Equal(new[] { "FK_ChildrenCopy_Parents", "PK_ChildrenCopy" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.ChildrenCopy') ORDER BY name").Select(r => (string)r[0]).ToArray());
+			Assert.Equal(new[] { "FK_ChildrenCopy_Parents", "PK_ChildrenCopy", "TR_ChildrenCopy" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.ChildrenCopy') ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
 	}
 
