@@ -30,6 +30,8 @@ namespace Devart.DbForge.SqlServer
 		{
 			if (dbObject is SqlTable)
 				return CreateTable((SqlTable)dbObject);
+			if (dbObject is SqlView)
+				return Regex.Replace(SourceAlter((SqlView)dbObject), @"^ALTER\b", "CREATE");
 			if (dbObject is DbSourceObject)
 				return ((DbSourceObject)dbObject).Sql?.Trim() ?? string.Empty;
 			if (dbObject is SqlIndex)
@@ -313,7 +315,7 @@ namespace Devart.DbForge.SqlServer
 			SqlView view = (SqlView)source;
 			string options = ViewOptions(view).Split(';')[0];
 			text = Regex.Replace(text, @"^(ALTER\s+VIEW\s+\S+(?:\s*\([^)]*\))?)(?:\s+WITH\s+[\w\s,]+?)?(\s+AS\b)", "$1" + (options.Length > 0 ? " WITH " + options : string.Empty) + "$2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-			text = Regex.Replace(text, @"\s+WITH\s+CHECK\s+OPTION\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, @"(\s+WITH\s+CHECK\s+OPTION)?\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);
 			return text + (view.CheckOption ? "\r\nWITH CHECK OPTION" : string.Empty) + ";";
 		}
 

@@ -279,6 +279,15 @@ GO");
 		}
 
 		[Fact]
+		public void ViewCodeCarriesItsOptions()
+		{
+			SqlView view = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View"), local = (SqlView)view.CloneTo(null);
+			local.CheckOption = local.HasMetadata = true;
+			Assert.Contains("VIEW_METADATA AS", local.GetDdlText());
+			Assert.EndsWith("\r\nWITH CHECK OPTION;", local.GetDdlText());
+		}
+
+		[Fact]
 		public void NewIndexNamedAsASavedOneIsCreatedAndRefusedWithTheServersError()
 		{
 			SqlTable parts = Read("Parts"), local = (SqlTable)parts.CloneTo(null);
