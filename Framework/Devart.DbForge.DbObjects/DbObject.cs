@@ -277,10 +277,12 @@ namespace Devart.DbForge.DbObjects
 			return Describe(groups, force);
 		}
 
+		/// <summary>
+		/// Reads the object as <paramref name="target"/>, its edited copy, was read, to compare them: the copy keeps its edits.
+		/// </summary>
 		public void DescribeAs(IDbObject target, object options)
 		{
-			if (Describe(false, options) && target is DbObject && target != this)
-				CopyTo((DbObject)target, true);
+			Describe(false, options);
 		}
 
 		public bool IsGroupDescribed(string group)

@@ -313,6 +313,9 @@ namespace Devart.DbForge.SqlServer
 			if (!(source is SqlView))
 				return text;
 			SqlView view = (SqlView)source;
+			// A new view's text typed as its query alone is given the view's head.
+			if (!Regex.IsMatch(text, @"^ALTER\s+VIEW\b", RegexOptions.IgnoreCase))
+				text = "ALTER VIEW " + TableName(view) + " AS\r\n" + text;
 			string options = ViewOptions(view).Split(';')[0];
 			text = Regex.Replace(text, @"^(ALTER\s+VIEW\s+\S+(?:\s*\([^)]*\))?)(?:\s+WITH\s+[\w\s,]+?)?(\s+AS\b)", "$1" + (options.Length > 0 ? " WITH " + options : string.Empty) + "$2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			text = Regex.Replace(text, @"(\s+WITH\s+CHECK\s+OPTION)?\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);

@@ -279,12 +279,20 @@ GO");
 		}
 
 		[Fact]
-		public void ViewCodeCarriesItsOptions()
+		public void ViewCodeCarriesItsOptionsAndANewViewTypedAsItsQueryIsCreatedAndThenAltered()
 		{
 			SqlView view = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View"), local = (SqlView)view.CloneTo(null);
 			local.CheckOption = local.HasMetadata = true;
 			Assert.Contains("VIEW_METADATA AS", local.GetDdlText());
 			Assert.EndsWith("\r\nWITH CHECK OPTION;", local.GetDdlText());
+			SqlView created = new SqlView(container, "LightParts", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo", Sql = "SELECT Id FROM dbo.Parts WHERE Weight < 5" };
+			Save(created, null);
+			// Created, the view is read from the server to be compared with the document's copy, which keeps its edits.
+			created.IsNotCreated = false;
+			SqlView edited = (SqlView)created.CloneTo(null);
+			edited.HasMetadata = true;
+			created.DescribeAs(edited, null);
+			Assert.Equal("ALTER VIEW [dbo].[LightParts] WITH VIEW_METADATA AS\r\nSELECT Id FROM dbo.Parts WHERE Weight < 5;", Script(edited, created).Replace("GO", string.Empty).Trim());
 		}
 
 		[Fact]
