@@ -277,10 +277,12 @@ namespace Devart.DbForge.DbObjects
 			return Describe(groups, force);
 		}
 
+		/// <summary>
+		/// Reads the object as <paramref name="target"/>, its edited copy, was read, to compare them: the copy keeps its edits.
+		/// </summary>
 		public void DescribeAs(IDbObject target, object options)
 		{
-			if (Describe(false, options) && target is DbObject && target != this)
-				CopyTo((DbObject)target, true);
+			Describe(false, options);
 		}
 
 		public bool IsGroupDescribed(string group)
@@ -469,9 +471,12 @@ namespace Devart.DbForge.DbObjects
 				copy.Owner = database;
 			foreach (DbObject item in copy.OwnedObjects())
 			{
-				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's.
+				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's, a trigger's
+				// text too (it names the trigger and its table).
 				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
 					item.Name = item.Name.Replace(Name, newName);
+				if (item is DbTrigger)
+					((DbTrigger)item).Sql = ((DbTrigger)item).Sql?.Replace(Name, newName);
 				item.IsNotCreated = true;
 				item.ObjectId = null;
 				item.ObjectState = DbObjectState.Independent;

@@ -30,6 +30,8 @@ namespace Devart.DbForge.SqlServer
 		{
 			if (dbObject is SqlTable)
 				return CreateTable((SqlTable)dbObject);
+			if (dbObject is SqlView)
+				return Regex.Replace(SourceAlter((SqlView)dbObject), @"^ALTER\b", "CREATE");
 			if (dbObject is DbSourceObject)
 				return ((DbSourceObject)dbObject).Sql?.Trim() ?? string.Empty;
 			if (dbObject is SqlIndex)
@@ -311,9 +313,12 @@ namespace Devart.DbForge.SqlServer
 			if (!(source is SqlView))
 				return text;
 			SqlView view = (SqlView)source;
+			// A new view's text typed as its query alone is given the view's head.
+			if (!Regex.IsMatch(text, @"^ALTER\s+VIEW\b", RegexOptions.IgnoreCase))
+				text = "ALTER VIEW " + TableName(view) + " AS\r\n" + text;
 			string options = ViewOptions(view).Split(';')[0];
 			text = Regex.Replace(text, @"^(ALTER\s+VIEW\s+\S+(?:\s*\([^)]*\))?)(?:\s+WITH\s+[\w\s,]+?)?(\s+AS\b)", "$1" + (options.Length > 0 ? " WITH " + options : string.Empty) + "$2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-			text = Regex.Replace(text, @"\s+WITH\s+CHECK\s+OPTION\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, @"(\s+WITH\s+CHECK\s+OPTION)?\s*;?\s*$", string.Empty, RegexOptions.IgnoreCase);
 			return text + (view.CheckOption ? "\r\nWITH CHECK OPTION" : string.Empty) + ";";
 		}
 
@@ -419,11 +424,15 @@ namespace Devart.DbForge.SqlServer
 			Func<DbColumn, string> definition = column => ColumnDefinition(column).Substring(Quote(column.Name).Length);
 			HashSet<string> changedColumns = new HashSet<string>(target.Columns.Cast<DbColumn>().Where(old => !(source.Columns.Cast<DbColumn>().FirstOrDefault(column => Was(target, column, options) == old) is DbColumn column)
 				|| definition(column) != definition(old)).Select(old => old.Name), StringComparer.OrdinalIgnoreCase);
-			Func<DbObject, DbObject> before = item => Find(oldParts, item);
+			// A part is what the old part of its name was unless a part before it is (a new index named as a saved one is created).
+			Func<DbObject, DbObject> before = item => Find(oldParts, item) is DbObject old && !newParts.TakeWhile(other => other != item).Any(other => Find(oldParts, other) == old) ? old : null;
 			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Quote(Was(target, column, options).Name), Quote(column.Name))).ToList();
 			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2))
 				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
-			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && !changed(item))).ToList();
+			// A key that only moves to another filegroup moves with its index (DROP_EXISTING), which keeps the foreign keys that reference it.
+			Func<DbObject, string> unplaced = item => Regex.Replace(Shape(item), @" ON \[.*$", string.Empty);
+			Func<DbObject, bool> moved = item => item is DbUniqueKey && changed(item) && before(item) is DbUniqueKey && unplaced(item) == unplaced(before(item)) && !ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
+			List<DbObject> dropped = oldParts.Where(old => !newParts.Any(item => before(item) == old && (!changed(item) || moved(item)))).ToList();
 			foreach (DbObject item in dropped.Where(old => !(old is DbTrigger) || !newParts.Any(item => before(item) == old)).OrderBy(item => item is DbForeignKey ? 0 : 1))
 				script.Append(GetDropScript(item)).Append("\r\n");
 			if (source.Name != target.Name)
@@ -448,6 +457,8 @@ namespace Devart.DbForge.SqlServer
 			}
 			foreach (DbObject item in newParts.Where(item => before(item) != null && (!dropped.Contains(before(item)) || item is DbTrigger) && before(item).Name != item.Name))
 				script.Append(item is IDbConstraint || item is DbTrigger ? Rename(before(item), item.Name) : "EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, before(item).Name)) + ", " + Literal(item.Name) + ", 'INDEX';\r\n");
+			foreach (DbObject item in newParts.Where(moved))
+				script.Append(Regex.Replace(ConstraintDefinition(item), @"^CONSTRAINT (.+) (?:PRIMARY KEY|UNIQUE) (\w+) (\(.*?\))", "CREATE UNIQUE $2 INDEX $1 ON " + table + " $3 WITH (DROP_EXISTING = ON)")).Append(";\r\n");
 			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : Create(item, table)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))

@@ -278,6 +278,35 @@ GO");
 			Assert.True(saved.IsSchemaBound);
 		}
 
+		[Fact]
+		public void ViewCodeCarriesItsOptionsAndANewViewTypedAsItsQueryIsCreatedAndThenAltered()
+		{
+			SqlView view = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View"), local = (SqlView)view.CloneTo(null);
+			local.CheckOption = local.HasMetadata = true;
+			Assert.Contains("VIEW_METADATA AS", local.GetDdlText());
+			Assert.EndsWith("\r\nWITH CHECK OPTION;", local.GetDdlText());
+			SqlView created = new SqlView(container, "LightParts", null) { ConnectionSupport = connection, Owner = "Depot", SchemaName = "dbo", Sql = "SELECT Id FROM dbo.Parts WHERE Weight < 5" };
+			Save(created, null);
+			// Created, the view is read from the server to be compared with the document's copy, which keeps its edits.
+			created.IsNotCreated = false;
+			SqlView edited = (SqlView)created.CloneTo(null);
+			edited.HasMetadata = true;
+			created.DescribeAs(edited, null);
+			Assert.Equal("ALTER VIEW [dbo].[LightParts] WITH VIEW_METADATA AS\r\nSELECT Id FROM dbo.Parts WHERE Weight < 5;", Script(edited, created).Replace("GO", string.Empty).Trim());
+		}
+
+		[Fact]
+		public void NewIndexNamedAsASavedOneIsCreatedAndRefusedWithTheServersError()
+		{
+			SqlTable parts = Read("Parts"), local = (SqlTable)parts.CloneTo(null);
+			SqlRelationalIndex index = (SqlRelationalIndex)local.CreateIndex("NonClusteredIndex");
+			index.Name = "IX_Parts_Name";
+			index.AddColumn(local.Columns["Weight"]);
+			local.Indexes.Add(index);
+			Assert.Equal("CREATE NONCLUSTERED INDEX [IX_Parts_Name] ON [dbo].[Parts] ([Weight]);", Script(local, parts));
+			Assert.Contains("IX_Parts_Name' already exists", Assert.ThrowsAny<Exception>(() => Save(local, parts)).Message);
+		}
+
 		private class ErrorHandler : Devart.DbForge.Repository.IErrorHandler
 		{
 			public Exception Error;
@@ -358,6 +387,9 @@ GO");
 			IDbObjectModel table = Parse("CREATE TABLE dbo.Crates (Id int NOT NULL)\nGO\nCREATE INDEX IX_Crates_Qty ON dbo.Crates (Qty)").Members[0].Members[0];
 			Assert.Equal("Qty", table.UnresolvedReferences.Single().Name);
 			Assert.Throws<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(() => Parse("CREATE TABLE"));
+			// A comment on a table whose text doesn't parse: the parse error is listed, the comment's table is unknown.
+			Parse("CREATE TABLE dbo.Crates (Id int NOTATYPE (((\nGO\nEXEC sys.sp_addextendedproperty N'MS_Description', N'Boxes', 'SCHEMA', N'dbo', 'TABLE', N'Crates'", handler);
+			Assert.IsType<Devart.DbForge.ScriptSupport.ScriptObjectBuilderException>(handler.Error);
 			Assert.Throws<Devart.DbForge.Repository.BindServerModelsException>(() => Parse("USE Sales\nGO\nCREATE TABLE dbo.Crates (Id int NOT NULL)"));
 		}
 
