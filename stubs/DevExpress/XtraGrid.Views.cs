@@ -254,6 +254,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (value != GridControl.InvalidRowHandle && ToGridRow(value) < 0) value = DataRowCount > 0 ? Math.Max(0, Math.Min(value, DataRowCount - 1)) : GridControl.InvalidRowHandle;
                 if (value == focusedRowHandle) return;
                 CloseEditor();
+                if (ActiveEditor != null) return;
                 if (pendingNew >= 0 && value != GridControl.NewItemRowHandle && !UpdateCurrentRow()) return;
                 if (value == GridControl.NewItemRowHandle && ToGridRow(value) < 0) value = DataRowCount - 1;
                 focusedRowHandle = value;
@@ -265,7 +266,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumn FocusedColumn
         {
             get => focusedColumn;
-            set { if (value == focusedColumn) return; CloseEditor(); focusedColumn = value; SyncCurrentCell(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(value)); }
+            set { if (value == focusedColumn) return; CloseEditor(); if (ActiveEditor != null) return; focusedColumn = value; SyncCurrentCell(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(value)); }
         }
         void SyncCurrentCell()
         {
@@ -327,7 +328,10 @@ namespace DevExpress.XtraGrid.Views.Base
                 RefreshData();
                 OnNewRow(GridControl.NewItemRowHandle);
             }
-            SetRowCellValue(FocusedRowHandle, FocusedColumn, editor.EditValue);
+            // A value the row refuses shows its error on the editor, which stays open with it and takes the focus back (to its inner box), as the grid does.
+            try { SetRowCellValue(FocusedRowHandle, FocusedColumn, editor.EditValue); }
+            catch (Exception ex) { editor.IsModified = true; editor.ErrorText = ex.Message; editor.BeginInvoke((Action)(() => editor.Controls[0].Focus())); return false; }
+            if (editor.ErrorText.Length > 0) editor.ErrorText = "";
             return true;
         }
         public void CloseEditor() { if (PostEditor()) HideEditor(); }
@@ -344,6 +348,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual bool UpdateCurrentRow()
         {
             CloseEditor();
+            if (ActiveEditor != null) return false;
             // A ValidateRow handler that posts the row again is inside this call already.
             if (GetRow(FocusedRowHandle) == null || validatingRow) return true;
             var e = new ValidateRowEventArgs(FocusedRowHandle, GetRow(FocusedRowHandle));

@@ -200,12 +200,25 @@ GO");
 		}
 	
 		[Fact]
-		public void EmptyColumnNameIsRefused()
+		public void EmptyColumnNameIsRefusedInTheCellEditorThatStaysOpen()
 		{
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
 			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
-			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, Assert.Throws<MessageException>(() => grid.SetRowCellValue(2, "Name", "")).Message);
+			// The user clears the name cell of Qty and leaves it.
+			grid.FocusedRowHandle = 2;
+			grid.FocusedColumn = grid.Columns["Name"];
+			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, null);
+			grid.ActiveEditor.EditValue = string.Empty;
+			grid.CloseEditor();
+			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, grid.ActiveEditor.ErrorText);
 			Assert.Equal("Qty", grid.GetRowCellValue(2, "Name"));
+			// The row keeps the focus until the name is given.
+			grid.FocusedRowHandle = 0;
+			Assert.Equal(2, grid.FocusedRowHandle);
+			grid.ActiveEditor.EditValue = "Quantity";
+			grid.CloseEditor();
+			Assert.Null(grid.ActiveEditor);
+			Assert.Equal("Quantity", grid.GetRowCellValue(2, "Name"));
 		}
 	}
 
