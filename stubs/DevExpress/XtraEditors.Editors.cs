@@ -289,7 +289,8 @@ namespace DevExpress.XtraEditors
             box.ValueChanged += (s, e) => { if (SetValueCore(box.Value, true)) { OnTextChanged(e); ValueChanged?.Invoke(this, e); } };
             return box;
         }
-        protected override void OnInnerTextChanged() { if (decimal.TryParse(Inner.Text, out decimal value) && value >= UpDownBox.Minimum && value <= UpDownBox.Maximum && UpDownBox.Value != value) UpDownBox.Value = value; }
+        // A typed number is the editor's value at once; the box keeps the text as typed (setting its value wrote the text again with the caret at its start).
+        protected override void OnInnerTextChanged() { if (decimal.TryParse(Inner.Text, out decimal value) && value >= UpDownBox.Minimum && value <= UpDownBox.Maximum && SetValueCore(value, true)) { OnTextChanged(EventArgs.Empty); ValueChanged?.Invoke(this, EventArgs.Empty); } }
         protected override void ApplyProperties()
         {
             if (!(Inner is NumericUpDown box)) return;

@@ -77,7 +77,8 @@ namespace DevExpress.XtraVerticalGrid
         {
             PropertyDescriptor property = (row as PGridEditorRow)?.Descriptor;
             if (property == null || selectedObject == null || property.IsReadOnly) return;
-            try { property.SetValue(selectedObject, value == null || property.PropertyType.IsInstanceOfType(value) ? value : property.Converter.ConvertFrom(value.ToString())); } catch (Exception) { return; }
+            // A number (a spin editor's decimal) is converted as a number: its text "150.00" is no whole number.
+            try { property.SetValue(selectedObject, value == null || property.PropertyType.IsInstanceOfType(value) ? value : value is decimal ? Convert.ChangeType(value, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType) : property.Converter.ConvertFrom(value.ToString())); } catch (Exception) { return; }
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, recordIndex, 0, value));
         }
         object GetCellValue(BaseRow row, int recordIndex) => (row as PGridEditorRow)?.Descriptor?.GetValue(selectedObject);
