@@ -192,6 +192,15 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public override string ObjectType => "Column";
 
+		/// <summary>
+		/// The expression of its default constraint; for a column without one, the default written with the column when it is added.
+		/// </summary>
+		public override string DefaultValue
+		{
+			get { return GetDefaultConstraint()?.Condition ?? base.DefaultValue; }
+			set { base.DefaultValue = value; }
+		}
+
 		public bool IsIdentity { get; set; }
 
 		public decimal? IdentitySeed { get; set; }

@@ -160,7 +160,7 @@ namespace Devart.DbForge.DbObjects
 
 		public string ComputeExpression { get; set; }
 
-		public string DefaultValue { get; set; }
+		public virtual string DefaultValue { get; set; }
 
 		public string Comment { get; set; }
 

@@ -65,7 +65,9 @@ namespace Devart.DbForge.SqlServer
 				text.AppendFormat(CultureInfo.InvariantCulture, " IDENTITY ({0}, {1})", sqlColumn.IdentitySeed ?? 1, sqlColumn.IdentityIncrement ?? 1).Append(sqlColumn.IsNotForReplication ? " NOT FOR REPLICATION" : string.Empty);
 			if (sqlColumn != null && sqlColumn.IsRowGuidCol)
 				text.Append(" ROWGUIDCOL");
-			return text.Append(column.Nullable ? " NULL" : " NOT NULL").ToString();
+			text.Append(column.Nullable ? " NULL" : " NOT NULL");
+			// A default that no default constraint holds (a new column's from the column dialog) is added with the column.
+			return (sqlColumn != null && sqlColumn.GetDefaultConstraint() == null && !string.IsNullOrEmpty(column.DefaultValue) ? text.Append(" DEFAULT ").Append(column.DefaultValue) : text).ToString();
 		}
 
 		private static string Columns(DbIndex index)

@@ -192,6 +192,8 @@ GO");
 			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
 			grid.SetRowCellValue(grid.FocusedRowHandle, "DefaultValue", "((10))");
 			grid.UpdateCurrentRow();
+			// The default shows at once, before it is saved.
+			Assert.Equal("((10))", grid.GetRowCellValue(6, "DefaultValue"));
 			string script = ScriptChanges();
 			Assert.Contains("ALTER TABLE [dbo].[Gadgets] ADD [Serial] int IDENTITY", script);
 			Assert.Contains("DEFAULT ((10)) FOR [Price]", script);
