@@ -74,9 +74,16 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				(entries, error, cancelled) => GetEntriesDone?.Invoke(this, new GetEntriesDoneEventArgs(entries, error, cancelled)));
 		}
 
+		/// <summary>
+		/// Finds the dependents of each object renamed in an editor: the object itself and a table's columns, as the editors' helper finds them.
+		/// </summary>
 		public void GetEntriesAsync(IDbObject dbObject, IDbObject localDbObject, bool allDatabases)
 		{
-			GetEntriesAsync(dbObject, localDbObject.Name, allDatabases);
+			IIocContainer container = ServiceManager.GetContainer(dbObject.ConnectionSupport.Provider);
+			Dictionary<IDbObject, object> renamed = new Dictionary<IDbObject, object>();
+			((DbObjectEditHelper)container.Resolve<IDbObjectEditHelper>()).GetRefactorRenamedObjects(dbObject, localDbObject, renamed, container.Resolve<ISchemaObjectNameConverter>());
+			Run(token => (IList<IDbObjectRefactorEntry>)renamed.Select(item => FindEntry(item.Key, ((IDbObject)item.Value).Name, allDatabases, token)).ToList(),
+				(entries, error, cancelled) => GetEntriesDone?.Invoke(this, new GetEntriesDoneEventArgs(entries, error, cancelled)));
 		}
 
 		public void GenerateScriptAsync(IList<IDbObjectRefactorEntry> entries)
@@ -159,10 +166,12 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 		private static string GenerateScript(IList<IDbObjectRefactorEntry> entries, CancellationToken token)
 		{
 			StringBuilder script = new StringBuilder();
+			// The columns of a table share its script, which is written once.
+			HashSet<GetScriptAction> written = new HashSet<GetScriptAction>();
 			foreach (IDbObjectRefactorEntry entry in entries)
 			{
 				token.ThrowIfCancellationRequested();
-				if (entry.MainItem.PerformRenaming)
+				if (entry.MainItem.PerformRenaming && (entry.MainObjectScriptGetter == null || written.Add(entry.MainObjectScriptGetter)))
 					AppendBatch(script, entry.MainObjectScriptGetter != null ? entry.MainObjectScriptGetter() : RenameScript(entry.MainItem));
 				foreach (IGrouping<IDbObject, Item> module in entry.Dependencies.OfType<Item>().Where(item => item.PerformRenaming).GroupBy(item => item.DependentObject))
 					AppendBatch(script, AlterText(module.First().DependentObjectText, module.ToList()));

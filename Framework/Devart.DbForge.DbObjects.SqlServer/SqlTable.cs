@@ -192,6 +192,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public override string ObjectType => "Column";
 
+		public override bool SupportsRefactoring => true;
+
 		/// <summary>
 		/// The expression of its default constraint; for a column without one, the default written with the column when it is added.
 		/// </summary>

@@ -150,6 +150,20 @@ namespace Devart.DbForge.DbObjects
 
 		protected virtual DbColumnType CreateDataType() => new DbColumnType("int");
 
+		/// <summary>
+		/// A column the server has keeps its name there in <see cref="DbObject.OldName"/> when renamed, so that the server renames it with its data.
+		/// </summary>
+		public override string Name
+		{
+			get { return base.Name; }
+			set
+			{
+				if (!IsNotCreated && string.IsNullOrEmpty(OldName))
+					OldName = base.Name;
+				base.Name = value;
+			}
+		}
+
 		public DbColumnType DataType { get; set; }
 
 		public bool Nullable { get; set; }

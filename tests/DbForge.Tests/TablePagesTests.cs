@@ -239,6 +239,28 @@ GO");
 		}
 	}
 
+	public class TableColumnRenameTests : TablePagesFixture
+	{
+		[Fact]
+		public void ColumnRenamedInTheGridIsRenamedWithItsDataAndTheViewThatNamesItIsRefactored()
+		{
+			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Qty FROM dbo.Gadgets g", "Workshop");
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			Field<GridView>(Field<object>(page, "columnsView"), "gvCollection").SetRowCellValue(2, "Name", "Quantity");
+			// Yes, update the objects that refer to it; the preview lists the view once it has found it, and Apply writes the script.
+			fixture.Messages.Answer = message => 0;
+			fixture.OnDialog<ObjectRefactorPreviewForm>(form =>
+			{
+				for (System.DateTime end = System.DateTime.Now.AddSeconds(10); form.Phase != RefactorPhase.DependenciesReady && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+					Application.DoEvents();
+				Field<DevExpress.XtraEditors.SimpleButton>(form, "btApply").PerformClick();
+			});
+			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion);
+			Assert.Equal(new object[] { 5, 5, 7, 9 }, Query("SELECT Quantity FROM dbo.Gadgets ORDER BY Id").Select(r => r[0]));
+			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+		}
+	}
+
 	public class TableConstraintsPageTests : TablePagesFixture
 	{
 		[Fact]
