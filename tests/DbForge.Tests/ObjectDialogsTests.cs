@@ -326,23 +326,30 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
-		public void NewColumnOnAColumnsFolderCreatesTheColumnOnTheServer()
+		public void NewColumnOnAColumnsFolderPredictsItsTypeAndCreatesItWithItsDefaultOnTheServer()
 		{
+			string predicted = null;
 			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
 			{
 				Devart.DbForge.Controls.DatabaseActionButtonsPanel buttons = Buttons(form);
 				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edObjectName");
 				name.Focus();
-				name.Text = "Rating";
+				name.Text = "DueDate";
 				DevExpress.XtraEditors.ComboBoxEdit type = Named<DevExpress.XtraEditors.ComboBoxEdit>(form, "cbColumnType");
 				type.Focus();
-				type.SelectedItem = "tinyint";
+				// The name ending in "date" offers datetime; the user takes int.
+				predicted = type.Text;
+				type.SelectedItem = "int";
+				DevExpress.XtraEditors.TextEdit defaultValue = Named<DevExpress.XtraEditors.TextEdit>(form, "edDefaultValue");
+				defaultValue.Focus();
+				defaultValue.Text = "14";
 				buttons.ButtonOk.Focus();
 				buttons.ButtonOk.PerformClick();
 			});
 			Click("Tables/dbo.Children/Columns", "New Column...");
 			Assert.Empty(Fixture.Messages.Shown);
-			Assert.Equal(new object[] { "Rating", "tinyint" }, Query("SELECT name, TYPE_NAME(system_type_id) FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND column_id = 4").Single().ItemArray);
+			Assert.Equal("datetime", predicted);
+			Assert.Equal(new object[] { "DueDate", "int", "(14)" }, Query("SELECT c.name, TYPE_NAME(c.system_type_id), d.definition FROM sys.columns c JOIN sys.default_constraints d ON d.parent_object_id = c.object_id AND d.parent_column_id = c.column_id WHERE c.object_id = OBJECT_ID('dbo.Children') AND c.column_id = 4").Single().ItemArray);
 		}
 
 		[Fact]

@@ -114,7 +114,7 @@ namespace Devart.DbForge.DbObjects
         {
             base.LoadToControls();
             ColumnValidator.DbColumn = FLocalCurrentDbField;
-            ColumnValidator.IsNewColumn = (this.EditorFormMode == EditorFormMode.Create);
+            ColumnValidator.IsNewColumn = ((this.EditorFormMode & EditorFormMode.Create) == EditorFormMode.Create);
             SetMinMaxValue();
             cbColumnType.Properties.Items.AddRange(GetColumnTypes());
             UpdateControls();
