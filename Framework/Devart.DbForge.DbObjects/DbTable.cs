@@ -473,7 +473,16 @@ namespace Devart.DbForge.DbObjects
 
 		public override string Type => "ForeignKey";
 
-		public string ReferencedTableDatabase { get; set; }
+		private string referencedTableDatabase;
+
+		/// <summary>
+		/// The referenced table's database: the key's own unless another is set.
+		/// </summary>
+		public string ReferencedTableDatabase
+		{
+			get { return referencedTableDatabase ?? Owner; }
+			set { referencedTableDatabase = value; }
+		}
 
 		public string ReferencedTableSchema { get; set; }
 
@@ -495,7 +504,7 @@ namespace Devart.DbForge.DbObjects
 
 		public bool Enabled { get; set; }
 
-		public string FullReferencedName => NameConverter.Build(ReferencedTableDatabase ?? Owner, ReferencedTableSchema, ReferencedTableName);
+		public string FullReferencedName => NameConverter.Build(ReferencedTableDatabase, ReferencedTableSchema, ReferencedTableName);
 
 		public override string GenerateDefaultName()
 		{

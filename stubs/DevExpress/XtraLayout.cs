@@ -1,5 +1,6 @@
 // Stand-in for DevExpress XtraLayout (not available here): LayoutControl keeps its controls where the designer put them, anchors those
-// on the right and bottom edges, adds the items' caption labels, shows a tab strip per tabbed group and hides what is not visible.
+// on the right and bottom edges (scrolling to them when too narrow), adds the items' caption labels, shows a tab strip per tabbed group
+// and hides what is not visible.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -141,7 +142,7 @@ namespace DevExpress.XtraLayout
     public class OptionsCustomizationForm { public Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; } }
     public class LayoutOptionsView { public bool UseParentAutoScaleFactor { get; set; } public AutoSizeMode AutoSizeModeInLayoutControl { get; set; } }
 
-    public class LayoutControl : Control, ISupportInitialize, DevExpress.XtraEditors.IStyleController
+    public class LayoutControl : ScrollableControl, ISupportInitialize, DevExpress.XtraEditors.IStyleController
     {
         LayoutControlGroup root;
         bool anchored;
@@ -199,14 +200,21 @@ namespace DevExpress.XtraLayout
         void AnchorItems(List<BaseLayoutItem> all)
         {
             anchored = true;
+            int least = 0;
             foreach (Control control in all.OfType<LayoutControlItem>().Select(i => i.Control).Where(c => c != null && c.Parent == this))
             {
                 AnchorStyles anchor = AnchorStyles.Top | AnchorStyles.Left;
-                if (control.Right >= ClientSize.Width - 12) anchor |= AnchorStyles.Right;
+                if (control.Right >= ClientSize.Width - 12) { anchor |= AnchorStyles.Right; least = Math.Max(least, ClientSize.Width - control.Width + control.MinimumSize.Width); }
                 if (control.Bottom >= ClientSize.Height - 12 && control.Height > 30) anchor |= AnchorStyles.Bottom;
                 control.Anchor = anchor;
             }
+            AutoScrollMinSize = new Size(least, 0);
+            ScrollIfNarrow();
         }
+
+        // Narrower than its stretched items at their least widths, it scrolls to them (the foreign key's referenced table was out of reach).
+        void ScrollIfNarrow() { if (AutoScroll != (anchored && ClientSize.Width < AutoScrollMinSize.Width)) AutoScroll = !AutoScroll; }
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); ScrollIfNarrow(); }
 
         void PlaceStrip(TabbedControlGroup tabs, bool shown)
         {

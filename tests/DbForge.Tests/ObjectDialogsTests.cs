@@ -267,7 +267,7 @@ namespace DbForge.Tests
 			// Yes: create the key the second one needs.
 			Fixture.Messages.Answer = message => 0;
 			UpdateDatabase();
-			Assert.Equal(new[] { string.Format(DbEditorsSR.AskCreateUk, "FK_Children_Parents_Title", "dbo", "Parents") }, Fixture.Messages.Shown);
+			Assert.Equal(new[] { string.Format(DbEditorsSR.AskCreateUk, "FK_Children_Parents_Title", "Dialogs.dbo", "Parents") }, Fixture.Messages.Shown);
 			Assert.Equal(new object[] { "Title" }, Query("SELECT c.name FROM sys.key_constraints k JOIN sys.index_columns ic ON ic.object_id = k.parent_object_id AND ic.index_id = k.unique_index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Parents') AND k.type = 'UQ'").Select(r => r[0]).ToArray());
 			Assert.Equal(new[] { "FK_Children_Parents", "FK_Children_Parents_ParentId", "FK_Children_Parents_Title" }, Query("SELECT name FROM sys.foreign_keys ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}

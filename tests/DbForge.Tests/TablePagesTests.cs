@@ -282,7 +282,13 @@ GO");
 			Field<BarButtonItem>(list, "biAddForeignKey").PerformClick();
 			Pump();
 			Control foreignKey = All(detail).First(c => c.Visible && c.GetType().Name == "ForeignKeyView");
-			Field<DevExpress.XtraEditors.ComboBoxEdit>(foreignKey, "cbReferencedTable").Text = "Gadgets";
+			// The user opens the referenced schema list, then the table list, and picks from what they offer.
+			foreach (string[] pick in new[] { new[] { "cbReferencedSchema", "dbo" }, new[] { "cbReferencedTable", "Gadgets" } })
+			{
+				DevExpress.XtraEditors.ComboBoxEdit combo = Field<DevExpress.XtraEditors.ComboBoxEdit>(foreignKey, pick[0]);
+				typeof(Control).GetMethod("OnEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(combo, new object[] { System.EventArgs.Empty });
+				combo.SelectedItem = combo.Properties.Items.Cast<object>().Single(item => item.ToString() == pick[1]);
+			}
 			AddRow(Field<GridView>(Field<Control>(foreignKey, "ccColumns"), "gridView"), "Name", "GadgetId");
 			AddRow(Field<GridView>(Field<Control>(foreignKey, "rcReferencedColumns"), "gridView"), "Name", "Id");
 			string script = ScriptChanges();
