@@ -70,7 +70,6 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 			Statistics = new DbObjectCollection(this, typeof(SqlStatistics));
 			StorageOptions = new SqlStorageOptions(this);
-			Durability = true;
 		}
 
 		protected override Type ColumnType => typeof(SqlColumn);
@@ -82,7 +81,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		public bool IsMemoryOptimized { get; set; }
 
 		/// <summary>
-		/// True for SCHEMA_AND_DATA, false for SCHEMA_ONLY.
+		/// True for SCHEMA_ONLY, false for SCHEMA_AND_DATA (as the editor's durability reads it).
 		/// </summary>
 		public bool Durability { get; set; }
 

@@ -160,7 +160,7 @@ namespace Devart.DbForge.SqlServer
 			if (row == null)
 				return false;
 			table.IsMemoryOptimized = Bool(row, "is_memory_optimized");
-			table.Durability = Int(row, "durability") == 0;
+			table.Durability = Text(row, "durability_desc") == "SCHEMA_ONLY";
 			table.Type = Bool(row, "is_filetable") ? TableType.FileTable : TableType.Table;
 			table.LockEscalation = Text(row, "lock_escalation_desc");
 			table.IsSystem = Bool(row, "is_ms_shipped");

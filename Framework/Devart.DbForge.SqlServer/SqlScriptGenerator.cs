@@ -117,7 +117,7 @@ namespace Devart.DbForge.SqlServer
 			if (!table.StorageOptions.IsDefaultTextFilegroup && !string.IsNullOrEmpty(table.StorageOptions.TextFilegroup))
 				script.Append(" TEXTIMAGE_ON ").Append(Quote(table.StorageOptions.TextFilegroup));
 			if (table.IsMemoryOptimized)
-				script.Append(" WITH (MEMORY_OPTIMIZED = ON, DURABILITY = ").Append(table.Durability ? "SCHEMA_AND_DATA" : "SCHEMA_ONLY").Append(")");
+				script.Append(" WITH (MEMORY_OPTIMIZED = ON, DURABILITY = ").Append(table.Durability ? "SCHEMA_ONLY" : "SCHEMA_AND_DATA").Append(")");
 			script.Append(";\r\nGO\r\n");
 			foreach (SqlDefaultConstraint constraint in table.Constraints.OfType<SqlDefaultConstraint>())
 				script.Append("ALTER TABLE ").Append(TableName(table)).Append(" ADD ").Append(ConstraintDefinition(constraint)).Append(";\r\nGO\r\n");

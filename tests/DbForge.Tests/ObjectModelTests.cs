@@ -111,9 +111,11 @@ GO";
 		{
 			SqlTable table = (SqlTable)connection.CreateObjectByType("dbo.Sessions", false, false, false, null, "Table");
 			Assert.True(table.IsMemoryOptimized);
-			Assert.False(table.Durability);
+			// Durability is true for SCHEMA_ONLY, as the table editor's durability reads it.
+			Assert.True(table.Durability);
+			Assert.Contains("DURABILITY = SCHEMA_ONLY", SqlScriptGenerator.GetCreateScript(table));
 			Assert.False(Orders.IsMemoryOptimized);
-			Assert.True(Orders.Durability);
+			Assert.False(Orders.Durability);
 		}
 
 		[Fact]
