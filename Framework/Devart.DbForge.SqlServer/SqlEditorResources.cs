@@ -278,8 +278,8 @@ namespace Devart.DbForge.SqlServer
 	{
 		public static string AutoGrowthFormText_Filestream => "Filestream";
 		public static string DatabaseEditorOptionsPageTitle => "Options";
-		public static string DatabaseMainPageAutogrowthAbsoluteValue => "By {0} MB";
-		public static string DatabaseMainPageAutogrowthPercentValue => "By {0} percent";
+		public static string DatabaseMainPageAutogrowthAbsoluteValue => "By {0} MB, ";
+		public static string DatabaseMainPageAutogrowthPercentValue => "By {0} percent, ";
 		public static string DatabaseMainPageLimitedTo => "Limited to {0} MB";
 		public static string DatabaseMainPageUnlimited => "Unlimited";
 		public static string DatabaseOptionDescription_ActualOperationModeOption => "Specifies the actual operation mode setting of the database.";
@@ -410,7 +410,7 @@ namespace Devart.DbForge.SqlServer
 		public static string DatabaseOptionsPageNoneContainmentType => "None containment type";
 		public static string DatabaseOptionsPagePartialContainmentType => "Partial containment type";
 		public static string DatabaseOptionsPageSimpleRecoveryModel => "Simple recovery model";
-		public static string Encrypted_Male => "Male";
+		public static string Encrypted_Male => "Encrypted";
 		public static string FiletableEditorIsNotSupported => "Filetable editor is not supported";
 		public static string IndexFragmentationOption_AverageRowSize => "Average row size";
 		public static string IndexFragmentationOption_CategoryFragmentation => "Category fragmentation";

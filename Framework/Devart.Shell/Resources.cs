@@ -52,7 +52,7 @@ namespace Devart.Shell
 	/// </summary>
 	public static class ControlsSR
 	{
-		public static string ComboBoxItemDefault => "Combo box item default";
+		public static string ComboBoxItemDefault => "<default>";
 		public static string ComboBoxWithActiveItemRefresh => "<Refresh...>";
 	}
 }
