@@ -150,6 +150,20 @@ namespace Devart.DbForge.DbObjects
 
 		protected virtual DbColumnType CreateDataType() => new DbColumnType("int");
 
+		/// <summary>
+		/// A column the server has keeps its name there in <see cref="DbObject.OldName"/> when renamed, so that the server renames it with its data.
+		/// </summary>
+		public override string Name
+		{
+			get { return base.Name; }
+			set
+			{
+				if (!IsNotCreated && string.IsNullOrEmpty(OldName))
+					OldName = base.Name;
+				base.Name = value;
+			}
+		}
+
 		public DbColumnType DataType { get; set; }
 
 		public bool Nullable { get; set; }
@@ -160,7 +174,7 @@ namespace Devart.DbForge.DbObjects
 
 		public string ComputeExpression { get; set; }
 
-		public string DefaultValue { get; set; }
+		public virtual string DefaultValue { get; set; }
 
 		public string Comment { get; set; }
 
@@ -459,7 +473,16 @@ namespace Devart.DbForge.DbObjects
 
 		public override string Type => "ForeignKey";
 
-		public string ReferencedTableDatabase { get; set; }
+		private string referencedTableDatabase;
+
+		/// <summary>
+		/// The referenced table's database: the key's own unless another is set.
+		/// </summary>
+		public string ReferencedTableDatabase
+		{
+			get { return referencedTableDatabase ?? Owner; }
+			set { referencedTableDatabase = value; }
+		}
 
 		public string ReferencedTableSchema { get; set; }
 
@@ -481,7 +504,7 @@ namespace Devart.DbForge.DbObjects
 
 		public bool Enabled { get; set; }
 
-		public string FullReferencedName => NameConverter.Build(ReferencedTableDatabase ?? Owner, ReferencedTableSchema, ReferencedTableName);
+		public string FullReferencedName => NameConverter.Build(ReferencedTableDatabase, ReferencedTableSchema, ReferencedTableName);
 
 		public override string GenerateDefaultName()
 		{

@@ -67,7 +67,9 @@ namespace Devart.DbForge.SqlServer
 				text.AppendFormat(CultureInfo.InvariantCulture, " IDENTITY ({0}, {1})", sqlColumn.IdentitySeed ?? 1, sqlColumn.IdentityIncrement ?? 1).Append(sqlColumn.IsNotForReplication ? " NOT FOR REPLICATION" : string.Empty);
 			if (sqlColumn != null && sqlColumn.IsRowGuidCol)
 				text.Append(" ROWGUIDCOL");
-			return text.Append(column.Nullable ? " NULL" : " NOT NULL").ToString();
+			text.Append(column.Nullable ? " NULL" : " NOT NULL");
+			// A default that no default constraint holds (a new column's from the column dialog) is added with the column.
+			return (sqlColumn != null && sqlColumn.GetDefaultConstraint() == null && !string.IsNullOrEmpty(column.DefaultValue) ? text.Append(" DEFAULT ").Append(column.DefaultValue) : text).ToString();
 		}
 
 		private static string Columns(DbIndex index)
@@ -117,7 +119,7 @@ namespace Devart.DbForge.SqlServer
 			if (!table.StorageOptions.IsDefaultTextFilegroup && !string.IsNullOrEmpty(table.StorageOptions.TextFilegroup))
 				script.Append(" TEXTIMAGE_ON ").Append(Quote(table.StorageOptions.TextFilegroup));
 			if (table.IsMemoryOptimized)
-				script.Append(" WITH (MEMORY_OPTIMIZED = ON, DURABILITY = ").Append(table.Durability ? "SCHEMA_AND_DATA" : "SCHEMA_ONLY").Append(")");
+				script.Append(" WITH (MEMORY_OPTIMIZED = ON, DURABILITY = ").Append(table.Durability ? "SCHEMA_ONLY" : "SCHEMA_AND_DATA").Append(")");
 			script.Append(";\r\nGO\r\n");
 			foreach (SqlDefaultConstraint constraint in table.Constraints.OfType<SqlDefaultConstraint>())
 				script.Append("ALTER TABLE ").Append(TableName(table)).Append(" ADD ").Append(ConstraintDefinition(constraint)).Append(";\r\nGO\r\n");

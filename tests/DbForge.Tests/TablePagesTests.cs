@@ -192,6 +192,8 @@ GO");
 			grid.SetRowCellValue(grid.FocusedRowHandle, "DataType", "int");
 			grid.SetRowCellValue(grid.FocusedRowHandle, "DefaultValue", "((10))");
 			grid.UpdateCurrentRow();
+			// The default shows at once, before it is saved.
+			Assert.Equal("((10))", grid.GetRowCellValue(6, "DefaultValue"));
 			string script = ScriptChanges();
 			Assert.Contains("ALTER TABLE [dbo].[Gadgets] ADD [Serial] int IDENTITY", script);
 			Assert.Contains("DEFAULT ((10)) FOR [Price]", script);
@@ -200,12 +202,62 @@ GO");
 		}
 	
 		[Fact]
-		public void EmptyColumnNameIsRefused()
+		public void EmptyColumnNameIsRefusedInTheCellEditorThatStaysOpen()
 		{
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
 			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
-			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, Assert.Throws<MessageException>(() => grid.SetRowCellValue(2, "Name", "")).Message);
+			// The user clears the name cell of Qty and leaves it.
+			grid.FocusedRowHandle = 2;
+			grid.FocusedColumn = grid.Columns["Name"];
+			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, null);
+			grid.ActiveEditor.EditValue = string.Empty;
+			grid.CloseEditor();
+			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, grid.ActiveEditor.ErrorText);
 			Assert.Equal("Qty", grid.GetRowCellValue(2, "Name"));
+			// The row keeps the focus until the name is given.
+			grid.FocusedRowHandle = 0;
+			Assert.Equal(2, grid.FocusedRowHandle);
+			grid.ActiveEditor.EditValue = "Quantity";
+			grid.CloseEditor();
+			Assert.Null(grid.ActiveEditor);
+			Assert.Equal("Quantity", grid.GetRowCellValue(2, "Name"));
+		}
+
+		[Fact]
+		public void LengthTypedInTheColumnPaneChangesTheColumn()
+		{
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			grid.FocusedRowHandle = 1;
+			Pump();
+			// Name nvarchar(50): the pane's only spin box that takes a value is its length, whose box shows 50.00.
+			DevExpress.XtraEditors.SpinEdit length = All(Field<Control>(page, "columnView")).OfType<DevExpress.XtraEditors.SpinEdit>().Single(spin => spin.Enabled);
+			length.Controls.OfType<NumericUpDown>().Single().Text = "150.00";
+			typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(length, new object[] { System.EventArgs.Empty });
+			Assert.Equal("nvarchar(150)", grid.GetRowCellValue(1, "DataType"));
+			Assert.Contains("ALTER COLUMN [Name] nvarchar(150)", ScriptChanges());
+		}
+	}
+
+	public class TableColumnRenameTests : TablePagesFixture
+	{
+		[Fact]
+		public void ColumnRenamedInTheGridIsRenamedWithItsDataAndTheViewThatNamesItIsRefactored()
+		{
+			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Qty FROM dbo.Gadgets g", "Workshop");
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			Field<GridView>(Field<object>(page, "columnsView"), "gvCollection").SetRowCellValue(2, "Name", "Quantity");
+			// Yes, update the objects that refer to it; the preview lists the view once it has found it, and Apply writes the script.
+			fixture.Messages.Answer = message => 0;
+			fixture.OnDialog<ObjectRefactorPreviewForm>(form =>
+			{
+				for (System.DateTime end = System.DateTime.Now.AddSeconds(10); form.Phase != RefactorPhase.DependenciesReady && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
+					Application.DoEvents();
+				Field<DevExpress.XtraEditors.SimpleButton>(form, "btApply").PerformClick();
+			});
+			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion);
+			Assert.Equal(new object[] { 5, 5, 7, 9 }, Query("SELECT Quantity FROM dbo.Gadgets ORDER BY Id").Select(r => r[0]));
+			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
 		}
 	}
 
@@ -230,7 +282,13 @@ GO");
 			Field<BarButtonItem>(list, "biAddForeignKey").PerformClick();
 			Pump();
 			Control foreignKey = All(detail).First(c => c.Visible && c.GetType().Name == "ForeignKeyView");
-			Field<DevExpress.XtraEditors.ComboBoxEdit>(foreignKey, "cbReferencedTable").Text = "Gadgets";
+			// The user opens the referenced schema list, then the table list, and picks from what they offer.
+			foreach (string[] pick in new[] { new[] { "cbReferencedSchema", "dbo" }, new[] { "cbReferencedTable", "Gadgets" } })
+			{
+				DevExpress.XtraEditors.ComboBoxEdit combo = Field<DevExpress.XtraEditors.ComboBoxEdit>(foreignKey, pick[0]);
+				typeof(Control).GetMethod("OnEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(combo, new object[] { System.EventArgs.Empty });
+				combo.SelectedItem = combo.Properties.Items.Cast<object>().Single(item => item.ToString() == pick[1]);
+			}
 			AddRow(Field<GridView>(Field<Control>(foreignKey, "ccColumns"), "gridView"), "Name", "GadgetId");
 			AddRow(Field<GridView>(Field<Control>(foreignKey, "rcReferencedColumns"), "gridView"), "Name", "Id");
 			string script = ScriptChanges();
