@@ -306,7 +306,18 @@ namespace DevExpress.XtraGrid.Views.Base
             int columnIndex = VisibleColumns.IndexOf(column);
             grid.FirstDisplayedScrollingRowIndex = Math.Min(grid.FirstDisplayedScrollingRowIndex < 0 ? 0 : grid.FirstDisplayedScrollingRowIndex, row);
             editor.Bounds = grid.GetCellDisplayRectangle(columnIndex, row, false);
-            editor.EditValueChanged += (s, e) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, editor.EditValue));
+            // A value typed or picked in the new item row adds its item at once (InitNewRow), as the grid does when the row's editing begins.
+            editor.EditValueChanged += (s, e) =>
+            {
+                if (ActiveEditor == editor && rowHandle == GridControl.NewItemRowHandle && pendingNew < 0 && list is IBindingList bindingList)
+                {
+                    bindingList.AddNew();
+                    pendingNew = list.Count - 1;
+                    RefreshData();
+                    OnNewRow(GridControl.NewItemRowHandle);
+                }
+                CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, editor.EditValue));
+            };
             editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); } else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); } };
             editor.Leave += (s, e) => CloseEditor();
             ActiveEditor = editor;
@@ -321,13 +332,6 @@ namespace DevExpress.XtraGrid.Views.Base
             if (editor == null || !editor.IsModified) return true;
             if (!editor.DoValidate()) return false;
             editor.IsModified = false;
-            if (FocusedRowHandle == GridControl.NewItemRowHandle && pendingNew < 0 && list is IBindingList bindingList)
-            {
-                bindingList.AddNew();
-                pendingNew = list.Count - 1;
-                RefreshData();
-                OnNewRow(GridControl.NewItemRowHandle);
-            }
             // A value the row refuses shows its error on the editor, which stays open with it and takes the focus back (to its inner box), as the grid does.
             try { SetRowCellValue(FocusedRowHandle, FocusedColumn, editor.EditValue); }
             catch (Exception ex) { editor.IsModified = true; editor.ErrorText = ex.Message; editor.BeginInvoke((Action)(() => editor.Controls[0].Focus())); return false; }
@@ -345,10 +349,10 @@ namespace DevExpress.XtraGrid.Views.Base
             SyncCurrentCell();
         }
         bool validatingRow;
+        // Posts the editor's value, which stays open, and ends the row's editing.
         public virtual bool UpdateCurrentRow()
         {
-            CloseEditor();
-            if (ActiveEditor != null) return false;
+            if (!PostEditor()) return false;
             // A ValidateRow handler that posts the row again is inside this call already.
             if (GetRow(FocusedRowHandle) == null || validatingRow) return true;
             var e = new ValidateRowEventArgs(FocusedRowHandle, GetRow(FocusedRowHandle));

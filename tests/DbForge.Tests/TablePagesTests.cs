@@ -290,14 +290,23 @@ GO");
 				combo.SelectedItem = combo.Properties.Items.Cast<object>().Single(item => item.ToString() == pick[1]);
 			}
 			AddRow(Field<GridView>(Field<Control>(foreignKey, "ccColumns"), "gridView"), "Name", "GadgetId");
-			AddRow(Field<GridView>(Field<Control>(foreignKey, "rcReferencedColumns"), "gridView"), "Name", "Id");
+			// In the referenced columns' new row the user opens the cell's popup and picks Id, which shows valid.
+			Control referenced = Field<Control>(foreignKey, "rcReferencedColumns"), popup = Field<Control>(referenced, "popupControl");
+			GridView referencedGrid = Field<GridView>(referenced, "gridView"), popupGrid = Field<GridView>(popup, "gvColumns");
+			referencedGrid.FocusedRowHandle = DevExpress.XtraGrid.GridControl.NewItemRowHandle;
+			referencedGrid.FocusedColumn = referencedGrid.Columns["Name"];
+			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(referencedGrid, null);
+			referencedGrid.ActiveEditor.ShowPopup();
+			popupGrid.FocusedRowHandle = popupGrid.LocateByValue("Name", "Id");
+			popup.GetType().GetMethod("OnSelectItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(popup, null);
+			Assert.Equal(new object[] { "Id", "int" }, new[] { referencedGrid.GetRowCellValue(0, "Name"), referencedGrid.GetRowCellValue(0, "DataType") });
 			string script = ScriptChanges();
 			Assert.Contains("ADD CONSTRAINT [PK_Makers_Id] PRIMARY KEY CLUSTERED ([Id])", script);
 			Assert.Contains("CHECK (Rating >= 0)", script);
 			UpdateDatabase();
 			Assert.Equal(new[] { "PK:Id", "UQ:Name" }, Query("SELECT k.type, c.name FROM sys.key_constraints k JOIN sys.index_columns ic ON ic.object_id = k.parent_object_id AND ic.index_id = k.unique_index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Makers') ORDER BY k.type").Select(r => r[0] + ":" + r[1]));
 			Assert.Equal("(Rating >= 0)", Query("SELECT definition FROM sys.check_constraints WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
-			Assert.Equal("Gadgets", Query("SELECT OBJECT_NAME(referenced_object_id) FROM sys.foreign_keys WHERE parent_object_id = OBJECT_ID('dbo.Makers')").Single()[0]);
+			Assert.Equal(new object[] { "Gadgets", "Id" }, Query("SELECT OBJECT_NAME(k.referenced_object_id), c.name FROM sys.foreign_keys k JOIN sys.foreign_key_columns kc ON kc.constraint_object_id = k.object_id JOIN sys.columns c ON c.object_id = kc.referenced_object_id AND c.column_id = kc.referenced_column_id WHERE k.parent_object_id = OBJECT_ID('dbo.Makers')").Single());
 		}
 	}
 
