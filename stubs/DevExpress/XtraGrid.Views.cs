@@ -319,7 +319,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, editor.EditValue));
             };
             editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); } else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); } };
-            editor.Leave += (s, e) => CloseEditor();
+            // The focus leaving the editor closes it once the focus has moved: Mono leaves the editor before the clicked control takes the focus,
+            // and taking the focused editor away then lost it (the first text typed into a box clicked from a cell went nowhere).
+            editor.Leave += (s, e) => grid.BeginInvoke((Action)(() => { if (ActiveEditor == editor) CloseEditor(); }));
             ActiveEditor = editor;
             showing = true;
             try { grid.Controls.Add(editor); editor.Focus(); } finally { showing = false; }

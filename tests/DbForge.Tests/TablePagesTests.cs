@@ -112,6 +112,16 @@ GO");
 			return All(parent).First(c => c.Visible && c.GetType().Name == type);
 		}
 
+		/// <summary>
+		/// Opens the cell editor of <paramref name="field"/> in the grid's new item row, as a click on that cell does.
+		/// </summary>
+		protected static void ShowNewRowEditor(GridView grid, string field)
+		{
+			grid.FocusedRowHandle = DevExpress.XtraGrid.GridControl.NewItemRowHandle;
+			grid.FocusedColumn = grid.Columns[field];
+			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, null);
+		}
+
 		protected static GridView Grid(Control view, string field)
 		{
 			return Field<GridView>(Field<Control>(view, field), "gridView");
@@ -293,9 +303,7 @@ GO");
 			// In the referenced columns' new row the user opens the cell's popup and picks Id, which shows valid.
 			Control referenced = Field<Control>(foreignKey, "rcReferencedColumns"), popup = Field<Control>(referenced, "popupControl");
 			GridView referencedGrid = Field<GridView>(referenced, "gridView"), popupGrid = Field<GridView>(popup, "gvColumns");
-			referencedGrid.FocusedRowHandle = DevExpress.XtraGrid.GridControl.NewItemRowHandle;
-			referencedGrid.FocusedColumn = referencedGrid.Columns["Name"];
-			typeof(DevExpress.XtraGrid.Views.Base.ColumnView).GetMethod("ShowEditor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(referencedGrid, null);
+			ShowNewRowEditor(referencedGrid, "Name");
 			referencedGrid.ActiveEditor.ShowPopup();
 			popupGrid.FocusedRowHandle = popupGrid.LocateByValue("Name", "Id");
 			popup.GetType().GetMethod("OnSelectItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(popup, null);
@@ -369,7 +377,13 @@ GO");
 				view = Shown(Field<Control>(page, "indexView"), "SqlRelationalIndexView");
 				AddRow(Grid(view, "indexColumnsView"), "Name", column);
 			}
-			Set(((DbObjectView)view).ViewModel, "Name", "IX_Gadgets_1");
+			// From the columns grid's new row the user clicks the Name box, which keeps the focus, and types the name.
+			ShowNewRowEditor(Grid(view, "indexColumnsView"), "Name");
+			TextBox name = Field<DevExpress.XtraEditors.TextEdit>(view, "edName").Controls.OfType<TextBox>().Single();
+			name.Select();
+			Pump();
+			Assert.True(name.Focused);
+			name.Text = "IX_Gadgets_1";
 			// The editor has no rule of its own against it: the server refuses the second index, and the save's transaction undoes the first.
 			UpdateDatabase("The operation failed because an index or statistics with name 'IX_Gadgets_1' already exists on table 'Gadgets'.");
 			Assert.Empty(Query("SELECT 1 FROM sys.indexes WHERE name = 'IX_Gadgets_1'"));
