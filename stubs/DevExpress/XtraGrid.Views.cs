@@ -306,9 +306,22 @@ namespace DevExpress.XtraGrid.Views.Base
             int columnIndex = VisibleColumns.IndexOf(column);
             grid.FirstDisplayedScrollingRowIndex = Math.Min(grid.FirstDisplayedScrollingRowIndex < 0 ? 0 : grid.FirstDisplayedScrollingRowIndex, row);
             editor.Bounds = grid.GetCellDisplayRectangle(columnIndex, row, false);
-            editor.EditValueChanged += (s, e) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, editor.EditValue));
+            // A value typed or picked in the new item row adds its item at once (InitNewRow), as the grid does when the row's editing begins.
+            editor.EditValueChanged += (s, e) =>
+            {
+                if (ActiveEditor == editor && rowHandle == GridControl.NewItemRowHandle && pendingNew < 0 && list is IBindingList bindingList)
+                {
+                    bindingList.AddNew();
+                    pendingNew = list.Count - 1;
+                    RefreshData();
+                    OnNewRow(GridControl.NewItemRowHandle);
+                }
+                CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, editor.EditValue));
+            };
             editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); } else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); } };
-            editor.Leave += (s, e) => CloseEditor();
+            // The focus leaving the editor closes it once the focus has moved: Mono leaves the editor before the clicked control takes the focus,
+            // and taking the focused editor away then lost it (the first text typed into a box clicked from a cell went nowhere).
+            editor.Leave += (s, e) => grid.BeginInvoke((Action)(() => { if (ActiveEditor == editor) CloseEditor(); }));
             ActiveEditor = editor;
             showing = true;
             try { grid.Controls.Add(editor); editor.Focus(); } finally { showing = false; }
@@ -321,13 +334,6 @@ namespace DevExpress.XtraGrid.Views.Base
             if (editor == null || !editor.IsModified) return true;
             if (!editor.DoValidate()) return false;
             editor.IsModified = false;
-            if (FocusedRowHandle == GridControl.NewItemRowHandle && pendingNew < 0 && list is IBindingList bindingList)
-            {
-                bindingList.AddNew();
-                pendingNew = list.Count - 1;
-                RefreshData();
-                OnNewRow(GridControl.NewItemRowHandle);
-            }
             // A value the row refuses shows its error on the editor, which stays open with it and takes the focus back (to its inner box), as the grid does.
             try { SetRowCellValue(FocusedRowHandle, FocusedColumn, editor.EditValue); }
             catch (Exception ex) { editor.IsModified = true; editor.ErrorText = ex.Message; editor.BeginInvoke((Action)(() => editor.Controls[0].Focus())); return false; }
@@ -345,10 +351,10 @@ namespace DevExpress.XtraGrid.Views.Base
             SyncCurrentCell();
         }
         bool validatingRow;
+        // Posts the editor's value, which stays open, and ends the row's editing.
         public virtual bool UpdateCurrentRow()
         {
-            CloseEditor();
-            if (ActiveEditor != null) return false;
+            if (!PostEditor()) return false;
             // A ValidateRow handler that posts the row again is inside this call already.
             if (GetRow(FocusedRowHandle) == null || validatingRow) return true;
             var e = new ValidateRowEventArgs(FocusedRowHandle, GetRow(FocusedRowHandle));
