@@ -427,7 +427,10 @@ namespace Devart.DbForge.SqlServer
 			HashSet<string> changedColumns = new HashSet<string>(target.Columns.Cast<DbColumn>().Where(old => !(source.Columns.Cast<DbColumn>().FirstOrDefault(column => Was(target, column, options) == old) is DbColumn column)
 				|| definition(column) != definition(old)).Select(old => old.Name), StringComparer.OrdinalIgnoreCase);
 			// A part is what the old part of its name was unless a part before it is (a new index named as a saved one is created).
-			Func<DbObject, DbObject> before = item => Find(oldParts, item) is DbObject old && !newParts.TakeWhile(other => other != item).Any(other => Find(oldParts, other) == old) ? old : null;
+			Dictionary<DbObject, DbObject> previous = new Dictionary<DbObject, DbObject>();
+			foreach (DbObject item in newParts)
+				previous[item] = Find(oldParts, item) is DbObject old && !previous.ContainsValue(old) ? old : null;
+			Func<DbObject, DbObject> before = item => previous.TryGetValue(item, out DbObject old) ? old : null;
 			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Quote(Was(target, column, options).Name), Quote(column.Name))).ToList();
 			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2))
 				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
