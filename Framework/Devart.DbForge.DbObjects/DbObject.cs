@@ -431,15 +431,15 @@ namespace Devart.DbForge.DbObjects
 				CopyTo((DbObject)owner, true);
 				return owner;
 			}
+			// Cloned into another owner (a copy of its own), its counterpart there receives the copy, so that the owner's constraints, indexes and statistics hold the copy.
+			if (owner != null && owner != OwnerObject)
+				foreach (DbObjectCollection collection in Fields(owner.GetType()).Select(field => field.GetValue(owner)).OfType<DbObjectCollection>().Where(items => items.OwnsItems && items.ItemType.IsInstanceOfType(this) && items.IndexOf(Name) >= 0))
+					return CloneTo(collection[Name]);
 			Dictionary<DbObject, DbObject> map = new Dictionary<DbObject, DbObject>();
 			DbObject copy = (DbObject)MemberwiseClone();
 			CopyInto(copy, map);
 			copy.OwnerObject = (DbObject)owner ?? OwnerObject;
 			Remap(map);
-			// Cloned into another owner (a copy of its own), the copy takes the place of its counterpart there.
-			if (owner != null && owner != OwnerObject)
-				foreach (DbObjectCollection collection in Fields(owner.GetType()).Select(field => field.GetValue(owner)).OfType<DbObjectCollection>().Where(items => items.OwnsItems && items.ItemType.IsInstanceOfType(copy) && items.IndexOf(Name) >= 0))
-					collection[collection.IndexOf(Name)] = copy;
 			return copy;
 		}
 

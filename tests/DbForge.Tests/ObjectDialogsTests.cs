@@ -361,6 +361,23 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void ColumnDialogRenamesAColumnWithItsDefaultAndCheckKeepingThemAndItsData()
+		{
+			Server.ExecuteScript("ALTER TABLE dbo.Children ADD CONSTRAINT DF_Children_Note DEFAULT ('n') FOR Note, CONSTRAINT CK_Children_Note CHECK (Note <> '')", "Dialogs");
+			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edObjectName");
+				name.Focus();
+				name.Text = "Remark";
+				Buttons(form).ButtonOk.Focus();
+				Buttons(form).ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Children/Columns/Note (varchar, null)", "Edit Column...");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal(new object[] { "a", "DF_Children_Note", "CK_Children_Note" }, Query("SELECT c.Remark, d.name, k.name FROM dbo.Children c, sys.default_constraints d, sys.check_constraints k WHERE c.ChildId = 10").Single().ItemArray);
+		}
+
+		[Fact]
 		public void NewColumnOnAColumnsFolderPredictsItsTypeAndCreatesItWithItsDefaultOnTheServer()
 		{
 			string predicted = null;
