@@ -127,6 +127,15 @@ namespace Devart.DbForge.Integration
 				return 0;
 			}
 
+			/// <summary>
+			/// The frame's tab shows the window's caption: the document's name as it goes, with an asterisk while it is modified.
+			/// </summary>
+			protected override void OnTextChanged(EventArgs e)
+			{
+				base.OnTextChanged(e);
+				Frame?.SetProperty((int)__VSFPROPID.VSFPROPID_Caption, Text);
+			}
+
 			public int OnMove()
 			{
 				return 0;

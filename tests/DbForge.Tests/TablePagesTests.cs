@@ -464,5 +464,19 @@ GO");
 			Assert.Equal(new object[] { "trigger1" }, Query("SELECT name FROM sys.triggers").Select(r => r[0]));
 			Assert.Empty(fixture.Messages.Shown);
 		}
+
+		[Fact]
+		public void TriggerAddedWithAnotherNameInItsTextIsCreatedUnderThatNameAndItsDocumentSavesLaterEdits()
+		{
+			Open<Control>("Gadgets", "Triggers");
+			Field<BarButtonItem>(Shown(View, "SqlTableTriggersView"), "biAdd").PerformClick();
+			TextBox text = Visible<TextBox>(View);
+			text.Text = "CREATE TRIGGER dbo.Gadgets_Check ON dbo.Gadgets AFTER INSERT AS PRINT 'checked'";
+			UpdateDatabase();
+			Assert.Equal("Trigger : [Workshop].[dbo].[Gadgets_Check]", fixture.Host.Frames.Last().Page.Text);
+			text.Text = "CREATE TRIGGER dbo.Gadgets_Check ON dbo.Gadgets AFTER INSERT AS PRINT 'checked again'";
+			UpdateDatabase();
+			Assert.Equal(new object[] { "Gadgets_Check", "CREATE TRIGGER dbo.Gadgets_Check ON dbo.Gadgets AFTER INSERT AS PRINT 'checked again'" }, Query("SELECT t.name, m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id").Single());
+		}
 	}
 }

@@ -109,6 +109,11 @@ namespace Devart.DbForge.DbObjects
       if (string.Compare(((DbTrigger) this.LocalObject).Body, bodyText, false) != 0)
       {
         ((DbTrigger) this.LocalObject).Body = bodyText;
+        // The trigger takes the name its text gives it, as the T-SQL tab reads it.
+        DbObjectsInfo info = new DbObjectsInfo { ConnectionSupport = this.LocalObject.ConnectionSupport, Owner = this.LocalObject.Owner };
+        this.IocContainer.ResolveDbLanguage().GetDatabaseObjects(new System.IO.StringReader(bodyText), info);
+        if (!info.HasSyntaxErrors && info.DbObjects.ContainsKey(this.LocalObject.ObjectType))
+          this.LocalObject.Name = info.DbObjects[this.LocalObject.ObjectType][0].Name;
         this.OnDbObjectChanged();
       }
     }
