@@ -137,9 +137,30 @@ namespace Devart.DbForge.Integration
 			ServiceManager.Reset();
 		}
 
+		/// <summary>
+		/// Asks whether to save each modified document, as a document asks when it is reloaded: Yes saves it, No leaves it
+		/// unsaved; Cancel, or a save that the server refuses (its error shown), keeps the host open.
+		/// </summary>
 		public void QueryClose(out bool canClose)
 		{
 			canClose = true;
+			foreach (IDocument document in new List<IDocument>(ServiceManager.Documents.Documents))
+			{
+				if (!canClose || (document as ISavable)?.Modified != true)
+					continue;
+				int result = ServiceManager.Messages.ShowMessage(null, string.Format(SR.ObjectModification, (document as Devart.Shell.Common.Document.Document)?.Name ?? document.Moniker), ServiceManager.Messages.DefaultCaption,
+					new[] { GlossaryRes.YesButton, GlossaryRes.NoButton, GlossaryRes.CancelButton }, 0, 2, MessageIcon.Question);
+				try
+				{
+					if (result == 0)
+						ServiceManager.Documents.SaveDocument(document, SaveOptions.AutoSave);
+				}
+				catch (Exception exception)
+				{
+					ServiceManager.HandleException(this, exception);
+				}
+				canClose = result == 1 || result == 0 && !((ISavable)document).Modified;
+			}
 		}
 
 		public void Close()

@@ -169,6 +169,23 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void ClosingTheHostAsksToSaveAModifiedDocumentCancelKeepsItOpenYesSavesIt()
+		{
+			IDbObjectDocument document = Edit(fixture, "dbo.Shipments");
+			((DbColumnViewModel)ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General").Items[2]).DataType = "bigint";
+			uint update;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
+			fixture.Host.Close();
+			Assert.True(fixture.Host.Visible);
+			Assert.True(((ISavable)document).Modified);
+			fixture.Messages.Answer = message => 0;
+			fixture.Host.Close();
+			Assert.False(fixture.Host.Visible);
+			Assert.Equal(new[] { string.Format(SR.ObjectModification, ((Devart.Shell.Common.Document.Document)document).Name) }, fixture.Messages.Shown.Distinct());
+			Assert.Equal("bigint", server.ExecuteScript("SELECT TYPE_NAME(system_type_id) FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Shipments') AND name = 'Qty'", "Sales").Last().Rows[0][0]);
+		}
+
+		[Fact]
 		public void BrokenCheckIsRefusedWithTheServersErrorAndTheDocumentStaysModified()
 		{
 			string error = Assert.ThrowsAny<Exception>(() => server.ExecuteScript("ALTER TABLE dbo.Shipments ADD CONSTRAINT CK_Broken CHECK ([Missing] >)", "Sales")).Message;

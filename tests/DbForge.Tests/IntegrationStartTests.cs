@@ -66,6 +66,8 @@ namespace DbForge.Tests
 
 		public void Dispose()
 		{
+			// A document left modified is closed unsaved: No to the host's question whether to save it.
+			Messages.Answer = message => 1;
 			Host.Close();
 			Host.Dispose();
 		}
