@@ -76,11 +76,15 @@ namespace Devart.Shell
 			using (Form form = new Form { Text = string.IsNullOrEmpty(caption) ? DefaultCaption : caption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(12) })
 			{
 				FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Fill };
-				panel.Controls.Add(new Label { Text = text, AutoSize = true, MaximumSize = new Size(480, 0), Margin = new Padding(0, 0, 0, 12) });
+				// The text is sized wrapped at 480 pixels and the buttons kept in one row: Mono measures an auto-sized label as one line
+				// and wraps the buttons past the form's edge.
+				Label label = new Label { Text = text, Margin = new Padding(0, 0, 0, 12) };
+				label.Size = label.GetPreferredSize(new Size(480, 0));
+				panel.Controls.Add(label);
 				CheckBox check = checkText == null ? null : new CheckBox { Text = checkText, Checked = isChecked, AutoSize = true };
 				if (check != null)
 					panel.Controls.Add(check);
-				FlowLayoutPanel buttonPanel = new FlowLayoutPanel { AutoSize = true, Anchor = AnchorStyles.Right };
+				FlowLayoutPanel buttonPanel = new FlowLayoutPanel { AutoSize = true, Anchor = AnchorStyles.Right, WrapContents = false };
 				int result = cancelButton;
 				for (int i = 0; i < buttons.Length; i++)
 				{
@@ -90,6 +94,8 @@ namespace Devart.Shell
 					buttonPanel.Controls.Add(button);
 					if (i == defaultButton)
 						form.AcceptButton = button;
+					if (i == cancelButton)
+						form.CancelButton = button;
 				}
 				panel.Controls.Add(buttonPanel);
 				form.Controls.Add(panel);
