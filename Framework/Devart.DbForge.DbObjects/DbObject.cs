@@ -472,11 +472,14 @@ namespace Devart.DbForge.DbObjects
 			foreach (DbObject item in copy.OwnedObjects())
 			{
 				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's, a trigger's
-				// text too (it names the trigger and its table).
+				// text too (it names the trigger and its table). A constraint or trigger named otherwise (and a key's index, of the key's
+				// name) would clash with the object's: it takes the copy's name after its own, and a trigger's text its new name.
+				string name = item.Name;
+				bool ownName = name != null && !name.Contains(Name) && (item is IDbConstraint || item is DbTrigger || item is DbIndex && OwnedObjects().Any(key => key is IDbConstraint && key.Name == name));
 				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
-					item.Name = item.Name.Replace(Name, newName);
+					item.Name = ownName ? name + "_" + newName : item.Name.Replace(Name, newName);
 				if (item is DbTrigger)
-					((DbTrigger)item).Sql = ((DbTrigger)item).Sql?.Replace(Name, newName);
+					((DbTrigger)item).Sql = ownName ? ((DbTrigger)item).Sql?.Replace(Name, newName).Replace(name, item.Name) : ((DbTrigger)item).Sql?.Replace(Name, newName);
 				item.IsNotCreated = true;
 				item.ObjectId = null;
 				item.ObjectState = DbObjectState.Independent;

@@ -238,6 +238,20 @@ namespace DbForge.Tests
 			Assert.Equal(new object[] { 10, 1, "a", 20, 2, System.DBNull.Value }, Query("SELECT ChildId, ParentId, Note FROM dbo.ChildrenCopy ORDER BY ChildId").SelectMany(r => r.ItemArray).ToArray());
 			Assert.Equal(new[] { "FK_ChildrenCopy_Parents", "PK_ChildrenCopy", "TR_ChildrenCopy" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.ChildrenCopy') ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
+
+		[Fact]
+		public void DuplicateTableGivesItsConstraintAndTriggerNamedOtherwiseNamesOfTheirOwn()
+		{
+			Server.ExecuteScript("ALTER TABLE dbo.Children ADD CONSTRAINT CK_ShortNote CHECK (LEN(Note) < 5)\nGO\nCREATE TRIGGER dbo.TR_Audit ON dbo.Children AFTER UPDATE AS SELECT 1", "Dialogs");
+			OnDialog<Devart.DbForge.DbObjects.DuplicateObjectForm>(form =>
+			{
+				Named<DevExpress.XtraEditors.TextEdit>(form, "edName").Text = "Offspring";
+				Buttons(form).ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Children", "Duplicate Table...");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal(new[] { "CK_ShortNote_Offspring", "FK_Offspring_Parents", "PK_Offspring", "TR_Audit_Offspring" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.Offspring') ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
 	}
 
 	public class RenameDialogTests : DialogsDatabaseTests
