@@ -549,10 +549,10 @@ namespace Devart.DbForge.SqlServer
 			if (row == null)
 				return false;
 			view.Sql = Text(row, "definition");
-			view.IsEncrypted = view.Sql == null;
 			view.IsSchemaBound = Bool(row, "is_schema_bound");
 			view.CheckOption = Bool(row, "with_check_option");
 			Match options = view.Sql != null ? viewOptions.Match(view.Sql) : Match.Empty;
+			view.IsEncrypted = view.Sql == null || options.Success && options.Groups["options"].Value.IndexOf("ENCRYPTION", StringComparison.OrdinalIgnoreCase) >= 0;
 			view.HasMetadata = options.Success && options.Groups["options"].Value.IndexOf("VIEW_METADATA", StringComparison.OrdinalIgnoreCase) >= 0;
 			if (identityOnly)
 				return true;

@@ -134,6 +134,20 @@ namespace DbForge.Tests
 			Assert.True(Convert.ToBoolean(view[2]));
 		}
 
+		[Fact]
+		public void GeneralPageKeepsTheViewsEncryption()
+		{
+			Server.ExecuteScript("ALTER VIEW dbo.ItemNames WITH ENCRYPTION, SCHEMABINDING AS SELECT Id, Name FROM dbo.Items", Database);
+			Open("dbo.ItemNames", "Edit View");
+			Control page = Page("General");
+			Assert.True(Find<DevExpress.XtraEditors.CheckEdit>(page, "chkEncryption").Checked);
+			Control text = Find<Control>(page, "edQueryTextStub");
+			text.Text = text.Text.Replace("FROM dbo.Items", "FROM dbo.Items WHERE Id > 5");
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Matches(@"WITH ENCRYPTION, SCHEMABINDING AS\s+SELECT Id, Name FROM dbo.Items WHERE Id > 5", (string)Row("SELECT m.definition FROM sys.sql_modules m JOIN sys.views v ON v.object_id = m.object_id WHERE v.name = 'ItemNames'")[0]);
+		}
+
 		/// <summary>
 		/// The indexes list's menu item "Add Clustered Index".
 		/// </summary>
