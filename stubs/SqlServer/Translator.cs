@@ -369,6 +369,8 @@ namespace SqlServerStandIn
                     break;
                 case "SCHEMA_NAME": Replace(node, () => arguments.Count == 0 ? "'dbo'" : Lookup("lookup_schema_name", "schemas", $"lookup_schema_id = {Argument(0)}")); break;
                 case "SCHEMA_ID": Replace(node, () => arguments.Count == 0 ? "1" : Lookup("lookup_schema_id", "schemas", $"lookup_schema_name = {Argument(0)}")); break;
+                // Statistics are computed from the data when they are shown (DBCC SHOW_STATISTICS), so they were updated now.
+                case "STATS_DATE": Replace(node, () => Lookup("TSQL_GETDATE()", "stats", $"lookup_stats_object_id = {Argument(0)} AND lookup_stats_id = {Argument(1)}")); break;
                 case "TYPE_NAME": Replace(node, () => Lookup("lookup_type_name", "types", $"lookup_user_type_id = {Argument(0)}")); break;
                 case "TYPE_ID": Replace(node, () => Lookup("lookup_user_type_id", "types", $"lookup_type_name = TSQL_PARSENAME({Argument(0)}, 1)")); break;
                 case "COL_NAME": Replace(node, () => Lookup("lookup_column_name", "columns", $"lookup_column_object_id = {Argument(0)} AND lookup_column_id = {Argument(1)}")); break;
