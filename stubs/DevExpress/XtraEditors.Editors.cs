@@ -174,12 +174,27 @@ namespace DevExpress.XtraEditors
         protected virtual System.Collections.IList ItemList => Properties.Items;
         protected override Control CreateInner()
         {
-            var box = new ComboBox();
-            box.DropDown += (s, e) => { if (!Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); };
+            var box = new DropDownBox { QueryPopUp = () => Properties.RaiseQueryPopUp(this) };
+            box.DropDown += (s, e) => { if (!box.Queried && !Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); };
             box.DropDownClosed += (s, e) => Properties.RaiseQueryCloseUp(this);
             box.SelectedIndexChanged += (s, e) => { if (showingMissing) return; if (box.SelectedIndex >= 0 && box.SelectedIndex < ItemList.Count && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e); };
             box.KeyDown += (s, e) => Properties.RaiseKeyDown(this, e);
             return box;
+        }
+        // Mono sizes and shows a combo's list before it raises DropDown, and drops none while it has no items (Alt+Down does
+        // nothing then): the items are asked for (QueryPopUp) when a click or Alt+Down is about to drop the list, as the editor
+        // asks before its popup opens (a list its QueryPopUp fills stayed shut the first time, later sized for the items of the time before).
+        class DropDownBox : ComboBox
+        {
+            internal Func<bool> QueryPopUp;
+            internal bool Queried;
+            protected override void OnMouseDown(MouseEventArgs e) => Drop(e.Button == MouseButtons.Left, () => base.OnMouseDown(e));
+            protected override void OnKeyDown(KeyEventArgs e) => Drop(e.KeyCode == Keys.Down && e.Alt, () => base.OnKeyDown(e));
+            void Drop(bool drops, Action drop)
+            {
+                if (drops && !DroppedDown && !(Queried = QueryPopUp())) return;
+                try { drop(); } finally { Queried = false; }
+            }
         }
         protected override bool ShowsButton(EditorButton button) => base.ShowsButton(button) && button.Kind != ButtonPredefines.Combo;
         protected override void ApplyProperties()
