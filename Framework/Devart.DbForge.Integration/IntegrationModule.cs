@@ -146,7 +146,7 @@ namespace Devart.DbForge.Integration
 			canClose = true;
 			foreach (IDocument document in new List<IDocument>(ServiceManager.Documents.Documents))
 			{
-				if (!canClose || (document as ISavable)?.Modified != true)
+				if ((document as ISavable)?.Modified != true)
 					continue;
 				int result = ServiceManager.Messages.ShowMessage(null, string.Format(SR.ObjectModification, (document as Devart.Shell.Common.Document.Document)?.Name ?? document.Moniker), ServiceManager.Messages.DefaultCaption,
 					new[] { GlossaryRes.YesButton, GlossaryRes.NoButton, GlossaryRes.CancelButton }, 0, 2, MessageIcon.Question);
@@ -160,6 +160,8 @@ namespace Devart.DbForge.Integration
 					ServiceManager.HandleException(this, exception);
 				}
 				canClose = result == 1 || result == 0 && !((ISavable)document).Modified;
+				if (!canClose)
+					break;
 			}
 		}
 
