@@ -290,7 +290,11 @@ namespace Devart.DbForge.SqlServer
 			{
 				bool same = text(source) == text(target) && !(source is SqlView && ViewOptions((SqlView)source) != ViewOptions((SqlView)target));
 				string alter = same ? script.ToString() : script.Append(script.Length > 0 ? "GO\r\n" : string.Empty).Append(SourceAlter((DbSourceObject)source)).ToString();
-				return source is SqlView ? alter + AlterViewIndexes((SqlView)source, (SqlView)target, !same) : alter;
+				if (!(source is SqlView))
+					return alter;
+				alter += AlterViewIndexes((SqlView)source, (SqlView)target, !same);
+				string comment = Option(options, "IncludeComments", true) ? SetComment(((SqlView)source).Comment, ((SqlView)target).Comment, source) : string.Empty;
+				return comment.Length > 0 && alter.Length > 0 ? alter + "\r\nGO\r\n" + comment : alter + comment;
 			}
 			if (source is SqlIndex || source is SqlStatistics || source is IDbConstraint)
 				return Shape(source) == Shape(target) ? script.ToString() : script.Append(GetDropScript(target)).Append("\r\n").Append(GetCreateScript(source)).ToString();
@@ -403,9 +407,10 @@ namespace Devart.DbForge.SqlServer
 		{
 			if ((comment ?? string.Empty) == (oldComment ?? string.Empty))
 				return string.Empty;
+			string level1Type = table is SqlView ? "VIEW" : "TABLE";
 			if (string.IsNullOrEmpty(oldComment))
-				return Comment(comment, "TABLE", table, level2Type, level2Name);
-			string arguments = "'SCHEMA', " + Literal(table.SchemaName) + ", 'TABLE', " + Literal(table.Name) + (level2Type != null ? ", '" + level2Type + "', " + Literal(level2Name) : string.Empty);
+				return Comment(comment, level1Type, table, level2Type, level2Name);
+			string arguments = "'SCHEMA', " + Literal(table.SchemaName) + ", '" + level1Type + "', " + Literal(table.Name) + (level2Type != null ? ", '" + level2Type + "', " + Literal(level2Name) : string.Empty);
 			return string.IsNullOrEmpty(comment) ? "EXEC sys.sp_dropextendedproperty N'MS_Description', " + arguments + "\r\n" : "EXEC sys.sp_updateextendedproperty N'MS_Description', " + Literal(comment) + ", " + arguments + "\r\n";
 		}
 

@@ -101,6 +101,8 @@ namespace Devart.Shell.Common.Document
 		public virtual void SetModified(bool modified)
 		{
 			this.modified = modified;
+			// The window's caption shows the modified mark.
+			Window?.OnDocumentStateChanged();
 		}
 
 		public bool IsLoading => loadingCount > 0;

@@ -148,6 +148,29 @@ namespace DbForge.Tests
 			Assert.Matches(@"WITH ENCRYPTION, SCHEMABINDING AS\s+SELECT Id, Name FROM dbo.Items WHERE Id > 5", (string)Row("SELECT m.definition FROM sys.sql_modules m JOIN sys.views v ON v.object_id = m.object_id WHERE v.name = 'ItemNames'")[0]);
 		}
 
+		[Fact]
+		public void GeneralPageSavesTheViewsCommentAndMarksTheDocumentModified()
+		{
+			Open("dbo.ItemNames", "Edit View");
+			Control page = Page("General");
+			Devart.Shell.IDocument document = Devart.Shell.ServiceManager.Documents.Documents.Single();
+			Find<Devart.Shell.Controls.MemoPopupEdit>(page, "edComment").EditValue = "Names only";
+			// The editor tells the document of the change after a short delay.
+			for (DateTime end = DateTime.Now.AddSeconds(10); !document.Window.Caption.EndsWith("*") && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			Assert.EndsWith("*", document.Window.Caption);
+			Control text = Find<Control>(page, "edQueryTextStub");
+			text.Text = text.Text.Replace("FROM dbo.Items", "FROM dbo.Items WHERE Id > 1");
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.DoesNotContain("*", document.Window.Caption);
+			const string comment = "SELECT p.value FROM sys.extended_properties p JOIN sys.views v ON v.object_id = p.major_id WHERE v.name = 'ItemNames' AND p.name = 'MS_Description'";
+			Assert.Equal("Names only", Row(comment)?[0]);
+			Find<Devart.Shell.Controls.MemoPopupEdit>(page, "edComment").EditValue = "";
+			Run("UpdateDatabase");
+			Assert.Null(Row(comment));
+		}
+
 		/// <summary>
 		/// The indexes list's menu item "Add Clustered Index".
 		/// </summary>
