@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Devart.Shell;
 
 namespace Devart.DbForge.DbObjects
@@ -474,12 +475,14 @@ namespace Devart.DbForge.DbObjects
 				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's, a trigger's
 				// text too (it names the trigger and its table). A constraint or trigger named otherwise (and a key's index, of the key's
 				// name) would clash with the object's: it takes the copy's name after its own, and a trigger's text its new name.
+				// The server's names compare without case, so the object's name is found in whatever case they write it.
+				Func<string, string, string, string> replace = (text, from, to) => text == null ? null : Regex.Replace(text, Regex.Escape(from), to.Replace("$", "$$"), RegexOptions.IgnoreCase);
 				string name = item.Name;
-				bool ownName = name != null && !name.Contains(Name) && (item is IDbConstraint || item is DbTrigger || item is DbIndex && OwnedObjects().Any(key => key is IDbConstraint && key.Name == name));
+				bool ownName = name != null && name.IndexOf(Name, StringComparison.OrdinalIgnoreCase) < 0 && (item is IDbConstraint || item is DbTrigger || item is DbIndex && OwnedObjects().Any(key => key is IDbConstraint && key.Name == name));
 				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
-					item.Name = ownName ? name + "_" + newName : item.Name.Replace(Name, newName);
+					item.Name = ownName ? name + "_" + newName : replace(item.Name, Name, newName);
 				if (item is DbTrigger)
-					((DbTrigger)item).Sql = ownName ? ((DbTrigger)item).Sql?.Replace(Name, newName).Replace(name, item.Name) : ((DbTrigger)item).Sql?.Replace(Name, newName);
+					((DbTrigger)item).Sql = ownName ? replace(replace(((DbTrigger)item).Sql, Name, newName), name, item.Name) : replace(((DbTrigger)item).Sql, Name, newName);
 				item.IsNotCreated = true;
 				item.ObjectId = null;
 				item.ObjectState = DbObjectState.Independent;

@@ -242,7 +242,7 @@ namespace DbForge.Tests
 		[Fact]
 		public void DuplicateTableGivesItsConstraintAndTriggerNamedOtherwiseNamesOfTheirOwn()
 		{
-			Server.ExecuteScript("ALTER TABLE dbo.Children ADD CONSTRAINT CK_ShortNote CHECK (LEN(Note) < 5)\nGO\nCREATE TRIGGER dbo.TR_Audit ON dbo.Children AFTER UPDATE AS SELECT 1", "Dialogs");
+			Server.ExecuteScript("ALTER TABLE dbo.Children ADD CONSTRAINT CK_ShortNote CHECK (LEN(Note) < 5)\nGO\nCREATE TRIGGER dbo.TR_Audit ON dbo.children AFTER UPDATE AS SELECT 1", "Dialogs");
 			OnDialog<Devart.DbForge.DbObjects.DuplicateObjectForm>(form =>
 			{
 				Named<DevExpress.XtraEditors.TextEdit>(form, "edName").Text = "Offspring";
