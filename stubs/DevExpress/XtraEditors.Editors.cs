@@ -190,6 +190,13 @@ namespace DevExpress.XtraEditors
             internal bool Queried;
             protected override void OnMouseDown(MouseEventArgs e) => Drop(e.Button == MouseButtons.Left, () => base.OnMouseDown(e));
             protected override void OnKeyDown(KeyEventArgs e) => Drop(e.KeyCode == Keys.Down && e.Alt, () => base.OnKeyDown(e));
+            // Escape on an open list closes the list only, before the form's Cancel button takes it.
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if (keyData != Keys.Escape || !DroppedDown) return base.ProcessDialogKey(keyData);
+                DroppedDown = false;
+                return true;
+            }
             void Drop(bool drops, Action drop)
             {
                 if (drops && !DroppedDown && !(Queried = QueryPopUp())) return;
