@@ -470,13 +470,13 @@ namespace Devart.DbForge.DbObjects
 			copy.Name = newName;
 			if (!string.IsNullOrEmpty(database))
 				copy.Owner = database;
+			// The server's names compare without case, so the object's name is found in whatever case they write it.
+			Func<string, string, string, string> replace = (text, from, to) => text == null ? null : Regex.Replace(text, Regex.Escape(from), to.Replace("$", "$$"), RegexOptions.IgnoreCase);
 			foreach (DbObject item in copy.OwnedObjects())
 			{
 				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's, a trigger's
 				// text too (it names the trigger and its table). A constraint or trigger named otherwise (and a key's index, of the key's
 				// name) would clash with the object's: it takes the copy's name after its own, and a trigger's text its new name.
-				// The server's names compare without case, so the object's name is found in whatever case they write it.
-				Func<string, string, string, string> replace = (text, from, to) => text == null ? null : Regex.Replace(text, Regex.Escape(from), to.Replace("$", "$$"), RegexOptions.IgnoreCase);
 				string name = item.Name;
 				bool ownName = name != null && name.IndexOf(Name, StringComparison.OrdinalIgnoreCase) < 0 && (item is IDbConstraint || item is DbTrigger || item is DbIndex && OwnedObjects().Any(key => key is IDbConstraint && key.Name == name));
 				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
