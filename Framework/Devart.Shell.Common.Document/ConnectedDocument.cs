@@ -131,11 +131,9 @@ namespace Devart.Shell.Common.Document
 		protected virtual void OnUserTextChange()
 		{
 			textModifiedByUser = true;
+			// Setting the modified state shows it in the window.
 			if (!LockWindowUpdate)
-			{
 				SetModified(true);
-				OnDocumentChanged(true);
-			}
 		}
 
 		/// <summary>
