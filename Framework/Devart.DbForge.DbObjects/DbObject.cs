@@ -470,8 +470,10 @@ namespace Devart.DbForge.DbObjects
 			copy.Name = newName;
 			if (!string.IsNullOrEmpty(database))
 				copy.Owner = database;
-			// The server's names compare without case, so the object's name is found in whatever case they write it.
+			// The server's names compare without case, so the object's name is found in whatever case they write it: in an item's name
+			// wherever it stands, in a trigger's text as a whole name only (a column named after the object keeps its name).
 			Func<string, string, string, string> replace = (text, from, to) => text == null ? null : Regex.Replace(text, Regex.Escape(from), to.Replace("$", "$$"), RegexOptions.IgnoreCase);
+			Func<string, string, string, string> replaceName = (text, from, to) => text == null ? null : Regex.Replace(text, @"(?<![\w@#$])" + Regex.Escape(from) + @"(?![\w@#$])", to.Replace("$", "$$"), RegexOptions.IgnoreCase);
 			foreach (DbObject item in copy.OwnedObjects())
 			{
 				// Keys, indexes and triggers are named in the schema: the copy's take its name where they have the object's, a trigger's
@@ -482,7 +484,7 @@ namespace Devart.DbForge.DbObjects
 				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
 					item.Name = ownName ? name + "_" + newName : replace(item.Name, Name, newName);
 				if (item is DbTrigger)
-					((DbTrigger)item).Sql = ownName ? replace(replace(((DbTrigger)item).Sql, Name, newName), name, item.Name) : replace(((DbTrigger)item).Sql, Name, newName);
+					((DbTrigger)item).Sql = replaceName(replaceName(((DbTrigger)item).Sql, Name, newName), name, item.Name);
 				item.IsNotCreated = true;
 				item.ObjectId = null;
 				item.ObjectState = DbObjectState.Independent;

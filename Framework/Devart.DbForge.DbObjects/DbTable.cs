@@ -132,7 +132,10 @@ namespace Devart.DbForge.DbObjects
 				property.SetValue(target, property.GetValue(this));
 		}
 
-		public static explicit operator string(DbColumnType type) => type?.GetTypeString();
+		/// <summary>
+		/// The type's name, with (max) for a max length: nvarchar, nvarchar(max).
+		/// </summary>
+		public static explicit operator string(DbColumnType type) => type == null ? null : type.PropertyHasEffect("Length") && type.Length < 0 ? type.Name + "(max)" : type.Name;
 
 		public override string ToString() => GetTypeString();
 	}

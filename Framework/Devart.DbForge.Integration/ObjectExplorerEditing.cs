@@ -94,7 +94,7 @@ namespace Devart.DbForge.Integration
 
 		/// <summary>
 		/// The column or foreign key the selected node shows, in its <paramref name="table"/> read from the server; null
-		/// for a folder of the table.
+		/// for a folder of the table, and with no table for a part the server no longer has.
 		/// </summary>
 		public static IDbObject GetSelectedPart(out DbTable table)
 		{
@@ -108,7 +108,12 @@ namespace Devart.DbForge.Integration
 			table.Columns.CreateChildren(null, null, false, table.SchemaType, null);
 			table.Constraints.CreateChildren(null, null, false, table.SchemaType, null);
 			string name = part.Groups[2].Value.Replace("''", "'");
-			return part.Groups[1].Value == "Folder" ? null : (IDbObject)table.Columns[name] ?? table.Constraints[name];
+			if (part.Groups[1].Value == "Folder")
+				return null;
+			IDbObject found = (IDbObject)table.Columns[name] ?? table.Constraints[name];
+			if (found == null)
+				table = null;
+			return found;
 		}
 
 		/// <summary>

@@ -242,7 +242,7 @@ namespace DbForge.Tests
 		[Fact]
 		public void DuplicateTableGivesItsConstraintAndTriggerNamedOtherwiseNamesOfTheirOwn()
 		{
-			Server.ExecuteScript("ALTER TABLE dbo.Children ADD CONSTRAINT CK_ShortNote CHECK (LEN(Note) < 5)\nGO\nCREATE TRIGGER dbo.TR_Audit ON dbo.children AFTER UPDATE AS SELECT 1", "Dialogs");
+			Server.ExecuteScript("ALTER TABLE dbo.Children ADD CONSTRAINT CK_ShortNote CHECK (LEN(Note) < 5)\nGO\nCREATE TRIGGER dbo.TR_Audit ON dbo.children AFTER UPDATE AS SELECT COUNT(*) AS ChildrenCount FROM inserted", "Dialogs");
 			OnDialog<Devart.DbForge.DbObjects.DuplicateObjectForm>(form =>
 			{
 				Named<DevExpress.XtraEditors.TextEdit>(form, "edName").Text = "Offspring";
@@ -251,6 +251,8 @@ namespace DbForge.Tests
 			Click("Tables/dbo.Children", "Duplicate Table...");
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.Equal(new[] { "CK_ShortNote_Offspring", "FK_Offspring_Parents", "PK_Offspring", "TR_Audit_Offspring" }, Query("SELECT name FROM sys.objects WHERE parent_object_id = OBJECT_ID('dbo.Offspring') ORDER BY name").Select(r => (string)r[0]).ToArray());
+			// The trigger's text names the copy and the trigger's new name; a word that only holds the table's name stays.
+			Assert.Equal("CREATE TRIGGER dbo.TR_Audit_Offspring ON dbo.Offspring AFTER UPDATE AS SELECT COUNT(*) AS ChildrenCount FROM inserted", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.TR_Audit_Offspring')").Single()[0]);
 		}
 	}
 
@@ -364,14 +366,15 @@ namespace DbForge.Tests
 				type.SelectedItem = "nvarchar";
 				DevExpress.XtraEditors.SpinEdit length = Named<DevExpress.XtraEditors.SpinEdit>(form, "udLength");
 				length.Focus();
-				length.Value = 40;
+				// nvarchar takes up to 4000 characters.
+				length.Value = 400;
 				buttons.ButtonOk.Focus();
 				buttons.ButtonOk.PerformClick();
 			});
 			Click("Tables/dbo.Children/Columns/Note (varchar, null)", "Edit Column...");
 			Assert.Equal(DbErrorsRes.DbColumnEditorForm_EmptyName, nameError);
 			Assert.Empty(Fixture.Messages.Shown);
-			Assert.Equal(new object[] { "nvarchar", (short)80 }, Query("SELECT TYPE_NAME(system_type_id), max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND name = 'Note'").Single().ItemArray);
+			Assert.Equal(new object[] { "nvarchar", (short)800 }, Query("SELECT TYPE_NAME(system_type_id), max_length FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') AND name = 'Note'").Single().ItemArray);
 		}
 
 		[Fact]
@@ -435,6 +438,25 @@ namespace DbForge.Tests
 			Click("Tables/dbo.Children/Keys/FK_Children_Parents", "Edit Foreign Key...");
 			Assert.Equal(new[] { DbErrorsRes.DbObjectEditor_EmptyName }, Fixture.Messages.Shown);
 			Assert.Equal("CASCADE", Query("SELECT delete_referential_action_desc FROM sys.foreign_keys WHERE name = 'FK_Children_Parents'").Single()[0]);
+		}
+
+		[Fact]
+		public void EditForeignKeyOnAKeyTheServerNoLongerHasOpensNoDialog()
+		{
+			Server.ExecuteScript("ALTER TABLE dbo.Children DROP CONSTRAINT FK_Children_Parents", "Dialogs");
+			// A dialog the command opens is closed by this message, which its modal loop handles.
+			bool opened = false;
+			Fixture.Host.BeginInvoke((System.Action)(() =>
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
+				{
+					opened = true;
+					form.DialogResult = DialogResult.Cancel;
+				}
+			}));
+			Click("Tables/dbo.Children/Keys/FK_Children_Parents", "Edit Foreign Key...");
+			Application.DoEvents();
+			Assert.False(opened);
 		}
 	}
 }
