@@ -1148,7 +1148,7 @@ namespace Devart.DbForge
                         }
                         else
                         {
-                            DbObject localDbObject = (DbObject)DbObject.CloneTo(null);
+                            DbObject localDbObject = (DbObject)(_dbObjectEditor?.LocalObject ?? DbObject).CloneTo(null);
                             container.Resolve<IDbObjectTransformer>().ToDbObjectFromModel(container, localDbObject, objectModel);
                             dbObject = localDbObject;
                         }

@@ -149,7 +149,7 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
-		public void GeneralPageSavesTheViewsCommentAndMarksTheDocumentModified()
+		public void GeneralPageSavesTheViewsCommentAndMarksTheDocumentModifiedAlsoAfterAnEditOnTheTSqlTab()
 		{
 			Open("dbo.ItemNames", "Edit View");
 			Control page = Page("General");
@@ -159,11 +159,16 @@ namespace DbForge.Tests
 			for (DateTime end = DateTime.Now.AddSeconds(10); !document.Window.Caption.EndsWith("*") && DateTime.Now < end; System.Threading.Thread.Sleep(10))
 				Application.DoEvents();
 			Assert.EndsWith("*", document.Window.Caption);
-			Control text = Find<Control>(page, "edQueryTextStub");
+			// The text typed on the T-SQL tab is read back half a second after the last change; the comment not saved yet stays.
+			document.Window.ActiveView = document.Views["Code"];
+			TextBox text = All((Control)document.Views["Code"].Control).OfType<TextBox>().Single();
 			text.Text = text.Text.Replace("FROM dbo.Items", "FROM dbo.Items WHERE Id > 1");
+			for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
 			Run("UpdateDatabase");
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.DoesNotContain("*", document.Window.Caption);
+			Assert.Contains("WHERE Id > 1", (string)Row("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.ItemNames')")[0]);
 			const string comment = "SELECT p.value FROM sys.extended_properties p JOIN sys.views v ON v.object_id = p.major_id WHERE v.name = 'ItemNames' AND p.name = 'MS_Description'";
 			Assert.Equal("Names only", Row(comment)?[0]);
 			Find<Devart.Shell.Controls.MemoPopupEdit>(page, "edComment").EditValue = "";
