@@ -225,15 +225,16 @@ namespace DevExpress.XtraEditors
             else if (index < 0) { if (Box.DropDownStyle == ComboBoxStyle.DropDownList) ShowMissing(value); else SetInnerText(Properties.GetDisplayText(value)); }
         }
         bool showingMissing;
-        // A drop-down list shows a value its items lack as an entry of its own after them, until the items change.
+        // A drop-down list shows a value its items lack by the item of the same text, else as an entry of its own after them, until the items change.
         void ShowMissing(object value)
         {
             showingMissing = true;
             try
             {
                 while (Box.Items.Count > ItemList.Count) Box.Items.RemoveAt(Box.Items.Count - 1);
-                if (value != null) Box.Items.Add(Properties.GetDisplayText(value));
-                Box.SelectedIndex = value == null ? -1 : Box.Items.Count - 1;
+                int shown = value == null ? -1 : ItemList.Cast<object>().Select(Properties.GetDisplayText).ToList().IndexOf(Properties.GetDisplayText(value));
+                if (value != null && shown < 0) shown = Box.Items.Add(Properties.GetDisplayText(value));
+                Box.SelectedIndex = shown;
             }
             finally { showingMissing = false; }
         }
