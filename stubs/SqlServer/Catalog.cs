@@ -54,6 +54,8 @@ namespace SqlServerStandIn
         static readonly Dictionary<string, string> Views = new Dictionary<string, string>
         {
             ["sys.objects"] = $"SELECT {ObjectColumns} FROM \"sys.objects$\"",
+            // The server's languages: a few of SQL Server's.
+            ["sys.syslanguages"] = "SELECT 0 AS langid, 'us_english' AS name, 'English' AS alias UNION ALL SELECT 1, 'Deutsch', 'German' UNION ALL SELECT 2, 'Français', 'French' UNION ALL SELECT 23, 'British', 'British English'",
             ["sys.all_objects"] = $"SELECT {ObjectColumns} FROM \"sys.objects$\"",
             ["sys.tables"] = $"SELECT {ObjectColumns}, lob_data_space_id, filestream_data_space_id, max_column_id_used, 0 AS lock_on_bulk_load, 1 AS uses_ansi_nulls, 0 AS is_replicated, 0 AS has_replication_filter, 0 AS is_merge_published, 0 AS is_sync_tran_subscribed, 0 AS has_unchecked_assembly_data, 0 AS text_in_row_limit, 0 AS large_value_types_out_of_row, 0 AS is_tracked_by_cdc, lock_escalation, CASE lock_escalation WHEN 1 THEN 'DISABLE' WHEN 2 THEN 'AUTO' ELSE 'TABLE' END AS lock_escalation_desc, 0 AS is_filetable, is_memory_optimized, durability, CASE durability WHEN 1 THEN 'SCHEMA_ONLY' ELSE 'SCHEMA_AND_DATA' END AS durability_desc, 0 AS temporal_type, 'NON_TEMPORAL_TABLE' AS temporal_type_desc, NULL AS history_table_id, 0 AS is_remote_data_archive_enabled, 0 AS is_external FROM \"sys.objects$\" WHERE type = 'U'",
             ["sys.views"] = $"SELECT {ObjectColumns}, 0 AS is_replicated, 0 AS has_replication_filter, 0 AS has_opaque_metadata, 0 AS has_unchecked_assembly_data, with_check_option, 0 AS is_date_correlation_view, 0 AS is_tracked_by_cdc FROM \"sys.objects$\" WHERE type = 'V'",
