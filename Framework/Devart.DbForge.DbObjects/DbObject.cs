@@ -472,7 +472,6 @@ namespace Devart.DbForge.DbObjects
 				copy.Owner = database;
 			// The server's names compare without case, so the object's name is found in whatever case they write it: in an item's name
 			// wherever it stands, in a trigger's text as a whole name only (a column named after the object keeps its name).
-			Func<string, string, string, string> replace = (text, from, to) => text == null ? null : Regex.Replace(text, Regex.Escape(from), to.Replace("$", "$$"), RegexOptions.IgnoreCase);
 			Func<string, string, string, string> replaceName = (text, from, to) => text == null ? null : Regex.Replace(text, @"(?<![\w@#$])" + Regex.Escape(from) + @"(?![\w@#$])", to.Replace("$", "$$"), RegexOptions.IgnoreCase);
 			foreach (DbObject item in copy.OwnedObjects())
 			{
@@ -482,7 +481,7 @@ namespace Devart.DbForge.DbObjects
 				string name = item.Name;
 				bool ownName = name != null && name.IndexOf(Name, StringComparison.OrdinalIgnoreCase) < 0 && (item is IDbConstraint || item is DbTrigger || item is DbIndex && OwnedObjects().Any(key => key is IDbConstraint && key.Name == name));
 				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
-					item.Name = ownName ? name + "_" + newName : replace(item.Name, Name, newName);
+					item.Name = ownName ? name + "_" + newName : Regex.Replace(name, Regex.Escape(Name), newName.Replace("$", "$$"), RegexOptions.IgnoreCase);
 				if (item is DbTrigger)
 					((DbTrigger)item).Sql = replaceName(replaceName(((DbTrigger)item).Sql, Name, newName), name, item.Name);
 				item.IsNotCreated = true;
