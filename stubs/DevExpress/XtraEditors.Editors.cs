@@ -232,8 +232,9 @@ namespace DevExpress.XtraEditors
             try
             {
                 while (Box.Items.Count > ItemList.Count) Box.Items.RemoveAt(Box.Items.Count - 1);
-                int shown = value == null ? -1 : ItemList.Cast<object>().Select(Properties.GetDisplayText).ToList().IndexOf(Properties.GetDisplayText(value));
-                if (value != null && shown < 0) shown = Box.Items.Add(Properties.GetDisplayText(value));
+                string text = value == null ? null : Properties.GetDisplayText(value);
+                int shown = value == null ? -1 : ItemList.Cast<object>().Select(Properties.GetDisplayText).ToList().IndexOf(text);
+                if (value != null && shown < 0) shown = Box.Items.Add(text);
                 Box.SelectedIndex = shown;
             }
             finally { showingMissing = false; }

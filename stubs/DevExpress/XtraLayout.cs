@@ -175,10 +175,10 @@ namespace DevExpress.XtraLayout
         internal void ApplyLayout()
         {
             if (root == null || initializing > 0) return;
-            // A tab group whose selected page is hidden selects its first visible page, which lays the control out again.
-            var hidden = Walk(root, true).OfType<TabbedControlGroup>().FirstOrDefault(t => t.SelectedTabPage?.Visible == false && t.TabPages.Any(p => p.Visible));
-            if (hidden != null) { hidden.SelectedTabPage = hidden.TabPages.First(p => p.Visible); return; }
             var visible = new HashSet<BaseLayoutItem>(Walk(root, true));
+            // A tab group whose selected page is hidden selects its first visible page, which lays the control out again.
+            var hidden = visible.OfType<TabbedControlGroup>().FirstOrDefault(t => t.SelectedTabPage?.Visible == false && t.TabPages.Any(p => p.Visible));
+            if (hidden != null) { hidden.SelectedTabPage = hidden.TabPages.First(p => p.Visible); return; }
             var all = Walk(root, false).ToList();
             if (!anchored && IsHandleCreated && Width > 0) AnchorItems(all);
             foreach (LayoutControlItem item in all.OfType<LayoutControlItem>())
