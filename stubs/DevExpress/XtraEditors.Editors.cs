@@ -315,6 +315,16 @@ namespace DevExpress.XtraEditors
         }
         // A typed number is the editor's value at once; the box keeps the text as typed (setting its value wrote the text again with the caret at its start).
         protected override void OnInnerTextChanged() { if (decimal.TryParse(Inner.Text, out decimal value) && value >= UpDownBox.Minimum && value <= UpDownBox.Maximum && SetValueCore(value, true)) { OnTextChanged(EventArgs.Empty); ValueChanged?.Invoke(this, EventArgs.Empty); } }
+        // A number typed outside the range becomes its nearest limit when the box is left.
+        protected override void OnLeave(EventArgs e)
+        {
+            if (decimal.TryParse(Inner.Text, out decimal value) && (value < UpDownBox.Minimum || value > UpDownBox.Maximum))
+            {
+                EditValue = Math.Max(UpDownBox.Minimum, Math.Min(UpDownBox.Maximum, value));
+                SetInnerText(Properties.GetDisplayText(EditValue));
+            }
+            base.OnLeave(e);
+        }
         protected override void ApplyProperties()
         {
             if (!(Inner is NumericUpDown box)) return;
