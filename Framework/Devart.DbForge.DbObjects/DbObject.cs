@@ -435,7 +435,16 @@ namespace Devart.DbForge.DbObjects
 			// Cloned into another owner (a copy of its own), its counterpart there receives the copy, so that the owner's constraints, indexes and statistics hold the copy.
 			if (owner != null && owner != OwnerObject)
 				foreach (DbObjectCollection collection in Fields(owner.GetType()).Select(field => field.GetValue(owner)).OfType<DbObjectCollection>().Where(items => items.OwnsItems && items.ItemType.IsInstanceOfType(this) && items.IndexOf(Name) >= 0))
-					return CloneTo(collection[Name]);
+				{
+					IDbObject counterpart = CloneTo(collection[Name]);
+					// Its references to parts of its own owner (a key's columns) take the new owner's parts of the same kind and name.
+					ILookup<string, DbObject> parts = ((DbObject)owner).OwnedObjects().ToLookup(part => part.ObjectType + "." + part.Name);
+					Dictionary<DbObject, DbObject> partMap = new Dictionary<DbObject, DbObject>();
+					foreach (DbObject part in OwnerObject.OwnedObjects().Where(part => parts.Contains(part.ObjectType + "." + part.Name)))
+						partMap[part] = parts[part.ObjectType + "." + part.Name].First();
+					Remap(partMap);
+					return counterpart;
+				}
 			Dictionary<DbObject, DbObject> map = new Dictionary<DbObject, DbObject>();
 			DbObject copy = (DbObject)MemberwiseClone();
 			CopyInto(copy, map);

@@ -441,6 +441,29 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void ForeignKeyDialogShowsTheKeysColumnsTickedAndSavesAnAddedColumnPair()
+		{
+			Server.ExecuteScript("ALTER TABLE dbo.Children ADD ParentTitle nvarchar(20) NULL\nGO\nALTER TABLE dbo.Parents ADD CONSTRAINT UQ_Parents_Id_Title UNIQUE (ParentId, Title)", "Dialogs");
+			string[] ticked = null;
+			object[] keyColumns = null;
+			OnDialog<Devart.DbForge.DbObjects.DbForeignKeyEditorForm>(form =>
+			{
+				DevExpress.XtraEditors.CheckedListBoxControl columns = Named<DevExpress.XtraEditors.CheckedListBoxControl>(form, "lbxTableColumns");
+				ticked = columns.CheckedItems.Cast<object>().Select(columns.GetItemText).ToArray();
+				keyColumns = Named<DevExpress.XtraEditors.ListBoxControl>(form, "lbxTableConstraintColumns").Items.Cast<object>().ToArray();
+				columns.SetItemChecked(columns.FindStringExact("ParentTitle"), true);
+				DevExpress.XtraEditors.CheckedListBoxControl referenced = Named<DevExpress.XtraEditors.CheckedListBoxControl>(form, "lbxRefTableColumns");
+				referenced.SetItemChecked(referenced.FindString("Title"), true);
+				Buttons(form).ButtonOk.PerformClick();
+			});
+			Click("Tables/dbo.Children/Keys/FK_Children_Parents", "Edit Foreign Key...");
+			Assert.Equal(new[] { "ParentId" }, ticked);
+			Assert.Equal(new object[] { "ParentId" }, keyColumns);
+			Assert.Equal(new[] { "ParentId>ParentId", "ParentTitle>Title" }, Query("SELECT p.name + '>' + r.name FROM sys.foreign_key_columns f JOIN sys.columns p ON p.object_id = f.parent_object_id AND p.column_id = f.parent_column_id " +
+				"JOIN sys.columns r ON r.object_id = f.referenced_object_id AND r.column_id = f.referenced_column_id ORDER BY f.constraint_column_id").Select(r => (string)r[0]).ToArray());
+		}
+
+		[Fact]
 		public void EditForeignKeyOnAKeyTheServerNoLongerHasOpensNoDialog()
 		{
 			Server.ExecuteScript("ALTER TABLE dbo.Children DROP CONSTRAINT FK_Children_Parents", "Dialogs");
