@@ -68,7 +68,18 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class BaseButton : Button { }
+    // A press raises MouseDown also when the focused control's validation keeps the focus (Mono's Button then raises none).
+    public class BaseButton : Button
+    {
+        bool mouseDownRaised;
+        protected override void OnMouseDown(MouseEventArgs e) { mouseDownRaised = true; base.OnMouseDown(e); }
+        protected override void WndProc(ref Message m)
+        {
+            mouseDownRaised = false;
+            base.WndProc(ref m);
+            if (m.Msg == 0x201 && !mouseDownRaised && !IsDisposed) OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, (short)m.LParam.ToInt32(), m.LParam.ToInt32() >> 16, 0));
+        }
+    }
     public class SimpleButton : BaseButton
     {
         public ImageLocation ImageLocation { get; set; }

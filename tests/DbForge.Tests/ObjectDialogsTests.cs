@@ -378,6 +378,26 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void CancelClosesTheColumnDialogWhoseNameIsRefusedSavingNothing()
+		{
+			bool canceled = false;
+			OnDialog<Devart.DbForge.DbObjects.DbColumnEditorForm>(form =>
+			{
+				DevExpress.XtraEditors.TextEdit name = Named<DevExpress.XtraEditors.TextEdit>(form, "edObjectName");
+				name.Focus();
+				// A name the table has already: its check keeps the focus in the box.
+				name.Text = "ChildId";
+				// The mouse pressed on Cancel.
+				DevExpress.XtraEditors.SimpleButton cancel = Buttons(form).ButtonCancel;
+				typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(cancel, new object[] { Message.Create(cancel.Handle, 0x201, (System.IntPtr)1, (System.IntPtr)(5 << 16 | 5)) });
+				canceled = form.DialogResult == DialogResult.Cancel;
+			});
+			Click("Tables/dbo.Children/Columns/Note (varchar, null)", "Edit Column...");
+			Assert.True(canceled);
+			Assert.Equal(new[] { "ChildId", "ParentId", "Note" }, Query("SELECT name FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Children') ORDER BY column_id").Select(r => (string)r[0]).ToArray());
+		}
+
+		[Fact]
 		public void ColumnDialogRenamesAColumnWithItsDefaultAndCheckKeepingThemAndItsData()
 		{
 			Server.ExecuteScript("ALTER TABLE dbo.Children ADD CONSTRAINT DF_Children_Note DEFAULT ('n') FOR Note, CONSTRAINT CK_Children_Note CHECK (Note <> '')", "Dialogs");
