@@ -55,6 +55,10 @@ namespace Devart.DbForge.Utils
 					OnApply();
 					DialogResult = DialogResult.OK;
 				}
+				catch (OperationCanceledException)
+				{
+					// The user canceled (in the refactoring preview): the dialog stays, with no error.
+				}
 				catch (Exception exception)
 				{
 					ServiceManager.HandleException(this, exception);

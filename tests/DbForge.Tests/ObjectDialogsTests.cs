@@ -286,6 +286,8 @@ namespace DbForge.Tests
 				form.DialogResult = DialogResult.Cancel;
 			});
 			Click("Tables/dbo.Parents", "Rename...");
+			// Cancel in the preview goes back to the Rename dialog with no error.
+			Assert.Empty(Fixture.Messages.Shown);
 			Assert.True(emptyRefused);
 			Assert.Contains("dbo.Mothers", preview);
 			Assert.DoesNotContain("dbo.Parents", preview);
