@@ -68,7 +68,8 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    // A press raises MouseDown also when the focused control's validation keeps the focus (Mono's Button then raises none).
+    // A press raises MouseDown also when the focused control's validation keeps the focus (Mono's Button then raises none);
+    // the button takes the mouse as for any press, so that the release lets it go without a click.
     public class BaseButton : Button
     {
         bool mouseDownRaised;
@@ -77,7 +78,7 @@ namespace DevExpress.XtraEditors
         {
             mouseDownRaised = false;
             base.WndProc(ref m);
-            if (m.Msg == 0x201 && !mouseDownRaised && !IsDisposed) OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, (short)m.LParam.ToInt32(), m.LParam.ToInt32() >> 16, 0));
+            if (m.Msg == 0x201 && !mouseDownRaised && !IsDisposed) { Capture = true; OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, (short)m.LParam.ToInt32(), m.LParam.ToInt32() >> 16, 0)); }
         }
     }
     public class SimpleButton : BaseButton
