@@ -438,11 +438,9 @@ namespace Devart.DbForge.DbObjects
 				{
 					IDbObject counterpart = CloneTo(collection[Name]);
 					// Its references to parts of its own owner (a key's columns) take the new owner's parts of the same kind and name.
-					ILookup<string, DbObject> parts = ((DbObject)owner).OwnedObjects().ToLookup(part => part.ObjectType + "." + part.Name);
-					Dictionary<DbObject, DbObject> partMap = new Dictionary<DbObject, DbObject>();
-					foreach (DbObject part in OwnerObject.OwnedObjects().Where(part => parts.Contains(part.ObjectType + "." + part.Name)))
-						partMap[part] = parts[part.ObjectType + "." + part.Name].First();
-					Remap(partMap);
+					Func<DbObject, string> kindAndName = part => part.ObjectType + "." + part.Name;
+					ILookup<string, DbObject> parts = ((DbObject)owner).OwnedObjects().ToLookup(kindAndName);
+					Remap(OwnerObject.OwnedObjects().Where(part => parts.Contains(kindAndName(part))).ToDictionary(part => part, part => parts[kindAndName(part)].First()));
 					return counterpart;
 				}
 			Dictionary<DbObject, DbObject> map = new Dictionary<DbObject, DbObject>();
