@@ -390,11 +390,11 @@ namespace SqlServerStandIn
         // "deleted" as temporary tables ("rows" selects the rowids affected: after an INSERT, before an UPDATE/DELETE).
         void Modify(string sql, string verb, long tableId, string table, string rows, IEnumerable<string> updatedColumns)
         {
-            // A trigger does not fire itself directly while its database's RECURSIVE_TRIGGERS is off (the default).
-            var recursive = Convert.ToBoolean(Server.Master.Scalar("SELECT is_recursive_triggers_on FROM \"sys.databases\" WHERE database_id = @0", Target.Id));
             var triggers = Target.Rows("SELECT o.object_id, m.definition FROM \"sys.objects$\" o JOIN \"sys.trigger_events\" e ON e.object_id = o.object_id JOIN \"sys.sql_modules\" m ON m.object_id = o.object_id " +
                 "WHERE o.parent_object_id = @0 AND o.type = 'TR' AND o.is_disabled = 0 AND o.is_instead_of_trigger = 0 AND e.type_desc = @1 ORDER BY o.object_id", tableId, verb)
-                .Where(r => recursive || Session.Trigger != (Target, Convert.ToInt64(r[0]))).Select(r => (Id: Convert.ToInt64(r[0]), Definition: (string)r[1])).ToList();
+                .Select(r => (Id: Convert.ToInt64(r[0]), Definition: (string)r[1])).ToList();
+            // A trigger does not fire itself directly while its database's RECURSIVE_TRIGGERS is off (the default); the option is read only then.
+            triggers.RemoveAll(t => Session.Trigger == (Target, t.Id) && !Convert.ToBoolean(Server.Master.Scalar("SELECT is_recursive_triggers_on FROM \"sys.databases\" WHERE database_id = @0", Target.Id)));
             var depth = Session.TriggerDepth + 1;
             if (triggers.Count > 0 && depth > 32) throw new SqlServerException("Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).", 217);
             string Temporary(string name) => Names.Quote(name + "$" + depth);
