@@ -138,6 +138,9 @@ namespace Devart.Shell
 		/// </summary>
 		public static void HandleException(object sender, Exception exception)
 		{
+			// The user's cancel (a question or preview answered Cancel) is no error.
+			if (exception is OperationCanceledException)
+				return;
 			Tracer.WriteException(exception);
 			TryGetService<IMessageService>()?.ShowError(MainWindow, exception.Message);
 		}

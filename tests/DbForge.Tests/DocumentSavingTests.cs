@@ -186,6 +186,22 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void CancelOnTheRefactoringQuestionLeavesTheDocumentModifiedWithNoError()
+		{
+			IDbObjectDocument document = Edit(fixture, "dbo.Shipments");
+			((DbColumnViewModel)ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General").Items[1]).Name = "Label";
+			// The refactoring question is answered Cancel: nothing else is shown nor traced.
+			fixture.Messages.Answer = message => 2;
+			uint update;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
+			Assert.Equal(0, fixture.Host.ExecCommand(update));
+			Assert.Equal(new[] { DbEditorsSR.EditorRefactorQuestion }, fixture.Messages.Shown);
+			Assert.DoesNotContain("Exception", fixture.Host.Log);
+			Assert.True(((ISavable)document).Modified);
+			Assert.Equal("Code", server.ExecuteScript("SELECT name FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Shipments') AND column_id = 2", "Sales").Last().Rows[0][0]);
+		}
+
+		[Fact]
 		public void BrokenCheckIsRefusedWithTheServersErrorAndTheDocumentStaysModified()
 		{
 			string error = Assert.ThrowsAny<Exception>(() => server.ExecuteScript("ALTER TABLE dbo.Shipments ADD CONSTRAINT CK_Broken CHECK ([Missing] >)", "Sales")).Message;
