@@ -97,7 +97,18 @@ namespace Devart.Shell.Controls
 			IDocumentView view = (IDocumentView)page?.Tag;
 			if (view == null)
 				return;
+			// The view's control is shown in its tab before the document learns of the change: an editor whose text has errors
+			// hides its page then and puts a notice over it, in the page's parent.
+			if (view.Control is Control shown)
+				shown.Visible = true;
+			AddViewControl(page, view);
 			(Document as Common.Document.Document)?.OnActiveViewChanged(view);
+			// A control the document creates then.
+			AddViewControl(page, view);
+		}
+
+		private static void AddViewControl(TabPage page, IDocumentView view)
+		{
 			if (view.Control is Control control && control.Parent != page)
 			{
 				control.Dock = DockStyle.Fill;

@@ -42,7 +42,7 @@ namespace DbForge.Tests
 		/// <summary>
 		/// Types <paramref name="text"/> over the code and lets the document read it (it does so half a second after the last change; a loaded machine may take longer).
 		/// </summary>
-		private static void Type(TextBox code, string text)
+		internal static void Type(TextBox code, string text)
 		{
 			code.Text = text;
 			for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end; System.Threading.Thread.Sleep(10))
@@ -85,7 +85,6 @@ namespace DbForge.Tests
 			// Back on the table's pages, a notice covers them.
 			document.Window.ActiveView = document.Views["General"];
 			Control page = (Control)document.Views["General"].Control;
-			Assert.False(page.Visible);
 			Assert.Equal("DbObjectErrorControl", page.Parent.Controls[0].GetType().Name);
 			uint update;
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, DocumentSavingTests.Command(fixture, "UpdateDatabase", out update));

@@ -176,6 +176,32 @@ namespace DbForge.Tests
 			Assert.Null(Row(comment));
 		}
 
+		[Fact]
+		public void PagesShownWhileTheTextHasErrorsAreCoveredAndTheMendedTextIsSaved()
+		{
+			Open("dbo.ItemNames", "Edit View");
+			Page("General");
+			Devart.Shell.IDocument document = Devart.Shell.ServiceManager.Documents.Documents.Single();
+			document.Window.ActiveView = document.Views["Code"];
+			TextBox text = All((Control)document.Views["Code"].Control).OfType<TextBox>().Single();
+			string definition = text.Text;
+			CodeViewTests.Type(text, "this is not a view");
+			// Pages not shown before: the notice covers each.
+			foreach (string page in new[] { "Indexes", "PageDesign" })
+			{
+				document.Window.ActiveView = document.Views[page];
+				Assert.Equal("DbObjectErrorControl", ((Control)document.Views[page].Control).Parent.Controls[0].GetType().Name);
+			}
+			document.Window.ActiveView = document.Views["Code"];
+			CodeViewTests.Type(text, definition.Replace("FROM dbo.Items", "FROM dbo.Items WHERE Id > 2"));
+			// A page covered before shows again, with the view's schema.
+			document.Window.ActiveView = document.Views["Indexes"];
+			Assert.True(((Control)document.Views["Indexes"].Control).Visible);
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Contains("WHERE Id > 2", (string)Row("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.ItemNames')")[0]);
+		}
+
 		/// <summary>
 		/// The indexes list's menu item "Add Clustered Index".
 		/// </summary>
