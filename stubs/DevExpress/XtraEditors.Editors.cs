@@ -96,7 +96,8 @@ namespace DevExpress.XtraEditors
         public event ChangingEventHandler EditValueChanging;
         public override bool Focused => Inner.Focused || base.Focused;
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (!Inner.Focused) Inner.Focus(); }
-        protected override void OnValidating(CancelEventArgs e) { base.OnValidating(e); if (!e.Cancel) properties.RaiseValidating(this, e); }
+        // A value that passes its check drops the mark of one refused before.
+        protected override void OnValidating(CancelEventArgs e) { base.OnValidating(e); if (!e.Cancel) properties.RaiseValidating(this, e); if (!e.Cancel && errorProvider != null) ErrorText = ""; }
     }
 
     public class TextEdit : BaseEdit
@@ -176,8 +177,10 @@ namespace DevExpress.XtraEditors
         {
             var box = new DropDownBox { QueryPopUp = () => Properties.RaiseQueryPopUp(this) };
             box.DropDown += (s, e) => { if (!box.Queried && !Properties.RaiseQueryPopUp(this)) BeginInvoke((Action)(() => box.DroppedDown = false)); };
-            box.DropDownClosed += (s, e) => Properties.RaiseQueryCloseUp(this);
-            box.SelectedIndexChanged += (s, e) => { if (showingMissing) return; if (box.SelectedIndex >= 0 && box.SelectedIndex < ItemList.Count && SetValueCore(ValueOf(box.SelectedItem), true)) { OnTextChanged(e); } SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e); };
+            // An item picked in the open list is the value once the list has closed (QueryCloseUp), as a popup closes before its editor
+            // takes the value; the list raises SelectedIndexChanged before it closes.
+            box.DropDownClosed += (s, e) => { Properties.RaiseQueryCloseUp(this); if (pickedInList) OnSelectedIndexChanged(e); };
+            box.SelectedIndexChanged += (s, e) => { if (!(pickedInList = box.DroppedDown)) OnSelectedIndexChanged(e); };
             box.KeyDown += (s, e) => Properties.RaiseKeyDown(this, e);
             return box;
         }
@@ -214,6 +217,14 @@ namespace DevExpress.XtraEditors
             box.Enabled = !base.Properties.ReadOnly;
             var items = ItemList.Cast<object>().ToArray();
             if (!box.Items.Cast<object>().SequenceEqual(items)) { box.Items.Clear(); box.Items.AddRange(items); ShowValue(EditValue); }
+        }
+        bool pickedInList;
+        void OnSelectedIndexChanged(EventArgs e)
+        {
+            pickedInList = false;
+            if (showingMissing) return;
+            if (Box.SelectedIndex >= 0 && Box.SelectedIndex < ItemList.Count && SetValueCore(ValueOf(Box.SelectedItem), true)) { OnTextChanged(e); }
+            SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); Properties.RaiseSelectedValueChanged(this, e);
         }
         protected virtual object ValueOf(object item) => item;
         protected virtual object ItemOf(object value) => ItemList.Cast<object>().FirstOrDefault(i => Equals(i, value) || (i != null && value != null && Equals(i.ToString(), value.ToString())));
@@ -329,9 +340,13 @@ namespace DevExpress.XtraEditors
         {
             if (!(Inner is NumericUpDown box)) return;
             bool bounded = Properties.MinValue != 0 || Properties.MaxValue != 0;
-            box.Minimum = bounded ? Properties.MinValue : decimal.MinValue;
-            box.Maximum = bounded ? Properties.MaxValue : decimal.MaxValue;
-            box.DecimalPlaces = Properties.IsFloatValue ? 2 : 0;
+            // Each of these rewrites the box's text from its value, set or not: a number being typed was undone when its editor
+            // applied it at once and the dialog set the limits again.
+            decimal minimum = bounded ? Properties.MinValue : decimal.MinValue, maximum = bounded ? Properties.MaxValue : decimal.MaxValue;
+            int decimalPlaces = Properties.IsFloatValue ? 2 : 0;
+            if (box.Minimum != minimum) box.Minimum = minimum;
+            if (box.Maximum != maximum) box.Maximum = maximum;
+            if (box.DecimalPlaces != decimalPlaces) box.DecimalPlaces = decimalPlaces;
             box.Increment = Properties.Increment;
             box.ReadOnly = Properties.ReadOnly;
         }
