@@ -24,13 +24,15 @@ namespace DevExpress.XtraGrid
         public const int InvalidRowHandle = -999997, NewItemRowHandle = -999998, AutoFilterRowHandle = -999999;
         BaseView mainView;
         object dataSource;
-        internal readonly DataGridView Grid = new DataGridView
+        internal readonly DataGridView Grid = new EditorGrid
         {
             Dock = DockStyle.Fill, VirtualMode = true, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
             AllowUserToResizeRows = false, AutoGenerateColumns = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
             MultiSelect = false, RowHeadersWidth = 24, BackgroundColor = SystemColors.Window, BorderStyle = BorderStyle.None
         };
         public GridControl() { Controls.Add(Grid); }
+        // Return in a cell's editor is the editor's, which its view closes on the key, not the grid's move to the next row (that left the editor open).
+        class EditorGrid : DataGridView { protected override bool ProcessDialogKey(Keys keyData) => keyData == Keys.Enter && ContainsFocus && !Focused ? false : base.ProcessDialogKey(keyData); }
         public BaseView MainView { get => mainView; set { mainView = value; if (value != null) value.GridControl = this; } }
         public List<BaseView> ViewCollection { get; } = new List<BaseView>();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
