@@ -32,7 +32,7 @@ namespace Devart.Shell.Common
 			}
 			Binding binding = new Binding(propertyName, dataSource, dataMember, true, updateMode);
 			// A view model that can't give its value before its object is set is bound when it next changes.
-			bool added = TryAdd(bindable, binding);
+			bool added = Showing(binding, () => TryAdd(bindable, binding));
 			System.Reflection.EventInfo editValueChanged = component.GetType().GetEvent("EditValueChanged");
 			if (updateMode == DataSourceUpdateMode.OnPropertyChanged && propertyName != "EditValue" && editValueChanged?.EventHandlerType == typeof(EventHandler))
 			{
@@ -41,7 +41,10 @@ namespace Devart.Shell.Common
 				write = (sender, e) =>
 				{
 					if (IsBound(bindable, binding))
-						binding.WriteValue();
+					{
+						if (binding.DataSourceUpdateMode != DataSourceUpdateMode.Never)
+							binding.WriteValue();
+					}
 					else if (added)
 						editValueChanged.RemoveEventHandler(component, write);
 				};
@@ -54,7 +57,7 @@ namespace Devart.Shell.Common
 			{
 				if (!added)
 				{
-					added = TryAdd(bindable, binding);
+					added = Showing(binding, () => TryAdd(bindable, binding));
 					return;
 				}
 				if (!IsBound(bindable, binding))
@@ -63,9 +66,27 @@ namespace Devart.Shell.Common
 					return;
 				}
 				if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == dataMember)
-					binding.ReadValue();
+					Showing(binding, () => { binding.ReadValue(); return true; });
 			};
 			notifying.PropertyChanged += handler;
+		}
+
+		/// <summary>
+		/// Shows the view model's value in the control with nothing written back meanwhile, as in .NET (Mono wrote a null
+		/// shown as "" back as "", a change of the object).
+		/// </summary>
+		private static bool Showing(Binding binding, Func<bool> show)
+		{
+			DataSourceUpdateMode updateMode = binding.DataSourceUpdateMode;
+			binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+			try
+			{
+				return show();
+			}
+			finally
+			{
+				binding.DataSourceUpdateMode = updateMode;
+			}
 		}
 
 		private static bool TryAdd(IBindableComponent bindable, Binding binding)

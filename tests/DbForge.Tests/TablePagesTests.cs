@@ -410,6 +410,26 @@ GO");
 			System.Data.DataTable histogram = ((System.ComponentModel.IListSource)Field<DevExpress.XtraGrid.GridControl>(details, "gcHistogramData").DataSource).GetList() is System.Data.DataView view ? view.Table : null;
 			Assert.Equal(new[] { "5:2", "7:1", "9:1" }, histogram.Rows.Cast<System.Data.DataRow>().Select(r => r["RANGE_HI_KEY"] + ":" + r["EQ_ROWS"]));
 		}
+
+		[Fact]
+		public void MovingFromFilteredToUnfilteredStatisticsChangesNothingAndAFilterTypedDoes()
+		{
+			Server.ExecuteScript("CREATE STATISTICS ST_Named ON dbo.Gadgets (Name) WHERE Name IS NOT NULL\nGO\nCREATE STATISTICS ST_Qty ON dbo.Gadgets (Qty)", "Workshop");
+			Open<Control>("Gadgets", "Statistics");
+			Control page = Shown(View, "StatisticsEditorPage");
+			GridView statistics = Field<GridView>(Field<Control>(page, "statisticsListView"), "gvStatistics");
+			// The details of the filtered statistics, then of those with no filter, which the filter box shows empty.
+			foreach (string name in new[] { "ST_Named", "ST_Qty" })
+			{
+				statistics.FocusedRowHandle = Enumerable.Range(0, statistics.RowCount).Single(i => (string)statistics.GetRowCellValue(i, "NameValue") == name);
+				Pump();
+			}
+			Assert.False(document.Modified);
+			Field<Control>(Field<Control>(page, "statisticsView"), "edFilterExpression").Text = "Qty > 1";
+			Pump();
+			Assert.True(document.Modified);
+			Assert.Contains("CREATE STATISTICS [ST_Qty] ON [dbo].[Gadgets] ([Qty]) WHERE Qty > 1", ScriptChanges());
+		}
 	}
 
 	public class TableStoragePageTests : TablePagesFixture
