@@ -55,10 +55,6 @@ namespace Devart.DbForge.Utils
 					OnApply();
 					DialogResult = DialogResult.OK;
 				}
-				catch (OperationCanceledException)
-				{
-					// The user canceled (in the refactoring preview): the dialog stays, with no error.
-				}
 				catch (Exception exception)
 				{
 					ServiceManager.HandleException(this, exception);
