@@ -20,7 +20,8 @@ namespace SsmsHost
 		{
 			this.mainForm = mainForm;
 			Automation = ComStandIn.Create(this, "EnvDTE80.DTE2", "EnvDTE._DTE", "System.IServiceProvider");
-			ToolWindows = ComStandIn.Create(new HostToolWindows(mainForm), "EnvDTE80.ToolWindows");
+			HostToolWindows = new HostToolWindows(mainForm);
+			ToolWindows = ComStandIn.Create(HostToolWindows, "EnvDTE80.ToolWindows");
 			Events = ComStandIn.Create(this, "EnvDTE.Events");
 		}
 
@@ -49,6 +50,8 @@ namespace SsmsHost
 		public object ActiveDocument => mainForm.ActiveQueryDocument?.Automation;
 
 		public object ToolWindows { get; }
+
+		public HostToolWindows HostToolWindows { get; }
 	}
 
 	public class DteEvents : EnvDTE.DTEEvents
@@ -140,6 +143,8 @@ namespace SsmsHost
 
 		public void Activate()
 		{
+			TabPage page = (TabPage)mainForm.ErrorList.Parent;
+			((TabControl)page.Parent).SelectedTab = page;
 			Visible = true;
 		}
 

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Devart.DbForge.Integration;
 using Devart.Shell;
 
 namespace SsmsHost
@@ -12,9 +13,11 @@ namespace SsmsHost
 	{
 		private readonly ListView view;
 
-		public ErrorListPane(ListView view)
+		public ErrorListPane(ListView view, object errorListToolWindow)
 		{
 			this.view = view;
+			// The add-in's own window over the shell's Error List tool window; the class is internal to the add-in.
+			Window = (IWindow)typeof(SqlVsPackage).Assembly.GetType("App.ErrorListWindows.ErrorListWindow", true).GetConstructors()[0].Invoke(new[] { errorListToolWindow });
 			view.Columns.Add("Description", 500);
 			view.Columns.Add("File", 250);
 			view.Columns.Add("Line", 50);
@@ -32,7 +35,7 @@ namespace SsmsHost
 
 		public object SyncRoot => Errors;
 
-		public IWindow Window => null;
+		public IWindow Window { get; }
 
 		public IError this[int index] => Errors[index];
 

@@ -108,7 +108,7 @@ namespace SsmsHost
 				Trace.TraceError("Cannot connect to {0}: {1}", connectionString, exception.Message);
 			}
 			// In place of the add-in's error list service, whose VS SDK error list provider needs WPF.
-			Errors = new ErrorListPane(ErrorList);
+			Errors = new ErrorListPane(ErrorList, Dte.HostToolWindows.ErrorList);
 			Devart.Shell.ServiceManager.AddService<Devart.Shell.IErrorListService>(Errors);
 			object commandTarget = ((IServiceProvider)Package).GetService(typeof(Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget));
 			Trace.TraceInformation("Package {0} loaded; its command target is {1}.", packageType, commandTarget?.GetType().FullName);
