@@ -110,6 +110,15 @@ GO");
 		}
 
 		[Fact]
+		public void ChangedTypeRecreatesATableLevelCheckThatNamesTheColumnAndLeavesTheOther()
+		{
+			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Shelves (Id int NOT NULL, Pages smallint NULL, Price money NULL, CONSTRAINT CK_Shelves_Pages CHECK (Pages < 5000), CONSTRAINT CK_Shelves_Price CHECK (Price >= 0))");
+			SqlTable shelves = Read("Shelves"), local = (SqlTable)shelves.CloneTo(null);
+			local.Columns["Pages"].DataType = new SqlColumnType("int");
+			Assert.Equal("ALTER TABLE [dbo].[Shelves] DROP CONSTRAINT [CK_Shelves_Pages];\r\nALTER TABLE [dbo].[Shelves] ALTER COLUMN [Pages] int NULL;\r\nALTER TABLE [dbo].[Shelves] ADD CONSTRAINT [CK_Shelves_Pages] CHECK (Pages < 5000);", Script(local, shelves));
+		}
+
+		[Fact]
 		public void BrokenCheckIsRefusedWithTheServersError()
 		{
 			SqlTable racks = Read("Racks"), local = (SqlTable)racks.CloneTo(null);
