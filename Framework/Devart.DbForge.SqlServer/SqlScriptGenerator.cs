@@ -395,7 +395,10 @@ namespace Devart.DbForge.SqlServer
 
 		private static IEnumerable<DbColumn> ColumnsOf(DbObject item)
 		{
-			return (item is IDbConstraint ? ((IDbConstraint)item).Columns : item is DbIndex ? ((DbIndex)item).Columns : item is SqlStatistics ? ((SqlStatistics)item).Columns : (IEnumerable)new DbColumn[0]).Cast<DbColumn>();
+			// A table-level check names its columns only in its condition.
+			IEnumerable<DbColumn> named = item is DbCheckConstraint check && item.OwnerObject is DbTable table
+				? table.Columns.Cast<DbColumn>().Where(column => Regex.IsMatch(check.Condition ?? string.Empty, @"(?<![\w@#$])\[?" + Regex.Escape(column.Name) + @"\]?(?![\w@#$])", RegexOptions.IgnoreCase)) : new DbColumn[0];
+			return (item is IDbConstraint ? ((IDbConstraint)item).Columns : item is DbIndex ? ((DbIndex)item).Columns : item is SqlStatistics ? ((SqlStatistics)item).Columns : (IEnumerable)new DbColumn[0]).Cast<DbColumn>().Concat(named);
 		}
 
 		private static string Create(DbObject item, string table)
@@ -438,9 +441,7 @@ namespace Devart.DbForge.SqlServer
 			Func<DbObject, DbObject> before = item => previous.TryGetValue(item, out DbObject old) ? old : null;
 			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Quote(Was(target, column, options).Name), Quote(column.Name))).ToList();
 			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2))
-				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name))
-				// A table-level check names its columns only in its condition.
-				|| before(item) is DbCheckConstraint check && changedColumns.Any(name => Regex.IsMatch(check.Condition ?? string.Empty, @"(?<![\w@#$])\[?" + Regex.Escape(name) + @"\]?(?![\w@#$])", RegexOptions.IgnoreCase));
+				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
 			// A key that only moves to another filegroup moves with its index (DROP_EXISTING), which keeps the foreign keys that reference it.
 			Func<DbObject, string> unplaced = item => Regex.Replace(Shape(item), @" ON \[.*$", string.Empty);
 			Func<DbObject, bool> moved = item => item is DbUniqueKey && changed(item) && before(item) is DbUniqueKey && unplaced(item) == unplaced(before(item)) && !ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
