@@ -393,11 +393,19 @@ namespace Devart.DbForge.SqlServer
 			return Regex.Replace(text.Replace(TableName(item.OwnerObject), "<table>").Replace(Quote(item.Name), "<name>"), @"\s+", " ").Trim();
 		}
 
+		/// <summary>
+		/// A pattern that finds <paramref name="name"/> as a whole identifier in a condition, bracketed or not.
+		/// </summary>
+		private static string NamePattern(string name)
+		{
+			return @"(?<![\w@#$])\[?" + Regex.Escape(name) + @"\]?(?![\w@#$])";
+		}
+
 		private static IEnumerable<DbColumn> ColumnsOf(DbObject item)
 		{
 			// A table-level check names its columns only in its condition.
 			IEnumerable<DbColumn> named = item is DbCheckConstraint check && item.OwnerObject is DbTable table
-				? table.Columns.Cast<DbColumn>().Where(column => Regex.IsMatch(check.Condition ?? string.Empty, @"(?<![\w@#$])\[?" + Regex.Escape(column.Name) + @"\]?(?![\w@#$])", RegexOptions.IgnoreCase)) : new DbColumn[0];
+				? table.Columns.Cast<DbColumn>().Where(column => Regex.IsMatch(check.Condition ?? string.Empty, NamePattern(column.Name), RegexOptions.IgnoreCase)) : new DbColumn[0];
 			return (item is IDbConstraint ? ((IDbConstraint)item).Columns : item is DbIndex ? ((DbIndex)item).Columns : item is SqlStatistics ? ((SqlStatistics)item).Columns : (IEnumerable)new DbColumn[0]).Cast<DbColumn>().Concat(named);
 		}
 
@@ -472,8 +480,12 @@ namespace Devart.DbForge.SqlServer
 				script.Append(item is IDbConstraint || item is DbTrigger ? Rename(before(item), item.Name) : "EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, before(item).Name)) + ", " + Literal(item.Name) + ", 'INDEX';\r\n");
 			foreach (DbObject item in newParts.Where(moved))
 				script.Append(Regex.Replace(ConstraintDefinition(item), @"^CONSTRAINT (.+) (?:PRIMARY KEY|UNIQUE) (\w+) (\(.*?\))", "CREATE UNIQUE $2 INDEX $1 ON " + table + " $3 WITH (DROP_EXISTING = ON)")).Append(";\r\n");
+			// A check added again names a renamed column by its new name, as the server's own check does after sp_rename.
+			Func<DbObject, string> create = item => !(item is DbCheckConstraint) || before(item) == null ? Create(item, table) : source.Columns.Cast<DbColumn>()
+				.Where(column => Was(target, column, options) is DbColumn old && old.Name != column.Name)
+				.Aggregate(Create(item, table), (text, column) => Regex.Replace(text, "(?<= CHECK .*)" + NamePattern(Was(target, column, options).Name), Quote(column.Name).Replace("$", "$$"), RegexOptions.IgnoreCase));
 			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
-				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : Create(item, table)).Append("\r\n");
+				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : create(item)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))
 			{
 				script.Append(SetComment(source.Comment, target.Comment, source));

@@ -119,6 +119,20 @@ GO");
 		}
 
 		[Fact]
+		public void RenamedAndRetypedColumnIsNamedByItsNewNameInTheChecksAddedAgain()
+		{
+			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Volumes (Id int NOT NULL, Pages smallint NULL CONSTRAINT CK_Volumes_Pages CHECK (Pages > 0), CONSTRAINT CK_Volumes_Max CHECK ([Pages] < 5000))");
+			SqlTable volumes = Read("Volumes"), local = (SqlTable)volumes.CloneTo(null);
+			local.Columns["Pages"].Name = "PageCount";
+			local.Columns["PageCount"].DataType = new SqlColumnType("bigint");
+			Save(local, volumes);
+			SqlTable saved = Read("Volumes");
+			Assert.Equal("PageCount bigint", saved.Columns[1].Name + " " + ((DbColumn)saved.Columns[1]).DataType.GetTypeString());
+			Assert.All(saved.Constraints.OfType<DbCheckConstraint>(), check => Assert.Contains("PageCount", check.Condition));
+			Assert.Equal(2, saved.Constraints.OfType<DbCheckConstraint>().Count());
+		}
+
+		[Fact]
 		public void BrokenCheckIsRefusedWithTheServersError()
 		{
 			SqlTable racks = Read("Racks"), local = (SqlTable)racks.CloneTo(null);
