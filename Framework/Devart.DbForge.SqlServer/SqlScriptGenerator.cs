@@ -542,14 +542,15 @@ namespace Devart.DbForge.SqlServer
 				script.Append("ALTER DATABASE ").Append(database).Append(" MODIFY NAME = ").Append(database = Quote(source.Name)).Append(";\r\n");
 			if (Option(options, "IncludeFilesAndFilegroups", true))
 			{
-				foreach (SqlDbFileGroup group in source.Filegroups.Where(group => !target.Filegroups.Any(old => string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
+				// A file or filegroup added in the editor is added whatever its name (the server refuses a name it has); the ones that were there are matched by name.
+				foreach (SqlDbFileGroup group in source.Filegroups.Where(group => group.IsNotCreated || !target.Filegroups.Any(old => string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
 					script.Append("ALTER DATABASE ").Append(database).Append(" ADD FILEGROUP ").Append(Quote(group.Name))
 						.Append(group.GroupType == SqlDbFileGroupType.FileStreamDataFilegroup ? " CONTAINS FILESTREAM" : group.GroupType == SqlDbFileGroupType.MemoryOptimizedDataFilegroup ? " CONTAINS MEMORY_OPTIMIZED_DATA" : string.Empty).Append(";\r\n");
-				foreach (SqlDbFile old in target.DbFiles.Where(old => !source.DbFiles.Any(file => string.Equals(file.Name, old.Name, StringComparison.OrdinalIgnoreCase))))
+				foreach (SqlDbFile old in target.DbFiles.Where(old => !source.DbFiles.Any(file => !file.IsNotCreated && string.Equals(file.Name, old.Name, StringComparison.OrdinalIgnoreCase))))
 					script.Append("ALTER DATABASE ").Append(database).Append(" REMOVE FILE ").Append(Quote(old.Name)).Append(";\r\n");
 				foreach (SqlDbFile file in source.DbFiles)
 				{
-					SqlDbFile old = target.DbFiles.FirstOrDefault(item => string.Equals(item.Name, file.Name, StringComparison.OrdinalIgnoreCase));
+					SqlDbFile old = file.IsNotCreated ? null : target.DbFiles.FirstOrDefault(item => string.Equals(item.Name, file.Name, StringComparison.OrdinalIgnoreCase));
 					if (old == null)
 						script.Append("ALTER DATABASE ").Append(database).Append(file.FileType == DbFileType.Log ? " ADD LOG FILE " : " ADD FILE ").Append(FileSpecification(file))
 							.Append(file.FileType == DbFileType.Log || string.IsNullOrEmpty(file.Filegroup) ? string.Empty : " TO FILEGROUP " + Quote(file.Filegroup)).Append(";\r\n");
@@ -558,7 +559,7 @@ namespace Devart.DbForge.SqlServer
 				}
 				foreach (SqlDbFileGroup group in source.Filegroups.Where(group => group.IsDefault && !target.Filegroups.Any(old => old.IsDefault && string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
 					script.Append("ALTER DATABASE ").Append(database).Append(" MODIFY FILEGROUP ").Append(Quote(group.Name)).Append(" DEFAULT;\r\n");
-				foreach (SqlDbFileGroup old in target.Filegroups.Where(old => !source.Filegroups.Any(group => string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
+				foreach (SqlDbFileGroup old in target.Filegroups.Where(old => !source.Filegroups.Any(group => !group.IsNotCreated && string.Equals(old.Name, group.Name, StringComparison.OrdinalIgnoreCase))))
 					script.Append("ALTER DATABASE ").Append(database).Append(" REMOVE FILEGROUP ").Append(Quote(old.Name)).Append(";\r\n");
 			}
 			if (!string.IsNullOrEmpty(source.CollationName) && !string.Equals(source.CollationName, target.CollationName, StringComparison.OrdinalIgnoreCase))

@@ -321,6 +321,10 @@ namespace DbForge.Tests
 			Run("UpdateDatabase");
 			Assert.Empty(Fixture.Messages.Shown);
 			Assert.NotNull(Row("SELECT name FROM sys.filegroups WHERE name = 'Archive'"));
+			// One added again under a saved one's name is added, for the server to refuse.
+			All(page).OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(b => b.Text == Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlDatabaseFilegroupsView_biAddRow_Caption).PerformClick();
+			filegroups.SetRowCellValue(2, "Name", "Archive");
+			Assert.Contains("ADD FILEGROUP [Archive]", ScriptChanges());
 		}
 
 		[Fact]
