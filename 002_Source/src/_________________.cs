@@ -118,6 +118,7 @@ namespace IndexFragmentationViews
 
 			if (Model.GetPartitionNumbers() != null)
 				riPartitionIdCombobox.Items.AddRange((System.Collections.ICollection)Model.GetPartitionNumbers());
+			gcOptions.Refresh();
 		}
 
 		#region UI code

@@ -272,7 +272,7 @@ namespace SqlServerStandIn
             return table.Rows.Count == 0 || table.Rows[0].IsNull(0) ? null : table.Rows[0][0];
         }
 
-        object Evaluate(ScalarExpression expression, QuerySpecification from = null)
+        internal object Evaluate(ScalarExpression expression, QuerySpecification from = null)
         {
             var translator = new Translator(this, expression);
             Target = Route(translator);
@@ -296,6 +296,43 @@ namespace SqlServerStandIn
                 database.Execute($"UPDATE \"sys.partitions\" SET rows = (SELECT count(*) FROM {Names.Quote(row[1] + "." + row[2])}{filter}) WHERE object_id = @0 AND index_id = @1", row[0], row[3]);
             }
             Target = previous;
+        }
+
+        // sys.dm_db_index_physical_stats(database, object, index, partition, mode): an index's leaf rows (a heap's or clustered
+        // index's whole rows, else its columns and the clustered key) sized as SQL Server stores them and laid in 8 KB pages.
+        internal string IndexPhysicalStats(object[] arguments)
+        {
+            var names = new[] { "database_id", "object_id", "index_id", "partition_number", "alloc_unit_type_desc", "index_depth", "avg_fragmentation_in_percent", "page_count",
+                "avg_page_space_used_in_percent", "record_count", "ghost_record_count", "version_ghost_record_count", "min_record_size_in_bytes", "max_record_size_in_bytes", "avg_record_size_in_bytes", "forwarded_record_count" };
+            string Row(IEnumerable<object> values) => "SELECT " + string.Join(", ", values.Select((v, i) => Convert.ToString(v, CultureInfo.InvariantCulture) + " AS " + names[i]));
+            var rows = new List<string> { Row(names.Select(n => "NULL")) + " WHERE 0" };
+            var database = arguments[0] == null ? Db : Server.DatabaseById(Convert.ToInt64(arguments[0]));
+            foreach (var index in database?.Rows("SELECT p.object_id, p.index_id, p.partition_number, i.filter_definition FROM \"sys.partitions\" p JOIN \"sys.indexes$\" i ON i.object_id = p.object_id AND i.index_id = p.index_id " +
+                "WHERE (@0 IS NULL OR p.object_id = @0) AND (@1 IS NULL OR p.index_id = @1) AND (@2 IS NULL OR p.partition_number = @2)", arguments[1], arguments[2], arguments[3]) ?? new List<object[]>())
+            {
+                var columns = database.Rows("SELECT c.name, t.name, c.max_length FROM \"sys.columns$\" c LEFT JOIN \"sys.types\" t ON t.user_type_id = c.system_type_id WHERE c.object_id = @0 " +
+                    "AND (@1 <= 1 OR c.column_id IN (SELECT column_id FROM \"sys.index_columns\" WHERE object_id = @0 AND index_id IN (@1, 1)))", index[0], index[1]);
+                var variable = columns.Where(c => c[1] == null || ((string)c[1]).StartsWith("var") || (string)c[1] == "nvarchar" || Convert.ToInt64(c[2]) == -1).ToList();
+                var fixedBytes = columns.Except(variable).Sum(c => Convert.ToInt64(c[2]));
+                var (schema, name) = ObjectName(database, Convert.ToInt64(index[0]));
+                var filter = index[3] == null ? "" : " WHERE " + TranslateExpression((string)index[3], true);
+                // A record: header, fixed-length data, column count and null bitmap, then the variable-length columns' offsets and data.
+                var sizes = database.Rows($"SELECT 0{string.Concat(variable.Select(c => ", " + Names.Bracket((string)c[0])))} FROM {Names.Quote(schema + "." + name)}{filter}")
+                    .Select(r => 4 + fixedBytes + 2 + (columns.Count + 7) / 8 + (variable.Count == 0 ? 0 : 2 + 2 * variable.Count
+                        + variable.Select((c, i) => r[i + 1] is byte[] bytes ? bytes.Length : (r[i + 1]?.ToString().Length ?? 0) * ((string)c[1] == "nvarchar" ? 2 : 1)).Sum())).ToList();
+                long pages = 0, free = 0, depth = sizes.Count == 0 ? 0 : 1;
+                foreach (var size in sizes)
+                {
+                    if (size + 2 > free) { pages++; free = 8096; }
+                    free -= size + 2;
+                }
+                // Each upper level holds a row (a key and a page pointer) per page of the level below.
+                var fanout = Math.Max(2, 8096 / (sizes.DefaultIfEmpty().Max() + 8));
+                for (var level = pages; level > 1 && Convert.ToInt64(index[1]) > 0; level = (level + fanout - 1) / fanout) depth++;
+                rows.Add(Row(new[] { database.Id, index[0], index[1], index[2], "'IN_ROW_DATA'", depth, 0, pages, pages == 0 ? 0 : sizes.Sum(s => s + 2) * 100.0 / (pages * 8096),
+                    sizes.Count, 0, 0, sizes.DefaultIfEmpty().Min(), sizes.DefaultIfEmpty().Max(), sizes.Count == 0 ? 0 : sizes.Average(), 0 }));
+            }
+            return string.Join(" UNION ALL ", rows);
         }
 
         // DML ----------------------------------------------------------------------------------------------------------

@@ -415,7 +415,12 @@ namespace SqlServerStandIn
                 throw new SqlServerException("CROSS APPLY and OUTER APPLY are not supported by the stand-in SQL Server.");
         }
 
-        public override void Visit(SchemaObjectFunctionTableReference node) =>
-            throw new SqlServerException($"Table-valued function '{node.SchemaObject.BaseIdentifier.Value}' is not supported by the stand-in SQL Server.");
+        public override void Visit(SchemaObjectFunctionTableReference node)
+        {
+            if (!node.SchemaObject.BaseIdentifier.Value.Equals("dm_db_index_physical_stats", StringComparison.OrdinalIgnoreCase))
+                throw new SqlServerException($"Table-valued function '{node.SchemaObject.BaseIdentifier.Value}' is not supported by the stand-in SQL Server.");
+            var rows = executor.IndexPhysicalStats(node.Parameters.Select(p => executor.Evaluate(p)).ToArray());
+            Replace(node, () => $"({rows}) AS {Names.Bracket(node.Alias?.Value ?? node.SchemaObject.BaseIdentifier.Value)}");
+        }
     }
 }

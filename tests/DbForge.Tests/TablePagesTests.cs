@@ -363,6 +363,22 @@ GO");
 		}
 	}
 
+	public class TableIndexFragmentationTests : TablePagesFixture
+	{
+		[Fact]
+		public void FragmentationOfAnIndexShowsItsTablesRowsAndChangesNothing()
+		{
+			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			Control view = Shown(Field<Control>(page, "indexView"), "SqlRelationalIndexView");
+			Field<DevExpress.XtraLayout.TabbedControlGroup>(view, "tcgMain").SelectedTabPage = Field<DevExpress.XtraLayout.LayoutControlGroup>(view, "lcgFragmentation");
+			Pump();
+			DbObjectViewModel index = Field<DbObjectView>(view, "fragmentationView").ViewModel;
+			Assert.Equal("PK_Gadgets", index.DbObject.Name);
+			Assert.Equal(new object[] { 4L, 1L, (byte)1 }, new[] { "LeafLevelRowsCount", "PagesCount", "Depth" }.Select(p => index.GetType().GetProperty(p).GetValue(index)));
+			Assert.False(document.Modified);
+		}
+	}
+
 	public class TableIndexNameTests : TablePagesFixture
 	{
 		[Fact]

@@ -414,7 +414,7 @@ namespace SqlIndexEditor
             if (!Partitioned)
             {
                 partitionStatistics.SetFragmentation(1, null);
-                PartitionNumber = 1;
+                currentPartitionNumber = 1;
                 return;
             }
 
@@ -435,7 +435,7 @@ namespace SqlIndexEditor
                 }
             });
 
-            PartitionNumber = partitionStatistics.GetPartitionKeys().First();
+            currentPartitionNumber = partitionStatistics.GetPartitionKeys().First();
         }
         #endregion
 
