@@ -188,7 +188,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView grid = Grid;
             if (grid == null) return;
             List<GridColumn> visible = VisibleColumns;
-            bool same = grid.Columns.Count == visible.Count && visible.Select((c, i) => grid.Columns[i].Tag == c && grid.Columns[i].HeaderText == c.Caption
+            bool same = grid.Columns.Count == visible.Count && visible.Select((c, i) => grid.Columns[i].Tag == c && grid.Columns[i].HeaderText == c.HeaderText
                 && (grid.Columns[i] is DataGridViewCheckBoxColumn) == (c.RealColumnEdit is BaseRepositoryItemCheckEdit)).All(b => b);
             grid.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
             grid.RowHeadersVisible = OptionsView.ShowIndicator;
@@ -202,7 +202,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (GridColumn column in visible)
             {
                 DataGridViewColumn c = column.RealColumnEdit is BaseRepositoryItemCheckEdit ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
-                c.HeaderText = column.Caption;
+                c.HeaderText = column.HeaderText;
                 c.Name = column.Name ?? column.FieldName;
                 c.Tag = column;
                 c.SortMode = DataGridViewColumnSortMode.NotSortable;

@@ -152,7 +152,7 @@ namespace DevExpress.XtraGrid.Views.Base
         int ToGridRow(int rowHandle) => rowHandle != GridControl.NewItemRowHandle ? (IsDataRow(rowHandle) ? rowHandle : -1) : pendingNew >= 0 ? pendingNew : NewRowShown ? DataRowCount : -1;
         public int RowCount => DataRowCount;
         internal Type ColumnType(GridColumn column) => PropertyOf(list != null && list.Count > 0 ? list[0] : null, column.FieldName)?.PropertyType
-            ?? (list is ITypedList typed ? typed.GetItemProperties(null).Find(column.FieldName, true)?.PropertyType : null) ?? typeof(object);
+            ?? (list != null ? ListBindingHelper.GetListItemProperties(list).Find(column.FieldName, true)?.PropertyType : null) ?? typeof(object);
         internal RepositoryItem DefaultEdit(GridColumn column)
         {
             if (!defaultEdits.TryGetValue(column, out RepositoryItem item))
@@ -321,7 +321,7 @@ namespace DevExpress.XtraGrid.Views.Base
             editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); } else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); } };
             // The focus leaving the editor closes it once the focus has moved: Mono leaves the editor before the clicked control takes the focus,
             // and taking the focused editor away then lost it (the first text typed into a box clicked from a cell went nowhere).
-            editor.Leave += (s, e) => grid.BeginInvoke((Action)(() => { if (ActiveEditor == editor) CloseEditor(); }));
+            editor.Leave += (s, e) => { if (grid.IsHandleCreated) grid.BeginInvoke((Action)(() => { if (ActiveEditor == editor) CloseEditor(); })); };
             ActiveEditor = editor;
             showing = true;
             try { grid.Controls.Add(editor); editor.Focus(); } finally { showing = false; }
@@ -375,7 +375,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal int GetBestWidth(GridColumn column)
         {
             Font font = Grid?.Font ?? Control.DefaultFont;
-            int width = TextRenderer.MeasureText(column.Caption ?? "", font).Width + 16;
+            int width = TextRenderer.MeasureText(column.HeaderText ?? "", font).Width + 16;
             for (int i = 0; i < Math.Min(DataRowCount, 500); i++) width = Math.Max(width, TextRenderer.MeasureText(GetRowCellDisplayText(i, column) ?? "", font).Width + 10);
             return column.MaxWidth > 0 ? Math.Min(width, column.MaxWidth) : Math.Max(width, column.MinWidth);
         }

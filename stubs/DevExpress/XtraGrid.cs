@@ -81,6 +81,7 @@ namespace DevExpress.XtraGrid.Columns
         public string FieldName { get; set; } = "";
         public string Caption { get => caption ?? FieldName; set { caption = value; OwnerView?.LayoutChanged(); } }
         public string ToolTip { get; set; }
+        internal string HeaderText => OptionsColumn.ShowCaption ? Caption : "";
         public bool Visible { get => visible; set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = OwnerView?.VisibleColumns.Count ?? 0; if (!value) visibleIndex = -1; OwnerView?.LayoutChanged(); } }
         public int VisibleIndex { get => visibleIndex; set { visibleIndex = value; visible = value >= 0; OwnerView?.LayoutChanged(); } }
         public int Width { get => width; set { width = value; OwnerView?.LayoutChanged(); } }
