@@ -371,9 +371,11 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckEdit();
         CheckBox Box => (CheckBox)Inner;
+        // Its mnemonic acts only while it can be selected, as in Windows Forms; Mono's check box took it on a hidden document too.
+        class CheckBoxControl : CheckBox { protected override bool ProcessMnemonic(char charCode) => CanSelect && base.ProcessMnemonic(charCode); }
         protected override Control CreateInner()
         {
-            var box = new CheckBox { AutoCheck = true };
+            var box = new CheckBoxControl { AutoCheck = true };
             box.CheckedChanged += (s, e) => SetValueCore(box.Checked, true);
             return box;
         }
