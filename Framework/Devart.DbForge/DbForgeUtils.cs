@@ -59,10 +59,14 @@ namespace Devart.DbForge
 		}
 
 		/// <summary>
-		/// The caption of an object kind: its words apart ("StoredProcedure" is "Stored Procedure"), plural when asked.
+		/// The caption of an object kind: the glossary's word for it ("DdlTrigger" is "DDL Trigger"), else its words apart
+		/// ("StoredProcedure" is "Stored Procedure"), plural when asked.
 		/// </summary>
 		public static string GetStringResourceByType(string objectType, bool plural = false)
 		{
+			string word = typeof(GlossaryRes).GetProperty(objectType ?? string.Empty)?.GetValue(null) as string;
+			if (word != null)
+				return plural ? word + "s" : word;
 			StringBuilder caption = new StringBuilder();
 			foreach (char letter in objectType ?? string.Empty)
 			{

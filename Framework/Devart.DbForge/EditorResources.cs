@@ -118,14 +118,14 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class DbEditorsSR
 	{
-		public static string AskCreateUk => "The column {0} is not unique in {1}. Create a unique key {2} on it?";
-		public static string AskObjectRefactorAbort => "Ask object refactor abort";
+		public static string AskCreateUk => "The columns that the foreign key {0} references in {1}.{2} are not unique. Create a unique key on them?";
+		public static string AskObjectRefactorAbort => "The refactoring is not finished. Abort it?";
 		public static string ColumnViewCategoryComputed => "Computed";
 		public static string ColumnViewCategoryDataType => "Data type";
 		public static string ColumnViewCategoryMain => "Main";
 		public static string ColumnViewCategoryMiscellaneous => "Miscellaneous";
 		public static string ColumnViewComment => "Comment";
-		public static string ColumnViewComputeExpression => "Compute expression";
+		public static string ColumnViewComputeExpression => "Computed expression";
 		public static string ColumnViewComputed => "Computed";
 		public static string ColumnViewDataType => "Data type";
 		public static string ColumnViewDefault => "Default";
@@ -138,9 +138,9 @@ namespace Devart.DbForge
 		public static string ColumnViewScale => "Scale";
 		public static string ColumnViewUnique => "Unique";
 		public static string Computed => "Computed";
-		public static string ConstraintsViewColumnsColumn => "Columns column";
-		public static string ConstraintsViewConstraintTypeColumn => "Constraint type column";
-		public static string ConstraintsViewNameColumn => "Name column";
+		public static string ConstraintsViewColumnsColumn => "Columns";
+		public static string ConstraintsViewConstraintTypeColumn => "Constraint Type";
+		public static string ConstraintsViewNameColumn => "Name";
 		public static string DbColumnsViewDataType => "Data type";
 		public static string DbColumnsViewName => "Name";
 		public static string DbColumnsViewNotNull => "Not null";
@@ -148,19 +148,19 @@ namespace Devart.DbForge
 		public static string DbForeignKeyReferencedColumnsViewPrimary => "Primary";
 		public static string DbForeignKeyReferencedColumnsViewUnique => "Unique";
 		public static string DbForeignKey_EmptyReferencedColumns => "The foreign key {0} has no referenced columns.";
-		public static string DbIndeterminateState => "Database indeterminate state";
+		public static string DbIndeterminateState => "The database may be left in an indeterminate state.";
 		public static string DbIndexColumnsViewSortOrder => "Sort order";
 		public static string DbIndex_EmptyColumns => "The index {0} has no columns.";
-		public static string DbObjectEditorForm_OwnerClusterName => "Owner cluster name";
-		public static string DbObjectEditorForm_OwnerMaterializedViewName => "Owner materialized view name";
-		public static string DbObjectEditorForm_OwnerTableName => "Owner table name";
-		public static string DbObjectEditorForm_OwnerViewName => "Owner view name";
+		public static string DbObjectEditorForm_OwnerClusterName => "Cluster name:";
+		public static string DbObjectEditorForm_OwnerMaterializedViewName => "Materialized view name:";
+		public static string DbObjectEditorForm_OwnerTableName => "Table name:";
+		public static string DbObjectEditorForm_OwnerViewName => "View name:";
 		public static string DbViewQueryDesignEditorPageTitle => "Design";
 		public static string DbViewQueryTextEditorPageTitle => "SQL";
-		public static string DbVirtualForeignKeyEditorForm_Text => "Database virtual foreign key editor form";
-		public static string DescriptionLabel => "Description label";
+		public static string DbVirtualForeignKeyEditorForm_Text => "Virtual Foreign Key Properties";
+		public static string DescriptionLabel => "Description:";
 		public static string EditorRefactorQuestion => "The object was renamed. Update the objects that refer to it (refactoring)?";
-		public static string GenerateRefactorScript => "Generate refactor script";
+		public static string GenerateRefactorScript => "&Generate Script";
 		public static string IndexesViewColumns => "Columns";
 		public static string IndexesViewName => "Name";
 		public static string IndexesViewUnique => "Unique";
@@ -169,27 +169,27 @@ namespace Devart.DbForge
 		public static string ObjectEditorGeneralTitle => "General";
 		public static string ObjectEditorIndexesTitle => "Indexes";
 		public static string OwnerNameCannotBeEmpty => "Owner name cannot be empty";
-		public static string PartitionAddBtnText => "Partition add btn text";
+		public static string PartitionAddBtnText => "&Add";
 		public static string PartitionAlreadyExists => "The partition {0} already exists.";
 		public static string PartitionControl_AddPartition => "Add partition";
-		public static string PartitionControl_AddSubPartition => "Add sub partition";
-		public static string PartitionControl_DeletePartition => "Delete partition";
-		public static string PartitionControl_DeleteSubpartition => "Delete subpartition";
-		public static string PartitionControl_PartitionQuantity => "Partition quantity";
+		public static string PartitionControl_AddSubPartition => "Add subpartition";
+		public static string PartitionControl_DeletePartition => "Delete the partition?";
+		public static string PartitionControl_DeleteSubpartition => "Delete the subpartition?";
+		public static string PartitionControl_PartitionQuantity => "&Quantity of partitions:";
 		public static string PartitionControl_Remove => "Remove";
-		public static string PartitionControl_SubPartitionQuantity => "Sub partition quantity";
-		public static string PartitionTypeHash => "Partition type hash";
-		public static string PartitionTypeKey => "Partition type key";
-		public static string PartitionTypeLinearHash => "Partition type linear hash";
-		public static string PartitionTypeLinearKey => "Partition type linear key";
-		public static string PartitionTypeList => "Partition type list";
-		public static string PartitionTypeListColumns => "Partition type list columns";
-		public static string PartitionTypeNone => "Partition type none";
-		public static string PartitionTypeRange => "Partition type range";
-		public static string PartitionTypeRangeColumns => "Partition type range columns";
-		public static string Partition_EnterPartition => "Enter partition";
-		public static string RefactoringExecuting => "Refactoring executing";
-		public static string RefactoringPrepare => "Refactoring prepare";
+		public static string PartitionControl_SubPartitionQuantity => "&Quantity of subpartitions:";
+		public static string PartitionTypeHash => "HASH";
+		public static string PartitionTypeKey => "KEY";
+		public static string PartitionTypeLinearHash => "LINEAR HASH";
+		public static string PartitionTypeLinearKey => "LINEAR KEY";
+		public static string PartitionTypeList => "LIST";
+		public static string PartitionTypeListColumns => "LIST COLUMNS";
+		public static string PartitionTypeNone => "None";
+		public static string PartitionTypeRange => "RANGE";
+		public static string PartitionTypeRangeColumns => "RANGE COLUMNS";
+		public static string Partition_EnterPartition => "Add at least one partition.";
+		public static string RefactoringExecuting => "Running the refactoring script...";
+		public static string RefactoringPrepare => "Preparing the refactoring...";
 		public static string RenameTo => "Rename {0} to {1}";
 		public static string SettingsLostWarning => "The changes made on this page will be lost. Continue?";
 		public static string Unnamed => "Unnamed";
@@ -200,40 +200,40 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class DbErrorsRes
 	{
-		public static string AlterFaultWarning => "Alter fault warning";
-		public static string CannotCopyData => "Cannot copy data";
+		public static string AlterFaultWarning => "The object could not be altered: ";
+		public static string CannotCopyData => "The data cannot be copied.";
 		public static string CannotCopyDataSomeColumns => "Data of some columns cannot be copied: {0}";
-		public static string ColumnNameEmpty => "Column name empty";
+		public static string ColumnNameEmpty => "The column name cannot be empty.";
 		public static string ConstraintAlreadyExists => "The constraint {0} already exists.";
-		public static string CreateFaultWarning => "Create fault warning";
+		public static string CreateFaultWarning => "The object could not be created: ";
 		public static string DbColumnEditorForm_ColumnExists => "The column {0} already exists.";
-		public static string DbColumnEditorForm_EmptyName => "Empty name";
+		public static string DbColumnEditorForm_EmptyName => "The column name cannot be empty.";
 		public static string DbColumnEditorForm_IndexExists => "The index {0} already exists.";
 		public static string DbColumnEditorForm_InvalidDefault => "The default value of the column {0} is not valid.";
-		public static string DbColumn_InvalidDataType => "Invalid data type";
-		public static string DbObjectDocument_InvalidSourceText => "Invalid source text";
-		public static string DbObjectDocument_SaveWithErrors => "Save with errors";
-		public static string DbObjectDocument_ScriptChangesWithErrors => "Script changes with errors";
+		public static string DbColumn_InvalidDataType => "The data type is not valid.";
+		public static string DbObjectDocument_InvalidSourceText => "The object text cannot be parsed.";
+		public static string DbObjectDocument_SaveWithErrors => "{0}: the text contains errors and cannot be saved. See the Error List.";
+		public static string DbObjectDocument_ScriptChangesWithErrors => "{0}: the text contains errors, so its changes cannot be scripted. See the Error List.";
 		public static string DbObjectDocument_SwitchToDesign => "Switch to the designer";
-		public static string DbObjectEditor_EmptyName => "Empty name";
-		public static string DbObjectSource_NoChangeDatabase => "No change database";
-		public static string DbObjectSource_NoChangeSchema => "No change schema";
+		public static string DbObjectEditor_EmptyName => "The name cannot be empty.";
+		public static string DbObjectSource_NoChangeDatabase => "The database of an existing object cannot be changed in its text.";
+		public static string DbObjectSource_NoChangeSchema => "The schema of an existing object cannot be changed in its text.";
 		public static string DbObjectSource_OnlyOnePk => "A table can have only one primary key.";
-		public static string DbObjectSource_OnlyTypeName => "Only type name";
+		public static string DbObjectSource_OnlyTypeName => "The text must define a single {0}.";
 		public static string DbTable_EmptyColumns => "The table {0} has no columns.";
-		public static string DbViewEditor_EmptyQuery => "Empty query";
+		public static string DbViewEditor_EmptyQuery => "The query text cannot be empty.";
 		public static string EmptyBody => "The body is empty.";
 		public static string ErrorGeneral => "An error occurred: {0}";
-		public static string ErrorProcedureIsRunning => "Error procedure is running";
-		public static string InvalidValue => "Invalid value";
+		public static string ErrorProcedureIsRunning => "A procedure is running in the document. Wait until it finishes or stop it.";
+		public static string InvalidValue => "The value is not valid.";
 		public static string NameAlreadyUsed => "The name {0} is already used.";
-		public static string ObjectEditorFactory_NotSupported => "Not supported";
+		public static string ObjectEditorFactory_NotSupported => "The editor form {0} is not supported.";
 		public static string ObjectExists => "{0} {1} already exists.";
 		public static string ObjectNotExists => "The object {0} does not exist.";
 		public static string ParseObjectErrorMessage => "The object text contains errors.";
-		public static string PrimaryKeyAlreadyExists => "Primary key already exists";
-		public static string QuestionCannotCopyData => "Question cannot copy data";
-		public static string QuestionCannotCopyDataSomeColumns => "Question cannot copy data some columns";
+		public static string PrimaryKeyAlreadyExists => "The table already has a primary key.";
+		public static string QuestionCannotCopyData => "Duplicate the object without its data?";
+		public static string QuestionCannotCopyDataSomeColumns => "Duplicate the object without the data of these columns?";
 		public static string RefactorAborted => "Refactoring was aborted.";
 	}
 
@@ -242,7 +242,7 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class DbStringsRes
 	{
-		public static string DbForeignKeyInvalidColumn => "Database foreign key invalid column";
+		public static string DbForeignKeyInvalidColumn => "not found";
 		public static string DbObjectDocument_SavingObject => "Saving {0}...";
 		public static string DbObjectDocument_SavingObjectDone => "{0} saved.";
 		public static string DuplicateObjectForm_Hide => "Hide";
@@ -250,12 +250,12 @@ namespace Devart.DbForge
 		public static string ObjectCreated => "Object {0} created.";
 		public static string ObjectDuplicatedTo => "{0} was duplicated to {1}.";
 		public static string ObjectRenamed => "{0} was renamed to {1}.";
-		public static string PrimaryKeyAbbr => "Primary key abbr";
+		public static string PrimaryKeyAbbr => "PK";
 		public static string RefactorButtonText => "Refactor";
-		public static string RefreshDatabasesItem => "Refresh databases item";
+		public static string RefreshDatabasesItem => "<Refresh...>";
 		public static string RenameButtonText => "Rename";
-		public static string RenameObject => "Rename {0} {1}";
-		public static string RenameObjectRefactor => "Rename {0} {1} to {2}. Objects that depend on it ({3}) will be updated: {4}";
+		public static string RenameObject => "Rename {0} to {1}?";
+		public static string RenameObjectRefactor => "Rename {0} to {1}? Click {2} to rename only the object, {3} to also update the objects that refer to it, or {4} to keep its name.";
 		public static string RenameWithRefactoringDone => "Renaming with refactoring is done: {0}";
 		public static string RenameWithRefactoringGenScript => "Generating the refactoring script...";
 		public static string RenameWithRefactoringGetDependentObjectsList => "Looking for dependent objects...";
@@ -281,11 +281,11 @@ namespace Devart.DbForge
 	{
 		public static string AskCloseOnDelete => "The object {0} was deleted. Close its document?";
 		public static string Continue => "Continue";
-		public static string ExecuteSaveSuggestion => "Execute save suggestion";
+		public static string ExecuteSaveSuggestion => "The object was modified. Save it before executing?";
 		public static string ObjectModification => "The object {0} was modified. Save the changes?";
-		public static string OperationsConflict => "Operations conflict";
+		public static string OperationsConflict => "The object list is being refreshed. Try again when it is done.";
 		public static string OutsideObjectModification => "The object {0} was modified outside the editor. Reload it?";
-		public static string SqlDocument_CloseExecuting => "Close executing";
+		public static string SqlDocument_CloseExecuting => "The execution is not finished. Close the document anyway?";
 	}
 
 	/// <summary>
@@ -303,7 +303,7 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class StringsRes
 	{
-		public static string DoNotShowMessageAgain => "Do not show message again";
+		public static string DoNotShowMessageAgain => "Do not show this message again";
 	}
 
 	/// <summary>
@@ -311,7 +311,7 @@ namespace Devart.DbForge
 	/// </summary>
 	public static class DataEditorSR
 	{
-		public static string DataViewControl_SaveCachedChanges => "Save cached changes";
+		public static string DataViewControl_SaveCachedChanges => "The data has unsaved changes. Save them?";
 	}
 
 	/// <summary>
@@ -320,8 +320,8 @@ namespace Devart.DbForge
 	public static class CommonServicesSR
 	{
 		public static string DeleteColumnCmdText => "Delete column";
-		public static string MoveDownColumnCmdText => "Move down column";
-		public static string MoveUpColumnCmdText => "Move up column";
+		public static string MoveDownColumnCmdText => "Move column down";
+		public static string MoveUpColumnCmdText => "Move column up";
 		public static string PleaseWait => "Please wait...";
 		public static string StopExecutionCmdText => "Stop execution";
 		public static string StopExecutionCmdToolTip => "Stop execution";

@@ -12,6 +12,7 @@ namespace Devart.Shell
 		public static string CloseButton => "Close";
 		public static string CreateButton => "Create";
 		public static string Data => "Data";
+		public static string DdlTrigger => "DDL Trigger";
 		public static string DefaultConstraint => "Default constraint";
 		public static string Enabled => "Enabled";
 		public static string Event => "Event";
@@ -27,7 +28,7 @@ namespace Devart.Shell
 		public static string Ready => "Ready";
 		public static string SaveButton => "Save";
 		public static string Sql => "SQL";
-		public static string TableMenu => "Table menu";
+		public static string TableMenu => "Table";
 		public static string Triggers => "Triggers";
 		public static string Type => "Type";
 		public static string UniqueKey => "Unique key";

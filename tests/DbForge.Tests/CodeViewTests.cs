@@ -89,7 +89,7 @@ namespace DbForge.Tests
 			uint update;
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, DocumentSavingTests.Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
-			Assert.Equal(new[] { DbErrorsRes.DbObjectDocument_SaveWithErrors }, fixture.Messages.Shown);
+			Assert.Equal(new[] { string.Format(DbErrorsRes.DbObjectDocument_SaveWithErrors, ((Devart.Shell.Common.Document.Document)document).Name) }, fixture.Messages.Shown);
 			Assert.True(((ISavable)document).Modified);
 			Assert.Equal(new[] { "Id", "Label" }, Columns("Parcels"));
 		}
