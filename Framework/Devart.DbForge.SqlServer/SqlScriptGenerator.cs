@@ -447,8 +447,8 @@ namespace Devart.DbForge.SqlServer
 			foreach (DbObject item in newParts)
 				previous[item] = Find(oldParts, item) is DbObject old && !previous.ContainsValue(old) ? old : null;
 			Func<DbObject, DbObject> before = item => previous.TryGetValue(item, out DbObject old) ? old : null;
-			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Quote(Was(target, column, options).Name), Quote(column.Name))).ToList();
-			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(names.Item1, names.Item2))
+			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Was(target, column, options).Name, column.Name)).ToList();
+			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(Quote(names.Item1), Quote(names.Item2)))
 				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
 			// A key that only moves to another filegroup moves with its index (DROP_EXISTING), which keeps the foreign keys that reference it.
 			Func<DbObject, string> unplaced = item => Regex.Replace(Shape(item), @" ON \[.*$", string.Empty);
@@ -481,9 +481,8 @@ namespace Devart.DbForge.SqlServer
 			foreach (DbObject item in newParts.Where(moved))
 				script.Append(Regex.Replace(ConstraintDefinition(item), @"^CONSTRAINT (.+) (?:PRIMARY KEY|UNIQUE) (\w+) (\(.*?\))", "CREATE UNIQUE $2 INDEX $1 ON " + table + " $3 WITH (DROP_EXISTING = ON)")).Append(";\r\n");
 			// A check added again names a renamed column by its new name, as the server's own check does after sp_rename.
-			Func<DbObject, string> create = item => !(item is DbCheckConstraint) || before(item) == null ? Create(item, table) : source.Columns.Cast<DbColumn>()
-				.Where(column => Was(target, column, options) is DbColumn old && old.Name != column.Name)
-				.Aggregate(Create(item, table), (text, column) => Regex.Replace(text, "(?<= CHECK .*)" + NamePattern(Was(target, column, options).Name), Quote(column.Name).Replace("$", "$$"), RegexOptions.IgnoreCase));
+			Func<DbObject, string> create = item => !(item is DbCheckConstraint) || before(item) == null ? Create(item, table)
+				: renamed.Aggregate(Create(item, table), (text, names) => Regex.Replace(text, "(?<= CHECK .*)" + NamePattern(names.Item1), Quote(names.Item2).Replace("$", "$$"), RegexOptions.IgnoreCase));
 			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : create(item)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))
