@@ -57,11 +57,11 @@ namespace Devart.DbForge.DbObjects
 
 		public int? Scale { get; set; }
 
-		public virtual int DefaultLength => PropertyHasEffect("Length") ? (BaseName == "datetime2" || BaseName == "time" || BaseName == "datetimeoffset" ? 7 : 1) : 0;
+		public virtual int DefaultLength => PropertyHasEffect("Length") ? 1 : 0;
 
 		public virtual int? DefaultPrecision => BaseName == "float" ? 53 : PropertyHasEffect("Precision") ? 18 : (int?)null;
 
-		public virtual int? DefaultScale => PropertyHasEffect("Scale") ? 0 : (int?)null;
+		public virtual int? DefaultScale => PropertyHasEffect("Scale") ? (BaseName == "datetime2" || BaseName == "time" || BaseName == "datetimeoffset" ? 7 : 0) : (int?)null;
 
 		protected virtual string BaseName => (Name ?? string.Empty).ToLowerInvariant();
 

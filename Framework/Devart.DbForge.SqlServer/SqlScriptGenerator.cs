@@ -480,9 +480,11 @@ namespace Devart.DbForge.SqlServer
 				script.Append(item is IDbConstraint || item is DbTrigger ? Rename(before(item), item.Name) : "EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, before(item).Name)) + ", " + Literal(item.Name) + ", 'INDEX';\r\n");
 			foreach (DbObject item in newParts.Where(moved))
 				script.Append(Regex.Replace(ConstraintDefinition(item), @"^CONSTRAINT (.+) (?:PRIMARY KEY|UNIQUE) (\w+) (\(.*?\))", "CREATE UNIQUE $2 INDEX $1 ON " + table + " $3 WITH (DROP_EXISTING = ON)")).Append(";\r\n");
-			// A check added again names a renamed column by its new name, as the server's own check does after sp_rename.
+			// A check added again names a renamed column by its new name, as the server's own check does after sp_rename;
+			// a string literal and a function's name are left as they are.
 			Func<DbObject, string> create = item => !(item is DbCheckConstraint) || before(item) == null ? Create(item, table)
-				: renamed.Aggregate(Create(item, table), (text, names) => Regex.Replace(text, "(?<= CHECK .*)" + NamePattern(names.Item1), Quote(names.Item2).Replace("$", "$$"), RegexOptions.IgnoreCase));
+				: renamed.Aggregate(Create(item, table), (text, names) => Regex.Replace(text, "(?<= CHECK .*)(?:N?'(?:[^']|'')*'|" + NamePattern(names.Item1) + @"(?!\]?\s*\())",
+					match => match.Value.EndsWith("'") ? match.Value : Quote(names.Item2), RegexOptions.IgnoreCase));
 			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : create(item)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))

@@ -121,15 +121,20 @@ GO");
 		[Fact]
 		public void RenamedAndRetypedColumnIsNamedByItsNewNameInTheChecksAddedAgain()
 		{
-			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Volumes (Id int NOT NULL, Pages smallint NULL CONSTRAINT CK_Volumes_Pages CHECK (Pages > 0), CONSTRAINT CK_Volumes_Max CHECK ([Pages] < 5000))");
+			connection.ExecuteNonQuery("USE Depot; CREATE TABLE dbo.Volumes (Id int NOT NULL, Pages smallint NULL CONSTRAINT CK_Volumes_Pages CHECK (Pages > 0), [Year] int NULL, Title nvarchar(200) NULL, " +
+				"CONSTRAINT CK_Volumes_Max CHECK ([Pages] < 5000), CONSTRAINT CK_Volumes_Year CHECK ([Year] <= YEAR(GETDATE())), CONSTRAINT CK_Volumes_Title CHECK (Title <> N'Title'))");
 			SqlTable volumes = Read("Volumes"), local = (SqlTable)volumes.CloneTo(null);
 			local.Columns["Pages"].Name = "PageCount";
 			local.Columns["PageCount"].DataType = new SqlColumnType("bigint");
+			// A function named as the column and a string holding its name stay as they are.
+			local.Columns["Year"].Name = "PubYear";
+			local.Columns["PubYear"].DataType = new SqlColumnType("smallint");
+			local.Columns["Title"].Name = "Heading";
+			local.Columns["Heading"].DataType = new SqlColumnType("nvarchar", 250);
 			Save(local, volumes);
 			SqlTable saved = Read("Volumes");
 			Assert.Equal("PageCount bigint", saved.Columns[1].Name + " " + ((DbColumn)saved.Columns[1]).DataType.GetTypeString());
-			Assert.All(saved.Constraints.OfType<DbCheckConstraint>(), check => Assert.Contains("PageCount", check.Condition));
-			Assert.Equal(2, saved.Constraints.OfType<DbCheckConstraint>().Count());
+			Assert.Equal(new[] { "([PageCount] < 5000)", "([PubYear] <= YEAR(GETDATE()))", "([Heading] <> N'Title')", "([PageCount] > 0)" }.OrderBy(text => text), saved.Constraints.OfType<DbCheckConstraint>().Select(check => check.Condition).OrderBy(text => text));
 		}
 
 		[Fact]

@@ -246,6 +246,9 @@ GO");
 			typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(length, new object[] { System.EventArgs.Empty });
 			Assert.Equal("nvarchar(150)", grid.GetRowCellValue(1, "DataType"));
 			Assert.Contains("ALTER COLUMN [Name] nvarchar(150)", ScriptChanges());
+			// A type of fractional seconds typed without a scale takes the server's default scale.
+			grid.SetRowCellValue(1, "DataType", "datetime2");
+			Assert.Equal("datetime2(7)", grid.GetRowCellValue(1, "DataType"));
 		}
 	}
 
