@@ -282,7 +282,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 			else
 			{
 				IDbObjectReference type = SqlScriptMapper.DataType(definition.DataType);
-				column.DataType = type.Object == null ? new SqlColumnType(type.Name) { IsUserDefined = true, UserDefinedName = type.Name, SchemaName = type.Parent?.Name } : new SqlColumnType();
+				column.DataType = type.Object == null ? new SqlColumnType(type.Name) { UserDefinedName = type.Name, SchemaName = type.Parent?.Name } : new SqlColumnType();
 				if (type.Object != null)
 					column.DataType.InitializeFromModel((IDataTypeModel)type.Object);
 			}

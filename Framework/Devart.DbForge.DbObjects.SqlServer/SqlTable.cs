@@ -246,7 +246,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 		{
 		}
 
-		public bool IsUserDefined { get; set; }
+		public bool IsUserDefined => !string.IsNullOrEmpty(UserDefinedName);
 
 		/// <summary>
 		/// The alias type's name when <see cref="IsUserDefined"/>; <see cref="DbColumnType.Name"/> is then its base type.

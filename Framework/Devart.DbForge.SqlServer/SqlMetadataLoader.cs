@@ -247,7 +247,7 @@ namespace Devart.DbForge.SqlServer
 				SqlColumn column = new SqlColumn(owner.Container, Text(row, "name"), owner) { ObjectId = columnId, IsNotCreated = false, ObjectState = DbObjectState.Existing };
 				bool userDefined = Bool(row, "is_user_defined");
 				string baseName = userDefined ? Text(row, "base_type_name") : Text(row, "type_name");
-				SqlColumnType type = new SqlColumnType(baseName) { IsUserDefined = userDefined };
+				SqlColumnType type = new SqlColumnType(baseName);
 				if (userDefined)
 				{
 					type.UserDefinedName = Text(row, "type_name");

@@ -216,5 +216,22 @@ namespace DbForge.Tests
 			Assert.True(((ISavable)document).Modified);
 			Assert.DoesNotContain(server.ExecuteScript("SELECT name FROM sys.check_constraints", "Sales").Last().Rows.Cast<System.Data.DataRow>(), row => ((string)row[0]).StartsWith("CK_Shipments"));
 		}
+
+		[Fact]
+		public void UnknownTypeNameTypedInTheGridIsScriptedAsTypedAndRefusedByTheServer()
+		{
+			IDbObjectDocument document = Edit(fixture, "dbo.Shipments");
+			((DbColumnViewModel)ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General").Items[2]).DataType = "Junk_v10";
+			uint script, update;
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "ScriptChanges", out script));
+			Assert.Equal(0, fixture.Host.ExecCommand(script));
+			Assert.Contains("ALTER TABLE [dbo].[Shipments] ALTER COLUMN [Qty] [dbo].[Junk_v10] NULL;", fixture.Host.ActiveQueryDocument.Text);
+			fixture.ShowTab(document);
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Command(fixture, "UpdateDatabase", out update));
+			Assert.Equal(0, fixture.Host.ExecCommand(update));
+			Assert.Contains("Cannot find data type Junk_v10.", fixture.Messages.Shown.Single());
+			Assert.True(((ISavable)document).Modified);
+			Assert.Equal("int", server.ExecuteScript("SELECT TYPE_NAME(user_type_id) FROM sys.columns WHERE object_id = OBJECT_ID('dbo.Shipments') AND name = 'Qty'", "Sales").Last().Rows[0][0]);
+		}
 	}
 }
