@@ -18,7 +18,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 	/// <summary>
 	/// Reads the objects a T-SQL script declares (parsed with ScriptDom) into models: the database, its schemas, their tables (with
 	/// columns and the statements that add keys, indexes, statistics, triggers and comments to them), views, procedures, functions and
-	/// triggers of tables the script doesn't declare.
+	/// triggers of tables the script doesn't declare, synonyms, sequences and DDL triggers.
 	/// </summary>
 	public class SqlScriptMapper : IObjectMapper
 	{
@@ -98,7 +98,8 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 					: statement is CreateIndexStatement ? ((CreateIndexStatement)statement).OnName : statement is CreateStatisticsStatement ? ((CreateStatisticsStatement)statement).OnName
 					: statement is TriggerStatementBody ? ((TriggerStatementBody)statement).TriggerObject.Name : statement is ExecuteStatement ? CommentTable((ExecuteStatement)statement, defaultSchema) : null;
 				SchemaObjectName module = statement is ViewStatementBody ? ((ViewStatementBody)statement).SchemaObjectName : statement is ProcedureStatementBody ? ((ProcedureStatementBody)statement).ProcedureReference.Name
-					: statement is FunctionStatementBody ? ((FunctionStatementBody)statement).Name : statement is TriggerStatementBody && table(owner) == null ? ((TriggerStatementBody)statement).Name : null;
+					: statement is FunctionStatementBody ? ((FunctionStatementBody)statement).Name : statement is CreateSynonymStatement ? ((CreateSynonymStatement)statement).Name : statement is SequenceStatement ? ((SequenceStatement)statement).Name
+					: statement is TriggerStatementBody && owner != null && table(owner) == null ? ((TriggerStatementBody)statement).Name : null;
 				if (statement is CreateTableStatement)
 				{
 					DbObjectModel created = new DbObjectModel(owner.BaseIdentifier.Value, DbObjectType.Table, schema(owner), Where(statement));
@@ -109,9 +110,17 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 				}
 				else if (module != null)
 				{
-					DbObjectModel declared = new DbObjectModel(module.BaseIdentifier.Value, statement is ViewStatementBody ? "View" : statement is ProcedureStatementBody ? "Procedure" : statement is FunctionStatementBody ? "Function" : "Trigger", schema(module), Where(statement));
+					DbObjectModel declared = new DbObjectModel(module.BaseIdentifier.Value, statement is ViewStatementBody ? "View" : statement is ProcedureStatementBody ? "Procedure" : statement is FunctionStatementBody ? "Function"
+						: statement is CreateSynonymStatement ? "Synonym" : statement is SequenceStatement ? "Sequence" : "Trigger", schema(module), Where(statement));
 					declared.Definitions.Add(statement);
 					schema(module).Members.Add(declared);
+				}
+				else if (statement is TriggerStatementBody && owner == null)
+				{
+					// A trigger ON DATABASE: a DDL trigger, named in the database.
+					DbObjectModel declared = new DbObjectModel(((TriggerStatementBody)statement).Name.BaseIdentifier.Value, "DdlTrigger", database, Where(statement));
+					declared.Definitions.Add(statement);
+					database.Members.Add(declared);
 				}
 				else if (owner != null && table(owner) != null)
 					table(owner).Definitions.Add(statement);

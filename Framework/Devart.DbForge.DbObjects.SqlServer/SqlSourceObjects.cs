@@ -173,4 +173,44 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public bool CanDebug() => true;
 	}
+
+	/// <summary>
+	/// A SQL Server synonym: another name of an object.
+	/// </summary>
+	public class SqlSynonym : DbSourceObject
+	{
+		public SqlSynonym(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+		}
+
+		public override string ObjectType => "Synonym";
+	}
+
+	/// <summary>
+	/// A SQL Server sequence.
+	/// </summary>
+	public class SqlSequence : DbSourceObject
+	{
+		public SqlSequence(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+		}
+
+		public override string ObjectType => "Sequence";
+	}
+
+	/// <summary>
+	/// A DDL trigger of a database: named in the database, in no schema.
+	/// </summary>
+	public class SqlDdlTrigger : DbSourceObject
+	{
+		public SqlDdlTrigger(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
+		{
+		}
+
+		public override string ObjectType => "DdlTrigger";
+
+		public override bool IsSchemaObject => false;
+
+		public override string FullName => NameConverter.Build(Owner, Name);
+	}
 }

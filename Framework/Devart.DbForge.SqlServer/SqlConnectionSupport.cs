@@ -319,6 +319,9 @@ namespace Devart.DbForge.SqlServer
 				case "DmlTrigger": return typeof(SqlDmlTrigger);
 				case "Procedure":
 				case "StoredProcedure": return typeof(SqlProcedure);
+				case "Synonym": return typeof(SqlSynonym);
+				case "Sequence": return typeof(SqlSequence);
+				case "DdlTrigger": return typeof(SqlDdlTrigger);
 				case "Function":
 				case "ScalarFunction":
 				case "TableValuedFunction":

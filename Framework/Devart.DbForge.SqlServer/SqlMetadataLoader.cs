@@ -126,6 +126,12 @@ namespace Devart.DbForge.SqlServer
 				return LoadTrigger((SqlDmlTrigger)dbObject);
 			if (dbObject is SqlProcedure || dbObject is SqlFunction)
 				return LoadRoutine((DbSourceObject)dbObject);
+			if (dbObject is SqlSynonym)
+				return LoadSynonym((SqlSynonym)dbObject);
+			if (dbObject is SqlSequence)
+				return LoadSequence((SqlSequence)dbObject);
+			if (dbObject is SqlDdlTrigger)
+				return LoadDdlTrigger((SqlDdlTrigger)dbObject);
 			if (dbObject is SqlSchema)
 				return LoadSchema((SqlSchema)dbObject);
 			if (dbObject is SqlPartitionScheme)
@@ -593,6 +599,39 @@ namespace Devart.DbForge.SqlServer
 				function.Category = type == "FN" || type == "FS" ? FunctionCategory.Scalar : type == "AF" ? FunctionCategory.Aggregate : FunctionCategory.TableValued;
 				function.IsClr = type == "FS" || type == "FT" || type == "AF";
 			}
+			return true;
+		}
+
+		private bool LoadSynonym(SqlSynonym synonym)
+		{
+			Row row = FindSchemaObject(synonym, "sys.synonyms");
+			if (row == null)
+				return false;
+			synonym.Sql = "CREATE SYNONYM " + SchemaObjectNameConverter.Default.Build(synonym.SchemaName, synonym.Name) + " FOR " + Text(row, "base_object_name");
+			return true;
+		}
+
+		private bool LoadSequence(SqlSequence sequence)
+		{
+			Row row = FindSchemaObject(sequence, "sys.sequences", ", t.name AS type_name", " JOIN sys.types t ON t.user_type_id = o.user_type_id");
+			if (row == null)
+				return false;
+			string type = Text(row, "type_name");
+			if (type == "decimal" || type == "numeric")
+				type += "(" + Int(row, "precision") + ")";
+			sequence.Sql = "CREATE SEQUENCE " + SchemaObjectNameConverter.Default.Build(sequence.SchemaName, sequence.Name) + "\r\n\tAS " + type + "\r\n\tSTART WITH " + Text(row, "start_value") +
+				"\r\n\tINCREMENT BY " + Text(row, "increment") + "\r\n\tMINVALUE " + Text(row, "minimum_value") + "\r\n\tMAXVALUE " + Text(row, "maximum_value") + (Bool(row, "is_cycling") ? "\r\n\tCYCLE" : "\r\n\tNO CYCLE") +
+				(!Bool(row, "is_cached") ? "\r\n\tNO CACHE" : Value(row, "cache_size") != null ? "\r\n\tCACHE " + Text(row, "cache_size") : "\r\n\tCACHE");
+			return true;
+		}
+
+		private bool LoadDdlTrigger(SqlDdlTrigger trigger)
+		{
+			Row row = Rows(trigger.Owner, "SELECT tr.object_id, m.definition FROM sys.triggers tr LEFT JOIN sys.sql_modules m ON m.object_id = tr.object_id WHERE tr.parent_class = 0 AND tr.name = " + Literal(trigger.Name)).FirstOrDefault();
+			if (row == null)
+				return false;
+			trigger.ObjectId = Int(row, "object_id");
+			trigger.Sql = Text(row, "definition");
 			return true;
 		}
 

@@ -90,6 +90,9 @@ namespace Devart.DbForge.SqlServer
 		public static string GetSqlForDefNames(ServerInformation serverInformation, SchemaType schemaType, string objectType, string defaultSchema, string database, string prefix)
 		{
 			string like = (prefix ?? string.Empty).Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]");
+			// A database's DDL triggers are in no schema, and not in sys.objects.
+			if (objectType == "DdlTrigger")
+				return SpecifyDatabase(database, "SELECT name FROM sys.triggers WHERE parent_class = 0 AND name LIKE N'" + like + "%' ORDER BY name");
 			return SpecifyDatabase(database, "SELECT o.name FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE o.type IN (" + TypeCodes(objectType) + ")" +
 				" AND s.name = N'" + (defaultSchema ?? "dbo").Replace("'", "''") + "' AND o.name LIKE N'" + like + "%' ORDER BY o.name");
 		}

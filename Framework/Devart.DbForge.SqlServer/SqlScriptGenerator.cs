@@ -315,6 +315,9 @@ namespace Devart.DbForge.SqlServer
 
 		private static string SourceAlter(DbSourceObject source)
 		{
+			// A synonym or a sequence has no ALTER that takes its CREATE's text: it is dropped and created again.
+			if (source is SqlSynonym || source is SqlSequence)
+				return GetDropScript(source) + "\r\nGO\r\n" + source.Sql?.Trim();
 			string text = Regex.Replace(source.Sql ?? string.Empty, @"^\s*CREATE\b", "ALTER", RegexOptions.IgnoreCase).Trim();
 			if (!(source is SqlView))
 				return text;
@@ -365,6 +368,8 @@ namespace Devart.DbForge.SqlServer
 				return "DROP STATISTICS " + names.Build(target.SchemaName, target.OwnerObject.Name, target.Name) + ";";
 			if (target is DbTrigger)
 				return "DROP TRIGGER " + names.Build(target.SchemaName, target.Name) + ";";
+			if (target is SqlSynonym || target is SqlSequence)
+				return "DROP " + (target is SqlSynonym ? "SYNONYM " : "SEQUENCE ") + TableName(target) + ";";
 			return "DROP INDEX " + Quote(target.Name) + " ON " + TableName(target.OwnerObject) + ";";
 		}
 

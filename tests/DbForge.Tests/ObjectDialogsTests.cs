@@ -183,6 +183,33 @@ namespace DbForge.Tests
 			Assert.True(document.DbObject.IsNotCreated);
 			Assert.Equal("Table : [Dialogs].[dbo].[Grandchildren]", Fixture.Host.Frames.Last().Page.Text);
 		}
+
+		[Fact]
+		public void NewObjectCreatesADdlTriggerThatUpdateDatabaseSavesAndTheDialogThenFindsExisting()
+		{
+			bool refused = false;
+			System.Action<Devart.DbForge.SqlServer.NewSqlServerObjectForm, bool> create = (form, again) =>
+			{
+				DevExpress.XtraEditors.SimpleButton button = Named<DevExpress.XtraEditors.SimpleButton>(form, "btCreate");
+				Named<DevExpress.XtraEditors.ImageListBoxControl>(form, "lvObjectType").SelectedValue = "DdlTrigger";
+				WaitFor(() => button.Enabled && Named<DevExpress.XtraEditors.TextEdit>(form, "edName").Text.StartsWith("DdlTrigger"));
+				Named<DevExpress.XtraEditors.TextEdit>(form, "edName").Text = "ddl_NoDrop";
+				button.PerformClick();
+				refused = again && form.DialogResult == DialogResult.None;
+			};
+			OnDialog<Devart.DbForge.SqlServer.NewSqlServerObjectForm>(form => create(form, false));
+			Click("Tables", "New Object...");
+			IDbObjectDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single();
+			Assert.Equal("DdlTrigger", document.DbObject.ObjectType);
+			All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().Single().Text = "CREATE TRIGGER ddl_NoDrop ON DATABASE FOR DROP_TABLE AS PRINT 'no'";
+			UpdateDatabase();
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Contains("PRINT 'no'", (string)Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.triggers t ON t.object_id = m.object_id WHERE t.parent_class = 0 AND t.name = 'ddl_NoDrop'").Single()[0]);
+			OnDialog<Devart.DbForge.SqlServer.NewSqlServerObjectForm>(form => create(form, true));
+			Click("Tables", "New Object...");
+			Assert.True(refused);
+			Assert.Contains("ddl_NoDrop", Assert.Single(Fixture.Messages.Shown));
+		}
 	}
 
 	public class TableDocumentsTests : DialogsDatabaseTests
