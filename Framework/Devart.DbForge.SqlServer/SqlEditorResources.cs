@@ -383,7 +383,7 @@ namespace Devart.DbForge.SqlServer
 		public static string DatabaseOption_MaxDopOption => "Max DOP";
 		public static string DatabaseOption_MaxPlansPerQueryOption => "Max plans per query";
 		public static string DatabaseOption_MaxStorageSizeOption => "Max storage size";
-		public static string DatabaseOption_MaxdopSecondaryOption => "Maxdop secondary";
+		public static string DatabaseOption_MaxdopSecondaryOption => "Max DOP for secondary";
 		public static string DatabaseOption_NestedTriggersEnabledOption => "Nested triggers enabled";
 		public static string DatabaseOption_NonTransactedAccess => "Non transacted access";
 		public static string DatabaseOption_PageVerifyOption => "Page verify";

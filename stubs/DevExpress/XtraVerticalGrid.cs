@@ -89,20 +89,37 @@ namespace DevExpress.XtraVerticalGrid
             if (table == null) return;
             table.SuspendLayout();
             table.Controls.Clear();
+            shown.Clear();
             table.RowCount = 0;
             foreach (BaseRow category in Rows)
             {
                 if (!category.Visible) continue;
                 table.Controls.Add(new Label { Text = category.Properties.Caption, Font = new Font(Font, FontStyle.Bold), AutoSize = true, Margin = new Padding(2, 6, 2, 2) }, 0, table.RowCount);
                 table.SetColumnSpan(table.GetControlFromPosition(0, table.RowCount), 2);
-                table.RowCount++;
+                TrackShown(category, table.GetControlFromPosition(0, table.RowCount++));
                 foreach (BaseRow row in category.ChildRows.Where(r => r.Visible))
                 {
                     table.Controls.Add(new Label { Text = row.Properties.Caption, AutoSize = true, Margin = new Padding(12, 6, 4, 2) }, 0, table.RowCount);
-                    table.Controls.Add(CreateEditor(row), 1, table.RowCount++);
+                    table.Controls.Add(CreateEditor(row), 1, table.RowCount);
+                    TrackShown(row, table.GetControlFromPosition(0, table.RowCount), table.GetControlFromPosition(1, table.RowCount++));
                 }
             }
             table.ResumeLayout();
+        }
+
+        // A shown row's caption, and its editor when that is what changed, are drawn again in their place when the row's properties set them.
+        void TrackShown(BaseRow row, params Control[] cells)
+        {
+            shown[row] = cells;
+            row.Properties.Redraw = editorChanged =>
+            {
+                if (!shown.TryGetValue(row, out Control[] current)) return;
+                current[0].Text = row.Properties.Caption;
+                if (!editorChanged || current.Length < 2) return;
+                TableLayoutPanelCellPosition cell = table.GetPositionFromControl(current[1]);
+                table.Controls.Remove(current[1]);
+                table.Controls.Add(current[1] = CreateEditor(row), cell.Column, cell.Row);
+            };
         }
 
         BaseEdit CreateEditor(BaseRow row)
@@ -141,9 +158,12 @@ namespace DevExpress.XtraVerticalGrid.Rows
 {
     public class RowProperties
     {
+        string caption;
+        RepositoryItem rowEdit;
+        internal Action<bool> Redraw;
         public string FieldName { get; set; }
-        public string Caption { get; set; }
-        public RepositoryItem RowEdit { get; set; }
+        public string Caption { get => caption; set { if (caption == value) return; caption = value; Redraw?.Invoke(false); } }
+        public RepositoryItem RowEdit { get => rowEdit; set { if (rowEdit == value) return; rowEdit = value; Redraw?.Invoke(true); } }
         public Type RowType { get; set; }
         public int ImageIndex { get; set; } = -1;
         public bool ReadOnly { get; set; }

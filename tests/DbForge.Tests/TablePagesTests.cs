@@ -240,7 +240,7 @@ GO");
 			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
 			grid.FocusedRowHandle = 1;
 			Pump();
-			// Name nvarchar(50): the pane's only spin box that takes a value is its length, whose box shows 50.00.
+			// Name nvarchar(50): the pane's only spin box that takes a value is its length, whose box shows 50.
 			DevExpress.XtraEditors.SpinEdit length = All(Field<Control>(page, "columnView")).OfType<DevExpress.XtraEditors.SpinEdit>().Single(spin => spin.Enabled);
 			length.Controls.OfType<NumericUpDown>().Single().Text = "150.00";
 			typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(length, new object[] { System.EventArgs.Empty });
