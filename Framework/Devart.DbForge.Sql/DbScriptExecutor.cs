@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Devart.DbForge.Data;
 using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
@@ -68,10 +69,13 @@ namespace Devart.DbForge.Sql
 				using (IDbScript script = ConnectionSupport.CreateScript(Sql))
 				{
 					script.Connection = connection;
+					int offset = 0;
 					foreach (ISqlStatement statement in script.Statements)
 					{
 						if (CancelRequested)
 							break;
+						int at = Sql.IndexOf(statement.Text, offset, StringComparison.Ordinal);
+						offset = at < 0 ? offset : at + statement.Text.Length;
 						try
 						{
 							using (IDataReader reader = statement.Execute())
@@ -82,6 +86,9 @@ namespace Devart.DbForge.Sql
 						{
 							Errors.Add(new ScriptErrorEventArgs(exception, statement.Text));
 							QueryHelper.OutputTextToSqlLog(OutputMessageType.Error, exception.Message, false, ConnectionSupport.ServerInformation);
+							// The error's place is the first line of its statement in the script.
+							int line = Sql.Take(Math.Max(at, 0) + statement.Text.Length - statement.Text.TrimStart().Length).Count(c => c == '\n') + 1;
+							ErrorProvider?.AddError(ErrorCategory.Error, exception.Message, Moniker, new TextSpan(line, 1, line, 1));
 							if (!IsFragmentaryExecute && !Equals(properties["PropertyStopOnError"], false))
 								throw;
 						}

@@ -21,9 +21,9 @@ namespace Devart.DbForge
 		void SetProperty(string name, object value);
 
 		/// <summary>
-		/// Runs <see cref="Sql"/>: on a worker thread when <paramref name="async"/>, else before returning.
+		/// Runs <see cref="Sql"/>: before returning when <paramref name="synchronously"/>, else on a worker thread.
 		/// </summary>
-		void Start(bool async);
+		void Start(bool synchronously);
 
 		void Cancel();
 	}

@@ -19,19 +19,19 @@ namespace Devart.Shell.Common.AsyncOperation
 		public bool CancelRequested { get; private set; }
 
 		/// <summary>
-		/// Starts the operation: on a worker thread when <paramref name="async"/>, else before returning.
+		/// Starts the operation: before returning when <paramref name="synchronously"/> (a caller that is itself a worker), else on a worker thread.
 		/// </summary>
-		public void Start(bool async)
+		public void Start(bool synchronously)
 		{
 			if (!done)
 				throw new InvalidOperationException("The operation is running.");
 			done = false;
 			CancelRequested = false;
 			StartOperation?.Invoke(this, EventArgs.Empty);
-			if (async)
-				ThreadPool.QueueUserWorkItem(state => Run());
-			else
+			if (synchronously)
 				Run();
+			else
+				ThreadPool.QueueUserWorkItem(state => Run());
 		}
 
 		public virtual void Cancel()

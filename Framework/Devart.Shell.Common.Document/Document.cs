@@ -207,11 +207,17 @@ namespace Devart.Shell.Common.Document
 		/// <summary>
 		/// Adds an error of this document to the error list and marks it in the text.
 		/// </summary>
-		public void AddError(ErrorCategory category, string description, string moniker, TextSpan span)
+		public IError AddError(ErrorCategory category, string description, string moniker, TextSpan span)
 		{
 			IError error = new Error(this, category, description, moniker, span);
 			ServiceManager.TryGetService<IErrorListService>()?.Add(error);
 			CreateErrorMarker(error);
+			return error;
+		}
+
+		IError IErrorProvider.AddError(ErrorCategory category, string description, string moniker, object value)
+		{
+			return AddError(category, description, moniker, (TextSpan)value);
 		}
 
 		public virtual void CreateErrorMarker(IError error)

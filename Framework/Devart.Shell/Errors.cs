@@ -35,6 +35,11 @@ namespace Devart.Shell
 	/// </summary>
 	public interface IErrorProvider
 	{
+		/// <summary>
+		/// Adds an error at <paramref name="value"/> (a <see cref="TextSpan"/>) of the text of <paramref name="moniker"/>.
+		/// </summary>
+		IError AddError(ErrorCategory category, string description, string moniker, object value);
+
 		bool CanNavigate(IError error);
 
 		void NavigateToError(IError error);

@@ -320,6 +320,47 @@ namespace DbForge.Tests
 			Assert.DoesNotContain("dbo.Parents", preview);
 			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
+
+		[Fact]
+		public void ScriptOnlyRenameLeavesTheTableAndShowsTheScriptInASqlDocument()
+		{
+			IDocument script = RenameParents("Mothers", true);
+			// Shown as a tab of the host's document well.
+			Fixture.ShowTab(script);
+			Assert.Contains("sp_rename", ((ITextEditor)script.Views["Code"].Control).Text);
+			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+
+		[Fact]
+		public void RenameTheServerRefusesLeavesTheTableAndShowsItsScriptWithTheError()
+		{
+			IDocument script = RenameParents("Children", false);
+			Assert.Contains("sp_rename", ((ITextEditor)script.Views["Code"].Control).Text);
+			Assert.Contains(Fixture.Errors.Errors, error => error.Description.Contains("already an object named 'Children'") && error.ErrorProvider == script);
+			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+
+		/// <summary>
+		/// Renames Parents through the Rename dialog and the preview's Apply, and gives the refactoring script's document.
+		/// </summary>
+		private IDocument RenameParents(string newName, bool scriptOnly)
+		{
+			OnDialog<ObjectRefactorRenameForm>(form =>
+			{
+				All(form).OfType<DevExpress.XtraEditors.TextEdit>().Single(c => !c.ReadOnly).Text = newName;
+				((DevExpress.XtraEditors.SimpleButton)form.AcceptButton).PerformClick();
+			});
+			OnDialog<ObjectRefactorPreviewForm>(form =>
+			{
+				WaitFor(() => All(form).OfType<DevExpress.XtraTreeList.TreeList>().Single().Nodes.Count > 0);
+				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkDoNotExecuteScript").Checked = scriptOnly;
+				All(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Text == "&Apply").PerformClick();
+				// The script is made and run in the background; the form closes when it is done.
+				WaitFor(() => !form.Visible);
+			});
+			Click("Tables/dbo.Parents", "Rename...");
+			return ServiceManager.Documents.FindDocument(DocumentUtils.GenerateSqlMoniker("REFACTOR_SCRIPT", "Code"));
+		}
 	}
 
 	public class ForeignKeyReferencedKeyTests : DialogsDatabaseTests

@@ -431,7 +431,7 @@ GO");
 			System.Collections.Generic.List<int> columns = new System.Collections.Generic.List<int>();
 			executor.SchemaTableAcquired += (sender, e) => columns.Add(e.SchemaTable.Rows.Count);
 			executor.IsFragmentaryExecute = true;
-			executor.Start(false);
+			executor.Start(true);
 			Assert.Equal(new[] { 2, 1 }, columns);
 			executor.IsFragmentaryExecute = false;
 			Assert.ThrowsAny<Exception>(() => executor.SaveSourceObject(options => executor.Sql, null, null));

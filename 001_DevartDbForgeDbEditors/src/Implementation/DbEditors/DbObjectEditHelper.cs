@@ -770,12 +770,14 @@ namespace Devart.DbForge.DbObjects
 			}
 			else
 			{
+				// Read while the form is shown: Mono hides a modal form at Close, and its check box then reads as not visible.
+				bool showScript = fPreviewForm.ShowScript;
 				fPreviewForm.Phase = RefactorPhase.Completed;
 				fPreviewForm.Close();
 
 				ICodeFormatter codeFormatter = FContainer.ResolveDbLanguage().CreateFormatter();
 				FSqlReady = codeFormatter.FormatText(FSqlReady);
-				if (fPreviewForm.ShowScript)
+				if (showScript)
 					DisplaySqlText(GenerateScriptHeader(FConnectionSupport, ScriptHeaderExtensions.AddEofs | ScriptHeaderExtensions.AddScriptExtension) + Environment.NewLine + FSqlReady);
 			}
 		}
