@@ -24,7 +24,7 @@ namespace Devart.DbForge
 		/// </summary>
 		public static string GenerateSqlMoniker(string name, string view)
 		{
-			return "sql:" + name + (string.IsNullOrEmpty(view) ? string.Empty : "." + view);
+			return Devart.Shell.Documents.SqlDocumentFactory.MonikerPrefix + name + (string.IsNullOrEmpty(view) ? string.Empty : "." + view);
 		}
 
 		/// <summary>
