@@ -344,8 +344,8 @@ namespace DevExpress.XtraEditors
             // Each of these rewrites the box's text from its value, set or not: a number being typed was undone when its editor
             // applied it at once and the dialog set the limits again.
             decimal minimum = bounded ? Properties.MinValue : decimal.MinValue, maximum = bounded ? Properties.MaxValue : decimal.MaxValue;
-            // A whole-number mask ("d", or "N00": no decimal places) shows whole numbers, as IsFloatValue = false does.
-            int decimalPlaces = Properties.IsFloatValue && !Regex.IsMatch(Properties.Mask.EditMask ?? "", "^([dD]|[nN]0+)$") ? 2 : 0;
+            // A whole-number mask ("d", "N00", "#####0" or the RegEx "\d+": no decimal places) shows whole numbers, as IsFloatValue = false does.
+            int decimalPlaces = Properties.IsFloatValue && !Regex.IsMatch(Properties.Mask.EditMask ?? "", @"^([dD]|[nN]0+|#*0|\\d\+)$") ? 2 : 0;
             if (box.Minimum != minimum) box.Minimum = minimum;
             if (box.Maximum != maximum) box.Maximum = maximum;
             if (box.DecimalPlaces != decimalPlaces) box.DecimalPlaces = decimalPlaces;
