@@ -272,6 +272,20 @@ GO");
 			Assert.Equal(new object[] { 5, 5, 7, 9 }, Query("SELECT Quantity FROM dbo.Gadgets ORDER BY Id").Select(r => r[0]));
 			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
 		}
+
+		[Fact]
+		public void ColumnsRenamedInTheGridAreRenamedInTheirChecksButNotInALiteralOrAFunctionName()
+		{
+			Server.ExecuteScript("ALTER TABLE dbo.Gadgets ADD [Year] int NULL\r\nGO\r\nALTER TABLE dbo.Gadgets ADD CONSTRAINT CK_Gadgets_Year CHECK (Year <= YEAR(GETDATE())), CONSTRAINT CK_Gadgets_Name CHECK (Name <> N'Name')", "Workshop");
+			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			grid.SetRowCellValue(1, "Name", "Label");
+			grid.SetRowCellValue(5, "Name", "Yr");
+			// No, the columns alone.
+			fixture.Messages.Answer = message => 1;
+			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion);
+			Assert.Equal(new[] { "CK_Gadgets_Name:([Label] <> N'Name')", "CK_Gadgets_Year:([Yr] <= YEAR(GETDATE()))" }, Query("SELECT name, definition FROM sys.check_constraints WHERE parent_object_id = OBJECT_ID('dbo.Gadgets') ORDER BY name").Select(r => r[0] + ":" + r[1]));
+		}
 	}
 
 	public class TableConstraintsPageTests : TablePagesFixture
