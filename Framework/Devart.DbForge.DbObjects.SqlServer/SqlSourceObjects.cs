@@ -136,7 +136,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 	/// <summary>
 	/// A SQL Server function.
 	/// </summary>
-	public class SqlFunction : DbSourceObject
+	public class SqlFunction : DbStoredProcedure
 	{
 		public SqlFunction(IIocContainer container, string name, DbObject owner) : base(container, name, owner)
 		{

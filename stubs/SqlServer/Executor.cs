@@ -640,6 +640,13 @@ namespace SqlServerStandIn
             Merge(inner.result);
         }
 
+        // A user function of the type ('IF' inline table-valued, 'FN' scalar) as its definition declares it; null when there is none.
+        internal FunctionStatementBody UserFunction(string schema, string name, string type)
+        {
+            var definition = FindObject(Db, schema, name) is long id ? (string)Db.Scalar("SELECT m.definition FROM \"sys.sql_modules\" m JOIN \"sys.objects$\" o ON o.object_id = m.object_id WHERE o.object_id = @0 AND trim(o.type) = @1", id, type) : null;
+            return definition == null ? null : (FunctionStatementBody)((TSqlScript)new TSql160Parser(true).Parse(new StringReader(definition), out _)).Batches[0].Statements[0];
+        }
+
         // DBCC SHOW_STATISTICS ----------------------------------------------------------------------------------------
 
         void Dbcc(DbccStatement dbcc)

@@ -52,9 +52,10 @@ namespace SqlServerStandIn
         public const string UnnamedColumn = "$unnamed";
 
         // Visits the fragment (collecting replacements and referenced databases); Render then emits the SQLite text.
-        public Translator(Executor executor, TSqlFragment fragment)
+        public Translator(Executor executor, TSqlFragment fragment, IDictionary<string, Func<string>> arguments = null)
         {
             this.executor = executor;
+            this.arguments = arguments;
             tokens = fragment.ScriptTokenStream;
             fragment.Accept(this);
         }
@@ -107,6 +108,21 @@ namespace SqlServerStandIn
                 return "temp." + Names.Quote(baseName.ToLowerInvariant() + "$" + executor.Session.TriggerDepth);
             var schema = name.SchemaIdentifier?.Value ?? "dbo";
             return Names.Quote(schema + "." + baseName);
+        }
+
+        // A user function's parameters, in its inlined body, are its call's arguments.
+        readonly IDictionary<string, Func<string>> arguments;
+        public override void Visit(VariableReference node) { if (arguments != null && arguments.TryGetValue(node.Name, out var argument)) Replace(node, argument); }
+
+        // A user function's call is its query (inline table-valued) or its RETURN expression (scalar), with the call's arguments.
+        string Inline(FunctionStatementBody function, TSqlFragment body, IList<ScalarExpression> values)
+        {
+            if (values.Count != function.Parameters.Count)
+                throw values.Count > function.Parameters.Count ? new SqlServerException($"Procedure or function {function.Name.BaseIdentifier.Value} has too many arguments specified.", 8144)
+                    : new SqlServerException($"An insufficient number of arguments were supplied for the procedure or function {function.Name.BaseIdentifier.Value}.", 313);
+            if (body == null) throw new SqlServerException($"Only a scalar function whose body is a RETURN is run by the stand-in SQL Server ('{function.Name.BaseIdentifier.Value}').");
+            var parameters = function.Parameters.Select((p, i) => (p.VariableName.Value, (Func<string>)(() => "(" + Render(values[i]) + ")"))).ToDictionary(p => p.Item1, p => p.Item2, StringComparer.OrdinalIgnoreCase);
+            return "(" + new Translator(executor, body, parameters).Render(body) + ")";
         }
 
         public override void Visit(CommonTableExpression node) => commonTableExpressions.Add(node.ExpressionName.Value);
@@ -405,6 +421,12 @@ namespace SqlServerStandIn
                     Replace(node, () => Lookup(name == "IDENT_SEED" ? "lookup_seed_value" : "lookup_increment_value", "columns", $"lookup_is_identity = 1 AND lookup_column_object_id = {string.Format(ObjectByName, Argument(0), "")}"));
                     break;
             }
+            if (node.CallTarget is MultiPartIdentifierCallTarget schema && schema.MultiPartIdentifier.Count == 1 && executor.UserFunction(schema.MultiPartIdentifier[0].Value, node.FunctionName.Value, "FN") is FunctionStatementBody function)
+            {
+                var statements = function.StatementList.Statements.Count == 1 && function.StatementList.Statements[0] is BeginEndBlockStatement block ? block.StatementList.Statements : function.StatementList.Statements;
+                Replace(node, () => Inline(function, statements.Count == 1 ? (statements[0] as ReturnStatement)?.Expression : null, node.Parameters));
+                return;
+            }
             if (node.CallTarget != null && !(name == "OBJECT_ID"))
                 throw new SqlServerException($"Cannot find either column \"{Render(node.CallTarget).Trim().TrimEnd('.')}\" or the user-defined function or aggregate \"{Render(node).Trim()}\", or the name is ambiguous.", 4121);
         }
@@ -417,6 +439,11 @@ namespace SqlServerStandIn
 
         public override void Visit(SchemaObjectFunctionTableReference node)
         {
+            if (executor.UserFunction(node.SchemaObject.SchemaIdentifier?.Value ?? "dbo", node.SchemaObject.BaseIdentifier.Value, "IF") is FunctionStatementBody function)
+            {
+                Replace(node, () => Inline(function, ((SelectFunctionReturnType)function.ReturnType).SelectStatement, node.Parameters) + " AS " + Names.Bracket(node.Alias?.Value ?? node.SchemaObject.BaseIdentifier.Value));
+                return;
+            }
             if (!node.SchemaObject.BaseIdentifier.Value.Equals("dm_db_index_physical_stats", StringComparison.OrdinalIgnoreCase))
                 throw new SqlServerException($"Table-valued function '{node.SchemaObject.BaseIdentifier.Value}' is not supported by the stand-in SQL Server.");
             var rows = executor.IndexPhysicalStats(node.Parameters.Select(p => executor.Evaluate(p)).ToArray());

@@ -210,6 +210,24 @@ namespace DbForge.Tests
 			Assert.True(refused);
 			Assert.Contains("ddl_NoDrop", Assert.Single(Fixture.Messages.Shown));
 		}
+
+		[Fact]
+		public void NewObjectCreatesATableValuedFunctionThatUpdateDatabaseSaves()
+		{
+			OnDialog<Devart.DbForge.SqlServer.NewSqlServerObjectForm>(form =>
+			{
+				DevExpress.XtraEditors.SimpleButton button = Named<DevExpress.XtraEditors.SimpleButton>(form, "btCreate");
+				Named<DevExpress.XtraEditors.ImageListBoxControl>(form, "lvObjectType").SelectedValue = "TableValuedFunction";
+				WaitFor(() => button.Enabled && Named<DevExpress.XtraEditors.TextEdit>(form, "edName").Text.StartsWith("TableValuedFunction"));
+				Named<DevExpress.XtraEditors.TextEdit>(form, "edName").Text = "tvf_Titles";
+				button.PerformClick();
+			});
+			Click("Tables", "New Object...");
+			All((Control)Fixture.Host.Frames.Last().View).OfType<ITextEditor>().Single().Text = "CREATE FUNCTION dbo.tvf_Titles (@n int) RETURNS TABLE AS RETURN SELECT Title FROM dbo.Parents WHERE ParentId > @n";
+			UpdateDatabase();
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal("Two", Assert.Single(Query("SELECT * FROM dbo.tvf_Titles(1)"))[0]);
+		}
 	}
 
 	public class TableDocumentsTests : DialogsDatabaseTests
