@@ -466,11 +466,17 @@ namespace Devart.DbForge.SqlServer
 			// A column the server has not yet (added to the table for a column dialog's Create mode) is not dropped.
 			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !old.IsNotCreated && !source.Columns.Cast<DbObject>().Any(column => Was(target, column, options) == old)))
 				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(old.Name)).Append(";\r\n");
+			// A new column's new default is added with it, which fills the default into the table's rows.
+			List<DbObject> inline = new List<DbObject>();
 			foreach (DbColumn column in source.Columns)
 			{
 				DbColumn old = Was(target, column, options);
+				SqlDefaultConstraint constraint = old == null ? (column as SqlColumn)?.GetDefaultConstraint() : null;
+				if (constraint != null && (before(constraint) == null || dropped.Contains(before(constraint))))
+					inline.Add(constraint);
 				if (old == null)
-					script.Append("ALTER TABLE ").Append(table).Append(" ADD ").Append(ColumnDefinition(column)).Append(";\r\n");
+					script.Append("ALTER TABLE ").Append(table).Append(" ADD ").Append(ColumnDefinition(column))
+						.Append(inline.Contains(constraint) ? " " + Regex.Replace(ConstraintDefinition(constraint), " FOR " + Regex.Escape(Quote(column.Name)) + "$", string.Empty) : string.Empty).Append(";\r\n");
 				else
 				{
 					if (old.Name != column.Name)
@@ -490,7 +496,7 @@ namespace Devart.DbForge.SqlServer
 			Func<DbObject, string> create = item => !(item is DbCheckConstraint) || before(item) == null ? Create(item, table)
 				: renamed.Aggregate(Create(item, table), (text, names) => Regex.Replace(text, "(?<= CHECK .*)(?:N?'(?:[^']|'')*'|" + NamePattern(names.Item1) + @"(?!\]?\s*\())",
 					match => match.Value.EndsWith("'") ? match.Value : Quote(names.Item2), RegexOptions.IgnoreCase));
-			foreach (DbObject item in newParts.Where(item => before(item) == null || dropped.Contains(before(item))).OrderBy(item => item is DbForeignKey ? 1 : 0))
+			foreach (DbObject item in newParts.Where(item => (before(item) == null || dropped.Contains(before(item))) && !inline.Contains(item)).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : create(item)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))
 			{

@@ -74,6 +74,26 @@ GO");
 		}
 
 		[Fact]
+		public void NewNotNullColumnIsAddedWithItsDefaultToATableWithRowsAndAnOldColumnsDefaultOnItsOwn()
+		{
+			QueryHelper.ExecuteScript(connection, "USE Depot\nGO\nCREATE TABLE dbo.Tags (Id int NOT NULL, Note varchar(10) NULL)\nGO\nINSERT INTO dbo.Tags (Id) VALUES (1), (2)");
+			SqlTable tags = Read("Tags"), local = (SqlTable)tags.CloneTo(null);
+			local.Columns.Add(new SqlColumn(local.Container, "Flag", local) { DataType = new SqlColumnType("int"), Nullable = false });
+			foreach (string column in new[] { "Flag", "Note" })
+			{
+				SqlDefaultConstraint constraint = (SqlDefaultConstraint)local.CreateConstraint("DefaultConstraint");
+				constraint.Name = "DF_Tags_" + column;
+				constraint.Condition = column == "Flag" ? "(0)" : "('n')";
+				constraint.Columns.Add(local.Columns[column]);
+				local.Constraints.Add(constraint);
+			}
+			Assert.Equal("ALTER TABLE [dbo].[Tags] ADD [Flag] int NOT NULL CONSTRAINT [DF_Tags_Flag] DEFAULT (0);\r\nALTER TABLE [dbo].[Tags] ADD CONSTRAINT [DF_Tags_Note] DEFAULT ('n') FOR [Note];", Script(local, tags));
+			Save(local, tags);
+			Assert.Equal("DF_Tags_Flag", ((SqlColumn)Read("Tags").Columns["Flag"]).GetDefaultConstraint().Name);
+			Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection, "SELECT COUNT(*) FROM Depot.dbo.Tags WHERE Flag = 0 AND Note IS NULL")));
+		}
+
+		[Fact]
 		public void ChangedTypeAltersTheColumnAndRecreatesItsIndex()
 		{
 			SqlTable parts = Read("Parts"), local = (SqlTable)parts.CloneTo(null);

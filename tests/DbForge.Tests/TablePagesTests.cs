@@ -206,7 +206,7 @@ GO");
 			Assert.Equal("((10))", grid.GetRowCellValue(6, "DefaultValue"));
 			string script = ScriptChanges();
 			Assert.Contains("ALTER TABLE [dbo].[Gadgets] ADD [Serial] int IDENTITY", script);
-			Assert.Contains("DEFAULT ((10)) FOR [Price]", script);
+			Assert.Contains("ALTER TABLE [dbo].[Gadgets] ADD [Price] int NULL DEFAULT ((10));", script);
 			UpdateDatabase();
 			Assert.Equal(new object[] { "Serial", true, "Price", false, "((10))" }, Query("SELECT c.name, c.is_identity FROM sys.columns c WHERE c.object_id = OBJECT_ID('dbo.Gadgets') AND c.column_id > 5 ORDER BY c.column_id").SelectMany(r => r).Concat(Query("SELECT definition FROM sys.default_constraints WHERE parent_object_id = OBJECT_ID('dbo.Gadgets')").SelectMany(r => r)).ToArray());
 		}
