@@ -1561,6 +1561,7 @@ namespace Devart.DbForge
                     + " : " + currentObject.FullName;
 
             sqlExecutor.Moniker = Moniker;
+            sqlExecutor.SourceLocation = GetDbObjectLocation(currentObject);
             sqlExecutor.ConnectionSupport = base.ConnectionSupport;
 
             DbForgeUtils.AddSqlToOutput(currentObject.ConnectionSupport, currentObject, string.Empty, false);

@@ -133,6 +133,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 					string type;
 					if (!moduleTypes.TryGetValue(module[2], out type) || (converter.Compare(module[1], dbObject.Name) == 0 && table == null))
 						continue;
+					module[3] = NamedAsInCatalog(module[3], module[0], module[1], converter);
 					List<TSqlParserToken> names = Identifiers(module[3]).ToList();
 					if (table != null && !names.Any(name => converter.Compare(name.Text, table.Name) == 0))
 						continue;
@@ -151,6 +152,19 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				}
 			}
 			return entry;
+		}
+
+		/// <summary>
+		/// The module's text naming the module as the catalog does: sp_rename leaves the old name in the text.
+		/// </summary>
+		internal static string NamedAsInCatalog(string text, string schema, string name, ISchemaObjectNameConverter converter)
+		{
+			IList<ParseError> errors;
+			TSqlStatement statement = text == null ? null : (new TSql150Parser(true).Parse(new StringReader(text), out errors) as TSqlScript)?.Batches.FirstOrDefault()?.Statements.FirstOrDefault();
+			SchemaObjectName header = (statement as ViewStatementBody)?.SchemaObjectName ?? (statement as ProcedureStatementBody)?.ProcedureReference.Name ?? (statement as FunctionStatementBody)?.Name ?? (statement as TriggerStatementBody)?.Name;
+			if (header == null || (converter.Compare(header.BaseIdentifier.Value, name) == 0 && (header.SchemaIdentifier == null || converter.Compare(header.SchemaIdentifier.Value, schema) == 0)))
+				return text;
+			return text.Remove(header.StartOffset, header.FragmentLength).Insert(header.StartOffset, converter.Build(schema, name));
 		}
 
 		/// <summary>

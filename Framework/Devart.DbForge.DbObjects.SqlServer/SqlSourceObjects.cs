@@ -18,6 +18,8 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		public override string ObjectType => "View";
 
+		public override bool SupportsRefactoring => true;
+
 		/// <summary>
 		/// The text of the view as the server keeps it; <see cref="DbSourceObject.Sql"/> again.
 		/// </summary>

@@ -32,6 +32,8 @@ namespace Devart.DbForge.Sql
 
 		public IErrorProvider ErrorProvider { get; set; }
 
+		public TextSpan SourceLocation { get; set; }
+
 		public event EventHandler<SchemaTableAcquiredEventArgs> SchemaTableAcquired;
 
 		/// <summary>
@@ -86,8 +88,11 @@ namespace Devart.DbForge.Sql
 						{
 							Errors.Add(new ScriptErrorEventArgs(exception, statement.Text));
 							QueryHelper.OutputTextToSqlLog(OutputMessageType.Error, exception.Message, false, ConnectionSupport.ServerInformation);
-							// The error's place is the first line of its statement in the script.
-							int line = Sql.Take(Math.Max(at, 0) + statement.Text.Length - statement.Text.TrimStart().Length).Count(c => c == '\n') + 1;
+							// The error's place is the line the server gives in the statement's batch (else the statement's first line), from the
+							// statement's first line: in the script, or in the object's text where the document shows it (SourceLocation).
+							int blank = statement.Text.Take(statement.Text.Length - statement.Text.TrimStart().Length).Count(c => c == '\n');
+							int within = Math.Max(1, (exception.GetType().GetProperty("LineNumber")?.GetValue(exception) as int? ?? 0) - blank);
+							int line = SourceLocation == null ? Sql.Take(Math.Max(at, 0)).Count(c => c == '\n') + blank + within : Math.Min(SourceLocation.StartLine + within, SourceLocation.EndLine + 1);
 							ErrorProvider?.AddError(ErrorCategory.Error, exception.Message, Moniker, new TextSpan(line, 1, line, 1));
 							if (!IsFragmentaryExecute && !Equals(properties["PropertyStopOnError"], false))
 								throw;

@@ -554,7 +554,7 @@ namespace Devart.DbForge.SqlServer
 			Row row = FindSchemaObject(view, "sys.views", ", m.definition, m.is_schema_bound", " LEFT JOIN sys.sql_modules m ON m.object_id = o.object_id");
 			if (row == null)
 				return false;
-			view.Sql = Text(row, "definition");
+			view.Sql = DbObjects.ObjectRefactor.DbObjectRefactor.NamedAsInCatalog(Text(row, "definition"), view.SchemaName, view.Name, SchemaObjectNameConverter.Default);
 			view.IsSchemaBound = Bool(row, "is_schema_bound");
 			view.CheckOption = Bool(row, "with_check_option");
 			Match options = view.Sql != null ? viewOptions.Match(view.Sql) : Match.Empty;

@@ -79,6 +79,8 @@ namespace Devart.DbForge
 				objects.Remove(oldId);
 				objects[newId] = dbObject;
 			}
+			// The text read of a view or routine still names it by its old name: it is read again.
+			(dbObject as DbObjects.DbSourceObject)?.ResetDescribe();
 			ObjectRenamed?.Invoke(this, new DbObjectRenamedEventArgs(dbObject, oldId, newId));
 		}
 

@@ -60,6 +60,12 @@ namespace Devart.DbForge
 		/// </summary>
 		bool IsFragmentaryExecute { get; set; }
 
+		/// <summary>
+		/// Where the document shows the text of the object <see cref="SaveSourceObject"/> saves (lines from 0), when the script is not its
+		/// text: an error is placed there at its line in the statement that failed, and within that text.
+		/// </summary>
+		TextSpan SourceLocation { get; set; }
+
 		event EventHandler<SchemaTableAcquiredEventArgs> SchemaTableAcquired;
 
 		/// <summary>

@@ -545,7 +545,9 @@ namespace SqlServerStandIn
             else if ((match = Regex.Match(message, @"no such function: (.+)")).Success)
                 translated = new SqlServerException($"'{match.Groups[1].Value}' is not a recognized built-in function name.", 195, 1, 15);
             else translated = new SqlServerException(message, 50000);
-            translated.LineNumber = statement.StartLine;
+            // The line (in the batch) of the name the server could not bind, else of the statement.
+            translated.LineNumber = statement.ScriptTokenStream.Skip(statement.FirstTokenIndex).Take(statement.LastTokenIndex - statement.FirstTokenIndex + 1)
+                .FirstOrDefault(token => match.Success && string.Equals(token.Text.Trim('[', ']', '"'), match.Groups[1].Value, StringComparison.OrdinalIgnoreCase))?.Line ?? statement.StartLine;
             return translated;
         }
 

@@ -358,10 +358,54 @@ namespace DbForge.Tests
 			Assert.Equal(new[] { "Children", "Parents" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
 		}
 
+		[Fact]
+		public void RenameWhoseViewTheServerRefusesListsTheErrorAtTheViewsLineOfTheShownScript()
+		{
+			// The view is dropped behind the program while the preview shows it: the script's ALTER VIEW, after sp_rename, is refused.
+			IDocument script = RenameParents("Mothers", false, meanwhile: "DROP VIEW dbo.ParentTitles");
+			TextBox text = All((Control)script.Views["Code"].Control).OfType<TextBox>().Single();
+						int line = System.Array.FindIndex(text.Text.Split('\n'), l => l.StartsWith("ALTER VIEW dbo.ParentTitles")) + 1;
+			Assert.Equal(line, Fixture.Errors.Errors.Single(error => error.Description == "Invalid object name 'dbo.ParentTitles'.").Span.StartLine);
+			Assert.Equal(line - 1, text.Text.Take(text.SelectionStart).Count(c => c == '\n'));
+		}
+
+		[Fact]
+		public void ViewTextTheServerRefusesListsTheErrorAtTheLineOfTheText()
+		{
+			Click("Views/dbo.ParentTitles", "Edit View");
+			IDocument document = ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Cast<IDocument>().Single();
+			document.Window.ActiveView = document.Views["Code"];
+			TextBox text = All((Control)document.Views["Code"].Control).OfType<TextBox>().Single();
+			// The comment above the view is not in the ALTER VIEW that saves it; the unknown column is on line 7.
+			CodeViewTests.Type(text, "-- Titles\n\nCREATE VIEW dbo.ParentTitles\nAS\nSELECT\n  p.Title,\n  p.Pagez\nFROM dbo.Parents p");
+			UpdateDatabase();
+			IError error = Fixture.Errors.Errors.Single(e => e.Description == "Invalid column name 'Pagez'.");
+			Assert.Equal(7, error.Span.StartLine);
+			error.ErrorProvider.NavigateToError(error);
+			Assert.Equal(6, text.Text.Take(text.SelectionStart).Count(c => c == '\n'));
+		}
+
+		[Fact]
+		public void RenamingAViewAltersTheViewOnItAndALaterRenameAltersTheViewByItsNewName()
+		{
+			Server.ExecuteScript("CREATE VIEW dbo.ShortTitles AS SELECT t.Title FROM dbo.ParentTitles t", "Dialogs");
+			RenameParents("Titles", false, "Views/dbo.ParentTitles");
+			Assert.Contains("FROM dbo.Titles t", (string)Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.ShortTitles')").Single()[0]);
+			// The server keeps the renamed view's text under its old name; the program's view, as its editor reads it, and the next refactoring name it anew.
+			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().FindConnection(Constants.SqlProviderId, System.Configuration.ConfigurationManager.AppSettings["ServerConnectionString"], "Dialogs").ConnectionSupport;
+			Assert.StartsWith("CREATE VIEW [dbo].[Titles] AS", ((Devart.DbForge.DbObjects.SqlServer.SqlView)connection.CreateObjectByType("dbo.Titles", true, true, false, null, "View")).Sql);
+			RenameParents("Mothers", false);
+			Assert.Empty(Fixture.Errors.Errors);
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Contains("FROM dbo.Mothers p", (string)Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.Titles')").Single()[0]);
+			Assert.Equal(new[] { "Children", "Mothers" }, Query("SELECT name FROM sys.tables ORDER BY name").Select(r => (string)r[0]).ToArray());
+		}
+
 		/// <summary>
-		/// Renames Parents through the Rename dialog and the preview's Apply, and gives the refactoring script's document.
+		/// Renames Parents (or the object at <paramref name="path"/>) through the Rename dialog and the preview's Apply (after the server ran
+		/// <paramref name="meanwhile"/>), and gives the refactoring script's document.
 		/// </summary>
-		private IDocument RenameParents(string newName, bool scriptOnly)
+		private IDocument RenameParents(string newName, bool scriptOnly, string path = "Tables/dbo.Parents", string meanwhile = null)
 		{
 			OnDialog<ObjectRefactorRenameForm>(form =>
 			{
@@ -372,11 +416,13 @@ namespace DbForge.Tests
 			{
 				WaitFor(() => All(form).OfType<DevExpress.XtraTreeList.TreeList>().Single().Nodes.Count > 0);
 				Named<DevExpress.XtraEditors.CheckEdit>(form, "chkDoNotExecuteScript").Checked = scriptOnly;
+				if (meanwhile != null)
+					Server.ExecuteScript(meanwhile, "Dialogs");
 				All(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Text == "&Apply").PerformClick();
 				// The script is made and run in the background; the form closes when it is done.
 				WaitFor(() => !form.Visible);
 			});
-			Click("Tables/dbo.Parents", "Rename...");
+			Click(path, "Rename...");
 			return ServiceManager.Documents.FindDocument(DocumentUtils.GenerateSqlMoniker("REFACTOR_SCRIPT", "Code"));
 		}
 	}

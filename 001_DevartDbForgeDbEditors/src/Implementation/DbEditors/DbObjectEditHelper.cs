@@ -832,7 +832,9 @@ namespace Devart.DbForge.DbObjects
 
 		public IError AddError(ErrorCategory category, string description, string moniker, object value)
 		{
-			IError error = new Error((IErrorProvider)Document, category, description, Document.Moniker, (TextSpan)value);
+			// The executor's line is one of the script, which the document shows after its header (DisplaySqlText).
+			int header = (GenerateScriptHeader(FConnectionSupport, ScriptHeaderExtensions.AddScriptExtension | ScriptHeaderExtensions.AddEofs) + Environment.NewLine).Count(c => c == '\n');
+			IError error = new Error((IErrorProvider)Document, category, description, Document.Moniker, ((TextSpan)value).Shift(header, 0));
 			ServiceManager.ErrorList.Add(error);
 			if (FFirstError == null)
 				FFirstError = error;
