@@ -367,6 +367,11 @@ namespace DbForge.Tests
 						int line = System.Array.FindIndex(text.Text.Split('\n'), l => l.StartsWith("ALTER VIEW dbo.ParentTitles")) + 1;
 			Assert.Equal(line, Fixture.Errors.Errors.Single(error => error.Description == "Invalid object name 'dbo.ParentTitles'.").Span.StartLine);
 			Assert.Equal(line - 1, text.Text.Take(text.SelectionStart).Count(c => c == '\n'));
+			// Parents' node names no table now: its open is refused with a warning, and another table still opens.
+			Click("Tables/dbo.Parents", "Edit Table");
+			Click("Tables/dbo.Children", "Edit Table");
+			Assert.Equal(new[] { "The object [Dialogs].[dbo].[Parents] does not exist." }, Fixture.Messages.Shown);
+			Assert.Equal("Children", ServiceManager.Documents.Documents.OfType<IDbObjectDocument>().Single().DbObject.Name);
 		}
 
 		[Fact]

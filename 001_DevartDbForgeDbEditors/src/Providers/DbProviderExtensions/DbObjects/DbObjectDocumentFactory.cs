@@ -89,6 +89,13 @@ namespace Devart.DbForge.DbObjects
 						}
 						((DbObjectDocument)document).DbObject = obj;
 					}
+					catch (OperationCanceledException)
+					{
+						// The object no longer exists (the new document warned of it): the refused document is let go.
+						if (document != null && document.Window == null)
+							((DbObjectDocument)document).Dispose();
+						throw;
+					}
 					finally
 					{
 						ServiceManager.Wait.Stop();
