@@ -370,6 +370,17 @@ GO");
 		}
 
 		[Fact]
+		public void IndexWhoseFilterNamesNoColumnIsRefusedAndNothingOfItIsKept()
+		{
+			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
+			list = Field<Control>(page, "indexesView");
+			host = Field<Control>(page, "indexView");
+			Set(((DbObjectView)Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Qty")).ViewModel, "Filter", "Qtyz > 0");
+			UpdateDatabase("Invalid column name 'Qtyz'.");
+			Assert.Equal(new object[] { "PK_Gadgets", 4L }, Query("SELECT i.name, p.rows FROM sys.indexes i JOIN sys.partitions p ON p.object_id = i.object_id AND p.index_id = i.index_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets')").Single());
+		}
+
+		[Fact]
 		public void IndexWithoutColumnsIsRefused()
 		{
 			SqlTableIndexesEditorPage page = Open<SqlTableIndexesEditorPage>("Gadgets", "Indexes");
