@@ -770,7 +770,7 @@ namespace Devart.DbForge.SqlServer
 			}
 			string comment;
 			database.Comment = Comments(name, 0, 0).TryGetValue(0, out comment) ? comment : null;
-			Row store = database.IsQueryStoreOn ? OptionalRows(name, "SELECT * FROM sys.database_query_store_options").FirstOrDefault() : null;
+			Row store = connectionSupport.ServerInformation.IsPropertySupported("QueryStore") ? OptionalRows(name, "SELECT * FROM sys.database_query_store_options").FirstOrDefault() : null;
 			if (store != null)
 			{
 				database.QueryStore.ActualStateDesc = Text(store, "actual_state_desc");

@@ -546,6 +546,28 @@ namespace Devart.DbForge.SqlServer
 			{ "TRUSTWORTHY", database => database.Trustworthy }, { "HONOR_BROKER_PRIORITY", database => database.IsHonorBrokerPriorityEnabled }, { "ENCRYPTION", database => database.IsEncrypted }
 		};
 
+		/// <summary>
+		/// The settings of ALTER DATABASE SCOPED CONFIGURATION and their values (PRIMARY for secondary: as the primary).
+		/// </summary>
+		private static readonly Dictionary<string, Func<SqlScopedConfiguration, string>> scopedConfigurations = new Dictionary<string, Func<SqlScopedConfiguration, string>>
+		{
+			{ "SET LEGACY_CARDINALITY_ESTIMATION", configuration => configuration.LegacyCardinalityEstimation }, { "FOR SECONDARY SET LEGACY_CARDINALITY_ESTIMATION", configuration => configuration.LegacyCardinalityEstimationSecondary },
+			{ "SET MAXDOP", configuration => configuration.Maxdop.ToString(CultureInfo.InvariantCulture) }, { "FOR SECONDARY SET MAXDOP", configuration => configuration.MaxdopSecondary?.ToString(CultureInfo.InvariantCulture) ?? "PRIMARY" },
+			{ "SET PARAMETER_SNIFFING", configuration => configuration.ParameterSniffing }, { "FOR SECONDARY SET PARAMETER_SNIFFING", configuration => configuration.ParameterSniffingSecondary },
+			{ "SET QUERY_OPTIMIZER_HOTFIXES", configuration => configuration.QueryOptimizerHotfixes }, { "FOR SECONDARY SET QUERY_OPTIMIZER_HOTFIXES", configuration => configuration.QueryOptimizerHotfixesSecondary }
+		};
+
+		/// <summary>
+		/// The options of ALTER DATABASE … SET QUERY_STORE (…) and their values.
+		/// </summary>
+		private static readonly Dictionary<string, Func<SqlQueryStoreOptions, string>> queryStoreOptions = new Dictionary<string, Func<SqlQueryStoreOptions, string>>
+		{
+			{ "OPERATION_MODE", store => store.DesiredStateDesc }, { "DATA_FLUSH_INTERVAL_SECONDS", store => store.DataFlushInterval.ToString(CultureInfo.InvariantCulture) },
+			{ "INTERVAL_LENGTH_MINUTES", store => store.IntervalLength.ToString(CultureInfo.InvariantCulture) }, { "MAX_STORAGE_SIZE_MB", store => store.MaxStorageSize.ToString(CultureInfo.InvariantCulture) },
+			{ "QUERY_CAPTURE_MODE", store => store.QueryCaptureMode }, { "SIZE_BASED_CLEANUP_MODE", store => store.SizeBasedCleanupMode },
+			{ "CLEANUP_POLICY", store => "(STALE_QUERY_THRESHOLD_DAYS = " + store.StaleQueryThreshold.ToString(CultureInfo.InvariantCulture) + ")" }, { "MAX_PLANS_PER_QUERY", store => store.MaxPlansPerQuery.ToString(CultureInfo.InvariantCulture) }
+		};
+
 		private static string AlterDatabase(SqlDatabase source, SqlDatabase target, IOptionGroup options)
 		{
 			StringBuilder script = new StringBuilder();
@@ -578,6 +600,9 @@ namespace Devart.DbForge.SqlServer
 				script.Append("ALTER DATABASE ").Append(database).Append(" COLLATE ").Append(source.CollationName).Append(";\r\n");
 			Func<bool, string> onOff = value => value ? "ON" : "OFF";
 			List<string> set = new List<string>();
+			// A change of containment comes first, alone: the contained database's options below need it.
+			if (source.Containment != target.Containment)
+				set.Add("CONTAINMENT = " + (source.Containment ? "PARTIAL" : "NONE"));
 			if (!string.IsNullOrEmpty(source.Recovery) && !string.Equals(source.Recovery, target.Recovery, StringComparison.OrdinalIgnoreCase))
 				set.Add("RECOVERY " + source.Recovery.Replace("_", string.Empty).Replace("BULKLOGGED", "BULK_LOGGED"));
 			if (source.CompatibilityLevel != target.CompatibilityLevel && source.CompatibilityLevel > 0)
@@ -596,8 +621,48 @@ namespace Devart.DbForge.SqlServer
 				set.Add(source.IsBrokerEnabled ? "ENABLE_BROKER" : "DISABLE_BROKER");
 			foreach (KeyValuePair<string, Func<SqlDatabase, bool>> option in databaseSwitches.Where(option => option.Value(source) != option.Value(target)))
 				set.Add(option.Key + " " + onOff(option.Value(source)));
+			List<string> filestream = new List<string>();
+			if ((source.DirectoryName ?? string.Empty) != (target.DirectoryName ?? string.Empty))
+				filestream.Add("DIRECTORY_NAME = " + (string.IsNullOrEmpty(source.DirectoryName) ? "NULL" : Literal(source.DirectoryName)));
+			if (source.NonTransactedAccess != target.NonTransactedAccess)
+				filestream.Add("NON_TRANSACTED_ACCESS = " + SqlDatabase.GetNonTransactedAccessString(source.NonTransactedAccess));
+			if (filestream.Count > 0)
+				set.Add("FILESTREAM (" + string.Join(", ", filestream) + ")");
+			// Change tracking turned on takes its retention and cleanup; while on, the ones changed.
+			List<string> tracking = new List<string>();
+			if (!target.IsChangeTracking || source.RetentionPeriod != target.RetentionPeriod || source.RetentionPeriodUnits != target.RetentionPeriodUnits)
+				tracking.Add("CHANGE_RETENTION = " + source.RetentionPeriod.ToString(CultureInfo.InvariantCulture) + " " + SqlDatabase.GetRetentionPeriodUnitsKeyword(source.RetentionPeriodUnits));
+			if (!target.IsChangeTracking || source.IsAutoCleanup != target.IsAutoCleanup)
+				tracking.Add("AUTO_CLEANUP = " + onOff(source.IsAutoCleanup));
+			if (source.IsChangeTracking != target.IsChangeTracking)
+				set.Add(source.IsChangeTracking ? "CHANGE_TRACKING = ON (" + string.Join(", ", tracking) + ")" : "CHANGE_TRACKING = OFF");
+			else if (source.IsChangeTracking && tracking.Count > 0)
+				set.Add("CHANGE_TRACKING (" + string.Join(", ", tracking) + ")");
+			// A contained database's options, the ones changed.
+			Func<bool, bool> contained = changed => source.Containment && changed;
+			if (contained(!string.Equals(source.DefaultLanguage, target.DefaultLanguage, StringComparison.OrdinalIgnoreCase)) && !string.IsNullOrEmpty(source.DefaultLanguage))
+				set.Add("DEFAULT_LANGUAGE = " + Quote(source.DefaultLanguage));
+			if (contained(!string.Equals(source.DefaultFulltextLanguage, target.DefaultFulltextLanguage, StringComparison.OrdinalIgnoreCase)) && !string.IsNullOrEmpty(source.DefaultFulltextLanguage))
+				set.Add("DEFAULT_FULLTEXT_LANGUAGE = " + Quote(source.DefaultFulltextLanguage));
+			if (contained(source.NestedTriggers != target.NestedTriggers))
+				set.Add("NESTED_TRIGGERS = " + onOff(source.NestedTriggers));
+			if (contained(source.TransformNoiseWords != target.TransformNoiseWords))
+				set.Add("TRANSFORM_NOISE_WORDS = " + onOff(source.TransformNoiseWords));
+			if (contained(source.TwoDigitYearCutoff != target.TwoDigitYearCutoff))
+				set.Add("TWO_DIGIT_YEAR_CUTOFF = " + source.TwoDigitYearCutoff.ToString(CultureInfo.InvariantCulture));
+			// The Query Store turned on takes its operation mode and the options changed; turned off, nothing else.
+			List<string> queryStore = queryStoreOptions.Where(option => option.Value(source.QueryStore) != option.Value(target.QueryStore) || option.Key == "OPERATION_MODE" && !target.IsQueryStoreOn)
+				.Select(option => option.Key + " = " + option.Value(source.QueryStore)).ToList();
+			if (!source.IsQueryStoreOn && target.IsQueryStoreOn)
+				set.Add("QUERY_STORE = OFF");
+			else if (source.IsQueryStoreOn && queryStore.Count > 0)
+				set.Add("QUERY_STORE" + (target.IsQueryStoreOn ? " (" : " = ON (") + string.Join(", ", queryStore) + ")");
 			foreach (string option in set)
 				script.Append("ALTER DATABASE ").Append(database).Append(" SET ").Append(option).Append(";\r\n");
+			// The database scoped configuration is the current database's.
+			List<string> scoped = scopedConfigurations.Where(option => option.Value(source.ScopedConfiguration) != option.Value(target.ScopedConfiguration)).Select(option => option.Key + " = " + option.Value(source.ScopedConfiguration)).ToList();
+			if (scoped.Count > 0)
+				script.Append("USE ").Append(database).Append(";\r\n").Append(string.Concat(scoped.Select(option => "ALTER DATABASE SCOPED CONFIGURATION " + option + ";\r\n")));
 			return script.ToString();
 		}
 	}

@@ -1,5 +1,6 @@
 // Stand-in for SQL Server (no server can run here): CREATE/ALTER DATABASE with files, filegroups and options, recorded
-// in master's sys.databases/sys.master_files and the database's sys.filegroups/sys.database_files.
+// in master's sys.databases/sys.master_files and the database's sys.filegroups/sys.database_files; the change tracking,
+// FILESTREAM, Query Store options and ALTER DATABASE SCOPED CONFIGURATION in their catalog views.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +24,19 @@ namespace SqlServerStandIn
             ["TemporalHistoryRetention"] = "is_temporal_history_retention_enabled", ["QueryStore"] = "is_query_store_on",
         };
 
+        // The options only a contained database has: their keyword and column of sys.databases (NULL while not contained).
+        static readonly Dictionary<string, (string Keyword, string Column)> ContainedOptions = new Dictionary<string, (string, string)>
+        {
+            ["DefaultLanguage"] = ("DEFAULT_LANGUAGE", "default_language_name"), ["DefaultFullTextLanguage"] = ("DEFAULT_FULLTEXT_LANGUAGE", "default_fulltext_language_name"),
+            ["NestedTriggers"] = ("NESTED_TRIGGERS", "is_nested_triggers_on"), ["TransformNoiseWords"] = ("TRANSFORM_NOISE_WORDS", "is_transform_noise_words_on"),
+            ["TwoDigitYearCutoff"] = ("TWO_DIGIT_YEAR_CUTOFF", "two_digit_year_cutoff"),
+        };
+
+        static readonly Dictionary<string, string> ScopedConfigurations = new Dictionary<string, string>
+        {
+            ["MaxDop"] = "MAXDOP", ["LegacyCardinalityEstimate"] = "LEGACY_CARDINALITY_ESTIMATION", ["ParameterSniffing"] = "PARAMETER_SNIFFING", ["QueryOptimizerHotFixes"] = "QUERY_OPTIMIZER_HOTFIXES",
+        };
+
         void CreateDatabase(CreateDatabaseStatement create)
         {
             if (create.AttachMode != AttachMode.None || create.DatabaseSnapshot != null || create.CopyOf != null)
@@ -32,7 +46,7 @@ namespace SqlServerStandIn
             try
             {
                 if (create.Collation != null) SetDatabase(database, "collation_name", create.Collation.Value);
-                if (create.Containment != null) SetDatabase(database, "containment", create.Containment.Value == ContainmentOptionKind.Partial ? 1 : 0, "containment_desc", create.Containment.Value == ContainmentOptionKind.Partial ? "PARTIAL" : "NONE");
+                if (create.Containment != null) SetContainment(database, create.Containment.Value == ContainmentOptionKind.Partial);
                 var fileId = 0;
                 var dataFiles = create.FileGroups.SelectMany(g => g.FileDeclarations).ToList();
                 foreach (var group in create.FileGroups)
@@ -97,11 +111,68 @@ namespace SqlServerStandIn
                 Server.Master.Execute($"UPDATE \"sys.databases\" SET {columnsAndValues[i]} = @0 WHERE database_id = @1", columnsAndValues[i + 1], database.Id);
         }
 
+        bool IsContained(Database database) => Convert.ToInt32(Server.Master.Scalar("SELECT containment FROM \"sys.databases\" WHERE database_id = @0", database.Id)) != 0;
+
+        // A database made contained takes the server's settings of its contained options (default language us_english, nested triggers on, ...); one made NONE drops them.
+        void SetContainment(Database database, bool partial)
+        {
+            if (IsContained(database) == partial) return;
+            SetDatabase(database, "containment", partial ? 1 : 0, "containment_desc", partial ? "PARTIAL" : "NONE", "default_language_name", partial ? "us_english" : null, "default_fulltext_language_name", partial ? "English" : null,
+                "is_nested_triggers_on", partial ? (object)true : null, "is_transform_noise_words_on", partial ? (object)false : null, "two_digit_year_cutoff", partial ? (object)2049 : null);
+        }
+
         void SetOption(Database database, DatabaseOption option)
         {
             var kind = option.OptionKind.ToString();
+            void SetStore(string column, object value) => database.Execute($"UPDATE \"sys.database_query_store_options\" SET {column} = @0", value);
             switch (option)
             {
+                case DatabaseOption contained when ContainedOptions.TryGetValue(kind, out var known):
+                    if (!IsContained(database))
+                        throw new SqlServerException($"The option '{known.Keyword}' can only be set on a contained database. Database '{database.Name}' is not contained.", 5069);
+                    SetDatabase(database, known.Column, contained is OnOffDatabaseOption on ? on.OptionState == OptionState.On : contained is IdentifierDatabaseOption name ? name.Value.Value
+                        : kind == "TwoDigitYearCutoff" ? int.Parse(((LiteralDatabaseOption)contained).Value.Value, CultureInfo.InvariantCulture) : (object)((LiteralDatabaseOption)contained).Value.Value);
+                    break;
+                case ChangeTrackingDatabaseOption tracking:
+                    if (tracking.OptionState == OptionState.Off) Server.Master.Execute("DELETE FROM \"sys.change_tracking_databases\" WHERE database_id = @0", database.Id);
+                    if (tracking.OptionState == OptionState.On)
+                        Server.Master.Execute("INSERT INTO \"sys.change_tracking_databases\" SELECT @0, 1, 2, 3, 'DAYS', 0 WHERE NOT EXISTS (SELECT 1 FROM \"sys.change_tracking_databases\" WHERE database_id = @0)", database.Id);
+                    if (tracking.OptionState != OptionState.Off && Server.Master.Scalar("SELECT 1 FROM \"sys.change_tracking_databases\" WHERE database_id = @0", database.Id) == null)
+                        throw new SqlServerException($"Change tracking is not enabled on database '{database.Name}'.", 5069);
+                    foreach (var detail in tracking.Details)
+                        if (detail is AutoCleanupChangeTrackingOptionDetail cleanup) Server.Master.Execute("UPDATE \"sys.change_tracking_databases\" SET is_auto_cleanup_on = @0 WHERE database_id = @1", cleanup.IsOn, database.Id);
+                        else if (detail is ChangeRetentionChangeTrackingOptionDetail retention)
+                            Server.Master.Execute("UPDATE \"sys.change_tracking_databases\" SET retention_period = @0, retention_period_units = @1, retention_period_units_desc = @2 WHERE database_id = @3",
+                                int.Parse(retention.RetentionPeriod.Value, CultureInfo.InvariantCulture), (int)retention.Unit, retention.Unit.ToString().ToUpperInvariant(), database.Id);
+                    break;
+                case FileStreamDatabaseOption fileStream:
+                    if (fileStream.DirectoryName != null)
+                        Server.Master.Execute("UPDATE \"sys.database_filestream_options\" SET directory_name = @0 WHERE database_id = @1", fileStream.DirectoryName is NullLiteral ? null : fileStream.DirectoryName.Value, database.Id);
+                    if (fileStream.NonTransactedAccess is NonTransactedFileStreamAccess access)
+                        Server.Master.Execute("UPDATE \"sys.database_filestream_options\" SET non_transacted_access = @0, non_transacted_access_desc = @1 WHERE database_id = @2", (int)access, new[] { "OFF", "READ_ONLY", "FULL" }[(int)access], database.Id);
+                    break;
+                case QueryStoreDatabaseOption store:
+                    var state = store.OptionState == OptionState.NotSet ? -1 : store.OptionState == OptionState.On ? 2 : 0;
+                    foreach (var storeOption in store.Options)
+                        switch (storeOption)
+                        {
+                            case QueryStoreDesiredStateOption desired: state = (int)desired.Value; break;
+                            case QueryStoreDataFlushIntervalOption flush: SetStore("flush_interval_seconds", long.Parse(flush.FlushInterval.Value, CultureInfo.InvariantCulture)); break;
+                            case QueryStoreIntervalLengthOption interval: SetStore("interval_length_minutes", long.Parse(interval.StatsIntervalLength.Value, CultureInfo.InvariantCulture)); break;
+                            case QueryStoreMaxStorageSizeOption size: SetStore("max_storage_size_mb", long.Parse(size.MaxQdsSize.Value, CultureInfo.InvariantCulture)); break;
+                            case QueryStoreTimeCleanupPolicyOption stale: SetStore("stale_query_threshold_days", long.Parse(stale.StaleQueryThreshold.Value, CultureInfo.InvariantCulture)); break;
+                            case QueryStoreMaxPlansPerQueryOption plans: SetStore("max_plans_per_query", long.Parse(plans.MaxPlansPerQuery.Value, CultureInfo.InvariantCulture)); break;
+                            case QueryStoreCapturePolicyOption capture:
+                                SetStore("query_capture_mode", capture.Value == QueryStoreCapturePolicyOptionKind.ALL ? 1 : capture.Value == QueryStoreCapturePolicyOptionKind.AUTO ? 2 : 3);
+                                SetStore("query_capture_mode_desc", capture.Value.ToString());
+                                break;
+                            case QueryStoreSizeCleanupPolicyOption cleanup: SetStore("size_based_cleanup_mode", (int)cleanup.Value); SetStore("size_based_cleanup_mode_desc", cleanup.Value.ToString()); break;
+                            default: throw new SqlServerException($"The Query Store option {storeOption.OptionKind} is not supported by the stand-in SQL Server.");
+                        }
+                    if (state < 0) break;
+                    foreach (var column in new[] { "desired_state", "actual_state" }) { SetStore(column, state); SetStore(column + "_desc", new[] { "OFF", "READ_ONLY", "READ_WRITE" }[state]); }
+                    SetDatabase(database, "is_query_store_on", state != 0);
+                    break;
                 case OnOffDatabaseOption onOff when kind == "AllowSnapshotIsolation":
                     SetDatabase(database, "snapshot_isolation_state", onOff.OptionState == OptionState.On ? 1 : 0, "snapshot_isolation_state_desc", onOff.OptionState == OptionState.On ? "ON" : "OFF");
                     break;
@@ -124,9 +195,7 @@ namespace SqlServerStandIn
                 case DelayedDurabilityDatabaseOption durability:
                     SetDatabase(database, "delayed_durability", (int)durability.Value, "delayed_durability_desc", durability.Value.ToString().ToUpperInvariant());
                     break;
-                case ContainmentDatabaseOption containment:
-                    SetDatabase(database, "containment", containment.Value == ContainmentOptionKind.Partial ? 1 : 0, "containment_desc", containment.Value == ContainmentOptionKind.Partial ? "PARTIAL" : "NONE");
-                    break;
+                case ContainmentDatabaseOption containment: SetContainment(database, containment.Value == ContainmentOptionKind.Partial); break;
                 default:
                     switch (kind)
                     {
@@ -136,8 +205,7 @@ namespace SqlServerStandIn
                         case "ReadOnly": case "ReadWrite": SetDatabase(database, "is_read_only", kind == "ReadOnly"); break;
                         case "Online": case "Offline": SetDatabase(database, "state", kind == "Online" ? 0 : 6, "state_desc", kind.ToUpperInvariant()); break;
                         case "EnableBroker": case "DisableBroker": case "NewBroker": SetDatabase(database, "is_broker_enabled", kind != "DisableBroker"); break;
-                        case "CatalogCollation": case "DefaultLanguage": case "DefaultFullTextLanguage": case "NestedTriggers": case "TransformNoiseWords": case "TwoDigitYearCutoff":
-                        case "FileStream": case "QueryStore": case "AutomaticTuning": case "AcceleratedDatabaseRecovery": case "ChangeTracking": case "VarDecimalStorageFormat":
+                        case "CatalogCollation": case "AutomaticTuning": case "AcceleratedDatabaseRecovery": case "VarDecimalStorageFormat":
                         case "Edition": case "MaxSize": case "ServiceObjective":
                             break; // accepted, not recorded by the stand-in's catalog
                         default: throw new SqlServerException($"The database option {kind} is not supported by the stand-in SQL Server.");
@@ -213,6 +281,16 @@ namespace SqlServerStandIn
                     break;
                 default: throw new SqlServerException($"The statement {alter.GetType().Name} is not supported by the stand-in SQL Server.");
             }
+        }
+
+        // ALTER DATABASE SCOPED CONFIGURATION [FOR SECONDARY] SET: the current database's value (for secondary: NULL is PRIMARY).
+        void SetScopedConfiguration(AlterDatabaseScopedConfigurationSetStatement set)
+        {
+            var name = ScopedConfigurations.TryGetValue(set.Option.OptionKind.ToString(), out var known) ? known
+                : throw new SqlServerException($"The database scoped configuration {set.Option.OptionKind} is not supported by the stand-in SQL Server.");
+            var value = set.Option is MaxDopConfigurationOption maxdop ? (maxdop.Primary ? null : (object)int.Parse(maxdop.Value.Value, CultureInfo.InvariantCulture))
+                : ((OnOffPrimaryConfigurationOption)set.Option).OptionState is var state && state == DatabaseConfigurationOptionState.Primary ? null : (object)(state == DatabaseConfigurationOptionState.On ? 1 : 0);
+            Db.Execute($"UPDATE \"sys.database_scoped_configurations\" SET {(set.Secondary ? "value_for_secondary" : "value")} = @0 WHERE name = @1", value, name);
         }
     }
 }

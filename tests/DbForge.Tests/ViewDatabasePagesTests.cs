@@ -347,6 +347,41 @@ namespace DbForge.Tests
 		}
 
 		[Fact]
+		public void OptionsPageSavesTheScopedConfigurationChangeTrackingContainmentAndQueryStore()
+		{
+			Open(Database, "Edit Database");
+			Func<DevExpress.XtraGrid.Views.Grid.GridView> grid = () => ((Devart.Shell.Controls.OptionsEditControl)Find<Control>(Page("PageOptions"), "gcOptions")).GridView;
+			Func<string, int> row = id => Enumerable.Range(0, grid().RowCount).Single(i => (string)grid().GetRowCellValue(i, "Id") == id);
+			// Each value typed or picked (by its text) in the row's own editor.
+			Action<string, object> edit = (id, value) =>
+			{
+				DevExpress.XtraGrid.Views.Grid.GridView options = grid();
+				OpenCellEditor(options, row(id), "Value");
+				DevExpress.XtraEditors.ComboBoxEdit combo = options.ActiveEditor as DevExpress.XtraEditors.ComboBoxEdit;
+				options.ActiveEditor.EditValue = combo == null ? value : combo.Properties.Items.Cast<object>().Single(item => item.ToString() == (string)value);
+				options.CloseEditor();
+			};
+			edit("MaxDop", 5);
+			edit("IsChangeTracking", true);
+			edit("RetentionPeriod", 5);
+			edit("RetentionPeriodUnits", "HOURS");
+			edit("ContainmentType", MsSqlSR.DatabaseOptionsPagePartialContainmentType);
+			edit("TwoDigitYearCutoff", 2030);
+			edit("RequestedOperationMode", "READ_WRITE");
+			edit("MaxStorageSize", 500);
+			string script = ScriptChanges();
+			Assert.Contains("SET CHANGE_TRACKING = ON (CHANGE_RETENTION = 5 HOURS, AUTO_CLEANUP = ON);", script);
+			Assert.Matches(@"SET CONTAINMENT = PARTIAL;[\s\S]*SET TWO_DIGIT_YEAR_CUTOFF = 2030;", script);
+			Assert.Contains("SET QUERY_STORE = ON (OPERATION_MODE = READ_WRITE, MAX_STORAGE_SIZE_MB = 500);", script);
+			Assert.Contains("ALTER DATABASE SCOPED CONFIGURATION SET MAXDOP = 5;", script);
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Run("RefreshDbObject");
+			string[] ids = { "MaxDop", "IsChangeTracking", "RetentionPeriod", "RetentionPeriodUnits", "ContainmentType", "TwoDigitYearCutoff", "RequestedOperationMode", "MaxStorageSize" };
+			Assert.Equal(new object[] { 5, true, 5, Devart.DbForge.DbObjects.SqlServer.RetentionPeriodUnit.Hours, true, 2030, "READ_WRITE", 500 }, ids.Select(id => grid().GetRowCellValue(row(id), "Value")));
+		}
+
+		[Fact]
 		public void GeneralPageRefusesAnEmptyName()
 		{
 			Open(Database, "Edit Database");
