@@ -639,17 +639,19 @@ namespace Devart.DbForge.SqlServer
 			else if (source.IsChangeTracking && tracking.Count > 0)
 				set.Add("CHANGE_TRACKING (" + string.Join(", ", tracking) + ")");
 			// A contained database's options, the ones changed.
-			Func<bool, bool> contained = changed => source.Containment && changed;
-			if (contained(!string.Equals(source.DefaultLanguage, target.DefaultLanguage, StringComparison.OrdinalIgnoreCase)) && !string.IsNullOrEmpty(source.DefaultLanguage))
-				set.Add("DEFAULT_LANGUAGE = " + Quote(source.DefaultLanguage));
-			if (contained(!string.Equals(source.DefaultFulltextLanguage, target.DefaultFulltextLanguage, StringComparison.OrdinalIgnoreCase)) && !string.IsNullOrEmpty(source.DefaultFulltextLanguage))
-				set.Add("DEFAULT_FULLTEXT_LANGUAGE = " + Quote(source.DefaultFulltextLanguage));
-			if (contained(source.NestedTriggers != target.NestedTriggers))
-				set.Add("NESTED_TRIGGERS = " + onOff(source.NestedTriggers));
-			if (contained(source.TransformNoiseWords != target.TransformNoiseWords))
-				set.Add("TRANSFORM_NOISE_WORDS = " + onOff(source.TransformNoiseWords));
-			if (contained(source.TwoDigitYearCutoff != target.TwoDigitYearCutoff))
-				set.Add("TWO_DIGIT_YEAR_CUTOFF = " + source.TwoDigitYearCutoff.ToString(CultureInfo.InvariantCulture));
+			if (source.Containment)
+			{
+				if (!string.Equals(source.DefaultLanguage, target.DefaultLanguage, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(source.DefaultLanguage))
+					set.Add("DEFAULT_LANGUAGE = " + Quote(source.DefaultLanguage));
+				if (!string.Equals(source.DefaultFulltextLanguage, target.DefaultFulltextLanguage, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(source.DefaultFulltextLanguage))
+					set.Add("DEFAULT_FULLTEXT_LANGUAGE = " + Quote(source.DefaultFulltextLanguage));
+				if (source.NestedTriggers != target.NestedTriggers)
+					set.Add("NESTED_TRIGGERS = " + onOff(source.NestedTriggers));
+				if (source.TransformNoiseWords != target.TransformNoiseWords)
+					set.Add("TRANSFORM_NOISE_WORDS = " + onOff(source.TransformNoiseWords));
+				if (source.TwoDigitYearCutoff != target.TwoDigitYearCutoff)
+					set.Add("TWO_DIGIT_YEAR_CUTOFF = " + source.TwoDigitYearCutoff.ToString(CultureInfo.InvariantCulture));
+			}
 			// The Query Store turned on takes its operation mode and the options changed; turned off, nothing else.
 			List<string> queryStore = queryStoreOptions.Where(option => option.Value(source.QueryStore) != option.Value(target.QueryStore) || option.Key == "OPERATION_MODE" && !target.IsQueryStoreOn)
 				.Select(option => option.Key + " = " + option.Value(source.QueryStore)).ToList();
