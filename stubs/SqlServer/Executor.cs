@@ -545,8 +545,8 @@ namespace SqlServerStandIn
             else if ((match = Regex.Match(message, @"no such function: (.+)")).Success)
                 translated = new SqlServerException($"'{match.Groups[1].Value}' is not a recognized built-in function name.", 195, 1, 15);
             else translated = new SqlServerException(message, 50000);
-            // The line (in the batch) of the name the server could not bind (a multi-part name's parts and dots), else of the statement.
-            var tokens = statement.ScriptTokenStream.Skip(statement.FirstTokenIndex).Take(statement.LastTokenIndex - statement.FirstTokenIndex + 1).ToList();
+            // The line (in the batch) of the name the server could not bind (a multi-part name's parts and dots, whatever spaces stand between them), else of the statement.
+            var tokens = statement.ScriptTokenStream.Skip(statement.FirstTokenIndex).Take(statement.LastTokenIndex - statement.FirstTokenIndex + 1).Where(t => t.TokenType != TSqlTokenType.WhiteSpace).ToList();
             var length = 2 * match.Groups[1].Value.Split('.').Length - 1;
             translated.LineNumber = tokens.Where((token, i) => match.Success && string.Equals(string.Concat(tokens.GetRange(i, Math.Min(length, tokens.Count - i)).Select(t => t.Text.Trim('[', ']', '"'))), match.Groups[1].Value, StringComparison.OrdinalIgnoreCase))
                 .FirstOrDefault()?.Line ?? statement.StartLine;
