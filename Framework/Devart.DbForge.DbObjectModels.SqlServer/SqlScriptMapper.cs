@@ -223,6 +223,8 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 				return;
 			}
 			SqlTable table = (SqlTable)dbObject;
+			// A column of the text that the table had from the server stays that column (a later rename renames it with its data).
+			ILookup<string, DbColumn> existing = table.Columns.Cast<DbColumn>().Where(column => !column.IsNotCreated).ToLookup(column => column.Name, StringComparer.OrdinalIgnoreCase);
 			foreach (DbObjectCollection collection in new[] { table.Constraints, table.Indexes, table.Statistics, table.Triggers, table.Columns })
 				collection.Clear();
 			table.Comment = null;
@@ -230,7 +232,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 				if (statement is CreateTableStatement)
 				{
 					foreach (ColumnDefinition definition in ((CreateTableStatement)statement).Definition.ColumnDefinitions)
-						AddColumn(table, definition);
+						AddColumn(table, definition, existing);
 					AddConstraints(table, ((CreateTableStatement)statement).Definition.TableConstraints, null);
 				}
 				else if (statement is AlterTableAddTableElementStatement)
@@ -278,9 +280,10 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 				}
 		}
 
-		private static void AddColumn(SqlTable table, ColumnDefinition definition)
+		private static void AddColumn(SqlTable table, ColumnDefinition definition, ILookup<string, DbColumn> existing)
 		{
-			SqlColumn column = new SqlColumn(table.Container, definition.ColumnIdentifier.Value, table) { Nullable = true, IsNotCreated = true };
+			DbColumn old = existing[definition.ColumnIdentifier.Value].FirstOrDefault();
+			SqlColumn column = new SqlColumn(table.Container, definition.ColumnIdentifier.Value, table) { Nullable = true, IsNotCreated = old == null, OldName = old?.OldName };
 			table.Columns.Add(column);
 			if (definition.ComputedColumnExpression != null)
 			{

@@ -33,7 +33,7 @@ namespace DbForge.Tests
 		/// <summary>
 		/// The document's Code view shown as a click on its tab shows it, and the text box the user types in.
 		/// </summary>
-		private static TextBox Code(IDbObjectDocument document)
+		internal static TextBox Code(IDbObjectDocument document)
 		{
 			document.Window.ActiveView = document.Views["Code"];
 			return DocumentSavingTests.All((Control)document.Views["Code"].Control).OfType<TextBox>().Single();

@@ -259,6 +259,10 @@ GO");
 		{
 			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Qty FROM dbo.Gadgets g", "Workshop");
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
+			// A column typed in the T-SQL tab first leaves the server's columns as they are.
+			TextBox code = CodeViewTests.Code(document);
+			CodeViewTests.Type(code, code.Text.Replace("  CONSTRAINT [PK_Gadgets]", "  [Extra] int NULL,\r\n  CONSTRAINT [PK_Gadgets]"));
+			document.Window.ActiveView = document.Views["General"];
 			Field<GridView>(Field<object>(page, "columnsView"), "gvCollection").SetRowCellValue(2, "Name", "Quantity");
 			// Yes, update the objects that refer to it; the preview lists the view once it has found it, and Apply writes the script.
 			fixture.Messages.Answer = message => 0;
