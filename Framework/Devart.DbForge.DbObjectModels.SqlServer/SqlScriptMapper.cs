@@ -248,6 +248,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 						index.AddColumn(table.Columns[column.Column.MultiPartIdentifier.Identifiers.Last().Value], column.SortOrder == SortOrder.Descending ? DbIndex.SortOrderType.Descending : DbIndex.SortOrderType.Ascending);
 					foreach (ColumnReferenceExpression column in create.IncludeColumns)
 						index.AddColumn(table.Columns[column.MultiPartIdentifier.Identifiers.Last().Value], DbIndex.SortOrderType.Included);
+					SetPlacement(index.StorageOptions, create.OnFileGroupOrPartitionScheme);
 					index.Fillfactor = create.IndexOptions.OfType<IndexExpressionOption>().Where(option => option.OptionKind == IndexOptionKind.FillFactor).Select(option => int.Parse(Text(option.Expression), CultureInfo.InvariantCulture)).FirstOrDefault();
 					table.Indexes.Add(index);
 				}
@@ -278,6 +279,22 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 					else if (table.Indexes[values[7]] is SqlIndex)
 						((SqlIndex)table.Indexes[values[7]]).Comment = values[1];
 				}
+			// A table's data lies where its clustered index does (the Storage page moves that index); a heap's, where the table's ON clause puts it.
+			CreateTableStatement createTable = objectModel.Definitions.OfType<CreateTableStatement>().FirstOrDefault();
+			if (createTable != null && table.GetClusteredIndex() == null)
+				SetPlacement(table.StorageOptions, createTable.OnFileGroupOrPartitionScheme);
+		}
+
+		/// <summary>
+		/// The filegroup or partition scheme that an ON clause names, as the Storage page sets it; none is the database's default filegroup.
+		/// </summary>
+		private static void SetPlacement(SqlStorageOptions storage, FileGroupOrPartitionScheme on)
+		{
+			bool scheme = on?.PartitionSchemeColumns.Count > 0;
+			storage.Filegroup = on == null || scheme ? null : on.Name.Value;
+			storage.PartitionSchemeName = scheme ? on.Name.Value : null;
+			storage.PartitionColumnName = scheme ? on.PartitionSchemeColumns[0].Value : null;
+			storage.IsDefaultFilegroup = on == null;
 		}
 
 		private static void AddColumn(SqlTable table, ColumnDefinition definition, ILookup<string, DbColumn> existing)
@@ -368,6 +385,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 				{
 					SqlRelationalIndex index = table.CreateKeyIndex((SqlUniqueKey)constraint);
 					index.Clustered = ((UniqueConstraintDefinition)definition).Clustered ?? ((SqlUniqueKey)constraint).IsPrimary;
+					SetPlacement(index.StorageOptions, ((UniqueConstraintDefinition)definition).OnFileGroupOrPartitionScheme);
 					table.Indexes.Add(index);
 				}
 			}

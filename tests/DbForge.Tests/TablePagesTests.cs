@@ -499,6 +499,12 @@ GO");
 			UpdateDatabase();
 			Assert.Equal(new object[] { "Archive", true }, Query("SELECT d.name, i.is_primary_key FROM sys.indexes i JOIN sys.data_spaces d ON d.data_space_id = i.data_space_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets')").Single());
 			Assert.Equal(new object[] { "FK_Parts_Gadgets", 1 }, Query("SELECT f.name, (SELECT COUNT(*) FROM dbo.Parts) FROM sys.foreign_keys f").Single());
+			// The T-SQL tab's text keeps the table where it is: statistics added there are all that changes.
+			TextBox code = CodeViewTests.Code(document);
+			CodeViewTests.Type(code, code.Text + "\r\nCREATE STATISTICS [ST_Qty] ON [dbo].[Gadgets] ([Qty]);");
+			string script = ScriptChanges();
+			Assert.Contains("CREATE STATISTICS [ST_Qty] ON [dbo].[Gadgets] ([Qty]);", script);
+			Assert.DoesNotContain("INDEX", script);
 		}
 	}
 
