@@ -383,10 +383,14 @@ namespace Devart.DbForge.SqlServer
 
 		/// <summary>
 		/// The column of <paramref name="target"/> that <paramref name="column"/> was: by its old name unless the options say "UseColumnOldName" is false.
+		/// A new column under a renamed column's old name is new: the server's column of that name is the renamed one.
 		/// </summary>
 		private static DbColumn Was(SqlTable target, DbObject column, IOptionGroup options)
 		{
-			return (DbColumn)(Option(options, "UseColumnOldName", true) ? Find(target.Columns, column) : target.Columns.Cast<DbObject>().FirstOrDefault(other => string.Equals(other.Name, column.Name, StringComparison.OrdinalIgnoreCase)));
+			if (!Option(options, "UseColumnOldName", true))
+				return (DbColumn)target.Columns.Cast<DbObject>().FirstOrDefault(other => string.Equals(other.Name, column.Name, StringComparison.OrdinalIgnoreCase));
+			DbObject old = Find(target.Columns, column);
+			return old != null && string.IsNullOrEmpty(column.OldName) && (column.OwnerObject as DbTable)?.Columns.Cast<DbObject>().Any(other => other != column && string.Equals(other.OldName, old.Name, StringComparison.OrdinalIgnoreCase)) == true ? null : (DbColumn)old;
 		}
 
 		/// <summary>

@@ -264,6 +264,8 @@ GO");
 			CodeViewTests.Type(code, code.Text.Replace("  CONSTRAINT [PK_Gadgets]", "  [Extra] int NULL,\r\n  CONSTRAINT [PK_Gadgets]"));
 			document.Window.ActiveView = document.Views["General"];
 			Field<GridView>(Field<object>(page, "columnsView"), "gvCollection").SetRowCellValue(2, "Name", "Quantity");
+			// A new column under the old name is added, empty.
+			AddRow(Field<GridView>(Field<object>(page, "columnsView"), "gvCollection"), "Name", "Qty");
 			// Yes, update the objects that refer to it; the preview lists the view once it has found it, and Apply writes the script.
 			fixture.Messages.Answer = message => 0;
 			fixture.OnDialog<ObjectRefactorPreviewForm>(form =>
@@ -273,7 +275,7 @@ GO");
 				Field<DevExpress.XtraEditors.SimpleButton>(form, "btApply").PerformClick();
 			});
 			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion);
-			Assert.Equal(new object[] { 5, 5, 7, 9 }, Query("SELECT Quantity FROM dbo.Gadgets ORDER BY Id").Select(r => r[0]));
+			Assert.Equal(new object[] { "5:", "5:", "7:", "9:" }, Query("SELECT Quantity, Qty FROM dbo.Gadgets ORDER BY Id").Select(r => r[0] + ":" + r[1]));
 			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
 		}
 
