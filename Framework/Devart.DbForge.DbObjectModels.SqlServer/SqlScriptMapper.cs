@@ -128,8 +128,13 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 					database.UnresolvedReferences.Add(new DbObjectReference(owner.BaseIdentifier.Value, null, null, Where(owner)));
 			}
 			foreach (DbObjectModel created in database.Members.SelectMany(member => member.Members).OfType<DbObjectModel>().Where(member => member.ObjectType == DbObjectType.Table))
+			{
+				// A statement on a table the text doesn't declare (its CREATE TABLE renamed) is an error of the table's text.
+				foreach (IDbObjectReference reference in database.UnresolvedReferences)
+					created.UnresolvedReferences.Add(reference);
 				foreach (Identifier column in created.Definitions.OfType<TSqlFragment>().SelectMany(ColumnNames).Where(column => !created.Members.Any(member => string.Equals(member.Name, column.Value, StringComparison.OrdinalIgnoreCase))))
 					created.UnresolvedReferences.Add(new DbObjectReference(column.Value, null, null, Where(column)));
+			}
 			return new List<IDbObjectModel> { database };
 		}
 

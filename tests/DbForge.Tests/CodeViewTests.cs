@@ -92,6 +92,9 @@ namespace DbForge.Tests
 			Assert.Equal(new[] { string.Format(DbErrorsRes.DbObjectDocument_SaveWithErrors, ((Devart.Shell.Common.Document.Document)document).Name) }, fixture.Messages.Shown);
 			Assert.True(((ISavable)document).Modified);
 			Assert.Equal(new[] { "Id", "Label" }, Columns("Parcels"));
+			// A table renamed in its CREATE TABLE and not in a later statement: that statement's name is listed at its line.
+			Type(code, code.Text.Replace("NOT NULL\r\n", "NOT NULL,\r\n").Replace("[dbo].[Parcels]", "[dbo].[Boxes]") + "\r\nCREATE INDEX [IX_Label] ON [dbo].[Parcels] ([Label]);");
+			Assert.Equal(new[] { string.Format(ProviderSR.ParseUnknownIdentifier, "Parcels") + ":8", DbErrorsRes.ParseObjectErrorMessage + ":0" }, fixture.Errors.Errors.Select(error => error.Description + ":" + error.Span.StartLine));
 		}
 
 		[Fact]
