@@ -47,6 +47,8 @@ namespace Devart.DbForge
 		protected TableLayoutPanel tlpLayout = new TableLayoutPanel { Dock = DockStyle.Bottom, Height = 34, ColumnCount = 1, RowCount = 2 };
 		protected readonly List<IRefactorItem> toUpdateResultsList = new List<IRefactorItem>();
 		protected IRefactorItem currentResult;
+		private List<IRefactorItem> markedItems;
+		private string markedText;
 
 		public RenamePreviewForm(IDbLanguageService languageService, bool checkChanges)
 		{
@@ -63,6 +65,14 @@ namespace Devart.DbForge
 			{
 				UpdateChildrenCheckState(e.Node);
 				NodeCheckStateChanged(e.Node);
+				// The preview marks the shown occurrences again when a tick changed.
+				if (toUpdateResultsList.Count > 0 && markedText != null)
+				{
+					markedItems.ForEach(item => item.TextMarker?.Delete());
+					((TextEditorControl)previewEditor).Text = markedText;
+					UpdateCurrentListMarkers(markedItems);
+				}
+				toUpdateResultsList.Clear();
 			};
 			tlChanges.FocusedNodeChanged += (sender, e) =>
 			{
@@ -99,10 +109,11 @@ namespace Devart.DbForge
 		{
 		}
 
-		/// <summary>The text an occurrence gets: the new name.</summary>
+		/// <summary>The text an occurrence gets: the new name, its own text when it is not renamed.</summary>
 		protected virtual string GetTextForMarker(IRefactorItem item)
 		{
-			return (item as IDbObjectRefactorItem)?.RenameWithText;
+			IDbObjectRefactorItem occurrence = item as IDbObjectRefactorItem;
+			return occurrence == null || occurrence.PerformRenaming ? occurrence?.RenameWithText : occurrence.OriginalText;
 		}
 
 		/// <summary>Lays the buttons out at the bottom right.</summary>
@@ -144,6 +155,8 @@ namespace Devart.DbForge
 		/// <summary>Marks the occurrences shown in the preview, last marked first so that the first stays selected and the spans before a replaced one stay in place.</summary>
 		protected void UpdateCurrentListMarkers(List<IRefactorItem> items)
 		{
+			markedItems = items;
+			markedText = ((TextEditorControl)previewEditor).Text;
 			foreach (IRefactorItem item in items)
 				if (item.Address != null && GetTextForMarker(item) != null)
 					item.TextMarker = new SelectionMarker((TextEditorControl)previewEditor, item.Address.TextSpan, GetTextForMarker(item));

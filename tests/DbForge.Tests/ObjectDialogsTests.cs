@@ -328,6 +328,10 @@ namespace DbForge.Tests
 				preview = All(form).OfType<ITextEditor>().Single().Text;
 				changes.FocusedNode = view.Nodes[0];
 				Assert.Equal(preview, All(form).OfType<ITextEditor>().Single().Text);
+				// The occurrence unticked by the user shows its own text again.
+				view.Nodes[0].CheckState = CheckState.Unchecked;
+				typeof(TreeView).GetMethod("OnAfterCheck", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(changes, new object[] { new TreeViewEventArgs(view.Nodes[0], TreeViewAction.ByMouse) });
+				Assert.Contains("dbo.Parents", All(form).OfType<ITextEditor>().Single().Text);
 				form.DialogResult = DialogResult.Cancel;
 			});
 			Click("Tables/dbo.Parents", "Rename...");
