@@ -230,7 +230,8 @@ namespace Devart.Shell.Controls
 	/// </summary>
 	public class WaitControl : UserControl
 	{
-		private readonly Label caption = new Label { AutoSize = true, Font = new Font(VisualStyleConstants.FontUI, FontStyle.Bold), Dock = DockStyle.Top };
+		private static readonly Font CaptionFont = new Font(VisualStyleConstants.FontUI, FontStyle.Bold);
+		private readonly Label caption = new Label { AutoSize = true, Font = CaptionFont, Dock = DockStyle.Top };
 		private readonly Label description = new Label { AutoSize = true, Dock = DockStyle.Top };
 
 		public WaitControl()

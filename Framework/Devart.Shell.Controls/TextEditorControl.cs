@@ -37,7 +37,8 @@ namespace Devart.Shell.Controls
 			}
 		}
 
-		private readonly TextBox textBox = new TextBox { Multiline = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Both, WordWrap = false, AcceptsTab = true, AcceptsReturn = true, Font = new Font(FontFamily.GenericMonospace, 9f) };
+		private static readonly Font CodeFont = new Font(FontFamily.GenericMonospace, 9f);
+		private readonly TextBox textBox = new TextBox { Multiline = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Both, WordWrap = false, AcceptsTab = true, AcceptsReturn = true, Font = CodeFont };
 		private readonly UndoManager undoManager = new UndoManager();
 		private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		private string lastText = string.Empty;

@@ -169,7 +169,8 @@ namespace Devart.Shell
 
 	public static class VisualStyleConstants
 	{
-		public static Font FontUI => SystemFonts.MessageBoxFont ?? Control.DefaultFont;
+		// One font for all: SystemFonts makes a new font on each call, which nothing disposes.
+		public static Font FontUI { get; } = SystemFonts.MessageBoxFont ?? Control.DefaultFont;
 	}
 }
 

@@ -32,6 +32,8 @@ namespace DevExpress.XtraVerticalGrid
     {
         object selectedObject;
         readonly TableLayoutPanel table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Top };
+        // The categories' bold font, made once for the grid rather than on each rebuild.
+        Font categoryFont;
         readonly Dictionary<BaseRow, Control[]> shown = new Dictionary<BaseRow, Control[]>();
         public PropertyGridControl() { Rows = new RowCollection(this); table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize)); table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100)); Controls.Add(table); }
         public RowCollection Rows { get; }
@@ -94,7 +96,7 @@ namespace DevExpress.XtraVerticalGrid
             foreach (BaseRow category in Rows)
             {
                 if (!category.Visible) continue;
-                table.Controls.Add(new Label { Text = category.Properties.Caption, Font = new Font(Font, FontStyle.Bold), AutoSize = true, Margin = new Padding(2, 6, 2, 2) }, 0, table.RowCount);
+                table.Controls.Add(new Label { Text = category.Properties.Caption, Font = categoryFont ?? (categoryFont = new Font(Font, FontStyle.Bold)), AutoSize = true, Margin = new Padding(2, 6, 2, 2) }, 0, table.RowCount);
                 table.SetColumnSpan(table.GetControlFromPosition(0, table.RowCount), 2);
                 TrackShown(category, table.GetControlFromPosition(0, table.RowCount++));
                 foreach (BaseRow row in category.ChildRows.Where(r => r.Visible))

@@ -75,12 +75,14 @@ namespace SsmsHost
 	/// </summary>
 	public class QueryDocument : TextBox, ISupportConnection
 	{
+		private static readonly System.Drawing.Font QueryFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 10);
+
 		public QueryDocument(string name)
 		{
 			Multiline = true;
 			ScrollBars = ScrollBars.Both;
 			Dock = DockStyle.Fill;
-			Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 10);
+			Font = QueryFont;
 			Name = name;
 			Automation = ComStandIn.Create(this, "EnvDTE.Document", "EnvDTE.TextSelection");
 		}
