@@ -187,9 +187,10 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				token.ThrowIfCancellationRequested();
 				if (entry.MainItem.PerformRenaming && (entry.MainObjectScriptGetter == null || written.Add(entry.MainObjectScriptGetter)))
 					AppendBatch(script, entry.MainObjectScriptGetter != null ? entry.MainObjectScriptGetter() : RenameScript(entry.MainItem));
-				foreach (IGrouping<IDbObject, Item> module in entry.Dependencies.OfType<Item>().Where(item => item.PerformRenaming).GroupBy(item => item.DependentObject))
-					AppendBatch(script, AlterText(module.First().DependentObjectText, module.ToList()));
 			}
+			// A module that names several renamed objects (a table's columns) is altered once, with all of them.
+			foreach (IGrouping<string, Item> module in entries.SelectMany(entry => entry.Dependencies).OfType<Item>().Where(item => item.PerformRenaming).GroupBy(item => item.DependentObject.FullName))
+				AppendBatch(script, AlterText(module.First().DependentObjectText, module.ToList()));
 			return script.ToString();
 		}
 

@@ -457,7 +457,9 @@ namespace Devart.DbForge.SqlServer
 				previous[item] = Find(oldParts, item) is DbObject old && !previous.ContainsValue(old) ? old : null;
 			Func<DbObject, DbObject> before = item => previous.TryGetValue(item, out DbObject old) ? old : null;
 			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Was(target, column, options).Name, column.Name)).ToList();
-			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamed.Aggregate(Shape(before(item)), (text, names) => text.Replace(Quote(names.Item1), Quote(names.Item2)))
+			// The renamed columns' names are replaced at once, so that two columns that swap names keep their own.
+			Func<string, string> renamedIn = text => renamed.Count == 0 ? text : Regex.Replace(text, string.Join("|", renamed.Select(names => Regex.Escape(Quote(names.Item1)))), match => Quote(renamed.First(names => Quote(names.Item1) == match.Value).Item2));
+			Func<DbObject, bool> changed = item => before(item) == null || Shape(item) != renamedIn(Shape(before(item)))
 				|| ColumnsOf(before(item)).Any(column => changedColumns.Contains(column.Name));
 			// A key that only moves to another filegroup moves with its index (DROP_EXISTING), which keeps the foreign keys that reference it.
 			Func<DbObject, string> unplaced = item => Regex.Replace(Shape(item), @" ON \[.*$", string.Empty);
@@ -470,6 +472,23 @@ namespace Devart.DbForge.SqlServer
 			// A column the server has not yet (added to the table for a column dialog's Create mode) is not dropped.
 			foreach (DbColumn old in target.Columns.Cast<DbColumn>().Where(old => !old.IsNotCreated && !source.Columns.Cast<DbObject>().Any(column => Was(target, column, options) == old)))
 				script.Append("ALTER TABLE ").Append(table).Append(" DROP COLUMN ").Append(Quote(old.Name)).Append(";\r\n");
+			// A column is renamed once no other renamed column holds its new name, and columns whose renames go round pass through a free name.
+			List<Tuple<string, string>> pending = renamed.ToList();
+			while (pending.Count > 0)
+			{
+				Tuple<string, string> next = pending.FirstOrDefault(names => !pending.Any(other => other != names && string.Equals(other.Item1, names.Item2, StringComparison.OrdinalIgnoreCase)));
+				if (next == null)
+				{
+					string free = pending[0].Item1;
+					for (int i = 1; target.Columns.Cast<DbObject>().Concat(source.Columns.Cast<DbObject>()).Any(column => string.Equals(column.Name, free, StringComparison.OrdinalIgnoreCase)); i++)
+						free = pending[0].Item1 + i;
+					next = Tuple.Create(pending[0].Item1, free);
+					pending[0] = Tuple.Create(free, pending[0].Item2);
+				}
+				else
+					pending.Remove(next);
+				script.Append("EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, next.Item1)) + ", " + Literal(next.Item2) + ", 'COLUMN';\r\n");
+			}
 			// A new column's new default is added with it, which fills the default into the table's rows.
 			List<DbObject> inline = new List<DbObject>();
 			foreach (DbColumn column in source.Columns)
@@ -483,8 +502,6 @@ namespace Devart.DbForge.SqlServer
 						.Append(inline.Contains(constraint) ? " " + Regex.Replace(ConstraintDefinition(constraint), " FOR " + Regex.Escape(Quote(column.Name)) + "$", string.Empty) : string.Empty).Append(";\r\n");
 				else
 				{
-					if (old.Name != column.Name)
-						script.Append("EXEC sp_rename " + Literal(names.Build(source.SchemaName, source.Name, old.Name)) + ", " + Literal(column.Name) + ", 'COLUMN';\r\n");
 					if (definition(old) != definition(column))
 						script.Append(column.IsComputed || old.IsComputed
 							? "ALTER TABLE " + table + " DROP COLUMN " + Quote(column.Name) + ";\r\nALTER TABLE " + table + " ADD " + ColumnDefinition(column) + ";\r\n"
@@ -497,9 +514,9 @@ namespace Devart.DbForge.SqlServer
 				script.Append(Regex.Replace(ConstraintDefinition(item), @"^CONSTRAINT (.+) (?:PRIMARY KEY|UNIQUE) (\w+) (\(.*?\))", "CREATE UNIQUE $2 INDEX $1 ON " + table + " $3 WITH (DROP_EXISTING = ON)")).Append(";\r\n");
 			// A check added again names a renamed column by its new name, as the server's own check does after sp_rename;
 			// a string literal and a function's name are left as they are.
-			Func<DbObject, string> create = item => !(item is DbCheckConstraint) || before(item) == null ? Create(item, table)
-				: renamed.Aggregate(Create(item, table), (text, names) => Regex.Replace(text, "(?<= CHECK .*)(?:N?'(?:[^']|'')*'|" + NamePattern(names.Item1) + @"(?!\]?\s*\())",
-					match => match.Value.EndsWith("'") ? match.Value : Quote(names.Item2), RegexOptions.IgnoreCase));
+			Func<DbObject, string> create = item => !(item is DbCheckConstraint) || before(item) == null || renamed.Count == 0 ? Create(item, table)
+				: Regex.Replace(Create(item, table), "(?<= CHECK .*)(?:N?'(?:[^']|'')*'|(?:" + string.Join("|", renamed.Select(names => NamePattern(names.Item1))) + @")(?!\]?\s*\())",
+					match => match.Value.EndsWith("'") ? match.Value : Quote(renamed.First(names => string.Equals(names.Item1, match.Value.Trim('[', ']'), StringComparison.OrdinalIgnoreCase)).Item2), RegexOptions.IgnoreCase);
 			foreach (DbObject item in newParts.Where(item => (before(item) == null || dropped.Contains(before(item))) && !inline.Contains(item)).OrderBy(item => item is DbForeignKey ? 1 : 0))
 				script.Append(item is DbTrigger && before(item) != null ? "GO\r\n" + SourceAlter((DbSourceObject)item) + "\r\nGO" : create(item)).Append("\r\n");
 			if (Option(options, "IncludeComments", true))

@@ -257,7 +257,7 @@ GO");
 		[Fact]
 		public void ColumnRenamedInTheGridIsRenamedWithItsDataAndTheViewThatNamesItIsRefactored()
 		{
-			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Qty FROM dbo.Gadgets g", "Workshop");
+			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Qty FROM dbo.Gadgets g\r\nGO\r\nALTER TABLE dbo.Gadgets ADD CONSTRAINT CK_Gadgets_Name CHECK ([Name] <> N'')", "Workshop");
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
 			// A column typed in the T-SQL tab first leaves the server's columns as they are.
 			TextBox code = CodeViewTests.Code(document);
@@ -268,15 +268,26 @@ GO");
 			AddRow(Field<GridView>(Field<object>(page, "columnsView"), "gvCollection"), "Name", "Qty");
 			// Yes, update the objects that refer to it; the preview lists the view once it has found it, and Apply writes the script.
 			fixture.Messages.Answer = message => 0;
-			fixture.OnDialog<ObjectRefactorPreviewForm>(form =>
+			System.Action apply = () => fixture.OnDialog<ObjectRefactorPreviewForm>(form =>
 			{
 				for (System.DateTime end = System.DateTime.Now.AddSeconds(10); form.Phase != RefactorPhase.DependenciesReady && System.DateTime.Now < end; System.Threading.Thread.Sleep(10))
 					Application.DoEvents();
 				Field<DevExpress.XtraEditors.SimpleButton>(form, "btApply").PerformClick();
 			});
+			apply();
 			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion);
 			Assert.Equal(new object[] { "5:", "5:", "7:", "9:" }, Query("SELECT Quantity, Qty FROM dbo.Gadgets ORDER BY Id").Select(r => r[0] + ":" + r[1]));
-			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Quantity FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+			// Two columns that swap names (through Tmp) keep their rows, a check follows its column and the view that names both is altered with both.
+			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
+			grid.SetRowCellValue(2, "Name", "Tmp");
+			grid.SetRowCellValue(1, "Name", "Quantity");
+			grid.SetRowCellValue(2, "Name", "Name");
+			apply();
+			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion, DbEditorsSR.EditorRefactorQuestion);
+			Assert.Equal(new object[] { "bolt:5", "nut:5", "gear:7", "cog:9" }, Query("SELECT Quantity, Name FROM dbo.Gadgets ORDER BY Id").Select(r => r[0] + ":" + r[1]));
+			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity, g.Name FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+			Assert.Equal("([Quantity] <> N'')", Query("SELECT definition FROM sys.check_constraints WHERE name = 'CK_Gadgets_Name'").Single()[0]);
 		}
 
 		[Fact]
