@@ -264,6 +264,13 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 					statistics.Name = create.Name.Value;
 					statistics.FilterExpression = create.FilterPredicate == null ? null : "(" + Text(create.FilterPredicate) + ")";
 					statistics.IsNorecompute = create.StatisticsOptions.Any(option => option.OptionKind == StatisticsOptionKind.NoRecompute);
+					// FULLSCAN is a sample of 100 percent, as the Statistics page sets it.
+					LiteralStatisticsOption sample = create.StatisticsOptions.OfType<LiteralStatisticsOption>().FirstOrDefault(option => option.OptionKind == StatisticsOptionKind.SamplePercent || option.OptionKind == StatisticsOptionKind.SampleRows);
+					if (sample != null || create.StatisticsOptions.Any(option => option.OptionKind == StatisticsOptionKind.FullScan))
+					{
+						statistics.SampleValue = sample == null ? 100 : long.Parse(sample.Literal.Value, CultureInfo.InvariantCulture);
+						statistics.SampleMeasurementUnit = sample?.OptionKind == StatisticsOptionKind.SampleRows ? SampleMeasurementUnit.Rows : SampleMeasurementUnit.Percent;
+					}
 					foreach (ColumnReferenceExpression column in create.Columns)
 						statistics.Columns.Add(table.Columns[column.MultiPartIdentifier.Identifiers.Last().Value]);
 					table.Statistics.Add(statistics);

@@ -102,11 +102,12 @@ namespace DbForge.Tests
 		{
 			IDbObjectDocument document = DocumentSavingTests.Edit(fixture, "dbo.Parcels");
 			TextBox code = Code(document);
-			Type(code, code.Text.Replace("  CONSTRAINT", "  [Weight] int NULL,\r\n  CONSTRAINT"));
+			// FULLSCAN is scripted as the Statistics page's sample of 100 percent.
+			Type(code, code.Text.Replace("  CONSTRAINT", "  [Weight] int NULL,\r\n  CONSTRAINT") + "CREATE STATISTICS [ST_Weight] ON [dbo].[Parcels] ([Weight]) WITH FULLSCAN;\r\nGO\r\nCREATE STATISTICS [ST_Label] ON [dbo].[Parcels] ([Label]) WITH SAMPLE 50 ROWS;\r\nGO\r\n");
 			uint clipboard;
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, DocumentSavingTests.Command(fixture, "ScriptChangesToClipboard", out clipboard));
 			Assert.Equal(0, fixture.Host.ExecCommand(clipboard));
-			Assert.Equal(new[] { "SET XACT_ABORT ON", "GO", "BEGIN TRANSACTION", "GO", "ALTER TABLE [dbo].[Parcels] ADD [Weight] int NULL;", "COMMIT TRANSACTION", "GO" }, Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
+			Assert.Equal(new[] { "SET XACT_ABORT ON", "GO", "BEGIN TRANSACTION", "GO", "ALTER TABLE [dbo].[Parcels] ADD [Weight] int NULL;", "CREATE STATISTICS [ST_Weight] ON [dbo].[Parcels] ([Weight]) WITH SAMPLE 100 PERCENT;", "CREATE STATISTICS [ST_Label] ON [dbo].[Parcels] ([Label]) WITH SAMPLE 50 ROWS;", "COMMIT TRANSACTION", "GO" }, Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
 			// From the table's pages, Save As writes the table's DDL to the file the user names in the file dialog.
 			document.Window.ActiveView = document.Views["General"];
 			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Parcels" + Guid.NewGuid().ToString("N") + ".sql");
@@ -118,7 +119,7 @@ namespace DbForge.Tests
 			ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("SaveAs", "Standard"), (ICommandTarget)null);
 			try
 			{
-				Assert.Equal(code.Text, System.IO.File.ReadAllText(file));
+				Assert.Equal(code.Text.Replace("FULLSCAN", "SAMPLE 100 PERCENT"), System.IO.File.ReadAllText(file));
 			}
 			finally
 			{
