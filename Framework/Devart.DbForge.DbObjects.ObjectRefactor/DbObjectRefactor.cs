@@ -139,7 +139,8 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 						continue;
 					IDbObject dependent = null;
 					string[] lines = module[3].Split('\n');
-					foreach (TSqlParserToken name in names.Where(name => converter.Compare(name.Text, dbObject.Name) == 0))
+					IEnumerable<TSqlParserToken> occurrences = dbObject.ObjectType == "Column" ? ColumnReferences(module[3], table, dbObject.Name, converter) : names.Where(name => converter.Compare(name.Text, dbObject.Name) == 0);
+					foreach (TSqlParserToken name in occurrences)
 					{
 						dependent = dependent ?? dbObject.ConnectionSupport.CreateObjectByType(converter.Build(database, module[0], module[1]), true, false, false, null, type);
 						entry.Dependencies.Add(new Item
@@ -175,6 +176,58 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 			IList<ParseError> errors;
 			return new TSql150Parser(true).GetTokenStream(new StringReader(text), out errors)
 				.Where(token => token.TokenType == TSqlTokenType.Identifier || token.TokenType == TSqlTokenType.QuotedIdentifier);
+		}
+
+		/// <summary>
+		/// The references of a module to a column of the table: qualified by the table's name or the alias that the nearest query naming it gives it,
+		/// or unqualified in a query (or an insert, update or delete) whose own tables hold the table. A trigger's inserted and deleted are its table.
+		/// </summary>
+		private static IEnumerable<TSqlParserToken> ColumnReferences(string text, IDbObject table, string column, ISchemaObjectNameConverter converter)
+		{
+			IList<ParseError> errors;
+			TSqlFragment module = new TSql150Parser(true).Parse(new StringReader(text), out errors);
+			ReferenceCollector found = new ReferenceCollector();
+			module.Accept(found);
+			bool trigger = found.TriggerTable != null && converter.Compare(found.TriggerTable.BaseIdentifier.Value, table.Name) == 0;
+			Func<NamedTableReference, bool> isTable = reference => converter.Compare(reference.SchemaObject.BaseIdentifier.Value, table.Name) == 0
+				&& (reference.SchemaObject.SchemaIdentifier == null || converter.Compare(reference.SchemaObject.SchemaIdentifier.Value, table.SchemaName) == 0)
+				|| trigger && reference.SchemaObject.SchemaIdentifier == null && new[] { "inserted", "deleted" }.Any(name => converter.Compare(reference.SchemaObject.BaseIdentifier.Value, name) == 0);
+			Func<TSqlFragment, TSqlFragment, bool> contains = (outer, inner) => outer.StartOffset <= inner.StartOffset && inner.StartOffset + inner.FragmentLength <= outer.StartOffset + outer.FragmentLength;
+			Func<TSqlFragment, TSqlFragment> scope = fragment => found.Scopes.Where(query => contains(query, fragment)).OrderBy(query => query.FragmentLength).FirstOrDefault();
+			foreach (ColumnReferenceExpression reference in found.Columns)
+			{
+				IList<Identifier> parts = reference.MultiPartIdentifier?.Identifiers;
+				if (parts == null || converter.Compare(parts[parts.Count - 1].Value, column) != 0)
+					continue;
+				string qualifier = parts.Count > 1 ? parts[parts.Count - 2].Value : null;
+				// The queries around the reference, the innermost first; a qualifier names a table of the nearest one that exposes it.
+				IEnumerable<NamedTableReference> tables = found.Scopes.Where(query => contains(query, reference)).OrderBy(query => query.FragmentLength)
+					.Select(query => found.Tables.Where(source => scope(source) == query && (qualifier == null ? isTable(source) : converter.Compare((source.Alias ?? source.SchemaObject.BaseIdentifier).Value, qualifier) == 0)).ToList())
+					.FirstOrDefault(sources => qualifier == null || sources.Count > 0) ?? new List<NamedTableReference>();
+				if (tables.Any(isTable))
+					yield return module.ScriptTokenStream[parts[parts.Count - 1].FirstTokenIndex];
+			}
+		}
+
+		private class ReferenceCollector : TSqlFragmentVisitor
+		{
+			public readonly List<TSqlFragment> Scopes = new List<TSqlFragment>();
+
+			public readonly List<NamedTableReference> Tables = new List<NamedTableReference>();
+
+			public readonly List<ColumnReferenceExpression> Columns = new List<ColumnReferenceExpression>();
+
+			public SchemaObjectName TriggerTable;
+
+			public override void Visit(QuerySpecification node) => Scopes.Add(node);
+
+			public override void Visit(DataModificationSpecification node) => Scopes.Add(node);
+
+			public override void Visit(NamedTableReference node) => Tables.Add(node);
+
+			public override void Visit(ColumnReferenceExpression node) => Columns.Add(node);
+
+			public override void Visit(TriggerStatementBody node) => TriggerTable = node.TriggerObject.Name;
 		}
 
 		private static string GenerateScript(IList<IDbObjectRefactorEntry> entries, CancellationToken token)

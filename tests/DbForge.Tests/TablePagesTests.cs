@@ -257,7 +257,7 @@ GO");
 		[Fact]
 		public void ColumnRenamedInTheGridIsRenamedWithItsDataAndTheViewThatNamesItIsRefactored()
 		{
-			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Qty FROM dbo.Gadgets g\r\nGO\r\nALTER TABLE dbo.Gadgets ADD CONSTRAINT CK_Gadgets_Name CHECK ([Name] <> N'')", "Workshop");
+			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Qty, m.Name AS Maker FROM dbo.Gadgets g LEFT JOIN dbo.Makers m ON m.GadgetId = g.Id\r\nGO\r\nALTER TABLE dbo.Gadgets ADD CONSTRAINT CK_Gadgets_Name CHECK ([Name] <> N'')", "Workshop");
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
 			// A column typed in the T-SQL tab first leaves the server's columns as they are.
 			TextBox code = CodeViewTests.Code(document);
@@ -277,7 +277,7 @@ GO");
 			apply();
 			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion);
 			Assert.Equal(new object[] { "5:", "5:", "7:", "9:" }, Query("SELECT Quantity, Qty FROM dbo.Gadgets ORDER BY Id").Select(r => r[0] + ":" + r[1]));
-			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Quantity FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Quantity, m.Name AS Maker FROM dbo.Gadgets g LEFT JOIN dbo.Makers m ON m.GadgetId = g.Id", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
 			// Two columns that swap names (through Tmp) keep their rows, a check follows its column and the view that names both is altered with both.
 			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
 			grid.SetRowCellValue(2, "Name", "Tmp");
@@ -286,7 +286,7 @@ GO");
 			apply();
 			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion, DbEditorsSR.EditorRefactorQuestion);
 			Assert.Equal(new object[] { "bolt:5", "nut:5", "gear:7", "cog:9" }, Query("SELECT Quantity, Name FROM dbo.Gadgets ORDER BY Id").Select(r => r[0] + ":" + r[1]));
-			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity, g.Name FROM dbo.Gadgets g", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity, g.Name, m.Name AS Maker FROM dbo.Gadgets g LEFT JOIN dbo.Makers m ON m.GadgetId = g.Id", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
 			Assert.Equal("([Quantity] <> N'')", Query("SELECT definition FROM sys.check_constraints WHERE name = 'CK_Gadgets_Name'").Single()[0]);
 		}
 
