@@ -23,6 +23,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 	public class SqlScriptMapper : IObjectMapper
 	{
 		private static readonly string[] scaledTypes = { "time", "datetime2", "datetimeoffset" };
+		private static readonly string[] clrSystemTypes = { "geometry", "geography", "hierarchyid" };
 
 		private readonly IDbObjectSourceConnection connection;
 
@@ -184,9 +185,11 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 			if (type == null)
 				return null;
 			string name = type.Name.BaseIdentifier.Value.ToLowerInvariant();
-			if (!(type is SqlDataTypeReference))
+			// xml and the CLR system types (geometry, geography, hierarchyid) are the server's own types, as it reports them.
+			bool system = type is XmlDataTypeReference || (type.Name.SchemaIdentifier == null && clrSystemTypes.Contains(name));
+			if (!(type is SqlDataTypeReference) && !system)
 				return new DbObjectReference(type.Name.BaseIdentifier.Value, type.Name.SchemaIdentifier == null ? null : new DbObjectReference(type.Name.SchemaIdentifier.Value, null, null, null), null, Where(type));
-			List<int> values = ((SqlDataTypeReference)type).Parameters.Select(literal => literal is MaxLiteral ? -1 : int.Parse(literal.Value, CultureInfo.InvariantCulture)).ToList();
+			List<int> values = system ? new List<int>() : ((SqlDataTypeReference)type).Parameters.Select(literal => literal is MaxLiteral ? -1 : int.Parse(literal.Value, CultureInfo.InvariantCulture)).ToList();
 			int? first = values.Count > 0 ? values[0] : (int?)null, second = values.Count > 1 ? values[1] : (int?)null;
 			bool numeric = name == "decimal" || name == "numeric" || name == "float";
 			return new DbObjectReference(name, null, new DataTypeModel(name, numeric || scaledTypes.Contains(name) ? null : first, numeric ? first : null, scaledTypes.Contains(name) ? first : second, Where(type)), Where(type));

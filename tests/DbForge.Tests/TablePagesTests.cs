@@ -262,6 +262,8 @@ GO");
 			// A column typed in the T-SQL tab first leaves the server's columns as they are.
 			TextBox code = CodeViewTests.Code(document);
 			CodeViewTests.Type(code, code.Text.Replace("  CONSTRAINT [PK_Gadgets]", "  [Extra] int NULL,\r\n  CONSTRAINT [PK_Gadgets]"));
+			// Its xml and geometry columns, read from the text as the server's own types, are left as they are.
+			Assert.DoesNotContain("ALTER COLUMN", ScriptChanges());
 			document.Window.ActiveView = document.Views["General"];
 			Field<GridView>(Field<object>(page, "columnsView"), "gvCollection").SetRowCellValue(2, "Name", "Quantity");
 			// A new column under the old name is added, empty.
