@@ -234,7 +234,9 @@ namespace DevExpress.XtraEditors
             object item = ItemOf(value);
             int index = item == null ? -1 : Box.Items.IndexOf(item);
             if (index >= 0 && Box.SelectedIndex != index) Box.SelectedIndex = index;
-            else if (index < 0) { if (Box.DropDownStyle == ComboBoxStyle.DropDownList) ShowMissing(value); else SetInnerText(Properties.GetDisplayText(value)); }
+            // The item still selected shows its own text again, where the text of a value the items lack stood.
+            else if (index >= 0) SetInnerText(Box.GetItemText(item));
+            else { if (Box.DropDownStyle == ComboBoxStyle.DropDownList) ShowMissing(value); else SetInnerText(Properties.GetDisplayText(value)); }
         }
         bool showingMissing;
         // A drop-down list shows a value its items lack by the item of the same text, else as an entry of its own after them, until the items change.

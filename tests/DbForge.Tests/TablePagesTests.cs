@@ -492,6 +492,12 @@ GO");
 			Pump();
 			Assert.True(document.Modified);
 			Assert.Contains("CREATE STATISTICS [ST_Qty] ON [dbo].[Gadgets] ([Qty]) WHERE Qty > 1", ScriptChanges());
+			// A sample its items lack, shown for one statistics, gives way to the next one's, the item still selected.
+			Control sample = Field<Control>(Field<Control>(page, "statisticsView"), "cbSampleValue");
+			sample.Text = "3";
+			statistics.FocusedRowHandle = Enumerable.Range(0, statistics.RowCount).Single(i => (string)statistics.GetRowCellValue(i, "NameValue") == "ST_Named");
+			Pump();
+			Assert.Equal("DEFAULT", sample.Text);
 		}
 	}
 
