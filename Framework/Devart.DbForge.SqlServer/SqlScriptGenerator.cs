@@ -339,8 +339,11 @@ namespace Devart.DbForge.SqlServer
 		{
 			StringBuilder script = new StringBuilder();
 			List<DbObject> old = target.Indexes.Cast<DbObject>().ToList();
-			Func<DbObject, bool> kept = index => !altered && Find(old, index) != null && Shape(Find(old, index)) == Shape(index);
+			Func<DbObject, bool> unchanged = index => Find(old, index) != null && Shape(Find(old, index)) == Shape(index);
 			Func<DbObject, int> clusteredFirst = index => index is SqlRelationalIndex && ((SqlRelationalIndex)index).Clustered ? 0 : 1;
+			// The view's other indexes go with its clustered index: where that is replaced or changed, they are all created again after it.
+			bool rebuilt = altered || old.Any(index => clusteredFirst(index) == 0) && source.Indexes.Cast<DbObject>().Any(index => clusteredFirst(index) == 0 && !unchanged(index));
+			Func<DbObject, bool> kept = index => !rebuilt && unchanged(index);
 			foreach (DbObject index in old.Where(index => !altered && !source.Indexes.Cast<DbObject>().Any(item => Find(old, item) == index && kept(item))).OrderByDescending(clusteredFirst))
 				script.Append("\r\n").Append(GetDropScript(index));
 			foreach (SqlIndex index in source.Indexes.OfType<SqlIndex>().Where(index => !kept(index)).OrderBy(clusteredFirst))

@@ -228,6 +228,18 @@ namespace DbForge.Tests
 			Assert.Empty(Fixture.Messages.Shown);
 			DataRow index = Row("SELECT i.type_desc, i.is_unique, c.name FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.name = 'IX_ItemNames_1'");
 			Assert.Equal(new object[] { "CLUSTERED", true, "Id" }, new[] { index[0], Convert.ToBoolean(index[1]), index[2] });
+			// Beside a nonclustered index, the clustered index given a second column: the server drops the other index with it, and it is created again.
+			Server.ExecuteScript("CREATE INDEX IX_ItemNames_Name ON dbo.ItemNames (Name)", Database);
+			Run("RefreshDbObject");
+			DevExpress.XtraGrid.Views.Base.ColumnView indexes = (DevExpress.XtraGrid.Views.Base.ColumnView)Find<DevExpress.XtraGrid.GridControl>(Page("Indexes"), "gcIndexes").MainView;
+			indexes.FocusedRowHandle = Enumerable.Range(0, indexes.RowCount).Single(i => (string)indexes.GetRowCellValue(i, "Name") == "IX_ItemNames_1");
+			columns = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(Find<Control>(Page("Indexes"), "indexColumnsView"), "gridControl").MainView;
+			OpenCellEditor(columns, DevExpress.XtraGrid.GridControl.NewItemRowHandle, "Name");
+			columns.ActiveEditor.EditValue = "Name";
+			columns.CloseEditor();
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Assert.Equal(new object[] { "IX_ItemNames_1:2", "IX_ItemNames_Name:1" }, Server.ExecuteScript("SELECT i.name, COUNT(*) FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id WHERE i.object_id = OBJECT_ID('dbo.ItemNames') GROUP BY i.name ORDER BY i.name", Database).Last().Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
 		}
 
 		[Fact]
