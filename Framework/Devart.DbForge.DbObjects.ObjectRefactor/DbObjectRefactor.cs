@@ -193,16 +193,18 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				&& (reference.SchemaObject.SchemaIdentifier == null || converter.Compare(reference.SchemaObject.SchemaIdentifier.Value, table.SchemaName) == 0)
 				|| trigger && reference.SchemaObject.SchemaIdentifier == null && new[] { "inserted", "deleted" }.Any(name => converter.Compare(reference.SchemaObject.BaseIdentifier.Value, name) == 0);
 			Func<TSqlFragment, TSqlFragment, bool> contains = (outer, inner) => outer.StartOffset <= inner.StartOffset && inner.StartOffset + inner.FragmentLength <= outer.StartOffset + outer.FragmentLength;
-			Func<TSqlFragment, TSqlFragment> scope = fragment => found.Scopes.Where(query => contains(query, fragment)).OrderBy(query => query.FragmentLength).FirstOrDefault();
+			// The queries around a fragment, the innermost first; a table belongs to the innermost one.
+			Func<TSqlFragment, IEnumerable<TSqlFragment>> around = fragment => found.Scopes.Where(query => contains(query, fragment)).OrderBy(query => query.FragmentLength);
+			ILookup<TSqlFragment, NamedTableReference> tablesOf = found.Tables.ToLookup(source => around(source).FirstOrDefault());
 			foreach (ColumnReferenceExpression reference in found.Columns)
 			{
 				IList<Identifier> parts = reference.MultiPartIdentifier?.Identifiers;
 				if (parts == null || converter.Compare(parts[parts.Count - 1].Value, column) != 0)
 					continue;
 				string qualifier = parts.Count > 1 ? parts[parts.Count - 2].Value : null;
-				// The queries around the reference, the innermost first; a qualifier names a table of the nearest one that exposes it.
-				IEnumerable<NamedTableReference> tables = found.Scopes.Where(query => contains(query, reference)).OrderBy(query => query.FragmentLength)
-					.Select(query => found.Tables.Where(source => scope(source) == query && (qualifier == null ? isTable(source) : converter.Compare((source.Alias ?? source.SchemaObject.BaseIdentifier).Value, qualifier) == 0)).ToList())
+				// A qualifier names a table of the nearest query that exposes it; an unqualified column is the innermost query's.
+				IEnumerable<NamedTableReference> tables = around(reference)
+					.Select(query => tablesOf[query].Where(source => qualifier == null ? isTable(source) : converter.Compare((source.Alias ?? source.SchemaObject.BaseIdentifier).Value, qualifier) == 0).ToList())
 					.FirstOrDefault(sources => qualifier == null || sources.Count > 0) ?? new List<NamedTableReference>();
 				if (tables.Any(isTable))
 					yield return module.ScriptTokenStream[parts[parts.Count - 1].FirstTokenIndex];
