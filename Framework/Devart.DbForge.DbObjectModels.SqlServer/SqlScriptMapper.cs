@@ -23,7 +23,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 	public class SqlScriptMapper : IObjectMapper
 	{
 		private static readonly string[] scaledTypes = { "time", "datetime2", "datetimeoffset" };
-		private static readonly string[] clrSystemTypes = { "geometry", "geography", "hierarchyid" };
+		private static readonly string[] systemTypes = { "geometry", "geography", "hierarchyid", "sysname" };
 
 		private readonly IDbObjectSourceConnection connection;
 
@@ -185,8 +185,8 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 			if (type == null)
 				return null;
 			string name = type.Name.BaseIdentifier.Value.ToLowerInvariant();
-			// xml and the CLR system types (geometry, geography, hierarchyid) are the server's own types, as it reports them.
-			bool system = type is XmlDataTypeReference || (type.Name.SchemaIdentifier == null && clrSystemTypes.Contains(name));
+			// xml, the CLR system types (geometry, geography, hierarchyid) and sysname are the server's own types, as it reports them.
+			bool system = type is XmlDataTypeReference || (type.Name.SchemaIdentifier == null && systemTypes.Contains(name));
 			if (!(type is SqlDataTypeReference) && !system)
 				return new DbObjectReference(type.Name.BaseIdentifier.Value, type.Name.SchemaIdentifier == null ? null : new DbObjectReference(type.Name.SchemaIdentifier.Value, null, null, null), null, Where(type));
 			List<int> values = system ? new List<int>() : ((SqlDataTypeReference)type).Parameters.Select(literal => literal is MaxLiteral ? -1 : int.Parse(literal.Value, CultureInfo.InvariantCulture)).ToList();
