@@ -127,6 +127,15 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 					while (reader.Read())
 						modules.Add(new[] { reader.GetString(0), reader.GetString(1), reader.GetString(2).Trim(), reader.IsDBNull(3) ? string.Empty : reader.GetString(3) });
 				});
+				// The tables and views that have a column of the renamed column's name: an unqualified name is theirs where they are named.
+				List<string[]> holders = new List<string[]>();
+				if (dbObject.ObjectType == "Column")
+					QueryHelper.ExecuteReader(dbObject.ConnectionSupport, "SELECT s.name, o.name FROM " + converter.QuoteName(database) + ".sys.columns c JOIN " + converter.QuoteName(database) +
+						".sys.objects o ON o.object_id = c.object_id JOIN " + converter.QuoteName(database) + ".sys.schemas s ON s.schema_id = o.schema_id WHERE c.name = N'" + dbObject.Name.Replace("'", "''") + "'", reader =>
+					{
+						while (reader.Read())
+							holders.Add(new[] { reader.GetString(0), reader.GetString(1) });
+					});
 				foreach (string[] module in modules)
 				{
 					token.ThrowIfCancellationRequested();
@@ -139,7 +148,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 						continue;
 					IDbObject dependent = null;
 					string[] lines = module[3].Split('\n');
-					IEnumerable<TSqlParserToken> occurrences = dbObject.ObjectType == "Column" ? ColumnReferences(module[3], table, dbObject.Name, converter) : names.Where(name => converter.Compare(name.Text, dbObject.Name) == 0);
+					IEnumerable<TSqlParserToken> occurrences = dbObject.ObjectType == "Column" ? ColumnReferences(module[3], table, dbObject.Name, holders, converter) : names.Where(name => converter.Compare(name.Text, dbObject.Name) == 0);
 					foreach (TSqlParserToken name in occurrences)
 					{
 						dependent = dependent ?? dbObject.ConnectionSupport.CreateObjectByType(converter.Build(database, module[0], module[1]), true, false, false, null, type);
@@ -179,10 +188,12 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 		}
 
 		/// <summary>
-		/// The references of a module to a column of the table: qualified by the table's name or the alias that the nearest query naming it gives it,
-		/// or unqualified in a query (or an insert, update or delete) whose own tables hold the table. A trigger's inserted and deleted are its table.
+		/// The references of a module to a column of the table, resolved as the server resolves them: a qualifier names a source (a table, a view,
+		/// a derived table or a common table expression) of the nearest query that exposes it; an unqualified column is that of the nearest query
+		/// with a source that has it (the <paramref name="holders"/> among tables and views). A derived table's or a common table expression's column
+		/// is the table's where its select list names the column without another name. A trigger's inserted and deleted are its table.
 		/// </summary>
-		private static IEnumerable<TSqlParserToken> ColumnReferences(string text, IDbObject table, string column, ISchemaObjectNameConverter converter)
+		private static IEnumerable<TSqlParserToken> ColumnReferences(string text, IDbObject table, string column, List<string[]> holders, ISchemaObjectNameConverter converter)
 		{
 			IList<ParseError> errors;
 			TSqlFragment module = new TSql150Parser(true).Parse(new StringReader(text), out errors);
@@ -193,20 +204,72 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				&& (reference.SchemaObject.SchemaIdentifier == null || converter.Compare(reference.SchemaObject.SchemaIdentifier.Value, table.SchemaName) == 0)
 				|| trigger && reference.SchemaObject.SchemaIdentifier == null && new[] { "inserted", "deleted" }.Any(name => converter.Compare(reference.SchemaObject.BaseIdentifier.Value, name) == 0);
 			Func<TSqlFragment, TSqlFragment, bool> contains = (outer, inner) => outer.StartOffset <= inner.StartOffset && inner.StartOffset + inner.FragmentLength <= outer.StartOffset + outer.FragmentLength;
-			// The queries around a fragment, the innermost first; a table belongs to the innermost one.
+			// The queries around a fragment, the innermost first; a source belongs to the innermost one.
 			Func<TSqlFragment, IEnumerable<TSqlFragment>> around = fragment => found.Scopes.Where(query => contains(query, fragment)).OrderBy(query => query.FragmentLength);
-			ILookup<TSqlFragment, NamedTableReference> tablesOf = found.Tables.ToLookup(source => around(source).FirstOrDefault());
+			ILookup<TSqlFragment, TableReferenceWithAlias> sourcesOf = found.Sources.ToLookup(source => around(source).FirstOrDefault());
+			Func<string, bool> isColumn = name => converter.Compare(name, column) == 0;
+			Func<TableReferenceWithAlias, string, bool> isNamed = (source, name) => converter.Compare((source.Alias ?? (source as NamedTableReference)?.SchemaObject.BaseIdentifier)?.Value, name) == 0;
+
+			// Whether the column of the reference is the table's.
+			bool Resolve(ColumnReferenceExpression reference)
+			{
+				IList<Identifier> parts = reference.MultiPartIdentifier.Identifiers;
+				string qualifier = parts.Count > 1 ? parts[parts.Count - 2].Value : null;
+				foreach (TSqlFragment query in around(reference))
+				{
+					List<bool?> columns = sourcesOf[query].Where(source => qualifier == null || isNamed(source, qualifier)).Select(Has).Where(has => qualifier != null || has != null).ToList();
+					if (columns.Count > 0)
+						return columns.Contains(true);
+				}
+				return false;
+			}
+
+			// Whether a source has the column (null where it has none), and whether that column is the table's.
+			bool? Has(TableReferenceWithAlias source)
+			{
+				QueryDerivedTable derived = source as QueryDerivedTable;
+				if (derived != null)
+					return Exposed(derived.QueryExpression, derived.Columns);
+				NamedTableReference named = (NamedTableReference)source;
+				if (isTable(named))
+					return true;
+				// A common table expression of that name before it, not its own (recursive) reference.
+				CommonTableExpression common = named.SchemaObject.SchemaIdentifier == null ? found.CommonTableExpressions.LastOrDefault(cte => converter.Compare(cte.ExpressionName.Value, named.SchemaObject.BaseIdentifier.Value) == 0
+					&& cte.StartOffset < named.StartOffset && !contains(cte, named)) : null;
+				if (common != null)
+					return Exposed(common.QueryExpression, common.Columns);
+				return holders.Any(holder => converter.Compare(holder[1], named.SchemaObject.BaseIdentifier.Value) == 0
+					&& (named.SchemaObject.SchemaIdentifier == null || converter.Compare(holder[0], named.SchemaObject.SchemaIdentifier.Value) == 0)) ? false : (bool?)null;
+			}
+
+			// Whether a derived table's or a common table expression's query has the column, by its column list or its (first) select list.
+			bool? Exposed(QueryExpression expression, IList<Identifier> names)
+			{
+				if (names.Count > 0)
+					return names.Any(name => isColumn(name.Value)) ? false : (bool?)null;
+				while (expression is BinaryQueryExpression || expression is QueryParenthesisExpression)
+					expression = (expression as BinaryQueryExpression)?.FirstQueryExpression ?? ((QueryParenthesisExpression)expression).QueryExpression;
+				foreach (SelectElement element in (expression as QuerySpecification)?.SelectElements ?? new List<SelectElement>())
+				{
+					SelectScalarExpression scalar = element as SelectScalarExpression;
+					IList<Identifier> parts = (scalar?.Expression as ColumnReferenceExpression)?.MultiPartIdentifier?.Identifiers;
+					SelectStarExpression star = element as SelectStarExpression;
+					if (scalar?.ColumnName != null && isColumn(scalar.ColumnName.Value))
+						return false;
+					if (scalar?.ColumnName == null && parts != null && isColumn(parts[parts.Count - 1].Value))
+						return Resolve((ColumnReferenceExpression)scalar.Expression);
+					bool? starred = star == null ? null : sourcesOf[expression].Where(source => star.Qualifier == null || isNamed(source, star.Qualifier.Identifiers.Last().Value))
+						.Select(Has).FirstOrDefault(has => has != null);
+					if (starred != null)
+						return starred;
+				}
+				return null;
+			}
+
 			foreach (ColumnReferenceExpression reference in found.Columns)
 			{
 				IList<Identifier> parts = reference.MultiPartIdentifier?.Identifiers;
-				if (parts == null || converter.Compare(parts[parts.Count - 1].Value, column) != 0)
-					continue;
-				string qualifier = parts.Count > 1 ? parts[parts.Count - 2].Value : null;
-				// A qualifier names a table of the nearest query that exposes it; an unqualified column is the innermost query's.
-				IEnumerable<NamedTableReference> tables = around(reference)
-					.Select(query => tablesOf[query].Where(source => qualifier == null ? isTable(source) : converter.Compare((source.Alias ?? source.SchemaObject.BaseIdentifier).Value, qualifier) == 0).ToList())
-					.FirstOrDefault(sources => qualifier == null || sources.Count > 0) ?? new List<NamedTableReference>();
-				if (tables.Any(isTable))
+				if (parts != null && isColumn(parts[parts.Count - 1].Value) && Resolve(reference))
 					yield return module.ScriptTokenStream[parts[parts.Count - 1].FirstTokenIndex];
 			}
 		}
@@ -215,7 +278,9 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 		{
 			public readonly List<TSqlFragment> Scopes = new List<TSqlFragment>();
 
-			public readonly List<NamedTableReference> Tables = new List<NamedTableReference>();
+			public readonly List<TableReferenceWithAlias> Sources = new List<TableReferenceWithAlias>();
+
+			public readonly List<CommonTableExpression> CommonTableExpressions = new List<CommonTableExpression>();
 
 			public readonly List<ColumnReferenceExpression> Columns = new List<ColumnReferenceExpression>();
 
@@ -225,7 +290,11 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 
 			public override void Visit(DataModificationSpecification node) => Scopes.Add(node);
 
-			public override void Visit(NamedTableReference node) => Tables.Add(node);
+			public override void Visit(NamedTableReference node) => Sources.Add(node);
+
+			public override void Visit(QueryDerivedTable node) => Sources.Add(node);
+
+			public override void Visit(CommonTableExpression node) => CommonTableExpressions.Add(node);
 
 			public override void Visit(ColumnReferenceExpression node) => Columns.Add(node);
 

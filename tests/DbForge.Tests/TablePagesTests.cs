@@ -257,12 +257,13 @@ GO");
 		[Fact]
 		public void ColumnRenamedInTheGridIsRenamedWithItsDataAndTheViewThatNamesItIsRefactored()
 		{
-			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Qty, m.Name AS Maker FROM dbo.Gadgets g LEFT JOIN dbo.Makers m ON m.GadgetId = g.Id\r\nGO\r\nALTER TABLE dbo.Gadgets ADD CONSTRAINT CK_Gadgets_Name CHECK ([Name] <> N'')", "Workshop");
+			Server.ExecuteScript("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Qty, m.Name AS Maker FROM dbo.Gadgets g LEFT JOIN dbo.Makers m ON m.GadgetId = g.Id\r\nGO\r\nALTER TABLE dbo.Gadgets ADD CONSTRAINT CK_Gadgets_Name CHECK ([Name] <> N'')\r\nGO\r\n" +
+				"CREATE VIEW dbo.GadgetStock AS WITH t AS (SELECT * FROM dbo.Gadgets) SELECT d.Qty, t.Qty AS Stock FROM (SELECT Id, Qty FROM dbo.Gadgets WHERE EXISTS (SELECT 1 FROM (SELECT Rating FROM dbo.Makers WHERE Name <> N'') r WHERE r.Rating < Qty)) d JOIN t ON t.Id = d.Id\r\nGO\r\nALTER TABLE dbo.Gadgets ADD Owner sysname NULL", "Workshop");
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
 			// A column typed in the T-SQL tab first leaves the server's columns as they are.
 			TextBox code = CodeViewTests.Code(document);
 			CodeViewTests.Type(code, code.Text.Replace("  CONSTRAINT [PK_Gadgets]", "  [Extra] int NULL,\r\n  CONSTRAINT [PK_Gadgets]"));
-			// Its xml and geometry columns, read from the text as the server's own types, are left as they are.
+			// Its xml, geometry and sysname columns, read from the text as the server's own types, are left as they are.
 			Assert.DoesNotContain("ALTER COLUMN", ScriptChanges());
 			document.Window.ActiveView = document.Views["General"];
 			Field<GridView>(Field<object>(page, "columnsView"), "gvCollection").SetRowCellValue(2, "Name", "Quantity");
@@ -280,6 +281,9 @@ GO");
 			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion);
 			Assert.Equal(new object[] { "5:", "5:", "7:", "9:" }, Query("SELECT Quantity, Qty FROM dbo.Gadgets ORDER BY Id").Select(r => r[0] + ":" + r[1]));
 			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Name, g.Quantity, m.Name AS Maker FROM dbo.Gadgets g LEFT JOIN dbo.Makers m ON m.GadgetId = g.Id", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+			// A derived table's, a common table expression's (through *) and an outer query's column, read through them or from a subquery whose table lacks it.
+			Assert.Equal("CREATE VIEW dbo.GadgetStock AS WITH t AS (SELECT * FROM dbo.Gadgets) SELECT d.Quantity, t.Quantity AS Stock FROM (SELECT Id, Quantity FROM dbo.Gadgets WHERE EXISTS (SELECT 1 FROM (SELECT Rating FROM dbo.Makers WHERE Name <> N'') r WHERE r.Rating < Quantity)) d JOIN t ON t.Id = d.Id",
+				Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetStock')").Single()[0]);
 			// Two columns that swap names (through Tmp) keep their rows, a check follows its column and the view that names both is altered with both.
 			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
 			grid.SetRowCellValue(2, "Name", "Tmp");
@@ -289,6 +293,8 @@ GO");
 			UpdateDatabase(DbEditorsSR.EditorRefactorQuestion, DbEditorsSR.EditorRefactorQuestion);
 			Assert.Equal(new object[] { "bolt:5", "nut:5", "gear:7", "cog:9" }, Query("SELECT Quantity, Name FROM dbo.Gadgets ORDER BY Id").Select(r => r[0] + ":" + r[1]));
 			Assert.Equal("CREATE VIEW dbo.GadgetQuantities AS SELECT g.Quantity, g.Name, m.Name AS Maker FROM dbo.Gadgets g LEFT JOIN dbo.Makers m ON m.GadgetId = g.Id", Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetQuantities')").Single()[0]);
+			Assert.Equal("CREATE VIEW dbo.GadgetStock AS WITH t AS (SELECT * FROM dbo.Gadgets) SELECT d.Name, t.Name AS Stock FROM (SELECT Id, Name FROM dbo.Gadgets WHERE EXISTS (SELECT 1 FROM (SELECT Rating FROM dbo.Makers WHERE Name <> N'') r WHERE r.Rating < Name)) d JOIN t ON t.Id = d.Id",
+				Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetStock')").Single()[0]);
 			Assert.Equal("([Quantity] <> N'')", Query("SELECT definition FROM sys.check_constraints WHERE name = 'CK_Gadgets_Name'").Single()[0]);
 		}
 
