@@ -208,7 +208,9 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 			Func<TSqlFragment, IEnumerable<TSqlFragment>> around = fragment => found.Scopes.Where(query => contains(query, fragment)).OrderBy(query => query.FragmentLength);
 			ILookup<TSqlFragment, TableReferenceWithAlias> sourcesOf = found.Sources.ToLookup(source => around(source).FirstOrDefault());
 			Func<string, bool> isColumn = name => converter.Compare(name, column) == 0;
-			Func<TableReferenceWithAlias, string, bool> isNamed = (source, name) => converter.Compare((source.Alias ?? (source as NamedTableReference)?.SchemaObject.BaseIdentifier)?.Value, name) == 0;
+			// The sources of a query that a qualifier names (all of them where there is none).
+			Func<TSqlFragment, string, IEnumerable<TableReferenceWithAlias>> sourcesNamed = (query, qualifier) => sourcesOf[query]
+				.Where(source => qualifier == null || converter.Compare((source.Alias ?? (source as NamedTableReference)?.SchemaObject.BaseIdentifier)?.Value, qualifier) == 0);
 
 			// Whether the column of the reference is the table's.
 			bool Resolve(ColumnReferenceExpression reference)
@@ -217,7 +219,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				string qualifier = parts.Count > 1 ? parts[parts.Count - 2].Value : null;
 				foreach (TSqlFragment query in around(reference))
 				{
-					List<bool?> columns = sourcesOf[query].Where(source => qualifier == null || isNamed(source, qualifier)).Select(Has).Where(has => qualifier != null || has != null).ToList();
+					List<bool?> columns = sourcesNamed(query, qualifier).Select(Has).Where(has => qualifier != null || has != null).ToList();
 					if (columns.Count > 0)
 						return columns.Contains(true);
 				}
@@ -258,8 +260,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 						return false;
 					if (scalar?.ColumnName == null && parts != null && isColumn(parts[parts.Count - 1].Value))
 						return Resolve((ColumnReferenceExpression)scalar.Expression);
-					bool? starred = star == null ? null : sourcesOf[expression].Where(source => star.Qualifier == null || isNamed(source, star.Qualifier.Identifiers.Last().Value))
-						.Select(Has).FirstOrDefault(has => has != null);
+					bool? starred = star == null ? null : sourcesNamed(expression, star.Qualifier?.Identifiers.Last().Value).Select(Has).FirstOrDefault(has => has != null);
 					if (starred != null)
 						return starred;
 				}
