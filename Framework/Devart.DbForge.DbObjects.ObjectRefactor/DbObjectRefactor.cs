@@ -136,6 +136,9 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 						while (reader.Read())
 							holders.Add(new[] { reader.GetString(0), reader.GetString(1) });
 					});
+				// The column's table, then each view that shows the column under its name: the modules that read the view name it too.
+				List<IDbObject> tables = new List<IDbObject> { table };
+				for (int read = 0; read < tables.Count; read++)
 				foreach (string[] module in modules)
 				{
 					token.ThrowIfCancellationRequested();
@@ -144,14 +147,16 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 						continue;
 					module[3] = NamedAsInCatalog(module[3], module[0], module[1], converter);
 					List<TSqlParserToken> names = Identifiers(module[3]).ToList();
-					if (table != null && !names.Any(name => converter.Compare(name.Text, table.Name) == 0))
+					if (tables[read] != null && !names.Any(name => converter.Compare(name.Text, tables[read].Name) == 0))
 						continue;
-					IDbObject dependent = null;
+					bool shows = false;
 					string[] lines = module[3].Split('\n');
-					IEnumerable<TSqlParserToken> occurrences = dbObject.ObjectType == "Column" ? ColumnReferences(module[3], table, dbObject.Name, holders, converter) : names.Where(name => converter.Compare(name.Text, dbObject.Name) == 0);
+					List<TSqlParserToken> occurrences = (dbObject.ObjectType == "Column" ? ColumnReferences(module[3], tables[read], dbObject.Name, holders, converter, out shows) : names.Where(name => converter.Compare(name.Text, dbObject.Name) == 0)).ToList();
+					IDbObject dependent = occurrences.Count > 0 || shows ? dbObject.ConnectionSupport.CreateObjectByType(converter.Build(database, module[0], module[1]), true, false, false, null, type) : null;
+					if (shows)
+						tables.Add(dependent);
 					foreach (TSqlParserToken name in occurrences)
 					{
-						dependent = dependent ?? dbObject.ConnectionSupport.CreateObjectByType(converter.Build(database, module[0], module[1]), true, false, false, null, type);
 						entry.Dependencies.Add(new Item
 						{
 							RenamingOriginalObject = dbObject, DependentObject = dependent, DependentObjectText = module[3], MatchTextLine = lines[name.Line - 1].Trim(), OriginalText = name.Text,
@@ -188,21 +193,20 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 		}
 
 		/// <summary>
-		/// The references of a module to a column of the table, resolved as the server resolves them: a qualifier names a source (a table, a view,
+		/// The references of a module to a column of the table, resolved as the server resolves them: a qualifier names a source (a table, a view, a function,
 		/// a derived table or a common table expression) of the nearest query that exposes it; an unqualified column is that of the nearest query
 		/// with a source that has it (the <paramref name="holders"/> among tables and views). A derived table's or a common table expression's column
 		/// is the table's where its select list names the column without another name. A trigger's inserted and deleted are its table.
+		/// <paramref name="shows"/>: the module is a view whose column of that name is the table's.
 		/// </summary>
-		private static IEnumerable<TSqlParserToken> ColumnReferences(string text, IDbObject table, string column, List<string[]> holders, ISchemaObjectNameConverter converter)
+		private static IEnumerable<TSqlParserToken> ColumnReferences(string text, IDbObject table, string column, List<string[]> holders, ISchemaObjectNameConverter converter, out bool shows)
 		{
 			IList<ParseError> errors;
 			TSqlFragment module = new TSql150Parser(true).Parse(new StringReader(text), out errors);
 			ReferenceCollector found = new ReferenceCollector();
 			module.Accept(found);
-			bool trigger = found.TriggerTable != null && converter.Compare(found.TriggerTable.BaseIdentifier.Value, table.Name) == 0;
-			Func<NamedTableReference, bool> isTable = reference => converter.Compare(reference.SchemaObject.BaseIdentifier.Value, table.Name) == 0
-				&& (reference.SchemaObject.SchemaIdentifier == null || converter.Compare(reference.SchemaObject.SchemaIdentifier.Value, table.SchemaName) == 0)
-				|| trigger && reference.SchemaObject.SchemaIdentifier == null && new[] { "inserted", "deleted" }.Any(name => converter.Compare(reference.SchemaObject.BaseIdentifier.Value, name) == 0);
+			Func<SchemaObjectName, bool> isTable = name => converter.Compare(name.BaseIdentifier.Value, table.Name) == 0
+				&& (name.SchemaIdentifier == null || converter.Compare(name.SchemaIdentifier.Value, table.SchemaName) == 0);
 			Func<TSqlFragment, TSqlFragment, bool> contains = (outer, inner) => outer.StartOffset <= inner.StartOffset && inner.StartOffset + inner.FragmentLength <= outer.StartOffset + outer.FragmentLength;
 			// The queries around a fragment, the innermost first; a source belongs to the innermost one.
 			Func<TSqlFragment, IEnumerable<TSqlFragment>> around = fragment => found.Scopes.Where(query => contains(query, fragment)).OrderBy(query => query.FragmentLength);
@@ -229,19 +233,23 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 			// Whether a source has the column (null where it has none), and whether that column is the table's.
 			bool? Has(TableReferenceWithAlias source)
 			{
-				QueryDerivedTable derived = source as QueryDerivedTable;
-				if (derived != null)
-					return Exposed(derived.QueryExpression, derived.Columns);
-				NamedTableReference named = (NamedTableReference)source;
-				if (isTable(named))
-					return true;
+				// A derived table, a VALUES list or a function with a column list has the columns it lists.
+				IList<Identifier> columns = (source as TableReferenceWithAliasAndColumns)?.Columns ?? new List<Identifier>();
+				SchemaObjectName name = (source as NamedTableReference)?.SchemaObject ?? (source as SchemaObjectFunctionTableReference)?.SchemaObject;
+				if (name == null || columns.Count > 0)
+					return Exposed((source as QueryDerivedTable)?.QueryExpression, columns);
 				// A common table expression of that name before it, not its own (recursive) reference.
-				CommonTableExpression common = named.SchemaObject.SchemaIdentifier == null ? found.CommonTableExpressions.LastOrDefault(cte => converter.Compare(cte.ExpressionName.Value, named.SchemaObject.BaseIdentifier.Value) == 0
-					&& cte.StartOffset < named.StartOffset && !contains(cte, named)) : null;
+				CommonTableExpression common = name.SchemaIdentifier == null ? found.CommonTableExpressions.LastOrDefault(cte => converter.Compare(cte.ExpressionName.Value, name.BaseIdentifier.Value) == 0
+					&& cte.StartOffset < source.StartOffset && !contains(cte, source)) : null;
 				if (common != null)
 					return Exposed(common.QueryExpression, common.Columns);
-				return holders.Any(holder => converter.Compare(holder[1], named.SchemaObject.BaseIdentifier.Value) == 0
-					&& (named.SchemaObject.SchemaIdentifier == null || converter.Compare(holder[0], named.SchemaObject.SchemaIdentifier.Value) == 0)) ? false : (bool?)null;
+				// A trigger's inserted and deleted are its table.
+				if (found.TriggerTable != null && name.SchemaIdentifier == null && new[] { "inserted", "deleted" }.Any(rows => converter.Compare(name.BaseIdentifier.Value, rows) == 0))
+					name = found.TriggerTable;
+				if (isTable(name))
+					return true;
+				return holders.Any(holder => converter.Compare(holder[1], name.BaseIdentifier.Value) == 0
+					&& (name.SchemaIdentifier == null || converter.Compare(holder[0], name.SchemaIdentifier.Value) == 0)) ? false : (bool?)null;
 			}
 
 			// Whether a derived table's or a common table expression's query has the column, by its column list or its (first) select list.
@@ -267,12 +275,15 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				return null;
 			}
 
+			List<TSqlParserToken> references = new List<TSqlParserToken>();
 			foreach (ColumnReferenceExpression reference in found.Columns)
 			{
 				IList<Identifier> parts = reference.MultiPartIdentifier?.Identifiers;
 				if (parts != null && isColumn(parts[parts.Count - 1].Value) && Resolve(reference))
-					yield return module.ScriptTokenStream[parts[parts.Count - 1].FirstTokenIndex];
+					references.Add(module.ScriptTokenStream[parts[parts.Count - 1].FirstTokenIndex]);
 			}
+			shows = found.View != null && Exposed(found.View.SelectStatement.QueryExpression, found.View.Columns) == true;
+			return references;
 		}
 
 		private class ReferenceCollector : TSqlFragmentVisitor
@@ -287,19 +298,21 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 
 			public SchemaObjectName TriggerTable;
 
+			public ViewStatementBody View;
+
 			public override void Visit(QuerySpecification node) => Scopes.Add(node);
 
 			public override void Visit(DataModificationSpecification node) => Scopes.Add(node);
 
-			public override void Visit(NamedTableReference node) => Sources.Add(node);
-
-			public override void Visit(QueryDerivedTable node) => Sources.Add(node);
+			public override void Visit(TableReferenceWithAlias node) => Sources.Add(node);
 
 			public override void Visit(CommonTableExpression node) => CommonTableExpressions.Add(node);
 
 			public override void Visit(ColumnReferenceExpression node) => Columns.Add(node);
 
 			public override void Visit(TriggerStatementBody node) => TriggerTable = node.TriggerObject.Name;
+
+			public override void Visit(ViewStatementBody node) => View = node;
 		}
 
 		private static string GenerateScript(IList<IDbObjectRefactorEntry> entries, CancellationToken token)
