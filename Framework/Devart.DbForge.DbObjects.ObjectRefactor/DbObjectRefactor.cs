@@ -125,8 +125,10 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				QueryHelper.ExecuteReader(dbObject.ConnectionSupport, sql, reader =>
 				{
 					while (reader.Read())
-						modules.Add(new[] { reader.GetString(0), reader.GetString(1), reader.GetString(2).Trim(), reader.IsDBNull(3) ? string.Empty : reader.GetString(3) });
+						modules.Add(new[] { reader.GetString(0), reader.GetString(1), reader.GetString(2).Trim(), NamedAsInCatalog(reader.IsDBNull(3) ? string.Empty : reader.GetString(3), reader.GetString(0), reader.GetString(1), converter) });
 				});
+				// Each module's identifiers, read once for the table and for each view searched after it.
+				Dictionary<string[], List<TSqlParserToken>> identifiers = modules.ToDictionary(module => module, module => Identifiers(module[3]).ToList());
 				// The tables and views that have a column of the renamed column's name: an unqualified name is theirs where they are named.
 				List<string[]> holders = new List<string[]>();
 				if (dbObject.ObjectType == "Column")
@@ -145,8 +147,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 					string type;
 					if (!moduleTypes.TryGetValue(module[2], out type) || (converter.Compare(module[1], dbObject.Name) == 0 && table == null))
 						continue;
-					module[3] = NamedAsInCatalog(module[3], module[0], module[1], converter);
-					List<TSqlParserToken> names = Identifiers(module[3]).ToList();
+					List<TSqlParserToken> names = identifiers[module];
 					if (tables[read] != null && !names.Any(name => converter.Compare(name.Text, tables[read].Name) == 0))
 						continue;
 					bool shows = false;
