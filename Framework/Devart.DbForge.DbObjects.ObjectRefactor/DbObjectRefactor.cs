@@ -43,6 +43,9 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 
 			/// <summary>The identifier token this occurrence is (null for the main item).</summary>
 			public TSqlParserToken Token { get; set; }
+
+			/// <summary>The table, view or function whose column this occurrence names.</summary>
+			public IDbObject Reads { get; set; }
 		}
 
 		private class Entry : IDbObjectRefactorEntry
@@ -138,7 +141,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 						while (reader.Read())
 							holders.Add(new[] { reader.GetString(0), reader.GetString(1) });
 					});
-				// The column's table, then each view that shows the column under its name: the modules that read the view name it too.
+				// The column's table, then each view or inline function that shows the column under its name: the modules that read the view name it too.
 				List<IDbObject> tables = new List<IDbObject> { table };
 				for (int read = 0; read < tables.Count; read++)
 				foreach (string[] module in modules)
@@ -161,7 +164,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 						entry.Dependencies.Add(new Item
 						{
 							RenamingOriginalObject = dbObject, DependentObject = dependent, DependentObjectText = module[3], MatchTextLine = lines[name.Line - 1].Trim(), OriginalText = name.Text,
-							RenameWithText = renameWith, RenameWithNotValidatedText = newName, Token = name,
+							RenameWithText = renameWith, RenameWithNotValidatedText = newName, Token = name, Reads = tables[read],
 							Address = new TextAddress(Rectangle.FromLTRB(name.Column - 1, name.Line - 1, name.Column - 1 + name.Text.Length, name.Line - 1))
 						});
 					}
@@ -198,7 +201,7 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 		/// a derived table or a common table expression) of the nearest query that exposes it; an unqualified column is that of the nearest query
 		/// with a source that has it (the <paramref name="holders"/> among tables and views). A derived table's or a common table expression's column
 		/// is the table's where its select list names the column without another name. A trigger's inserted and deleted are its table.
-		/// <paramref name="shows"/>: the module is a view whose column of that name is the table's.
+		/// <paramref name="shows"/>: the module is a view or an inline function whose column of that name is the table's.
 		/// </summary>
 		private static IEnumerable<TSqlParserToken> ColumnReferences(string text, IDbObject table, string column, List<string[]> holders, ISchemaObjectNameConverter converter, out bool shows)
 		{
@@ -283,7 +286,8 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				if (parts != null && isColumn(parts[parts.Count - 1].Value) && Resolve(reference))
 					references.Add(module.ScriptTokenStream[parts[parts.Count - 1].FirstTokenIndex]);
 			}
-			shows = found.View != null && Exposed(found.View.SelectStatement.QueryExpression, found.View.Columns) == true;
+			shows = found.View != null ? Exposed(found.View.SelectStatement.QueryExpression, found.View.Columns) == true
+				: found.Function != null && Exposed(found.Function.SelectStatement.QueryExpression, new List<Identifier>()) == true;
 			return references;
 		}
 
@@ -301,6 +305,8 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 
 			public ViewStatementBody View;
 
+			public SelectFunctionReturnType Function;
+
 			public override void Visit(QuerySpecification node) => Scopes.Add(node);
 
 			public override void Visit(DataModificationSpecification node) => Scopes.Add(node);
@@ -314,6 +320,8 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 			public override void Visit(TriggerStatementBody node) => TriggerTable = node.TriggerObject.Name;
 
 			public override void Visit(ViewStatementBody node) => View = node;
+
+			public override void Visit(SelectFunctionReturnType node) => Function = node;
 		}
 
 		private static string GenerateScript(IList<IDbObjectRefactorEntry> entries, CancellationToken token)
@@ -327,9 +335,15 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 				if (entry.MainItem.PerformRenaming && (entry.MainObjectScriptGetter == null || written.Add(entry.MainObjectScriptGetter)))
 					AppendBatch(script, entry.MainObjectScriptGetter != null ? entry.MainObjectScriptGetter() : RenameScript(entry.MainItem));
 			}
-			// A module that names several renamed objects (a table's columns) is altered once, with all of them.
-			foreach (IGrouping<string, Item> module in entries.SelectMany(entry => entry.Dependencies).OfType<Item>().Where(item => item.PerformRenaming).GroupBy(item => item.DependentObject.FullName))
+			// A module that names several renamed objects (a table's columns) is altered once, with all of them,
+			// after the views and functions that it reads among those altered.
+			List<IGrouping<string, Item>> modules = entries.SelectMany(entry => entry.Dependencies).OfType<Item>().Where(item => item.PerformRenaming).GroupBy(item => item.DependentObject.FullName).ToList();
+			while (modules.Count > 0)
+			{
+				IGrouping<string, Item> module = modules.First(next => !next.Any(item => modules.Any(other => other != next && other.Key == item.Reads?.FullName)));
+				modules.Remove(module);
 				AppendBatch(script, AlterText(module.First().DependentObjectText, module.ToList()));
+			}
 			return script.ToString();
 		}
 

@@ -261,6 +261,7 @@ GO");
 				"CREATE VIEW dbo.GadgetStock AS WITH t AS (SELECT * FROM dbo.Gadgets) SELECT d.Qty, t.Qty AS Stock FROM (SELECT Id, Qty FROM dbo.Gadgets WHERE EXISTS (SELECT 1 FROM (SELECT Rating FROM dbo.Makers WHERE Name <> N'') r WHERE r.Rating < Qty)) d JOIN t ON t.Id = d.Id\r\nGO\r\nALTER TABLE dbo.Gadgets ADD Owner sysname NULL\r\nGO\r\n" +
 				"CREATE VIEW dbo.GadgetQuantityList AS SELECT q.Qty FROM dbo.GadgetQuantities q WHERE q.Qty > 0\r\nGO\r\nCREATE FUNCTION dbo.Ratings (@n int) RETURNS TABLE AS RETURN SELECT GadgetId, Rating AS Qty FROM dbo.Makers WHERE Rating > @n\r\nGO\r\n" +
 				"CREATE VIEW dbo.RatedGadgets AS SELECT g.Id FROM dbo.Gadgets g WHERE EXISTS (SELECT 1 FROM dbo.Ratings(0) f WHERE Qty = g.Id)\r\nGO\r\nCREATE VIEW dbo.GadgetShade AS WITH Gadgets AS (SELECT Id, Rating AS Qty FROM dbo.Makers) SELECT Qty FROM Gadgets\r\nGO\r\n" +
+				"CREATE VIEW dbo.AQtyOver AS SELECT l.Qty FROM dbo.GadgetQuantityList l\r\nGO\r\nCREATE FUNCTION dbo.GadgetFn () RETURNS TABLE AS RETURN SELECT Id, Qty FROM dbo.Gadgets\r\nGO\r\nCREATE VIEW dbo.AFnReader AS SELECT f.Qty FROM dbo.GadgetFn() f\r\nGO\r\n" +
 				"CREATE TRIGGER dbo.MakersAdded ON dbo.Makers AFTER INSERT AS UPDATE dbo.Gadgets SET Qty = Qty WHERE Id IN (SELECT GadgetId FROM inserted WHERE Name <> N'')", "Workshop");
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
 			// A column typed in the T-SQL tab first leaves the server's columns as they are.
@@ -287,10 +288,11 @@ GO");
 			// A derived table's, a common table expression's (through *) and an outer query's column, read through them or from a subquery whose table lacks it.
 			Assert.Equal("CREATE VIEW dbo.GadgetStock AS WITH t AS (SELECT * FROM dbo.Gadgets) SELECT d.Quantity, t.Quantity AS Stock FROM (SELECT Id, Quantity FROM dbo.Gadgets WHERE EXISTS (SELECT 1 FROM (SELECT Rating FROM dbo.Makers WHERE Name <> N'') r WHERE r.Rating < Quantity)) d JOIN t ON t.Id = d.Id",
 				Query("SELECT definition FROM sys.sql_modules WHERE object_id = OBJECT_ID('dbo.GadgetStock')").Single()[0]);
-			// A view's column that the rename renames is renamed in the view that reads it; a function's column and a common table expression's of the table's name are theirs.
-			Assert.Equal(new object[] { "CREATE VIEW dbo.GadgetQuantityList AS SELECT q.Quantity FROM dbo.GadgetQuantities q WHERE q.Quantity > 0", "CREATE VIEW dbo.GadgetShade AS WITH Gadgets AS (SELECT Id, Rating AS Qty FROM dbo.Makers) SELECT Qty FROM Gadgets",
+			// A view's or an inline function's column that the rename renames is renamed in the view that reads it, altered after it whatever the names;
+			// a function's column and a common table expression's of the table's name are theirs.
+			Assert.Equal(new object[] { "CREATE VIEW dbo.AFnReader AS SELECT f.Quantity FROM dbo.GadgetFn() f", "CREATE VIEW dbo.AQtyOver AS SELECT l.Quantity FROM dbo.GadgetQuantityList l", "CREATE VIEW dbo.GadgetQuantityList AS SELECT q.Quantity FROM dbo.GadgetQuantities q WHERE q.Quantity > 0", "CREATE VIEW dbo.GadgetShade AS WITH Gadgets AS (SELECT Id, Rating AS Qty FROM dbo.Makers) SELECT Qty FROM Gadgets",
 				"CREATE VIEW dbo.RatedGadgets AS SELECT g.Id FROM dbo.Gadgets g WHERE EXISTS (SELECT 1 FROM dbo.Ratings(0) f WHERE Qty = g.Id)" },
-				Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.objects o ON o.object_id = m.object_id WHERE o.name IN ('GadgetQuantityList', 'GadgetShade', 'RatedGadgets') ORDER BY o.name").Select(r => r[0]));
+				Query("SELECT m.definition FROM sys.sql_modules m JOIN sys.objects o ON o.object_id = m.object_id WHERE o.name IN ('AFnReader', 'AQtyOver', 'GadgetQuantityList', 'GadgetShade', 'RatedGadgets') ORDER BY o.name").Select(r => r[0]));
 			// Two columns that swap names (through Tmp) keep their rows, a check follows its column and the view that names both is altered with both.
 			GridView grid = Field<GridView>(Field<object>(page, "columnsView"), "gvCollection");
 			grid.SetRowCellValue(2, "Name", "Tmp");
