@@ -135,6 +135,17 @@ namespace SqlServerStandIn
             Replace(node, () => TableName(name) + " AS " + Names.Bracket(node.Alias?.Value ?? name.BaseIdentifier.Value));
         }
 
+        // A derived table's column list names its query's columns (SQLite has no such list): the query becomes a common
+        // table expression of those columns, of the derived table's name.
+        public override void Visit(QueryDerivedTable node) { if (node.Columns.Count > 0) Replace(node, () => DerivedTable(node, Render(node.QueryExpression))); }
+        public override void Visit(InlineDerivedTable node) => Replace(node, () => DerivedTable(node, "VALUES " + string.Join(", ", node.RowValues.Select(Render))));
+
+        string DerivedTable(TableReferenceWithAliasAndColumns node, string query)
+        {
+            var alias = Names.Bracket(node.Alias.Value);
+            return $"(WITH {alias} ({string.Join(", ", node.Columns.Select(c => Names.Bracket(c.Value)))}) AS ({query}) SELECT * FROM {alias}) AS {alias}";
+        }
+
         public override void Visit(ColumnReferenceExpression node)
         {
             var parts = node.MultiPartIdentifier?.Identifiers;

@@ -174,6 +174,14 @@ namespace DbForge.Tests
 			Find<Devart.Shell.Controls.MemoPopupEdit>(page, "edComment").EditValue = "";
 			Run("UpdateDatabase");
 			Assert.Null(Row(comment));
+			// Derived tables with column lists (a query's and a VALUES list's) are saved from the T-SQL tab, and the view selects its rows.
+			text.Text = text.Text.Replace("FROM dbo.Items WHERE Id > 1", "FROM (SELECT Id, Name FROM dbo.Items) d (Id, Name) JOIN (VALUES (1, N'x'), (2, N'y')) v (ProbeId, Remark) ON v.ProbeId = d.Id");
+			for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			Run("UpdateDatabase");
+			Assert.Empty(Fixture.Messages.Shown);
+			Server.ExecuteScript("INSERT INTO dbo.Items (Id, Name) VALUES (2, N'Two'), (3, N'Three')", Database);
+			Assert.Equal(new object[] { 2, "Two" }, Row("SELECT Id, Name FROM dbo.ItemNames").ItemArray);
 		}
 
 		[Fact]
@@ -256,6 +264,16 @@ namespace DbForge.Tests
 			Assert.Equal(new[] { "IX_ItemNames" }, names("Indexes", "gcIndexes", "Name"));
 			Assert.Equal(new[] { "ST_ItemNames" }, names("Statistics", "gcStatistics", "NameValue"));
 			Assert.Equal(new[] { "TR_ItemNames" }, names("Triggers", "gcTriggers", "NameValue"));
+			// The view's trigger is disabled and enabled again on the server, and read back so.
+			Control triggers = All(Page("Triggers")).First(c => c.GetType().Name == "SqlTableTriggersView");
+			foreach (string button in new[] { "biDisable", "biEnable" })
+			{
+				((DevExpress.XtraBars.BarButtonItem)triggers.GetType().GetField(button, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(triggers)).PerformClick();
+				Assert.Empty(Fixture.Messages.Shown);
+				Assert.Equal(button == "biDisable", Convert.ToBoolean(Row("SELECT is_disabled FROM sys.triggers WHERE name = 'TR_ItemNames'")[0]));
+				Run("RefreshDbObject");
+				Assert.Equal(new[] { (button == "biEnable").ToString() }, names("Triggers", "gcTriggers", "IsEnabledValue"));
+			}
 		}
 
 		[Fact]
