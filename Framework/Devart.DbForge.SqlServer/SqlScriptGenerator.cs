@@ -332,22 +332,25 @@ namespace Devart.DbForge.SqlServer
 		}
 
 		/// <summary>
-		/// The indexes of a view: dropped when gone or changed, created when new or changed; all created again after
+		/// The indexes and statistics of a view: dropped when gone or changed, created when new or changed; all created again after
 		/// ALTER VIEW (<paramref name="altered"/>), which drops them. The clustered index comes first and goes last.
 		/// </summary>
 		private static string AlterViewIndexes(SqlView source, SqlView target, bool altered)
 		{
 			StringBuilder script = new StringBuilder();
-			List<DbObject> old = target.Indexes.Cast<DbObject>().ToList();
-			Func<DbObject, bool> unchanged = index => Find(old, index) != null && Shape(Find(old, index)) == Shape(index);
+			Func<SqlView, List<DbObject>> parts = view => view.Indexes.Cast<DbObject>().Concat(view.Statistics.OfType<SqlStatistics>().Where(statistics => !statistics.IsAutoCreated)).ToList();
+			List<DbObject> old = parts(target), items = parts(source);
+			// An item is what the old item of its name was unless an item before it is (a new one named as a saved one is created).
+			Func<DbObject, DbObject> was = item => items.First(other => Find(old, other) == Find(old, item)) == item ? Find(old, item) : null;
+			Func<DbObject, bool> unchanged = index => was(index) != null && Shape(was(index)) == Shape(index);
 			Func<DbObject, int> clusteredFirst = index => index is SqlRelationalIndex && ((SqlRelationalIndex)index).Clustered ? 0 : 1;
-			// The view's other indexes go with its clustered index: where that is replaced or changed, they are all created again after it.
+			// The view's other indexes go with its clustered index: where that is replaced or changed, they are all created again after it; its statistics stay.
 			bool rebuilt = altered || old.Any(index => clusteredFirst(index) == 0) && source.Indexes.Cast<DbObject>().Any(index => clusteredFirst(index) == 0 && !unchanged(index));
-			Func<DbObject, bool> kept = index => !rebuilt && unchanged(index);
-			foreach (DbObject index in old.Where(index => !altered && !source.Indexes.Cast<DbObject>().Any(item => Find(old, item) == index && kept(item))).OrderByDescending(clusteredFirst))
+			Func<DbObject, bool> kept = index => !(index is SqlStatistics ? altered : rebuilt) && unchanged(index);
+			foreach (DbObject index in old.Where(index => !altered && !items.Any(item => was(item) == index && kept(item))).OrderByDescending(clusteredFirst))
 				script.Append("\r\n").Append(GetDropScript(index));
-			foreach (SqlIndex index in source.Indexes.OfType<SqlIndex>().Where(index => !kept(index)).OrderBy(clusteredFirst))
-				script.Append("\r\n").Append(CreateIndex(index));
+			foreach (DbObject index in items.Where(index => !kept(index)).OrderBy(clusteredFirst))
+				script.Append("\r\n").Append(GetCreateScript(index));
 			return script.Length > 0 && altered ? "\r\nGO" + script : script.ToString().TrimStart();
 		}
 

@@ -274,6 +274,10 @@ namespace DbForge.Tests
 				Run("RefreshDbObject");
 				Assert.Equal(new[] { (button == "biEnable").ToString() }, names("Triggers", "gcTriggers", "IsEnabledValue"));
 			}
+			// A change of the view's text keeps its statistics: ALTER VIEW drops them, and they are created again after its index.
+			Find<Control>(Page("General"), "edQueryTextStub").Text += " WHERE Id > 0";
+			Run("UpdateDatabase");
+			Assert.Equal("Name", Row("SELECT COL_NAME(object_id, column_id) FROM sys.stats_columns WHERE stats_id = (SELECT stats_id FROM sys.stats WHERE name = 'ST_ItemNames')")?[0]);
 		}
 
 		[Fact]
