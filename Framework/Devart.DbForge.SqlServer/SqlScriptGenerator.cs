@@ -340,8 +340,7 @@ namespace Devart.DbForge.SqlServer
 			StringBuilder script = new StringBuilder();
 			Func<SqlView, List<DbObject>> parts = view => view.Indexes.Cast<DbObject>().Concat(view.Statistics.OfType<SqlStatistics>().Where(statistics => !statistics.IsAutoCreated)).ToList();
 			List<DbObject> old = parts(target), items = parts(source);
-			// An item is what the old item of its name was unless an item before it is (a new one named as a saved one is created).
-			Func<DbObject, DbObject> was = item => items.First(other => Find(old, other) == Find(old, item)) == item ? Find(old, item) : null;
+			Func<DbObject, DbObject> was = Previous(old, items);
 			Func<DbObject, bool> unchanged = index => was(index) != null && Shape(was(index)) == Shape(index);
 			Func<DbObject, int> clusteredFirst = index => index is SqlRelationalIndex && ((SqlRelationalIndex)index).Clustered ? 0 : 1;
 			// The view's other indexes go with its clustered index: where that is replaced or changed, they are all created again after it; its statistics stay.
@@ -385,6 +384,17 @@ namespace Devart.DbForge.SqlServer
 		private static DbObject Find(IEnumerable items, DbObject item)
 		{
 			return items.Cast<DbObject>().FirstOrDefault(other => string.Equals(other.Name, string.IsNullOrEmpty(item.OldName) ? item.Name : item.OldName, StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>
+		/// What each of <paramref name="newParts"/> was: the old part of its name unless a part before it is (a new index named as a saved one is created).
+		/// </summary>
+		private static Func<DbObject, DbObject> Previous(IEnumerable<DbObject> oldParts, IEnumerable<DbObject> newParts)
+		{
+			Dictionary<DbObject, DbObject> previous = new Dictionary<DbObject, DbObject>();
+			foreach (DbObject item in newParts)
+				previous[item] = Find(oldParts, item) is DbObject old && !previous.ContainsValue(old) ? old : null;
+			return item => previous.TryGetValue(item, out DbObject old) ? old : null;
 		}
 
 		/// <summary>
@@ -457,11 +467,7 @@ namespace Devart.DbForge.SqlServer
 			Func<DbColumn, string> definition = column => ColumnDefinition(column).Substring(Quote(column.Name).Length);
 			HashSet<string> changedColumns = new HashSet<string>(target.Columns.Cast<DbColumn>().Where(old => !(source.Columns.Cast<DbColumn>().FirstOrDefault(column => Was(target, column, options) == old) is DbColumn column)
 				|| definition(column) != definition(old)).Select(old => old.Name), StringComparer.OrdinalIgnoreCase);
-			// A part is what the old part of its name was unless a part before it is (a new index named as a saved one is created).
-			Dictionary<DbObject, DbObject> previous = new Dictionary<DbObject, DbObject>();
-			foreach (DbObject item in newParts)
-				previous[item] = Find(oldParts, item) is DbObject old && !previous.ContainsValue(old) ? old : null;
-			Func<DbObject, DbObject> before = item => previous.TryGetValue(item, out DbObject old) ? old : null;
+			Func<DbObject, DbObject> before = Previous(oldParts, newParts);
 			List<Tuple<string, string>> renamed = source.Columns.Cast<DbColumn>().Where(column => Was(target, column, options) != null && Was(target, column, options).Name != column.Name).Select(column => Tuple.Create(Was(target, column, options).Name, column.Name)).ToList();
 			// The renamed columns' names are replaced at once, so that two columns that swap names keep their own.
 			Func<string, string> renamedIn = text => renamed.Count == 0 ? text : Regex.Replace(text, string.Join("|", renamed.Select(names => Regex.Escape(Quote(names.Item1)))), match => Quote(renamed.First(names => Quote(names.Item1) == match.Value).Item2));
