@@ -120,7 +120,8 @@ namespace Devart.DbForge.DbObjects
 			if (propType == null)
 				propType = properties[property].PropertyType;
 
-			value = Convert.ChangeType(value, propType);
+			if (value != null)
+				value = Convert.ChangeType(value, propType);
 			this.properties[property].SetValue(this.dbObject, value, null);
 
 			return new ValidationResult(true, false, null);
