@@ -101,7 +101,10 @@ namespace Devart.DbForge.DbObjects
 
     private void gvColumns_KeyDown(object sender, KeyEventArgs e)
     {
-      OnSelectItem();
+      if (e.KeyCode == Keys.Enter)
+      {
+        OnSelectItem();
+      }
     }
 
     public event EventHandler SelectItem;
