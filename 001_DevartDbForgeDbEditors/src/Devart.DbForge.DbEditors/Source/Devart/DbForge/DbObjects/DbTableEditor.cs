@@ -173,7 +173,7 @@ namespace Devart.DbForge.DbObjects
 					if (referencedTable != null)
 					{
 						referencedTable.PartialDescribe(true, new string[] { "General" });
-						if (!ObjectEditHelper.NeedToGenerateReferencedKey(fKey, referencedTable)
+						if (this.ComparisonService == null || !ObjectEditHelper.NeedToGenerateReferencedKey(fKey, referencedTable)
 							|| !ObjectEditHelper.ConfirmForeignKeyIndexCreation(fKey))
 						{
 							continue;
