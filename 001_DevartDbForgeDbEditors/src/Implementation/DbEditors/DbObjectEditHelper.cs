@@ -617,6 +617,7 @@ namespace Devart.DbForge.DbObjects
 			ServiceManager.Output.OutputString("General", s, false);
 			FConnectionSupport = dbObject.ConnectionSupport;
 			FScriptGetters = scriptGetters;
+			FFirstError = null;
 			fRefactor.GetEntriesDone += OnGetEntriesDone;
 			ServiceManager.Output.OutputString("General", DbStringsRes.RenameWithRefactoringGetDependentObjectsList, false);
 			if (localDbObject == null)
