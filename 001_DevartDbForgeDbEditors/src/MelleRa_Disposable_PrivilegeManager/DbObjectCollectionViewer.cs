@@ -320,8 +320,8 @@ namespace Devart.DbForge.Security
 
         private void dgDbObjectsView_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return)
-                OnClick();
+            if (e.KeyCode == Keys.Return && SelectedObject != null && ObjectSelected != null)
+                ObjectSelected(this, EventArgs.Empty);
         }
 
         private void dgDbObjectsView_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
