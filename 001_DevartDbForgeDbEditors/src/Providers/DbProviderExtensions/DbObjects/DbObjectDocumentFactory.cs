@@ -120,7 +120,7 @@ namespace Devart.DbForge.DbObjects
 		public bool IsDocumentViewSupported(string moniker, string view)
 		{
 			if (!ServiceManager.Documents.IsFileDocument(moniker))
-				throw new ArgumentException("only file documents supported", moniker);
+				return true;
 			return false;
 		}
 
