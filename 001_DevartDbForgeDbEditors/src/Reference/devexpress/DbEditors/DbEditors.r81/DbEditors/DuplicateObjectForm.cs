@@ -224,6 +224,7 @@ namespace Devart.DbForge.DbObjects
 					if (ServiceManager.Messages.ShowMessage(this, message + Environment.NewLine + DbErrorsRes.QuestionCannotCopyData,
 						Application.SafeTopLevelCaptionFormat, new string[] { GlossaryRes.YesButton, GlossaryRes.NoButton }, 0, 1, MessageIcon.Warning) == 1 /*NoButton*/)
 					{
+						copyData = false;
 						return;
 					}
 					ServiceManager.Output.OutputString("General", GlossaryRes.Warning + ": " + message, ServiceManager.Output.ActivePane != "SqlLog");
@@ -241,6 +242,7 @@ namespace Devart.DbForge.DbObjects
 				if (ServiceManager.Messages.ShowMessage(this, args + Environment.NewLine + DbErrorsRes.QuestionCannotCopyDataSomeColumns,
 					Application.SafeTopLevelCaptionFormat, new string[] { GlossaryRes.YesButton, GlossaryRes.NoButton }, 0, 1, MessageIcon.Warning) == 1 /*NoButton*/)
 				{
+					copyData = false;
 					return;
 				}
 				ServiceManager.Output.OutputString("General", GlossaryRes.Warning + ": " + args, ServiceManager.Output.ActivePane != "SqlLog");
