@@ -1162,7 +1162,8 @@ namespace Devart.DbForge.DbObjects
 			if (dbObject == null)
 			{
 				// Actualize controls of the active page.
-				ActiveEditorPage.SaveControlsState();
+				if (ActiveEditorPage != null)
+					ActiveEditorPage.SaveControlsState();
 
 				dbObject = GetDbObject();
 				if (dbObject == null)
