@@ -168,7 +168,7 @@ namespace Devart.DbForge.DbObjects
     /// <param name="target">The view model to copy the properties to</param>
     public void CopyTo(DbForeignKeyReferencedColumnViewModel target)
     {
-      target.Name = this.Name;
+      target.Name = this.name;
       target.DataType = this.DataType;
       target.Primary = this.Primary;
       target.Unique = this.Unique;
