@@ -227,8 +227,11 @@ namespace Devart.DbForge.DbObjects
       if (statusBar != null)
         statusBar.SetInfo();
 
-      ServiceManager.StatusBar.Clear();
-      ServiceManager.StatusBar.SetText(GlossaryRes.Ready);
+      if (statusBar == null || !statusBar.UseStatusBar)
+      {
+        ServiceManager.StatusBar.Clear();
+        ServiceManager.StatusBar.SetText(GlossaryRes.Ready);
+      }
     }
 
     #endregion IStatusBarUser Members
