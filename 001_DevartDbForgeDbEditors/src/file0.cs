@@ -1315,7 +1315,7 @@ namespace Devart.DbForge
             if (string.Equals(viewName, "Data", StringComparison.OrdinalIgnoreCase)
                 && Views["Data"] != null)
             {
-                return "Design";
+                return "Data";
             }
 
             if (string.Equals(viewName, "Text", StringComparison.OrdinalIgnoreCase)
@@ -1566,13 +1566,13 @@ namespace Devart.DbForge
 
             DbForgeUtils.AddSqlToOutput(currentObject.ConnectionSupport, currentObject, string.Empty, false);
 
-            ServiceManager.Wait.Start();
-
             IDbObjectEditHelper editorHelper = container.Resolve<IDbObjectEditHelper>();
 
             IComparisonService comparisonService = container.Resolve<IComparisonService>();
 
             bool rebuildIsNeeded = CheckIsRebuildNeeded(_dbObject, currentObject, editorHelper);
+
+            ServiceManager.Wait.Start();
 
             try
             {
