@@ -99,7 +99,6 @@ namespace AutoGrowthEditors
 			else if (!_dbFile.IsAutogrowthEnabled)
 			{
 				gbFileGrowth.Enabled = gbMaximumFileSize.Enabled = chkEnableAutoGrowth.Checked = false;
-				return;
 			}
 			else
 			{
