@@ -266,8 +266,8 @@ namespace DatabaseFiles
         {
             SplitPhysicalName(file, out var currentPath, out var currentName, out var currentExtension);
             return string.Equals(BuildPhysicalName(currentPath, FileUtils.ReplaceInvalidCharacters
-                                      (currentName ?? string.Empty, Path.GetInvalidFileNameChars(), "_"),
-                                      currentName, currentExtension), file.PhysicalName);
+                                      (file.Name ?? string.Empty, Path.GetInvalidFileNameChars(), "_"),
+                                      file.Name, currentExtension), file.PhysicalName);
         }
 
         public static void SplitPhysicalName(SqlDbFile file, out string currentPath, out string currentName, out string currentExtension)
