@@ -412,6 +412,7 @@ namespace ColumnViewModels
         if (defaultConstraint != null)
         {
           table.Constraints.Remove(defaultConstraint);
+          table.ConstraintsWithoutKeys.Remove(defaultConstraint);
           ServiceManager.Events.GetEvent<DbConstraintRemovedEvent>().Publish(this, defaultConstraint);
         }
 
