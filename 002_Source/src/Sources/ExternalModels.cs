@@ -232,9 +232,9 @@ namespace ExternalModels {
 			statisticsName = null;
 			base.OnDbObjectChanged();
 			SetStatistics(base.DbObject as Devart.DbForge.DbObjects.SqlServer.SqlStatistics);
-			statisticsName = GetStatistics().Name;
-			Devart.DbForge.DbObjects.SqlServer.SqlTable table = base.DbObject.OwnerObject as SqlTable;
-			Devart.DbForge.DbObjects.SqlServer.SqlView view = base.DbObject.OwnerObject as SqlView;
+			statisticsName = GetStatistics() != null ? GetStatistics().Name : null;
+			Devart.DbForge.DbObjects.SqlServer.SqlTable table = base.DbObject != null ? base.DbObject.OwnerObject as SqlTable : null;
+			Devart.DbForge.DbObjects.SqlServer.SqlView view = base.DbObject != null ? base.DbObject.OwnerObject as SqlView : null;
 			SetOwnerColumns(((table != null) ? ((Devart.DbForge.DbObjects.DbColumnCollection)(table.Columns)) : ((view != null) ? ((Devart.DbForge.DbObjects.DbColumnCollection)(view.Columns)) : null)));
 			LoadColumns();
 		}
@@ -249,7 +249,7 @@ namespace ExternalModels {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LoadColumns() {
 			Columns.Clear();
-			if (DbObject == null)
+			if (GetStatistics() == null)
 				return ;
 			foreach (IDbColumn statisticsColumn in GetStatistics().Columns) {
 				ColumnViewModel column = CreateColumnViewModel();
