@@ -182,7 +182,7 @@ namespace DbColumnValidation
 					else
 					{
 						result = base.ModifyObject(propertyName, value);
-						if (result.successfull && isUserDefined)
+						if (result.Successfull && isUserDefined)
 							((SqlColumnType)this.DbColumn.DataType).UserDefinedName = null;
 					}
 					this.SqlDbColumn.IsIdentity &= this.PropertyHasEffect("IsIdentity");
