@@ -436,7 +436,8 @@ namespace App.Storage
 		{
 			if (base.DbObject == null)
 			{
-				RegularDataSpace = new ComboItem();
+				regularDataSpace = new ComboItem();
+				this.OnPropertyChanged("RegularDataSpace");
 				return;
 			}
 			string name =
@@ -451,7 +452,8 @@ namespace App.Storage
 		{
 			if (base.DbObject == null)
 			{
-				PartitionColumn = new ComboItem(string.Empty, string.Empty, string.Empty);
+				partitionColumn = new ComboItem(string.Empty, string.Empty, string.Empty);
+				this.OnPropertyChanged("PartitionColumn");
 				return;
 			}
 			DbColumn column = System.Linq.Enumerable.FirstOrDefault(
@@ -465,7 +467,8 @@ namespace App.Storage
 		{
 			if (base.DbObject == null)
 			{
-				FilestreamDataSpace = new ComboItem();
+				filestreamDataSpace = new ComboItem();
+				this.OnPropertyChanged("FilestreamDataSpace");
 				return;
 			}
 			FilestreamDataSpace = new ComboItem(
@@ -478,7 +481,8 @@ namespace App.Storage
 		{
 			if (base.DbObject == null)
 			{
-				TextImageFilegroup = new ComboItem();
+				textImageFilegroup = new ComboItem();
+				this.OnPropertyChanged("TextImageFilegroup");
 				return;
 			}
 			TextImageFilegroup = new ComboItem(
