@@ -127,6 +127,8 @@ namespace SqlTableTriggers
 		}
 		private void biEdit_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
+			if (!gvTriggers.IsDataRow(gvTriggers.FocusedRowHandle))
+				return;
 			((App.TriggerItems.TriggerItemViewModel)GetModel().Items[gvTriggers.GetDataSourceRowIndex(gvTriggers.FocusedRowHandle)])
 				.Edit();
 		}
@@ -142,6 +144,8 @@ namespace SqlTableTriggers
 		}
 		private void biDelete_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
+			if (!gvTriggers.IsDataRow(gvTriggers.FocusedRowHandle))
+				return;
 			GetModel().DeleteTrigger(gvTriggers.GetDataSourceRowIndex(gvTriggers.FocusedRowHandle));
 		}
 		private void biAdd_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
