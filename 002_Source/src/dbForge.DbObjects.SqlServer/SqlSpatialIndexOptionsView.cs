@@ -213,6 +213,11 @@ namespace Devart.DbForge.DbObjects.SqlServer
             0,
             0,
             0});
+			this.riCoord.MinValue = new decimal(new int[] {
+            int.MaxValue,
+            0,
+            0,
+            -2147483648});
 			this.riCoord.Name = "riCoord";
 			// 
 			// riTessellationScheme
