@@ -192,6 +192,8 @@ namespace ObjectExplorerExtensions
 
       foreach (IExplorerHierarchy hierarchie in hierarchies)
         UpdateTree(hierarchie);
+
+      extensions.RemoveAll(extensionInfo => extensionInfo.IsHidden());
     }
 
     private void UpdateTree(IExplorerHierarchy explorerHierarchy)
@@ -201,16 +203,10 @@ namespace ObjectExplorerExtensions
 
       object handler = ReflectionUtils.Get<object>(objectExplorerTree.GetType().Assembly.GetType("Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer.NotifyHandler"), "ItemChangedHandler");
       
-      bool needCleanup = false;
       foreach (ExtensionInfo extensionInfo in extensions)
       {
-        if (extensionInfo.IsHidden())
-          needCleanup = true;
         UpdateTree(handler, explorerHierarchy.Root, extensionInfo);
       }
-
-      if (needCleanup)
-        extensions.RemoveAll(extensionInfo => extensionInfo.IsHidden());
     }
 
     private INavigableItem FindNavigableItem(INavigableItem item, Queue<string> path)
