@@ -47,6 +47,8 @@ namespace Devart.DbForge.Integration
 			}
 			catch
 			{
+				if (frame == null)
+					throw;
 			}
 			return toolWindow = new SsmsToolWindow(frame, view);
 		}
