@@ -143,9 +143,14 @@ namespace Devart.DbForge.Compare
 			if (!separateBatches)
 				script = Regex.Replace(script, @"^\s*GO\s*(\r?\n|$)", string.Empty, RegexOptions.Multiline | RegexOptions.IgnoreCase);
 			string end = separateBatches ? "\r\nGO\r\n" : ";\r\n";
-			// One transaction on the server: with XACT_ABORT a refused statement rolls back what ran before it.
+			// One transaction on the server: with XACT_ABORT a refused statement rolls back what ran before it,
+			// and the batches after it are compiled but not run.
 			if (Option(options, "ExecuteAsSingleTransaction") && script.Length > 0)
-				script = "SET XACT_ABORT ON" + end + "BEGIN TRANSACTION" + end + script + (script.EndsWith("\n") ? "" : "\r\n") + "COMMIT TRANSACTION" + end;
+			{
+				if (separateBatches)
+					script = Regex.Replace(script, @"^(\s*GO[ \t]*)(\r?\n|$)", "$1\r\nIF @@TRANCOUNT = 0 SET NOEXEC ON\r\nGO\r\n", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+				script = "SET XACT_ABORT ON" + end + "BEGIN TRANSACTION" + end + script + (script.EndsWith("\n") ? "" : "\r\n") + "COMMIT TRANSACTION" + end + (separateBatches ? "SET NOEXEC OFF" + end : "");
+			}
 			if ((useDatabase || Option(options, "IncludeDatabaseNameInScript")) && script.Length > 0 && !(source is DbDatabase))
 				script = "USE " + SchemaObjectNameConverter.Default.QuoteName(source.Owner) + end + script;
 			return script;

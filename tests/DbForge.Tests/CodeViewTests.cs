@@ -107,7 +107,7 @@ namespace DbForge.Tests
 			uint clipboard;
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, DocumentSavingTests.Command(fixture, "ScriptChangesToClipboard", out clipboard));
 			Assert.Equal(0, fixture.Host.ExecCommand(clipboard));
-			Assert.Equal(new[] { "SET XACT_ABORT ON", "GO", "BEGIN TRANSACTION", "GO", "ALTER TABLE [dbo].[Parcels] ADD [Weight] int NULL;", "CREATE STATISTICS [ST_Weight] ON [dbo].[Parcels] ([Weight]) WITH SAMPLE 100 PERCENT;", "CREATE STATISTICS [ST_Label] ON [dbo].[Parcels] ([Label]) WITH SAMPLE 50 ROWS;", "COMMIT TRANSACTION", "GO" }, Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
+			Assert.Equal(new[] { "SET XACT_ABORT ON", "GO", "BEGIN TRANSACTION", "GO", "ALTER TABLE [dbo].[Parcels] ADD [Weight] int NULL;", "CREATE STATISTICS [ST_Weight] ON [dbo].[Parcels] ([Weight]) WITH SAMPLE 100 PERCENT;", "CREATE STATISTICS [ST_Label] ON [dbo].[Parcels] ([Label]) WITH SAMPLE 50 ROWS;", "COMMIT TRANSACTION", "GO", "SET NOEXEC OFF", "GO" }, Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
 			// From the table's pages, Save As writes the table's DDL to the file the user names in the file dialog.
 			document.Window.ActiveView = document.Views["General"];
 			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Parcels" + Guid.NewGuid().ToString("N") + ".sql");

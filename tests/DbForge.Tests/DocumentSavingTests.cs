@@ -106,7 +106,7 @@ namespace DbForge.Tests
 			// The script opens in a new query window, under a header of comments, as one transaction (the table's save options).
 			Assert.Equal(new[] { "SET XACT_ABORT ON", "GO", "BEGIN TRANSACTION", "GO", "DROP INDEX [IX_Shipments_Code] ON [dbo].[Shipments];", "EXEC sp_rename N'[dbo].[Shipments]', N'Consignments', 'OBJECT';",
 				"ALTER TABLE [dbo].[Consignments] ALTER COLUMN [Qty] bigint NULL;", "ALTER TABLE [dbo].[Consignments] ADD [Price] money NULL;",
-				"ALTER TABLE [dbo].[Consignments] ADD CONSTRAINT [CK_Shipments_1] CHECK ([Qty]>=(0));", "COMMIT TRANSACTION", "GO" },
+				"ALTER TABLE [dbo].[Consignments] ADD CONSTRAINT [CK_Shipments_1] CHECK ([Qty]>=(0));", "COMMIT TRANSACTION", "GO", "SET NOEXEC OFF", "GO" },
 				fixture.Host.ActiveQueryDocument.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("--")));
 			// The dbForge menu follows the shown tab: the query window has none of the document's commands until the document's tab is shown again.
 			string text;
