@@ -160,7 +160,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 		private static SchemaObjectName CommentTable(ExecuteStatement statement, string defaultSchema)
 		{
 			List<string> values = CommentArguments(statement);
-			if (values == null || values.Count < 6)
+			if (values == null || values.Count < 6 || !string.Equals(values[4], "TABLE", StringComparison.OrdinalIgnoreCase))
 				return null;
 			SchemaObjectName name = new SchemaObjectName { ScriptTokenStream = statement.ScriptTokenStream, FirstTokenIndex = statement.FirstTokenIndex, LastTokenIndex = statement.LastTokenIndex };
 			name.Identifiers.Add(new Identifier { Value = values[3] ?? defaultSchema });
@@ -278,9 +278,9 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 						statistics.Columns.Add(table.Columns[column.MultiPartIdentifier.Identifiers.Last().Value]);
 					table.Statistics.Add(statistics);
 				}
-				else if (statement is CreateTriggerStatement)
+				else if (statement is TriggerStatementBody)
 				{
-					SqlDmlTrigger trigger = table.CreateTrigger(((CreateTriggerStatement)statement).Name.BaseIdentifier.Value);
+					SqlDmlTrigger trigger = table.CreateTrigger(((TriggerStatementBody)statement).Name.BaseIdentifier.Value);
 					trigger.Sql = Text(statement);
 					table.Triggers.Add(trigger);
 				}
@@ -320,7 +320,7 @@ namespace Devart.DbForge.DbObjectModels.SqlServer
 			if (definition.ComputedColumnExpression != null)
 			{
 				column.IsComputed = true;
-				column.ComputeExpression = "(" + Text(definition.ComputedColumnExpression).TrimStart('(').TrimEnd(')') + ")";
+				column.ComputeExpression = "(" + Text(definition.ComputedColumnExpression is ParenthesisExpression ? ((ParenthesisExpression)definition.ComputedColumnExpression).Expression : definition.ComputedColumnExpression) + ")";
 				column.IsPersisted = definition.IsPersisted;
 			}
 			else

@@ -60,17 +60,18 @@ namespace DbForge.Tests
 			IDbObjectDocument document = DocumentSavingTests.Edit(fixture, "dbo.Parcels");
 			TextBox code = Code(document);
 			Assert.Equal("CREATE TABLE [dbo].[Parcels] (\r\n  [Id] int NOT NULL,\r\n  [Label] varchar(20) COLLATE SQL_Latin1_General_CP1_CI_AS NULL,\r\n  CONSTRAINT [PK_Parcels] PRIMARY KEY CLUSTERED ([Id])\r\n);\r\nGO", code.Text.TrimEnd());
-			Type(code, code.Text.Replace("  CONSTRAINT", "  [Weight] decimal(8, 2) NULL,\r\n  CONSTRAINT"));
+			// A computed column that ends with a function call.
+			Type(code, code.Text.Replace("  CONSTRAINT", "  [Weight] decimal(8, 2) NULL,\r\n  [Size] AS (abs([Id])),\r\n  CONSTRAINT"));
 			// Back on the table's pages, the columns are the text's.
 			Assert.Empty(fixture.Errors.Errors);
 			DbTableColumnsViewModel columns = DocumentSavingTests.ViewModel<DbTableColumnsView, DbTableColumnsViewModel>(document, "General");
-			Assert.Equal(new[] { "Id int", "Label varchar(20)", "Weight decimal(8, 2)" }, DocumentSavingTests.Names(columns));
+			Assert.Equal(new[] { "Id int", "Label varchar(20)", "Weight decimal(8, 2)", "Size Computed" }, DocumentSavingTests.Names(columns));
 			uint update;
 			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, DocumentSavingTests.Command(fixture, "UpdateDatabase", out update));
 			Assert.Equal(0, fixture.Host.ExecCommand(update));
 			Assert.Empty(fixture.Messages.Shown);
 			Assert.False(((ISavable)document).Modified);
-			Assert.Equal(new[] { "Id", "Label", "Weight" }, Columns("Parcels"));
+			Assert.Equal(new[] { "Id", "Label", "Weight", "Size" }, Columns("Parcels"));
 		}
 
 		[Fact]
