@@ -373,8 +373,12 @@ namespace Devart.DbForge.DbObjects.ObjectRefactor
 			foreach (Item item in items.OrderByDescending(item => item.Token.Offset))
 				altered.Remove(item.Token.Offset, item.Token.Text.Length).Insert(item.Token.Offset, item.RenameWithText);
 			IList<ParseError> errors;
-			TSqlParserToken create = new TSql150Parser(true).GetTokenStream(new StringReader(altered.ToString()), out errors).FirstOrDefault(token => token.TokenType == TSqlTokenType.Create);
-			return create == null ? altered.ToString() : altered.Remove(create.Offset, create.Text.Length).Insert(create.Offset, "ALTER").ToString();
+			IList<TSqlParserToken> tokens = new TSql150Parser(true).GetTokenStream(new StringReader(altered.ToString()), out errors);
+			TSqlParserToken create = tokens.FirstOrDefault(token => token.TokenType == TSqlTokenType.Create);
+			// A CREATE OR ALTER header already alters the module.
+			bool orAlter = create != null && tokens.Skip(tokens.IndexOf(create) + 1).FirstOrDefault(token => token.TokenType != TSqlTokenType.WhiteSpace
+				&& token.TokenType != TSqlTokenType.SingleLineComment && token.TokenType != TSqlTokenType.MultilineComment)?.TokenType == TSqlTokenType.Or;
+			return create == null || orAlter ? altered.ToString() : altered.Remove(create.Offset, create.Text.Length).Insert(create.Offset, "ALTER").ToString();
 		}
 	}
 }

@@ -261,7 +261,7 @@ GO");
 				"CREATE VIEW dbo.GadgetStock AS WITH t AS (SELECT * FROM dbo.Gadgets) SELECT d.Qty, t.Qty AS Stock FROM (SELECT Id, Qty FROM dbo.Gadgets WHERE EXISTS (SELECT 1 FROM (SELECT Rating FROM dbo.Makers WHERE Name <> N'') r WHERE r.Rating < Qty)) d JOIN t ON t.Id = d.Id\r\nGO\r\nALTER TABLE dbo.Gadgets ADD Owner sysname NULL\r\nGO\r\n" +
 				"CREATE VIEW dbo.GadgetQuantityList AS SELECT q.Qty FROM dbo.GadgetQuantities q WHERE q.Qty > 0\r\nGO\r\nCREATE FUNCTION dbo.Ratings (@n int) RETURNS TABLE AS RETURN SELECT GadgetId, Rating AS Qty FROM dbo.Makers WHERE Rating > @n\r\nGO\r\n" +
 				"CREATE VIEW dbo.RatedGadgets AS SELECT g.Id FROM dbo.Gadgets g WHERE EXISTS (SELECT 1 FROM dbo.Ratings(0) f WHERE Qty = g.Id)\r\nGO\r\nCREATE VIEW dbo.GadgetShade AS WITH Gadgets AS (SELECT Id, Rating AS Qty FROM dbo.Makers) SELECT Qty FROM Gadgets\r\nGO\r\n" +
-				"CREATE VIEW dbo.AQtyOver AS SELECT l.Qty FROM dbo.GadgetQuantityList l\r\nGO\r\nCREATE FUNCTION dbo.GadgetFn () RETURNS TABLE AS RETURN SELECT Id, Qty FROM dbo.Gadgets\r\nGO\r\nCREATE VIEW dbo.AFnReader AS SELECT f.Qty FROM dbo.GadgetFn() f\r\nGO\r\n" +
+				"CREATE OR ALTER VIEW dbo.AQtyOver AS SELECT l.Qty FROM dbo.GadgetQuantityList l\r\nGO\r\nCREATE FUNCTION dbo.GadgetFn () RETURNS TABLE AS RETURN SELECT Id, Qty FROM dbo.Gadgets\r\nGO\r\nCREATE VIEW dbo.AFnReader AS SELECT f.Qty FROM dbo.GadgetFn() f\r\nGO\r\n" +
 				"CREATE TRIGGER dbo.MakersAdded ON dbo.Makers AFTER INSERT AS UPDATE dbo.Gadgets SET Qty = Qty WHERE Id IN (SELECT GadgetId FROM inserted WHERE Name <> N'')", "Workshop");
 			SqlTableGeneralEditorPage page = Open<SqlTableGeneralEditorPage>("Gadgets", "General");
 			// A column typed in the T-SQL tab first leaves the server's columns as they are.
