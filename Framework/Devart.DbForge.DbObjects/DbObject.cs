@@ -487,7 +487,7 @@ namespace Devart.DbForge.DbObjects
 				// name) would clash with the object's: it takes the copy's name after its own, and a trigger's text its new name.
 				string name = item.Name;
 				bool ownName = name != null && name.IndexOf(Name, StringComparison.OrdinalIgnoreCase) < 0 && (item is IDbConstraint || item is DbTrigger || item is DbIndex && OwnedObjects().Any(key => key is IDbConstraint && key.Name == name));
-				if ((item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
+				if (item != copy && (item is DbConstraint || item is DbIndex || item is DbTrigger) && item.Name != null)
 					item.Name = ownName ? name + "_" + newName : Regex.Replace(name, Regex.Escape(Name), newName.Replace("$", "$$"), RegexOptions.IgnoreCase);
 				if (item is DbTrigger)
 					((DbTrigger)item).Sql = replaceName(replaceName(((DbTrigger)item).Sql, Name, newName), name, item.Name);
