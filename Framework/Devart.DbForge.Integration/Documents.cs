@@ -124,6 +124,8 @@ namespace Devart.DbForge.Integration
 					OnActivated(EventArgs.Empty);
 				else if (show == (int)__FRAMESHOW.FRAMESHOW_TabDeactivated && ServiceManager.Windows.ActiveWindow == this)
 					ServiceManager.Windows.OnWindowActivated(null);
+				else if (show == (int)__FRAMESHOW.FRAMESHOW_WinClosed && !IsDisposed)
+					Close();
 				return 0;
 			}
 
