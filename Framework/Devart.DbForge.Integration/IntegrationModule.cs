@@ -39,8 +39,18 @@ namespace Devart.DbForge.Integration
 				IntPtr handle;
 				if (uiShell == null || uiShell.GetDialogOwnerHwnd(out handle) != 0)
 					return null;
-				return Control.FromHandle(handle) ?? (IWin32Window)new NativeWindow();
+				return Control.FromHandle(handle) ?? (IWin32Window)new HandleWindow(handle);
 			}
+		}
+
+		private sealed class HandleWindow : IWin32Window
+		{
+			public HandleWindow(IntPtr handle)
+			{
+				Handle = handle;
+			}
+
+			public IntPtr Handle { get; }
 		}
 
 		public CultureInfo LocaleInfo => CultureInfo.CurrentUICulture;
