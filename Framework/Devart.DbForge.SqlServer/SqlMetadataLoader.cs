@@ -844,8 +844,9 @@ namespace Devart.DbForge.SqlServer
 				sql = "SELECT name, NULL AS schema_name, function_id AS object_id FROM sys.partition_functions ORDER BY name";
 			else
 				return;
+			List<Row> rows = collection == database.Tables || collection == database.Views ? Rows(database.Name, sql) : OptionalRows(database.Name, sql);
 			collection.Clear();
-			foreach (Row row in OptionalRows(database.Name, sql))
+			foreach (Row row in rows)
 			{
 				DbObject item = (DbObject)Activator.CreateInstance(collection.ItemType, owner.Container, Text(row, "name"), owner);
 				item.SchemaName = Text(row, "schema_name");
