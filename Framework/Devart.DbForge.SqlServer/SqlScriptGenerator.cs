@@ -107,6 +107,12 @@ namespace Devart.DbForge.SqlServer
 		private static string TrimParentheses(string expression)
 		{
 			string text = (expression ?? string.Empty).Trim();
+			int depth = 0;
+			for (int i = 0; i < text.Length - 1; i++)
+				if (text[i] == '(')
+					depth++;
+				else if (text[i] == ')' && --depth == 0)
+					return text;
 			return text.StartsWith("(", StringComparison.Ordinal) && text.EndsWith(")", StringComparison.Ordinal) ? text.Substring(1, text.Length - 2) : text;
 		}
 
@@ -559,9 +565,11 @@ namespace Devart.DbForge.SqlServer
 			script.Append("GO\r\n").Append(CreateTable(source));
 			List<DbColumn> kept = source.Columns.Cast<DbColumn>().Where(column => !column.IsComputed && Was(target, column, options) != null).ToList();
 			bool identity = kept.Any(column => column is SqlColumn && ((SqlColumn)column).IsIdentity);
+			bool triggers = source.Triggers.OfType<DbTrigger>().Any();
 			if (kept.Count > 0)
-				script.Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " ON;\r\n" : string.Empty).Append("INSERT INTO ").Append(TableName(source)).Append(" (").Append(string.Join(", ", kept.Select(column => Quote(column.Name))))
-					.Append(") SELECT ").Append(string.Join(", ", kept.Select(column => Quote(Was(target, column, options).Name)))).Append(" FROM ").Append(old).Append(";\r\n").Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " OFF;\r\n" : string.Empty);
+				script.Append(triggers ? "ALTER TABLE " + TableName(source) + " DISABLE TRIGGER ALL;\r\n" : string.Empty).Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " ON;\r\n" : string.Empty).Append("INSERT INTO ").Append(TableName(source)).Append(" (").Append(string.Join(", ", kept.Select(column => Quote(column.Name))))
+					.Append(") SELECT ").Append(string.Join(", ", kept.Select(column => Quote(Was(target, column, options).Name)))).Append(" FROM ").Append(old).Append(";\r\n").Append(identity ? "SET IDENTITY_INSERT " + TableName(source) + " OFF;\r\n" : string.Empty)
+					.Append(triggers ? "ALTER TABLE " + TableName(source) + " ENABLE TRIGGER ALL;\r\n" : string.Empty);
 			return script.Append("DROP TABLE ").Append(old).Append(";\r\n").ToString();
 		}
 

@@ -294,12 +294,15 @@ GO");
 		[Fact]
 		public void IdentityChangeRebuildsTheTableWithItsRows()
 		{
+			// The rows copied into the new table don't fire its insert trigger.
+			QueryHelper.ExecuteScript(connection, "USE Depot\nGO\nCREATE TABLE dbo.BinLog (Code varchar(10) NULL)\nGO\nCREATE TRIGGER dbo.TR_Bins ON dbo.Bins AFTER INSERT AS INSERT INTO dbo.BinLog (Code) SELECT Code FROM inserted");
 			SqlTable bins = Read("Bins"), local = (SqlTable)bins.CloneTo(null);
 			((SqlColumn)local.Columns["Id"]).IsIdentity = true;
 			Assert.Equal(RebuildType.Rebuild, container.Resolve<ISchemaComparer>().GetDifference(local, bins, null, null).RebuildType);
 			Save(local, bins);
 			Assert.True(((SqlColumn)Read("Bins").Columns["Id"]).IsIdentity);
 			Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection, "SELECT COUNT(*) FROM Depot.dbo.Bins")));
+			Assert.Equal(0L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection, "SELECT COUNT(*) FROM Depot.dbo.BinLog")));
 		}
 
 		[Fact]

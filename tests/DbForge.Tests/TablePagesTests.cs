@@ -391,7 +391,7 @@ GO");
 			list = Field<Control>(page, "indexesView");
 			host = Field<Control>(page, "indexView");
 			AddRow(Grid(Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Name"), "includedColumnsView"), "Name", "Qty");
-			Set(((DbObjectView)Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Qty")).ViewModel, "Filter", "Qty > 0");
+			Set(((DbObjectView)Add("biAddNonclusteredIndex", "SqlRelationalIndexView", "Qty")).ViewModel, "Filter", "(Qty > 0) AND (Qty < 100)");
 			Add("biAddPrimaryXmlIndex", "SqlPrimaryXmlIndexView", "Spec");
 			DbObjectViewModel spatial = ((DbObjectView)Add("biAddSpatialIndex", "SqlSpatialIndexView", "Shape")).ViewModel;
 			Set(spatial, "TessellationScheme", "GEOMETRY_AUTO_GRID");
@@ -402,7 +402,7 @@ GO");
 			Assert.Contains("INCLUDE ([Qty])", script);
 			Assert.Contains("BOUNDING_BOX = (0, 0, 100, 100)", script);
 			UpdateDatabase();
-			Assert.Equal(new[] { "IX_Gadgets_1|NONCLUSTERED|False||Name|False", "IX_Gadgets_1|NONCLUSTERED|False||Qty|True", "IX_Gadgets_2|NONCLUSTERED|True|(Qty > 0)|Qty|False", "IX_Gadgets_3|XML|False||Spec|False", "IX_Gadgets_4|SPATIAL|False||Shape|False", "IX_Gadgets_5|NONCLUSTERED COLUMNSTORE|False||Qty|False" }, Query("SELECT i.name, i.type_desc, i.has_filter, i.filter_definition, c.name, ic.is_included_column FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets') AND i.index_id > 1 ORDER BY i.name, ic.index_column_id").Select(r => string.Join("|", r)));
+			Assert.Equal(new[] { "IX_Gadgets_1|NONCLUSTERED|False||Name|False", "IX_Gadgets_1|NONCLUSTERED|False||Qty|True", "IX_Gadgets_2|NONCLUSTERED|True|((Qty > 0) AND (Qty < 100))|Qty|False", "IX_Gadgets_3|XML|False||Spec|False", "IX_Gadgets_4|SPATIAL|False||Shape|False", "IX_Gadgets_5|NONCLUSTERED COLUMNSTORE|False||Qty|False" }, Query("SELECT i.name, i.type_desc, i.has_filter, i.filter_definition, c.name, ic.is_included_column FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id WHERE i.object_id = OBJECT_ID('dbo.Gadgets') AND i.index_id > 1 ORDER BY i.name, ic.index_column_id").Select(r => string.Join("|", r)));
 		}
 
 		[Fact]
