@@ -157,9 +157,12 @@ namespace Devart.DbForge
 		{
 			markedItems = items;
 			markedText = ((TextEditorControl)previewEditor).Text;
-			foreach (IRefactorItem item in items)
+			for (int i = items.Count - 1; i >= 0; i--)
+			{
+				IRefactorItem item = items[i];
 				if (item.Address != null && GetTextForMarker(item) != null)
 					item.TextMarker = new SelectionMarker((TextEditorControl)previewEditor, item.Address.TextSpan, GetTextForMarker(item));
+			}
 		}
 	}
 }
