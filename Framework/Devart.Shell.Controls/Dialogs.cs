@@ -136,7 +136,8 @@ namespace Devart.Shell.Controls
 			TreeNode found = null;
 			while (true)
 			{
-				TreeNode next = nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag is string p && path.StartsWith(p, StringComparison.OrdinalIgnoreCase));
+				TreeNode next = nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag is string p && path.StartsWith(p, StringComparison.OrdinalIgnoreCase)
+					&& (path.Length == p.Length || p.EndsWith("\\") || p.EndsWith("/") || path[p.Length] == '\\' || path[p.Length] == '/'));
 				if (next == null)
 					break;
 				found = next;
