@@ -118,7 +118,7 @@ namespace Devart.Shell.Controls
 
 		public ImageList ImageList { get; set; }
 
-		private OptionRow FocusedRow => GridView.FocusedRowHandle >= 0 && GridView.FocusedRowHandle < rows.Count ? rows[GridView.FocusedRowHandle] : null;
+		private OptionRow FocusedRow => GridView.FocusedRowHandle >= 0 && GridView.FocusedRowHandle < rows.Count ? GridView.GetRow(GridView.FocusedRowHandle) as OptionRow : null;
 
 		private IOptionGroupController Controller => OptionGroup == null ? null : OptionGroupInfo.FromType(OptionGroup.GetType()).Controller;
 
@@ -184,7 +184,7 @@ namespace Devart.Shell.Controls
 			IOptionGroupEditorController controller = EditorController;
 			if (controller == null || e.Column.FieldName != "Value" || e.RowHandle < 0 || e.RowHandle >= rows.Count)
 				return;
-			string id = rows[e.RowHandle].Id;
+			string id = ((OptionRow)GridView.GetRow(e.RowHandle)).Id;
 			e.RepositoryItem = controller.HasSpecialEditor(context, OptionGroup, id) ? specialEditor : controller.GetEditor(context, OptionGroup, id) ?? e.RepositoryItem;
 		}
 

@@ -200,7 +200,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public int GetDataSourceRowIndex(int rowHandle) => rowHandle == GridControl.NewItemRowHandle ? pendingNew : IsDataRow(rowHandle) ? rowHandle : -1;
         public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
         public int GetRowHandle(int dataSourceIndex) => dataSourceIndex >= 0 && dataSourceIndex < DataRowCount ? dataSourceIndex : GridControl.InvalidRowHandle;
-        internal object GetRow(int rowHandle) { int index = GetDataSourceRowIndex(rowHandle); return index >= 0 ? list[index] : null; }
+        public object GetRow(int rowHandle) { int index = GetDataSourceRowIndex(rowHandle); return index >= 0 ? list[index] : null; }
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
         public object GetRowCellValue(int rowHandle, GridColumn column) => column == null ? null : GetRowCellValue(rowHandle, column.FieldName);
         public object GetRowCellValue(int rowHandle, string fieldName) { object row = GetRow(rowHandle); return PropertyOf(row, fieldName)?.GetValue(row); }
