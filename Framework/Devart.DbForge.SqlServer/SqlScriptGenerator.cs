@@ -324,7 +324,7 @@ namespace Devart.DbForge.SqlServer
 			// A synonym or a sequence has no ALTER that takes its CREATE's text: it is dropped and created again.
 			if (source is SqlSynonym || source is SqlSequence)
 				return GetDropScript(source) + "\r\nGO\r\n" + source.Sql?.Trim();
-			string text = Regex.Replace(source.Sql ?? string.Empty, @"^\s*CREATE\b", "ALTER", RegexOptions.IgnoreCase).Trim();
+			string text = Regex.Replace(source.Sql ?? string.Empty, @"^\s*CREATE(\s+OR\s+ALTER)?\b", "ALTER", RegexOptions.IgnoreCase).Trim();
 			if (!(source is SqlView))
 				return text;
 			SqlView view = (SqlView)source;

@@ -320,7 +320,8 @@ GO");
 		public void ChangedViewIsAltered()
 		{
 			SqlView view = (SqlView)connection.CreateObjectByType("dbo.HeavyParts", false, true, true, null, "View"), local = (SqlView)view.CloneTo(null);
-			local.Sql = "CREATE VIEW dbo.HeavyParts AS SELECT Id, Name FROM dbo.Parts WHERE Weight > 20";
+			// A text written CREATE OR ALTER is altered with ALTER.
+			local.Sql = "CREATE OR ALTER VIEW dbo.HeavyParts AS SELECT Id, Name FROM dbo.Parts WHERE Weight > 20";
 			local.IsSchemaBound = true;
 			Assert.Equal("ALTER VIEW dbo.HeavyParts WITH SCHEMABINDING AS SELECT Id, Name FROM dbo.Parts WHERE Weight > 20;", Script(local, view).Replace("GO", string.Empty).Trim());
 			Save(local, view);
