@@ -12,7 +12,7 @@ namespace App.Layout
 	/// </summary>
 	internal sealed partial class LayoutWindowService : IVsWindowFrameEvents
 	{
-		private readonly List<Guid> n4EjuMmlbR = new List<Guid>();
+		private readonly List<Guid> visibleWindows = new List<Guid>();
 		private IVsUIShell7 uiShell;
 		private uint frameEventsCookie;
 

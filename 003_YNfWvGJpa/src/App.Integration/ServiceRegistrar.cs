@@ -35,7 +35,7 @@ namespace App.Integration
             base.RegisterService<IObjectExplorerDragDropHandler, ObjectExplorerDragDrop.ObjectExplorerDragDropHandler>();
             base.RegisterService<IObjectExplorerMenuHandler, MenuHandling.ObjectExplorerMenuHandler>();
             base.RegisterService<IObjectExplorerNodeExtensionManager, ObjectExplorerExtensions.ObjectExplorerExtensionManager>();
-            base.RegisterService<IUrnStringBuilder, rMbYLL4TCC3E1kAasZ.UrnStringBuilder>();
+            base.RegisterService<IUrnStringBuilder, UrnBuilders.UrnStringBuilder>();
             base.RegisterService<INodeExtensionProvider, NodeExtensionProviders.NodeExtensionProvider>();
             base.RegisterService<IToolWindowManager, PackageToolWindowManager>();
             base.RegisterService<IVsPropertyBrowserService, VsPropertyBrowserService>();

@@ -17,7 +17,7 @@ namespace App.Layout
             {
                 if (toolWindowHolder.Window != null && toolWindowHolder.Window.Visible)
                 {
-                    this.n4EjuMmlbR.Add(toolWindowHolder.Id);
+                    this.visibleWindows.Add(toolWindowHolder.Id);
                 }
             }
         }
@@ -48,7 +48,7 @@ namespace App.Layout
                             {
                                 registryKey2 = registryKey.CreateSubKey(name);
                             }
-                            registryKey2.SetValue("Visible", this.n4EjuMmlbR.Contains(toolWindowHolder.Id));
+                            registryKey2.SetValue("Visible", this.visibleWindows.Contains(toolWindowHolder.Id));
                         }
                         finally
                         {

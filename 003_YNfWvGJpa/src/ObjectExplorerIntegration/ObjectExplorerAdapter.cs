@@ -8,7 +8,7 @@ using Devart.DbForge.Integration.Interfaces;
 using Devart.Shell;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using NodeInformationHelpers;
-using z2CKierEN8Nad0PNgt;
+using NodeConnections;
 namespace ObjectExplorerIntegration
 {
 	internal class ObjectExplorerAdapter : IObjectExplorerHelper, IExplorerService

@@ -4,7 +4,7 @@ using Devart.DbForge;
 using Devart.DbForge.Integration.Interfaces;
 using Devart.DbForge.SqlServer;
 
-namespace z2CKierEN8Nad0PNgt
+namespace NodeConnections
 {
 	/// <summary>
 	/// The connection of an Object Explorer node: its server, with the node's database as the current one.

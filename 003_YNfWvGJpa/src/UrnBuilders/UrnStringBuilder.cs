@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using Devart.DbForge.Integration.Interfaces;
 
-namespace rMbYLL4TCC3E1kAasZ
+namespace UrnBuilders
 {
   internal class UrnStringBuilder : IUrnStringBuilder
   {
