@@ -37,13 +37,13 @@ namespace Devart.DbForge.Integration
 			object view = CreateView(type, guid);
 			try
 			{
-				Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(uiShell.CreateToolWindow(65536u, 0u, view, ref emptyGuid, ref toolWindowGuid, ref emptyGuid, null, title, position, out frame));
+				Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(uiShell.CreateToolWindow((uint)__VSCREATETOOLWIN.CTW_fInitNew, 0u, view, ref emptyGuid, ref toolWindowGuid, ref emptyGuid, null, title, position, out frame));
 				if (image != null)
 				{
 					Microsoft.VisualStudio.Shell.VsShellUtilities.GetWindowObject(frame).SetTabPicture((object)image.GetHbitmap());
 				}
-				frame.SetProperty(-3008, (object)VSFRAMEMODE.VSFM_MdiChild);
-				frame.SetProperty(-3007, (object)VSWINDOWSTATE.VSWS_Normal);
+				frame.SetProperty((int)__VSFPROPID.VSFPROPID_FrameMode, (object)VSFRAMEMODE.VSFM_MdiChild);
+				frame.SetProperty((int)__VSFPROPID.VSFPROPID_WindowState, (object)VSWINDOWSTATE.VSWS_Normal);
 			}
 			catch
 			{

@@ -34,12 +34,12 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
     if (windowFrame == null)
       return;
     Guid pguidPersistenceSlot;
-    windowFrame.GetGuidProperty(-5000, out pguidPersistenceSlot);
+    windowFrame.GetGuidProperty((int)__VSFPROPID.VSFPROPID_GuidPersistenceSlot, out pguidPersistenceSlot);
     if (pguidPersistenceSlot == ShellToolWindows.PropertyBrowser)
       return;
     object pvar = (object) null;
     IServiceProvider serviceProvider = (IServiceProvider) null;
-    windowFrame.GetProperty(-3002, out pvar);
+    windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_SPFrame, out pvar);
     if (pvar is Microsoft.VisualStudio.OLE.Interop.IServiceProvider)
       serviceProvider = (IServiceProvider) new ServiceProvider(pvar as Microsoft.VisualStudio.OLE.Interop.IServiceProvider);
     if (serviceProvider == null)
@@ -53,7 +53,7 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
     }
     catch (Exception ex)
     {
-      windowFrame.GetProperty(-3004, out pvar);
+      windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_Caption, out pvar);
       Tracer.WriteLine(string.Format("Failed to retrieve TrackSelection for \"{0}\": {1}", pvar, (object) ex.Message));
     }
     if (service1 == null)
