@@ -94,7 +94,7 @@ namespace Devart.DbForge.Integration
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int QueryStatus(ref Guid pguidCmdGroup, uint cCmds, OLECMD[] prgCmds, IntPtr pCmdText)
 		{
-			int result = -2147221244;
+			int result = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_UNKNOWNGROUP;
 			IVsCommandService vsCommandService = Devart.Shell.ServiceManager.Commands as IVsCommandService;
 			if (vsCommandService != null)
 			{
@@ -115,7 +115,7 @@ namespace Devart.DbForge.Integration
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Exec(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, IntPtr pvaIn, IntPtr pvaOut)
 		{
-			int result = -2147221244;
+			int result = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_UNKNOWNGROUP;
 			IVsCommandService vsCommandService = Devart.Shell.ServiceManager.Commands as IVsCommandService;
 			if (vsCommandService != null)
 			{
