@@ -40,21 +40,21 @@ namespace App.Layout
                     if (toolWindowHolder.Window != null)
                     {
                         string name = toolWindowHolder.Id.ToString("B");
-                        RegistryKey registryKey2 = null;
+                        RegistryKey windowKey = null;
                         try
                         {
-                            registryKey2 = registryKey.OpenSubKey(name, true);
-                            if (registryKey2 == null)
+                            windowKey = registryKey.OpenSubKey(name, true);
+                            if (windowKey == null)
                             {
-                                registryKey2 = registryKey.CreateSubKey(name);
+                                windowKey = registryKey.CreateSubKey(name);
                             }
-                            registryKey2.SetValue("Visible", this.visibleWindows.Contains(toolWindowHolder.Id));
+                            windowKey.SetValue("Visible", this.visibleWindows.Contains(toolWindowHolder.Id));
                         }
                         finally
                         {
-                            if (registryKey2 != null)
+                            if (windowKey != null)
                             {
-                                registryKey2.Close();
+                                windowKey.Close();
                             }
                         }
                     }

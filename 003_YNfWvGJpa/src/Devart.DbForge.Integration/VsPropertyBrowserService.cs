@@ -44,24 +44,24 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
       serviceProvider = (IServiceProvider) new ServiceProvider(pvar as Microsoft.VisualStudio.OLE.Interop.IServiceProvider);
     if (serviceProvider == null)
       return;
-    ITrackSelection service1 = (ITrackSelection) null;
+    ITrackSelection trackSelection = (ITrackSelection) null;
     SelectionContainer selectionContainer;
     VsPropertyBrowserService browserService;
     try
     {
-      service1 = (ITrackSelection) serviceProvider.GetService(typeof (ITrackSelection));
+      trackSelection = (ITrackSelection) serviceProvider.GetService(typeof (ITrackSelection));
     }
     catch (Exception ex)
     {
       windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_Caption, out pvar);
       Tracer.WriteLine(string.Format("Failed to retrieve TrackSelection for \"{0}\": {1}", pvar, (object) ex.Message));
     }
-    if (service1 == null)
+    if (trackSelection == null)
       return;
     selectionContainer = new SelectionContainer(false, false);
     selectionContainer.SelectedObjects = selectedObjects;
     selectionContainer.SelectableObjects = VsPropertyBrowserService.GetSelectableObjects(selectedObjects);
-    service1.OnSelectChange((ISelectionContainer) selectionContainer);
+    trackSelection.OnSelectChange((ISelectionContainer) selectionContainer);
     browserService = ServiceManager.PropertyBrowser as VsPropertyBrowserService;
     if (browserService == null)
       return;

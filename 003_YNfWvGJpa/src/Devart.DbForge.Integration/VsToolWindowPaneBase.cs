@@ -105,8 +105,8 @@ namespace Devart.DbForge.Integration
 				}
 				if (commandTarget != null)
 				{
-					ICommandTarget commandTarget2 = null;
-					result = vsCommandService.QueryStatus(ref pguidCmdGroup, cCmds, prgCmds, pCmdText, commandTarget, commandTarget2);
+					ICommandTarget secondTarget = null;
+					result = vsCommandService.QueryStatus(ref pguidCmdGroup, cCmds, prgCmds, pCmdText, commandTarget, secondTarget);
 				}
 			}
 			return result;
@@ -126,8 +126,8 @@ namespace Devart.DbForge.Integration
 				}
 				if (commandTarget != null)
 				{
-					ICommandTarget commandTarget2 = null;
-					result = vsCommandService.Exec(ref pguidCmdGroup, nCmdID, nCmdexecopt, pvaIn, pvaOut, commandTarget, commandTarget2);
+					ICommandTarget secondTarget = null;
+					result = vsCommandService.Exec(ref pguidCmdGroup, nCmdID, nCmdexecopt, pvaIn, pvaOut, commandTarget, secondTarget);
 				}
 			}
 			return result;

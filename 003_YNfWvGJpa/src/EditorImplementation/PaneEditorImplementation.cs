@@ -21,10 +21,10 @@ namespace EditorImplementation
         {
             IVsUIElementPane pane = codeWin as IVsUIElementPane;
             ErrorHandler.ThrowOnFailure(pane.SetUIElementSite(serviceProvider));
-            object obj;
-            ErrorHandler.ThrowOnFailure(pane.CreateUIElementPane(out obj));
+            object paneElement;
+            ErrorHandler.ThrowOnFailure(pane.CreateUIElementPane(out paneElement));
 
-            var wpfControl = (System.Windows.FrameworkElement)obj;
+            var wpfControl = (System.Windows.FrameworkElement)paneElement;
             
             ((ElementHost)hostControl).Child = wpfControl;
         }

@@ -82,8 +82,8 @@ namespace MenuHandling
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCurrentContextChanged(object sender, EventArgs e)
 		{
-			objectExplorerService.GetSelectedNodes(out int num, out INodeInformation[] arrNodes);
-			if (num <= 0)
+			objectExplorerService.GetSelectedNodes(out int selectedCount, out INodeInformation[] arrNodes);
+			if (selectedCount <= 0)
 			{
 				return;
 			}

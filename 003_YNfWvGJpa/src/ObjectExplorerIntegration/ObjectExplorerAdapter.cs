@@ -72,8 +72,8 @@ namespace ObjectExplorerIntegration
 				return null;
 			}
 			DbExplorerNode result = null;
-			objectExplorerService.GetSelectedNodes(out int num, out INodeInformation[] arrNodes);
-			if (num >= 1)
+			objectExplorerService.GetSelectedNodes(out int selectedCount, out INodeInformation[] arrNodes);
+			if (selectedCount >= 1)
 			{
 				result = NodeInfoHelper.BuildConnectionNode(arrNodes[0]);
 			}

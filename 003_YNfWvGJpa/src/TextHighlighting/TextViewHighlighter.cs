@@ -68,9 +68,9 @@ internal class TextViewHighlighter : INativeTextHighlighter
       return;
     int start;
     int end;
-    int num;
-    this.m_aTV.GetNearestPosition(wordRange.Top, wordRange.Left, out start, out num);
-    this.m_aTV.GetNearestPosition(wordRange.Bottom, wordRange.Right, out end, out num);
+    int virtualSpaces;
+    this.m_aTV.GetNearestPosition(wordRange.Top, wordRange.Left, out start, out virtualSpaces);
+    this.m_aTV.GetNearestPosition(wordRange.Bottom, wordRange.Right, out end, out virtualSpaces);
     SnapshotSpan snapshotSpan = new SnapshotSpan(this.m_aIWpfTextView.TextSnapshot, Span.FromBounds(start, end));
     Geometry markerGeometry = this.m_aIWpfTextView.TextViewLines.GetMarkerGeometry(snapshotSpan);
     if (markerGeometry == null)
@@ -180,37 +180,37 @@ internal class TextViewHighlighter : INativeTextHighlighter
     {
       return this.RegisterHighlightLayer(aIWpfTextView);
     }
-    catch (Exception ex2)
+    catch (Exception registerException)
     {
-      throw new GetAdornmentLayerException(innerException, ex2);
+      throw new GetAdornmentLayerException(innerException, registerException);
     }
   }
 
   [MethodImpl(MethodImplOptions.NoInlining)]
   private IAdornmentLayer RegisterHighlightLayer(IWpfTextView itextView)
   {
-    object obj1 = itextView.GetType().GetField("_factoryService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) itextView);
-    FieldInfo field = obj1.GetType().GetField("OrderedViewLayerDefinitions", BindingFlags.Instance | BindingFlags.NonPublic);
+    object factoryService = itextView.GetType().GetField("_factoryService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) itextView);
+    FieldInfo field = factoryService.GetType().GetField("OrderedViewLayerDefinitions", BindingFlags.Instance | BindingFlags.NonPublic);
     if (field == (FieldInfo) null)
     {
-      object obj2 = ((object) itextView).GetType().GetField("_baseLayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) itextView);
-      object obj3 = obj2.GetType().GetField("_layerRanker", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj2);
-      IList<string> stringList = (IList<string>) obj3.GetType().GetField("_rankedNames", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj3);
-      stringList.Insert(stringList.IndexOf("SelectionAndProvisionHighlight"), "DevartHighlightLayer");
+      object baseLayer = ((object) itextView).GetType().GetField("_baseLayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) itextView);
+      object layerRanker = baseLayer.GetType().GetField("_layerRanker", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(baseLayer);
+      IList<string> rankedNames = (IList<string>) layerRanker.GetType().GetField("_rankedNames", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layerRanker);
+      rankedNames.Insert(rankedNames.IndexOf("SelectionAndProvisionHighlight"), "DevartHighlightLayer");
     }
     else
     {
-      Dictionary<string, int> dictionary = (Dictionary<string, int>) field.GetValue(obj1);
-      int num1 = 0;
-      if (!dictionary.TryGetValue("DevartHighlightLayer", out num1))
+      Dictionary<string, int> layerRanks = (Dictionary<string, int>) field.GetValue(factoryService);
+      int highlightRank = 0;
+      if (!layerRanks.TryGetValue("DevartHighlightLayer", out highlightRank))
       {
-        int num2 = dictionary["SelectionAndProvisionHighlight"];
-        foreach (string key in ((IEnumerable<string>) dictionary.Keys).ToArray<string>())
+        int selectionRank = layerRanks["SelectionAndProvisionHighlight"];
+        foreach (string key in ((IEnumerable<string>) layerRanks.Keys).ToArray<string>())
         {
-          if (dictionary[key] >= num2)
-            ++dictionary[key];
+          if (layerRanks[key] >= selectionRank)
+            ++layerRanks[key];
         }
-        dictionary.Add("DevartHighlightLayer", num2);
+        layerRanks.Add("DevartHighlightLayer", selectionRank);
       }
     }
     return itextView.GetAdornmentLayer("DevartHighlightLayer");
