@@ -40,10 +40,10 @@ namespace Devart.DbForge.Integration
 				Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(uiShell.CreateToolWindow((uint)__VSCREATETOOLWIN.CTW_fInitNew, 0u, view, ref emptyGuid, ref toolWindowGuid, ref emptyGuid, null, title, position, out frame));
 				if (image != null)
 				{
-					Microsoft.VisualStudio.Shell.VsShellUtilities.GetWindowObject(frame).SetTabPicture((object)image.GetHbitmap());
+					Microsoft.VisualStudio.Shell.VsShellUtilities.GetWindowObject(frame).SetTabPicture(image.GetHbitmap());
 				}
-				frame.SetProperty((int)__VSFPROPID.VSFPROPID_FrameMode, (object)VSFRAMEMODE.VSFM_MdiChild);
-				frame.SetProperty((int)__VSFPROPID.VSFPROPID_WindowState, (object)VSWINDOWSTATE.VSWS_Normal);
+				frame.SetProperty((int)__VSFPROPID.VSFPROPID_FrameMode, VSFRAMEMODE.VSFM_MdiChild);
+				frame.SetProperty((int)__VSFPROPID.VSFPROPID_WindowState, VSWINDOWSTATE.VSWS_Normal);
 			}
 			catch
 			{

@@ -41,7 +41,7 @@ namespace Devart.DbForge.Integration
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SqlVsPackage()
 		{
-			log.TraceInformation(string.Format("Entering constructor for: {0}", (object)ToString()));
+			log.TraceInformation(string.Format("Entering constructor for: {0}", ToString()));
 		}
 
 		protected override void Initialize()

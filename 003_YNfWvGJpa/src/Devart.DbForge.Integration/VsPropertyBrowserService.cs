@@ -37,14 +37,14 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
     windowFrame.GetGuidProperty((int)__VSFPROPID.VSFPROPID_GuidPersistenceSlot, out pguidPersistenceSlot);
     if (pguidPersistenceSlot == ShellToolWindows.PropertyBrowser)
       return;
-    object pvar = (object) null;
-    IServiceProvider serviceProvider = (IServiceProvider) null;
+    object pvar = null;
+    IServiceProvider serviceProvider = null;
     windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_SPFrame, out pvar);
     if (pvar is Microsoft.VisualStudio.OLE.Interop.IServiceProvider)
-      serviceProvider = (IServiceProvider) new ServiceProvider(pvar as Microsoft.VisualStudio.OLE.Interop.IServiceProvider);
+      serviceProvider = new ServiceProvider(pvar as Microsoft.VisualStudio.OLE.Interop.IServiceProvider);
     if (serviceProvider == null)
       return;
-    ITrackSelection trackSelection = (ITrackSelection) null;
+    ITrackSelection trackSelection = null;
     SelectionContainer selectionContainer;
     VsPropertyBrowserService browserService;
     try
@@ -54,14 +54,14 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
     catch (Exception ex)
     {
       windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_Caption, out pvar);
-      Tracer.WriteLine(string.Format("Failed to retrieve TrackSelection for \"{0}\": {1}", pvar, (object) ex.Message));
+      Tracer.WriteLine(string.Format("Failed to retrieve TrackSelection for \"{0}\": {1}", pvar, ex.Message));
     }
     if (trackSelection == null)
       return;
     selectionContainer = new SelectionContainer(false, false);
     selectionContainer.SelectedObjects = selectedObjects;
     selectionContainer.SelectableObjects = VsPropertyBrowserService.GetSelectableObjects(selectedObjects);
-    trackSelection.OnSelectChange((ISelectionContainer) selectionContainer);
+    trackSelection.OnSelectChange(selectionContainer);
     browserService = ServiceManager.PropertyBrowser as VsPropertyBrowserService;
     if (browserService == null)
       return;
@@ -71,7 +71,7 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
   [MethodImpl(MethodImplOptions.NoInlining)]
   private static ICollection GetSelectableObjects(ICollection selectedObjs)
   {
-    ArrayList arrayList = (ArrayList) null;
+    ArrayList arrayList = null;
     if (selectedObjs == null)
       return (ICollection) null;
     IEnumerator enumerator = selectedObjs.GetEnumerator();
@@ -83,10 +83,10 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
       {
         if (arrayList == null)
           arrayList = new ArrayList();
-        arrayList.Add((object) current);
+        arrayList.Add(current);
       }
     }
-    return (ICollection) arrayList;
+    return arrayList;
   }
 
   [MethodImpl(MethodImplOptions.NoInlining)]
@@ -94,12 +94,12 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
   {
     if (this.m_selectableListFilter != null)
     {
-      string typeName = ((object) component).GetType().FullName;
-      IDesignerHost designerHost = (IDesignerHost) null;
+      string typeName = component.GetType().FullName;
+      IDesignerHost designerHost = null;
       if (component.Site is IServiceProvider site)
         designerHost = site.GetService(typeof (IDesignerHost)) as IDesignerHost;
       SelectableListFilterEventArgs e = new SelectableListFilterEventArgs(designerHost, component, typeName);
-      this.m_selectableListFilter((object) this, e);
+      this.m_selectableListFilter(this, e);
       if (!e.Display)
         return false;
     }
@@ -159,7 +159,7 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
   public IWindow Window
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
-    get => (IWindow) this.m_window;
+    get => this.m_window;
   }
 
   public event BrowseObjectChangedEventHandler SelectionChanged

@@ -14,7 +14,7 @@ internal static class ServiceProviderHelper
   public static object QueryService(DTE2 dte, Guid guidService)
   {
     if (!(dte is IServiceProvider serviceProvider))
-      return (object) null;
+      return null;
     IntPtr ppvObject = IntPtr.Zero;
     Guid riid = ServiceProviderHelper.IID_IUnknown;
     if (serviceProvider.QueryService(ref guidService, ref riid, out ppvObject) >= 0)
@@ -31,7 +31,7 @@ internal static class ServiceProviderHelper
         }
       }
     }
-    return (object) null;
+    return null;
   }
 
   [MethodImpl(MethodImplOptions.NoInlining)]

@@ -33,7 +33,7 @@ internal class TextViewHighlighter : INativeTextHighlighter
   {
     this.m_aTV = ITV;
     this.m_aTV.GetBuffer(out this.m_aIVsTextLines);
-    this.m_aIWpfTextView = ((IVsEditorAdaptersFactoryService) ((IComponentModel) ServiceProviderHelper.GetComponentModelService<SComponentModel, IComponentModel>(dte)).GetService<IVsEditorAdaptersFactoryService>()).GetWpfTextView(this.m_aTV);
+    this.m_aIWpfTextView = ServiceProviderHelper.GetComponentModelService<SComponentModel, IComponentModel>(dte).GetService<IVsEditorAdaptersFactoryService>().GetWpfTextView(this.m_aTV);
     this.m_aIWpfTextView.LayoutChanged += new EventHandler<TextViewLayoutChangedEventArgs>(this.OnTextViewLayoutChanged);
     this.m_aLayer = this.GetHighlightLayer(this.m_aIWpfTextView);
   }
@@ -57,7 +57,7 @@ internal class TextViewHighlighter : INativeTextHighlighter
   public Geometry GetMarkerGeometry(int spanStart, int spanEnd, ref object span)
   {
     SnapshotSpan snapshotSpan = new SnapshotSpan(this.m_aIWpfTextView.TextSnapshot, Span.FromBounds(spanStart, spanEnd));
-    span = (object) snapshotSpan;
+    span = snapshotSpan;
     return this.m_aIWpfTextView.TextViewLines.GetMarkerGeometry(snapshotSpan);
   }
 
@@ -75,18 +75,18 @@ internal class TextViewHighlighter : INativeTextHighlighter
     Geometry markerGeometry = this.m_aIWpfTextView.TextViewLines.GetMarkerGeometry(snapshotSpan);
     if (markerGeometry == null)
       return;
-    SolidColorBrush solidColorBrush = (SolidColorBrush) null;
+    SolidColorBrush solidColorBrush = null;
     if (backColor != System.Drawing.Color.Empty)
     {
       solidColorBrush = new SolidColorBrush(Color.FromArgb(byte.MaxValue, backColor.R, backColor.G, backColor.B));
       solidColorBrush.Freeze();
     }
-    Pen pen = (Pen) null;
+    Pen pen = null;
     if (borderColor != System.Drawing.Color.Empty)
     {
       SolidColorBrush brush = new SolidColorBrush(Color.FromArgb(byte.MaxValue, borderColor.R, borderColor.G, borderColor.B));
       brush.Freeze();
-      pen = new Pen((Brush) brush, 1.0);
+      pen = new Pen(brush, 1.0);
       if (dashStyle == System.Drawing.Drawing2D.DashStyle.Dot)
         pen.DashStyle = new System.Windows.Media.DashStyle((IEnumerable<double>) new List<double>()
         {
@@ -119,16 +119,16 @@ internal class TextViewHighlighter : INativeTextHighlighter
         }, 0.0);
       pen.Freeze();
     }
-    GeometryDrawing geometryDrawing = new GeometryDrawing((Brush) solidColorBrush, pen, markerGeometry);
+    GeometryDrawing geometryDrawing = new GeometryDrawing(solidColorBrush, pen, markerGeometry);
     geometryDrawing.Freeze();
-    DrawingImage drawingImage = new DrawingImage((Drawing) geometryDrawing);
+    DrawingImage drawingImage = new DrawingImage(geometryDrawing);
     drawingImage.Freeze();
     Image element = new Image();
-    element.Source = (System.Windows.Media.ImageSource) drawingImage;
+    element.Source = drawingImage;
     UnsafeNativeMethods.FixFPU(true);
-    Canvas.SetLeft((UIElement) element, markerGeometry.Bounds.Left);
-    Canvas.SetTop((UIElement) element, markerGeometry.Bounds.Top);
-    this.m_aLayer.AddAdornment(AdornmentPositioningBehavior.TextRelative, new SnapshotSpan?(snapshotSpan), (object) null, (UIElement) element, (AdornmentRemovedCallback) null);
+    Canvas.SetLeft(element, markerGeometry.Bounds.Left);
+    Canvas.SetTop(element, markerGeometry.Bounds.Top);
+    this.m_aLayer.AddAdornment(AdornmentPositioningBehavior.TextRelative, new SnapshotSpan?(snapshotSpan), (object) null, element, (AdornmentRemovedCallback) null);
   }
 
   public event EventHandler LayoutChanged
@@ -167,7 +167,7 @@ internal class TextViewHighlighter : INativeTextHighlighter
   [MethodImpl(MethodImplOptions.NoInlining)]
   private IAdornmentLayer GetHighlightLayer(IWpfTextView aIWpfTextView)
   {
-    Exception innerException = (Exception) null;
+    Exception innerException = null;
     try
     {
       return aIWpfTextView.GetAdornmentLayer("DevartHighlightLayer");
@@ -189,11 +189,11 @@ internal class TextViewHighlighter : INativeTextHighlighter
   [MethodImpl(MethodImplOptions.NoInlining)]
   private IAdornmentLayer RegisterHighlightLayer(IWpfTextView itextView)
   {
-    object factoryService = itextView.GetType().GetField("_factoryService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) itextView);
+    object factoryService = itextView.GetType().GetField("_factoryService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(itextView);
     FieldInfo field = factoryService.GetType().GetField("OrderedViewLayerDefinitions", BindingFlags.Instance | BindingFlags.NonPublic);
     if (field == (FieldInfo) null)
     {
-      object baseLayer = ((object) itextView).GetType().GetField("_baseLayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) itextView);
+      object baseLayer = itextView.GetType().GetField("_baseLayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(itextView);
       object layerRanker = baseLayer.GetType().GetField("_layerRanker", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(baseLayer);
       IList<string> rankedNames = (IList<string>) layerRanker.GetType().GetField("_rankedNames", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(layerRanker);
       rankedNames.Insert(rankedNames.IndexOf("SelectionAndProvisionHighlight"), "DevartHighlightLayer");

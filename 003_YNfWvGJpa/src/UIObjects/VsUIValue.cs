@@ -74,7 +74,7 @@ internal class VsUIValue : IVsUIObject
       return new VsUIValue(value, "VsUI.Double", 0U);
     if (value is IVsUIDataSource)
       return new VsUIValue(value, "VsUI.DataSource", 0U);
-    throw new NotSupportedException(string.Format("Value of type {0} not supported", (object) value.GetType().Name));
+    throw new NotSupportedException(string.Format("Value of type {0} not supported", value.GetType().Name));
   }
 }
 }
