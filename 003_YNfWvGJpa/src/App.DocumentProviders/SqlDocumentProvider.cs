@@ -38,7 +38,7 @@ namespace App.DocumentProviders
 			Document activeDocument = GetDte().ActiveDocument;
 			if (activeDocument != null)
 			{
-				(activeDocument.Selection as TextSelection).Insert(text, 1);
+				(activeDocument.Selection as TextSelection).Insert(text, (int)vsInsertFlags.vsInsertFlagsCollapseToEnd);
 			}
 		}
 

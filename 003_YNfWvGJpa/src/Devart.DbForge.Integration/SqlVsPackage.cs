@@ -116,7 +116,7 @@ namespace Devart.DbForge.Integration
 		{
 			try
 			{
-				if (propid == -9053)
+				if (propid == (int)__VSSPROPID4.VSSPROPID_ShellInitialized)
 				{
 					vsShell.UnadviseShellPropertyChanges(shellPropertyCookie);
 					FinishStartup();

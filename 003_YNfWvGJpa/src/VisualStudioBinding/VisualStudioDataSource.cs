@@ -14,7 +14,7 @@ namespace VisualStudioBinding
   /// </summary>
   internal class VisualStudioDataSource : IVisualDataSource, IVsUIDataSourcePropertyChangeEvents, IVsUIEventSink
   {
-    private const int ShellDataSourcePropertyId = -9059;
+    private const int ShellDataSourcePropertyId = (int)__VSSPROPID4.VSSPROPID_MainWindowDataSource;
 
     private IVsShell _vsShell;
     private IVsUIDataSource _vsUIData;
