@@ -73,7 +73,7 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
   {
     ArrayList arrayList = null;
     if (selectedObjs == null)
-      return (ICollection) null;
+      return null;
     IEnumerator enumerator = selectedObjs.GetEnumerator();
     enumerator.Reset();
     while (enumerator.MoveNext())
@@ -112,7 +112,7 @@ public sealed class VsPropertyBrowserService : IVsPropertyBrowserService, IPrope
     BrowseObjectChangedEventHandler objectChangedEventHandler = this.m_selectionChanged;
     if (objectChangedEventHandler == null)
       return;
-    objectChangedEventHandler(list, (ICollection) null);
+    objectChangedEventHandler(list, null);
   }
 
   public bool AllowShowDescription
