@@ -39,7 +39,7 @@ namespace ExternalModels {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public IEnumerable<string> GetMissingColumnNames() {
-			foreach (DbColumn column in ((IDbColumnsContainer)(IDbTable)GetStatistics().OwnerObject).Columns) {
+			foreach (DbColumn column in ((IDbTable)GetStatistics().OwnerObject).Columns) {
 				if (GetStatistics().Columns.IndexOf(column) != -1)
 					continue;
 				yield return column.Name;
@@ -57,7 +57,7 @@ namespace ExternalModels {
 			set {
 				if (NameValue == value)
 					return ;
-				DbObject.Name = ((string)(value));
+				DbObject.Name = value;
 				OnPropertyChanged("NameValue");
 			}
 		}
@@ -66,7 +66,7 @@ namespace ExternalModels {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
 				if (DbObject != null && Columns.Count != 0)
-					return string.Join(", ", Enumerable.Select(Enumerable.Cast<DbObject>(((IEnumerable)(GetStatistics().Columns))), column => column.Name));
+					return string.Join(", ", Enumerable.Select(Enumerable.Cast<DbObject>(GetStatistics().Columns), column => column.Name));
 				return string.Empty;
 			}
 		}
@@ -81,7 +81,7 @@ namespace ExternalModels {
 			set {
 				if (FilterExpressionValue == value)
 					return ;
-				GetStatistics().FilterExpression = ((string)(value));
+				GetStatistics().FilterExpression = value;
 				OnPropertyChanged("FilterExpressionValue");
 			}
 		}
@@ -93,7 +93,7 @@ namespace ExternalModels {
 			set {
 				if (IsNoRecomputeValue == value)
 					return ;
-				GetStatistics().IsNorecompute = ((bool)(value));
+				GetStatistics().IsNorecompute = value;
 				OnPropertyChanged("IsNoRecomputeValue");
 			}
 		}
@@ -105,7 +105,7 @@ namespace ExternalModels {
 			set {
 				if (IsIncrementalValue == value)
 					return ;
-				GetStatistics().IsIncremental = ((bool)(value));
+				GetStatistics().IsIncremental = value;
 				OnPropertyChanged("IsIncrementalValue");
 			}
 		}
@@ -133,7 +133,7 @@ namespace ExternalModels {
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
-				long? newValue = value == "DEFAULT" ? default(long?) : ((long?)(long.Parse(value)));
+				long? newValue = value == "DEFAULT" ? default(long?) : long.Parse(value);
 				long? currentValue = GetStatistics().SampleValue;
 				if (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault() && (currentValue.HasValue == newValue.HasValue))
 					return ;
@@ -198,7 +198,7 @@ namespace ExternalModels {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetStatistics(Devart.DbForge.DbObjects.SqlServer.SqlStatistics statistics) {
-			currentStatistics = ((Devart.DbForge.DbObjects.SqlServer.SqlStatistics)(statistics));
+			currentStatistics = statistics;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private Devart.DbForge.DbObjects.DbColumnCollection GetOwnerColumns() {
@@ -206,7 +206,7 @@ namespace ExternalModels {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetOwnerColumns(Devart.DbForge.DbObjects.DbColumnCollection columnCollection) {
-			ownerColumns = ((Devart.DbForge.DbObjects.DbColumnCollection)(columnCollection));
+			ownerColumns = columnCollection;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ValidateColumns() {
@@ -218,7 +218,7 @@ namespace ExternalModels {
 			ColumnViewModel statisticColumnViewModel = (ColumnViewModel)(Columns[index]);
 			statisticColumnViewModel.SetColumnLookup(GetOwnerColumns());
 			statisticColumnViewModel.Columns = GetStatistics().Columns;
-			AddDisposableComponent((IDisposable)(statisticColumnViewModel));
+			AddDisposableComponent(statisticColumnViewModel);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RemoveColumnAt(int index) {
@@ -235,7 +235,7 @@ namespace ExternalModels {
 			statisticsName = GetStatistics() != null ? GetStatistics().Name : null;
 			Devart.DbForge.DbObjects.SqlServer.SqlTable table = base.DbObject != null ? base.DbObject.OwnerObject as SqlTable : null;
 			Devart.DbForge.DbObjects.SqlServer.SqlView view = base.DbObject != null ? base.DbObject.OwnerObject as SqlView : null;
-			SetOwnerColumns(((table != null) ? ((Devart.DbForge.DbObjects.DbColumnCollection)(table.Columns)) : ((view != null) ? ((Devart.DbForge.DbObjects.DbColumnCollection)(view.Columns)) : null)));
+			SetOwnerColumns(((table != null) ? table.Columns : ((view != null) ? view.Columns : null)));
 			LoadColumns();
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -306,7 +306,7 @@ namespace ExternalModels {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnColumnRemoved(KeyValuePair<IDbColumn, Devart.DbForge.DbObjects.SqlServer.SqlStatistics> pair) {
-			DbObjectViewModel viewModel = Enumerable.FirstOrDefault(Enumerable.Cast<DbObjectViewModel>(((IEnumerable)(Columns))), item => item.DbObject == pair.Key);
+			DbObjectViewModel viewModel = Enumerable.FirstOrDefault(Enumerable.Cast<DbObjectViewModel>(Columns), item => item.DbObject == pair.Key);
 			Columns.Remove(viewModel);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -13,7 +13,7 @@ namespace MeasurementUnits {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetUnit(Devart.DbForge.SampleMeasurementUnit sampleUnit) {
-			unit = ((Devart.DbForge.SampleMeasurementUnit)(sampleUnit));
+			unit = sampleUnit;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static MeasurementUnitOption FromUnit(Devart.DbForge.SampleMeasurementUnit sampleUnit) {
