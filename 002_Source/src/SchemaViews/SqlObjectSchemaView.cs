@@ -48,30 +48,30 @@ namespace SchemaViews
     public override void ValidateInput()
     {
       base.ValidateInput();
-      DbObjectView.ValidateInput((Action) (() =>
+      DbObjectView.ValidateInput(() =>
       {
         if (string.IsNullOrEmpty(this.cbSchema.Text))
           throw new MessageException(DbEditorsSR.OwnerNameCannotBeEmpty);
-      }), (Control) this.cbSchema);
+      }, this.cbSchema);
     }
 
     protected override DbObjectViewModel CreateViewModelInstance()
     {
-      return (DbObjectViewModel) new SchemaObjectViewModel();
+      return new SchemaObjectViewModel();
     }
 
     protected override void InitializeBinding()
     {
       base.InitializeBinding();
-      BindingHelper.Bind<DatabaseComboBox>(this.cbSchema, "EditValue", (object) this.GetViewModel(), "Schema", DataSourceUpdateMode.OnPropertyChanged);
-      BindingHelper.Bind<DatabaseComboBox>(this.cbSchema, "Enabled", (object) this.GetViewModel(), "Enabled", DataSourceUpdateMode.OnPropertyChanged);
+      BindingHelper.Bind<DatabaseComboBox>(this.cbSchema, "EditValue", this.GetViewModel(), "Schema", DataSourceUpdateMode.OnPropertyChanged);
+      BindingHelper.Bind<DatabaseComboBox>(this.cbSchema, "Enabled", this.GetViewModel(), "Enabled", DataSourceUpdateMode.OnPropertyChanged);
       this.cbSchema.ObjectsGetter = new Func<bool, ICollection>(this.GetViewModel().GetSchemaNames);
     }
 
     protected override void RemoveBinding()
     {
       base.RemoveBinding();
-      this.cbSchema.ObjectsGetter = (Func<bool, ICollection>) null;
+      this.cbSchema.ObjectsGetter = null;
     }
 
     protected override void Dispose(bool disposing)
@@ -102,15 +102,15 @@ namespace SchemaViews
       this.cbSchema.Location = new System.Drawing.Point(44, 0);
       this.cbSchema.Margin = new Padding(0, 4, 0, 0);
       this.cbSchema.Name = "cbSchema";
-      this.cbSchema.ObjectsGetter = (Func<bool, ICollection>) null;
-      this.cbSchema.Properties.ActiveItem = (object) "<Refresh...>";
+      this.cbSchema.ObjectsGetter = null;
+      this.cbSchema.Properties.ActiveItem = "<Refresh...>";
       this.cbSchema.Properties.Initialized = false;
-      this.cbSchema.Properties.Items.AddRange(new ImageComboBoxItem[4]{ new ImageComboBoxItem("<Refresh...>", (object) "<Refresh...>", -1), new ImageComboBoxItem("<Refresh...>", (object) "<Refresh...>", -1), new ImageComboBoxItem("<Refresh...>", (object) "<Refresh...>", -1), new ImageComboBoxItem("<Refresh...>", (object) "<Refresh...>", -1) });
+      this.cbSchema.Properties.Items.AddRange(new ImageComboBoxItem[4]{ new ImageComboBoxItem("<Refresh...>", "<Refresh...>", -1), new ImageComboBoxItem("<Refresh...>", "<Refresh...>", -1), new ImageComboBoxItem("<Refresh...>", "<Refresh...>", -1), new ImageComboBoxItem("<Refresh...>", "<Refresh...>", -1) });
       this.cbSchema.Size = new System.Drawing.Size(147, 20);
-      this.cbSchema.StyleController = (IStyleController) this.lcSchema;
+      this.cbSchema.StyleController = this.lcSchema;
       this.cbSchema.TabIndex = 1;
       this.lcSchema.AllowCustomizationMenu = false;
-      this.lcSchema.Controls.Add((Control) this.cbSchema);
+      this.lcSchema.Controls.Add(this.cbSchema);
       this.lcSchema.Dock = DockStyle.Top;
       this.lcSchema.Location = new System.Drawing.Point(0, 0);
       this.lcSchema.Name = "lcSchema";
@@ -121,13 +121,13 @@ namespace SchemaViews
       this.Root.CustomizationFormText = "Root";
       this.Root.EnableIndentsWithoutBorders = DefaultBoolean.True;
       this.Root.GroupBordersVisible = false;
-      this.Root.Items.AddRange(new BaseLayoutItem[1]{ (BaseLayoutItem) this.lciSchema });
+      this.Root.Items.AddRange(new BaseLayoutItem[1]{ this.lciSchema });
       this.Root.Location = new System.Drawing.Point(0, 0);
       this.Root.Name = "Root";
       this.Root.Padding = new DevExpress.XtraLayout.Utils.Padding(0, 0, 0, 0);
       this.Root.Size = new System.Drawing.Size(191, 60);
       this.Root.Text = "Root";
-      this.lciSchema.Control = (Control) this.cbSchema;
+      this.lciSchema.Control = this.cbSchema;
       this.lciSchema.CustomizationFormText = "&Schema:";
       this.lciSchema.Location = new System.Drawing.Point(0, 0);
       this.lciSchema.Name = "lciSchema";
@@ -136,7 +136,7 @@ namespace SchemaViews
       this.lciSchema.Text = "&Schema:";
       this.lciSchema.TextSize = new System.Drawing.Size(41, 13);
       this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
-      this.Controls.Add((Control) this.lcSchema);
+      this.Controls.Add(this.lcSchema);
       this.Name = "SqlObjectSchemaView";
       this.Size = new System.Drawing.Size(191, 91);
       ((ISupportInitialize) this.cbSchema.Properties).EndInit();

@@ -47,8 +47,8 @@ namespace SqlCheckConstraintViews
         {
             base.InitializeBinding();
 
-            Devart.Shell.Common.BindingHelper.Bind<DevExpress.XtraEditors.TextEdit>(edName, "Text", ((Devart.DbForge.DbObjects.DbConstraintViewModel)GetCheckConstraintViewModel()).NameViewModel, "ObjectName", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-            Devart.Shell.Common.BindingHelper.Bind<DevExpress.XtraEditors.TextEdit>(edName, "Enabled", ((Devart.DbForge.DbObjects.DbConstraintViewModel)GetCheckConstraintViewModel()).NameViewModel, "Enabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+            Devart.Shell.Common.BindingHelper.Bind<DevExpress.XtraEditors.TextEdit>(edName, "Text", GetCheckConstraintViewModel().NameViewModel, "ObjectName", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+            Devart.Shell.Common.BindingHelper.Bind<DevExpress.XtraEditors.TextEdit>(edName, "Enabled", GetCheckConstraintViewModel().NameViewModel, "Enabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 
             Devart.Shell.Common.BindingHelper.Bind<Devart.Shell.Controls.MemoPopupEdit>(edDescription, "Text", GetCheckConstraintViewModel().GetOrCreateComment(), "Comment", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
             Devart.Shell.Common.BindingHelper.Bind<Devart.Shell.Controls.MemoPopupEdit>(edDescription, "Enabled", GetCheckConstraintViewModel().GetOrCreateComment(), "Enabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
@@ -58,7 +58,7 @@ namespace SqlCheckConstraintViews
             Devart.Shell.Common.BindingHelper.Bind<DevExpress.XtraEditors.CheckEdit>(chkExistingData, "Checked", GetCheckConstraintViewModel(), "CheckExistingData", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
             Devart.Shell.Common.BindingHelper.Bind<DevExpress.XtraEditors.CheckEdit>(chkExistingData, "Enabled", GetCheckConstraintViewModel(), "IsCheckExistingDataEnabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 
-            ((Devart.Shell.ITextEditor)codeEditor).Text = GetCheckConstraintViewModel().Condition;
+            codeEditor.Text = GetCheckConstraintViewModel().Condition;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -67,7 +67,7 @@ namespace SqlCheckConstraintViews
             base.OnViewModelPropertyChanged(e);
             if (e.PropertyName == "Condition")
             {
-                ((Devart.Shell.ITextEditor)codeEditor).Text = GetCheckConstraintViewModel().Condition;
+                codeEditor.Text = GetCheckConstraintViewModel().Condition;
             }
         }
 
@@ -80,9 +80,9 @@ namespace SqlCheckConstraintViews
             }
             codeEditor = (Devart.Shell.ICodeEditor)(object)Devart.Shell.ServiceManager.TextEditors.CreateEditor(Devart.Shell.TextEditorType.Sql);
             Devart.DbForge.IDbLanguageService languageService = Devart.DbForge.IocContainerExtensions.ResolveDbLanguage(Devart.Shell.ServiceManager.GetContainer(Devart.DbForge.Constants.SqlProviderId));
-            codeEditor.Source = ((Devart.Shell.LanguageService.ILanguageService)languageService).CreateSource();
+            codeEditor.Source = languageService.CreateSource();
             ((Devart.Shell.IPropertyProvider)codeEditor).SetProperty("AllowSplit", false);
-            ((Devart.Shell.ITextEditor)codeEditor).TextChanged += new System.EventHandler<Devart.Shell.TextChangedEventArgs>(OnCodeEditorTextChanged);
+            codeEditor.TextChanged += new System.EventHandler<Devart.Shell.TextChangedEventArgs>(OnCodeEditorTextChanged);
             System.Windows.Forms.Control editorControl = (System.Windows.Forms.Control)(object)codeEditor;
             editorControl.Dock = System.Windows.Forms.DockStyle.Fill;
             pnCondition.Controls.Add(editorControl);
@@ -91,7 +91,7 @@ namespace SqlCheckConstraintViews
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnCodeEditorTextChanged(object sender, Devart.Shell.TextChangedEventArgs e)
         {
-            GetCheckConstraintViewModel().Condition = ((Devart.Shell.ITextEditor)codeEditor).Text;
+            GetCheckConstraintViewModel().Condition = codeEditor.Text;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -124,7 +124,7 @@ namespace SqlCheckConstraintViews
             ((System.ComponentModel.ISupportInitialize)chkNotForReplication).BeginInit();
             ((System.ComponentModel.ISupportInitialize)chkNotForReplication.Properties).BeginInit();
             ((System.ComponentModel.ISupportInitialize)lcMain).BeginInit();
-            ((System.Windows.Forms.Control)lcMain).SuspendLayout();
+            lcMain.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)chkEnabled).BeginInit();
             ((System.ComponentModel.ISupportInitialize)chkEnabled.Properties).BeginInit();
             ((System.ComponentModel.ISupportInitialize)chkExistingData).BeginInit();
@@ -317,8 +317,8 @@ namespace SqlCheckConstraintViews
             ((System.ComponentModel.ISupportInitialize)chkNotForReplication.Properties).EndInit();
             ((System.ComponentModel.ISupportInitialize)chkNotForReplication).EndInit();
             ((System.ComponentModel.ISupportInitialize)lcMain).EndInit();
-            ((System.Windows.Forms.Control)lcMain).ResumeLayout(false);
-            ((System.Windows.Forms.Control)lcMain).PerformLayout();
+            lcMain.ResumeLayout(false);
+            lcMain.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)chkEnabled.Properties).EndInit();
             ((System.ComponentModel.ISupportInitialize)chkEnabled).EndInit();
             ((System.ComponentModel.ISupportInitialize)chkExistingData.Properties).EndInit();
@@ -340,16 +340,16 @@ namespace SqlCheckConstraintViews
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LocalizeComponent()
         {
-            ((DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)chkExistingData.Properties).Caption = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_chkExistingData_Properties_Caption;
-            ((DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)chkNotForReplication.Properties).Caption = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_chkNotForReplication_Properties_Caption;
-            ((DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)chkEnabled.Properties).Caption = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_chkEnabled_Properties_Caption;
-            ((DevExpress.XtraLayout.BaseLayoutItem)lcgRoot).Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_Root_Text;
-            ((DevExpress.XtraLayout.BaseLayoutItem)lciName).Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciName_Text;
-            ((DevExpress.XtraLayout.BaseLayoutItem)lciCondition).Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciCondition_Text;
-            ((DevExpress.XtraLayout.BaseLayoutItem)lciDescription).Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciDescription_Text;
-            ((DevExpress.XtraLayout.BaseLayoutItem)lciCheckExistingData).Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciCheckExistingData_Text;
-            ((DevExpress.XtraLayout.BaseLayoutItem)lciNotForReplication).Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciNotForReplication_Text;
-            ((DevExpress.XtraLayout.BaseLayoutItem)lciEnabled).Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciEnabled_Text;
+            chkExistingData.Properties.Caption = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_chkExistingData_Properties_Caption;
+            chkNotForReplication.Properties.Caption = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_chkNotForReplication_Properties_Caption;
+            chkEnabled.Properties.Caption = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_chkEnabled_Properties_Caption;
+            lcgRoot.Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_Root_Text;
+            lciName.Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciName_Text;
+            lciCondition.Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciCondition_Text;
+            lciDescription.Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciDescription_Text;
+            lciCheckExistingData.Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciCheckExistingData_Text;
+            lciNotForReplication.Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciNotForReplication_Text;
+            lciEnabled.Text = Devart.DbForge.SqlServer.SqlObjectEditorsRes.SqlCheckConstraintView_lciEnabled_Text;
         }
     }
 }

@@ -28,11 +28,11 @@ namespace SqlSpatialIndexEditors {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected override void InitializeBinding() {
 			base.InitializeBinding();
-			BindingHelper.Bind(this.edName, "EditValue", (object)GetViewModel().NameViewModel, "ObjectName", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-			BindingHelper.Bind(this.edName, "Enabled", (object)GetViewModel().NameViewModel, "Enabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-			BindingHelper.Bind(this.edDescription, "EditValue", (object)GetViewModel().CommentModel(), "Comment", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-			BindingHelper.Bind(this.edDescription, "Enabled", (object)GetViewModel().CommentModel(), "Enabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-			BindingHelper.Bind(this.edIndexType, "EditValue", (object)GetViewModel(), "IndexType", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+			BindingHelper.Bind(this.edName, "EditValue", GetViewModel().NameViewModel, "ObjectName", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+			BindingHelper.Bind(this.edName, "Enabled", GetViewModel().NameViewModel, "Enabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+			BindingHelper.Bind(this.edDescription, "EditValue", GetViewModel().CommentModel(), "Comment", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+			BindingHelper.Bind(this.edDescription, "Enabled", GetViewModel().CommentModel(), "Enabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+			BindingHelper.Bind(this.edIndexType, "EditValue", GetViewModel(), "IndexType", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 			this.columnsView.ViewModel = this.ViewModel;
 			this.storageView.ViewModel = GetViewModel().StorageOptionsModel();
 			this.optionsView.ViewModel = this.ViewModel;

@@ -63,8 +63,8 @@ namespace SqlStatisticsViews
             this.cbSampleValue.Properties.Mask.ShowPlaceHolders = false;
             this.cbSampleUnit.Properties.Items.AddRange(new object[2]
             {
-        (object) MeasurementUnitOption.PercentUnit,
-        (object) MeasurementUnitOption.RowsUnit
+        MeasurementUnitOption.PercentUnit,
+        MeasurementUnitOption.RowsUnit
             });
         }
 
@@ -80,35 +80,35 @@ namespace SqlStatisticsViews
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override DbObjectViewModel CreateViewModelInstance()
         {
-            return (DbObjectViewModel)new StatisticsViewModel();
+            return new StatisticsViewModel();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void InitializeBinding()
         {
             base.InitializeBinding();
-            BindingHelper.Bind<TextEdit>(this.edName, "Text", (object)this.ViewModel, "NameValue", DataSourceUpdateMode.OnPropertyChanged);
-            BindingHelper.Bind<MemoPopupEdit>(this.edFilterExpression, "Text", (object)this.ViewModel, "FilterExpressionValue", DataSourceUpdateMode.OnPropertyChanged);
-            BindingHelper.Bind<ComboBoxEdit>(this.cbSampleValue, "EditValue", (object)this.ViewModel, "SampleValue", DataSourceUpdateMode.OnValidation);
-            BindingHelper.Bind<ComboBoxEdit>(this.cbSampleUnit, "EditValue", (object)this.ViewModel, "SampleMeasurementUnitValue", DataSourceUpdateMode.OnPropertyChanged);
-            BindingHelper.Bind<CheckEdit>(this.chkNoRecompute, "Checked", (object)this.ViewModel, "IsNoRecomputeValue", DataSourceUpdateMode.OnPropertyChanged);
-            BindingHelper.Bind<CheckEdit>(this.chkIncremental, "Checked", (object)this.ViewModel, "IsIncrementalValue", DataSourceUpdateMode.OnPropertyChanged);
+            BindingHelper.Bind<TextEdit>(this.edName, "Text", this.ViewModel, "NameValue", DataSourceUpdateMode.OnPropertyChanged);
+            BindingHelper.Bind<MemoPopupEdit>(this.edFilterExpression, "Text", this.ViewModel, "FilterExpressionValue", DataSourceUpdateMode.OnPropertyChanged);
+            BindingHelper.Bind<ComboBoxEdit>(this.cbSampleValue, "EditValue", this.ViewModel, "SampleValue", DataSourceUpdateMode.OnValidation);
+            BindingHelper.Bind<ComboBoxEdit>(this.cbSampleUnit, "EditValue", this.ViewModel, "SampleMeasurementUnitValue", DataSourceUpdateMode.OnPropertyChanged);
+            BindingHelper.Bind<CheckEdit>(this.chkNoRecompute, "Checked", this.ViewModel, "IsNoRecomputeValue", DataSourceUpdateMode.OnPropertyChanged);
+            BindingHelper.Bind<CheckEdit>(this.chkIncremental, "Checked", this.ViewModel, "IsIncrementalValue", DataSourceUpdateMode.OnPropertyChanged);
             if (this.tcMain.SelectedTabPage == this.tpDetails)
             {
-                BindingHelper.Bind<GridControl>(this.gcHeader, "DataSource", (object)this.ViewModel, "HeaderData", DataSourceUpdateMode.OnPropertyChanged);
-                BindingHelper.Bind<GridControl>(this.gcDensity, "DataSource", (object)this.ViewModel, "DensityData", DataSourceUpdateMode.OnPropertyChanged);
-                BindingHelper.Bind<GridControl>(this.gcHistogramData, "DataSource", (object)this.ViewModel, "HistogramData", DataSourceUpdateMode.OnPropertyChanged);
+                BindingHelper.Bind<GridControl>(this.gcHeader, "DataSource", this.ViewModel, "HeaderData", DataSourceUpdateMode.OnPropertyChanged);
+                BindingHelper.Bind<GridControl>(this.gcDensity, "DataSource", this.ViewModel, "DensityData", DataSourceUpdateMode.OnPropertyChanged);
+                BindingHelper.Bind<GridControl>(this.gcHistogramData, "DataSource", this.ViewModel, "HistogramData", DataSourceUpdateMode.OnPropertyChanged);
             }
-            BindingHelper.Bind<TableLayoutPanel>(this.tlpGeneral, "Enabled", (object)this.ViewModel, "IsEditingEnabled", DataSourceUpdateMode.OnPropertyChanged);
-            BindingHelper.Bind<CheckEdit>(this.chkIncremental, "Enabled", (object)this.ViewModel, "IsIncrementalEnabled", DataSourceUpdateMode.OnPropertyChanged);
-            this.columnsListView.ViewModel = (DbObjectViewModel)this.ViewModel;
+            BindingHelper.Bind<TableLayoutPanel>(this.tlpGeneral, "Enabled", this.ViewModel, "IsEditingEnabled", DataSourceUpdateMode.OnPropertyChanged);
+            BindingHelper.Bind<CheckEdit>(this.chkIncremental, "Enabled", this.ViewModel, "IsIncrementalEnabled", DataSourceUpdateMode.OnPropertyChanged);
+            this.columnsListView.ViewModel = this.ViewModel;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void RemoveBinding()
         {
             base.RemoveBinding();
-            this.columnsListView.ViewModel = (DbObjectViewModel)null;
+            this.columnsListView.ViewModel = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -125,9 +125,9 @@ namespace SqlStatisticsViews
         {
             if (e.Page == this.tpDetails)
             {
-                BindingHelper.Bind<GridControl>(this.gcHeader, "DataSource", (object)this.ViewModel, "HeaderData", DataSourceUpdateMode.OnPropertyChanged);
-                BindingHelper.Bind<GridControl>(this.gcDensity, "DataSource", (object)this.ViewModel, "DensityData", DataSourceUpdateMode.OnPropertyChanged);
-                BindingHelper.Bind<GridControl>(this.gcHistogramData, "DataSource", (object)this.ViewModel, "HistogramData", DataSourceUpdateMode.OnPropertyChanged);
+                BindingHelper.Bind<GridControl>(this.gcHeader, "DataSource", this.ViewModel, "HeaderData", DataSourceUpdateMode.OnPropertyChanged);
+                BindingHelper.Bind<GridControl>(this.gcDensity, "DataSource", this.ViewModel, "DensityData", DataSourceUpdateMode.OnPropertyChanged);
+                BindingHelper.Bind<GridControl>(this.gcHistogramData, "DataSource", this.ViewModel, "HistogramData", DataSourceUpdateMode.OnPropertyChanged);
             }
             else
             {
@@ -204,10 +204,10 @@ namespace SqlStatisticsViews
             this.tlpGeneral.AutoSize = true;
             this.tlpGeneral.ColumnCount = 1;
             this.tlpGeneral.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-            this.tlpGeneral.Controls.Add((Control)this.lbStatisticsColumns, 0, 1);
-            this.tlpGeneral.Controls.Add((Control)this.tlpGeneralTop, 0, 0);
-            this.tlpGeneral.Controls.Add((Control)this.tlpGeneralOptions, 0, 3);
-            this.tlpGeneral.Controls.Add((Control)this.columnsListView, 0, 2);
+            this.tlpGeneral.Controls.Add(this.lbStatisticsColumns, 0, 1);
+            this.tlpGeneral.Controls.Add(this.tlpGeneralTop, 0, 0);
+            this.tlpGeneral.Controls.Add(this.tlpGeneralOptions, 0, 3);
+            this.tlpGeneral.Controls.Add(this.columnsListView, 0, 2);
             this.tlpGeneral.Dock = DockStyle.Fill;
             this.tlpGeneral.Location = new Point(8, 8);
             this.tlpGeneral.Margin = new Padding(0);
@@ -230,12 +230,12 @@ namespace SqlStatisticsViews
             this.tlpGeneralTop.ColumnCount = 2;
             this.tlpGeneralTop.ColumnStyles.Add(new ColumnStyle());
             this.tlpGeneralTop.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-            this.tlpGeneralTop.Controls.Add((Control)this.lbSample, 0, 2);
-            this.tlpGeneralTop.Controls.Add((Control)this.lbName, 0, 0);
-            this.tlpGeneralTop.Controls.Add((Control)this.edName, 1, 0);
-            this.tlpGeneralTop.Controls.Add((Control)this.lbFilterExpression, 0, 1);
-            this.tlpGeneralTop.Controls.Add((Control)this.edFilterExpression, 1, 1);
-            this.tlpGeneralTop.Controls.Add((Control)this.tlpSample, 1, 2);
+            this.tlpGeneralTop.Controls.Add(this.lbSample, 0, 2);
+            this.tlpGeneralTop.Controls.Add(this.lbName, 0, 0);
+            this.tlpGeneralTop.Controls.Add(this.edName, 1, 0);
+            this.tlpGeneralTop.Controls.Add(this.lbFilterExpression, 0, 1);
+            this.tlpGeneralTop.Controls.Add(this.edFilterExpression, 1, 1);
+            this.tlpGeneralTop.Controls.Add(this.tlpSample, 1, 2);
             this.tlpGeneralTop.Dock = DockStyle.Top;
             this.tlpGeneralTop.Location = new Point(0, 0);
             this.tlpGeneralTop.Margin = new Padding(0);
@@ -274,7 +274,7 @@ namespace SqlStatisticsViews
             this.lbFilterExpression.TabIndex = 4;
             this.lbFilterExpression.Text = "Filter E&xpression:";
             this.edFilterExpression.Dock = DockStyle.Fill;
-            this.edFilterExpression.EditValue = (object)"";
+            this.edFilterExpression.EditValue = "";
             this.edFilterExpression.Location = new Point(91, 28);
             this.edFilterExpression.Margin = new Padding(4, 8, 0, 0);
             this.edFilterExpression.Name = "edFilterExpression";
@@ -288,8 +288,8 @@ namespace SqlStatisticsViews
             this.tlpSample.ColumnCount = 2;
             this.tlpSample.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
             this.tlpSample.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
-            this.tlpSample.Controls.Add((Control)this.cbSampleValue, 0, 0);
-            this.tlpSample.Controls.Add((Control)this.cbSampleUnit, 1, 0);
+            this.tlpSample.Controls.Add(this.cbSampleValue, 0, 0);
+            this.tlpSample.Controls.Add(this.cbSampleUnit, 1, 0);
             this.tlpSample.Dock = DockStyle.Fill;
             this.tlpSample.Location = new Point(87, 48);
             this.tlpSample.Margin = new Padding(0);
@@ -299,7 +299,7 @@ namespace SqlStatisticsViews
             this.tlpSample.Size = new Size(646, 28);
             this.tlpSample.TabIndex = 7;
             this.cbSampleValue.Dock = DockStyle.Fill;
-            this.cbSampleValue.EditValue = (object)"";
+            this.cbSampleValue.EditValue = "";
             this.cbSampleValue.Location = new Point(4, 8);
             this.cbSampleValue.Margin = new Padding(4, 8, 2, 0);
             this.cbSampleValue.Name = "cbSampleValue";
@@ -309,9 +309,9 @@ namespace SqlStatisticsViews
             });
             this.cbSampleValue.Properties.Items.AddRange(new object[3]
             {
-        (object) "DEFAULT",
-        (object) "20",
-        (object) "100"
+        "DEFAULT",
+        "20",
+        "100"
             });
             this.cbSampleValue.Size = new Size(317, 20);
             this.cbSampleValue.TabIndex = 16;
@@ -333,8 +333,8 @@ namespace SqlStatisticsViews
             this.tlpGeneralOptions.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 20f));
             this.tlpGeneralOptions.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 20f));
             this.tlpGeneralOptions.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 20f));
-            this.tlpGeneralOptions.Controls.Add((Control)this.chkIncremental, 0, 0);
-            this.tlpGeneralOptions.Controls.Add((Control)this.chkNoRecompute, 0, 0);
+            this.tlpGeneralOptions.Controls.Add(this.chkIncremental, 0, 0);
+            this.tlpGeneralOptions.Controls.Add(this.chkNoRecompute, 0, 0);
             this.tlpGeneralOptions.Dock = DockStyle.Fill;
             this.tlpGeneralOptions.Location = new Point(0, 437);
             this.tlpGeneralOptions.Margin = new Padding(0);
@@ -365,8 +365,8 @@ namespace SqlStatisticsViews
             this.columnsListView.Name = "columnsListView";
             this.columnsListView.Size = new Size(733, 336);
             this.columnsListView.TabIndex = 5;
-            this.tpDetails.Controls.Add((Control)this.gcHistogramData);
-            this.tpDetails.Controls.Add((Control)this.tlpHeaderAndDensity);
+            this.tpDetails.Controls.Add(this.gcHistogramData);
+            this.tpDetails.Controls.Add(this.tlpHeaderAndDensity);
             this.tpDetails.Margin = new Padding(0);
             this.tpDetails.Name = "tpDetails";
             this.tpDetails.Padding = new Padding(8);
@@ -374,12 +374,12 @@ namespace SqlStatisticsViews
             this.tpDetails.Text = "Details";
             this.gcHistogramData.Dock = DockStyle.Fill;
             this.gcHistogramData.Location = new Point(8, 236);
-            this.gcHistogramData.MainView = (BaseView)this.gvHistogramData;
+            this.gcHistogramData.MainView = this.gvHistogramData;
             this.gcHistogramData.Margin = new Padding(0);
             this.gcHistogramData.Name = "gcHistogramData";
             this.gcHistogramData.Size = new Size(733, 236);
             this.gcHistogramData.TabIndex = 5;
-            this.gcHistogramData.ViewCollection.AddRange(new BaseView[1] { (BaseView)this.gvHistogramData });
+            this.gcHistogramData.ViewCollection.AddRange(new BaseView[1] { this.gvHistogramData });
             this.gvHistogramData.GridControl = this.gcHistogramData;
             this.gvHistogramData.Name = "gvHistogramData";
             this.gvHistogramData.OptionsBehavior.Editable = false;
@@ -395,8 +395,8 @@ namespace SqlStatisticsViews
             this.tlpHeaderAndDensity.ColumnCount = 2;
             this.tlpHeaderAndDensity.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
             this.tlpHeaderAndDensity.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
-            this.tlpHeaderAndDensity.Controls.Add((Control)this.gcHeader, 0, 0);
-            this.tlpHeaderAndDensity.Controls.Add((Control)this.gcDensity, 1, 0);
+            this.tlpHeaderAndDensity.Controls.Add(this.gcHeader, 0, 0);
+            this.tlpHeaderAndDensity.Controls.Add(this.gcDensity, 1, 0);
             this.tlpHeaderAndDensity.Dock = DockStyle.Top;
             this.tlpHeaderAndDensity.Location = new Point(8, 8);
             this.tlpHeaderAndDensity.Margin = new Padding(0);
@@ -408,12 +408,12 @@ namespace SqlStatisticsViews
             this.tlpHeaderAndDensity.TabIndex = 6;
             this.gcHeader.Dock = DockStyle.Top;
             this.gcHeader.Location = new Point(0, 0);
-            this.gcHeader.MainView = (BaseView)this.gvHeader;
+            this.gcHeader.MainView = this.gvHeader;
             this.gcHeader.Margin = new Padding(0, 0, 4, 0);
             this.gcHeader.Name = "gcHeader";
             this.gcHeader.Size = new Size(362, 220);
             this.gcHeader.TabIndex = 3;
-            this.gcHeader.ViewCollection.AddRange(new BaseView[1] { (BaseView)this.gvHeader });
+            this.gcHeader.ViewCollection.AddRange(new BaseView[1] { this.gvHeader });
             this.gvHeader.GridControl = this.gcHeader;
             this.gvHeader.Name = "gvHeader";
             this.gvHeader.OptionsBehavior.Editable = false;
@@ -424,12 +424,12 @@ namespace SqlStatisticsViews
             this.gvHeader.ViewCaption = "Statistics Header";
             this.gcDensity.Dock = DockStyle.Top;
             this.gcDensity.Location = new Point(370, 0);
-            this.gcDensity.MainView = (BaseView)this.gvDensity;
+            this.gcDensity.MainView = this.gvDensity;
             this.gcDensity.Margin = new Padding(4, 0, 0, 0);
             this.gcDensity.Name = "gcDensity";
             this.gcDensity.Size = new Size(363, 220);
             this.gcDensity.TabIndex = 4;
-            this.gcDensity.ViewCollection.AddRange(new BaseView[1] { (BaseView)this.gvDensity });
+            this.gcDensity.ViewCollection.AddRange(new BaseView[1] { this.gvDensity });
             this.gvDensity.GridControl = this.gcDensity;
             this.gvDensity.Name = "gvDensity";
             this.gvDensity.OptionsBehavior.Editable = false;
@@ -438,7 +438,7 @@ namespace SqlStatisticsViews
             this.gvDensity.OptionsView.ShowIndicator = false;
             this.gvDensity.OptionsView.ShowViewCaption = true;
             this.gvDensity.ViewCaption = "Density Vector";
-            this.tpMain.Controls.Add((Control)this.tlpGeneral);
+            this.tpMain.Controls.Add(this.tlpGeneral);
             this.tpMain.Margin = new Padding(0);
             this.tpMain.Name = "tpMain";
             this.tpMain.Padding = new Padding(8);
@@ -459,7 +459,7 @@ namespace SqlStatisticsViews
             this.tcMain.SelectedPageChanged += new TabPageChangedEventHandler(this.OnTabControlSelectedPageChanged);
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add((Control)this.tcMain);
+            this.Controls.Add(this.tcMain);
             this.Margin = new Padding(0);
             this.Name = "SqlStatisticsView";
             this.Size = new Size(751, 513);
