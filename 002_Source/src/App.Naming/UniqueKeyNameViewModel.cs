@@ -28,7 +28,7 @@ namespace App.Naming
 
     protected override void SetName(string value)
     {
-      DbObject oObject = (DbObject)SqlTable.GetRelationalIndexByConstraint(Table, UniqueKey);
+      DbObject oObject = SqlTable.GetRelationalIndexByConstraint(Table, UniqueKey);
       base.SetName(value);
       oObject.Name = base.ObjectName;
       ServiceManager.Events.GetEvent<DbObjectNameChangedEvent>().Publish(this, oObject);

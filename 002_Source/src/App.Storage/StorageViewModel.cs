@@ -340,22 +340,22 @@ namespace App.Storage
 			base.SubscribeEvents(subscribe);
 			if (subscribe)
 			{
-				((IEventAggregator) ServiceManager.Events).GetEvent<SqlStorageOptionsEvents.SqlStorageOptionsSenderEvent>().Subscribe(
+				ServiceManager.Events.GetEvent<SqlStorageOptionsEvents.SqlStorageOptionsSenderEvent>().Subscribe(
 					OnSqlStorageOptionsEvent,
 					base.DefaultEventFilter);
-				((IEventAggregator) ServiceManager.Events).GetEvent<StorageOptionsChangeEvents.StorageOptionsChangedSenderEvent>().Subscribe(OnStorageOptionsChanged,
+				ServiceManager.Events.GetEvent<StorageOptionsChangeEvents.StorageOptionsChangedSenderEvent>().Subscribe(OnStorageOptionsChanged,
 					base.DefaultEventFilter);
-				((IEventAggregator) ServiceManager.Events).GetEvent<StorageOptionsRemoveEvents.StorageOptionsRemovedSenderEvent>().Subscribe(OnStorageOptionsRemoved,
+				ServiceManager.Events.GetEvent<StorageOptionsRemoveEvents.StorageOptionsRemovedSenderEvent>().Subscribe(OnStorageOptionsRemoved,
 					base.DefaultEventFilter);
-				((IEventAggregator) ServiceManager.Events).GetEvent<StorageOptionsAddEvents.StorageOptionsAddedSenderEvent>().Subscribe(OnStorageOptionsAdded,
+				ServiceManager.Events.GetEvent<StorageOptionsAddEvents.StorageOptionsAddedSenderEvent>().Subscribe(OnStorageOptionsAdded,
 					base.DefaultEventFilter);
 			}
 			else
 			{
-				((IEventAggregator) ServiceManager.Events).GetEvent<SqlStorageOptionsEvents.SqlStorageOptionsSenderEvent>().Unsubscribe(OnSqlStorageOptionsEvent);
-				((IEventAggregator) ServiceManager.Events).GetEvent<StorageOptionsChangeEvents.StorageOptionsChangedSenderEvent>().Unsubscribe(OnStorageOptionsChanged);
-				((IEventAggregator) ServiceManager.Events).GetEvent<StorageOptionsRemoveEvents.StorageOptionsRemovedSenderEvent>().Unsubscribe(OnStorageOptionsRemoved);
-				((IEventAggregator) ServiceManager.Events).GetEvent<StorageOptionsAddEvents.StorageOptionsAddedSenderEvent>().Unsubscribe(OnStorageOptionsAdded);
+				ServiceManager.Events.GetEvent<SqlStorageOptionsEvents.SqlStorageOptionsSenderEvent>().Unsubscribe(OnSqlStorageOptionsEvent);
+				ServiceManager.Events.GetEvent<StorageOptionsChangeEvents.StorageOptionsChangedSenderEvent>().Unsubscribe(OnStorageOptionsChanged);
+				ServiceManager.Events.GetEvent<StorageOptionsRemoveEvents.StorageOptionsRemovedSenderEvent>().Unsubscribe(OnStorageOptionsRemoved);
+				ServiceManager.Events.GetEvent<StorageOptionsAddEvents.StorageOptionsAddedSenderEvent>().Unsubscribe(OnStorageOptionsAdded);
 			}
 		}
 
@@ -426,7 +426,7 @@ namespace App.Storage
 				function => NameConverter.Compare(function.Name, partitionFunctionName) == 0);
 			if (partitionFunction != null)
 			{
-				return (string)partitionFunction.InputType;
+				return partitionFunction.InputType;
 			}
 			return string.Empty;
 		}

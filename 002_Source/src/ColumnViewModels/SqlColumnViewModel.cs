@@ -391,7 +391,7 @@ namespace ColumnViewModels
 
     protected override void DeletePrimaryKey(DbUniqueKey key)
     {
-      DbIndex index = (DbIndex)SqlTable.GetRelationalIndexByConstraint(Table, key);
+      DbIndex index = SqlTable.GetRelationalIndexByConstraint(Table, key);
 
       base.DeletePrimaryKey(key);
 

@@ -43,11 +43,11 @@ namespace DatabaseEditors
     {
       SqlDatabase sqlDatabase = (SqlDatabase) dbObject;
       if (string.IsNullOrEmpty(sqlDatabase.DefaultLanguage))
-        sqlDatabase.DefaultLanguage = (string) ((DbObject) sqlDatabase).ConnectionSupport.ServerInformation.GetProperty("DefaultLanguage", new object[0]);
+        sqlDatabase.DefaultLanguage = (string) sqlDatabase.ConnectionSupport.ServerInformation.GetProperty("DefaultLanguage", new object[0]);
       if (string.IsNullOrEmpty(sqlDatabase.DefaultFulltextLanguage))
-        sqlDatabase.DefaultFulltextLanguage = (string) ((DbObject) sqlDatabase).ConnectionSupport.ServerInformation.GetProperty("DefaultFulltextLanguage", new object[0]);
-      if (sqlDatabase.TwoDigitYearCutoff == 0 && ((IPropertyProvider) ((DbObject) sqlDatabase).ConnectionSupport.ServerInformation).IsPropertySupported("SupportsTwoDigitYearCutoff"))
-        sqlDatabase.TwoDigitYearCutoff = (int) ((DbObject) sqlDatabase).ConnectionSupport.ServerInformation.GetProperty("TwoDigitYearCutoff", new object[0]);
+        sqlDatabase.DefaultFulltextLanguage = (string) sqlDatabase.ConnectionSupport.ServerInformation.GetProperty("DefaultFulltextLanguage", new object[0]);
+      if (sqlDatabase.TwoDigitYearCutoff == 0 && ((IPropertyProvider) sqlDatabase.ConnectionSupport.ServerInformation).IsPropertySupported("SupportsTwoDigitYearCutoff"))
+        sqlDatabase.TwoDigitYearCutoff = (int) sqlDatabase.ConnectionSupport.ServerInformation.GetProperty("TwoDigitYearCutoff", new object[0]);
       base.LoadToControls(dbObject);
     }
   }

@@ -235,7 +235,7 @@ namespace DbColumnValidation
 					{
 						if (constraint == null)
 						{
-							constraint = (SqlDefaultConstraint)((SqlTable)parentTable).CreateConstraint("DefaultConstraint");
+							constraint = (SqlDefaultConstraint)parentTable.CreateConstraint("DefaultConstraint");
 							constraint.Name = Guid.NewGuid().ToString();
 							constraint.IsSystemNamed = true;
 							constraint.Columns.Add(this.DbColumn);
@@ -333,7 +333,7 @@ namespace DbColumnValidation
 			SqlRelationalIndex index = table.CreateKeyIndex(nc);
 			table.Indexes.Insert(0, index);
 			if (table.IsMemoryOptimized)
-				((SqlIndex)index).StatisticsNorecompute = true;
+				index.StatisticsNorecompute = true;
 		}
 
 		protected override void SetDbColumn(DbColumn column)

@@ -614,7 +614,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			if (name == "DefaultLanguage")
 			{
 				string defaultLanguageName = value as string;
-				cbDefaultLanguage.ConnectionSupport = ((DbObject) ((SqlDatabaseOptionGroup) group).Database).ConnectionSupport;
+				cbDefaultLanguage.ConnectionSupport = ((SqlDatabaseOptionGroup) group).Database.ConnectionSupport;
 				foreach (object item in cbDefaultLanguage.Items)
 				{
 					if (string.Equals(((DefaultLanguageComboBoxItem) item).LanguageName, defaultLanguageName,
@@ -709,7 +709,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			{
 				case "Collation":
 					cbCollation.Items.Clear();
-					cbCollation.Items.AddRange((object[])((DbObject)database.Database).ServerInformation.GetProperty("Collations"));
+					cbCollation.Items.AddRange((object[])database.Database.ServerInformation.GetProperty("Collations"));
 					return cbCollation;
 				case "RecoveryModel":
 					cbRecoveryModel.Items.Clear();

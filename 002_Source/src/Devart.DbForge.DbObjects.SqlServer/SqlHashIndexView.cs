@@ -57,13 +57,13 @@ namespace Devart.DbForge.DbObjects.SqlServer {
 			BindingHelper.Bind(edDescription, "Enabled", Model.CommentModel(), "Enabled", DataSourceUpdateMode.OnPropertyChanged);
 			BindingHelper.Bind(cbIndexType, "EditValue", Model, "IndexType", DataSourceUpdateMode.OnPropertyChanged);
 			BindingHelper.Bind(spBucketCount, "EditValue", Model, "BucketCount", DataSourceUpdateMode.OnPropertyChanged);
-			((DbObjectView)indexColumnsView).ViewModel = this.ViewModel;
+			indexColumnsView.ViewModel = this.ViewModel;
     }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void RemoveBinding() {
 			base.RemoveBinding();
-			((DbObjectView)indexColumnsView).ViewModel = null;
+			indexColumnsView.ViewModel = null;
 			spinPending = false;
 		}
 

@@ -250,7 +250,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			}
 			finally
 			{
-				((DbObjectViewModel)viewModel).Dispose();
+				viewModel.Dispose();
 			}
 		}
 
@@ -300,13 +300,13 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			riFillFactor = new RepositoryItemSpinEdit();
 			((System.ComponentModel.ISupportInitialize)riMaxDop).BeginInit();
 			SuspendLayout();
-			((RepositoryItemButtonEdit)riMaxDop).Buttons.AddRange(new EditorButton[1]
+			riMaxDop.Buttons.AddRange(new EditorButton[1]
 			{
 				new EditorButton(ButtonPredefines.Combo)
 			});
 			riMaxDop.IsFloatValue = false;
-			((RepositoryItemTextEdit)riMaxDop).Mask.EditMask = "[0-9]|([1-5][0-9])|([1-6][0-4])";
-			((RepositoryItemTextEdit)riMaxDop).Mask.MaskType = MaskType.RegEx;
+			riMaxDop.Mask.EditMask = "[0-9]|([1-5][0-9])|([1-6][0-4])";
+			riMaxDop.Mask.MaskType = MaskType.RegEx;
 			riMaxDop.MaxValue = new decimal(new int[4]
 			{
 				64,
@@ -314,12 +314,12 @@ namespace Devart.DbForge.DbObjects.SqlServer
 				0,
 				0
 			});
-			((RepositoryItem)riMaxDop).Name = "riMaxDop";
+			riMaxDop.Name = "riMaxDop";
 			riFillFactor.MinValue = decimal.Zero;
 			riFillFactor.IsFloatValue = false;
 			riFillFactor.Increment = decimal.One;
 			riFillFactor.MaxValue = new decimal(100);
-			((RepositoryItemTextEdit)riFillFactor).Mask.MaskType = MaskType.RegEx;
+			riFillFactor.Mask.MaskType = MaskType.RegEx;
 			riFillFactor.EditMask = "[0-9]|([1-9][0-9])|100";
 			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
 			base.AutoScaleMode = AutoScaleMode.Font;

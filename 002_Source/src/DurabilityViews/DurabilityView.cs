@@ -50,7 +50,7 @@ namespace DurabilityViews
         private void cbDurability_QueryPopUp(object sender, CancelEventArgs e)
         {
             cbDurability.Properties.Items.Clear();
-            cbDurability.Properties.Items.AddRange((object[])TableViewModel.GetDurabilityOptions());
+            cbDurability.Properties.Items.AddRange(TableViewModel.GetDurabilityOptions());
         }
 
         protected override void Dispose(bool disposing)

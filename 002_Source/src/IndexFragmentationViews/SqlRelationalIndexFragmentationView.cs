@@ -117,7 +117,7 @@ namespace IndexFragmentationViews
 			riPartitionIdCombobox.Items.Clear();
 
 			if (Model.GetPartitionNumbers() != null)
-				riPartitionIdCombobox.Items.AddRange((System.Collections.ICollection)Model.GetPartitionNumbers());
+				riPartitionIdCombobox.Items.AddRange(Model.GetPartitionNumbers());
 			gcOptions.Refresh();
 		}
 

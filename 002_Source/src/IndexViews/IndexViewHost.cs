@@ -39,7 +39,7 @@ namespace IndexViews
 			{
 				existing.Visible = false;
 			}
-			if (GetViewModel() == null || ((DbObjectViewModel)GetViewModel()).DbObject == null)
+			if (GetViewModel() == null || GetViewModel().DbObject == null)
 			{
 				return;
 			}
@@ -57,7 +57,7 @@ namespace IndexViews
 				base.Controls.Add(view);
 			}
 			view.Visible = true;
-			((DbObjectView)view).ViewModel = (DbObjectViewModel)GetViewModel();
+			view.ViewModel = GetViewModel();
 		}
 
 		protected DbIndexView CreateViewForType(string typeName)
@@ -83,14 +83,14 @@ namespace IndexViews
 
 		protected string GetViewTypeName(SqlIndexViewModel model)
 		{
-			switch (((DbObjectViewModel)model).DbObject.ObjectType)
+			switch (model.DbObject.ObjectType)
 			{
 			case "Index":
 				return "Index";
 			case "HashIndex":
 				return "HashIndex";
 			case "XmlIndex":
-				if (((SqlXmlIndex)(object)((DbObjectViewModel)model).DbObject).IsPrimary)
+				if (((SqlXmlIndex)(object)model.DbObject).IsPrimary)
 				{
 					return "PrimaryXmlIndex";
 				}
@@ -100,7 +100,7 @@ namespace IndexViews
 			case "ColumnstoreIndex":
 				return "ColumnstoreIndex";
 			default:
-				throw new ArgumentException(((object)((DbObjectViewModel)model).DbObject).GetType().ToString());
+				throw new ArgumentException(model.DbObject.GetType().ToString());
 			}
 			return "SecondaryXmlIndex";
 		}

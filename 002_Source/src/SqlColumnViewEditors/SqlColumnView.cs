@@ -165,7 +165,7 @@ namespace SqlColumnViewEditors
         {
             ComboBoxEdit comboEdit = (ComboBoxEdit)sender;
             comboEdit.Properties.Items.Clear();
-            comboEdit.Properties.Items.AddRange((ICollection)QueryViewModel().GetXmlSchemaCollectionNames());
+            comboEdit.Properties.Items.AddRange(QueryViewModel().GetXmlSchemaCollectionNames());
         }
 
 		private SqlColumnViewModel QueryViewModel()

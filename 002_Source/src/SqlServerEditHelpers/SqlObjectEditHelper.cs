@@ -35,7 +35,7 @@ namespace SqlServerEditHelpers
             if (table != null)
             {
                 if (objectType == "XmlIndex" || objectType == "SpatialIndex" || objectType == "ColumnstoreIndex")
-                    return table.Indexes[((DbObjectCollection)table.Indexes).IndexOf(name)];
+                    return table.Indexes[table.Indexes.IndexOf(name)];
             }
             return base.FindSubDbObject(ownerObject, objectType, name);
         }

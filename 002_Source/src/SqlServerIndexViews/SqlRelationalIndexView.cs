@@ -93,11 +93,11 @@ namespace SqlServerIndexViews {
         "Unique", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
       BindingHelper.Bind(this.chkUnique, "Enabled", IndexModel, 
         "UniqueEnabled", System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-      ((DbObjectView)this.indexColumnsView).ViewModel = base.ViewModel;
-      ((DbObjectView)this.includedColumnsView).ViewModel = base.ViewModel;
-      ((DbObjectView)this.optionsView).ViewModel = base.ViewModel;
-      this.storageView.ViewModel = (DbObjectViewModel)IndexModel.StorageOptionsModel();
-      ((DbObjectView)this.fragmentationView).ViewModel = base.ViewModel;
+      this.indexColumnsView.ViewModel = base.ViewModel;
+      this.includedColumnsView.ViewModel = base.ViewModel;
+      this.optionsView.ViewModel = base.ViewModel;
+      this.storageView.ViewModel = IndexModel.StorageOptionsModel();
+      this.fragmentationView.ViewModel = base.ViewModel;
       this.cbIndexType.Properties.Items.Clear();
       this.cbIndexType.Properties.Items.AddRange(SqlIndexViewModel.GetIndexTypeOptions());
       if (this.tcgMain.SelectedTabPage == this.lcgUsageStatisticsPage) {
@@ -110,11 +110,11 @@ namespace SqlServerIndexViews {
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void RemoveBinding() {
       base.RemoveBinding();
-      ((DbObjectView)this.indexColumnsView).ViewModel = null;
-      ((DbObjectView)this.includedColumnsView).ViewModel = null;
-      ((DbObjectView)this.optionsView).ViewModel = null;
+      this.indexColumnsView.ViewModel = null;
+      this.includedColumnsView.ViewModel = null;
+      this.optionsView.ViewModel = null;
       this.storageView.ViewModel = null;
-      ((DbObjectView)this.fragmentationView).ViewModel = null;
+      this.fragmentationView.ViewModel = null;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

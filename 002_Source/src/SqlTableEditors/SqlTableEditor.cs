@@ -92,12 +92,12 @@ internal class SqlTableEditor : DbTableEditor
     {
         base.AddReferencedUk(table, index);
         SqlRelationalIndex sqlRelationalIndex = new SqlRelationalIndex(base.Container, index.Name, (DbObject)table);
-        for (int i = 0; i < ((CollectionBase)index.Columns).Count; i++)
+        for (int i = 0; i < index.Columns.Count; i++)
         {
-            ((DbIndex)sqlRelationalIndex).AddColumn((IDbColumn)index.Columns[i], DbIndex.SortOrderType.Ascending);
+            sqlRelationalIndex.AddColumn(index.Columns[i], DbIndex.SortOrderType.Ascending);
         }
 
-        ((DbIndex)sqlRelationalIndex).Unique = true;
+        sqlRelationalIndex.Unique = true;
         sqlRelationalIndex.IsUniqueConstraint = true;
         table.Indexes.Add(sqlRelationalIndex);
     }
@@ -128,7 +128,7 @@ internal class SqlTableEditor : DbTableEditor
     {
         base.TuneMinimalSynchronizationOptionsBeforeGenerateScript();
         bool value = ((SqlTable)base.LocalObject).IsMemoryOptimized;
-        ((IOptionGroup)base.MinimalSynchronizationOptions).SetValue("ExecuteAsSingleTransaction", !value);
+        base.MinimalSynchronizationOptions.SetValue("ExecuteAsSingleTransaction", !value);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -36,7 +36,7 @@ namespace StatisticsEditors
 
 		private void OnTableStatisticsModelLoaded(StatisticsViewModel e)
 		{
-			this.statisticsView.ViewModel = (DbObjectViewModel)e;
+			this.statisticsView.ViewModel = e;
 			this.statisticsView.Enabled = true;
 		}
 

@@ -65,7 +65,7 @@ namespace TableIndexes
       int num = list.FindIndex(constraint => NameConverter.Compare(constraint.Name, relationalIndex.Name, ValidateOptions.QuotedName | ValidateOptions.DecorateIfNeed) == 0);
       if (num < 0)
         return;
-      IDbConstraint oConstraint = (IDbConstraint)Table.Constraints[num];
+      IDbConstraint oConstraint = Table.Constraints[num];
       Table.Constraints.RemoveAt(num);
       ServiceManager.Events.GetEvent<DbConstraintRemovedEvent>().Publish(this, oConstraint);
     }

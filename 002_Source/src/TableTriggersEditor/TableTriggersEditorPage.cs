@@ -31,7 +31,7 @@ namespace TableTriggersEditor
         protected override void LoadToControlsInternal(DbObject dbObject)
         {
             base.LoadToControlsInternal(dbObject);
-            triggersView.ViewModel.DbObject = (IDbObject)dbObject;
+            triggersView.ViewModel.DbObject = dbObject;
         }
 
         protected override void Dispose(bool disposing)

@@ -31,7 +31,7 @@ namespace UniqueKeyViews
             {
                 if (DbObject != null)
                 {
-                    return (SqlRelationalIndex)SqlTable.GetRelationalIndexByConstraint(Table, (DbUniqueKey)DbObject);
+                    return SqlTable.GetRelationalIndexByConstraint(Table, (DbUniqueKey)DbObject);
                 }
                 return null;
             }
@@ -50,10 +50,10 @@ namespace UniqueKeyViews
             BindingHelper.Bind(cbIndexType, "EditValue", ViewModel, "IndexType", DataSourceUpdateMode.OnPropertyChanged);
             BindingHelper.Bind(edDescription, "Text", ViewModel.GetCommentViewModel(), "Comment", DataSourceUpdateMode.OnPropertyChanged);
             BindingHelper.Bind(edDescription, "Enabled", ViewModel.GetCommentViewModel(), "Enabled", DataSourceUpdateMode.OnPropertyChanged);
-            ((DbObjectView)columnsView).ViewModel = ViewModel;
+            columnsView.ViewModel = ViewModel;
             storageView.ViewModel = ViewModel.StorageOptions;
-            ((DbObjectView)fragmentationView).ViewModel.DbObject = RelationalIndex;
-            ((DbObjectView)optionsView).ViewModel.DbObject = RelationalIndex;
+            fragmentationView.ViewModel.DbObject = RelationalIndex;
+            optionsView.ViewModel.DbObject = RelationalIndex;
             cbIndexType.Properties.Items.Clear();
             cbIndexType.Properties.Items.AddRange(SqlIndexViewModel.GetIndexTypeOptions());
         }
@@ -62,8 +62,8 @@ namespace UniqueKeyViews
         {
             base.RemoveBinding();
             storageView.ViewModel = null;
-            ((DbObjectView)columnsView).ViewModel = null;
-            ((DbObjectView)fragmentationView).ViewModel = null;
+            columnsView.ViewModel = null;
+            fragmentationView.ViewModel = null;
         }
 
         private void InitializeImages()

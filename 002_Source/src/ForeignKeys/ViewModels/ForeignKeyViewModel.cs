@@ -99,7 +99,7 @@ namespace ForeignKeys.ViewModels
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DbForeignKey)GetSqlForeignKey()).Enabled;
+				return GetSqlForeignKey().Enabled;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
@@ -108,7 +108,7 @@ namespace ForeignKeys.ViewModels
 				{
 					return;
 				}
-				((DbForeignKey)GetSqlForeignKey()).Enabled = value;
+				GetSqlForeignKey().Enabled = value;
 				if (!IsCheckExistingDataEnabled)
 				{
 					CheckExistingData = false;
@@ -184,8 +184,8 @@ namespace ForeignKeys.ViewModels
 			SqlDatabase obj = (SqlDatabase)base.DbObject.ConnectionSupport.CreateObjectByType(NameConverter.Validate(name, ValidateOptions.CheckKeywords), true, true, true, null, new string[] { "Database" });
 			obj.Schemas.CreateChildren(null, null, c, base.DbObject.SchemaType, null);
 			return (from schema in obj.Schemas.Cast<SqlSchema>()
-				where !SqlSchema.SystemSchemas.Contains(((DbObject)schema).Name)
-				select ((DbObject)schema).Name).ToList();
+				where !SqlSchema.SystemSchemas.Contains(schema.Name)
+				select schema.Name).ToList();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
