@@ -32,13 +32,13 @@ namespace Devart.DbForge.DbObjects.SqlServer
 			}
 		}
 
-		private void OnIndexChanged(DbIndexViewModel i)
+		private void OnIndexChanged(DbIndexViewModel indexViewModel)
 		{
-			this.indexView.SetViewModel((SqlIndexViewModel)i);
+			this.indexView.SetViewModel((SqlIndexViewModel)indexViewModel);
 			this.ShowIndexView(true);
 		}
 
-		private void OnIndexLostSelectionChanged(IDbObject i)
+		private void OnIndexLostSelectionChanged(IDbObject index)
 		{
 			this.indexView.SetViewModel(null);
 			this.ShowIndexView(false);

@@ -73,11 +73,11 @@ namespace IndexesEditor
                                           : BarItemVisibility.Never;
     }
 
-    protected override int GetIndexIcon(IDbObject c)
+    protected override int GetIndexIcon(IDbObject index)
     {
-      if (((DbIndex)c).Unique)
+      if (((DbIndex)index).Unique)
         return ServiceManager.Images.GetImageIndex(DesignImages.unique_index_16X16_gif, SkinColors.All);
-      switch (c.ObjectType)
+      switch (index.ObjectType)
       {
         case "ColumnstoreIndex":
           return ServiceManager.Images.GetImageIndex(DesignImages.columnstore_index, SkinColors.All);
@@ -88,7 +88,7 @@ namespace IndexesEditor
         case "HashIndex":
           return ServiceManager.Images.GetImageIndex(DesignImages.hash_index, SkinColors.All);
         default:
-          return base.GetIndexIcon(c);
+          return base.GetIndexIcon(index);
       }
     }
 

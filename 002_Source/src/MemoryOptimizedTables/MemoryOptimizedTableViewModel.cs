@@ -51,7 +51,7 @@ namespace MemoryOptimizedTables
         ServiceManager.Events.GetEvent<SqlTableEvent>().Unsubscribe(OnTableIsMemoryOptimizedChanged);
     }
 
-    private void OnTableIsMemoryOptimizedChanged(SqlTable t)
+    private void OnTableIsMemoryOptimizedChanged(SqlTable table)
     {
       OnPropertyChanged("Enabled");
     }

@@ -36,9 +36,9 @@ namespace SqlStatistics.Views
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		protected void SetNameFieldName(string c)
+		protected void SetNameFieldName(string fieldName)
 		{
-			this.nameFieldName = c;
+			this.nameFieldName = fieldName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -50,9 +50,9 @@ namespace SqlStatistics.Views
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		protected void SetDataTypeFieldName(string c)
+		protected void SetDataTypeFieldName(string fieldName)
 		{
-			this.dataTypeFieldName = c;
+			this.dataTypeFieldName = fieldName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -64,9 +64,9 @@ namespace SqlStatistics.Views
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		protected void SetNotNullFieldName(string c)
+		protected void SetNotNullFieldName(string fieldName)
 		{
-			this.notNullFieldName = c;
+			this.notNullFieldName = fieldName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -163,10 +163,10 @@ namespace SqlStatistics.Views
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void OnColumnQueryPopup(object c, CancelEventArgs e)
+		protected override void OnColumnQueryPopup(object sender, CancelEventArgs e)
 		{
-			base.OnColumnQueryPopup(c, e);
-			ComboBoxEdit comboBoxEdit = (ComboBoxEdit)c;
+			base.OnColumnQueryPopup(sender, e);
+			ComboBoxEdit comboBoxEdit = (ComboBoxEdit)sender;
 			comboBoxEdit.Properties.Items.Clear();
 			foreach (string item in this.GetStatisticsViewModel().GetMissingColumnNames())
 			{
@@ -175,26 +175,26 @@ namespace SqlStatistics.Views
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void InitNewRow(object c, InitNewRowEventArgs e)
+		protected override void InitNewRow(object sender, InitNewRowEventArgs e)
 		{
-			base.InitNewRow(c, e);
+			base.InitNewRow(sender, e);
 			this.GetStatisticsViewModel().InitializeColumnAt(this.gridView.GetDataSourceRowIndex(e.RowHandle));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void DeleteRowInternal(int c)
+		protected override void DeleteRowInternal(int rowHandle)
 		{
-			this.GetStatisticsViewModel().RemoveColumnAt(this.gridView.GetDataSourceRowIndex(c));
+			this.GetStatisticsViewModel().RemoveColumnAt(this.gridView.GetDataSourceRowIndex(rowHandle));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void Dispose(bool c)
+		protected override void Dispose(bool disposing)
 		{
-			if (c && this.components != null)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
-			base.Dispose(c);
+			base.Dispose(disposing);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -34,9 +34,9 @@ namespace StatisticsEditors
 			}
 		}
 
-		private void OnTableStatisticsModelLoaded(StatisticsViewModel e)
+		private void OnTableStatisticsModelLoaded(StatisticsViewModel statisticsViewModel)
 		{
-			this.statisticsView.ViewModel = e;
+			this.statisticsView.ViewModel = statisticsViewModel;
 			this.statisticsView.Enabled = true;
 		}
 

@@ -63,10 +63,10 @@ namespace DbConstraints.ViewModels
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void SubscribeEvents(bool c)
+		protected override void SubscribeEvents(bool subscribe)
 		{
-			base.SubscribeEvents(c);
-			if (c)
+			base.SubscribeEvents(subscribe);
+			if (subscribe)
 			{
 				Devart.Shell.ServiceManager.Events.GetEvent<SqlDefaultConstraintSenderEvent>().Subscribe(OnDefaultConstraintChanged, SameReferenceEventFilter);
 			}
@@ -77,7 +77,7 @@ namespace DbConstraints.ViewModels
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnDefaultConstraintChanged(SqlDefaultConstraint c)
+		private void OnDefaultConstraintChanged(SqlDefaultConstraint defaultConstraint)
 		{
 			OnPropertyChanged("Condition");
 		}

@@ -174,7 +174,7 @@ namespace ForeignKeys.ViewModels
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public List<string> GetAvailableSchemas(bool c)
+		public List<string> GetAvailableSchemas(bool force)
 		{
 			if (base.DbObject == null)
 			{
@@ -182,7 +182,7 @@ namespace ForeignKeys.ViewModels
 			}
 			string name = ((base.DbObject.ConnectionSupport.SchemaType != SchemaType.Active) ? ReferencedTableDatabase : base.DbObject.ConnectionSupport.Database);
 			SqlDatabase obj = (SqlDatabase)base.DbObject.ConnectionSupport.CreateObjectByType(NameConverter.Validate(name, ValidateOptions.CheckKeywords), true, true, true, null, new string[] { "Database" });
-			obj.Schemas.CreateChildren(null, null, c, base.DbObject.SchemaType, null);
+			obj.Schemas.CreateChildren(null, null, force, base.DbObject.SchemaType, null);
 			return (from schema in obj.Schemas.Cast<SqlSchema>()
 				where !SqlSchema.SystemSchemas.Contains(schema.Name)
 				select schema.Name).ToList();
@@ -200,9 +200,9 @@ namespace ForeignKeys.ViewModels
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override List<IDbObject> GetAvailableTables(bool c)
+		protected override List<IDbObject> GetAvailableTables(bool force)
 		{
-			return (from t in base.GetAvailableTables(c)
+			return (from t in base.GetAvailableTables(force)
 				where string.IsNullOrEmpty(t.SchemaName) || NameConverter.Compare(t.SchemaName, ReferencedTableSchema, ValidateOptions.CheckKeywords) == 0
 				select t).ToList();
 		}
