@@ -266,16 +266,16 @@ namespace IndexConstraintSync
                 return;
             }
 
-            SqlRelationalIndex index2 = dbObject as SqlRelationalIndex;
-            if (index2 != null)
+            SqlRelationalIndex relationalIndex = dbObject as SqlRelationalIndex;
+            if (relationalIndex != null)
             {
-                DbUniqueKey constraint2 = FindUniqueConstraintFor(index2);
-                if (constraint2 != null)
+                DbUniqueKey uniqueKey = FindUniqueConstraintFor(relationalIndex);
+                if (uniqueKey != null)
                 {
-                    this.SetObjectNameAction(constraint2, name);
+                    this.SetObjectNameAction(uniqueKey, name);
                 }
 
-                this.SetObjectNameAction(index2, name);
+                this.SetObjectNameAction(relationalIndex, name);
                 return;
             }
 

@@ -102,11 +102,11 @@ namespace ObjectViewModels
 
 		public override List<string> GetAvailableColumns()
 		{
-			List<string> list = new List<string>();
+			List<string> columnNames = new List<string>();
 			foreach (DbColumn column in Table.Columns)
 				if (((SqlColumnType) column.DataType).IsXml && !column.IsComputed && Index.Columns.IndexOf(column) <= -1)
-					list.Add(column.Name);
-			return list;
+					columnNames.Add(column.Name);
+			return columnNames;
 		}
 
 		protected override IBindingList CreateColumnsList()

@@ -238,29 +238,29 @@ namespace SpatialIndexView
 
     public override List<string> GetAvailableColumns()
     {
-      List<string> list = new List<string>();
+      List<string> columnNames = new List<string>();
       foreach (DbColumn column in Table.Columns)
       {
         if (((SqlColumnType)column.DataType).IsSpatial && !column.IsComputed
           && Index.Columns.IndexOf(column) <= -1)
-          list.Add(column.Name);
+          columnNames.Add(column.Name);
       }
-      return list;
+      return columnNames;
     }
 
     public string[] AvailableBoundingBoxTessellation()
     {
-      List<string> list = new List<string>();
-      list.Add("GEOMETRY_GRID");
-      list.Add("GEOGRAPHY_GRID");
+      List<string> tessellationSchemes = new List<string>();
+      tessellationSchemes.Add("GEOMETRY_GRID");
+      tessellationSchemes.Add("GEOGRAPHY_GRID");
 
       if (DbObject.ServerInformation.ServerVersionNumber >= 11000000  &&
           !(bool)DbObject.ServerInformation.GetProperty("IsSqlAzure"))
       {
-        list.Add("GEOMETRY_AUTO_GRID");
-        list.Add("GEOGRAPHY_AUTO_GRID");
+        tessellationSchemes.Add("GEOMETRY_AUTO_GRID");
+        tessellationSchemes.Add("GEOGRAPHY_AUTO_GRID");
       }
-      return list.ToArray();
+      return tessellationSchemes.ToArray();
     }
 
     public string[] GetGridDensities()

@@ -61,12 +61,12 @@ namespace TableIndexes
       SqlRelationalIndex relationalIndex = oIndex as SqlRelationalIndex;
       if (relationalIndex == null || !relationalIndex.IsUniqueConstraint)
         return;
-      List<IDbConstraint> list = Table.Constraints.Cast<IDbConstraint>().ToList();
-      int num = list.FindIndex(constraint => NameConverter.Compare(constraint.Name, relationalIndex.Name, ValidateOptions.QuotedName | ValidateOptions.DecorateIfNeed) == 0);
-      if (num < 0)
+      List<IDbConstraint> constraints = Table.Constraints.Cast<IDbConstraint>().ToList();
+      int constraintIndex = constraints.FindIndex(constraint => NameConverter.Compare(constraint.Name, relationalIndex.Name, ValidateOptions.QuotedName | ValidateOptions.DecorateIfNeed) == 0);
+      if (constraintIndex < 0)
         return;
-      IDbConstraint oConstraint = Table.Constraints[num];
-      Table.Constraints.RemoveAt(num);
+      IDbConstraint oConstraint = Table.Constraints[constraintIndex];
+      Table.Constraints.RemoveAt(constraintIndex);
       ServiceManager.Events.GetEvent<DbConstraintRemovedEvent>().Publish(this, oConstraint);
     }
 

@@ -181,9 +181,9 @@ namespace ForeignKeys.ViewModels
 				return new List<string>();
 			}
 			string name = ((base.DbObject.ConnectionSupport.SchemaType != SchemaType.Active) ? ReferencedTableDatabase : base.DbObject.ConnectionSupport.Database);
-			SqlDatabase obj = (SqlDatabase)base.DbObject.ConnectionSupport.CreateObjectByType(NameConverter.Validate(name, ValidateOptions.CheckKeywords), true, true, true, null, new string[] { "Database" });
-			obj.Schemas.CreateChildren(null, null, force, base.DbObject.SchemaType, null);
-			return (from schema in obj.Schemas.Cast<SqlSchema>()
+			SqlDatabase database = (SqlDatabase)base.DbObject.ConnectionSupport.CreateObjectByType(NameConverter.Validate(name, ValidateOptions.CheckKeywords), true, true, true, null, new string[] { "Database" });
+			database.Schemas.CreateChildren(null, null, force, base.DbObject.SchemaType, null);
+			return (from schema in database.Schemas.Cast<SqlSchema>()
 				where !SqlSchema.SystemSchemas.Contains(schema.Name)
 				select schema.Name).ToList();
 		}
@@ -191,12 +191,12 @@ namespace ForeignKeys.ViewModels
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override List<string> GetRules()
 		{
-			List<string> list = new List<string> { "NO ACTION", "CASCADE" };
+			List<string> rules = new List<string> { "NO ACTION", "CASCADE" };
 			if (base.DbObject.ServerInformation.ServerVersionNumber >= 9000000)
 			{
-				list.AddRange(new string[2] { "SET NULL", "SET DEFAULT" });
+				rules.AddRange(new string[2] { "SET NULL", "SET DEFAULT" });
 			}
-			return list;
+			return rules;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
