@@ -247,8 +247,7 @@ namespace App.Storage
 				IDbIndex index = StorageOptions.OwnerObject as IDbIndex;
 				if (index == null)
 				{
-					DbObject owner = StorageOptions.OwnerObject;
-					return (IDbTable) owner;
+					return (IDbTable) StorageOptions.OwnerObject;
 				}
 				return (IDbTable) index.OwnerObject;
 			}

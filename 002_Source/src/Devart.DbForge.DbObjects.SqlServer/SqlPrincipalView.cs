@@ -169,8 +169,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
 
 		private void cbPrincipal_ButtonClick(object sender, ButtonPressedEventArgs e)
 		{
-			ButtonPredefines kind = e.Button.Kind;
-			switch (kind)
+			switch (e.Button.Kind)
 			{
 				case ButtonPredefines.Glyph:
 					this.OnDbObjectChanged(true);

@@ -120,8 +120,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void cbRegularDataSpace_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
-            ButtonPredefines kind = e.Button.Kind;
-            if (kind == ButtonPredefines.Glyph)
+            if (e.Button.Kind == ButtonPredefines.Glyph)
             {
                 this.cbRegularDataSpace.Properties.Items.Clear();
                 this.cbRegularDataSpace.Properties.Items.AddRange(this.GetStorageViewModel().GetRegularDataSpaceItems(true));
@@ -131,8 +130,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void cbFilestreamDataSpace_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
-            ButtonPredefines kind = e.Button.Kind;
-            if (kind == ButtonPredefines.Glyph)
+            if (e.Button.Kind == ButtonPredefines.Glyph)
             {
                 this.cbFilestreamDataSpace.Properties.Items.Clear();
                 this.cbFilestreamDataSpace.Properties.Items.AddRange(this.GetStorageViewModel().GetFilestreamDataSpaceItems(true));
@@ -142,8 +140,7 @@ namespace Devart.DbForge.DbObjects.SqlServer
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void cbTextImageFilegroup_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
-            ButtonPredefines kind = e.Button.Kind;
-            if (kind == ButtonPredefines.Glyph)
+            if (e.Button.Kind == ButtonPredefines.Glyph)
             {
                 this.cbTextImageFilegroup.Properties.Items.Clear();
                 this.cbTextImageFilegroup.Properties.Items.AddRange(this.GetStorageViewModel().GetTextImageFilegroupItems(true));

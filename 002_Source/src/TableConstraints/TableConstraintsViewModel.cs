@@ -127,8 +127,7 @@ namespace TableConstraints
             var uniqueConstraint = constraint as SqlUniqueKey;
             if (uniqueConstraint != null)
             {
-                var index = CreateIndexFromUniqueKey(uniqueConstraint, constraintType, Table);
-                return index;
+                return CreateIndexFromUniqueKey(uniqueConstraint, constraintType, Table);
             }
 
             return base.CreateRelatedIndex(constraint, constraintType);
