@@ -25,7 +25,7 @@ namespace Devart.DbForge.DbObjects
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private DbTrigger get_LocalDbTrigger()
+    private DbTrigger GetLocalDbTrigger()
     {
       return (DbTrigger) this.LocalObject;
     }

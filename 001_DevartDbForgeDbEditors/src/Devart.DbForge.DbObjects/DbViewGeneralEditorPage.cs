@@ -75,7 +75,7 @@ namespace Devart.DbForge.DbObjects
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private IClipboardUser get_ClipboardUser()
+    private IClipboardUser GetClipboardUser()
     {
       if (this.ActiveControl != this.edQueryText)
         return null;
@@ -84,13 +84,13 @@ namespace Devart.DbForge.DbObjects
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private IStatusBarUser get_StatusBarUser()
+    private IStatusBarUser GetStatusBarUser()
     {
       return this.edQueryText as IStatusBarUser;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private DbView get_LocalDbView()
+    private DbView GetLocalDbView()
     {
       return (DbView) this.LocalObject;
     }
@@ -143,11 +143,11 @@ namespace Devart.DbForge.DbObjects
         if (ansiProvider != null)
           settings.AnsiQuotes = ansiProvider.AnsiQuotes;
 
-        this.Source.Text = ((IDbLanguageService) langService).Formatter.FormatText(this.get_LocalDbView().Sql, null, settings);
+        this.Source.Text = ((IDbLanguageService) langService).Formatter.FormatText(this.GetLocalDbView().Sql, null, settings);
       }
       else
       {
-        this.Source.Text = this.get_LocalDbView().Sql;
+        this.Source.Text = this.GetLocalDbView().Sql;
       }
     }
 
@@ -168,9 +168,9 @@ namespace Devart.DbForge.DbObjects
     {
       string text = this.edQueryText.Text;
 
-      if (this.Loading == false && string.Compare(this.get_LocalDbView().Sql, text, false) != 0)
+      if (this.Loading == false && string.Compare(this.GetLocalDbView().Sql, text, false) != 0)
       {
-        this.get_LocalDbView().Sql = text;
+        this.GetLocalDbView().Sql = text;
         this.timer.Stop();
         this.timer.Start();
         this.OnDbObjectChanged();
@@ -192,7 +192,7 @@ namespace Devart.DbForge.DbObjects
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void dlt_DbViewQueryTextChanged(DbView view)
     {
-      this.TextEditor.Text = this.get_LocalDbView().Sql;
+      this.TextEditor.Text = this.GetLocalDbView().Sql;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -208,13 +208,13 @@ namespace Devart.DbForge.DbObjects
       [MethodImpl(MethodImplOptions.NoInlining)]
       get
       {
-        IStatusBarUser statusBar = this.get_StatusBarUser();
+        IStatusBarUser statusBar = this.GetStatusBarUser();
         return statusBar != null ? statusBar.UseStatusBar : false;
       }
       [MethodImpl(MethodImplOptions.NoInlining)]
       set
       {
-        IStatusBarUser statusBar = this.get_StatusBarUser();
+        IStatusBarUser statusBar = this.GetStatusBarUser();
         if (statusBar != null)
           statusBar.UseStatusBar = value;
       }
@@ -223,7 +223,7 @@ namespace Devart.DbForge.DbObjects
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void SetInfo()
     {
-      IStatusBarUser statusBar = this.get_StatusBarUser();
+      IStatusBarUser statusBar = this.GetStatusBarUser();
       if (statusBar != null)
         statusBar.SetInfo();
 
@@ -423,7 +423,7 @@ namespace Devart.DbForge.DbObjects
       [MethodImpl(MethodImplOptions.NoInlining)]
       get
       {
-        IClipboardUser clipboardUser = this.get_ClipboardUser();
+        IClipboardUser clipboardUser = this.GetClipboardUser();
         if (clipboardUser == null)
           return false;
 
@@ -434,7 +434,7 @@ namespace Devart.DbForge.DbObjects
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Copy()
     {
-      this.get_ClipboardUser().Copy();
+      this.GetClipboardUser().Copy();
     }
 
     public bool CanPaste
@@ -442,7 +442,7 @@ namespace Devart.DbForge.DbObjects
       [MethodImpl(MethodImplOptions.NoInlining)]
       get
       {
-        IClipboardUser clipboardUser = this.get_ClipboardUser();
+        IClipboardUser clipboardUser = this.GetClipboardUser();
         if (clipboardUser == null)
           return false;
 
@@ -453,7 +453,7 @@ namespace Devart.DbForge.DbObjects
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Paste()
     {
-      this.get_ClipboardUser().Paste();
+      this.GetClipboardUser().Paste();
     }
 
     public bool CanCut
@@ -461,7 +461,7 @@ namespace Devart.DbForge.DbObjects
       [MethodImpl(MethodImplOptions.NoInlining)]
       get
       {
-        IClipboardUser clipboardUser = this.get_ClipboardUser();
+        IClipboardUser clipboardUser = this.GetClipboardUser();
         if (clipboardUser == null)
           return false;
 
@@ -472,7 +472,7 @@ namespace Devart.DbForge.DbObjects
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Cut()
     {
-      this.get_ClipboardUser().Cut();
+      this.GetClipboardUser().Cut();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -480,7 +480,7 @@ namespace Devart.DbForge.DbObjects
     {
       this.timer.Stop();
 
-      ((IEventAggregator) ServiceManager.Events).GetEvent<DbViewSqlChangedEvent>().Publish(this, this.get_LocalDbView());
+      ((IEventAggregator) ServiceManager.Events).GetEvent<DbViewSqlChangedEvent>().Publish(this, this.GetLocalDbView());
     }
 #endregion IClipboardUser Members
   }
