@@ -173,10 +173,10 @@ namespace Devart.DbForge.DbObjects
         foreach (Control ctrl in pnGeneral.Controls)
           if (ctrl == gbTable || ctrl == gbRefTable)
           {
-            foreach (Control ctrl2 in ctrl.Controls)
-              if (ctrl2 != lbxTableColumns && ctrl2 != lbxTableConstraintColumns &&
-                  ctrl2 != lbxRefTableColumns && ctrl2 != lbxRefTableConstraintColumns)
-                ctrl2.Enabled = false;
+            foreach (Control childCtrl in ctrl.Controls)
+              if (childCtrl != lbxTableColumns && childCtrl != lbxTableConstraintColumns &&
+                  childCtrl != lbxRefTableColumns && childCtrl != lbxRefTableConstraintColumns)
+                childCtrl.Enabled = false;
           }
           else if (ctrl != chkShowColumnDetails)
             ctrl.Enabled = false;

@@ -573,9 +573,9 @@ namespace Devart.DbForge.DbObjects
 						return false;
 					}
 
-					foreach (Node node2 in node.Nodes)
+					foreach (Node childNode in node.Nodes)
 					{
-						if (node2.Text == partName)
+						if (childNode.Text == partName)
 						{
 							ServiceManager.Messages.ShowWarning(this, string.Format(DbEditorsSR.PartitionAlreadyExists, edName.Text));
 							return false;

@@ -324,10 +324,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = expandedEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref expandedEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref expandedEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
@@ -337,10 +337,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = expandedEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref expandedEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref expandedEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
@@ -354,10 +354,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = beforeExpandedEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeExpandedEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeExpandedEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
@@ -367,10 +367,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = beforeExpandedEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeExpandedEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeExpandedEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
@@ -384,10 +384,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = collapseEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref collapseEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref collapseEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
@@ -397,10 +397,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = collapseEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref collapseEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref collapseEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
@@ -414,10 +414,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = beforeCollapseEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeCollapseEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeCollapseEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
@@ -427,10 +427,10 @@ namespace Devart.DbForge.DbObjects
                 EventHandler handler = beforeCollapseEvent;
                 while (true)
                 {
-                    EventHandler event2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(event2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeCollapseEvent, handler3, event2);
-                    if (handler == event2)
+                    EventHandler snapshot = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(snapshot, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref beforeCollapseEvent, updated, snapshot);
+                    if (handler == snapshot)
                         break;
                 }
             }
