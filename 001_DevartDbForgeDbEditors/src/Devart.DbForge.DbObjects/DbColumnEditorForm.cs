@@ -442,7 +442,7 @@ namespace Devart.DbForge.DbObjects
             // 
             // udLength
             // 
-            this.udLength.EditValue = ((object)(0m));
+            this.udLength.EditValue = 0m;
             this.udLength.Location = new System.Drawing.Point(195, 72);
             this.udLength.Name = "udLength";
             this.udLength.Size = new System.Drawing.Size(56, 21);
@@ -463,7 +463,7 @@ namespace Devart.DbForge.DbObjects
             // 
             // udPrecision
             // 
-            this.udPrecision.EditValue = ((object)(0m));
+            this.udPrecision.EditValue = 0m;
             this.udPrecision.Location = new System.Drawing.Point(195, 112);
             this.udPrecision.Name = "udPrecision";
             this.udPrecision.Size = new System.Drawing.Size(56, 21);
@@ -484,7 +484,7 @@ namespace Devart.DbForge.DbObjects
             // 
             // udScale
             // 
-            this.udScale.EditValue = ((object)(0m));
+            this.udScale.EditValue = 0m;
             this.udScale.Location = new System.Drawing.Point(259, 112);
             this.udScale.Name = "udScale";
             this.udScale.Size = new System.Drawing.Size(56, 21);

@@ -197,7 +197,7 @@ namespace Devart.DbForge.DbObjects
 					return this.PropertyHasEffect("Name");
 
 				case "Comment":
-					return ((IPropertyProvider)this.DbColumn.ServerInformation).IsPropertySupported("SupportsColumnComments");
+					return this.DbColumn.ServerInformation.IsPropertySupported("SupportsColumnComments");
 
 				case "IsUnique":
 				case "Nullable":

@@ -139,7 +139,7 @@ namespace Devart.DbForge.DbObjects
 					return;
 
 				Column.Nullable = !value;
-				((IEventAggregator)ServiceManager.Events).GetEvent<DbColumnNotNullChangedEvent>().Publish(this, Column);
+				ServiceManager.Events.GetEvent<DbColumnNotNullChangedEvent>().Publish(this, Column);
 				OnPropertyChanged(nameof(NotNull));
 			}
 		}
@@ -403,13 +403,13 @@ namespace Devart.DbForge.DbObjects
 			base.SubscribeEvents(subscribe);
 			if (subscribe)
 			{
-				((IEventAggregator)ServiceManager.Events).GetEvent<DbColumnNotNullChangedEvent>().Subscribe(UpdateNotNull, SameReferenceEventFilter);
-				((IEventAggregator)ServiceManager.Events).GetEvent<DbColumnUniqueChangedEvent>().Subscribe(UpdateUnique, SameReferenceEventFilter);
+				ServiceManager.Events.GetEvent<DbColumnNotNullChangedEvent>().Subscribe(UpdateNotNull, SameReferenceEventFilter);
+				ServiceManager.Events.GetEvent<DbColumnUniqueChangedEvent>().Subscribe(UpdateUnique, SameReferenceEventFilter);
 			}
 			else
 			{
-				((IEventAggregator)ServiceManager.Events).GetEvent<DbColumnNotNullChangedEvent>().Unsubscribe(UpdateNotNull);
-				((IEventAggregator)ServiceManager.Events).GetEvent<DbColumnUniqueChangedEvent>().Unsubscribe(UpdateUnique);
+				ServiceManager.Events.GetEvent<DbColumnNotNullChangedEvent>().Unsubscribe(UpdateNotNull);
+				ServiceManager.Events.GetEvent<DbColumnUniqueChangedEvent>().Unsubscribe(UpdateUnique);
 			}
 		}
 
@@ -436,7 +436,7 @@ namespace Devart.DbForge.DbObjects
 					uniqueKey = CreatePrimaryKey(Column);
 					Table.Constraints.Insert(0, uniqueKey);
 					Table.PrimaryKey = uniqueKey;
-					((IEventAggregator)ServiceManager.Events).GetEvent<DbConstraintAddedEvent>().Publish(this, uniqueKey);
+					ServiceManager.Events.GetEvent<DbConstraintAddedEvent>().Publish(this, uniqueKey);
 				}
 				else
 				{
@@ -450,7 +450,7 @@ namespace Devart.DbForge.DbObjects
 				if (uniqueKey.Columns.Count < 2)
 				{
 					DeletePrimaryKey(uniqueKey);
-					((IEventAggregator)ServiceManager.Events).GetEvent<DbConstraintRemovedEvent>().Publish(this, uniqueKey);
+					ServiceManager.Events.GetEvent<DbConstraintRemovedEvent>().Publish(this, uniqueKey);
 					uniqueKey = null;
 				}
 				else

@@ -427,7 +427,7 @@ namespace Devart.DbForge.DbObjects
         private bool HandleDbObjectShardEvent(object sender, KeyValuePair<IDbColumn, IDbIndex> pair)
         {
             if (this.DbObject == null ||
-                ((object)sender) == this ||
+                sender == this ||
                 Columns.Contains(sender))
                 return false;
             else

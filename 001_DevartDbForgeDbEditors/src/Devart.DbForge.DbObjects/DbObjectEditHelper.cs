@@ -87,7 +87,7 @@ namespace Devart.DbForge.DbObjects
 					break;
 				case "Index":
 					foreach (IDbIndex index in ((IDbTable)dbObject.OwnerObject).Indexes)
-						if (converter.Compare(NewName, ((IDbObject)index).Name, ValidateOptions.SimpleQuotes) == 0)
+						if (converter.Compare(NewName, index.Name, ValidateOptions.SimpleQuotes) == 0)
 							throw new MessageException(string.Format(DbErrorsRes.DbColumnEditorForm_IndexExists, NewName));
 					break;
 				default:
@@ -710,7 +710,7 @@ namespace Devart.DbForge.DbObjects
 			fRefactor.GenerateScriptDone -= OnGenerateScriptDone;
 			if (e.Error != null)
 			{
-				ServiceManager.HandleException((object)this, e.Error);
+				ServiceManager.HandleException(this, e.Error);
 				fPreviewForm.Phase = RefactorPhase.Failed;
 				fPreviewForm.Close();
 				return;

@@ -1561,7 +1561,7 @@ namespace Devart.DbForge.DbObjects
 		private void OnPartitionTypeComboSelectedIndexChanged(object sender, EventArgs e)
 		{
 			this.OnPartitionTypeChanged(this.StringToPartitionType(this.cbPartitionType.SelectedItem.ToString()));
-			this.OnTvPartitionTreeAfterSelect((object)this.tvPartitionTree, new NodeEventArgs((Node)null));
+			this.OnTvPartitionTreeAfterSelect(this.tvPartitionTree, new NodeEventArgs((Node)null));
 			this.OnDbObjectChanged();
 		}
 
@@ -1574,7 +1574,7 @@ namespace Devart.DbForge.DbObjects
 			
 			if (this.tvPartitionTree.Nodes.Count > 0)
 				this.tvPartitionTree.SelectedNode = this.tvPartitionTree.Nodes[0];
-			this.OnTvPartitionTreeAfterSelect((object)this.tvPartitionTree, new NodeEventArgs(this.tvPartitionTree.SelectedNode));
+			this.OnTvPartitionTreeAfterSelect(this.tvPartitionTree, new NodeEventArgs(this.tvPartitionTree.SelectedNode));
 			this.OnDbObjectChanged();
 		}
 

@@ -59,7 +59,7 @@ namespace Devart.DbForge.DbObjects
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void Dispose(bool disposing)
     {
-      ((IDisposable) this.multiHostHelper)?.Dispose();
+      this.multiHostHelper?.Dispose();
       this.multiHostHelper = null;
 
       ((IDisposable) this.Source)?.Dispose();
@@ -182,10 +182,10 @@ namespace Devart.DbForge.DbObjects
     {
       base.SubscribeEvents(subscribe);
       if (subscribe)
-        ((IEventAggregator) ServiceManager.Events).GetEvent<DbViewSqlChangedEvent>()
+        ServiceManager.Events.GetEvent<DbViewSqlChangedEvent>()
           .Subscribe(this.dlt_DbViewQueryTextChanged, this.DefaultEventFilter);
       else
-        ((IEventAggregator) ServiceManager.Events).GetEvent<DbViewSqlChangedEvent>().Unsubscribe(this.dlt_DbViewQueryTextChanged);
+        ServiceManager.Events.GetEvent<DbViewSqlChangedEvent>().Unsubscribe(this.dlt_DbViewQueryTextChanged);
     }
 
 
@@ -480,7 +480,7 @@ namespace Devart.DbForge.DbObjects
     {
       this.timer.Stop();
 
-      ((IEventAggregator) ServiceManager.Events).GetEvent<DbViewSqlChangedEvent>().Publish(this, this.GetLocalDbView());
+      ServiceManager.Events.GetEvent<DbViewSqlChangedEvent>().Publish(this, this.GetLocalDbView());
     }
 #endregion IClipboardUser Members
   }

@@ -1215,7 +1215,7 @@ namespace Devart.DbForge
                         AddError(ErrorCategory.Error, DbErrorsRes.DbObjectSource_NoChangeDatabase, this.Moniker, new TextSpan());
                         dbObject = null;
                     }
-                    else if (((IPropertyProvider)base.ConnectionSupport.ServerInformation).IsPropertySupported("SupportsSchemaName"))
+                    else if (base.ConnectionSupport.ServerInformation.IsPropertySupported("SupportsSchemaName"))
                     {
                         if (NameConverter.Compare(_dbObject.SchemaName, dbObject.SchemaName, ValidateOptions.CheckObjectExists) != 0)
                         {
