@@ -298,7 +298,7 @@ namespace Devart.DbForge.DbObjects
 			bool existingReferencedIndexFound = false;
 			if (table.PrimaryKey != null)
 				existingReferencedIndexFound =
-					CheckKeyEquality(((DbIndex)table.PrimaryKey).Columns, localForeignKey.ReferencedColumns);
+					CheckKeyEquality(table.PrimaryKey.Columns, localForeignKey.ReferencedColumns);
 			if (!existingReferencedIndexFound)
 			{
 				if (supportsUniqueIndexesForFK)

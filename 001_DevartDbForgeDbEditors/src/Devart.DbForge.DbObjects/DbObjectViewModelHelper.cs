@@ -291,7 +291,7 @@ namespace Devart.DbForge.DbObjects
       Guard.ArgumentNotNull(column.OwnerObject, "OwnerObject");
 
       return ((IDbTable)column.OwnerObject).Constraints.OfType<DbUniqueKey>()
-        .Any(uniqueKey => uniqueKey.Type == "Primary" && ((DbIndex)uniqueKey).Columns.IndexOf(column) >= 0);
+        .Any(uniqueKey => uniqueKey.Type == "Primary" && uniqueKey.Columns.IndexOf(column) >= 0);
     }
 
     protected bool ColumnBelongToUniqueKey(IDbColumn column)
@@ -300,7 +300,7 @@ namespace Devart.DbForge.DbObjects
       Guard.ArgumentNotNull(column.OwnerObject, "OwnerObject");
 
       return ((IDbTable)column.OwnerObject).Constraints.OfType<DbUniqueKey>()
-        .Any(uniqueKey => ((DbIndex)uniqueKey).Columns.IndexOf(column) >= 0);
+        .Any(uniqueKey => uniqueKey.Columns.IndexOf(column) >= 0);
     }
 
     protected bool ColumnBelongToUniqueIndex(IDbColumn column)
