@@ -257,8 +257,7 @@ namespace Devart.DbForge.DbObjects
 			{
 				miAddPartition.Enabled = true;
 
-				Node node = tvPartitionTree.SelectedNode;
-				miAddSubPartition.Enabled = (node != null && PartitionClause.SubPartitionType != PartitionType.Undefined);
+				miAddSubPartition.Enabled = (tvPartitionTree.SelectedNode != null && PartitionClause.SubPartitionType != PartitionType.Undefined);
 			}
 
 			miRemove.Visibility = showRemove ? BarItemVisibility.Always : BarItemVisibility.Never;

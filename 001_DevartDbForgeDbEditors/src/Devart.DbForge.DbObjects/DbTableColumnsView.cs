@@ -60,8 +60,7 @@ namespace Devart.DbForge.DbObjects
 
         public void Select(IDbObject dbObject)
         {
-            DbObjectCollectionViewModel collectionViewModel = ViewModelDbTable;
-            SelectDbObject(dbObject, gvCollection, collectionViewModel);
+            SelectDbObject(dbObject, gvCollection, ViewModelDbTable);
         }
 
         protected GridColumn ColumnInstanceGridColumn
