@@ -523,7 +523,7 @@ namespace Devart.DbForge
                 if (IsReloading && codeEditor != null)
                     OnDocumentChanged(true);
 
-                ((IDocument)this).SetModified(false);
+                SetModified(false);
 
                 _objectManager.ObjectModified += OnObjectModified;
                 _objectManager.ObjectRemoved += OnObjectRemoved;
@@ -720,7 +720,7 @@ namespace Devart.DbForge
 
             if (!Invalid)
             {
-                ((Document)this).CreateViewControl(Views["General"]);
+                CreateViewControl(Views["General"]);
             }
             if (isSetPartitialDescribe && Window != null)
             {
@@ -728,7 +728,7 @@ namespace Devart.DbForge
                 if (view == null)
                     throw new InvalidOperationException("InitialView cannot be found: " + InitialView);
 
-                ((Document)this).CreateViewControl(view);
+                CreateViewControl(view);
                 Window.OpenView(view);
                 this.Window.ActiveView = view;
             }
@@ -751,7 +751,7 @@ namespace Devart.DbForge
         {
             DocumentView codeView = IsReloading ? (DocumentView)Views["Code"] : new DocumentView(
                             "Code", TextViewCaption, TextViewDefaultUIContext, string.Empty, 1600);
-            ((Document)this).CreateViewControl(codeView);
+            CreateViewControl(codeView);
             if (!Invalid && IsLayoutActive && _editor != null && !(_dbObjectEditor.LocalObject is DbSourceObject))
                 FullDescribeVisualObject();
             return codeView;
@@ -958,7 +958,7 @@ namespace Devart.DbForge
             // For lazy loading Editors which are hidden or shown via Ctrl-. command
             if (IsEditorPageExits(view.Name))
             {
-                ((Document)this).CreateViewControl(view);
+                CreateViewControl(view);
                 try
                 {
                     _dbObjectEditor.LoadEditorPage(null, view.Name);
@@ -1043,7 +1043,7 @@ namespace Devart.DbForge
                 // set modified after base.Text
                 if (Modified && isNotModified)
                 {
-                    ((IDocument)this).SetModified(false);
+                    SetModified(false);
                     DescribeForChanges(_dbObject, true);
                 }
             }
@@ -1276,7 +1276,7 @@ namespace Devart.DbForge
                     if (view.Name == "Data")
                     {
                         // the control has to be created here
-                        ((Document)this).CreateViewControl(view);
+                        CreateViewControl(view);
                         if (_needReExecute)
                             ShowDataAfterExecute(_dbObject);
                     }
@@ -1403,7 +1403,7 @@ namespace Devart.DbForge
 
                     if (applyResult == ApplyChangesResult.NoChanges)
                     {
-                        ((IDocument)this).SetModified(false);
+                        SetModified(false);
                         DescribeForChanges(currentObject, true);
                         return;
                     }
@@ -1716,7 +1716,7 @@ namespace Devart.DbForge
 
             ShowDataAfterExecute(_dbObject);
 
-            ((IDocument)this).SetModified(false);
+            SetModified(false);
             DescribeForChanges(_dbObject, true);
 
             OnReload();
@@ -1841,7 +1841,7 @@ namespace Devart.DbForge
                     if (_dbObjectEditor.ActiveEditorPage == null)
                     {
                         // Design/General Tab
-                        ((Document)this).CreateViewControl(Views["General"]);
+                        CreateViewControl(Views["General"]);
                         _dbObjectEditor.ActivatePage("General");
                     }
 
@@ -1885,7 +1885,7 @@ namespace Devart.DbForge
                 AssignFirstDdl(dbObject, !isGlobalObject);
             }
 
-            ((IDocument)this).SetModified(isGlobalObject);
+            SetModified(isGlobalObject);
 
             OnReload();
         }
@@ -2358,7 +2358,7 @@ namespace Devart.DbForge
                         RedoHandlerInner();
 
                         // set modified for save document when close
-                        ((IDocument)this).SetModified(true);
+                        SetModified(true);
                         this.Window.OnDocumentStateChanged();
                     }
                 }
